@@ -63,6 +63,8 @@ namespace CalbeRo.MvcShipping.Controllers
 
             strSql.Append(@" INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
 
+            condition = ApplyRange(condition);
+
             if (!string.IsNullOrEmpty(condition))
             {
                 strSql.Append(" Where " + condition);
@@ -155,7 +157,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + sq;
+                    condition = "(" + condition + ") and " + sq;
                 }
                 else
                 {
@@ -204,6 +206,8 @@ namespace CalbeRo.MvcShipping.Controllers
             strSql.Append(@",F.EXRATE,F.ORIGAMOUNT,F.RATEDIFF,F.BILLNO,F.SETTLETIME");
             
             strSql.Append(" FROM v_fee_rate F left join v_op_bill B ON (B.BSNO=F.BSNO)");
+
+            condition = ApplyRange(condition);
 
             if (!string.IsNullOrEmpty(condition))
             {
@@ -297,6 +301,8 @@ namespace CalbeRo.MvcShipping.Controllers
 
             strSql.Append(@"INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
 
+            condition = ApplyRange(condition);
+
             if (!string.IsNullOrEmpty(condition))
             {
                 strSql.Append( " Where " + condition);
@@ -383,11 +389,13 @@ namespace CalbeRo.MvcShipping.Controllers
         {
             var sq = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
 
+            if (!string.IsNullOrEmpty(condition) && !IsEnclosable(condition)) condition = "1=2";
+
             if (!string.IsNullOrEmpty(sq))
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + sq;
+                    condition = "(" + condition + ") and " + sq;
                 }
                 else
                 {
@@ -524,7 +532,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                 strsql = strsql + " or B.OP='" + SqlQuote(Convert.ToString(reader["SHOWNAME"])) + "' OR B.SALE='" + SqlQuote(Convert.ToString(reader["SHOWNAME"])) + "'";
                             }
                         }
-                        strsql = strsql + ")";
+                        strsql = strsql == "" ? "1=2" : strsql + ")";
                         reader.Close();
                     }
                     finally
@@ -549,6 +557,32 @@ namespace CalbeRo.MvcShipping.Controllers
         private static string SqlQuote(string value)
         {
             return (value ?? "").Replace("'", "''");
+        }
+
+        private string ApplyRange(string condition)
+        {
+            var sq = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
+            if (!string.IsNullOrEmpty(condition) && !IsEnclosable(condition)) condition = "1=2";
+            if (string.IsNullOrEmpty(sq)) return condition;
+            return string.IsNullOrEmpty(condition) ? sq : "(" + condition + ") and " + sq;
+        }
+
+        private static bool IsEnclosable(string text)
+        {
+            int depth = 0;
+            char quote = '\0';
+            for (int i = 0; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (quote != '\0') { if (c == quote) quote = '\0'; continue; }
+                if (c == '\'' || c == '"') quote = c;
+                else if (c == '[') quote = ']';
+                else if (c == '(') depth++;
+                else if (c == ')') { if (--depth < 0) return false; }
+                else if (c == ';') return false;
+                else if (i + 1 < text.Length && ((c == '-' && text[i + 1] == '-') || (c == '/' && text[i + 1] == '*'))) return false;
+            }
+            return depth == 0 && quote == '\0';
         }
         
     }
