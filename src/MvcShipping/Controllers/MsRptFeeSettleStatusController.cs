@@ -42,7 +42,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + rangdastr;
+                    condition = "(" + condition + ") and " + rangdastr;
                 }
                 else
                 {
@@ -134,7 +134,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + rangdastr;
+                    condition = "(" + condition + ") and " + rangdastr;
                 }
                 else
                 {
@@ -167,7 +167,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + rangdastr;
+                    condition = "(" + condition + ") and " + rangdastr;
                 }
                 else
                 {
@@ -255,7 +255,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + rangdastr;
+                    condition = "(" + condition + ") and " + rangdastr;
                 }
                 else
                 {
@@ -339,7 +339,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + rangdastr;
+                    condition = "(" + condition + ") and " + rangdastr;
                 }
                 else
                 {
@@ -447,7 +447,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                 DAstr = DAstr + " or B.OP='" + SqlQuote(Convert.ToString(dr1["SHOWNAME"])) + "' OR B.SALE='" + SqlQuote(Convert.ToString(dr1["SHOWNAME"])) + "'";
                             }
                         }
-                        DAstr = DAstr + ")";
+                        DAstr = DAstr == "" ? "1=2" : DAstr + ")";
                         dr1.Close();
                     }
                 }
