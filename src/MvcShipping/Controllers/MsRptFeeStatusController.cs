@@ -37,7 +37,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strRang;
+                    condition = "(" + condition + ") and " + strRang;
                 }
                 else
                 {
@@ -157,7 +157,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                     strRang = strRang + " or B.OP='" + SqlQuote(Convert.ToString(duntestDR["SHOWNAME"])) + "' OR B.SALE='" + SqlQuote(Convert.ToString(duntestDR["SHOWNAME"])) + "'";
                                 }
                             }
-                            strRang = strRang + ")";
+                            strRang = strRang == "" ? "1=2" : strRang + ")";
                             duntestDR.Close();
                         }
                         finally
