@@ -58,7 +58,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + rangeDAstr;
+                    condition = "(" + condition + ") and " + rangeDAstr;
                 }
                 else
                 {
@@ -111,7 +111,7 @@ namespace CalbeRo.MvcShipping.Controllers
             //实收滞留天数
             sb.Append(",case B.OPDATE when '1900-01-01 00:00:00.000' then 0 else case when isnull(SUM(F.AMOUNT),0)<>isnull(SUM(F.SETTLEMENT),0) then DATEDIFF([day],B.OPDATE,(CASE C.STLNAME WHEN '月结' THEN ");
             sb.Append("DATEADD(month,1,DATEADD(day,ISNULL(CAST(C.STLDATE AS INT),1),DATEADD(day,-Day(B.OPDATE)+1,B.OPDATE)))");
-            sb.Append("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, GETDATE())<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(B.OPDATE)+1,B.OPDATE))");
+            sb.Append("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, B.OPDATE)<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(B.OPDATE)+1,B.OPDATE))");
             sb.Append("ELSE DATEADD(MONTH,1,DATEADD(day,ISNULL(CAST(C.STLMIDDLEDATE AS INT),1),DATEADD(Day,-Day(B.OPDATE)+1,B.OPDATE))) END)");
             sb.Append("ELSE GETDATE() END)) else (DATEDIFF([day],B.OPDATE, S.SETTLETIME)) end end AS NODAY");
             sb.Append(" FROM CH_FEE F ");
@@ -185,7 +185,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + rangeDAstr;
+                    condition = "(" + condition + ") and " + rangeDAstr;
                 }
                 else
                 {
@@ -212,7 +212,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + rangeDAstr;
+                    condition = "(" + condition + ") and " + rangeDAstr;
                 }
                 else
                 {
@@ -225,6 +225,7 @@ namespace CalbeRo.MvcShipping.Controllers
             sb.Append(",(select EnumValueName from tSysEnumValue where LangId=0 and EnumTypeID=99024 and EnumValueID=F.FeeStatus) as FeeStatus_Ref");
             sb.Append(",(select EnumValueName from tSysEnumValue where LangId=0 and EnumTypeID=99020 and EnumValueID=F.FeeType) as FeeType_Ref");
             sb.Append(" FROM CH_FEE F ");
+            sb.Append(" LEFT JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
             if (!string.IsNullOrEmpty(condition))
             {
                 sb.Append(" Where " + condition);
@@ -287,7 +288,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + rangeDAstr;
+                    condition = "(" + condition + ") and " + rangeDAstr;
                 }
                 else
                 {
@@ -388,7 +389,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + rangeDAstr;
+                    condition = "(" + condition + ") and " + rangeDAstr;
                 }
                 else
                 {
@@ -505,7 +506,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                 rangeDAstr = rangeDAstr + " or B.OP='" + EscapeSqlValue(Convert.ToString(dr["SHOWNAME"])) + "' OR B.SALE='" + EscapeSqlValue(Convert.ToString(dr["SHOWNAME"])) + "'";
                             }
                         }
-                        rangeDAstr = rangeDAstr + ")";
+                        rangeDAstr = rangeDAstr == "" ? "1=2" : rangeDAstr + ")";
                         dr.Close();
                     }
                 }
