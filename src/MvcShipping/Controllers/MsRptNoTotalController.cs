@@ -42,6 +42,7 @@ namespace CalbeRo.MvcShipping.Controllers
         #region 账单数据
         public ContentResult BsListData(int start, int limit, string condition, string sort, string printstr,string sortstr)
         {
+            condition = WrapCondition(condition);
 
             string perRange = GetRangDAStr("index", Convert.ToString(Session["USERID"]),
                          Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
@@ -98,7 +99,7 @@ namespace CalbeRo.MvcShipping.Controllers
             strSql.Append(" else (case B.OPDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],B.OPDATE, S.SETTLETIME) end) end AS ACTUALDAY");
             strSql.Append(",case B.OPDATE when '1900-01-01 00:00:00.000' then 0 else case when isnull(SUM(F.AMOUNT),0)<>isnull(SUM(F.SETTLEMENT),0) then DATEDIFF([day],B.OPDATE,(CASE C.STLNAME WHEN '月结' THEN ");
             strSql.Append("DATEADD(month,1,DATEADD(day,ISNULL(CAST(C.STLDATE AS INT),1),DATEADD(day,-Day(B.OPDATE)+1,B.OPDATE)))");
-            strSql.Append("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, GETDATE())<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(B.OPDATE)+1,B.OPDATE))");
+            strSql.Append("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, B.OPDATE)<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(B.OPDATE)+1,B.OPDATE))");
             strSql.Append("ELSE DATEADD(MONTH,1,DATEADD(day,ISNULL(CAST(C.STLMIDDLEDATE AS INT),1),DATEADD(Day,-Day(B.OPDATE)+1,B.OPDATE))) END)");
             strSql.Append("ELSE GETDATE() END)) else (DATEDIFF([day],B.OPDATE, S.SETTLETIME)) end end AS NODAY");            
             strSql.Append(" FROM CH_FEE F ");
@@ -184,7 +185,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + perRange;
+                    condition = "(" + condition + ") and " + perRange;
                 }
                 else
                 {
@@ -207,6 +208,7 @@ namespace CalbeRo.MvcShipping.Controllers
         #region 账单费用数据
         public ContentResult FeeListData(int start, int limit, string condition, string sort, string printstr,string sortstr)
         {
+            condition = WrapCondition(condition);
 
             string perRange = GetRangDAStr("index", Convert.ToString(Session["USERID"]),
                     Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
@@ -299,6 +301,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult SaleListData(int start, int limit, string condition, string sort, string printstr, string sortstr)
         {
+            condition = WrapCondition(condition);
 
             string perRange = GetRangDAStr("index", Convert.ToString(Session["USERID"]),
                     Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
@@ -405,6 +408,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult CustListData(int start, int limit, string condition, string sort, string printstr, string sortstr)
         {
+            condition = WrapCondition(condition);
             string perRange = GetRangDAStr("index", Convert.ToString(Session["USERID"]),
                     Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(perRange))
@@ -513,6 +517,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult VesselVoyListData(int start, int limit, string condition, string sort, string printstr, string sortstr)
         {
+            condition = WrapCondition(condition);
 
             string perRange = GetRangDAStr("index", Convert.ToString(Session["USERID"]),
                     Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
@@ -619,6 +624,7 @@ namespace CalbeRo.MvcShipping.Controllers
         #region 账单统计统计
         public ContentResult SumListData(int start, int limit, string condition, string sort)
         {
+            condition = WrapCondition(condition);
 
             string perRange = GetRangDAStr("index", Convert.ToString(Session["USERID"]),
                     Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
@@ -759,7 +765,7 @@ namespace CalbeRo.MvcShipping.Controllers
                             }
 
                         }
-                        perSql = perSql + ")";
+                        perSql = perSql == "" ? "1=2" : perSql + ")";
                         reader.Close();
                     }
                 }
@@ -778,6 +784,34 @@ namespace CalbeRo.MvcShipping.Controllers
         private static string EscapeSql(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        //条件加括号；括号或引号不配对、含语句分隔符或注释时返回不成立条件
+        private static string WrapCondition(string condition)
+        {
+            if (string.IsNullOrEmpty(condition)) return condition;
+            int depth = 0;
+            char quote = '\0';
+            for (int i = 0; i < condition.Length; i++)
+            {
+                char c = condition[i];
+                if (quote != '\0')
+                {
+                    if (c == quote)
+                    {
+                        if (i + 1 < condition.Length && condition[i + 1] == quote) i++;
+                        else quote = '\0';
+                    }
+                    continue;
+                }
+                if (c == '\'' || c == '"') quote = c;
+                else if (c == '[') quote = ']';
+                else if (c == '(') depth++;
+                else if (c == ')' && --depth < 0) return "1=2";
+                else if (c == ';' || (i + 1 < condition.Length && ((c == '-' && condition[i + 1] == '-') || (c == '/' && condition[i + 1] == '*')))) return "1=2";
+            }
+            if (quote != '\0' || depth != 0) return "1=2";
+            return "(" + condition + ")";
         }
         #endregion
     }
