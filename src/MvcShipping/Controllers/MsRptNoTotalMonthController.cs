@@ -42,7 +42,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + temp;
+                    condition = "(" + condition + ") and (" + temp + ")";
                 }
                 else
                 {
@@ -123,7 +123,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + temp;
+                    condition = "(" + condition + ") and (" + temp + ")";
                 }
                 else
                 {
@@ -206,7 +206,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + temp;
+                    condition = "(" + condition + ") and (" + temp + ")";
                 }
                 else
                 {
@@ -289,7 +289,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + temp;
+                    condition = "(" + condition + ") and (" + temp + ")";
                 }
                 else
                 {
@@ -392,7 +392,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                     str += " or B.OP='" + SqlText(Convert.ToString(reader["SHOWNAME"])) + "' OR B.SALE='" + SqlText(Convert.ToString(reader["SHOWNAME"])) + "'";
                                 }
                             }
-                            str += ")";
+                            str = str == "" ? "1=2" : str + ")";
                             reader.Close();
                         }
                     }
