@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web.Mvc;
 
 namespace CalbeRo.MvcShipping.Controllers
@@ -34,7 +35,7 @@ namespace CalbeRo.MvcShipping.Controllers
       if (!string.IsNullOrEmpty(showname))
       {
         if (!string.IsNullOrEmpty(condition))
-          condition = condition + " and " + showname;
+          condition = "(" + condition + ") and " + showname;
         else
           condition = showname;
       }
@@ -42,6 +43,8 @@ namespace CalbeRo.MvcShipping.Controllers
       if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || (int) syszlSet.ZL1DAY == 0)
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
       int num1 = (int) syszlSet.ZL1DAY;
+      if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
+        return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
       StringBuilder stringBuilder1 = new StringBuilder();
       stringBuilder1.Append("SELECT B.SALE");
       StringBuilder stringBuilder2 = stringBuilder1;
@@ -229,7 +232,7 @@ namespace CalbeRo.MvcShipping.Controllers
       if (!string.IsNullOrEmpty(showname))
       {
         if (!string.IsNullOrEmpty(condition))
-          condition = condition + " and " + showname;
+          condition = "(" + condition + ") and " + showname;
         else
           condition = showname;
       }
@@ -237,6 +240,8 @@ namespace CalbeRo.MvcShipping.Controllers
       if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || (int) syszlSet.ZL1DAY == 0)
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
       int num1 = (int) syszlSet.ZL1DAY;
+      if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
+        return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
       StringBuilder stringBuilder1 = new StringBuilder();
       stringBuilder1.Append("SELECT F.CUSTOMERNAME AS CUSTNAME ");
       StringBuilder stringBuilder2 = stringBuilder1;
@@ -424,7 +429,7 @@ namespace CalbeRo.MvcShipping.Controllers
       if (!string.IsNullOrEmpty(showname))
       {
         if (!string.IsNullOrEmpty(condition))
-          condition = condition + " and " + showname;
+          condition = "(" + condition + ") and " + showname;
         else
           condition = showname;
       }
@@ -432,6 +437,8 @@ namespace CalbeRo.MvcShipping.Controllers
       if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || (int) syszlSet.ZL1DAY == 0)
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
       int num1 = (int) syszlSet.ZL1DAY;
+      if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
+        return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
       StringBuilder stringBuilder1 = new StringBuilder();
       stringBuilder1.Append("SELECT B.SALE,F.CUSTOMERNAME AS CUSTNAME ");
       StringBuilder stringBuilder2 = stringBuilder1;
@@ -621,7 +628,7 @@ namespace CalbeRo.MvcShipping.Controllers
       stringBuilder.AppendLine("else (case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],ENTERDATE, S.SETTLETIME) end) end FROM ch_fee AS C1 LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C1.CUSTOMERNAME AND S.BSNO=C1.BSNO) WHERE C1.GID=F.GID) AS ACTUALDAY,    ");
       stringBuilder.AppendLine("(SELECT case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else case when isnull(C2.AMOUNT,0)<>isnull(C2.SETTLEMENT,0) then DATEDIFF([day],ENTERDATE,(CASE C.STLNAME WHEN '月结' THEN     ");
       stringBuilder.AppendLine("DATEADD(month,1,DATEADD(day,ISNULL(CAST(C.STLDATE AS INT),1),DATEADD(day,-Day(ENTERDATE)+1,ENTERDATE)))    ");
-      stringBuilder.AppendLine("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, GETDATE())<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))    ");
+      stringBuilder.AppendLine("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, ENTERDATE)<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))    ");
       stringBuilder.AppendLine("ELSE DATEADD(MONTH,1,DATEADD(day,ISNULL(CAST(C.STLMIDDLEDATE AS INT),1),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))) END)    ");
       stringBuilder.AppendLine("ELSE GETDATE() END)) else (DATEDIFF([day],ENTERDATE, S.SETTLETIME)) end end FROM ch_fee AS C2 LEFT JOIN info_client C ON (C.SHORTNAME=C2.CUSTOMERNAME)    ");
       stringBuilder.AppendLine("LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C2.CUSTOMERNAME AND S.BSNO=C2.BSNO) WHERE C2.GID=F.GID) AS NODAY,    ");
@@ -758,7 +765,7 @@ namespace CalbeRo.MvcShipping.Controllers
       stringBuilder.AppendLine("else (case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],ENTERDATE, S.SETTLETIME) end) end FROM ch_fee AS C1 LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C1.CUSTOMERNAME AND S.BSNO=C1.BSNO) WHERE C1.GID=F.GID) AS ACTUALDAY,    ");
       stringBuilder.AppendLine("(SELECT case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else case when isnull(C2.AMOUNT,0)<>isnull(C2.SETTLEMENT,0) then DATEDIFF([day],ENTERDATE,(CASE C.STLNAME WHEN '月结' THEN     ");
       stringBuilder.AppendLine("DATEADD(month,1,DATEADD(day,ISNULL(CAST(C.STLDATE AS INT),1),DATEADD(day,-Day(ENTERDATE)+1,ENTERDATE)))    ");
-      stringBuilder.AppendLine("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, GETDATE())<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))    ");
+      stringBuilder.AppendLine("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, ENTERDATE)<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))    ");
       stringBuilder.AppendLine("ELSE DATEADD(MONTH,1,DATEADD(day,ISNULL(CAST(C.STLMIDDLEDATE AS INT),1),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))) END)    ");
       stringBuilder.AppendLine("ELSE GETDATE() END)) else (DATEDIFF([day],ENTERDATE, S.SETTLETIME)) end end FROM ch_fee AS C2 LEFT JOIN info_client C ON (C.SHORTNAME=C2.CUSTOMERNAME)    ");
       stringBuilder.AppendLine("LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C2.CUSTOMERNAME AND S.BSNO=C2.BSNO) WHERE C2.GID=F.GID) AS NODAY,    ");
@@ -894,7 +901,7 @@ namespace CalbeRo.MvcShipping.Controllers
       stringBuilder.AppendLine("else (case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],ENTERDATE, S.SETTLETIME) end) end FROM ch_fee AS C1 LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C1.CUSTOMERNAME AND S.BSNO=C1.BSNO) WHERE C1.GID=F.GID) AS ACTUALDAY,    ");
       stringBuilder.AppendLine("(SELECT case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else case when isnull(C2.AMOUNT,0)<>isnull(C2.SETTLEMENT,0) then DATEDIFF([day],ENTERDATE,(CASE C.STLNAME WHEN '月结' THEN     ");
       stringBuilder.AppendLine("DATEADD(month,1,DATEADD(day,ISNULL(CAST(C.STLDATE AS INT),1),DATEADD(day,-Day(ENTERDATE)+1,ENTERDATE)))    ");
-      stringBuilder.AppendLine("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, GETDATE())<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))    ");
+      stringBuilder.AppendLine("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, ENTERDATE)<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))    ");
       stringBuilder.AppendLine("ELSE DATEADD(MONTH,1,DATEADD(day,ISNULL(CAST(C.STLMIDDLEDATE AS INT),1),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))) END)    ");
       stringBuilder.AppendLine("ELSE GETDATE() END)) else (DATEDIFF([day],ENTERDATE, S.SETTLETIME)) end end FROM ch_fee AS C2 LEFT JOIN info_client C ON (C.SHORTNAME=C2.CUSTOMERNAME)    ");
       stringBuilder.AppendLine("LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C2.CUSTOMERNAME AND S.BSNO=C2.BSNO) WHERE C2.GID=F.GID) AS NODAY,    ");
@@ -1034,7 +1041,7 @@ namespace CalbeRo.MvcShipping.Controllers
       stringBuilder.AppendLine("else (case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],ENTERDATE, S.SETTLETIME) end) end FROM ch_fee AS C1 LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C1.CUSTOMERNAME AND S.BSNO=C1.BSNO) WHERE C1.GID=F.GID) AS ACTUALDAY,    ");
       stringBuilder.AppendLine("(SELECT case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else case when isnull(C2.AMOUNT,0)<>isnull(C2.SETTLEMENT,0) then DATEDIFF([day],ENTERDATE,(CASE C.STLNAME WHEN '月结' THEN     ");
       stringBuilder.AppendLine("DATEADD(month,1,DATEADD(day,ISNULL(CAST(C.STLDATE AS INT),1),DATEADD(day,-Day(ENTERDATE)+1,ENTERDATE)))    ");
-      stringBuilder.AppendLine("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, GETDATE())<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))    ");
+      stringBuilder.AppendLine("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, ENTERDATE)<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))    ");
       stringBuilder.AppendLine("ELSE DATEADD(MONTH,1,DATEADD(day,ISNULL(CAST(C.STLMIDDLEDATE AS INT),1),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))) END)    ");
       stringBuilder.AppendLine("ELSE GETDATE() END)) else (DATEDIFF([day],ENTERDATE, S.SETTLETIME)) end end FROM ch_fee AS C2 LEFT JOIN info_client C ON (C.SHORTNAME=C2.CUSTOMERNAME)    ");
       stringBuilder.AppendLine("LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C2.CUSTOMERNAME AND S.BSNO=C2.BSNO) WHERE C2.GID=F.GID) AS NODAY,    ");
@@ -1133,7 +1140,7 @@ namespace CalbeRo.MvcShipping.Controllers
       if (!string.IsNullOrEmpty(showname))
       {
         if (!string.IsNullOrEmpty(condition))
-          condition = condition + " and " + showname;
+          condition = "(" + condition + ") and " + showname;
         else
           condition = showname;
       }
@@ -1141,6 +1148,8 @@ namespace CalbeRo.MvcShipping.Controllers
       if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || (int) syszlSet.ZL1DAY == 0)
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
       int num1 = (int) syszlSet.ZL1DAY;
+      if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
+        return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
       StringBuilder stringBuilder1 = new StringBuilder();
       stringBuilder1.Append("SELECT ");
       StringBuilder stringBuilder2 = stringBuilder1;
@@ -1385,7 +1394,7 @@ namespace CalbeRo.MvcShipping.Controllers
                   str1 = string.Concat(strArray);
                 }
               }
-              str1 += ")";
+              str1 = str1 == "" ? "1=2" : str1 + ")";
               idataReader.Close();
             }
             finally
