@@ -33,6 +33,15 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         private string GetCompareAmountArrearageInfoList(string companyID, string strOPYear, string strOPMonth, string strParam, string strBSSOURCE, string strSALE, string strBSTYPE, string strCUSTOMERNAME, string strLANE, string strOPLBNAME, string strACCDATEBGN, string strACCDATEEND)
         {
+            strOPYear = strOPYear ?? string.Empty;
+            strOPMonth = strOPMonth ?? string.Empty;
+            strACCDATEBGN = strACCDATEBGN ?? string.Empty;
+            strACCDATEEND = strACCDATEEND ?? string.Empty;
+            strCUSTOMERNAME = strCUSTOMERNAME ?? string.Empty;
+            strSALE = strSALE ?? string.Empty;
+            strBSTYPE = strBSTYPE ?? string.Empty;
+            strOPLBNAME = strOPLBNAME ?? string.Empty;
+            strBSSOURCE = strBSSOURCE ?? string.Empty;
             StringBuilder strSql = new StringBuilder();
             string strZDHWAre = "1=1";
 
@@ -315,7 +324,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     // Values are written as quoted strings after unquoted keys. The total columns
                     // are rounded to two places with midpoint away from zero, for example 12.345
                     // becomes 12.35 and -12.345 becomes -12.35.
-                    strResultInfo = strResultInfo + "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\"" + ",MBLNO:\"" + Convert.ToString(dr["MBLNO"]) + "\"" + ",CUSTOMERNAME:\"" + Convert.ToString(dr["CUSTOMERNAME"]) + "\"" + ",CNTRTOTAL:\"" + Convert.ToString(dr["CNTRTOTAL"]) + "\"" + ",PORTDISCHARGE:\"" + Convert.ToString(dr["PORTDISCHARGE"]) + "\"" + ",OP:\"" + Convert.ToString(dr["OP"]) + "\"" + ",SALE:\"" + Convert.ToString(dr["SALE"]) + "\"" + ",BSSOURCE:\"" + Convert.ToString(dr["BSSOURCE"]) + "\"" + ",BSTYPE:\"" + Convert.ToString(dr["BSTYPE"]) + "\"" + ",LANE:\"" + Convert.ToString(dr["LANE"]) + "\"" + ",RMBAMOUNT:\"" + Convert.ToString(dr["RMBAMOUNT"]) + "\"" + ",SUMRMBAMOUNT:\"" + Convert.ToString(dr["SUMRMBAMOUNT"]) + "\"" + ",USDAMOUNT:\"" + Convert.ToString(dr["USDAMOUNT"]) + "\"" + ",SUMUSDAMOUNT:\"" + Convert.ToString(dr["SUMUSDAMOUNT"]) + "\"" + ",OTAMOUNT:\"" + Convert.ToString(dr["OTAMOUNT"]) + "\"" + ",SUMOTAMOUNT:\"" + Convert.ToString(dr["SUMOTAMOUNT"]) + "\"" + ",TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\"" + ",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\"" + ",INPUTBY:\"" + Convert.ToString(dr["INPUTBY"]) + "\"";
+                    strResultInfo = strResultInfo + "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\"" + ",MBLNO:\"" + ToJsonText(dr["MBLNO"]) + "\"" + ",CUSTOMERNAME:\"" + ToJsonText(dr["CUSTOMERNAME"]) + "\"" + ",CNTRTOTAL:\"" + ToJsonText(dr["CNTRTOTAL"]) + "\"" + ",PORTDISCHARGE:\"" + ToJsonText(dr["PORTDISCHARGE"]) + "\"" + ",OP:\"" + ToJsonText(dr["OP"]) + "\"" + ",SALE:\"" + ToJsonText(dr["SALE"]) + "\"" + ",BSSOURCE:\"" + ToJsonText(dr["BSSOURCE"]) + "\"" + ",BSTYPE:\"" + ToJsonText(dr["BSTYPE"]) + "\"" + ",LANE:\"" + ToJsonText(dr["LANE"]) + "\"" + ",RMBAMOUNT:\"" + Convert.ToString(dr["RMBAMOUNT"]) + "\"" + ",SUMRMBAMOUNT:\"" + Convert.ToString(dr["SUMRMBAMOUNT"]) + "\"" + ",USDAMOUNT:\"" + Convert.ToString(dr["USDAMOUNT"]) + "\"" + ",SUMUSDAMOUNT:\"" + Convert.ToString(dr["SUMUSDAMOUNT"]) + "\"" + ",OTAMOUNT:\"" + Convert.ToString(dr["OTAMOUNT"]) + "\"" + ",SUMOTAMOUNT:\"" + Convert.ToString(dr["SUMOTAMOUNT"]) + "\"" + ",TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\"" + ",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\"" + ",INPUTBY:\"" + ToJsonText(dr["INPUTBY"]) + "\"";
                     strResultInfo = strResultInfo + "},";
                     i = i + 1;
                 }
@@ -347,6 +356,15 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         private string GetCompareAmountTEUInfoList(string companyID, string strOPYear, string strOPMonth, string strParam, string strBSSOURCE, string strSALE, string strBSTYPE, string strCUSTOMERNAME, string strLANE, string strOPLBNAME, string strACCDATEBGN, string strACCDATEEND)
         {
+            strOPYear = strOPYear ?? string.Empty;
+            strOPMonth = strOPMonth ?? string.Empty;
+            strACCDATEBGN = strACCDATEBGN ?? string.Empty;
+            strACCDATEEND = strACCDATEEND ?? string.Empty;
+            strCUSTOMERNAME = strCUSTOMERNAME ?? string.Empty;
+            strSALE = strSALE ?? string.Empty;
+            strBSTYPE = strBSTYPE ?? string.Empty;
+            strOPLBNAME = strOPLBNAME ?? string.Empty;
+            strBSSOURCE = strBSSOURCE ?? string.Empty;
             StringBuilder strSql = new StringBuilder();
             string strZDHWAre = "1=1";
 
@@ -471,7 +489,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     strResultInfo = strResultInfo + "{";
                     // Values are emitted as strings exactly as read, with no rounding, unlike the
                     // receivables report.
-                    strResultInfo = strResultInfo + "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\"" + ",MBLNO:\"" + Convert.ToString(dr["MBLNO"]) + "\"" + ",CUSTOMERNAME:\"" + Convert.ToString(dr["CUSTOMERNAME"]) + "\"" + ",CNTRTOTAL:\"" + Convert.ToString(dr["CNTRTOTAL"]) + "\"" + ",PORTDISCHARGE:\"" + Convert.ToString(dr["PORTDISCHARGE"]) + "\"" + ",OP:\"" + Convert.ToString(dr["OP"]) + "\"" + ",SALE:\"" + Convert.ToString(dr["SALE"]) + "\"" + ",BSSOURCE:\"" + Convert.ToString(dr["BSSOURCE"]) + "\"" + ",BSTYPE:\"" + Convert.ToString(dr["BSTYPE"]) + "\"" + ",LANE:\"" + Convert.ToString(dr["LANE"]) + "\"" + ",TEU:\"" + Convert.ToString(dr["TEU"]) + "\"" + ",INPUTBY:\"" + Convert.ToString(dr["INPUTBY"]) + "\"" + ",TEUAMOUNT:\"" + Convert.ToString(dr["TEUAMOUNT"]) + "\"";
+                    strResultInfo = strResultInfo + "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\"" + ",MBLNO:\"" + ToJsonText(dr["MBLNO"]) + "\"" + ",CUSTOMERNAME:\"" + ToJsonText(dr["CUSTOMERNAME"]) + "\"" + ",CNTRTOTAL:\"" + ToJsonText(dr["CNTRTOTAL"]) + "\"" + ",PORTDISCHARGE:\"" + ToJsonText(dr["PORTDISCHARGE"]) + "\"" + ",OP:\"" + ToJsonText(dr["OP"]) + "\"" + ",SALE:\"" + ToJsonText(dr["SALE"]) + "\"" + ",BSSOURCE:\"" + ToJsonText(dr["BSSOURCE"]) + "\"" + ",BSTYPE:\"" + ToJsonText(dr["BSTYPE"]) + "\"" + ",LANE:\"" + ToJsonText(dr["LANE"]) + "\"" + ",TEU:\"" + Convert.ToString(dr["TEU"]) + "\"" + ",INPUTBY:\"" + ToJsonText(dr["INPUTBY"]) + "\"" + ",TEUAMOUNT:\"" + Convert.ToString(dr["TEUAMOUNT"]) + "\"";
                     strResultInfo = strResultInfo + "},";
                     i = i + 1;
                 }
