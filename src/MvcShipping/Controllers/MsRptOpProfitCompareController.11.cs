@@ -26,6 +26,16 @@ namespace CalbeRo.MvcShipping.Controllers
             
             string strFilter = "1=1";
 
+            strOPYear = strOPYear ?? "";
+            strOPMonth = strOPMonth ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? "";
+            strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? "";
+            strSALE = strSALE ?? "";
+            strBSTYPE = strBSTYPE ?? "";
+            strOPLBNAME = strOPLBNAME ?? "";
+            strBSSOURCE = strBSSOURCE ?? "";
+
             // CONVERT style 111 renders the date as yyyy/mm/dd. Taking 10 characters keeps only
             // the date, so MONTHNAME holds the full day even though its name says month.
             sqlCmd.AppendLine("select SUBSTRING(CONVERT(char(15),A.OPDATE, 111), 1, 10) MONTHNAME,A.MBLNO,  ");
@@ -87,9 +97,13 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             // A non-empty strParam takes precedence over strLANE. Only one lane condition is ever
             // applied, and the same choice is made in every subquery and in the outer query.
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 sqlCmd.AppendLine("and A1.LANE=@PARAM ");
+            }
+            else if (strParam != null && strParam.IndexOf("/") != -1)
+            {
+                sqlCmd.AppendLine("and A1.OPDATE=@PARAM ");
             }
             else if (strLANE != "undefined" && strLANE != null && strLANE != "null" && strLANE != "")
             {
@@ -136,9 +150,13 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sqlCmd.AppendLine("and A2.OPLB=@OPLBNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 sqlCmd.AppendLine("and A2.LANE=@PARAM ");
+            }
+            else if (strParam != null && strParam.IndexOf("/") != -1)
+            {
+                sqlCmd.AppendLine("and A2.OPDATE=@PARAM ");
             }
             else if (strLANE != "undefined" && strLANE != null && strLANE != "null" && strLANE != "")
             {
@@ -185,9 +203,13 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sqlCmd.AppendLine("and A4.OPLB=@OPLBNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 sqlCmd.AppendLine("and A4.LANE=@PARAM ");
+            }
+            else if (strParam != null && strParam.IndexOf("/") != -1)
+            {
+                sqlCmd.AppendLine("and A4.OPDATE=@PARAM ");
             }
             else if (strLANE != "undefined" && strLANE != null && strLANE != "null" && strLANE != "")
             {
@@ -234,9 +256,13 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sqlCmd.AppendLine("and A3.OPLB=@OPLBNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 sqlCmd.AppendLine("and A3.LANE=@PARAM ");
+            }
+            else if (strParam != null && strParam.IndexOf("/") != -1)
+            {
+                sqlCmd.AppendLine("and A3.OPDATE=@PARAM ");
             }
             else if (strLANE != "undefined" && strLANE != null && strLANE != "null" && strLANE != "")
             {
@@ -287,7 +313,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sqlCmd.AppendLine("and A.OPLB=@OPLBNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 sqlCmd.AppendLine("and A.LANE=@PARAM ");
             }
@@ -340,7 +366,7 @@ namespace CalbeRo.MvcShipping.Controllers
             database.AddInParameter(command, "@BSSOURCE", DbType.String, (object)strBSSOURCE ?? DBNull.Value);
 
             // The output uses unquoted keys, so it is a JavaScript object literal rather than
-            // strict JSON. Column values are inserted between quotes as they are read.
+            // strict JSON. Text column values are escaped and inserted between quotes.
             strJSON = "[";
             using (IDataReader reader = database.ExecuteReader(command))
             {
@@ -349,8 +375,8 @@ namespace CalbeRo.MvcShipping.Controllers
                 while (reader.Read())
                 {
                     strJSON = strJSON + "{";
-                    strJSON = strJSON + "MONTHNAME:\"" + Convert.ToString(reader["MONTHNAME"]) + "\",MBLNO:\"" + Convert.ToString(reader["MBLNO"]) + "\",CUSTOMERNAME:\"" + Convert.ToString(reader["CUSTOMERNAME"]) + "\",CNTRTOTAL:\"" + Convert.ToString(reader["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" + Convert.ToString(reader["PORTDISCHARGE"]) + "\",OP:\"" + Convert.ToString(reader["OP"]) + "\",SALE:\"" + Convert.ToString(reader["SALE"]) + "\",BSSOURCE:\"" + Convert.ToString(reader["BSSOURCE"]) + "\",BSTYPE:\"" + Convert.ToString(reader["BSTYPE"]) + "\",LANE:\"" + Convert.ToString(reader["LANE"]) + "\",RMBAMOUNT:\"" + Convert.ToString(reader["RMBAMOUNT"]) + "\",SUMRMBAMOUNT:\""
-                        + Convert.ToString(reader["SUMRMBAMOUNT"]) + "\",USDAMOUNT:\"" + Convert.ToString(reader["USDAMOUNT"]) + "\",SUMUSDAMOUNT:\"" + Convert.ToString(reader["SUMUSDAMOUNT"]) + "\",OTAMOUNT:\"" + Convert.ToString(reader["OTAMOUNT"]) + "\",SUMOTAMOUNT:\"" + Convert.ToString(reader["SUMOTAMOUNT"]) + "\",TTLAMOUNT:\"" + Math.Round(decimal.Parse((Convert.ToString(reader["TTLAMOUNT"]))), 2, MidpointRounding.AwayFromZero) + "\",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse((Convert.ToString(reader["SUMTTLAMOUNT"]))), 2, MidpointRounding.AwayFromZero) + "\",INPUTBY:\"" + Convert.ToString(reader["INPUTBY"]) + "\"";
+                    strJSON = strJSON + "MONTHNAME:\"" + ToJsonText(reader["MONTHNAME"]) + "\",MBLNO:\"" + ToJsonText(reader["MBLNO"]) + "\",CUSTOMERNAME:\"" + ToJsonText(reader["CUSTOMERNAME"]) + "\",CNTRTOTAL:\"" + ToJsonText(reader["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" + ToJsonText(reader["PORTDISCHARGE"]) + "\",OP:\"" + ToJsonText(reader["OP"]) + "\",SALE:\"" + ToJsonText(reader["SALE"]) + "\",BSSOURCE:\"" + ToJsonText(reader["BSSOURCE"]) + "\",BSTYPE:\"" + ToJsonText(reader["BSTYPE"]) + "\",LANE:\"" + ToJsonText(reader["LANE"]) + "\",RMBAMOUNT:\"" + Convert.ToString(reader["RMBAMOUNT"]) + "\",SUMRMBAMOUNT:\""
+                        + Convert.ToString(reader["SUMRMBAMOUNT"]) + "\",USDAMOUNT:\"" + Convert.ToString(reader["USDAMOUNT"]) + "\",SUMUSDAMOUNT:\"" + Convert.ToString(reader["SUMUSDAMOUNT"]) + "\",OTAMOUNT:\"" + Convert.ToString(reader["OTAMOUNT"]) + "\",SUMOTAMOUNT:\"" + Convert.ToString(reader["SUMOTAMOUNT"]) + "\",TTLAMOUNT:\"" + Math.Round(decimal.Parse((Convert.ToString(reader["TTLAMOUNT"]))), 2, MidpointRounding.AwayFromZero) + "\",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse((Convert.ToString(reader["SUMTTLAMOUNT"]))), 2, MidpointRounding.AwayFromZero) + "\",INPUTBY:\"" + ToJsonText(reader["INPUTBY"]) + "\"";
                     strJSON = strJSON + "},";
                     i++;
                 }
