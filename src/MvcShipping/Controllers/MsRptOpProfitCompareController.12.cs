@@ -17,6 +17,15 @@ namespace CalbeRo.MvcShipping.Controllers
                                                               string strLANE, string strOPLBNAME, string strACCDATEBGN, string strACCDATEEND)
         {
             StringBuilder sbSql = new StringBuilder();
+            strOPYear = strOPYear ?? "";
+            strOPMonth = strOPMonth ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? "";
+            strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? "";
+            strSALE = strSALE ?? "";
+            strBSTYPE = strBSTYPE ?? "";
+            strOPLBNAME = strOPLBNAME ?? "";
+            strBSSOURCE = strBSSOURCE ?? "";
             // An always-true predicate appended to the outer WHERE. Because it is non-empty, the
             // IsNullOrEmpty check further down always passes.
             string strAuth = "1=1";
@@ -79,7 +88,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sbSql.AppendLine("and A1.OPLB=@OPLBNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 sbSql.AppendLine("and A1.LANE=@PARAM ");
             }
@@ -135,7 +144,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sbSql.AppendLine("and A2.OPLB=@OPLBNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 sbSql.AppendLine("and A2.LANE=@PARAM ");
             }
@@ -191,7 +200,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sbSql.AppendLine("and A4.OPLB=@OPLBNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 sbSql.AppendLine("and A4.LANE=@PARAM ");
             }
@@ -247,7 +256,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sbSql.AppendLine("and A3.OPLB=@OPLBNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 sbSql.AppendLine("and A3.LANE=@PARAM ");
             }
@@ -305,7 +314,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sbSql.AppendLine("and A.OPLB=@OPLBNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 sbSql.AppendLine("and A.LANE=@PARAM ");
             }
@@ -369,10 +378,9 @@ namespace CalbeRo.MvcShipping.Controllers
                 }
                 dr.Close();
             }
-            // Drops the last character. With one or more rows that is the trailing comma, so
-            // "[{..}," becomes "[{..}]". With no rows it removes the opening bracket instead,
-            // leaving just "]".
-            strJson = strJson.Substring(0, strJson.Length - 1);
+            // Drops the trailing comma. With one or more rows "[{..}," becomes "[{..}]". With no
+            // rows nothing is trimmed, leaving "[]".
+            strJson = strJson.TrimEnd(',');
             strJson += "]";
             return strJson;
         }
@@ -394,6 +402,15 @@ namespace CalbeRo.MvcShipping.Controllers
                                                               string strLANE, string strOPLBNAME, string strACCDATEBGN, string strACCDATEEND)
         {
             StringBuilder sbSql = new StringBuilder();
+            strOPYear = strOPYear ?? "";
+            strOPMonth = strOPMonth ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? "";
+            strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? "";
+            strSALE = strSALE ?? "";
+            strBSTYPE = strBSTYPE ?? "";
+            strOPLBNAME = strOPLBNAME ?? "";
+            strBSSOURCE = strBSSOURCE ?? "";
             string strAuth = "1=1";
             //输出查询脚本
             sbSql.AppendLine("select SUBSTRING(CONVERT(char(15), OPDATE, 111), 1, 10) MONTHNAME,MBLNO,  ");
@@ -446,7 +463,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sbSql.AppendLine("and OPLB=@OPLBNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 sbSql.AppendLine("and LANE=@PARAM ");
             }
@@ -499,7 +516,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sbSql.AppendLine("and OPLB=@OPLBNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 sbSql.AppendLine("and LANE=@PARAM ");
             }
@@ -551,8 +568,8 @@ namespace CalbeRo.MvcShipping.Controllers
                 }
                 dr.Close();
             }
-            // Same trailing-comma trim as the receivables list. An empty result comes back as "]".
-            strJson = strJson.Substring(0, strJson.Length - 1);
+            // Same trailing-comma trim as the receivables list. An empty result comes back as "[]".
+            strJson = strJson.TrimEnd(',');
             strJson += "]";
             return strJson;
         }
