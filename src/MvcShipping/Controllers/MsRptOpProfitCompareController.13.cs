@@ -39,7 +39,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strRangDA;
+                    condition = "(" + condition + ") and " + strRangDA;
                 }
                 else
                 {
@@ -67,14 +67,14 @@ namespace CalbeRo.MvcShipping.Controllers
                 {
                    
                         if (sumfieldtype == "利润")
-                            sb.Append(",SUM(ISNULL(case when " + objname + "='"
-                                +item.MONTHNAME + "' then G.TTLDR-G.TTLCR else 0 end,0)) AS Z" + item.MONTHNAME);
+                            sb.Append(",SUM(ISNULL(case when REPLACE(" + objname + ",' ','')='"
+                                + SqlQuote(item.MONTHNAME) + "' then G.TTLDR-G.TTLCR else 0 end,0)) AS [Z" + item.MONTHNAME.Replace("]", "]]") + "]");
                         if (sumfieldtype == "欠费")
-                            sb.Append(",SUM(ISNULL(case when " + objname + "='"
-                                + item.MONTHNAME + "' then G.TTLDR-G.STLTTLDR else 0 end,0)) AS Z" + item.MONTHNAME);
+                            sb.Append(",SUM(ISNULL(case when REPLACE(" + objname + ",' ','')='"
+                                + SqlQuote(item.MONTHNAME) + "' then G.TTLDR-G.STLTTLDR else 0 end,0)) AS [Z" + item.MONTHNAME.Replace("]", "]]") + "]");
                         if (sumfieldtype == "TEU")
-                            sb.Append(",SUM(ISNULL(case when " + objname + "='"
-                                + item.MONTHNAME + "' then B.TEU else 0 end,0)) AS Z" + item.MONTHNAME);
+                            sb.Append(",SUM(ISNULL(case when REPLACE(" + objname + ",' ','')='"
+                                + SqlQuote(item.MONTHNAME) + "' then B.TEU else 0 end,0)) AS [Z" + item.MONTHNAME.Replace("]", "]]") + "]");
                   
                 }
             }
@@ -314,7 +314,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strRangDA;
+                    condition = "(" + condition + ") and " + strRangDA;
                 }
                 else
                 {
