@@ -30,6 +30,8 @@ namespace CalbeRo.MvcShipping.Controllers
             StringBuilder StrSql = new StringBuilder();
 
             string strSearchForWhere = " 1=1 ";
+            strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
 
             // Style 111 formats OPDATE as yyyy/mm/dd, and the first 10 characters are the day. The
             // year and month filters cut from the same text, so @OPYEAR must be four digits and
@@ -77,7 +79,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             // strParam takes priority over strSALE. When it holds a value, it is used as the
             // salesperson filter and strSALE is ignored.
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 StrSql.AppendLine(" and A1.SALE=@PARAM");
             }
@@ -138,7 +140,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 StrSql.AppendLine(" and A2.CUSTOMERNAME=@CUSTOMERNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 StrSql.AppendLine(" and A2.SALE=@PARAM");
             }
@@ -198,7 +200,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 StrSql.AppendLine(" and A4.CUSTOMERNAME=@CUSTOMERNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 StrSql.AppendLine(" and A4.SALE=@PARAM");
             }
@@ -259,7 +261,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 StrSql.AppendLine(" and A3.CUSTOMERNAME=@CUSTOMERNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 StrSql.AppendLine(" and A3.SALE=@PARAM");
             }
@@ -329,7 +331,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 StrSql.AppendLine(" and A.CUSTOMERNAME=@CUSTOMERNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 StrSql.AppendLine(" and A.SALE=@PARAM");
             }
@@ -401,17 +403,16 @@ namespace CalbeRo.MvcShipping.Controllers
                 while (reader.Read())
                 {
                     strJosn += "{";
-                    // Values are inserted as read from the database, so a quote inside a customer
-                    // name or port ends up inside the quoted value as it is.
-                    strJosn += "MONTHNAME:\"" + Convert.ToString(reader["MONTHNAME"]) + "\"" + ",MBLNO:\"" + Convert.ToString(reader["MBLNO"]) + "\""
-                        + ",CUSTOMERNAME:\"" + Convert.ToString(reader["CUSTOMERNAME"]) + "\""
-                        + ",CNTRTOTAL:\"" + Convert.ToString(reader["CNTRTOTAL"]) + "\""
-                        + ",PORTDISCHARGE:\"" + Convert.ToString(reader["PORTDISCHARGE"]) + "\""
-                        + ",OP:\"" + Convert.ToString(reader["OP"]) + "\""
-                        + ",SALE:\"" + Convert.ToString(reader["SALE"]) + "\""
-                        + ",BSSOURCE:\"" + Convert.ToString(reader["BSSOURCE"]) + "\""
-                        + ",BSTYPE:\"" + Convert.ToString(reader["BSTYPE"]) + "\""
-                        + ",LANE:\"" + Convert.ToString(reader["LANE"]) + "\""
+                    // Text values are escaped for a quoted script string before they are inserted.
+                    strJosn += "MONTHNAME:\"" + ToJsonText(reader["MONTHNAME"]) + "\"" + ",MBLNO:\"" + ToJsonText(reader["MBLNO"]) + "\""
+                        + ",CUSTOMERNAME:\"" + ToJsonText(reader["CUSTOMERNAME"]) + "\""
+                        + ",CNTRTOTAL:\"" + ToJsonText(reader["CNTRTOTAL"]) + "\""
+                        + ",PORTDISCHARGE:\"" + ToJsonText(reader["PORTDISCHARGE"]) + "\""
+                        + ",OP:\"" + ToJsonText(reader["OP"]) + "\""
+                        + ",SALE:\"" + ToJsonText(reader["SALE"]) + "\""
+                        + ",BSSOURCE:\"" + ToJsonText(reader["BSSOURCE"]) + "\""
+                        + ",BSTYPE:\"" + ToJsonText(reader["BSTYPE"]) + "\""
+                        + ",LANE:\"" + ToJsonText(reader["LANE"]) + "\""
                         + ",RMBAMOUNT:\"" + Convert.ToString(reader["RMBAMOUNT"]) + "\""
                         + ",SUMRMBAMOUNT:\"" + Convert.ToString(reader["SUMRMBAMOUNT"]) + "\""
                         + ",USDAMOUNT:\"" + Convert.ToString(reader["USDAMOUNT"]) + "\""
@@ -420,7 +421,7 @@ namespace CalbeRo.MvcShipping.Controllers
                         + ",SUMOTAMOUNT:\"" + Convert.ToString(reader["SUMOTAMOUNT"]) + "\""
                         + ",TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(reader["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\""
                         + ",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(reader["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\""
-                        + ",INPUTBY:\"" + Convert.ToString(reader["INPUTBY"]) + "\"";
+                        + ",INPUTBY:\"" + ToJsonText(reader["INPUTBY"]) + "\"";
 
                     strJosn += "},";
                     i++;
@@ -428,7 +429,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 reader.Close();
             }
             // 删除最后一个","字符before添加"]"字符结束。
-            strJosn = strJosn.Substring(0, strJosn.Length - 1);
+            strJosn = strJosn.TrimEnd(',');
             // The trailing comma of the last row is removed before the closing bracket is added.
             strJosn += "]";
 
