@@ -21,6 +21,9 @@ namespace CalbeRo.MvcShipping.Controllers
 
             System.Text.StringBuilder strSql = new System.Text.StringBuilder();
             string strColumn = "1=1";
+            strParam = strParam ?? "";
+            strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
             // CONVERT style 111 renders OPDATE as yyyy/mm/dd, so characters 1 to 10 give the full
             // day, 1 to 4 the year and 6 to 2 the two-digit month. Every period filter below
             // relies on this layout.
@@ -75,7 +78,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             // A non-empty strParam takes precedence as the salesperson filter, and strSALE is used
             // only when strParam is empty or unset.
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSql.AppendLine("and A1.SALE=@PARAM");
             }                    
@@ -131,7 +134,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSql.AppendLine("and A2.CUSTOMERNAME=@CUSTOMERNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSql.AppendLine("and A2.SALE=@PARAM");
             }                
@@ -189,7 +192,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSql.AppendLine("and A4.CUSTOMERNAME=@CUSTOMERNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSql.AppendLine("and A4.SALE=@PARAM");
             }                    
@@ -245,7 +248,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSql.AppendLine("and A3.CUSTOMERNAME=@CUSTOMERNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSql.AppendLine("and A3.SALE=@PARAM");
             }                    
@@ -304,7 +307,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSql.AppendLine("and A.CUSTOMERNAME=@CUSTOMERNAME");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSql.AppendLine("and A.SALE=@PARAM");
             }                    
@@ -369,15 +372,15 @@ namespace CalbeRo.MvcShipping.Controllers
                     returnValue += "{";
                     returnValue +=
                             "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) +
-                            "\",MBLNO:\"" + Convert.ToString(dr["MBLNO"]) +
-                            "\",CUSTOMERNAME:\"" + Convert.ToString(dr["CUSTOMERNAME"]) +
-                            "\",CNTRTOTAL:\"" + Convert.ToString(dr["CNTRTOTAL"]) +
-                            "\",PORTDISCHARGE:\"" + Convert.ToString(dr["PORTDISCHARGE"]) +
-                            "\",OP:\"" + Convert.ToString(dr["OP"]) +
-                            "\",SALE:\"" + Convert.ToString(dr["SALE"]) +
-                            "\",BSSOURCE:\"" + Convert.ToString(dr["BSSOURCE"]) +
-                            "\",BSTYPE:\"" + Convert.ToString(dr["BSTYPE"]) +
-                            "\",LANE:\"" + Convert.ToString(dr["LANE"]) +
+                            "\",MBLNO:\"" + ToJsonText(dr["MBLNO"]) +
+                            "\",CUSTOMERNAME:\"" + ToJsonText(dr["CUSTOMERNAME"]) +
+                            "\",CNTRTOTAL:\"" + ToJsonText(dr["CNTRTOTAL"]) +
+                            "\",PORTDISCHARGE:\"" + ToJsonText(dr["PORTDISCHARGE"]) +
+                            "\",OP:\"" + ToJsonText(dr["OP"]) +
+                            "\",SALE:\"" + ToJsonText(dr["SALE"]) +
+                            "\",BSSOURCE:\"" + ToJsonText(dr["BSSOURCE"]) +
+                            "\",BSTYPE:\"" + ToJsonText(dr["BSTYPE"]) +
+                            "\",LANE:\"" + ToJsonText(dr["LANE"]) +
                             "\",RMBAMOUNT:\"" + Convert.ToString(dr["RMBAMOUNT"]) +
                             "\",SUMRMBAMOUNT:\"" + Convert.ToString(dr["SUMRMBAMOUNT"]) +
                             "\",USDAMOUNT:\"" + Convert.ToString(dr["USDAMOUNT"]) +
@@ -386,7 +389,7 @@ namespace CalbeRo.MvcShipping.Controllers
                             "\",SUMOTAMOUNT:\"" + Convert.ToString(dr["SUMOTAMOUNT"]) +
                             "\",TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) +
                             "\",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) +
-                            "\",INPUTBY:\"" + Convert.ToString(dr["INPUTBY"]) +
+                            "\",INPUTBY:\"" + ToJsonText(dr["INPUTBY"]) +
                             "\"";
                     returnValue += "},";
                     i++;
@@ -394,7 +397,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 dr.Close();
             }
             // Removes the trailing comma left after the last object before the array is closed.
-            returnValue = returnValue.Substring(0, returnValue.Length - 1);
+            if (returnValue.EndsWith(",")) returnValue = returnValue.Substring(0, returnValue.Length - 1);
             returnValue += "]";
             return returnValue;
         }
@@ -418,6 +421,8 @@ namespace CalbeRo.MvcShipping.Controllers
 
             System.Text.StringBuilder strSql = new System.Text.StringBuilder();
             string strColumn = "1=1";           
+            strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
             strSql.AppendLine("select SUBSTRING(CONVERT(char(15), OPDATE, 111), 1, 10) MONTHNAME,MBLNO,  ");
             strSql.AppendLine("CUSTOMERNAME, ");
             strSql.AppendLine("CNTRTOTAL, ");
@@ -563,17 +568,17 @@ namespace CalbeRo.MvcShipping.Controllers
                     returnValue += "{";
                     returnValue +=
                             "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) +
-                            "\",MBLNO:\"" + Convert.ToString(dr["MBLNO"]) +
-                            "\",CUSTOMERNAME:\"" + Convert.ToString(dr["CUSTOMERNAME"]) +
-                            "\",CNTRTOTAL:\"" + Convert.ToString(dr["CNTRTOTAL"]) +
-                            "\",PORTDISCHARGE:\"" + Convert.ToString(dr["PORTDISCHARGE"]) +
-                            "\",OP:\"" + Convert.ToString(dr["OP"]) +
-                            "\",SALE:\"" + Convert.ToString(dr["SALE"]) +
-                            "\",BSSOURCE:\"" + Convert.ToString(dr["BSSOURCE"]) +
-                            "\",BSTYPE:\"" + Convert.ToString(dr["BSTYPE"]) +
-                            "\",LANE:\"" + Convert.ToString(dr["LANE"]) +
+                            "\",MBLNO:\"" + ToJsonText(dr["MBLNO"]) +
+                            "\",CUSTOMERNAME:\"" + ToJsonText(dr["CUSTOMERNAME"]) +
+                            "\",CNTRTOTAL:\"" + ToJsonText(dr["CNTRTOTAL"]) +
+                            "\",PORTDISCHARGE:\"" + ToJsonText(dr["PORTDISCHARGE"]) +
+                            "\",OP:\"" + ToJsonText(dr["OP"]) +
+                            "\",SALE:\"" + ToJsonText(dr["SALE"]) +
+                            "\",BSSOURCE:\"" + ToJsonText(dr["BSSOURCE"]) +
+                            "\",BSTYPE:\"" + ToJsonText(dr["BSTYPE"]) +
+                            "\",LANE:\"" + ToJsonText(dr["LANE"]) +
                             "\",TEU:\"" + Convert.ToString(dr["TEU"])+
-                            "\",INPUTBY:\"" + Convert.ToString(dr["INPUTBY"])+
+                            "\",INPUTBY:\"" + ToJsonText(dr["INPUTBY"])+
                             "\",TEUAMOUNT:\"" + Convert.ToString(dr["TEUAMOUNT"]) +
                             "\"";
                     returnValue += "},";                    
@@ -583,7 +588,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 
             }
             // Drops the trailing comma after the last object before the closing bracket is added.
-            returnValue = returnValue.Substring(0, returnValue.Length - 1);
+            if (returnValue.EndsWith(",")) returnValue = returnValue.Substring(0, returnValue.Length - 1);
             returnValue += "]";
             return returnValue;
         }
