@@ -31,6 +31,17 @@ namespace CalbeRo.MvcShipping.Controllers
             // result is returned as a JS-style array literal.
             StringBuilder mySelectSql = new StringBuilder();
             string strConditionSql = "1=1";
+            // A missing filter value is treated the same as an empty one.
+            strOPYear = strOPYear ?? string.Empty;
+            strOPMonth = strOPMonth ?? string.Empty;
+            strParam = strParam ?? string.Empty;
+            strBSSOURCE = strBSSOURCE ?? string.Empty;
+            strSALE = strSALE ?? string.Empty;
+            strBSTYPE = strBSTYPE ?? string.Empty;
+            strCUSTOMERNAME = strCUSTOMERNAME ?? string.Empty;
+            strOPLBNAME = strOPLBNAME ?? string.Empty;
+            strACCDATEBGN = strACCDATEBGN ?? string.Empty;
+            strACCDATEEND = strACCDATEEND ?? string.Empty;
             // Style 111 renders OPDATE as yyyy/mm/dd. The first 10 characters are the day, so
             // MONTHNAME holds a full day, not a month.
             mySelectSql.AppendLine("select SUBSTRING(CONVERT(char(15),A.OPDATE, 111), 1, 10) MONTHNAME,A.MBLNO,  ");
@@ -89,7 +100,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             // When strParam is set, it filters on BSTYPE and the BSTYPE argument is ignored. The
             // two are never applied together.
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 mySelectSql.AppendLine("and A1.BSTYPE=@PARAM");
             }
@@ -146,7 +157,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 mySelectSql.AppendLine("and A2.SALE=@SALE");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 mySelectSql.AppendLine("and A2.BSTYPE=@PARAM");
             }
@@ -204,7 +215,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 mySelectSql.AppendLine("and A4.SALE=@SALE");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 mySelectSql.AppendLine("and A4.BSTYPE=@PARAM");
             }
@@ -264,7 +275,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 mySelectSql.AppendLine("and A3.SALE=@SALE");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 mySelectSql.AppendLine("and A3.BSTYPE=@PARAM");
             }
@@ -320,7 +331,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 mySelectSql.AppendLine("and A.SALE=@SALE");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 mySelectSql.AppendLine("and A.BSTYPE=@PARAM");
             }
@@ -389,15 +400,15 @@ namespace CalbeRo.MvcShipping.Controllers
                     // stripped after the loop.
                     strResult = strResult + "{";
                     strResult = strResult + "MONTHNAME:\"" + Convert.ToString(reader["MONTHNAME"]) + "\"," +
-                              "MBLNO:\"" + Convert.ToString(reader["MBLNO"]) + "\"," +
-                              "CUSTOMERNAME:\"" + Convert.ToString(reader["CUSTOMERNAME"]) + "\"," +
-                              "CNTRTOTAL:\"" + Convert.ToString(reader["CNTRTOTAL"]) + "\"," +
-                              "PORTDISCHARGE:\"" + Convert.ToString(reader["PORTDISCHARGE"]) + "\"," +
-                              "OP:\"" + Convert.ToString(reader["OP"]) + "\"," +
-                              "SALE:\"" + Convert.ToString(reader["SALE"]) + "\"," +
-                              "BSSOURCE:\"" + Convert.ToString(reader["BSSOURCE"]) + "\"," +
-                              "BSTYPE:\"" + Convert.ToString(reader["BSTYPE"]) + "\"," +
-                              "LANE:\"" + Convert.ToString(reader["LANE"]) + "\"," +
+                              "MBLNO:\"" + ToJsonText(reader["MBLNO"]) + "\"," +
+                              "CUSTOMERNAME:\"" + ToJsonText(reader["CUSTOMERNAME"]) + "\"," +
+                              "CNTRTOTAL:\"" + ToJsonText(reader["CNTRTOTAL"]) + "\"," +
+                              "PORTDISCHARGE:\"" + ToJsonText(reader["PORTDISCHARGE"]) + "\"," +
+                              "OP:\"" + ToJsonText(reader["OP"]) + "\"," +
+                              "SALE:\"" + ToJsonText(reader["SALE"]) + "\"," +
+                              "BSSOURCE:\"" + ToJsonText(reader["BSSOURCE"]) + "\"," +
+                              "BSTYPE:\"" + ToJsonText(reader["BSTYPE"]) + "\"," +
+                              "LANE:\"" + ToJsonText(reader["LANE"]) + "\"," +
                               "RMBAMOUNT:\"" + Convert.ToString(reader["RMBAMOUNT"]) + "\"," +
                               "SUMRMBAMOUNT:\"" + Convert.ToString(reader["SUMRMBAMOUNT"]) + "\"," +
                               "USDAMOUNT:\"" + Convert.ToString(reader["USDAMOUNT"]) + "\"," +
@@ -406,7 +417,7 @@ namespace CalbeRo.MvcShipping.Controllers
                               "SUMOTAMOUNT:\"" + Convert.ToString(reader["SUMOTAMOUNT"]) + "\"," +
                               "TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(reader["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\"," +
                               "SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(reader["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\"," +
-                              "INPUTBY:\"" + Convert.ToString(reader["INPUTBY"]) + "\"";
+                              "INPUTBY:\"" + ToJsonText(reader["INPUTBY"]) + "\"";
                     strResult = strResult + "},";
                     i = i + 1;
                 }
