@@ -39,6 +39,8 @@ namespace CalbeRo.MvcShipping.Controllers
 
             System.Text.StringBuilder _strQry2 = new System.Text.StringBuilder();
             String _strSql2 = "1=1";
+            strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
 
             _strQry2.AppendLine("select SUBSTRING(CONVERT(char(15),A.OPDATE, 111), 1, 10) MONTHNAME,A.MBLNO,  ");
             _strQry2.AppendLine("A.CUSTOMERNAME, ");
@@ -88,7 +90,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 _strQry2.AppendLine("and A1.SALE=@SALE");
             }
             //營運類型
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 // A non-empty PARAM takes priority over the BSTYPE argument, and both are matched
                 // against the same column.
@@ -158,7 +160,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 _strQry2.AppendLine("and A2.SALE=@SALE");
             }
             //營運類型
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 _strQry2.AppendLine("and A2.BSTYPE=@PARAM");
             }
@@ -223,7 +225,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 _strQry2.AppendLine("and A4.SALE=@SALE");
             }
             //營運類型
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 _strQry2.AppendLine("and A4.BSTYPE=@PARAM");
             }
@@ -287,7 +289,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 _strQry2.AppendLine("and A3.SALE=@SALE");
             }
             //營運類型
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 _strQry2.AppendLine("and A3.BSTYPE=@PARAM");
             }
@@ -356,7 +358,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 _strQry2.AppendLine("and A.SALE=@SALE");
             }
             //營運類型
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 _strQry2.AppendLine("and A.BSTYPE=@PARAM");
             }
@@ -417,15 +419,15 @@ namespace CalbeRo.MvcShipping.Controllers
                 {
                     strVarData += "{";
                     strVarData += "MONTHNAME:\"" + Convert.ToString(_drSend["MONTHNAME"]) + "\"";
-                    strVarData += ",MBLNO:\"" + Convert.ToString(_drSend["MBLNO"]) + "\"";
-                    strVarData += ",CUSTOMERNAME:\"" + Convert.ToString(_drSend["CUSTOMERNAME"]) + "\"";
-                    strVarData += ",CNTRTOTAL:\"" + Convert.ToString(_drSend["CNTRTOTAL"]) + "\"";
-                    strVarData += ",PORTDISCHARGE:\"" + Convert.ToString(_drSend["PORTDISCHARGE"]) + "\"";
-                    strVarData += ",OP:\"" + Convert.ToString(_drSend["OP"]) + "\"";
-                    strVarData += ",SALE:\"" + Convert.ToString(_drSend["SALE"]) + "\"";
-                    strVarData += ",BSSOURCE:\"" + Convert.ToString(_drSend["BSSOURCE"]) + "\"";
-                    strVarData += ",BSTYPE:\"" + Convert.ToString(_drSend["BSTYPE"]) + "\"";
-                    strVarData += ",LANE:\"" + Convert.ToString(_drSend["LANE"]) + "\"";
+                    strVarData += ",MBLNO:\"" + ToJsonText(_drSend["MBLNO"]) + "\"";
+                    strVarData += ",CUSTOMERNAME:\"" + ToJsonText(_drSend["CUSTOMERNAME"]) + "\"";
+                    strVarData += ",CNTRTOTAL:\"" + ToJsonText(_drSend["CNTRTOTAL"]) + "\"";
+                    strVarData += ",PORTDISCHARGE:\"" + ToJsonText(_drSend["PORTDISCHARGE"]) + "\"";
+                    strVarData += ",OP:\"" + ToJsonText(_drSend["OP"]) + "\"";
+                    strVarData += ",SALE:\"" + ToJsonText(_drSend["SALE"]) + "\"";
+                    strVarData += ",BSSOURCE:\"" + ToJsonText(_drSend["BSSOURCE"]) + "\"";
+                    strVarData += ",BSTYPE:\"" + ToJsonText(_drSend["BSTYPE"]) + "\"";
+                    strVarData += ",LANE:\"" + ToJsonText(_drSend["LANE"]) + "\"";
                     strVarData += ",RMBAMOUNT:\"" + Convert.ToString(_drSend["RMBAMOUNT"]) + "\"";
                     strVarData += ",SUMRMBAMOUNT:\"" + Convert.ToString(_drSend["SUMRMBAMOUNT"]) + "\"";
                     strVarData += ",USDAMOUNT:\"" + Convert.ToString(_drSend["USDAMOUNT"]) + "\"";
@@ -440,7 +442,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     // Every listed row also meets all of the overall subquery's conditions, so
                     // this sum includes at least that row and is never NULL.
                     strVarData += ",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(_drSend["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\"";
-                    strVarData += ",INPUTBY:\"" + Convert.ToString(_drSend["INPUTBY"]) + "\"";
+                    strVarData += ",INPUTBY:\"" + ToJsonText(_drSend["INPUTBY"]) + "\"";
                     strVarData += "}" + ",";
                     i++;
                 }
@@ -488,6 +490,8 @@ namespace CalbeRo.MvcShipping.Controllers
             // positive-value condition, so the total and the list cover the same bills.
             System.Text.StringBuilder _strQry2 = new System.Text.StringBuilder();
             String _strSql2 = "1=1";
+            strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
 
             _strQry2.AppendLine("select SUBSTRING(CONVERT(char(15), OPDATE, 111), 1, 10) MONTHNAME,MBLNO,  ");
             _strQry2.AppendLine("CUSTOMERNAME, ");
@@ -535,7 +539,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 _strQry2.AppendLine("and SALE=@SALE");
             }
             //營運類型
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 // A non-empty PARAM replaces the BSTYPE argument here too, so a caller that sends
                 // both gets filtered only by PARAM.
@@ -543,7 +547,11 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             else
             {
-                if (strBSTYPE != "" && strBSTYPE != "undefined" && strBSTYPE != "null")
+                if (strParam != null && strParam.IndexOf("/") != -1)
+                {
+                    _strQry2.AppendLine("and OPDATE=@PARAM ");
+                }
+                else if (strBSTYPE != "" && strBSTYPE != "undefined" && strBSTYPE != "null")
                 {
                     _strQry2.AppendLine("and BSTYPE=@BSTYPE");
                 }
@@ -596,7 +604,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 _strQry2.AppendLine("and SALE=@SALE");
             }
             //營運類型
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 _strQry2.AppendLine("and BSTYPE=@PARAM");
             }
@@ -654,17 +662,17 @@ namespace CalbeRo.MvcShipping.Controllers
                 {
                     strVarData += "{";
                     strVarData += "MONTHNAME:\"" + Convert.ToString(_drSend["MONTHNAME"]) + "\"";
-                    strVarData += ",MBLNO:\"" + Convert.ToString(_drSend["MBLNO"]) + "\"";
-                    strVarData += ",CUSTOMERNAME:\"" + Convert.ToString(_drSend["CUSTOMERNAME"]) + "\"";
-                    strVarData += ",CNTRTOTAL:\"" + Convert.ToString(_drSend["CNTRTOTAL"]) + "\"";
-                    strVarData += ",PORTDISCHARGE:\"" + Convert.ToString(_drSend["PORTDISCHARGE"]) + "\"";
-                    strVarData += ",OP:\"" + Convert.ToString(_drSend["OP"]) + "\"";
-                    strVarData += ",SALE:\"" + Convert.ToString(_drSend["SALE"]) + "\"";
-                    strVarData += ",BSSOURCE:\"" + Convert.ToString(_drSend["BSSOURCE"]) + "\"";
-                    strVarData += ",BSTYPE:\"" + Convert.ToString(_drSend["BSTYPE"]) + "\"";
-                    strVarData += ",LANE:\"" + Convert.ToString(_drSend["LANE"]) + "\"";
-                    strVarData += ",TEU:\"" + Convert.ToString(_drSend["TEU"]) + "\"";
-                    strVarData += ",INPUTBY:\"" + Convert.ToString(_drSend["INPUTBY"]) + "\"";
+                    strVarData += ",MBLNO:\"" + ToJsonText(_drSend["MBLNO"]) + "\"";
+                    strVarData += ",CUSTOMERNAME:\"" + ToJsonText(_drSend["CUSTOMERNAME"]) + "\"";
+                    strVarData += ",CNTRTOTAL:\"" + ToJsonText(_drSend["CNTRTOTAL"]) + "\"";
+                    strVarData += ",PORTDISCHARGE:\"" + ToJsonText(_drSend["PORTDISCHARGE"]) + "\"";
+                    strVarData += ",OP:\"" + ToJsonText(_drSend["OP"]) + "\"";
+                    strVarData += ",SALE:\"" + ToJsonText(_drSend["SALE"]) + "\"";
+                    strVarData += ",BSSOURCE:\"" + ToJsonText(_drSend["BSSOURCE"]) + "\"";
+                    strVarData += ",BSTYPE:\"" + ToJsonText(_drSend["BSTYPE"]) + "\"";
+                    strVarData += ",LANE:\"" + ToJsonText(_drSend["LANE"]) + "\"";
+                    strVarData += ",TEU:\"" + ToJsonText(_drSend["TEU"]) + "\"";
+                    strVarData += ",INPUTBY:\"" + ToJsonText(_drSend["INPUTBY"]) + "\"";
                     // TEUAMOUNT is passed through as text without rounding, unlike the rounded
                     // totals in the amount report.
                     strVarData += ",TEUAMOUNT:\"" + Convert.ToString(_drSend["TEUAMOUNT"]) + "\"";
