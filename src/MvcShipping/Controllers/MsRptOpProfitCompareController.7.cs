@@ -31,6 +31,8 @@ namespace CalbeRo.MvcShipping.Controllers
         {
             StringBuilder strSqlBd = new StringBuilder();
             string strFilter = "1=1";
+            strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
 
             // MONTHNAME holds the full yyyy/mm/dd day taken from OPDATE, not just the month.
             strSqlBd.AppendLine("select SUBSTRING(CONVERT(char(15),A.OPDATE, 111), 1, 10) MONTHNAME,A.MBLNO,  ");
@@ -76,9 +78,9 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSqlBd.AppendLine("and A1.OPDATE<=@ACCDATEEND");
             }
-            // A non-empty strParam is treated as a customer name and takes precedence over
-            // strCUSTOMERNAME; only one of the two customer conditions is appended.
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            // A non-empty strParam without a "/" is treated as a customer name and takes precedence
+            // over strCUSTOMERNAME; only one of the two customer conditions is appended.
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSqlBd.AppendLine("and A1.CUSTOMERNAME=@PARAM");
             }
@@ -133,7 +135,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSqlBd.AppendLine("and A2.OPDATE<=@ACCDATEEND");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSqlBd.AppendLine("and A2.CUSTOMERNAME=@PARAM");
             }
@@ -188,7 +190,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSqlBd.AppendLine("and A4.OPDATE<=@ACCDATEEND");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSqlBd.AppendLine("and A4.CUSTOMERNAME=@PARAM");
             }
@@ -243,7 +245,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSqlBd.AppendLine("and A3.OPDATE<=@ACCDATEEND");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSqlBd.AppendLine("and A3.CUSTOMERNAME=@PARAM");
             }
@@ -302,7 +304,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSqlBd.AppendLine("and A.OPDATE<=@ACCDATEEND");
             }
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSqlBd.AppendLine("and A.CUSTOMERNAME=@PARAM");
             }
@@ -366,8 +368,8 @@ namespace CalbeRo.MvcShipping.Controllers
             string returnValue = string.Empty;
             returnValue = "[";
             // Each row is written as an object literal with unquoted keys and all values quoted as
-            // strings. Text fields are concatenated as they come from the database, so a quote
-            // inside a customer name changes the output text.
+            // strings. Text fields are escaped for use inside a quoted string before they are
+            // concatenated.
             using (IDataReader dr = db.ExecuteReader(cmd))
             {
                 int cur = 1;
@@ -377,16 +379,16 @@ namespace CalbeRo.MvcShipping.Controllers
                     // loop.
                     returnValue += "{";
 
-                    returnValue += "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\"," +
-                                    "MBLNO:\"" + Convert.ToString(dr["MBLNO"]) + "\"," +
-                                    "CUSTOMERNAME:\"" + Convert.ToString(dr["CUSTOMERNAME"]) + "\"," +
-                                    "CNTRTOTAL:\"" + Convert.ToString(dr["CNTRTOTAL"]) + "\"," +
-                                    "PORTDISCHARGE:\"" + Convert.ToString(dr["PORTDISCHARGE"]) + "\"," +
-                                    "OP:\"" + Convert.ToString(dr["OP"]) + "\"," +
-                                    "SALE:\"" + Convert.ToString(dr["SALE"]) + "\"," +
-                                    "BSSOURCE:\"" + Convert.ToString(dr["BSSOURCE"]) + "\"," +
-                                    "BSTYPE:\"" + Convert.ToString(dr["BSTYPE"]) + "\"," +
-                                    "LANE:\"" + Convert.ToString(dr["LANE"]) + "\"," +
+                    returnValue += "MONTHNAME:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["MONTHNAME"])) + "\"," +
+                                    "MBLNO:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["MBLNO"])) + "\"," +
+                                    "CUSTOMERNAME:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["CUSTOMERNAME"])) + "\"," +
+                                    "CNTRTOTAL:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["CNTRTOTAL"])) + "\"," +
+                                    "PORTDISCHARGE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["PORTDISCHARGE"])) + "\"," +
+                                    "OP:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["OP"])) + "\"," +
+                                    "SALE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["SALE"])) + "\"," +
+                                    "BSSOURCE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["BSSOURCE"])) + "\"," +
+                                    "BSTYPE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["BSTYPE"])) + "\"," +
+                                    "LANE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["LANE"])) + "\"," +
 
                                     //人民币、美元
                                     "RMBAMOUNT:\"" + Convert.ToString(dr["RMBAMOUNT"]) + "\"," +
@@ -403,14 +405,15 @@ namespace CalbeRo.MvcShipping.Controllers
                                         2, MidpointRounding.AwayFromZero) + "\"," +
                                     "SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["SUMTTLAMOUNT"])), 
                                         2, MidpointRounding.AwayFromZero) + "\"," +
-                                    "INPUTBY:\"" + Convert.ToString(dr["INPUTBY"]) + "\"";
+                                    "INPUTBY:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["INPUTBY"])) + "\"";
                     returnValue += "},";
                     cur = cur + 1;
                 }
                 dr.Close();
             }
             //解决ie下 json格式不能最后一位不能多',' 的bug
-            returnValue = returnValue.Substring(0, returnValue.Length - 1);
+            if (returnValue.EndsWith(","))
+                returnValue = returnValue.Substring(0, returnValue.Length - 1);
             returnValue += "]";
             return returnValue;
         }
