@@ -26,6 +26,8 @@ namespace CalbeRo.MvcShipping.Controllers
             // each amount sits next to its sum over the same filtered set.
             System.Text.StringBuilder strSQL = new System.Text.StringBuilder();
             string strWhere = "1=1";
+            strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
 
             // Style 111 renders OPDATE as "yyyy/mm/dd", so characters 1 to 10 are the whole date.
             // The year and month filters below take characters 1 to 4 and 6 to 7 of the same text
@@ -74,7 +76,7 @@ namespace CalbeRo.MvcShipping.Controllers
             // A non-empty strParam is matched against CUSTOMERNAME and takes the place of
             // strCUSTOMERNAME. The customer-name filter applies only when strParam is empty or one
             // of the placeholder texts.
-            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != ""))
+            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$")))
             {
                 strSQL.AppendLine("and A1.CUSTOMERNAME=@PARAM");
             }
@@ -133,7 +135,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSQL.AppendLine("and A2.OPDATE<=@ACCDATEEND");
             }
-            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != ""))
+            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$")))
             {
                 strSQL.AppendLine("and A2.CUSTOMERNAME=@PARAM");
             }
@@ -192,7 +194,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSQL.AppendLine("and A4.OPDATE<=@ACCDATEEND");
             }
-            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != ""))
+            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$")))
             {
                 strSQL.AppendLine("and A4.CUSTOMERNAME=@PARAM");
             }
@@ -250,7 +252,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSQL.AppendLine("and A3.OPDATE<=@ACCDATEEND");
             }
-            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != ""))
+            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$")))
             {
                 strSQL.AppendLine("and A3.CUSTOMERNAME=@PARAM");
             }
@@ -313,7 +315,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSQL.AppendLine("and A.OPDATE<=@ACCDATEEND");
             }
-            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != ""))
+            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$")))
             {
                 strSQL.AppendLine("and A.CUSTOMERNAME=@PARAM");
             }
@@ -394,7 +396,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     // as decimal and rounded to 2 places with halves going away from zero, so
                     // 12.345 becomes 12.35. The other amounts are written as the reader returns
                     // them.
-                    json += "MONTHNAME:\"" + Convert.ToString(reader["MONTHNAME"]) + "\",MBLNO:\"" + Convert.ToString(reader["MBLNO"]) + "\",CUSTOMERNAME:\"" + Convert.ToString(reader["CUSTOMERNAME"]) + "\",CNTRTOTAL:\"" + Convert.ToString(reader["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" + Convert.ToString(reader["PORTDISCHARGE"]) + "\",OP:\"" + Convert.ToString(reader["OP"]) + "\",SALE:\"" + Convert.ToString(reader["SALE"]) + "\",BSSOURCE:\"" + Convert.ToString(reader["BSSOURCE"]) + "\",BSTYPE:\"" + Convert.ToString(reader["BSTYPE"]) + "\",LANE:\"" + Convert.ToString(reader["LANE"]) + "\",RMBAMOUNT:\"" + Convert.ToString(reader["RMBAMOUNT"]) + "\",SUMRMBAMOUNT:\"" + Convert.ToString(reader["SUMRMBAMOUNT"]) + "\",USDAMOUNT:\"" + Convert.ToString(reader["USDAMOUNT"]) + "\",SUMUSDAMOUNT:\"" + Convert.ToString(reader["SUMUSDAMOUNT"]) + "\",OTAMOUNT:\"" + Convert.ToString(reader["OTAMOUNT"]) + "\",SUMOTAMOUNT:\"" + Convert.ToString(reader["SUMOTAMOUNT"]) + "\",TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(reader["TTLAMOUNT"])),2,MidpointRounding.AwayFromZero) + "\",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(reader["SUMTTLAMOUNT"])),2,MidpointRounding.AwayFromZero) + "\",INPUTBY:\"" + Convert.ToString(reader["INPUTBY"]) + "\"";
+                    json += "MONTHNAME:\"" + Convert.ToString(reader["MONTHNAME"]) + "\",MBLNO:\"" + ToJsonText(reader["MBLNO"]) + "\",CUSTOMERNAME:\"" + ToJsonText(reader["CUSTOMERNAME"]) + "\",CNTRTOTAL:\"" + ToJsonText(reader["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" + ToJsonText(reader["PORTDISCHARGE"]) + "\",OP:\"" + ToJsonText(reader["OP"]) + "\",SALE:\"" + ToJsonText(reader["SALE"]) + "\",BSSOURCE:\"" + ToJsonText(reader["BSSOURCE"]) + "\",BSTYPE:\"" + ToJsonText(reader["BSTYPE"]) + "\",LANE:\"" + ToJsonText(reader["LANE"]) + "\",RMBAMOUNT:\"" + Convert.ToString(reader["RMBAMOUNT"]) + "\",SUMRMBAMOUNT:\"" + Convert.ToString(reader["SUMRMBAMOUNT"]) + "\",USDAMOUNT:\"" + Convert.ToString(reader["USDAMOUNT"]) + "\",SUMUSDAMOUNT:\"" + Convert.ToString(reader["SUMUSDAMOUNT"]) + "\",OTAMOUNT:\"" + Convert.ToString(reader["OTAMOUNT"]) + "\",SUMOTAMOUNT:\"" + Convert.ToString(reader["SUMOTAMOUNT"]) + "\",TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(reader["TTLAMOUNT"])),2,MidpointRounding.AwayFromZero) + "\",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(reader["SUMTTLAMOUNT"])),2,MidpointRounding.AwayFromZero) + "\",INPUTBY:\"" + ToJsonText(reader["INPUTBY"]) + "\"";
 
                     json += "},";
                     i++;
@@ -402,7 +404,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 reader.Close();
             }
             // This removes the comma left after the last object before the array is closed.
-            json = json.Substring(0, json.Length - 1);
+            if (json.EndsWith(",")) json = json.Substring(0, json.Length - 1);
             json += "]";
             return json;
 
@@ -427,6 +429,8 @@ namespace CalbeRo.MvcShipping.Controllers
         {
             System.Text.StringBuilder strSQL = new System.Text.StringBuilder();
             string strWhere = "1=1";
+            strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
 
             strSQL.AppendLine("select SUBSTRING(CONVERT(char(15), OPDATE, 111), 1, 10) MONTHNAME,MBLNO,  ");
             strSQL.AppendLine("CUSTOMERNAME, ");
@@ -467,11 +471,15 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSQL.AppendLine("and OPDATE<=@ACCDATEEND");
             }
-            // A non-empty strParam filters by customer name in place of strCUSTOMERNAME. This
-            // subquery has no branch that matches strParam against OPDATE.
-            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != ""))
+            // A non-empty strParam filters by customer name in place of strCUSTOMERNAME, or by
+            // OPDATE when it is a date, as in the outer query.
+            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$")))
             {
                 strSQL.AppendLine("and CUSTOMERNAME=@PARAM");
+            }
+            else if (strParam != null && strParam.IndexOf("/") != -1)
+            {
+                strSQL.AppendLine("and OPDATE=@PARAM ");
             }
             else
             {
@@ -521,7 +529,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 strSQL.AppendLine("and OPDATE<=@ACCDATEEND");
             }
             // When strParam is empty or a placeholder, strCUSTOMERNAME is the customer filter.
-            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != ""))
+            if ((strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$")))
             {
                 strSQL.AppendLine("and CUSTOMERNAME=@PARAM");
             }
@@ -590,14 +598,14 @@ namespace CalbeRo.MvcShipping.Controllers
 
                     // Every field is emitted as a quoted string, TEU and TEUAMOUNT included, so
                     // any arithmetic on them has to parse the values first.
-                    json += "MONTHNAME:\"" + Convert.ToString(reader["MONTHNAME"]) + "\",MBLNO:\"" + Convert.ToString(reader["MBLNO"]) + "\",CUSTOMERNAME:\"" + Convert.ToString(reader["CUSTOMERNAME"]) + "\",CNTRTOTAL:\"" + Convert.ToString(reader["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" + Convert.ToString(reader["PORTDISCHARGE"]) + "\",OP:\"" + Convert.ToString(reader["OP"]) + "\",SALE:\"" + Convert.ToString(reader["SALE"]) + "\",BSSOURCE:\"" + Convert.ToString(reader["BSSOURCE"]) + "\",BSTYPE:\"" + Convert.ToString(reader["BSTYPE"]) + "\",LANE:\"" + Convert.ToString(reader["LANE"]) + "\",TEU:\"" + Convert.ToString(reader["TEU"]) + "\",INPUTBY:\"" + Convert.ToString(reader["INPUTBY"]) + "\",TEUAMOUNT:\"" + Convert.ToString(reader["TEUAMOUNT"]) + "\"";
+                    json += "MONTHNAME:\"" + Convert.ToString(reader["MONTHNAME"]) + "\",MBLNO:\"" + ToJsonText(reader["MBLNO"]) + "\",CUSTOMERNAME:\"" + ToJsonText(reader["CUSTOMERNAME"]) + "\",CNTRTOTAL:\"" + ToJsonText(reader["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" + ToJsonText(reader["PORTDISCHARGE"]) + "\",OP:\"" + ToJsonText(reader["OP"]) + "\",SALE:\"" + ToJsonText(reader["SALE"]) + "\",BSSOURCE:\"" + ToJsonText(reader["BSSOURCE"]) + "\",BSTYPE:\"" + ToJsonText(reader["BSTYPE"]) + "\",LANE:\"" + ToJsonText(reader["LANE"]) + "\",TEU:\"" + Convert.ToString(reader["TEU"]) + "\",INPUTBY:\"" + ToJsonText(reader["INPUTBY"]) + "\",TEUAMOUNT:\"" + Convert.ToString(reader["TEUAMOUNT"]) + "\"";
                     json += "},";
                     i++;
                 }
                 reader.Close();
             }
             // This drops the comma after the last object before closing the array.
-            json = json.Substring(0, json.Length - 1);
+            if (json.EndsWith(",")) json = json.Substring(0, json.Length - 1);
             json += "]";
             return json;
 
