@@ -32,6 +32,8 @@ namespace CalbeRo.MvcShipping.Controllers
         {
             StringBuilder strSql = new StringBuilder();
             string strWhere = "1=1";
+            strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
             strSql.AppendLine("select SUBSTRING(CONVERT(char(15),A.OPDATE, 111), 1, 10) MONTHNAME,A.MBLNO,  ");
             strSql.AppendLine("A.CUSTOMERNAME, ");
             strSql.AppendLine("A.CNTRTOTAL, ");
@@ -323,18 +325,18 @@ namespace CalbeRo.MvcShipping.Controllers
                 {
                     recordInfo += "{";
                     // Every field is written as a quoted string, including numbers, and keys are
-                    // written without quotes. Values are inserted exactly as the reader returns
-                    // them.
+                    // written without quotes. Backslashes and double quotes in text values are
+                    // escaped.
                     recordInfo += "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\",";
-                    recordInfo += "MBLNO:\"" + Convert.ToString(dr["MBLNO"]) + "\",";
-                    recordInfo += "CUSTOMERNAME:\"" + Convert.ToString(dr["CUSTOMERNAME"]) + "\",";
-                    recordInfo += "CNTRTOTAL:\"" + Convert.ToString(dr["CNTRTOTAL"]) + "\",";
-                    recordInfo += "PORTDISCHARGE:\"" + Convert.ToString(dr["PORTDISCHARGE"]) + "\",";
-                    recordInfo += "OP:\"" + Convert.ToString(dr["OP"]) + "\",";
-                    recordInfo += "SALE:\"" + Convert.ToString(dr["SALE"]) + "\",";
-                    recordInfo += "BSSOURCE:\"" + Convert.ToString(dr["BSSOURCE"]) + "\",";
-                    recordInfo += "BSTYPE:\"" + Convert.ToString(dr["BSTYPE"]) + "\",";
-                    recordInfo += "LANE:\"" + Convert.ToString(dr["LANE"]) + "\",";
+                    recordInfo += "MBLNO:\"" + ToJsonText(dr["MBLNO"]) + "\",";
+                    recordInfo += "CUSTOMERNAME:\"" + ToJsonText(dr["CUSTOMERNAME"]) + "\",";
+                    recordInfo += "CNTRTOTAL:\"" + ToJsonText(dr["CNTRTOTAL"]) + "\",";
+                    recordInfo += "PORTDISCHARGE:\"" + ToJsonText(dr["PORTDISCHARGE"]) + "\",";
+                    recordInfo += "OP:\"" + ToJsonText(dr["OP"]) + "\",";
+                    recordInfo += "SALE:\"" + ToJsonText(dr["SALE"]) + "\",";
+                    recordInfo += "BSSOURCE:\"" + ToJsonText(dr["BSSOURCE"]) + "\",";
+                    recordInfo += "BSTYPE:\"" + ToJsonText(dr["BSTYPE"]) + "\",";
+                    recordInfo += "LANE:\"" + ToJsonText(dr["LANE"]) + "\",";
                     recordInfo += "RMBAMOUNT:\"" + Convert.ToString(dr["RMBAMOUNT"]) + "\",";
                     recordInfo += "SUMRMBAMOUNT:\"" + Convert.ToString(dr["SUMRMBAMOUNT"]) + "\",";
                     recordInfo += "USDAMOUNT:\"" + Convert.ToString(dr["USDAMOUNT"]) + "\",";
@@ -346,7 +348,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     // becomes -12.35. The other amounts keep the database's own scale.
                     recordInfo += "TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\",";
                     recordInfo += "SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\",";
-                    recordInfo += "INPUTBY:\"" + Convert.ToString(dr["INPUTBY"]) + "\"";
+                    recordInfo += "INPUTBY:\"" + ToJsonText(dr["INPUTBY"]) + "\"";
                     recordInfo += "},";
                     ++i;
                 }
