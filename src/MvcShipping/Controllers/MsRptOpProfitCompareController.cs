@@ -149,6 +149,8 @@ namespace CalbeRo.MvcShipping.Controllers
             StringBuilder strSql = new StringBuilder();
 
             string dataRangeSqlWhere = "1=1";
+            strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
+            strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
 
             #region Sql
 
@@ -201,7 +203,7 @@ namespace CalbeRo.MvcShipping.Controllers
 			{
 			    strSql.AppendLine("and A1.LANE=@LANE ");
 			}
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSql.AppendLine("and A1.BSSOURCE=@PARAM");
             }
@@ -255,7 +257,7 @@ namespace CalbeRo.MvcShipping.Controllers
 			{
 			    strSql.AppendLine("and A2.LANE=@LANE ");
 			}
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSql.AppendLine("and A2.BSSOURCE=@PARAM");
             }
@@ -311,7 +313,7 @@ namespace CalbeRo.MvcShipping.Controllers
 			{
 			    strSql.AppendLine("and A4.LANE=@LANE ");
 			}
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSql.AppendLine("and A4.BSSOURCE=@PARAM");
             }
@@ -367,7 +369,7 @@ namespace CalbeRo.MvcShipping.Controllers
 			{
 			    strSql.AppendLine("and A3.LANE=@LANE ");
 			}
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSql.AppendLine("and A3.BSSOURCE=@PARAM");
             }
@@ -421,7 +423,7 @@ namespace CalbeRo.MvcShipping.Controllers
 			{
 			    strSql.AppendLine("and A.LANE=@LANE ");
 			}
-            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+            if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
             {
                 strSql.AppendLine("and A.BSSOURCE=@PARAM");
             }
@@ -470,39 +472,39 @@ Convert.ToString(sdr["MONTHNAME"]) +
 "\"" +
 ",MBLNO:" +
 "\"" +
-Convert.ToString(sdr["MBLNO"]) +
+ToJsonText(sdr["MBLNO"]) +
 "\"" +
 ",CUSTOMERNAME:" +
 "\"" +
-Convert.ToString(sdr["CUSTOMERNAME"]) +
+ToJsonText(sdr["CUSTOMERNAME"]) +
 "\"" +
 ",CNTRTOTAL:" +
 "\"" +
-Convert.ToString(sdr["CNTRTOTAL"]) +
+ToJsonText(sdr["CNTRTOTAL"]) +
 "\"" +
 ",PORTDISCHARGE:" +
 "\"" +
-Convert.ToString(sdr["PORTDISCHARGE"]) +
+ToJsonText(sdr["PORTDISCHARGE"]) +
 "\"" +
 ",OP:" +
 "\"" +
-Convert.ToString(sdr["OP"]) +
+ToJsonText(sdr["OP"]) +
 "\"" +
 ",SALE:" +
 "\"" +
-Convert.ToString(sdr["SALE"]) +
+ToJsonText(sdr["SALE"]) +
 "\"" +
 ",BSSOURCE:" +
 "\"" +
-Convert.ToString(sdr["BSSOURCE"]) +
+ToJsonText(sdr["BSSOURCE"]) +
 "\"" +
 ",BSTYPE:" +
 "\"" +
-Convert.ToString(sdr["BSTYPE"]) +
+ToJsonText(sdr["BSTYPE"]) +
 "\"" +
 ",LANE:" +
 "\"" +
-Convert.ToString(sdr["LANE"]) +
+ToJsonText(sdr["LANE"]) +
 "\"" +
 ",RMBAMOUNT:" +
 "\"" +
@@ -538,7 +540,7 @@ Math.Round(decimal.Parse(Convert.ToString(sdr["SUMTTLAMOUNT"])), 2, MidpointRoun
 "\"" +
 ",INPUTBY:" +
 "\"" +
-Convert.ToString(sdr["INPUTBY"]) +
+ToJsonText(sdr["INPUTBY"]) +
 "\"" +
 "";
                     ret = ret + "},";
