@@ -41,7 +41,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strSql;
+                    condition = "(" + condition + ") and " + strSql;
                 }
                 else
                 {
@@ -155,7 +155,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strSql;
+                    condition = "(" + condition + ") and " + strSql;
                 }
                 else
                 {
@@ -255,7 +255,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strSql;
+                    condition = "(" + condition + ") and " + strSql;
                 }
                 else
                 {
@@ -338,7 +338,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strSql;
+                    condition = "(" + condition + ") and " + strSql;
                 }
                 else
                 {
@@ -428,7 +428,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strSql;
+                    condition = "(" + condition + ") and " + strSql;
                 }
                 else
                 {
@@ -518,7 +518,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strSql;
+                    condition = "(" + condition + ") and " + strSql;
                 }
                 else
                 {
@@ -609,7 +609,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strSql;
+                    condition = "(" + condition + ") and " + strSql;
                 }
                 else
                 {
@@ -700,7 +700,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strSql;
+                    condition = "(" + condition + ") and " + strSql;
                 }
                 else
                 {
