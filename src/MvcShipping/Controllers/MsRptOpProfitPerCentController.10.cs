@@ -26,6 +26,11 @@ namespace CalbeRo.MvcShipping.Controllers
         {
             StringBuilder sqldet = new StringBuilder();
             string wherestr = "1=1";
+            strOPLB = strOPLB ?? ""; strBSTYPE = strBSTYPE ?? ""; strSALES = strSALES ?? ""; strOP = strOP ?? "";
+            strCUSTOMER = strCUSTOMER ?? ""; strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? "";
+            strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
+            strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? ""; strETDDATEBGN = strETDDATEBGN ?? "";
+            strETDDATEEND = strETDDATEEND ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
 
             // Style 111 formats the date as yyyy/mm/dd, and the first 10 characters keep the whole
             // day. So despite the MONTHNAME alias, rows are labelled and ordered by day, not by
@@ -463,25 +468,25 @@ namespace CalbeRo.MvcShipping.Controllers
                     // string form, with no rounding. Field names are written unquoted and every
                     // value is wrapped in double quotes. The page therefore receives all numbers
                     // as strings.
-                    json += "MONTHNAME:\"" + Convert.ToString(read["MONTHNAME"]) + "\"," +
-                            "MBLNO:\"" + Convert.ToString(read["MBLNO"]) + "\"," +
-                            "CUSTOMERNAME:\"" + Convert.ToString(read["CUSTOMERNAME"]) + "\"," +
-                            "CNTRTOTAL:\"" + Convert.ToString(read["CNTRTOTAL"]) + "\"," +
-                            "PORTDISCHARGE:\"" + Convert.ToString(read["PORTDISCHARGE"]) + "\"," +
-                            "OP:\"" + Convert.ToString(read["OP"]) + "\"," +
-                            "SALE:\"" + Convert.ToString(read["SALE"]) + "\"," +
-                            "BSSOURCE:\"" + Convert.ToString(read["BSSOURCE"]) + "\"," +
-                            "BSTYPE:\"" + Convert.ToString(read["BSTYPE"]) + "\"," +
-                            "LANE:\"" + Convert.ToString(read["LANE"]) + "\"," +
-                            "RMBAMOUNT:\"" + Convert.ToString(read["RMBAMOUNT"]) + "\"," +
-                            "SUMRMBAMOUNT:\"" + Convert.ToString(read["SUMRMBAMOUNT"]) + "\"," +
-                            "USDAMOUNT:\"" + Convert.ToString(read["USDAMOUNT"]) + "\"," +
-                            "SUMUSDAMOUNT:\"" + Convert.ToString(read["SUMUSDAMOUNT"]) + "\"," +
-                            "OTAMOUNT:\"" + Convert.ToString(read["OTAMOUNT"]) + "\"," +
-                            "SUMOTAMOUNT:\"" + Convert.ToString(read["SUMOTAMOUNT"]) + "\"," +
+                    json += "MONTHNAME:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["MONTHNAME"])) + "\"," +
+                            "MBLNO:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["MBLNO"])) + "\"," +
+                            "CUSTOMERNAME:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["CUSTOMERNAME"])) + "\"," +
+                            "CNTRTOTAL:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["CNTRTOTAL"])) + "\"," +
+                            "PORTDISCHARGE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["PORTDISCHARGE"])) + "\"," +
+                            "OP:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["OP"])) + "\"," +
+                            "SALE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["SALE"])) + "\"," +
+                            "BSSOURCE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["BSSOURCE"])) + "\"," +
+                            "BSTYPE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["BSTYPE"])) + "\"," +
+                            "LANE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["LANE"])) + "\"," +
+                            "RMBAMOUNT:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["RMBAMOUNT"])) + "\"," +
+                            "SUMRMBAMOUNT:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["SUMRMBAMOUNT"])) + "\"," +
+                            "USDAMOUNT:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["USDAMOUNT"])) + "\"," +
+                            "SUMUSDAMOUNT:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["SUMUSDAMOUNT"])) + "\"," +
+                            "OTAMOUNT:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["OTAMOUNT"])) + "\"," +
+                            "SUMOTAMOUNT:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["SUMOTAMOUNT"])) + "\"," +
                             "TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(read["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\"," +
                             "SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(read["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\"," +
-                            "INPUTBY:\"" + Convert.ToString(read["INPUTBY"]) + "\"";
+                            "INPUTBY:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(read["INPUTBY"])) + "\"";
                     json += "},";
                     iseq++;
                 }
@@ -489,7 +494,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             // The last character is dropped to remove the comma left after the final row's closing
             // brace, before the array is closed.
-            json = json.Substring(0, json.Length - 1);
+            json = json.TrimEnd(',');
             json += "]";
             return json;
         }
