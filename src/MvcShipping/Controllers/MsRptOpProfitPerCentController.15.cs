@@ -28,6 +28,10 @@ namespace CalbeRo.MvcShipping.Controllers
             StringBuilder strSQL = new StringBuilder();
 
             string strAddWhere1 = "1=1";
+            strOPLB = strOPLB ?? ""; strBSTYPE = strBSTYPE ?? ""; strSALES = strSALES ?? ""; strOP = strOP ?? ""; strCUSTOMER = strCUSTOMER ?? "";
+            strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? ""; strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
+            strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? ""; strETDDATEBGN = strETDDATEBGN ?? ""; strETDDATEEND = strETDDATEEND ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
             
             strSQL.AppendLine("select SUBSTRING(CONVERT(char(15), OPDATE, 111), 1, 10) MONTHNAME,MBLNO,  ");
             strSQL.AppendLine("CUSTOMERNAME, ");
@@ -76,9 +80,9 @@ namespace CalbeRo.MvcShipping.Controllers
 
             if (objName != "undefined" && objName != "null" && objName != null)
             {
-                strSQL.AppendLine("and SALE=@OBJNAME");
+                strSQL.AppendLine("and LANE=@OBJNAME");
             }
-            else if (strSALES != "" && strSALES != "undefined" && strSALES != "null")
+            if (strSALES != "" && strSALES != "undefined" && strSALES != "null")
             {
                 strSQL.AppendLine("and SALE=@SALES");
             }
@@ -216,11 +220,11 @@ namespace CalbeRo.MvcShipping.Controllers
                 {
                     resultstring += "{";
 
-                    resultstring += "MONTHNAME:\"" + Convert.ToString(reader["MONTHNAME"]) + "\",MBLNO:\"" + Convert.ToString(reader["MBLNO"]) + "\",CUSTOMERNAME:\"" + Convert.ToString(reader["CUSTOMERNAME"])
-                         + "\",CNTRTOTAL:\"" + Convert.ToString(reader["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" + Convert.ToString(reader["PORTDISCHARGE"]) + "\",OP:\"" + Convert.ToString(reader["OP"])
-                         + "\",SALE:\"" + Convert.ToString(reader["SALE"]) + "\",BSSOURCE:\"" + Convert.ToString(reader["BSSOURCE"]) + "\",BSTYPE:\"" + Convert.ToString(reader["BSTYPE"])
-                         + "\",LANE:\"" + Convert.ToString(reader["LANE"]) + "\",TEU:\"" + Convert.ToString(reader["TEU"]) + "\",INPUTBY:\"" + Convert.ToString(reader["INPUTBY"])
-                         + "\",TEUAMOUNT:\"" + Convert.ToString(reader["TEUAMOUNT"]) + "\"";
+                    resultstring += "MONTHNAME:\"" + EscapeJsonText(reader["MONTHNAME"]) + "\",MBLNO:\"" + EscapeJsonText(reader["MBLNO"]) + "\",CUSTOMERNAME:\"" + EscapeJsonText(reader["CUSTOMERNAME"])
+                         + "\",CNTRTOTAL:\"" + EscapeJsonText(reader["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" + EscapeJsonText(reader["PORTDISCHARGE"]) + "\",OP:\"" + EscapeJsonText(reader["OP"])
+                         + "\",SALE:\"" + EscapeJsonText(reader["SALE"]) + "\",BSSOURCE:\"" + EscapeJsonText(reader["BSSOURCE"]) + "\",BSTYPE:\"" + EscapeJsonText(reader["BSTYPE"])
+                         + "\",LANE:\"" + EscapeJsonText(reader["LANE"]) + "\",TEU:\"" + EscapeJsonText(reader["TEU"]) + "\",INPUTBY:\"" + EscapeJsonText(reader["INPUTBY"])
+                         + "\",TEUAMOUNT:\"" + EscapeJsonText(reader["TEUAMOUNT"]) + "\"";
                     resultstring += "},";
                 }
                 reader.Close();
@@ -246,7 +250,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strcondition;
+                    condition = "(" + condition + ") and (" + strcondition + ")";
                 }
                 else
                 {
