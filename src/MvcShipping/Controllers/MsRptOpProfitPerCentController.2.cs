@@ -23,6 +23,10 @@ namespace CalbeRo.MvcShipping.Controllers
         private String GetCompareSourceArrearageInfoList(String companyID, String objName, String strOPLB, String strBSTYPE, String strSALES, String strOP, String strCUSTOMER, String strBSSOURCE, String strBSSOURCEDETAIL, String strVESSEL, String strVOYNO, String strEXPDATEBGN, String strEXPDATEEND, String strETDDATEBGN, String strETDDATEEND, String strACCDATEBGN, String strACCDATEEND)
         {
             StringBuilder sbSql = new StringBuilder();
+            strOPLB = strOPLB ?? ""; strBSTYPE = strBSTYPE ?? ""; strSALES = strSALES ?? ""; strOP = strOP ?? ""; strCUSTOMER = strCUSTOMER ?? "";
+            strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? ""; strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
+            strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? ""; strETDDATEBGN = strETDDATEBGN ?? ""; strETDDATEEND = strETDDATEEND ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
             // Always "1=1", so the appended "and 1=1" leaves the result unchanged and any later
             // condition placed here is ANDed onto the outer query only, not onto the four
             // subqueries.
@@ -439,8 +443,8 @@ namespace CalbeRo.MvcShipping.Controllers
             DbCommand cmd = db.GetSqlStringCommand(sbSql.ToString());
             if (strEXPDATEBGN != "" && strEXPDATEBGN != "undefined" && strEXPDATEBGN != "null")
             {
-                // The "?? string.Empty" never changes anything here, because a null string already
-                // passed the inequality checks and would then be sent as an empty string.
+                // The "?? string.Empty" never changes anything here, because a null filter string
+                // has already been turned into an empty string at the start, and so counts as unset.
                 db.AddInParameter(cmd, "@EXPDATEBGN", DbType.String, strEXPDATEBGN ?? string.Empty);
             }
             if (strEXPDATEEND != "" && strEXPDATEEND != "undefined" && strEXPDATEEND != "null")
@@ -513,8 +517,8 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             //开始拼接json数据
             string jsonStr = string.Empty;
-            // The JSON is built by string concatenation. Field values are not escaped, so a quote
-            // or backslash in any column ends up in the output as it stands. Keys are unquoted, so
+            // The JSON is built by string concatenation. Text values are escaped, so a quote or
+            // backslash in a column cannot end its string early. Keys are unquoted, so
             // the result is a JavaScript literal, not strict JSON.
             jsonStr = "[";
             using (IDataReader dr = db.ExecuteReader(cmd))
@@ -529,7 +533,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     // -12.35. decimal.Parse uses the current culture, and it throws on an empty
                     // value, such as a NULL from a subquery with no matching rows. All other
                     // values are written the way Convert.ToString formats them.
-                    jsonStr += "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\",MBLNO:\"" + Convert.ToString(dr["MBLNO"]) + "\",CUSTOMERNAME:\"" + Convert.ToString(dr["CUSTOMERNAME"]) + "\",CNTRTOTAL:\"" + Convert.ToString(dr["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" + Convert.ToString(dr["PORTDISCHARGE"]) + "\",OP:\"" + Convert.ToString(dr["OP"]) + "\",SALE:\"" + Convert.ToString(dr["SALE"]) + "\",BSSOURCE:\"" + Convert.ToString(dr["BSSOURCE"]) + "\",BSTYPE:\"" + Convert.ToString(dr["BSTYPE"]) + "\",LANE:\"" + Convert.ToString(dr["LANE"]) + "\",RMBAMOUNT:\"" + Convert.ToString(dr["RMBAMOUNT"]) + "\",SUMRMBAMOUNT:\"" + Convert.ToString(dr["SUMRMBAMOUNT"]) + "\",USDAMOUNT:\"" + Convert.ToString(dr["USDAMOUNT"]) + "\",SUMUSDAMOUNT:\"" + Convert.ToString(dr["SUMUSDAMOUNT"]) + "\",OTAMOUNT:\"" + Convert.ToString(dr["OTAMOUNT"]) + "\",SUMOTAMOUNT:\"" + Convert.ToString(dr["SUMOTAMOUNT"]) + "\",TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\",INPUTBY:\"" + Convert.ToString(dr["INPUTBY"]) + "\"";
+                    jsonStr += "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\",MBLNO:\"" + EscapeJsonText(dr["MBLNO"]) + "\",CUSTOMERNAME:\"" + EscapeJsonText(dr["CUSTOMERNAME"]) + "\",CNTRTOTAL:\"" + EscapeJsonText(dr["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" + EscapeJsonText(dr["PORTDISCHARGE"]) + "\",OP:\"" + EscapeJsonText(dr["OP"]) + "\",SALE:\"" + EscapeJsonText(dr["SALE"]) + "\",BSSOURCE:\"" + EscapeJsonText(dr["BSSOURCE"]) + "\",BSTYPE:\"" + EscapeJsonText(dr["BSTYPE"]) + "\",LANE:\"" + EscapeJsonText(dr["LANE"]) + "\",RMBAMOUNT:\"" + Convert.ToString(dr["RMBAMOUNT"]) + "\",SUMRMBAMOUNT:\"" + Convert.ToString(dr["SUMRMBAMOUNT"]) + "\",USDAMOUNT:\"" + Convert.ToString(dr["USDAMOUNT"]) + "\",SUMUSDAMOUNT:\"" + Convert.ToString(dr["SUMUSDAMOUNT"]) + "\",OTAMOUNT:\"" + Convert.ToString(dr["OTAMOUNT"]) + "\",SUMOTAMOUNT:\"" + Convert.ToString(dr["SUMOTAMOUNT"]) + "\",TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\",INPUTBY:\"" + EscapeJsonText(dr["INPUTBY"]) + "\"";
 
                     jsonStr += "},";
                     i = i + 1;
