@@ -30,6 +30,10 @@ namespace CalbeRo.MvcShipping.Controllers
             // outer query, so both parts stay in step; a filter added to one part must also be
             // added to the other.
             StringBuilder selectCondition = new StringBuilder();
+            strOPLB = strOPLB ?? ""; strBSTYPE = strBSTYPE ?? ""; strSALES = strSALES ?? ""; strOP = strOP ?? ""; strCUSTOMER = strCUSTOMER ?? "";
+            strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? ""; strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
+            strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? ""; strETDDATEBGN = strETDDATEBGN ?? ""; strETDDATEEND = strETDDATEEND ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
             // Keys are SQL parameter names, and each name is added to the command once. Both query
             // parts reuse the same name, and the second assignment writes the same value again.
             Dictionary<string, string> parameters = new Dictionary<string, string>();
@@ -101,20 +105,11 @@ namespace CalbeRo.MvcShipping.Controllers
                 parameters["@CUSTOMER"] = strCUSTOMER;
 
             }
-            // Inside the subquery objName narrows by SALE and takes the place of strSALES. Unlike
-            // the other filters, a real null here also counts as absent.
-            if (objName != "undefined" && objName != "null" && objName != null)
+            // In the subquery strSALES always applies when given, whatever objName holds.
+            if (strSALES != "" && strSALES != "undefined" && strSALES != "null")
             {
-                selectCondition.AppendLine("and SALE=@OBJNAME");
-                parameters["@OBJNAME"] = objName;
-            }
-            else
-            {
-                if (strSALES != "" && strSALES != "undefined" && strSALES != "null")
-                {
-                    selectCondition.AppendLine("and SALE=@SALES");
-                    parameters["@SALES"] = strSALES;
-                }
+                selectCondition.AppendLine("and SALE=@SALES");
+                parameters["@SALES"] = strSALES;
             }
 
             if (strOP != "" && strOP != "undefined" && strOP != "null")
@@ -146,11 +141,21 @@ namespace CalbeRo.MvcShipping.Controllers
                 parameters["@VOYNO"] = strVOYNO;
 
             }
-            if (strBSSOURCE != "" && strBSSOURCE != "undefined" && strBSSOURCE != "null")
+            // Inside the subquery objName narrows by BSSOURCE and takes the place of strBSSOURCE.
+            // Unlike the other filters, a real null here also counts as absent.
+            if (objName != "undefined" && objName != "null" && objName != null)
             {
-                selectCondition.AppendLine("and BSSOURCE=@BSSOURCE");
-                parameters["@BSSOURCE"] = strBSSOURCE;
+                selectCondition.AppendLine("and BSSOURCE=@OBJNAME");
+                parameters["@OBJNAME"] = objName;
+            }
+            else
+            {
+                if (strBSSOURCE != "" && strBSSOURCE != "undefined" && strBSSOURCE != "null")
+                {
+                    selectCondition.AppendLine("and BSSOURCE=@BSSOURCE");
+                    parameters["@BSSOURCE"] = strBSSOURCE;
 
+                }
             }
             if (strBSSOURCEDETAIL != "" && strBSSOURCEDETAIL != "undefined" && strBSSOURCEDETAIL != "null")
             {
@@ -240,7 +245,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
             }
             // In the outer query objName narrows by BSSOURCE and takes the place of strBSSOURCE,
-            // so the same value is matched against a different column than in the subquery.
+            // as it does in the subquery.
             if (objName != "undefined" && objName != "null" && objName != null)
             {
                 selectCondition.AppendLine("and BSSOURCE=@OBJNAME");
@@ -295,22 +300,22 @@ namespace CalbeRo.MvcShipping.Controllers
 
                     // Keys are written without quotes and every value is written as a string.
                     // Convert.ToString turns a DBNull column into an empty string.
-                    json = json + "MONTHNAME:\"" + Convert.ToString(reader["MONTHNAME"]) + "\",MBLNO:\"" + Convert.ToString(reader["MBLNO"]) + "\",CUSTOMERNAME:\"" + 
-                        Convert.ToString(reader["CUSTOMERNAME"]) + "\",CNTRTOTAL:\"" + Convert.ToString(reader["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" +
-                        Convert.ToString(reader["PORTDISCHARGE"]) + "\",OP:\"" + Convert.ToString(reader["OP"]) + "\",SALE:\"" +
-                        Convert.ToString(reader["SALE"]) + "\",BSSOURCE:\"" + Convert.ToString(reader["BSSOURCE"]) + "\",BSTYPE:\"" +
-                        Convert.ToString(reader["BSTYPE"]) + "\",LANE:\"" + Convert.ToString(reader["LANE"]) + "\",TEU:\"" +
-                        Convert.ToString(reader["TEU"]) + "\",INPUTBY:\"" + Convert.ToString(reader["INPUTBY"]) + "\",TEUAMOUNT:\"" +
-                        Convert.ToString(reader["TEUAMOUNT"]) + "\"";
+                    json = json + "MONTHNAME:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["MONTHNAME"])) + "\",MBLNO:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["MBLNO"])) + "\",CUSTOMERNAME:\"" + 
+                        HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["CUSTOMERNAME"])) + "\",CNTRTOTAL:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["CNTRTOTAL"])) + "\",PORTDISCHARGE:\"" +
+                        HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["PORTDISCHARGE"])) + "\",OP:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["OP"])) + "\",SALE:\"" +
+                        HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["SALE"])) + "\",BSSOURCE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["BSSOURCE"])) + "\",BSTYPE:\"" +
+                        HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["BSTYPE"])) + "\",LANE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["LANE"])) + "\",TEU:\"" +
+                        HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["TEU"])) + "\",INPUTBY:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["INPUTBY"])) + "\",TEUAMOUNT:\"" +
+                        HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["TEUAMOUNT"])) + "\"";
 
                     json += "},";
                     index++;
                 }
                 reader.Close();
             }
-            // This drops the final character, which is the trailing comma when at least one row
+            // This drops the trailing comma, which is present when at least one row
             // was read.
-            json = json.Substring(0, json.Length - 1);
+            if (json.EndsWith(",")) json = json.Substring(0, json.Length - 1);
             json += "]";
             return json;
         }
