@@ -47,6 +47,10 @@ namespace CalbeRo.MvcShipping.Controllers
             ArrayList alParams = new ArrayList();
             var sbSql = new System.Text.StringBuilder();
             string sqlWhere = "1=1";
+            strOPLB = strOPLB ?? ""; strBSTYPE = strBSTYPE ?? ""; strSALES = strSALES ?? ""; strOP = strOP ?? ""; strCUSTOMER = strCUSTOMER ?? "";
+            strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? ""; strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
+            strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? ""; strETDDATEBGN = strETDDATEBGN ?? ""; strETDDATEEND = strETDDATEEND ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
 
 
             // Style 111 renders yyyy/mm/dd, so the first 10 characters are the full date, not a
@@ -573,9 +577,9 @@ namespace CalbeRo.MvcShipping.Controllers
                     // away from zero, so 12.345 becomes 12.35 and -12.345 becomes -12.35. The
                     // other amounts are passed through unrounded. decimal.Parse throws if a value
                     // comes back as DBNull, because that converts to an empty string.
-                    str += "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\"," + "MBLNO:\"" + Convert.ToString(dr["MBLNO"]) + "\"," + "CUSTOMERNAME:\"" + Convert.ToString(dr["CUSTOMERNAME"]) + "\"," + "CNTRTOTAL:\"" + Convert.ToString(dr["CNTRTOTAL"]) + "\"," + "PORTDISCHARGE:\"" + Convert.ToString(dr["PORTDISCHARGE"]) + "\"," + "OP:\"" + Convert.ToString(dr["OP"]) + "\"," + "SALE:\"" + Convert.ToString(dr["SALE"]) + "\"," + "BSSOURCE:\"" + Convert.ToString(dr["BSSOURCE"]) + "\"," +
-    "BSTYPE:\"" + Convert.ToString(dr["BSTYPE"]) + "\"," +
-    "LANE:\"" + Convert.ToString(dr["LANE"]) + "\"," +
+                    str += "MONTHNAME:\"" + EscapeJsonText(dr["MONTHNAME"]) + "\"," + "MBLNO:\"" + EscapeJsonText(dr["MBLNO"]) + "\"," + "CUSTOMERNAME:\"" + EscapeJsonText(dr["CUSTOMERNAME"]) + "\"," + "CNTRTOTAL:\"" + EscapeJsonText(dr["CNTRTOTAL"]) + "\"," + "PORTDISCHARGE:\"" + EscapeJsonText(dr["PORTDISCHARGE"]) + "\"," + "OP:\"" + EscapeJsonText(dr["OP"]) + "\"," + "SALE:\"" + EscapeJsonText(dr["SALE"]) + "\"," + "BSSOURCE:\"" + EscapeJsonText(dr["BSSOURCE"]) + "\"," +
+    "BSTYPE:\"" + EscapeJsonText(dr["BSTYPE"]) + "\"," +
+    "LANE:\"" + EscapeJsonText(dr["LANE"]) + "\"," +
     "RMBAMOUNT:\"" + Convert.ToString(dr["RMBAMOUNT"]) + "\"," +
     "SUMRMBAMOUNT:\"" + Convert.ToString(dr["SUMRMBAMOUNT"]) + "\"," +
     "USDAMOUNT:\"" + Convert.ToString(dr["USDAMOUNT"]) + "\"," +
@@ -584,7 +588,7 @@ namespace CalbeRo.MvcShipping.Controllers
     "SUMOTAMOUNT:\"" + Convert.ToString(dr["SUMOTAMOUNT"]) + "\"," +
     "TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\"," +
     "SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\"," +
-    "INPUTBY:\"" + Convert.ToString(dr["INPUTBY"]) + "\"";
+    "INPUTBY:\"" + EscapeJsonText(dr["INPUTBY"]) + "\"";
                     // Every object ends in a comma. The trailing one is removed after the loop.
                     str += "},";
                     k++;
