@@ -32,6 +32,10 @@ namespace CalbeRo.MvcShipping.Controllers
             // with ") as SUM..." before the next column is appended.
             StringBuilder strSql = new StringBuilder();
             string sqlWhere = "1=1";
+            strOPLB = strOPLB ?? ""; strBSTYPE = strBSTYPE ?? ""; strSALES = strSALES ?? ""; strOP = strOP ?? ""; strCUSTOMER = strCUSTOMER ?? "";
+            strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? ""; strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
+            strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? ""; strETDDATEBGN = strETDDATEBGN ?? ""; strETDDATEEND = strETDDATEEND ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
 
 
             // Style 111 formats the date as yyyy/mm/dd, and the first 10 characters keep only the
@@ -553,17 +557,17 @@ namespace CalbeRo.MvcShipping.Controllers
 
                     // Keys are written without quotes and every value, numbers included, is a
                     // quoted string, so the page must read this as a JavaScript object literal.
-                    // Field values are inserted exactly as read.
-                    jsonPara += "MONTHNAME:\"" + Convert.ToString(rdr["MONTHNAME"]) + "\""
-                        + ",MBLNO:\"" + Convert.ToString(rdr["MBLNO"]) + "\""
-                        + ",CUSTOMERNAME:\"" + Convert.ToString(rdr["CUSTOMERNAME"]) + "\""
-                        + ",CNTRTOTAL:\"" + Convert.ToString(rdr["CNTRTOTAL"]) + "\""
-                        + ",PORTDISCHARGE:\"" + Convert.ToString(rdr["PORTDISCHARGE"]) + "\""
-                        + ",OP:\"" + Convert.ToString(rdr["OP"]) + "\""
-                        + ",SALE:\"" + Convert.ToString(rdr["SALE"]) + "\""
-                        + ",BSSOURCE:\"" + Convert.ToString(rdr["BSSOURCE"]) + "\""
-                        + ",BSTYPE:\"" + Convert.ToString(rdr["BSTYPE"]) + "\""
-                        + ",LANE:\"" + Convert.ToString(rdr["LANE"]) + "\""
+                    // Text field values are escaped for a JavaScript string literal.
+                    jsonPara += "MONTHNAME:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(rdr["MONTHNAME"])) + "\""
+                        + ",MBLNO:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(rdr["MBLNO"])) + "\""
+                        + ",CUSTOMERNAME:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(rdr["CUSTOMERNAME"])) + "\""
+                        + ",CNTRTOTAL:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(rdr["CNTRTOTAL"])) + "\""
+                        + ",PORTDISCHARGE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(rdr["PORTDISCHARGE"])) + "\""
+                        + ",OP:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(rdr["OP"])) + "\""
+                        + ",SALE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(rdr["SALE"])) + "\""
+                        + ",BSSOURCE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(rdr["BSSOURCE"])) + "\""
+                        + ",BSTYPE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(rdr["BSTYPE"])) + "\""
+                        + ",LANE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(rdr["LANE"])) + "\""
                         + ",RMBAMOUNT:\"" + Convert.ToString(rdr["RMBAMOUNT"]) + "\""
                         + ",SUMRMBAMOUNT:\"" + Convert.ToString(rdr["SUMRMBAMOUNT"]) + "\""
                         + ",USDAMOUNT:\"" + Convert.ToString(rdr["USDAMOUNT"]) + "\""
@@ -572,7 +576,7 @@ namespace CalbeRo.MvcShipping.Controllers
                         + ",SUMOTAMOUNT:\"" + Convert.ToString(rdr["SUMOTAMOUNT"]) + "\""
                         + ",TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(rdr["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\""
                         + ",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(rdr["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\""
-                        + ",INPUTBY:\"" + Convert.ToString(rdr["INPUTBY"]) + "\"";
+                        + ",INPUTBY:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(rdr["INPUTBY"])) + "\"";
 
 
                     jsonPara += "},";
