@@ -34,6 +34,12 @@ private string GetCompareBsTypeArrearageInfoList(string companyID, string objNam
             StringBuilder strSql = new StringBuilder();
             
             string strWhere = "1=1";
+            strOPLB = strOPLB ?? ""; strBSTYPE = strBSTYPE ?? ""; strSALES = strSALES ?? ""; strOP = strOP ?? "";
+            strCUSTOMER = strCUSTOMER ?? ""; strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? "";
+            strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
+            strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? "";
+            strETDDATEBGN = strETDDATEBGN ?? ""; strETDDATEEND = strETDDATEEND ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
 
             
             // Style 111 renders the date as yyyy/mm/dd, and the first 10 characters keep the full
@@ -470,15 +476,15 @@ private string GetCompareBsTypeArrearageInfoList(string companyID, string objNam
                     // Keys are written without quotes, and every value, including amounts, is
                     // emitted as a quoted string. The client receives text, not numbers.
                     strJson += "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\",";
-                    strJson += "MBLNO:\"" + Convert.ToString(dr["MBLNO"]) + "\",";
-                    strJson += "CUSTOMERNAME:\"" + Convert.ToString(dr["CUSTOMERNAME"]) + "\",";
-                    strJson += "CNTRTOTAL:\"" + Convert.ToString(dr["CNTRTOTAL"]) + "\",";
-                    strJson += "PORTDISCHARGE:\"" + Convert.ToString(dr["PORTDISCHARGE"]) + "\",";
-                    strJson += "OP:\"" + Convert.ToString(dr["OP"]) + "\",";
-                    strJson += "SALE:\"" + Convert.ToString(dr["SALE"]) + "\",";
-                    strJson += "BSSOURCE:\"" + Convert.ToString(dr["BSSOURCE"]) + "\",";
-                    strJson += "BSTYPE:\"" + Convert.ToString(dr["BSTYPE"]) + "\",";
-                    strJson += "LANE:\"" + Convert.ToString(dr["LANE"]) + "\",";
+                    strJson += "MBLNO:\"" + EscapeJsonText(dr["MBLNO"]) + "\",";
+                    strJson += "CUSTOMERNAME:\"" + EscapeJsonText(dr["CUSTOMERNAME"]) + "\",";
+                    strJson += "CNTRTOTAL:\"" + EscapeJsonText(dr["CNTRTOTAL"]) + "\",";
+                    strJson += "PORTDISCHARGE:\"" + EscapeJsonText(dr["PORTDISCHARGE"]) + "\",";
+                    strJson += "OP:\"" + EscapeJsonText(dr["OP"]) + "\",";
+                    strJson += "SALE:\"" + EscapeJsonText(dr["SALE"]) + "\",";
+                    strJson += "BSSOURCE:\"" + EscapeJsonText(dr["BSSOURCE"]) + "\",";
+                    strJson += "BSTYPE:\"" + EscapeJsonText(dr["BSTYPE"]) + "\",";
+                    strJson += "LANE:\"" + EscapeJsonText(dr["LANE"]) + "\",";
 
                     //人民币利润
                     strJson += "RMBAMOUNT:\"" + Convert.ToString(dr["RMBAMOUNT"]) + "\",";
@@ -499,7 +505,7 @@ private string GetCompareBsTypeArrearageInfoList(string companyID, string objNam
                     // subquery's conditions.
                     strJson += "SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dr["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\",";
 
-                    strJson += "INPUTBY:\"" + Convert.ToString(dr["INPUTBY"]) + "\"";
+                    strJson += "INPUTBY:\"" + EscapeJsonText(dr["INPUTBY"]) + "\"";
 
                     strJson += "},";
 
@@ -509,7 +515,7 @@ private string GetCompareBsTypeArrearageInfoList(string companyID, string objNam
             }
 
             // This drops the trailing comma left after the last object before the array is closed.
-            strJson = strJson.Substring(0, strJson.Length - 1);
+            strJson = strJson.TrimEnd(',');
             strJson += "]";
 
             return strJson;
