@@ -484,6 +484,16 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             int fileContentLength = excelFile.ContentLength;
             string fileName = Path.GetFileName(excelFile.FileName);
+            string fileExt = (Path.GetExtension(fileName) ?? "").ToLower();
+            if (fileExt != ".xls" && fileExt != ".xlsx")
+            {
+                response.Success = false;
+                response.Message = "请选择Excel文件上传";
+                return new ContentResult()
+                {
+                    Content = JsonConvert.Serialize(response)
+                };
+            }
             string bsno = Request.Form["bsno"];
             string updatetype = Request.Form["updatetype"];
             

@@ -1174,6 +1174,13 @@ namespace CalbeRo.MvcShipping.Controllers
 
             int fileLenth = file.ContentLength;
             string orgname = System.IO.Path.GetFileName(file.FileName);
+            string fileExt = (System.IO.Path.GetExtension(orgname) ?? "").ToLower();
+            if (fileExt != ".xls" && fileExt != ".xlsx")
+            {
+                json.Success = false;
+                json.Message = "请选择Excel文件上传";
+                return new ContentResult { Content = JsonConvert.Serialize(json) };
+            }
             string bsno=Request.Form["bsno"];
             string userCode = CookieConfig.GetCookie_UserCode(this.Request);
             string newFileName = userCode + DateTime.Now.ToString("yyyyMMddHHmmssfff") + orgname;
