@@ -567,6 +567,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("AddSeae", "data", "[" + booking + "]", "accdate", "2024-06", "op", "管理员", "custservice", "管理员"));
             Assert.Equal("0", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM op_sub_seaorder WHERE BSNO = @p0", bsno)));
             Assert.Equal("MSC", Convert.ToString(WebSession.Scalar("SELECT VESSEL FROM op_seae WHERE BSNO = @p0", bsno)));
+            Assert.Equal("2024-06", Convert.ToString(WebSession.Scalar("SELECT ACCDATE FROM op_seae WHERE BSNO = @p0", bsno)));   // the month chosen on the audit screen
         }
     
         [Theory]

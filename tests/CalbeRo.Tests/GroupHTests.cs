@@ -310,6 +310,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("SaveEdit", "data", "{\"GID\":\"" + bankGid + "\",\"ACCID\":\"" + bank + "\",\"ACCNAME\":\"银行存款\",\"DC\":\"借\",\"PACCGID\":\"0\"}",
                 "body", "[{\"GID\":\"*\",\"CURRENCY\":\"RMB\",\"DEPTACC\":\"\",\"EMPLACC\":\"\",\"CORPACC\":\"\",\"ITEMACC\":\"\",\"DR\":\"200\",\"CR\":\"0\"}]"));
             Assert.Equal(200m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTLASTBLC FROM cw_genleg_accitems WHERE LINKGID = @p0", bankGid)));
+            Assert.Contains("\"Success\": true", job.Call("SaveEdit", "data", "{\"GID\":\"" + bankGid + "\",\"ACCID\":\"" + bank + "\",\"ACCNAME\":\"银行存款\",\"DC\":\"借\",\"PACCGID\":\"0\"}", "body", "[]"));   // the form saved again with no row changed
             Assert.Matches("\"total\": 1[^$]*\"DR\": 200", job.Call("GetDataEdit", "condition", "LINKGID='" + bankGid + "'"));
             Assert.Contains("|200.", PrintRows(job.Call("GetDataListStr", "sort", "", "condition", "LINKGID='" + bankGid + "'")));
             Assert.Matches("\"data\": \"\\d{4}-\\d{2}\"", job.Call("GetSTARTMONTH"));

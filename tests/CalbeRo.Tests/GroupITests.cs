@@ -923,14 +923,14 @@ namespace CalbeRo.Tests
 
         /// <summary>A client entered on the client screen with its settlement terms, and a bulk bill
         /// operated on 2024-05-08 with a receivable of 2000 RMB to that client, entered through their screens.</summary>
-        static string BillOfClientOnTerms(MvcJob job, string client, string terms)
+        static string BillOfClientOnTerms(MvcJob job, string client, string terms, string opdate = "2024-05-08")
         {
             var web = job.Web;
             Assert.Contains(Ok, web.Post("MvcShipping/MsInfoClient/Save", new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" }, { "body", "[]" }, { "data2", "{}" },
                 { "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"SHORTNAME\":\"" + client + "\",\"CODENAME\":\"" + client + "\",\"DESCRIPTION\":\"" + client + "有限公司\"," + terms + "}" } }));
             string bsno = WebSession.Unique("BK", 20);
             Assert.Contains(Ok, web.Post("MvcShipping/MsOpBulk/Save", new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" },
-                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"" + bsno + "\",\"CUSTOMERNAME\":\"" + client + "\",\"OPDATE\":\"2024-05-08\",\"ACCDATE\":\"2024-05\",\"SALE\":\"管理员\",\"OP\":\"管理员\"}" }, { "data2", "{\"GOODSNAME\":\"煤\"}" } }));
+                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"" + bsno + "\",\"CUSTOMERNAME\":\"" + client + "\",\"OPDATE\":\"" + opdate + "\",\"ACCDATE\":\"2024-05\",\"SALE\":\"管理员\",\"OP\":\"管理员\"}" }, { "data2", "{\"GOODSNAME\":\"煤\"}" } }));
             Assert.Contains(Ok, web.Post("MvcShipping/MsChFee/Save", new System.Collections.Generic.Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", "[" + Fee(1, client, 1000, 2000, "RMB", 1) + "]" } }));
             return bsno;
         }
@@ -951,6 +951,12 @@ namespace CalbeRo.Tests
             bsno = BillOfClientOnTerms(detail, client, "\"STLNAME\":\"半月结\",\"STLFIRSTHALFDATE\":\"36\",\"STLMIDDLEDATE\":\"5\"");
             page[5] = "B.BSNO='" + bsno + "'";
             Assert.Matches("\"CUSTNAME\": \"" + client + "\"[^}]*\"BALRMBDR\": 2000.0000[^}]*\"NODAY\": 29\\b", detail.Call("BsListData", page));
+            // the bill's own day picks the half: 2024-05-08 is due the 20th day from the 1st (2024-05-21), 2024-05-20 five days into the next month (2024-06-06)
+            string halves = "\"STLNAME\":\"半月结\",\"STLFIRSTHALFDATE\":\"20\",\"STLMIDDLEDATE\":\"5\"", early = WebSession.Unique("半月结客户"), late = WebSession.Unique("半月结客户");
+            page[5] = "B.BSNO='" + BillOfClientOnTerms(detail, early, halves) + "'";
+            Assert.Matches("\"CUSTNAME\": \"" + early + "\"[^}]*\"NODAY\": 13\\b", detail.Call("BsListData", page));
+            page[5] = "B.BSNO='" + BillOfClientOnTerms(job, late, halves, "2024-05-20") + "'";
+            Assert.Matches("\"CUSTNAME\": \"" + late + "\"[^}]*\"NODAY\": 17\\b", job.Call("BsListData", page));
         }
     }
 }

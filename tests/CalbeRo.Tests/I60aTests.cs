@@ -89,6 +89,10 @@ namespace CalbeRo.Tests
             string cust = WebSession.Unique("客户"), master = Bill(cust), copy = Guid.NewGuid().ToString(), shipper = WebSession.Unique("SHIPPER");
             Assert.Contains("\"Success\": true", job.Call("SaveFen", "bsno", master, "fenbody", "[{\"BSNO\":\"" + copy + "\",\"MASTERNO\":\"*\",\"CUSTNO\":\"\",\"HBLNO\":\"\",\"CUSTOMERNAME\":\"" + cust + "\",\"SHIPPER\":\"" + shipper + "\",\"MBLNO\":\"" + master + "\",\"ETD\":\"2026-12-20\",\"ACCDATE\":\"2026-12\"}]"));
             Assert.Equal(master, WebSession.Scalar("SELECT MASTERNO FROM op_seae WHERE BSNO = @p0 AND SHIPPER = @p1", copy, shipper));
+            // a house bill with no sailing date yet is numbered and copied too
+            string undated = Guid.NewGuid().ToString();
+            Assert.Contains("\"Success\": true", job.Call("SaveFen", "bsno", master, "fenbody", "[{\"BSNO\":\"" + undated + "\",\"MASTERNO\":\"*\",\"CUSTNO\":\"\",\"HBLNO\":\"\",\"CUSTOMERNAME\":\"" + cust + "\",\"SHIPPER\":\"" + shipper + "\",\"MBLNO\":\"" + master + "\",\"ETD\":\"\",\"ACCDATE\":\"2026-12\"}]"));
+            Assert.Equal(master, WebSession.Scalar("SELECT MASTERNO FROM op_seae WHERE BSNO = @p0", undated));
         }
 
         // Edit: the bill's manifest rows saved (SaveOpManifest, BSNO *) and one deleted (DeleteOpManifestDetail)

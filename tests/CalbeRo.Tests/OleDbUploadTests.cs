@@ -247,10 +247,11 @@ namespace CalbeRo.Tests
             rows[9] = new object[] { "HAMBURG CONSIGNEE GMBH" };
             rows[23] = new object[] { "COSCO STAR", null, null, "QINGDAO", null, "HAMBURG" };
             rows[25] = new object[] { null, null, null, null, null, mbl };
-            rows[28] = new object[] { "N/M", null, "10CARTONS", "TYRES" };
+            rows[28] = new object[] { "N/M", null, "10CARTONS", "TYRES", null, null, "1,250.5KGS", "12.5CBM" };
             string answer = web.Upload("MvcShipping/MsOpSeae/ImportBill", null, "LoadExcel", "bill.xls", Workbook(false, rows), "bsno", "");
             Assert.Contains("上传成功", answer);
             Assert.Equal("QINGDAO SHIPPER CO/HAMBURG CONSIGNEE GMBH/COSCO STAR/HAMBURG/10/CARTONS/TYRES", WebSession.Scalar("SELECT SHIPPER + '/' + CONSIGNEE + '/' + VESSEL + '/' + PORTDISCHARGE + '/' + CAST(CAST(PKGS AS int) AS varchar(5)) + '/' + KINDPKGS + '/' + DESCRIPTION FROM op_seae WHERE MBLNO = @p0", mbl));
+            Assert.Equal("1250.5/12.5", WebSession.Scalar("SELECT CAST(CAST(KGS AS decimal(10,1)) AS varchar(12)) + '/' + CAST(CAST(CBM AS decimal(10,1)) AS varchar(12)) FROM op_seae WHERE MBLNO = @p0", mbl));
         }
             [Fact]
         public void SeaExportImportsTheManifestLinesOfItsBill()
