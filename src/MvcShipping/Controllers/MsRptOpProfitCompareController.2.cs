@@ -43,6 +43,8 @@ namespace CalbeRo.MvcShipping.Controllers
              string strACCDATEBGN, string strACCDATEEND)
          {
              StringBuilder strSqlCondition = new StringBuilder();
+             strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
+             strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
              string strCondition = "1=1";//条件
                                         //关键字查询：订舱流水号（BSSOURCE）/订舱日期（OPDATE）--strParam
              strSqlCondition.AppendLine("select SUBSTRING(CONVERT(char(15),A.OPDATE, 111), 1, 10) MONTHNAME,A.MBLNO,  ");
@@ -423,6 +425,8 @@ namespace CalbeRo.MvcShipping.Controllers
              string strACCDATEBGN, string strACCDATEEND)
          {
              StringBuilder strSqlCondition = new StringBuilder();
+             strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
+             strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
              string strCondition = "1=1";//条件
                                         //关键字查询：订舱流水号（BSSOURCE）/订舱日期（OPDATE）--strParam
              strSqlCondition.AppendLine("select SUBSTRING(CONVERT(char(15), OPDATE, 111), 1, 10) MONTHNAME,MBLNO,  ");

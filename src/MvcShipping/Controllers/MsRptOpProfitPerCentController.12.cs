@@ -49,6 +49,10 @@ namespace CalbeRo.MvcShipping.Controllers
             // This value is always "1=1" here, so the clause appended near the end of the query
             // adds a condition that is always true and never narrows the rows.
             string strTheWhere = "1=1";
+            strOPLB = strOPLB ?? ""; strBSTYPE = strBSTYPE ?? ""; strSALES = strSALES ?? ""; strOP = strOP ?? ""; strCUSTOMER = strCUSTOMER ?? "";
+            strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? ""; strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
+            strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? ""; strETDDATEBGN = strETDDATEBGN ?? ""; strETDDATEEND = strETDDATEEND ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
             Dictionary<string, string> dicParams = new Dictionary<string, string>();
             // Style 111 formats the date as yyyy/mm/dd. Taking the first 10 characters keeps the
             // full date, so MONTHNAME holds a day, not a month.

@@ -31,6 +31,10 @@ namespace CalbeRo.MvcShipping.Controllers
             // This always holds " 1=1", so the data-permission clause further down always appends
             // "and 1=1" and never narrows the rows.
             string sbwhere = " 1=1";
+            strOPLB = strOPLB ?? ""; strBSTYPE = strBSTYPE ?? ""; strSALES = strSALES ?? ""; strOP = strOP ?? ""; strCUSTOMER = strCUSTOMER ?? "";
+            strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? ""; strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
+            strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? ""; strETDDATEBGN = strETDDATEBGN ?? ""; strETDDATEEND = strETDDATEEND ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
 
             // MONTHNAME holds the full day, e.g. 2020/01/31, not just the month, so rows are
             // grouped by operation date.

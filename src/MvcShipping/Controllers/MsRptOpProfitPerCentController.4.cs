@@ -33,6 +33,10 @@ namespace CalbeRo.MvcShipping.Controllers
             // same set of shipments as the grid rows. A filter added or changed in one block must
             // be added or changed in all five, or the totals stop matching the listed rows.
             StringBuilder queryStr = new StringBuilder();
+            strOPLB = strOPLB ?? ""; strBSTYPE = strBSTYPE ?? ""; strSALES = strSALES ?? ""; strOP = strOP ?? ""; strCUSTOMER = strCUSTOMER ?? "";
+            strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? ""; strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
+            strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? ""; strETDDATEBGN = strETDDATEBGN ?? ""; strETDDATEEND = strETDDATEEND ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
             // This stays "1=1", so the "and 1=1" appended near the end has no effect on the
             // result.
             string lockqueryString = "1=1";

@@ -59,6 +59,10 @@ namespace CalbeRo.MvcShipping.Controllers
             // total. The JSON list has one object per bill, with TEUAMOUNT repeated on each.
             StringBuilder strSql = new StringBuilder(5000);
             string sWhere = "1=1";
+            strOPLB = strOPLB ?? ""; strBSTYPE = strBSTYPE ?? ""; strSALES = strSALES ?? ""; strOP = strOP ?? ""; strCUSTOMER = strCUSTOMER ?? "";
+            strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? ""; strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
+            strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? ""; strETDDATEBGN = strETDDATEBGN ?? ""; strETDDATEEND = strETDDATEEND ?? "";
+            strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
 
             // Style 111 formats OPDATE as yyyy/mm/dd. Taking characters 1 to 10 keeps the whole
             // date, so MONTHNAME holds a day, not a month.
