@@ -477,8 +477,8 @@ namespace CalbeRo.MvcShipping.Controllers
             database.AddInParameter(command, "@VOYNO", DbType.String, strVOYNO ?? string.Empty);
             database.AddInParameter(command, "@BSSOURCE", DbType.String, strBSSOURCE ?? string.Empty);
             database.AddInParameter(command, "@BSSOURCEDETAIL", DbType.String, strBSSOURCEDETAIL ?? string.Empty);
-            // The JSON is built by string concatenation. Field values are inserted without
-            // escaping, so a quote or backslash in a name ends up in the output as is.
+            // The JSON is built by string concatenation. Text values are escaped, so a quote or
+            // backslash in a name cannot end its string early.
             string jsonlist = string.Empty;
             jsonlist = "[";
             using (IDataReader dataReader = database.ExecuteReader(command))
@@ -493,7 +493,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     // two places, half away from zero: 12.345 becomes "12.35" and -12.345 becomes
                     // "-12.35". A DBNull total turns into an empty string here, and decimal.Parse
                     // then throws on it.
-                    jsonlist += "MONTHNAME:\"" + Convert.ToString(dataReader["MONTHNAME"]) + "\",MBLNO:\"" + Convert.ToString(dataReader["MBLNO"]) + "\",CUSTOMERNAME:\"" + Convert.ToString(dataReader["CUSTOMERNAME"]) + "\",CNTRTOTAL:\"" + Convert.ToString(dataReader["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" + Convert.ToString(dataReader["PORTDISCHARGE"]) + "\",OP:\"" + Convert.ToString(dataReader["OP"]) + "\",SALE:\"" + Convert.ToString(dataReader["SALE"]) + "\",BSSOURCE:\"" + Convert.ToString(dataReader["BSSOURCE"]) + "\",BSTYPE:\"" + Convert.ToString(dataReader["BSTYPE"]) + "\",LANE:\"" + Convert.ToString(dataReader["LANE"]) + "\",RMBAMOUNT:\"" + Convert.ToString(dataReader["RMBAMOUNT"]) + "\",SUMRMBAMOUNT:\"" + Convert.ToString(dataReader["SUMRMBAMOUNT"]) + "\",USDAMOUNT:\"" + Convert.ToString(dataReader["USDAMOUNT"]) + "\",SUMUSDAMOUNT:\"" + Convert.ToString(dataReader["SUMUSDAMOUNT"]) + "\",OTAMOUNT:\"" + Convert.ToString(dataReader["OTAMOUNT"]) + "\",SUMOTAMOUNT:\"" + Convert.ToString(dataReader["SUMOTAMOUNT"]) + "\",TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dataReader["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dataReader["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\",INPUTBY:\"" + Convert.ToString(dataReader["INPUTBY"]) + "\"";
+                    jsonlist += "MONTHNAME:\"" + Convert.ToString(dataReader["MONTHNAME"]) + "\",MBLNO:\"" + EscapeJsonText(dataReader["MBLNO"]) + "\",CUSTOMERNAME:\"" + EscapeJsonText(dataReader["CUSTOMERNAME"]) + "\",CNTRTOTAL:\"" + EscapeJsonText(dataReader["CNTRTOTAL"]) + "\",PORTDISCHARGE:\"" + EscapeJsonText(dataReader["PORTDISCHARGE"]) + "\",OP:\"" + EscapeJsonText(dataReader["OP"]) + "\",SALE:\"" + EscapeJsonText(dataReader["SALE"]) + "\",BSSOURCE:\"" + EscapeJsonText(dataReader["BSSOURCE"]) + "\",BSTYPE:\"" + EscapeJsonText(dataReader["BSTYPE"]) + "\",LANE:\"" + EscapeJsonText(dataReader["LANE"]) + "\",RMBAMOUNT:\"" + Convert.ToString(dataReader["RMBAMOUNT"]) + "\",SUMRMBAMOUNT:\"" + Convert.ToString(dataReader["SUMRMBAMOUNT"]) + "\",USDAMOUNT:\"" + Convert.ToString(dataReader["USDAMOUNT"]) + "\",SUMUSDAMOUNT:\"" + Convert.ToString(dataReader["SUMUSDAMOUNT"]) + "\",OTAMOUNT:\"" + Convert.ToString(dataReader["OTAMOUNT"]) + "\",SUMOTAMOUNT:\"" + Convert.ToString(dataReader["SUMOTAMOUNT"]) + "\",TTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dataReader["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\",SUMTTLAMOUNT:\"" + Math.Round(decimal.Parse(Convert.ToString(dataReader["SUMTTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\",INPUTBY:\"" + EscapeJsonText(dataReader["INPUTBY"]) + "\"";
                     jsonlist += "},";
                     k++;
                 }

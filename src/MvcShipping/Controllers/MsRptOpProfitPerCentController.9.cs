@@ -275,17 +275,17 @@ namespace CalbeRo.MvcShipping.Controllers
                     // and a database NULL becomes "".
                     strlist += "{";
                     strlist += "MONTHNAME:\"" + Convert.ToString(ir["MONTHNAME"]) +
-                                "\",MBLNO:\"" + Convert.ToString(ir["MBLNO"]) +
-                                 "\",CUSTOMERNAME:\"" + Convert.ToString(ir["CUSTOMERNAME"]) +
-                                 "\",CNTRTOTAL:\"" + Convert.ToString(ir["CNTRTOTAL"]) +
-                                  "\",PORTDISCHARGE:\"" + Convert.ToString(ir["PORTDISCHARGE"]) +
-                                   "\",OP:\"" + Convert.ToString(ir["OP"]) +
-                                    "\",SALE:\"" + Convert.ToString(ir["SALE"]) +
-                                     "\",BSSOURCE:\"" + Convert.ToString(ir["BSSOURCE"]) +
-                                     "\",BSTYPE:\"" + Convert.ToString(ir["BSTYPE"]) +
-                                     "\",LANE:\"" + Convert.ToString(ir["LANE"]) +
+                                "\",MBLNO:\"" + EscapeJsonText(ir["MBLNO"]) +
+                                 "\",CUSTOMERNAME:\"" + EscapeJsonText(ir["CUSTOMERNAME"]) +
+                                 "\",CNTRTOTAL:\"" + EscapeJsonText(ir["CNTRTOTAL"]) +
+                                  "\",PORTDISCHARGE:\"" + EscapeJsonText(ir["PORTDISCHARGE"]) +
+                                   "\",OP:\"" + EscapeJsonText(ir["OP"]) +
+                                    "\",SALE:\"" + EscapeJsonText(ir["SALE"]) +
+                                     "\",BSSOURCE:\"" + EscapeJsonText(ir["BSSOURCE"]) +
+                                     "\",BSTYPE:\"" + EscapeJsonText(ir["BSTYPE"]) +
+                                     "\",LANE:\"" + EscapeJsonText(ir["LANE"]) +
                                      "\",TEU:\"" + Convert.ToString(ir["TEU"]) +
-                                     "\",INPUTBY:\"" + Convert.ToString(ir["INPUTBY"]) +
+                                     "\",INPUTBY:\"" + EscapeJsonText(ir["INPUTBY"]) +
                                      "\",TEUAMOUNT:\"" + Convert.ToString(ir["TEUAMOUNT"]) + "\"";
                     strlist += "},";
                     iRow = iRow + 1;
