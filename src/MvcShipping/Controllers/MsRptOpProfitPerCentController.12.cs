@@ -119,16 +119,13 @@ namespace CalbeRo.MvcShipping.Controllers
             // condition on an empty value.
             if (objName != "undefined" && objName != "null" && objName != null)
             {
-                sb.AppendLine("and SALE=@OBJNAME");
+                sb.AppendLine("and CUSTOMERNAME=@OBJNAME");
                 dicParams["@OBJNAME"] = objName;
             }
-            else
+            if (strSALES != "" && strSALES != "undefined" && strSALES != "null")
             {
-                if (strSALES != "" && strSALES != "undefined" && strSALES != "null")
-                {
-                    sb.AppendLine("and SALE=@SALES");
-                    dicParams["@SALES"] = strSALES;
-                }
+                sb.AppendLine("and SALE=@SALES");
+                dicParams["@SALES"] = strSALES;
             }
             if (strOP != "" && strOP != "undefined" && strOP != "null")
             {
@@ -203,8 +200,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 dicParams["@ACCDATEEND"] = strACCDATEEND + " 23:59:59";
             }
             // With objName set, the outer query filters CUSTOMERNAME by objName and ignores
-            // strCUSTOMER. The subquery applied objName to SALE instead, so the two parts may not
-            // cover the same rows.
+            // strCUSTOMER. The subquery matches objName against CUSTOMERNAME too.
             if (objName != "undefined" && objName != "null" && objName != null)
             {
                 sb.AppendLine("and CUSTOMERNAME=@OBJNAME");

@@ -79,9 +79,7 @@ namespace CalbeRo.MvcShipping.Controllers
             strSql.AppendLine("INPUTBY, ");
 
             // The subquery must repeat the outer filters so the total covers the listed bills.
-            // When objName is given, the two differ. Here objName is matched against SALE and
-            // strSALES is dropped. Below, objName is matched against BSTYPE and strSALES still
-            // applies.
+            // Here, as below, objName is matched against BSTYPE and strSALES still applies.
             strSql.AppendLine("(select SUM(TEU) from v_op_bill ");
             strSql.AppendLine("where BSTYPE is not NULL ");
             strSql.AppendLine("and TEU is not NULL and TEU<>'' ");
@@ -119,13 +117,13 @@ namespace CalbeRo.MvcShipping.Controllers
                 strSql.AppendLine("and CUSTOMERNAME=@CUSTOMER");
             }
             // Unlike the other filters, objName is skipped only when it is null, "undefined" or
-            // "null". An empty objName still adds the clause and matches SALE against an empty
+            // "null". An empty objName still adds the clause and matches BSTYPE against an empty
             // string.
             if (objName != null && objName != "undefined" && objName != "null")
             {
-                strSql.AppendLine("and SALE=@OBJNAME");
+                strSql.AppendLine("and BSTYPE=@OBJNAME");
             }
-            else if (strSALES != "" && strSALES != "undefined" && strSALES != "null")
+            if (strSALES != "" && strSALES != "undefined" && strSALES != "null")
             {
                 strSql.AppendLine("and SALE=@SALES");
             }
@@ -200,8 +198,8 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 strSql.AppendLine("and OP=@OP");
             }
-            // objName takes priority over strBSTYPE here, the same way it replaces strSALES in the
-            // subquery. Only one of @OBJNAME or @BSTYPE filters BSTYPE.
+            // objName takes priority over strBSTYPE here. Only one of @OBJNAME or @BSTYPE filters
+            // BSTYPE.
             if (objName != null && objName != "undefined" && objName != "null")
             {
                 strSql.AppendLine("and BSTYPE=@OBJNAME");
