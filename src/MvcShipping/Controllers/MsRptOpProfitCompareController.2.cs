@@ -111,7 +111,7 @@ namespace CalbeRo.MvcShipping.Controllers
              // and strBSSOURCE is consulted only when strParam is empty or a placeholder. This
              // same chain appears in every subquery and in the outer query, and all copies must
              // change together or the totals stop matching the rows.
-             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
              {
                  strSqlCondition.AppendLine("and A1.BSSOURCE=@PARAM");
              }
@@ -166,7 +166,7 @@ namespace CalbeRo.MvcShipping.Controllers
              {
                  strSqlCondition.AppendLine("and A2.LANE=@LANE ");
              }
-             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
              {
                  strSqlCondition.AppendLine("and A2.BSSOURCE=@PARAM");
              }
@@ -221,7 +221,7 @@ namespace CalbeRo.MvcShipping.Controllers
              {
                  strSqlCondition.AppendLine("and A4.LANE=@LANE ");
              }
-             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
              {
                  strSqlCondition.AppendLine("and A4.BSSOURCE=@PARAM");
              }
@@ -276,7 +276,7 @@ namespace CalbeRo.MvcShipping.Controllers
              {
                  strSqlCondition.AppendLine("and A3.LANE=@LANE ");
              }
-             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
              {
                  strSqlCondition.AppendLine("and A3.BSSOURCE=@PARAM");
              }
@@ -332,7 +332,7 @@ namespace CalbeRo.MvcShipping.Controllers
              {
                  strSqlCondition.AppendLine("and A.LANE=@LANE ");
              }
-             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
              {
                  strSqlCondition.AppendLine("and A.BSSOURCE=@PARAM");
              }
@@ -478,7 +478,7 @@ namespace CalbeRo.MvcShipping.Controllers
              }
              // The same precedence as the receivable query: a real keyword replaces the BSSOURCE
              // filter. The copy in the outer query must match this one.
-             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
              {
                  strSqlCondition.AppendLine("and BSSOURCE=@PARAM");
              }
@@ -522,7 +522,7 @@ namespace CalbeRo.MvcShipping.Controllers
              {
                  strSqlCondition.AppendLine("and LANE=@LANE ");
              }
-             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "")
+             if (strParam != "undefined" && strParam != null && strParam != "null" && strParam != "" && !System.Text.RegularExpressions.Regex.IsMatch(strParam, @"^\d{4}/\d{1,2}/\d{1,2}$"))
              {
                  strSqlCondition.AppendLine("and BSSOURCE=@PARAM");
              }
