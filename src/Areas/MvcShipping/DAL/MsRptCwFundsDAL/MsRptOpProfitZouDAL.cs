@@ -26,7 +26,7 @@ namespace CalbeRo.Areas.MvcShipping.DAL.MsRptCwFundsDAL
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + strOther;
+                    condition = "(" + condition + ") and " + strOther;
 
                 }
                 else

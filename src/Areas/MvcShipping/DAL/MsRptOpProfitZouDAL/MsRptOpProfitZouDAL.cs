@@ -18,7 +18,7 @@ namespace CalbeRo.Areas.MvcShipping.DAL.MsRptOpProfitZouDAL
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + insertstr;
+                    condition = "(" + condition + ") and " + insertstr;
                 }
                 else
                 {
