@@ -387,21 +387,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult SumListData(int start, int limit, string condition, string sort)
         {
-            var sq = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
-
-            if (!string.IsNullOrEmpty(condition) && !IsEnclosable(condition)) condition = "1=2";
-
-            if (!string.IsNullOrEmpty(sq))
-            {
-                if (!string.IsNullOrEmpty(condition))
-                {
-                    condition = "(" + condition + ") and " + sq;
-                }
-                else
-                {
-                    condition = sq;
-                }
-            }
+            condition = ApplyRange(condition);
 
             var strSql = new StringBuilder();
 
@@ -562,27 +548,9 @@ namespace CalbeRo.MvcShipping.Controllers
         private string ApplyRange(string condition)
         {
             var sq = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
-            if (!string.IsNullOrEmpty(condition) && !IsEnclosable(condition)) condition = "1=2";
+            condition = MsRptNoTotalController.WrapCondition(condition);
             if (string.IsNullOrEmpty(sq)) return condition;
-            return string.IsNullOrEmpty(condition) ? sq : "(" + condition + ") and " + sq;
-        }
-
-        private static bool IsEnclosable(string text)
-        {
-            int depth = 0;
-            char quote = '\0';
-            for (int i = 0; i < text.Length; i++)
-            {
-                char c = text[i];
-                if (quote != '\0') { if (c == quote) quote = '\0'; continue; }
-                if (c == '\'' || c == '"') quote = c;
-                else if (c == '[') quote = ']';
-                else if (c == '(') depth++;
-                else if (c == ')') { if (--depth < 0) return false; }
-                else if (c == ';') return false;
-                else if (i + 1 < text.Length && ((c == '-' && text[i + 1] == '-') || (c == '/' && text[i + 1] == '*'))) return false;
-            }
-            return depth == 0 && quote == '\0';
+            return string.IsNullOrEmpty(condition) ? sq : condition + " and " + sq;
         }
         
     }

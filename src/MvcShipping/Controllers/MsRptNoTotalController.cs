@@ -787,7 +787,7 @@ namespace CalbeRo.MvcShipping.Controllers
         }
 
         //条件加括号；括号或引号不配对、含语句分隔符或注释时返回不成立条件
-        private static string WrapCondition(string condition)
+        internal static string WrapCondition(string condition)
         {
             if (string.IsNullOrEmpty(condition)) return condition;
             int depth = 0;

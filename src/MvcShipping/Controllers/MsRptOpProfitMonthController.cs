@@ -34,7 +34,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult CustListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string startmonth, string endmonth)
         {
-            condition = SafeCondition(condition);
+            condition = MsRptNoTotalController.WrapCondition(condition);
            //权限范围计算
             string rangstr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangstr))
@@ -136,7 +136,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult SaleListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string startmonth, string endmonth)
         {
-            condition = SafeCondition(condition);
+            condition = MsRptNoTotalController.WrapCondition(condition);
             //权限范围计算
             string rangstr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangstr))
@@ -237,7 +237,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult BsSourceListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string startmonth, string endmonth)
         {
-            condition = SafeCondition(condition);
+            condition = MsRptNoTotalController.WrapCondition(condition);
             //权限范围计算
             string rangstr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangstr))
@@ -338,7 +338,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult BsSourceDetailListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string startmonth, string endmonth)
         {
-            condition = SafeCondition(condition);
+            condition = MsRptNoTotalController.WrapCondition(condition);
             //权限范围计算
             string rangstr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangstr))
@@ -438,7 +438,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult SumListData(int start, int limit, string condition, string sort, string printstr, string startmonth, string endmonth)
         {
-            condition = SafeCondition(condition);
+            condition = MsRptNoTotalController.WrapCondition(condition);
             //权限范围计算
             string rangstr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangstr))
@@ -592,25 +592,6 @@ namespace CalbeRo.MvcShipping.Controllers
         private static string SqlQuote(string value)
         {
             return value == null ? null : value.Replace("'", "''");
-        }
-
-        private static string SafeCondition(string condition)
-        {
-            if (string.IsNullOrEmpty(condition)) return condition;
-            int depth = 0;
-            bool inQuote = false;
-            for (int i = 0; i < condition.Length; i++)
-            {
-                char c = condition[i];
-                if (c == '\'') { inQuote = !inQuote; continue; }
-                if (inQuote) continue;
-                bool hasNext = i + 1 < condition.Length;
-                if (c == ';' || (c == '-' && hasNext && condition[i + 1] == '-') || (c == '/' && hasNext && condition[i + 1] == '*')) return "1=2";
-                if (c == '(') depth++;
-                else if (c == ')' && --depth < 0) return "1=2";
-            }
-            if (inQuote || depth != 0) return "1=2";
-            return "(" + condition + ")";
         }
 
 
