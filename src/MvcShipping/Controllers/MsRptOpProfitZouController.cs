@@ -70,43 +70,43 @@ namespace CalbeRo.MvcShipping.Controllers
             sqlText.AppendLine("where SUBSTRING(CONVERT(char(15), A.OPDATE, 111), 1, 4)=@YEAR and SUBSTRING(CONVERT(char(15), A.OPDATE, 111), 6, 2)=@MONTH ");
             sqlText.AppendLine("and B.TTLDR is not NULL and B.TTLCR is not NULL  ");
 
-            if (strACCDATEBGN != "" && strACCDATEBGN != "undefined" && strACCDATEBGN != "null")
+            if (!string.IsNullOrEmpty(strACCDATEBGN) && strACCDATEBGN != "undefined" && strACCDATEBGN != "null")
             {
                 sqlText.AppendLine("and A.ACCDATE>=@ACCDATEBGN");
             }
-            if (strACCDATEEND != "" && strACCDATEEND != "undefined" && strACCDATEEND != "null")
+            if (!string.IsNullOrEmpty(strACCDATEEND) && strACCDATEEND != "undefined" && strACCDATEEND != "null")
             {
                 sqlText.AppendLine("and A.ACCDATE<=@ACCDATEEND");
             }
-            if (strCUSTOMER != "" && strCUSTOMER != "undefined" && strCUSTOMER != "null")
+            if (!string.IsNullOrEmpty(strCUSTOMER) && strCUSTOMER != "undefined" && strCUSTOMER != "null")
             {
                 sqlText.AppendLine("and A.CUSTOMERNAME=@CUSTOMERNAME");
             }
-            if (strSALES != "" && strSALES != "undefined" && strSALES != "null")
+            if (!string.IsNullOrEmpty(strSALES) && strSALES != "undefined" && strSALES != "null")
             {
                 sqlText.AppendLine("and A.SALE=@SALE");
             }
-            if (strOP != "" && strOP != "undefined" && strOP != "null")
+            if (!string.IsNullOrEmpty(strOP) && strOP != "undefined" && strOP != "null")
             {
                 sqlText.AppendLine("and A.OP=@OP");
             }
-            if (strBSTYPE != "" && strBSTYPE != "undefined" && strBSTYPE != "null")
+            if (!string.IsNullOrEmpty(strBSTYPE) && strBSTYPE != "undefined" && strBSTYPE != "null")
             {
                 sqlText.AppendLine("and A.BSTYPE=@BSTYPE");
             }
-            if (strOPLB != "" && strOPLB != "undefined" && strOPLB != "null")
+            if (!string.IsNullOrEmpty(strOPLB) && strOPLB != "undefined" && strOPLB != "null")
             {
                 sqlText.AppendLine("and A.OPLB=@OPLB");
             }
-            if (strBSSOURCE != "" && strBSSOURCE != "undefined" && strBSSOURCE != "null")
+            if (!string.IsNullOrEmpty(strBSSOURCE) && strBSSOURCE != "undefined" && strBSSOURCE != "null")
             {
                 sqlText.AppendLine("and A.BSSOURCE=@BSSOURCE");
             }
-            if (strBSSOURCEDETAIL != "" && strBSSOURCEDETAIL != "undefined" && strBSSOURCEDETAIL != "null")
+            if (!string.IsNullOrEmpty(strBSSOURCEDETAIL) && strBSSOURCEDETAIL != "undefined" && strBSSOURCEDETAIL != "null")
             {
                 sqlText.AppendLine("and A.BSSOURCEDETAIL=@BSSOURCEDETAIL");
             }
-            if (strLane != "" && strLane != "undefined" && strLane != "null")
+            if (!string.IsNullOrEmpty(strLane) && strLane != "undefined" && strLane != "null")
             {
                 sqlText.AppendLine("and A.Lane=@LANE");
             }
@@ -122,13 +122,13 @@ namespace CalbeRo.MvcShipping.Controllers
                 while (dr.Read())
                 {
                     listCompareGainInfo += "{";
-                    listCompareGainInfo += "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\""
-                        + ",MBLNO:\"" + Convert.ToString(dr["MBLNO"]) + "\""
+                    listCompareGainInfo += "MONTHNAME:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["MONTHNAME"])) + "\""
+                        + ",MBLNO:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["MBLNO"])) + "\""
                         + ",TTLDR:\"" + Convert.ToString(dr["TTLDR"]) + "\""
                         + ",TTLCR:\"" + Convert.ToString(dr["TTLCR"]) + "\""
                         + ",TTLAMOUNT:\"" + Math.Round(
             decimal.Parse(Convert.ToString(dr["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\""
-                        + ",INPUTBY:\"" + Convert.ToString(dr["INPUTBY"]) + "\"";
+                        + ",INPUTBY:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["INPUTBY"])) + "\"";
                     listCompareGainInfo += "},";
                     serialNo++;
                 }
@@ -182,43 +182,43 @@ namespace CalbeRo.MvcShipping.Controllers
             sqlText.AppendLine("where SUBSTRING(CONVERT(char(15), A.OPDATE, 111), 1, 4)=@YEAR and SUBSTRING(CONVERT(char(15), A.OPDATE, 111), 6, 2)=@MONTH ");
             sqlText.AppendLine("and B.TTLDR is not NULL and B.STLTTLDR is not NULL ");
 
-            if (strACCDATEBGN != "" && strACCDATEBGN != "undefined" && strACCDATEBGN != "null")
+            if (!string.IsNullOrEmpty(strACCDATEBGN) && strACCDATEBGN != "undefined" && strACCDATEBGN != "null")
             {
                 sqlText.AppendLine("and A.ACCDATE>=@ACCDATEBGN");
             }
-            if (strACCDATEEND != "" && strACCDATEEND != "undefined" && strACCDATEEND != "null")
+            if (!string.IsNullOrEmpty(strACCDATEEND) && strACCDATEEND != "undefined" && strACCDATEEND != "null")
             {
                 sqlText.AppendLine("and A.ACCDATE<=@ACCDATEEND");
             }
-            if (strCUSTOMER != "" && strCUSTOMER != "undefined" && strCUSTOMER != "null")
+            if (!string.IsNullOrEmpty(strCUSTOMER) && strCUSTOMER != "undefined" && strCUSTOMER != "null")
             {
                 sqlText.AppendLine("and A.CUSTOMERNAME=@CUSTOMERNAME");
             }
-            if (strSALES != "" && strSALES != "undefined" && strSALES != "null")
+            if (!string.IsNullOrEmpty(strSALES) && strSALES != "undefined" && strSALES != "null")
             {
                 sqlText.AppendLine("and A.SALE=@SALE");
             }
-            if (strOP != "" && strOP != "undefined" && strOP != "null")
+            if (!string.IsNullOrEmpty(strOP) && strOP != "undefined" && strOP != "null")
             {
                 sqlText.AppendLine("and A.OP=@OP");
             }
-            if (strBSTYPE != "" && strBSTYPE != "undefined" && strBSTYPE != "null")
+            if (!string.IsNullOrEmpty(strBSTYPE) && strBSTYPE != "undefined" && strBSTYPE != "null")
             {
                 sqlText.AppendLine("and A.BSTYPE=@BSTYPE");
             }
-            if (strOPLB != "" && strOPLB != "undefined" && strOPLB != "null")
+            if (!string.IsNullOrEmpty(strOPLB) && strOPLB != "undefined" && strOPLB != "null")
             {
                 sqlText.AppendLine("and A.OPLB=@OPLB");
             }
-            if (strBSSOURCE != "" && strBSSOURCE != "undefined" && strBSSOURCE != "null")
+            if (!string.IsNullOrEmpty(strBSSOURCE) && strBSSOURCE != "undefined" && strBSSOURCE != "null")
             {
                 sqlText.AppendLine("and A.BSSOURCE=@BSSOURCE");
             }
-            if (strBSSOURCEDETAIL != "" && strBSSOURCEDETAIL != "undefined" && strBSSOURCEDETAIL != "null")
+            if (!string.IsNullOrEmpty(strBSSOURCEDETAIL) && strBSSOURCEDETAIL != "undefined" && strBSSOURCEDETAIL != "null")
             {
                 sqlText.AppendLine("and A.BSSOURCEDETAIL=@BSSOURCEDETAIL");
             }
-            if (strLane != "" && strLane != "undefined" && strLane != "null")
+            if (!string.IsNullOrEmpty(strLane) && strLane != "undefined" && strLane != "null")
             {
                 sqlText.AppendLine("and A.Lane=@LANE");
             }
@@ -234,13 +234,13 @@ namespace CalbeRo.MvcShipping.Controllers
                 while (dr.Read())
                 {
                     listCompareArrearageInfo += "{";
-                    listCompareArrearageInfo += "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\""
-                        + ",MBLNO:\"" + Convert.ToString(dr["MBLNO"]) + "\""
+                    listCompareArrearageInfo += "MONTHNAME:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["MONTHNAME"])) + "\""
+                        + ",MBLNO:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["MBLNO"])) + "\""
                         + ",TTLDR:\"" + Convert.ToString(dr["TTLDR"]) + "\""
                         + ",STLTTLDR:\"" + Convert.ToString(dr["STLTTLDR"]) + "\""
                         + ",TTLAMOUNT:\"" + Math.Round(
             decimal.Parse(Convert.ToString(dr["TTLAMOUNT"])), 2, MidpointRounding.AwayFromZero) + "\""
-                        + ",INPUTBY:\"" + Convert.ToString(dr["INPUTBY"]) + "\"";
+                        + ",INPUTBY:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["INPUTBY"])) + "\"";
                     listCompareArrearageInfo += "},";
                     serialNo++;
                 }
@@ -297,43 +297,43 @@ namespace CalbeRo.MvcShipping.Controllers
             sqlText.AppendLine("where SUBSTRING(CONVERT(char(15), OPDATE, 111), 1, 4)=@YEAR and SUBSTRING(CONVERT(char(15), OPDATE, 111), 6, 2)=@MONTH ");
             sqlText.AppendLine("and TEU is not NULL and TEU<>'' ");
 
-            if (strACCDATEBGN != "" && strACCDATEBGN != "undefined" && strACCDATEBGN != "null")
+            if (!string.IsNullOrEmpty(strACCDATEBGN) && strACCDATEBGN != "undefined" && strACCDATEBGN != "null")
             {
                 sqlText.AppendLine("and ACCDATE>=@ACCDATEBGN");
             }
-            if (strACCDATEEND != "" && strACCDATEEND != "undefined" && strACCDATEEND != "null")
+            if (!string.IsNullOrEmpty(strACCDATEEND) && strACCDATEEND != "undefined" && strACCDATEEND != "null")
             {
                 sqlText.AppendLine("and ACCDATE<=@ACCDATEEND");
             }
-            if (strCUSTOMER != "" && strCUSTOMER != "undefined" && strCUSTOMER != "null")
+            if (!string.IsNullOrEmpty(strCUSTOMER) && strCUSTOMER != "undefined" && strCUSTOMER != "null")
             {
                 sqlText.AppendLine("and CUSTOMERNAME=@CUSTOMERNAME");
             }
-            if (strSALES != "" && strSALES != "undefined" && strSALES != "null")
+            if (!string.IsNullOrEmpty(strSALES) && strSALES != "undefined" && strSALES != "null")
             {
                 sqlText.AppendLine("and SALE=@SALE");
             }
-            if (strOP != "" && strOP != "undefined" && strOP != "null")
+            if (!string.IsNullOrEmpty(strOP) && strOP != "undefined" && strOP != "null")
             {
                 sqlText.AppendLine("and OP=@OP");
             }
-            if (strBSTYPE != "" && strBSTYPE != "undefined" && strBSTYPE != "null")
+            if (!string.IsNullOrEmpty(strBSTYPE) && strBSTYPE != "undefined" && strBSTYPE != "null")
             {
                 sqlText.AppendLine("and BSTYPE=@BSTYPE");
             }
-            if (strOPLB != "" && strOPLB != "undefined" && strOPLB != "null")
+            if (!string.IsNullOrEmpty(strOPLB) && strOPLB != "undefined" && strOPLB != "null")
             {
                 sqlText.AppendLine("and OPLB=@OPLB");
             }
-            if (strBSSOURCE != "" && strBSSOURCE != "undefined" && strBSSOURCE != "null")
+            if (!string.IsNullOrEmpty(strBSSOURCE) && strBSSOURCE != "undefined" && strBSSOURCE != "null")
             {
                 sqlText.AppendLine("and BSSOURCE=@BSSOURCE");
             }
-            if (strBSSOURCEDETAIL != "" && strBSSOURCEDETAIL != "undefined" && strBSSOURCEDETAIL != "null")
+            if (!string.IsNullOrEmpty(strBSSOURCEDETAIL) && strBSSOURCEDETAIL != "undefined" && strBSSOURCEDETAIL != "null")
             {
                 sqlText.AppendLine("and BSSOURCEDETAIL=@BSSOURCEDETAIL");
             }
-            if (strLane != "" && strLane != "undefined" && strLane != "null")
+            if (!string.IsNullOrEmpty(strLane) && strLane != "undefined" && strLane != "null")
             {
                 sqlText.AppendLine("and Lane=@LANE");
             }
@@ -349,10 +349,10 @@ namespace CalbeRo.MvcShipping.Controllers
                 while (dr.Read())
                 {
                     listCompareGainInfo += "{";
-                    listCompareGainInfo += "MONTHNAME:\"" + Convert.ToString(dr["MONTHNAME"]) + "\""
-                        + ",MBLNO:\"" + Convert.ToString(dr["MBLNO"]) + "\""
-                        + ",TEU:\"" + Convert.ToString(dr["TEU"]) + "\""
-                        + ",INPUTBY:\"" + Convert.ToString(dr["INPUTBY"]) + "\"";
+                    listCompareGainInfo += "MONTHNAME:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["MONTHNAME"])) + "\""
+                        + ",MBLNO:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["MBLNO"])) + "\""
+                        + ",TEU:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["TEU"])) + "\""
+                        + ",INPUTBY:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["INPUTBY"])) + "\"";
                     listCompareGainInfo += "},";
                     serialNo++;
                 }
