@@ -44,7 +44,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + ss;
+                    condition = "(" + condition + ") and " + ss;
                 }
                 else
                 {
@@ -155,7 +155,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + ss;
+                    condition = "(" + condition + ") and " + ss;
                 }
                 else
                 {
@@ -265,7 +265,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + ss;
+                    condition = "(" + condition + ") and " + ss;
                 }
                 else
                 {
@@ -374,7 +374,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + ss;
+                    condition = "(" + condition + ") and " + ss;
                 }
                 else
                 {
