@@ -339,7 +339,7 @@ namespace CalbeRo.MvcShipping.Controllers
             if (drSave.Success)
             {
                 drSave = mod.Save(model);
-                drSave = MsSeaeOrderDAL.AddOrderDetail(model.BSNO,model.ORDNO);
+                if (drSave.Success) drSave = MsSeaeOrderDAL.AddOrderDetail(model.BSNO,model.ORDNO);
 
             }
             var laJson = new JsonResponse() { Success = drSave.Success, Message = drSave.Message, Data = "" };
@@ -465,7 +465,7 @@ namespace CalbeRo.MvcShipping.Controllers
             if (drSave.Success)
             {
                 drSave = mod.Save(model);
-                drSave = MsSeaeOrderDAL.AddOrderDetail(model.BSNO, model.ORDNO);
+                if (drSave.Success) drSave = MsSeaeOrderDAL.AddOrderDetail(model.BSNO, model.ORDNO);
 
             }
             var laJson = new JsonResponse() { Success = drSave.Success, Message = drSave.Message, Data = "" };
@@ -765,7 +765,7 @@ namespace CalbeRo.MvcShipping.Controllers
             SysBillNoSet modes = MsSysBillNoSetDAL.GetData("OPLBNAME='海运出口'", Convert.ToString(Session["COMPANYID"]), "");
             if (modes.BILLTYPE != "")
             {
-                modSi1.CUSTNO = MsSysBillNoSetDAL.GetBillNo(modes, modSi1.ETD.ToString().Trim(), accdate, "", "");
+                modSi1.CUSTNO = MsSysBillNoSetDAL.GetBillNo(modes, (modSi1.ETD ?? "").ToString().Trim(), accdate, "", "");
             }
             else
             {
@@ -889,7 +889,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 SysBillNoSet modes = MsSysBillNoSetDAL.GetData("OPLBNAME='海运出口'", Convert.ToString(Session["COMPANYID"]), "");
                 if (modes.BILLTYPE != "")
                 {
-                    modSi1.CUSTNO = MsSysBillNoSetDAL.GetBillNo(modes, modSi1.ETD.ToString().Trim(), accdate, "", "");
+                    modSi1.CUSTNO = MsSysBillNoSetDAL.GetBillNo(modes, (modSi1.ETD ?? "").ToString().Trim(), accdate, "", "");
                 }
                 else
                 {
@@ -1016,7 +1016,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 SysBillNoSet modes = MsSysBillNoSetDAL.GetData("OPLBNAME='海运进口'", Convert.ToString(Session["COMPANYID"]), "");
                 if (modes.BILLTYPE != "")
                 {
-                    modSi1.CUSTNO = MsSysBillNoSetDAL.GetBillNo(modes, modSi1.ETD.ToString().Trim(), accdate, "", "");
+                    modSi1.CUSTNO = MsSysBillNoSetDAL.GetBillNo(modes, (modSi1.ETD ?? "").ToString().Trim(), accdate, "", "");
                 }
                 else
                 {
