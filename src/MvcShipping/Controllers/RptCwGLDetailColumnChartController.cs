@@ -149,7 +149,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sqlBuilder.Append("select LINKACCID,GID,ORDNO,VKNO,VOUNO,VOUDATE,EXPLAN,EXPLAN2,DC=(SELECT top 1 DC FROM cw_accitems_gl WHERE GID=a.LINKGID),DR,CR,"
                     + "isnull((CASE WHEN DC='借' THEN (DR-CR) ELSE (CR-DR) END),0) as BLC,@USERID as [CREATEUSER],@CORPID as [CORPID] "
-                    + "from (select GID,ORDNO,LINKACCID=(SELECT top 1 ACCID FROM cw_accitems_gl WHERE ACCID=VW_cw_vouchers_vouitems_gl.ACCID and [YEAR]='2016'),"
+                    + "from (select GID,ORDNO,LINKACCID=(SELECT top 1 ACCID FROM cw_accitems_gl WHERE ACCID=VW_cw_vouchers_vouitems_gl.ACCID and [YEAR]='" + fieldID1 + "'),"
                     + "LINKGID=(SELECT top 1 GID FROM cw_accitems_gl WHERE ACCID=VW_cw_vouchers_vouitems_gl.ACCID and [YEAR]='" + fieldID1 + "'),"
                     + "VKNO,VOUNO,VOUDATE,(ACCYEAR+'-'+ACCMONTH) as ACCDATE,EXPLAN,2 as EXPLAN2,DC=(CASE WHEN DC='D' THEN '借' ELSE '贷' END),"
                     + "(case when isnull(AMTDR,0)=0 THEN isnull(convert(numeric(8,2),round(FCYDR*FCYEXRATE,2)),0) else isnull(AMTDR,0) END) as DR,"
@@ -162,7 +162,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sqlBuilder.Append("select LINKACCID,GID,ORDNO,VKNO,VOUNO,VOUDATE,EXPLAN,EXPLAN2,DC=(SELECT top 1 DC FROM cw_accitems_gl WHERE GID=a.LINKGID),DR,CR,BLC,"
                     + "@USERID as [CREATEUSER],@CORPID as [CORPID] "
-                    + "from (select GID,ORDNO,LINKACCID=(SELECT top 1 ACCID FROM cw_accitems_gl WHERE ACCID=VW_cw_vouchers_vouitems_gl.ACCID and [YEAR]='2016'),"
+                    + "from (select GID,ORDNO,LINKACCID=(SELECT top 1 ACCID FROM cw_accitems_gl WHERE ACCID=VW_cw_vouchers_vouitems_gl.ACCID and [YEAR]='" + fieldID1 + "'),"
                     + "LINKGID=(SELECT top 1 GID FROM cw_accitems_gl WHERE ACCID=VW_cw_vouchers_vouitems_gl.ACCID and [YEAR]='" + fieldID1 + "'),"
                     + "VKNO,VOUNO,VOUDATE,(ACCYEAR+'-'+ACCMONTH) as ACCDATE,EXPLAN,2 as EXPLAN2,DC=(CASE WHEN DC='D' THEN '借' ELSE '贷' END),"
                     + "AMTDR as DR,AMTCR as CR,isnull((CASE WHEN DC='D' THEN (AMTDR-AMTCR) ELSE (AMTCR-AMTDR) END),0) as BLC "
@@ -175,7 +175,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sqlBuilder.Append("select LINKACCID,GID,ORDNO,VKNO,VOUNO,VOUDATE,EXPLAN,EXPLAN2,DC=(SELECT top 1 DC FROM cw_accitems_gl WHERE GID=a.LINKGID),DR,CR,BLC,"
                     + "@USERID as [CREATEUSER],@CORPID as [CORPID] "
-                    + "from (select GID,ORDNO,LINKACCID=(SELECT top 1 ACCID FROM cw_accitems_gl WHERE ACCID=VW_cw_vouchers_vouitems_gl.ACCID and [YEAR]='2016'),"
+                    + "from (select GID,ORDNO,LINKACCID=(SELECT top 1 ACCID FROM cw_accitems_gl WHERE ACCID=VW_cw_vouchers_vouitems_gl.ACCID and [YEAR]='" + fieldID1 + "'),"
                     + "LINKGID=(SELECT top 1 GID FROM cw_accitems_gl WHERE ACCID=VW_cw_vouchers_vouitems_gl.ACCID and [YEAR]='" + fieldID1 + "'),"
                     + "VKNO,VOUNO,VOUDATE,(ACCYEAR+'-'+ACCMONTH) as ACCDATE,EXPLAN,2 as EXPLAN2,DC=(CASE WHEN DC='D' THEN '借' ELSE '贷' END),"
                     + "FCYDR as DR,FCYCR as CR,isnull((CASE WHEN DC='D' THEN (FCYDR-FCYCR) ELSE (FCYCR-FCYDR) END),0) as BLC "
@@ -188,7 +188,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sqlBuilder.Append(" and " + fieldID);
             }
-            sqlBuilder.Append("order by VOUDATE asc ");
+            sqlBuilder.Append(" order by VOUDATE asc ");
 
             Database db = DatabaseFactory.CreateDatabase();
             DbCommand cmd = db.GetSqlStringCommand(sqlBuilder.ToString());
@@ -205,13 +205,13 @@ namespace CalbeRo.MvcShipping.Controllers
                 while (reader.Read())
                 {
                     strJson += "{";
-                    strJson += "VOUDATE:\"" + Convert.ToString(reader["VOUDATE"])
-                        + "\",VKNO:\"" + Convert.ToString(reader["VKNO"])
-                        + "\",VOUNO:\"" + Convert.ToString(reader["VOUNO"])
-                        + "\",EXPLAN:\"" + Convert.ToString(reader["EXPLAN"])
-                        + "\",DR:\"" + Convert.ToString(reader["DR"])
-                        + "\",CR:\"" + Convert.ToString(reader["CR"])
-                        + "\",DC:\"" + Convert.ToString(reader["DC"]) + "\"";
+                    strJson += "VOUDATE:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["VOUDATE"]))
+                        + "\",VKNO:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["VKNO"]))
+                        + "\",VOUNO:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["VOUNO"]))
+                        + "\",EXPLAN:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["EXPLAN"]))
+                        + "\",DR:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["DR"]))
+                        + "\",CR:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["CR"]))
+                        + "\",DC:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(reader["DC"])) + "\"";
                     strJson += "},";
                 }
                 reader.Close();
