@@ -542,7 +542,8 @@ namespace CalbeRo.MvcShipping.Controllers
                     }
                     catch
                     {
-
+                        tran.Rollback();
+                        throw;
                     }
                     finally
                     {
@@ -683,7 +684,8 @@ namespace CalbeRo.MvcShipping.Controllers
                     }
                     catch
                     {
-
+                        tran.Rollback();
+                        throw;
                     }
                     finally
                     {
@@ -869,7 +871,10 @@ namespace CalbeRo.MvcShipping.Controllers
 
             var dataList = new List<WMSmb>();
 
-            dataList = WMSDAL.GetDataList(" GID in (" + INGIDstr + ")", "");
+            if (INGIDstr != "")
+            {
+                dataList = WMSDAL.GetDataList(" GID in (" + INGIDstr + ")", "");
+            }
             foreach (var item in dataList)
             {
                 WMSmb aitem = item;
@@ -1102,7 +1107,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             else if (status == -1 || status == -2)
             {
-                model.Success = true;
+                model.Success = false;
                 model.Message = "操作失败";
             }
 
@@ -1157,7 +1162,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             else if (status == -1 || status == -2)
             {
-                model.Success = true;
+                model.Success = false;
                 model.Message = "操作失败";
             }
 
@@ -1193,6 +1198,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 {
                     var result = WMSDAL.SetFee(tran, strSTARTBILLINGDATE, strOLDCUSTFEEDATE, strINBSNO, strCUSTOMERNAME, outnums, strASSOCIATEDNO, strFEETYPE,
             strUserID, strShowName, sBillno, ck_jsfee, isKuCun);
+                    tran.Commit();
 
                     var str2 = Helper.JsonConvert.Serialize(new { success = true, message = "设置成功", data = result });
 
@@ -1393,7 +1399,8 @@ namespace CalbeRo.MvcShipping.Controllers
                         string strOrgCode = EDA.GetStrSQL("BANKSHEAD", "SELECT TOP 1 BANKSHEAD FROM company WHERE codename='" + EscapeSql(CookieConfig.GetCookie_OrgCode(Request)) + "'");
                         strCode = strOrgCode + strCode;
 
-                        strnum = EDA.GetStrSQL(strfield, "select top 1 " + strfield + " from [" + tablename + "] where " + strfield + " like '" + EscapeSql(strCode.Trim()) + "%' and ISDELETE=0 order by " + strfield + " DESC");
+                        string strFieldName = "[" + strfield.Replace("]", "]]") + "]";
+                        strnum = EDA.GetStrSQL(strfield, "select top 1 " + strFieldName + " from [" + tablename.Replace("]", "]]") + "] where " + strFieldName + " like '" + EscapeSql(strCode.Trim()) + "%' and ISDELETE=0 order by " + strFieldName + " DESC");
 
                         if (strnum == "")
                         {
@@ -1590,6 +1597,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         }
 
+        [NonAction]
         public DataSet GetAllSQL(string strSQL)
         {
             DataSet ds = SqlHelper.OpenSqlDataSet(SqlHelper.ConnectionStringLocalTransaction, strSQL);

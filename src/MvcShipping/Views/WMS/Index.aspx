@@ -41,7 +41,7 @@ function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!co
 function act_Lock() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_Lock"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("Lock") %>', f, query); }
 function act_LockWMSList() { var f = View.read("p_LockWMSList"); if (!f.WMSGIDList) { var rows = View.need("grid"); if (!rows) return; f.WMSGIDList = View.cols(rows, "GID"); } View.post('<%= Url.Action("LockWMSList") %>', f, query); }
 function act_LockWMS() { var f = View.read("p_LockWMS"); if (!f.WMSGID) { var rows = View.need("grid"); if (!rows) return; f.WMSGID = rows[0].GID; } View.post('<%= Url.Action("LockWMS") %>', f, query); }
-// SetWMSFee works out an issue line's fee (strASSOCIATEDNO: the line's GID) and keeps nothing: its answer's data (days, sum) is shown.
+// SetWMSFee works out an issue line's fee (strASSOCIATEDNO: the line's GID) and keeps its fee lines (wms_rate_detail, under strASSOCIATEDNO): its answer's data (days, sum) is shown.
 function act_SetWMSFee() { var f = View.read("p_SetWMSFee"); View.post('<%= Url.Action("SetWMSFee") %>', f, shown); }
 function act_GetCargoOut() { var f = View.read("p_GetCargoOut"); if (!f.WMSGID) { var rows = View.need("grid"); if (!rows) return; f.WMSGID = rows[0].GID; } View.post('<%= Url.Action("GetCargoOut") %>', f, function (a) { View.say("出库明细行数 (GetCargoOut): " + a.data); }); }   // its answer is the count of the receipt's issue lines
 function act_SubmitAudit() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SubmitAudit"); f.WMSList = JSON.stringify(rows); View.post('<%= Url.Action("SubmitAudit") %>', f, query); }
