@@ -122,7 +122,7 @@ namespace CalbeRo.MvcShipping.DAL.ChMonthCloseDAL
             SysParamSet paramset = MsSysParamSetDAL.GetData("PARAMNAME='MONTHCLOSEDATE'");
             if (paramset.PARAMVALUE != "0" & paramset.PARAMVALUE != "")
             {
-                closeday = Convert.ToDateTime(year.ToString() + "-" + mo + "-" + paramset.PARAMVALUE);
+                closeday = new DateTime(year, month, Math.Min(Convert.ToInt32(paramset.PARAMVALUE), DateTime.DaysInMonth(year, month)));
                 period.CLOSEDAY = Convert.ToInt16(paramset.PARAMVALUE);
             }
             else
@@ -195,7 +195,7 @@ namespace CalbeRo.MvcShipping.DAL.ChMonthCloseDAL
                 T_ALL_DA TallDA = new T_ALL_DA();
                 //先删除本月的记录
 
-                string sqldelete = "delete from ch_custbalance where year=" + pyear.ToString() + " and month=" + pmonth.ToString();
+                string sqldelete = "delete from ch_custbalance where year=" + pyear.ToString() + " and month=" + pmonth.ToString() + " and CORPID='" + SqlText(companyid) + "'";
                 bool deletere = TallDA.GetExecuteSqlCommand(sqldelete);
 
                 //初始所有客户的月余额为上月的余额
@@ -210,7 +210,7 @@ namespace CalbeRo.MvcShipping.DAL.ChMonthCloseDAL
                 sqlinisertbal.Append(" MONTHDRBAL,0,0,MONTHDRBAL,");
                 sqlinisertbal.Append("MONTHTTLDRBAL,0,0,MONTHTTLDRBAL,MONTHCRBAL,0,0,MONTHCRBAL,");
                 sqlinisertbal.Append("MONTHTTLCRBAL,0,0,MONTHTTLCRBAL from ch_custbalance");
-                sqlinisertbal.Append(" WHERE YEAR=" + cyear.ToString() + " AND MONTH=" + cmonth.ToString());
+                sqlinisertbal.Append(" WHERE YEAR=" + cyear.ToString() + " AND MONTH=" + cmonth.ToString() + " AND CORPID='" + SqlText(companyid) + "'");
 
 
                 bool inisertbalre = TallDA.GetExecuteSqlCommand(sqlinisertbal.ToString());
@@ -264,7 +264,7 @@ namespace CalbeRo.MvcShipping.DAL.ChMonthCloseDAL
                                 sqlinisertbal.Append(ds.Tables[0].Rows[i]["TTLAMOUNT"].ToString().Trim() + ",0," + ds.Tables[0].Rows[i]["TTLAMOUNT"].ToString().Trim() + ")");
                             }
 
-                            inisertbalre = TallDA.GetExecuteSqlCommand(sqlinisertbal.ToString());
+                            inisertbalre &= TallDA.GetExecuteSqlCommand(sqlinisertbal.ToString());
 
                         }
                         else
@@ -290,7 +290,7 @@ namespace CalbeRo.MvcShipping.DAL.ChMonthCloseDAL
                             sqlinisertbal.Append(" and BSSOURCE='" + SqlText(ds.Tables[0].Rows[i]["BSSOURCE"].ToString().Trim()) + "' and BSSOURCEDETAIL='" + SqlText(ds.Tables[0].Rows[i]["BSSOURCEDETAIL"].ToString().Trim()) + "'");
                             sqlinisertbal.Append(" and SALE='" + SqlText(ds.Tables[0].Rows[i]["SALE"].ToString().Trim()) + "' and OPLBNAME='" + SqlText(ds.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim()) + "'");
                             sqlinisertbal.Append(" and SALEDEPT='" + SqlText(ds.Tables[0].Rows[i]["SALEDEPT"].ToString().Trim()) + "' and CURRENCY='" + SqlText(ds.Tables[0].Rows[i]["CURRENCY"].ToString().Trim()) + "' ");
-                            inisertbalre = TallDA.GetExecuteSqlCommand(sqlinisertbal.ToString());
+                            inisertbalre &= TallDA.GetExecuteSqlCommand(sqlinisertbal.ToString());
                         }
 
                     }
@@ -348,7 +348,7 @@ namespace CalbeRo.MvcShipping.DAL.ChMonthCloseDAL
                             }
 
 
-                            inisertbalre = TallDA.GetExecuteSqlCommand(sqlinisertbal.ToString());
+                            inisertbalre &= TallDA.GetExecuteSqlCommand(sqlinisertbal.ToString());
 
                         }
                         else
@@ -375,20 +375,29 @@ namespace CalbeRo.MvcShipping.DAL.ChMonthCloseDAL
                             sqlinisertbal.Append(" and BSSOURCE='" + SqlText(ds.Tables[0].Rows[i]["BSSOURCE"].ToString().Trim()) + "' and BSSOURCEDETAIL='" + SqlText(ds.Tables[0].Rows[i]["BSSOURCEDETAIL"].ToString().Trim()) + "'");
                             sqlinisertbal.Append(" and SALE='" + SqlText(ds.Tables[0].Rows[i]["SALE"].ToString().Trim()) + "' and OPLBNAME='" + SqlText(ds.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim()) + "'");
                             sqlinisertbal.Append(" and SALEDEPT='" + SqlText(ds.Tables[0].Rows[i]["SALEDEPT"].ToString().Trim()) + "' and CURRENCY='" + SqlText(ds.Tables[0].Rows[i]["CURRENCY"].ToString().Trim()) + "'");
-                            inisertbalre = TallDA.GetExecuteSqlCommand(sqlinisertbal.ToString());
+                            inisertbalre &= TallDA.GetExecuteSqlCommand(sqlinisertbal.ToString());
                         }
 
                     }
                 }
 
+                if (!deletere || !inisertbalre)
+                {
+                    result.Success = false;
+                    result.Message = "客户余额计算出错，请重试或联系系统管理员";
+                    return result;
+                }
                 period.CLOSEDATE = DateTime.Now.ToString("yyyy-MM-dd");
                 period.CLOSEUSER = userid;
                 period.DbOperationType = DbOperationType.Insert;
                 period.CLOSED = "T";
                 period.COMPANYID = companyid;
                 result = ModelDB.Save(period, "");
-                result.Success = true;
-                result.Message = "保存成功";
+                if (result.Success)
+                {
+                    result.Success = true;
+                    result.Message = "保存成功";
+                }
                 return result;
             }
         }
