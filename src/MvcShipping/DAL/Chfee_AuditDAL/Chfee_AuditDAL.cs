@@ -219,7 +219,7 @@ namespace CalbeRo.MvcShipping.DAL.Chfee_AuditDAL
             strSql.Append(",'' Auditoperator,null AuditDate,'' EnteroPerator,null EnterDate,'' DebitNo,'' IsDebit,'' IsOpen");
             strSql.Append(",'' as OpName");
             strSql.Append(",'' IsAdvancedpay,0 Sort,'' IsInvoice,Frt FeeFrt,'' IsCrmOrderFee,0 AuditStatus,'' InvoiceNum");
-            strSql.Append(",'' ChequeNum,'' WmsOutBsNo,0 LineNum");
+            strSql.Append(",'' ChequeNum,'' WmsOutBsNo,0 LineNum,null IsAudit");
             strSql.Append(" from ch_fee_modify  ");
             strSql.Append(" where APPLYSTATUS=1 AND APPLYTYPE=2 AND FEEID='" + SqlText(FeeID) + "'");
 
@@ -505,8 +505,10 @@ namespace CalbeRo.MvcShipping.DAL.Chfee_AuditDAL
                         }
                         else
                         {
+                            transaction.Rollback();
                             result.Success = false;
                             result.Message = "提交审核错误!";
+                            return result;
                         }
                     }
                     result = new HcUtility.Comm.DBResult();
@@ -867,8 +869,9 @@ namespace CalbeRo.MvcShipping.DAL.Chfee_AuditDAL
                         {
                             strSql.Append(" and " + rangstr1);
                         }
-                        strSql.Append(" ))) ");
+                        strSql.Append(" )) ");
                     }
+                    strSql.Append(" ) ");
 
                     using (IDataReader idr = db.ExecuteReader(CommandType.Text, strSql.ToString()))
                     {
@@ -966,8 +969,10 @@ namespace CalbeRo.MvcShipping.DAL.Chfee_AuditDAL
                         }
                         else
                         {
+                            transaction.Rollback();
                             result.Success = false;
                             result.Message = "撤销提交错误!";
+                            return result;
                         }
                     }
                     result = new HcUtility.Comm.DBResult();
@@ -1051,8 +1056,10 @@ namespace CalbeRo.MvcShipping.DAL.Chfee_AuditDAL
                         }
                         else
                         {
+                            transaction.Rollback();
                             result.Success = false;
                             result.Message = "审核错误!";
+                            return result;
                         }
                     }
                     result = new HcUtility.Comm.DBResult();
@@ -1680,8 +1687,10 @@ namespace CalbeRo.MvcShipping.DAL.Chfee_AuditDAL
                         }
                         else
                         {
+                            transaction.Rollback();
                             result.Success = false;
                             result.Message = "批准申请错误!";
+                            return result;
                         }
                     }
                     result = new HcUtility.Comm.DBResult();
@@ -1975,11 +1984,21 @@ namespace CalbeRo.MvcShipping.DAL.Chfee_AuditDAL
                         {
                             if (m2.FeeStatus == 2)
                             {
-                                Audit(optype, USERID, m2.GId);
+                                HcUtility.Comm.DBResult r = Audit(optype, USERID, m2.GId);
+                                if (!r.Success)
+                                {
+                                    transaction.Rollback();
+                                    return r;
+                                }
                             }
                             else if (m2.FeeStatus == 3 || m2.FeeStatus == 4)
                             {
-                                AuditShen(optype, USERID, m2.GId, m2.FeeStatus, bsno);
+                                HcUtility.Comm.DBResult r = AuditShen(optype, USERID, m2.GId, m2.FeeStatus, bsno);
+                                if (!r.Success)
+                                {
+                                    transaction.Rollback();
+                                    return r;
+                                }
                             }
                         }
                     }
@@ -1990,11 +2009,21 @@ namespace CalbeRo.MvcShipping.DAL.Chfee_AuditDAL
                         {
                             if (m2.FeeStatus == 2)
                             {
-                                Audit(optype, USERID, m2.GId);
+                                HcUtility.Comm.DBResult r = Audit(optype, USERID, m2.GId);
+                                if (!r.Success)
+                                {
+                                    transaction.Rollback();
+                                    return r;
+                                }
                             }
                             else if (m2.FeeStatus == 3 || m2.FeeStatus == 4)
                             {
-                                AuditShen(optype, USERID, m2.GId, m2.FeeStatus, bsno);
+                                HcUtility.Comm.DBResult r = AuditShen(optype, USERID, m2.GId, m2.FeeStatus, bsno);
+                                if (!r.Success)
+                                {
+                                    transaction.Rollback();
+                                    return r;
+                                }
                             }
                         }
                     }
