@@ -948,7 +948,10 @@ namespace CalbeRo.MvcShipping.DAL.MsBaseInfoDAL
                 }
                 reader.Close();
             }
-            return list[0];
+            if (list.Count > 0)
+                return list[0];
+            else
+                return new CompanyGPSModel();
         }
 
         /// <summary>
