@@ -278,7 +278,7 @@ namespace CalbeRo.MvcShipping.DAL.MsChDui
                     model.BalAmount = Convert.ToDecimal(rdr["BalAmount"]);//金额
                     model.Currency = Convert.ToString(rdr["Currency"]); //币种
                     model.ExChangerate = Convert.ToDecimal(rdr["exChangerate"]);//汇率
-                    model.NoTaxAmount = Convert.ToDecimal(rdr["NoTaxAmount"]);
+                    if (rdr["NoTaxAmount"] != DBNull.Value) model.NoTaxAmount = Convert.ToDecimal(rdr["NoTaxAmount"]);
                     list.Add(model);
                 }
                 rdr.Close();
@@ -697,12 +697,16 @@ namespace CalbeRo.MvcShipping.DAL.MsChDui
                     db.AddInParameter(cmdsa, "@ps_DuiNo", DbType.String, duino);
                     db.AddOutParameter(cmdsa, "@pi_Result", DbType.Int32, 20);
                     db.AddOutParameter(cmdsa, "@ps_Message", DbType.String, 2000);
-                    db.ExecuteNonQuery(cmdsa);
+                    db.ExecuteNonQuery(cmdsa, tran);
 
                     Result = new DBResult();
                     Result.Success = Convert.ToInt32(db.GetParameterValue(cmdsa, "@pi_Result")) == 1;
                     Result.Message = Convert.ToString(db.GetParameterValue(cmdsa, "@ps_Message"));
-                    tran.Commit();
+                    if (Result.Success)
+                        tran.Commit();
+                    else
+                        tran.Rollback();
+                    return Result;
                 }
                 catch (Exception e)
                 {
@@ -824,7 +828,7 @@ namespace CalbeRo.MvcShipping.DAL.MsChDui
                 DbTransaction tran = conn.BeginTransaction();
                 try
                 {
-                    DbCommand cmdx = db.GetSqlStringCommand("insert ch_dui_bill(DUINO,BSNO) SELECT DUINO DEBITNO,BSNO from ch_dui_detail  WHERE DUINO=@DUINO");
+                    DbCommand cmdx = db.GetSqlStringCommand("insert ch_dui_bill(DUINO,BSNO) SELECT DISTINCT d.DUINO DEBITNO,d.BSNO from ch_dui_detail d WHERE d.DUINO=@DUINO and not EXISTS (select 1 from ch_dui_bill where ch_dui_bill.DUINO=d.DUINO and ch_dui_bill.BSNO=d.BSNO)");
                     db.AddInParameter(cmdx, "@DUINO", DbType.String, duino);
                     db.ExecuteNonQuery(cmdx, tran);
                     Result = new DBResult();
