@@ -202,8 +202,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCodeDuiTemplate
                     DbCommand cmd1 = db_dao.GetSqlStringCommand(sql1);
                     db_dao.AddInParameter(cmd1, "@DM_ID", DbType.String, headData.DM_ID ?? string.Empty);
                     db_dao.ExecuteNonQuery(cmd1, tran);
-                    string cmd_code_fee = @"insert into code_dui_format_fee (DM_ID, FEETYPE, FEENAME,CURRENCY) 
-                                   values (@DM_ID, @FEETYPE, @FEENAME,@CURRENCY) ";
+                    string cmd_code_fee = @"insert into code_dui_format_fee (DM_ID, FEETYPE, FEENAME,CURRENCY,DISPLAYNAME,FEECODE) 
+                                   values (@DM_ID, @FEETYPE, @FEENAME,@CURRENCY,@DISPLAYNAME,@FEECODE) ";
                     DbCommand cmdFee = db_dao.GetSqlStringCommand(cmd_code_fee);
                     if (bodyList != null)
                     {
@@ -214,6 +214,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCodeDuiTemplate
                             db_dao.AddInParameter(cmdFee, "@FEETYPE", DbType.Int32, item.FeeType);
                             db_dao.AddInParameter(cmdFee, "@FEENAME", DbType.String, item.FeeName);
                             db_dao.AddInParameter(cmdFee, "@CURRENCY", DbType.String, item.Currency);
+                            db_dao.AddInParameter(cmdFee, "@DISPLAYNAME", DbType.String, item.DisplayName);
+                            db_dao.AddInParameter(cmdFee, "@FEECODE", DbType.String, item.FeeCode);
                             db_dao.ExecuteNonQuery(cmdFee, tran);
                         }
                     }
