@@ -409,7 +409,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCodeFeeTemplate
                 }
                 else
                 {
-                    str = " UPPER(CORPID)='" + SqlQuote(orgcode) + "'";
+                    str = " CREATEUSER='" + SqlQuote(userid) + "'";
                 }
             }
             else if (VISIBLERANGE == "2")//本部门
