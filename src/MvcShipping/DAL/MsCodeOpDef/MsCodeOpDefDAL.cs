@@ -30,7 +30,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCodeOpDef
             {
                 if (!string.IsNullOrEmpty(strCondition))
                 {
-                    strCondition = strCondition + " and " + strAdd;
+                    strCondition = "(" + strCondition + ") and " + strAdd;
                 }
                 else
                 {
