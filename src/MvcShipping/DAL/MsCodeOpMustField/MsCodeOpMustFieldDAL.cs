@@ -23,7 +23,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCodeOpMustField
             {
                 if (!string.IsNullOrEmpty(strCondition))
                 {
-                    strCondition = strCondition + " and " + strwhere;
+                    strCondition = "(" + strCondition + ") and " + strwhere;
                 }
                 else
                 {
