@@ -745,6 +745,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCompanysDAL
                             strSql.Append(" MODIFIEDUSER = @MODIFIEDUSER , ");
                             strSql.Append(" MODIFIEDTIME = @MODIFIEDTIME , ");
                             strSql.Append(" CODENAME = @CODENAME , ");
+                            strSql.Append(" ISDISABLE = @ISDISABLE , ");
                             strSql.Append(" BILLRISES = @BILLRISES , ");
                             strSql.Append(" CHEQUEPAYABLE = @CHEQUEPAYABLE , ");
                             strSql.Append(" PRTHEADXML1 = @PRTHEADXML1 , ");
@@ -791,7 +792,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCompanysDAL
                                     new SqlParameter("@ENADDRESS", SqlDbType.VarChar, 100),
                                     new SqlParameter("@POSTCODE", SqlDbType.VarChar, 50),
                                     new SqlParameter("@OFFICEPHONE", SqlDbType.VarChar, 50),
-                                    new SqlParameter("@ORGANIZATIONCODE", SqlDbType.VarChar, 50)
+                                    new SqlParameter("@ORGANIZATIONCODE", SqlDbType.VarChar, 50),
+                                    new SqlParameter("@ISDISABLE", SqlDbType.Bit,1)
                             };
                             sqlParams[0].Value = headData.GID;
                             sqlParams[1].Value = headData.FAX;
@@ -800,6 +802,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCompanysDAL
                             sqlParams[4].Value = headData.LICENSECODE;
                             sqlParams[5].Value = headData.TAXCODE;
                             sqlParams[6].Value = headData.LOGO;
+                            sqlParams[26].Value = headData.ISDISABLE;
                             sqlParams[7].Value = headData.MODIFIEDUSER;
                             sqlParams[8].Value = headData.MODIFIEDTIME;
                             sqlParams[9].Value = headData.CODENAME;
