@@ -90,25 +90,25 @@ namespace CalbeRo.MvcShipping.DAL.MsCtBankCheckingDAL
                     {
                         obj.VOUDATE = Convert.ToDateTime(dr["VOUDATE"]);
                     }
-                    obj.ITEMNO = dr["ITEMNO"] == null ? 0 : Convert.ToInt32(dr["ITEMNO"]);
+                    obj.ITEMNO = dr["ITEMNO"] == DBNull.Value ? 0 : Convert.ToInt32(dr["ITEMNO"]);
                     obj.VGID = dr["VGID"] == null ? "" : Convert.ToString(dr["VGID"]);
                     obj.VKNO = dr["VKNO"] == null ? "" : Convert.ToString(dr["VKNO"]);
                     obj.VOUNO = dr["VOUNO"] == null ? "" : Convert.ToString(dr["VOUNO"]);
-                    obj.FENTRYID = dr["FENTRYID"] == null ? 0 : Convert.ToInt32(dr["FENTRYID"]);
+                    obj.FENTRYID = dr["FENTRYID"] == DBNull.Value ? 0 : Convert.ToInt32(dr["FENTRYID"]);
                     obj.ACCDATE = dr["ACCDATE"] == null ? "" : Convert.ToString(dr["ACCDATE"]);
-                    obj.SETTLETYPE = dr["SETTLETYPE"] == null ? 0 : Convert.ToInt32(dr["SETTLETYPE"]);
+                    obj.SETTLETYPE = dr["SETTLETYPE"] == DBNull.Value ? 0 : Convert.ToInt32(dr["SETTLETYPE"]);
                     obj.BILLNO = dr["BILLNO"] == null ? "" : Convert.ToString(dr["BILLNO"]);
                     if (dr["SVOUDATE"] != null && dr["SVOUDATE"].ToString().Trim().IndexOf("0001") < 0 && dr["SVOUDATE"].ToString().Trim().IndexOf("1900") < 0 && dr["SVOUDATE"].ToString().Trim() != "")
                     {
                         obj.SVOUDATE = Convert.ToDateTime(dr["SVOUDATE"]);
                     }
                     obj.DC = dr["DC"] == null ? "" : Convert.ToString(dr["DC"]);
-                    obj.DR = dr["DR"] == null ? 0 : Convert.ToDecimal(dr["DR"]);
-                    obj.CR = dr["CR"] == null ? 0 : Convert.ToDecimal(dr["CR"]);
-                    obj.FCYEXRATE = dr["FCYEXRATE"] == null ? 0 : Convert.ToDecimal(dr["FCYEXRATE"]);
-                    obj.QTYDR = dr["QTYDR"] == null ? 0 : Convert.ToDecimal(dr["QTYDR"]);
-                    obj.QTYCR = dr["QTYCR"] == null ? 0 : Convert.ToDecimal(dr["QTYCR"]);
-                    obj.BLC = dr["BLC"] == null ? 0 : Convert.ToDecimal(dr["BLC"]);
+                    obj.DR = dr["DR"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["DR"]);
+                    obj.CR = dr["CR"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["CR"]);
+                    obj.FCYEXRATE = dr["FCYEXRATE"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["FCYEXRATE"]);
+                    obj.QTYDR = dr["QTYDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["QTYDR"]);
+                    obj.QTYCR = dr["QTYCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["QTYCR"]);
+                    obj.BLC = dr["BLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["BLC"]);
                     obj.EXPLAN = dr["EXPLAN"] == null ? "" : Convert.ToString(dr["EXPLAN"]);
                     obj.ENTERED = dr["ENTERED"] == null ? "" : Convert.ToString(dr["ENTERED"]);
                     obj.CHECKINGGID = dr["CHECKINGGID"] == null ? "" : Convert.ToString(dr["CHECKINGGID"]);
@@ -257,6 +257,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCtBankCheckingDAL
             int num = 0;
             string qACCGID = QuoteText(sACCGID);
             string qVOUDATEend = QuoteText(sVOUDATEend);
+            sVOUDATE = QuoteText(sVOUDATE);
             string qDaysOf = "convert(float,'" + QuoteText(sDaysOf) + "')";
             //先从对账单匹配
             string strDrOf = "SELECT * from ct_bank_statement WITH(NOLOCK) where (CHECKINGGID is null or CHECKINGGID='') and DR<>0 and ACCGID='" + qACCGID + "' and convert(varchar,VOUDATE,23)<='" + qVOUDATEend + "'";
@@ -460,7 +461,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCtBankCheckingDAL
                 catch (Exception e)
                 {
                     tran.Rollback();
-                    res.Success = true;
+                    res.Success = false;
                     res.Message = "出错，请重新操作！";
                     return res;
                 }
@@ -503,7 +504,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCtBankCheckingDAL
                     catch (Exception e)
                     {
                         tran.Rollback();
-                        res.Success = true;
+                        res.Success = false;
                         res.Message = "出错，请重新操作！";
                         return res;
                     }
@@ -548,7 +549,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCtBankCheckingDAL
                             catch (Exception e)
                             {
                                 tran.Rollback();
-                                res.Success = true;
+                                res.Success = false;
                                 res.Message = "出错，请重新操作！";
                                 return res;
                             }
