@@ -468,6 +468,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCtBankJournalDAL
                 catch (Exception)
                 {
                     trans.Rollback();
+                    throw;
                 }
             }
             //插入日记账之后更新综合本位币和功能本位币的发生额和余额 2016-09-09 在当前的明细账中发现这几个值没有更新
@@ -505,35 +506,36 @@ namespace CalbeRo.MvcShipping.DAL.MsCtBankJournalDAL
 
             decimal BLC = 0;
             bool Jxing = false;
+            decimal openBLC = (ds != null && ds.Tables[0].Rows.Count > 0) ? decimal.Parse(ds.Tables[0].Rows[0]["BLC"].ToString()) : 0;
             if (ds1 != null)
             {
                 if (ds1.Tables[0].Rows.Count > 0)
                 {
                     for (int i = 0; i < ds1.Tables[0].Rows.Count; i++)
                     {
-                        if (ds1.Tables[0].Rows[i]["GID"].ToString() == headRow.GID.ToString())
+                        if (!Jxing && (ds1.Tables[0].Rows[i]["GID"].ToString() == headRow.GID.ToString() || Convert.ToDateTime(ds1.Tables[0].Rows[i]["VOUDATE"]) >= headRow.VOUDATE))
                         {
                             Jxing = true;
                             if (i == 0)
                             {
                                 if (LinkDC == "借")
                                 {
-                                    BLC = decimal.Parse((decimal.Parse(ds1.Tables[0].Rows[i]["DR"].ToString()) - decimal.Parse(ds1.Tables[0].Rows[i]["CR"].ToString()) + decimal.Parse(ds.Tables[0].Rows[0]["BLC"].ToString())).ToString("F2"));
+                                    BLC = decimal.Parse((decimal.Parse(ds1.Tables[0].Rows[i]["DR"].ToString()) - decimal.Parse(ds1.Tables[0].Rows[i]["CR"].ToString()) + openBLC).ToString("F2"));
                                 }
                                 else
                                 {
-                                    BLC = decimal.Parse((decimal.Parse(ds1.Tables[0].Rows[i]["CR"].ToString()) - decimal.Parse(ds1.Tables[0].Rows[i]["DR"].ToString()) + decimal.Parse(ds.Tables[0].Rows[0]["BLC"].ToString())).ToString("F2"));
+                                    BLC = decimal.Parse((decimal.Parse(ds1.Tables[0].Rows[i]["CR"].ToString()) - decimal.Parse(ds1.Tables[0].Rows[i]["DR"].ToString()) + openBLC).ToString("F2"));
                                 }
                             }
                             else
                             {
                                 if (LinkDC == "借")
                                 {
-                                    BLC = decimal.Parse((decimal.Parse(ds1.Tables[0].Rows[i]["DR"].ToString()) - decimal.Parse(ds1.Tables[0].Rows[i]["CR"].ToString()) + decimal.Parse(ds1.Tables[0].Rows[i - 1]["BLC"].ToString())).ToString("F2"));
+                                    BLC = decimal.Parse((decimal.Parse(ds1.Tables[0].Rows[i]["DR"].ToString()) - decimal.Parse(ds1.Tables[0].Rows[i]["CR"].ToString()) + SignedBLC(ds1.Tables[0].Rows[i - 1], LinkDC)).ToString("F2"));
                                 }
                                 else
                                 {
-                                    BLC = decimal.Parse((decimal.Parse(ds1.Tables[0].Rows[i]["CR"].ToString()) - decimal.Parse(ds1.Tables[0].Rows[i]["DR"].ToString()) + decimal.Parse(ds1.Tables[0].Rows[i - 1]["BLC"].ToString())).ToString("F2"));
+                                    BLC = decimal.Parse((decimal.Parse(ds1.Tables[0].Rows[i]["CR"].ToString()) - decimal.Parse(ds1.Tables[0].Rows[i]["DR"].ToString()) + SignedBLC(ds1.Tables[0].Rows[i - 1], LinkDC)).ToString("F2"));
                                 }
                             }
                         }
@@ -917,6 +919,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCtBankJournalDAL
             return dbResult;
         }
         #endregion
+
+        private static decimal SignedBLC(DataRow row, string LinkDC)
+        {
+            decimal v = decimal.Parse(row["BLC"].ToString());
+            string positiveDC = LinkDC == "借" ? "借" : "贷";
+            return row["DC"].ToString() == positiveDC ? v : -v;
+        }
 
         private static string SqlStr(string value)
         {
