@@ -92,7 +92,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCtDesignStartusingDAL
                     resEntity.CORPID = dataReader["CORPID"] == null ? "" : Convert.ToString(dataReader["CORPID"]);
                     resEntity.ISDELETE = dataReader["ISDELETE"] != null && Convert.ToBoolean(dataReader["ISDELETE"]);
                     resEntity.DELETEUSER = dataReader["DELETEUSER"] == null ? "" : Convert.ToString(dataReader["DELETEUSER"]);
-                    resEntity.DELETETIME = dataReader["DELETETIME"] == null ? DateTime.Now : Convert.ToDateTime(dataReader["DELETETIME"]);
+                    resEntity.DELETETIME = (dataReader["DELETETIME"] == null || dataReader["DELETETIME"] == DBNull.Value) ? DateTime.Now : Convert.ToDateTime(dataReader["DELETETIME"]);
                     resEntity.CREATEUSER = dataReader["CREATEUSER"] == null ? "" : Convert.ToString(dataReader["CREATEUSER"]);
                     resEntity.CREATETIME = Convert.ToDateTime(dataReader["CREATETIME"]);
                     resEntity.MODIFIEDUSER = dataReader["MODIFIEDUSER"] == null ? "" : Convert.ToString(dataReader["MODIFIEDUSER"]);
