@@ -410,6 +410,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCtInitialBalanceDAL
                 catch (System.Exception e)
                 {
                     tran.Rollback();
+                    throw;
                 }
             }
 
@@ -690,6 +691,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCtInitialBalanceDAL
 
                         while (strFirstGID.Trim() != "")
                         {
+                            string strPrevGID = strFirstGID;
 
                             // 从上级科目开始逐级向上汇总下级科目的余额
                             for (int j = 0; j < dsAccitemsGl.Tables[0].Rows.Count; j++)
@@ -817,7 +819,10 @@ namespace CalbeRo.MvcShipping.DAL.MsCtInitialBalanceDAL
                                 }
                             }
 
-
+                            if (strFirstGID == strPrevGID)
+                            {
+                                strFirstGID = "";
+                            }
                         }
                     }
                 }
