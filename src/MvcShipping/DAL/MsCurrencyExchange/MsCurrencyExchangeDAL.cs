@@ -213,8 +213,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCurrencyExchange
                     else if (type == "更改单建单日期")
                     {
                         wherestar = Convert.ToDateTime(bodyList.STARTTIME.Replace("GMT+0800 (中国标准时间)", "")).ToString("yyyy-MM-dd");
-                        whereend = Convert.ToDateTime(bodyList.ENDTIME.Replace("GMT+0800 (中国标准时间)", "")).ToString("yyyy-MM-dd");
-                        where = @" CREATETIME>='" + wherestar + @"' AND CREATETIME<='" + whereend + "'";
+                        whereend = Convert.ToDateTime(bodyList.ENDTIME.Replace("GMT+0800 (中国标准时间)", "")).AddDays(1).ToString("yyyy-MM-dd");
+                        where = @" CREATETIME>='" + wherestar + @"' AND CREATETIME<'" + whereend + "'";
                     }
                     else
                     {
