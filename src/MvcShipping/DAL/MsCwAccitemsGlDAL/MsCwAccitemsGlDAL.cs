@@ -171,7 +171,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwAccitemsGlDAL
                 DbTransaction Tran = Conn.BeginTransaction();
                 try
                 {
-                    string strsql = "insert into cw_accitems_gl (GID,ACCID,ACCNAME,DETAILED,DC,ISFCY,ISDEPTACC,ISEMPLACC,ISCORPACC,ISITEMACC,REMARKS,YEAR,MONTH,PACCGID,ACCATTRIBUTE,ISENABLE,ACCTYPE)(select newid() as GID,ACCID,ACCNAME,DETAILED,DC,ISFCY,ISDEPTACC,ISEMPLACC,ISCORPACC,ISITEMACC,REMARKS,SUBSTRING('" + strACCDATE + "',1,4) as [YEAR],SUBSTRING('" + strACCDATE + "',6,2) as [MONTH],PACCGID,ACCATTRIBUTE,0 as ISENABLE,ACCTYPE from cw_accitems_gl where [YEAR]=(SUBSTRING('" + strACCDATE + "',1,4)-1) and gid not in (select gid from cw_accitems_gl where [YEAR]=SUBSTRING('" + strACCDATE + "',1,4)))";
+                    string strsql = "insert into cw_accitems_gl (GID,ACCID,ACCNAME,DETAILED,DC,ISFCY,ISDEPTACC,ISEMPLACC,ISCORPACC,ISITEMACC,REMARKS,YEAR,MONTH,PACCGID,ACCATTRIBUTE,ISENABLE,ACCTYPE)(select newid() as GID,ACCID,ACCNAME,DETAILED,DC,ISFCY,ISDEPTACC,ISEMPLACC,ISCORPACC,ISITEMACC,REMARKS,SUBSTRING('" + strACCDATE + "',1,4) as [YEAR],SUBSTRING('" + strACCDATE + "',6,2) as [MONTH],PACCGID,ACCATTRIBUTE,0 as ISENABLE,ACCTYPE from cw_accitems_gl where [YEAR]=(SUBSTRING('" + strACCDATE + "',1,4)-1) and ACCID not in (select ACCID from cw_accitems_gl where [YEAR]=SUBSTRING('" + strACCDATE + "',1,4)))";
                     DbCommand sCommand2 = db.GetSqlStringCommand(strsql);
                     db.ExecuteNonQuery(sCommand2, Tran);
 
@@ -591,28 +591,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCwAccitemsGlDAL
                     sqlstr = "UPDATE [cw_design_gl] SET [EGOL] = '" + SqlText(headData.ACCID.ToString().Trim()) + "' WHERE [EGOL]='" + SqlText(PACCID) + "'";
                     SqlHelper.ExecuteNonQuery(Tran, CommandType.Text, sqlstr);
 
-                    Tran.Commit();
-                }
-                catch (Exception)
-                {
-                    Tran.Rollback();
-                    result.Success = false;
-                    result.Message = "操作出现错误，请重试!";
-                    return result;
-                }
-                finally
-                {
-                    SqlHelper.CloseConnection();
-                    Tran.Dispose();
-                }
-            }
-
-            using (SqlTransaction Tran = SqlHelper.BeginTransaction(CalbeRo.DataAccess.SqlHelper.ConnectionStringLocalTransaction))
-            {
-                try
-                {
                     //Program_Design_Design的基础科目添加科目时
-                    string sqlstr = "update cw_accitems_gl set DETAILED=0 where GID='" + SqlText(PGID) + "'";
+                    sqlstr = "update cw_accitems_gl set DETAILED=0 where GID='" + SqlText(PGID) + "'";
                     SqlHelper.ExecuteNonQuery(Tran, CommandType.Text, sqlstr);
                     //给下级科目添加财务数据
                     sqlstr = "INSERT INTO [cw_genleg_accitems]([GID],[YEAR],[MONTH],[LINKGID],[DEPTACC],[EMPLACC],[CORPACC],[ITEMACC],[CURRENCY],[AMTYEARDR],[AMTYEARCR],[AMTYEARBLC],[AMTDR],[AMTCR],[AMTBLC],[AMTLASTDR],[AMTLASTCR],[AMTLASTBLC],[FCYYEARDR],[FCYYEARCR],[FCYYEARBLC],[FCYDR],[FCYCR],[FCYBLC],[FCYLASTDR],[FCYLASTCR],[FCYLASTBLC],[QTYYEARDR],[QTYYEARCR],[QTYYEARBLC],[QTYDR],[QTYCR],[QTYBLC],[QTYLASTDR],[QTYLASTCR],[QTYLASTBLC],[PFADR],[PFACR],[CORPID],[ISDELETE],[DELETEUSER],[DELETETIME],[CREATEUSER],[CREATETIME],[MODIFIEDUSER],[MODIFIEDTIME],[ISENABLE],[ACCDATE],[STARTGID],IsInitialEntry) select newid(),[YEAR],[MONTH],'" + SqlText(PGID) + "','','','','',CURRENCY,isnull(sum(AMTYEARDR),0),isnull(sum(AMTYEARCR),0),isnull(sum(AMTYEARBLC),0),isnull(sum(AMTDR),0),isnull(sum(AMTCR),0),isnull(sum(AMTBLC),0),isnull(sum(AMTLASTDR),0),isnull(sum(AMTLASTCR),0),isnull(sum(AMTLASTBLC),0),isnull(sum(FCYYEARDR),0),isnull(sum(FCYYEARCR),0),isnull(sum(FCYYEARBLC),0),isnull(sum(FCYDR),0),isnull(sum(FCYCR),0),isnull(sum(FCYBLC),0),isnull(sum(FCYLASTDR),0),isnull(sum(FCYLASTCR),0),isnull(sum(FCYLASTBLC),0),isnull(sum(QTYYEARDR),0),isnull(sum(QTYYEARCR),0),isnull(sum(QTYYEARBLC),0),isnull(sum(QTYDR),0),isnull(sum(QTYCR),0),isnull(sum(QTYBLC),0),isnull(sum(QTYLASTDR),0),isnull(sum(QTYLASTCR),0),isnull(sum(QTYLASTBLC),0),isnull(sum(PFADR),0),isnull(sum(PFACR),0),CORPID,'False','" + SqlText(USERID) + "',GETDATE(),'" + SqlText(USERID) + "',GETDATE(),'" + SqlText(USERID) + "',GETDATE(),ISENABLE,([YEAR]+'-'+[MONTH]),STARTGID,IsInitialEntry from [cw_genleg_accitems] WITH(NOLOCK) where [LINKGID]='" + SqlText(headData.GID.ToString().Trim()) + "' and [year]=SUBSTRING('" + strACCDATE + "',1,4) group by [YEAR],[MONTH],CURRENCY,CORPID,ISENABLE,STARTGID,IsInitialEntry";
