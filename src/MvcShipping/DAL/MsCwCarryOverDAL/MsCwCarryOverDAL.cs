@@ -57,8 +57,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                     obj.GID = dataReader["GID"] == null ? "" : Convert.ToString(dataReader["GID"]);
                     obj.FCYNO = dataReader["FCYNO"] == null ? "" : Convert.ToString(dataReader["FCYNO"]);
                     obj.FCYNAME = dataReader["FCYNAME"] == null ? "" : Convert.ToString(dataReader["FCYNAME"]);
-                    obj.FCYEXRATE = dataReader["FCYEXRATE"] == null ? 0 : Convert.ToDecimal(dataReader["FCYEXRATE"]);
-                    obj.FCYEXRATE2 = dataReader["FCYEXRATE2"] == null ? 0 : Convert.ToDecimal(dataReader["FCYEXRATE2"]);
+                    obj.FCYEXRATE = dataReader["FCYEXRATE"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["FCYEXRATE"]);
+                    obj.FCYEXRATE2 = dataReader["FCYEXRATE2"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["FCYEXRATE2"]);
                     datalist.Add(obj);
                 }
                 dataReader.Close();
@@ -76,7 +76,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("SELECT *,MODIFIEDUSERNAME=(select top 1 SHOWNAME from [user] where gid=cw_carry_accitems.MODIFIEDUSER) from cw_carry_accitems");
-            if (!string.IsNullOrEmpty(condition)) { strSql.Append(" and " + condition); }
+            if (!string.IsNullOrEmpty(condition)) { strSql.Append(" where " + condition); }
 
             StringBuilder strSql4 = new StringBuilder();
             strSql4.Append("select ACCDATE");//顶账日期（yyyy-MM）
@@ -90,7 +90,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             strSql4.Append(",VOUNUM_ISCHECKED=(select COUNT(*) as VOUNUM from Cw_Vouchers_Gl WHERE SUBSTRING(convert(varchar,VOUDATE,23),1,7)=a.ACCDATE and (ISCHECKED=0 or ISCHECKED is null))");//注意：没录入凭证或有未审核凭证，则不能使用此模块！
             strSql4.Append(",isCarryOverType=(select (case VOUNUM when 0 then 'false' else 'true' end) as isCarryOverType from (select COUNT(*) as VOUNUM from Cw_Vouchers_Gl WHERE SUBSTRING(convert(varchar,VOUDATE,23),1,7)=a.ACCDATE AND (CarryOverType<>'' and CarryOverType is not NULL)) as a)");
             strSql4.Append(" from (SELECT isnull((SELECT top 1 SUBSTRING(convert(varchar,dateadd(month,1,(ACCDATE+'-01')),23),1,7) as ACCDATE from cw_carry_over ORDER by ACCDATE DESC),(select top 1 STARTMONTH from cw_design_startusing where (ISDELETE=0 or ISDELETE is null) order by STARTMONTH desc)) as ACCDATE) as a");
-            if (!string.IsNullOrEmpty(condition)) { strSql4.Append(" and " + condition); }
+            if (!string.IsNullOrEmpty(condition)) { strSql4.Append(" where " + condition); }
 
 
             List<MsCwVouchersGl2> datalist = SetData2(strSql, strSql4);
