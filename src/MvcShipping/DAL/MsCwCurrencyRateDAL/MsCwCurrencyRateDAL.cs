@@ -121,10 +121,11 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCurrencyRateDAL
               string year= (DateTime.Parse(ACCDATE+"-01")).Year.ToString();
               CalbeRo.EntityDA.T_ALL_DA da = new EntityDA.T_ALL_DA();
               string CurrencyGID = da.GetStrSQL("GID", "select top 1 gid from code_currency where CODENAME='" + SqlEscape(currency) + "'");
-              // The count ignores CORPID and ISDELETE, so rows for this currency and year in any
-              // company, including deleted ones, stop the procedure from running.
+              // The count covers only this company's rows that are not deleted, so rows of other
+              // companies or deleted rows do not stop the procedure from running.
               int iCount = int.Parse(da.GetStrSQL("icount", "select count(*) as icount from cw_currency_rate where "
-                  + "LINKGID='" + SqlEscape(CurrencyGID) + "' and SUBSTRING(ACCDATE,1,4)='" + year + "'"));
+                  + "LINKGID='" + SqlEscape(CurrencyGID) + "' and SUBSTRING(ACCDATE,1,4)='" + year + "'"
+                  + " and CORPID='" + SqlEscape(companyid) + "' and (ISDELETE=0 or ISDELETE is null)"));
               // Only when the currency has no rows for the year does the stored procedure create
               // them, so repeated calls do not duplicate rows.
               if (iCount == 0)
