@@ -82,24 +82,24 @@ namespace CalbeRo.MvcShipping.DAL.MsCwDesignGlDAL
                     data.BPVW = (odr["BPVW"] == null ? "" : Convert.ToString(odr["BPVW"]));
                     data.BRTW = (odr["BRTW"] == null ? "" : Convert.ToString(odr["BRTW"]));
                     data.AMCODE = (odr["AMCODE"] == null ? "" : Convert.ToString(odr["AMCODE"]));
-                    data.ISCTGCIC = (odr["ISCTGCIC"] == null ? false : Convert.ToBoolean(odr["ISCTGCIC"]));
-                    data.ISMGSC = (odr["ISMGSC"] == null ? false : Convert.ToBoolean(odr["ISMGSC"]));
-                    data.ISVBM = (odr["ISVBM"] == null ? false : Convert.ToBoolean(odr["ISVBM"]));
-                    data.ISFILLSERIALNO = (odr["ISFILLSERIALNO"] == null ? false : Convert.ToBoolean(odr["ISFILLSERIALNO"]));
-                    data.ISCLIENTNAME = (odr["ISCLIENTNAME"] == null ? false : Convert.ToBoolean(odr["ISCLIENTNAME"]));
-                    data.ISCUSTNO = (odr["ISCUSTNO"] == null ? false : Convert.ToBoolean(odr["ISCUSTNO"]));
-                    data.ISMBLNO = (odr["ISMBLNO"] == null ? false : Convert.ToBoolean(odr["ISMBLNO"]));
-                    data.ISVESSEL = (odr["ISVESSEL"] == null ? false : Convert.ToBoolean(odr["ISVESSEL"]));
-                    data.ISVOYNO = (odr["ISVOYNO"] == null ? false : Convert.ToBoolean(odr["ISVOYNO"]));
-                    data.ISBSSOURCE = (odr["ISBSSOURCE"] == null ? false : Convert.ToBoolean(odr["ISBSSOURCE"]));
-                    data.ISRPCLIENTNAME = (odr["ISRPCLIENTNAME"] == null ? false : Convert.ToBoolean(odr["ISRPCLIENTNAME"]));
-                    data.ISRPCUSTNO = (odr["ISRPCUSTNO"] == null ? false : Convert.ToBoolean(odr["ISRPCUSTNO"]));
-                    data.ISRPMBLNO = (odr["ISRPMBLNO"] == null ? false : Convert.ToBoolean(odr["ISRPMBLNO"]));
-                    data.ISRPVESSEL = (odr["ISRPVESSEL"] == null ? false : Convert.ToBoolean(odr["ISRPVESSEL"]));
-                    data.ISRPVOYNO = (odr["ISRPVOYNO"] == null ? false : Convert.ToBoolean(odr["ISRPVOYNO"]));
-                    data.ISRPBSSOURCE = (odr["ISRPBSSOURCE"] == null ? false : Convert.ToBoolean(odr["ISRPBSSOURCE"]));
-                    data.ISRPBILLNO = (odr["ISRPBILLNO"] == null ? false : Convert.ToBoolean(odr["ISRPBILLNO"]));
-                    data.ISRPBILLNO_ACAD = (odr["ISRPBILLNO_ACAD"] == null ? false : Convert.ToBoolean(odr["ISRPBILLNO_ACAD"]));
+                    data.ISCTGCIC = (odr["ISCTGCIC"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISCTGCIC"]));
+                    data.ISMGSC = (odr["ISMGSC"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISMGSC"]));
+                    data.ISVBM = (odr["ISVBM"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISVBM"]));
+                    data.ISFILLSERIALNO = (odr["ISFILLSERIALNO"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISFILLSERIALNO"]));
+                    data.ISCLIENTNAME = (odr["ISCLIENTNAME"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISCLIENTNAME"]));
+                    data.ISCUSTNO = (odr["ISCUSTNO"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISCUSTNO"]));
+                    data.ISMBLNO = (odr["ISMBLNO"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISMBLNO"]));
+                    data.ISVESSEL = (odr["ISVESSEL"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISVESSEL"]));
+                    data.ISVOYNO = (odr["ISVOYNO"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISVOYNO"]));
+                    data.ISBSSOURCE = (odr["ISBSSOURCE"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISBSSOURCE"]));
+                    data.ISRPCLIENTNAME = (odr["ISRPCLIENTNAME"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISRPCLIENTNAME"]));
+                    data.ISRPCUSTNO = (odr["ISRPCUSTNO"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISRPCUSTNO"]));
+                    data.ISRPMBLNO = (odr["ISRPMBLNO"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISRPMBLNO"]));
+                    data.ISRPVESSEL = (odr["ISRPVESSEL"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISRPVESSEL"]));
+                    data.ISRPVOYNO = (odr["ISRPVOYNO"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISRPVOYNO"]));
+                    data.ISRPBSSOURCE = (odr["ISRPBSSOURCE"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISRPBSSOURCE"]));
+                    data.ISRPBILLNO = (odr["ISRPBILLNO"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISRPBILLNO"]));
+                    data.ISRPBILLNO_ACAD = (odr["ISRPBILLNO_ACAD"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISRPBILLNO_ACAD"]));
                     data.AR = (odr["AR"] == null ? "" : Convert.ToString(odr["AR"]));
                     data.ARFC = (odr["ARFC"] == null ? "" : Convert.ToString(odr["ARFC"]));
                     data.AP = (odr["AP"] == null ? "" : Convert.ToString(odr["AP"]));
@@ -112,9 +112,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwDesignGlDAL
                     data.CASH = (odr["CASH"] == null ? "" : Convert.ToString(odr["CASH"]));
                     data.OUTPUTTAX = (odr["OUTPUTTAX"] == null ? "" : Convert.ToString(odr["OUTPUTTAX"]));
                     data.INPUTTAX = (odr["INPUTTAX"] == null ? "" : Convert.ToString(odr["INPUTTAX"]));
-                    data.ISAPMBSPENDING = (odr["ISAPMBSPENDING"] == null ? false : Convert.ToBoolean(odr["ISAPMBSPENDING"]));
+                    data.ISAPMBSPENDING = (odr["ISAPMBSPENDING"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISAPMBSPENDING"]));
                     data.APMBSPENDING = (odr["APMBSPENDING"] == null ? "" : Convert.ToString(odr["APMBSPENDING"]));
-                    data.ISAPTMSFC = (odr["ISAPTMSFC"] == null ? false : Convert.ToBoolean(odr["ISAPTMSFC"]));
+                    data.ISAPTMSFC = (odr["ISAPTMSFC"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISAPTMSFC"]));
                     data.APTMSFC = (odr["APTMSFC"] == null ? "" : Convert.ToString(odr["APTMSFC"]));
                     data.CORPID = (odr["CORPID"] == null ? "" : Convert.ToString(odr["CORPID"]));
                     data.MODIFIEDUSER = (odr["MODIFIEDUSER"] == null ? "" : Convert.ToString(odr["MODIFIEDUSER"]));
@@ -123,14 +123,14 @@ namespace CalbeRo.MvcShipping.DAL.MsCwDesignGlDAL
 
 
 
-                    data.ISARMBSPENDING = (odr["ISARMBSPENDING"] == null ? false : Convert.ToBoolean(odr["ISARMBSPENDING"]));
+                    data.ISARMBSPENDING = (odr["ISARMBSPENDING"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISARMBSPENDING"]));
 
                     data.ARMBSPENDING = (odr["ARMBSPENDING"] == null ? "" : Convert.ToString(odr["ARMBSPENDING"]));
-                    data.ISARTMSFC = (odr["ISARTMSFC"] == null ? false : Convert.ToBoolean(odr["ISARTMSFC"]));
+                    data.ISARTMSFC = (odr["ISARTMSFC"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISARTMSFC"]));
                     data.ARTMSFC = (odr["ARTMSFC"] == null ? "" : Convert.ToString(odr["ARTMSFC"]));
-                    data.ISMBINCOME = (odr["ISMBINCOME"] == null ? false : Convert.ToBoolean(odr["ISMBINCOME"]));
+                    data.ISMBINCOME = (odr["ISMBINCOME"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISMBINCOME"]));
 
-                    data.ISSETTLEMENTSOPEN = (odr["ISSETTLEMENTSOPEN"] == null ? false : Convert.ToBoolean(odr["ISSETTLEMENTSOPEN"]));
+                    data.ISSETTLEMENTSOPEN = (odr["ISSETTLEMENTSOPEN"] == DBNull.Value ? false : Convert.ToBoolean(odr["ISSETTLEMENTSOPEN"]));
 
                     lists.Add(data);
                 }
