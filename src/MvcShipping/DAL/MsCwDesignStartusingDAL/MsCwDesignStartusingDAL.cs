@@ -296,20 +296,20 @@ namespace CalbeRo.MvcShipping.DAL.MsCwDesignStartusingDAL
                             dbWrapper.AddInParameter(cmdDetail, "@MONTH", DbType.String, STARTMONTH.Trim().Substring(5, 2));
                             dbWrapper.ExecuteNonQuery(cmdDetail, dt);
 
-                            cmdDetail = dbWrapper.GetSqlStringCommand("update [cw_genleg_accitems] set ACCDATE=replace(ACCDATE,substr(ACCDATE,0,4),@YEAR),[YEAR]=@YEAR,STARTGID=@STARTGID");
+                            cmdDetail = dbWrapper.GetSqlStringCommand("update [cw_genleg_accitems] set ACCDATE=replace(ACCDATE,substring(ACCDATE,1,4),@YEAR),[YEAR]=@YEAR,STARTGID=@STARTGID");
                             dbWrapper.AddInParameter(cmdDetail, "@YEAR", DbType.String, STARTMONTH.Trim().Substring(0, 4));
                             dbWrapper.AddInParameter(cmdDetail, "@STARTGID", DbType.String, companygid);
                             dbWrapper.ExecuteNonQuery(cmdDetail, dt);
 
-                            cmdDetail = dbWrapper.GetSqlStringCommand("UPDATE cw_currency_rate SET ACCDATE=replace(ACCDATE,substr(ACCDATE,0,4),@YEAR)");
+                            cmdDetail = dbWrapper.GetSqlStringCommand("UPDATE cw_currency_rate SET ACCDATE=replace(ACCDATE,substring(ACCDATE,1,4),@YEAR)");
                             dbWrapper.AddInParameter(cmdDetail, "@YEAR", DbType.String, STARTMONTH.Trim().Substring(0, 4));
                             dbWrapper.ExecuteNonQuery(cmdDetail, dt);
 
-                            cmdDetail = dbWrapper.GetSqlStringCommand("UPDATE cw_pl_template set ACCDATE=replace(ACCDATE,substr(ACCDATE,0,4),@YEAR)");
+                            cmdDetail = dbWrapper.GetSqlStringCommand("UPDATE cw_pl_template set ACCDATE=replace(ACCDATE,substring(ACCDATE,1,4),@YEAR)");
                             dbWrapper.AddInParameter(cmdDetail, "@YEAR", DbType.String, STARTMONTH.Trim().Substring(0, 4));
                             dbWrapper.ExecuteNonQuery(cmdDetail, dt);
 
-                            cmdDetail = dbWrapper.GetSqlStringCommand("UPDATE cw_sofp_template set ACCDATE=replace(ACCDATE,substr(ACCDATE,0,4),@YEAR)");
+                            cmdDetail = dbWrapper.GetSqlStringCommand("UPDATE cw_sofp_template set ACCDATE=replace(ACCDATE,substring(ACCDATE,1,4),@YEAR)");
                             dbWrapper.AddInParameter(cmdDetail, "@YEAR", DbType.String, STARTMONTH.Trim().Substring(0, 4));
                             dbWrapper.ExecuteNonQuery(cmdDetail, dt);
                         }
