@@ -121,35 +121,35 @@ namespace CalbeRo.MvcShipping.DAL.MsCwGenlegAccitemsDAL
                     _data.EMPLACC = dataReader["EMPLACC"] == null ? "" : Convert.ToString(dataReader["EMPLACC"]);
                     _data.CORPACC = dataReader["CORPACC"] == null ? "" : Convert.ToString(dataReader["CORPACC"]);
                     _data.ITEMACC = dataReader["ITEMACC"] == null ? "" : Convert.ToString(dataReader["ITEMACC"]);
-                    _data.AMTYEARDR = dataReader["AMTYEARDR"] == null ? 0 : Convert.ToDecimal(dataReader["AMTYEARDR"]);
-                    _data.AMTYEARCR = dataReader["AMTYEARCR"] == null ? 0 : Convert.ToDecimal(dataReader["AMTYEARCR"]);
-                    _data.AMTYEARBLC = dataReader["AMTYEARBLC"] == null ? 0 : Convert.ToDecimal(dataReader["AMTYEARBLC"]);
-                    _data.AMTDR = dataReader["AMTDR"] == null ? 0 : Convert.ToDecimal(dataReader["AMTDR"]);
-                    _data.AMTCR = dataReader["AMTCR"] == null ? 0 : Convert.ToDecimal(dataReader["AMTCR"]);
-                    _data.AMTBLC = dataReader["AMTBLC"] == null ? 0 : Convert.ToDecimal(dataReader["AMTBLC"]);
-                    _data.AMTLASTDR = dataReader["AMTLASTDR"] == null ? 0 : Convert.ToDecimal(dataReader["AMTLASTDR"]);
-                    _data.AMTLASTCR = dataReader["AMTLASTCR"] == null ? 0 : Convert.ToDecimal(dataReader["AMTLASTCR"]);
-                    _data.AMTLASTBLC = dataReader["AMTLASTBLC"] == null ? 0 : Convert.ToDecimal(dataReader["AMTLASTBLC"]);
-                    _data.FCYYEARDR = dataReader["FCYYEARDR"] == null ? 0 : Convert.ToDecimal(dataReader["FCYYEARDR"]);
-                    _data.FCYYEARCR = dataReader["FCYYEARCR"] == null ? 0 : Convert.ToDecimal(dataReader["FCYYEARCR"]);
-                    _data.FCYYEARBLC = dataReader["FCYYEARBLC"] == null ? 0 : Convert.ToDecimal(dataReader["FCYYEARBLC"]);
-                    _data.FCYDR = dataReader["FCYDR"] == null ? 0 : Convert.ToDecimal(dataReader["FCYDR"]);
-                    _data.FCYCR = dataReader["FCYCR"] == null ? 0 : Convert.ToDecimal(dataReader["FCYCR"]);
-                    _data.FCYBLC = dataReader["FCYBLC"] == null ? 0 : Convert.ToDecimal(dataReader["FCYBLC"]);
-                    _data.FCYLASTDR = dataReader["FCYLASTDR"] == null ? 0 : Convert.ToDecimal(dataReader["FCYLASTDR"]);
-                    _data.FCYLASTCR = dataReader["FCYLASTCR"] == null ? 0 : Convert.ToDecimal(dataReader["FCYLASTCR"]);
-                    _data.FCYLASTBLC = dataReader["FCYLASTBLC"] == null ? 0 : Convert.ToDecimal(dataReader["FCYLASTBLC"]);
-                    _data.QTYYEARDR = dataReader["QTYYEARDR"] == null ? 0 : Convert.ToDecimal(dataReader["QTYYEARDR"]);
-                    _data.QTYYEARCR = dataReader["QTYYEARCR"] == null ? 0 : Convert.ToDecimal(dataReader["QTYYEARCR"]);
-                    _data.QTYYEARBLC = dataReader["QTYYEARBLC"] == null ? 0 : Convert.ToDecimal(dataReader["QTYYEARBLC"]);
-                    _data.QTYDR = dataReader["QTYDR"] == null ? 0 : Convert.ToDecimal(dataReader["QTYDR"]);
-                    _data.QTYCR = dataReader["QTYCR"] == null ? 0 : Convert.ToDecimal(dataReader["QTYCR"]);
-                    _data.QTYBLC = dataReader["QTYBLC"] == null ? 0 : Convert.ToDecimal(dataReader["QTYBLC"]);
-                    _data.QTYLASTDR = dataReader["QTYLASTDR"] == null ? 0 : Convert.ToDecimal(dataReader["QTYLASTDR"]);
-                    _data.QTYLASTCR = dataReader["QTYLASTCR"] == null ? 0 : Convert.ToDecimal(dataReader["QTYLASTCR"]);
-                    _data.QTYLASTBLC = dataReader["QTYLASTBLC"] == null ? 0 : Convert.ToDecimal(dataReader["QTYLASTBLC"]);
+                    _data.AMTYEARDR = dataReader["AMTYEARDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["AMTYEARDR"]);
+                    _data.AMTYEARCR = dataReader["AMTYEARCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["AMTYEARCR"]);
+                    _data.AMTYEARBLC = dataReader["AMTYEARBLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["AMTYEARBLC"]);
+                    _data.AMTDR = dataReader["AMTDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["AMTDR"]);
+                    _data.AMTCR = dataReader["AMTCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["AMTCR"]);
+                    _data.AMTBLC = dataReader["AMTBLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["AMTBLC"]);
+                    _data.AMTLASTDR = dataReader["AMTLASTDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["AMTLASTDR"]);
+                    _data.AMTLASTCR = dataReader["AMTLASTCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["AMTLASTCR"]);
+                    _data.AMTLASTBLC = dataReader["AMTLASTBLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["AMTLASTBLC"]);
+                    _data.FCYYEARDR = dataReader["FCYYEARDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["FCYYEARDR"]);
+                    _data.FCYYEARCR = dataReader["FCYYEARCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["FCYYEARCR"]);
+                    _data.FCYYEARBLC = dataReader["FCYYEARBLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["FCYYEARBLC"]);
+                    _data.FCYDR = dataReader["FCYDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["FCYDR"]);
+                    _data.FCYCR = dataReader["FCYCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["FCYCR"]);
+                    _data.FCYBLC = dataReader["FCYBLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["FCYBLC"]);
+                    _data.FCYLASTDR = dataReader["FCYLASTDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["FCYLASTDR"]);
+                    _data.FCYLASTCR = dataReader["FCYLASTCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["FCYLASTCR"]);
+                    _data.FCYLASTBLC = dataReader["FCYLASTBLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["FCYLASTBLC"]);
+                    _data.QTYYEARDR = dataReader["QTYYEARDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["QTYYEARDR"]);
+                    _data.QTYYEARCR = dataReader["QTYYEARCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["QTYYEARCR"]);
+                    _data.QTYYEARBLC = dataReader["QTYYEARBLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["QTYYEARBLC"]);
+                    _data.QTYDR = dataReader["QTYDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["QTYDR"]);
+                    _data.QTYCR = dataReader["QTYCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["QTYCR"]);
+                    _data.QTYBLC = dataReader["QTYBLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["QTYBLC"]);
+                    _data.QTYLASTDR = dataReader["QTYLASTDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["QTYLASTDR"]);
+                    _data.QTYLASTCR = dataReader["QTYLASTCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["QTYLASTCR"]);
+                    _data.QTYLASTBLC = dataReader["QTYLASTBLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["QTYLASTBLC"]);
                     _data.CORPID = dataReader["CORPID"] == null ? "" : Convert.ToString(dataReader["CORPID"]);
-                    _data.ISDELETE = dataReader["ISDELETE"] != null && Convert.ToBoolean(dataReader["ISDELETE"]);
+                    _data.ISDELETE = dataReader["ISDELETE"] != DBNull.Value && Convert.ToBoolean(dataReader["ISDELETE"]);
                     _data.DELETEUSER = dataReader["DELETEUSER"] == null ? "" : Convert.ToString(dataReader["DELETEUSER"]);
                     if (dataReader["DELETETIME"] != null && dataReader["DELETETIME"].ToString().Trim().IndexOf("0001") < 0 && dataReader["DELETETIME"].ToString().Trim().IndexOf("1900") < 0 && dataReader["DELETETIME"].ToString().Trim() != "")
                     {
@@ -162,13 +162,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwGenlegAccitemsDAL
                     _data.MODIFIEDTIME = Convert.ToDateTime(dataReader["MODIFIEDTIME"]);
                     _data.LINKNAME = dataReader["LINKNAME"] == null ? "" : Convert.ToString(dataReader["LINKNAME"]);
                     _data.MODIFIEDUSERNAME = dataReader["MODIFIEDUSERNAME"] == null ? "" : Convert.ToString(dataReader["MODIFIEDUSERNAME"]);
-                    _data.DR = dataReader["DR"] == null ? 0 : Convert.ToDecimal(dataReader["DR"]);
-                    _data.CR = dataReader["CR"] == null ? 0 : Convert.ToDecimal(dataReader["CR"]);
-                    _data.ISENABLE = dataReader["ISENABLE"] != null && Convert.ToBoolean(dataReader["ISENABLE"]);
-                    _data.PFADR = dataReader["PFADR"] == null ? 0 : Convert.ToDecimal(dataReader["PFADR"]);
-                    _data.PFACR = dataReader["PFACR"] == null ? 0 : Convert.ToDecimal(dataReader["PFACR"]);
+                    _data.DR = dataReader["DR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["DR"]);
+                    _data.CR = dataReader["CR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["CR"]);
+                    _data.ISENABLE = dataReader["ISENABLE"] != DBNull.Value && Convert.ToBoolean(dataReader["ISENABLE"]);
+                    _data.PFADR = dataReader["PFADR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["PFADR"]);
+                    _data.PFACR = dataReader["PFACR"] == DBNull.Value ? 0 : Convert.ToDecimal(dataReader["PFACR"]);
                     _data.ACCDATE = dataReader["ACCDATE"] == null ? "" : Convert.ToString(dataReader["ACCDATE"]);
-                    _data.IsInitialEntry = dataReader["IsInitialEntry"] != null && Convert.ToBoolean(dataReader["IsInitialEntry"]);
+                    _data.IsInitialEntry = dataReader["IsInitialEntry"] != DBNull.Value && Convert.ToBoolean(dataReader["IsInitialEntry"]);
 
                     OrganizeData.Add(_data);
                 }
@@ -354,6 +354,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwGenlegAccitemsDAL
                     {
                         while (lastGID.Trim()!= "")
                         {
+                            string currentGID = lastGID;
                             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                             {
                                 if (ds.Tables[0].Rows[i]["GID"].ToString().Trim() == lastGID)
@@ -456,7 +457,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwGenlegAccitemsDAL
                                     else
                                     {
                                         #region 如果存在，则修改
-                                        strSQL = "SELECT sum(AMTYEARDR) as AMTYEARDR,sum(AMTYEARCR) as AMTYEARCR,sum(AMTYEARBLC) as AMTYEARBLC,sum(AMTDR) as AMTDR,sum(AMTCR) as AMTCR,sum(AMTBLC) as AMTBLC,sum(AMTLASTDR) as AMTLASTDR,sum(AMTLASTCR) as AMTLASTCR,sum(AMTLASTBLC) as AMTLASTBLC,sum(FCYYEARDR) as FCYYEARDR,sum(FCYYEARCR) as FCYYEARCR,sum(FCYYEARBLC) as FCYYEARBLC,sum(FCYDR) as FCYDR,sum(FCYCR) as FCYCR,sum(FCYBLC) as FCYBLC,sum(FCYLASTDR) as FCYLASTDR,sum(FCYLASTCR) as FCYLASTCR,sum(FCYLASTBLC) as FCYLASTBLC,sum(QTYYEARDR) as QTYYEARDR,sum(QTYYEARCR) as QTYYEARCR,sum(QTYYEARBLC) as QTYYEARBLC,sum(QTYDR) as QTYDR,sum(QTYCR) as QTYCR,sum(QTYBLC) as QTYBLC,sum(QTYLASTDR) as QTYLASTDR,sum(QTYLASTCR) as QTYLASTCR,sum(QTYLASTBLC) as QTYLASTBLC,sum(PFADR) as PFADR,sum(PFACR) as PFACR from [cw_genleg_accitems] where LINKGID in(select gid from cw_accitems_gl where PACCGID='" + SqlValue(lastGID.Trim()) + "')";
+                                        strSQL = "SELECT isnull(sum(AMTYEARDR),0) as AMTYEARDR,isnull(sum(AMTYEARCR),0) as AMTYEARCR,isnull(sum(AMTYEARBLC),0) as AMTYEARBLC,isnull(sum(AMTDR),0) as AMTDR,isnull(sum(AMTCR),0) as AMTCR,isnull(sum(AMTBLC),0) as AMTBLC,isnull(sum(AMTLASTDR),0) as AMTLASTDR,isnull(sum(AMTLASTCR),0) as AMTLASTCR,isnull(sum(AMTLASTBLC),0) as AMTLASTBLC,isnull(sum(FCYYEARDR),0) as FCYYEARDR,isnull(sum(FCYYEARCR),0) as FCYYEARCR,isnull(sum(FCYYEARBLC),0) as FCYYEARBLC,isnull(sum(FCYDR),0) as FCYDR,isnull(sum(FCYCR),0) as FCYCR,isnull(sum(FCYBLC),0) as FCYBLC,isnull(sum(FCYLASTDR),0) as FCYLASTDR,isnull(sum(FCYLASTCR),0) as FCYLASTCR,isnull(sum(FCYLASTBLC),0) as FCYLASTBLC,isnull(sum(QTYYEARDR),0) as QTYYEARDR,isnull(sum(QTYYEARCR),0) as QTYYEARCR,isnull(sum(QTYYEARBLC),0) as QTYYEARBLC,isnull(sum(QTYDR),0) as QTYDR,isnull(sum(QTYCR),0) as QTYCR,isnull(sum(QTYBLC),0) as QTYBLC,isnull(sum(QTYLASTDR),0) as QTYLASTDR,isnull(sum(QTYLASTCR),0) as QTYLASTCR,isnull(sum(QTYLASTBLC),0) as QTYLASTBLC,isnull(sum(PFADR),0) as PFADR,isnull(sum(PFACR),0) as PFACR from [cw_genleg_accitems] where LINKGID in(select gid from cw_accitems_gl where PACCGID='" + SqlValue(lastGID.Trim()) + "') and [YEAR]=SUBSTRING('" + ACCDATE + "',1,4) and IsInitialEntry=1";
 
                                         System.Data.DataSet ds1 = t_all_da.GetAllSQL(strSQL);
                                         if (ds1 != null)
@@ -549,6 +550,10 @@ namespace CalbeRo.MvcShipping.DAL.MsCwGenlegAccitemsDAL
                                     break;
                                 }
                             }
+                            if (lastGID == currentGID)
+                            {
+                                lastGID = "";
+                            }
                         }
                     }
                 }
@@ -568,6 +573,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwGenlegAccitemsDAL
         public static DBResult DeleteDetail(MsCwAccitemsGl headData, MsCwGenlegAccitems head, string strUSERID, string strCOMPANYID)
         {
             int REDONUM = 0;
+            bool committed = false;
 
             T_ALL_DA t_all_da = new T_ALL_DA();
 
@@ -606,6 +612,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwGenlegAccitemsDAL
                     }
 
                     Transaction.Commit();
+                    committed = true;
 
                     if (REDONUM == 1)
                     {
@@ -614,7 +621,10 @@ namespace CalbeRo.MvcShipping.DAL.MsCwGenlegAccitemsDAL
                 }
                 catch (Exception)
                 {
-                    Transaction.Rollback();
+                    if (!committed)
+                    {
+                        Transaction.Rollback();
+                    }
 
                     result.Success = false;
                     result.Message = "删除出现错误，请重试或联系系统管理员";
