@@ -167,6 +167,10 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlChFeeDAL
                                 }
                                 strWhere = " and GID in ('" + sGidTemp.Trim().Replace("'", "''").Replace(",", "','") + "')";
                             }
+                            else
+                            {
+                                continue;
+                            }
                         }
                         string ACCDATE = CalbeRo.Areas.CommMng.DAL.BasicDataRefDAL.GetACCDATE();
                         string DATEMONTH = headData.VOUDATE.Substring(0, 7);
