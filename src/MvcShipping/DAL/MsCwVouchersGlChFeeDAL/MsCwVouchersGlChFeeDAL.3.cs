@@ -136,7 +136,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlChFeeDAL
                     cfField = cfField + ",SALE";
                 }
                 if (drAcc["ISDEPTACC"].ToString().Trim() == "True") {
-                    cfField = cfField + ",DEPTGID";
+                    cfField = cfField + ",DEPTGID,DEPTNAME";
                 }
                 if (drAcc["ISITEMACC"].ToString().Trim() == "True") {
                     if (dsCwDesignItem != null) {
@@ -225,6 +225,11 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlChFeeDAL
             string cfNetSQL = "";
             string cfNetFCSQL = "";
             string cfClassfield1 = getClassField(dMBINCOME, cfPLGroupField);
+            foreach (string cfSpendField in getClassField(dMBSPENDING, cfPLGroupField).Split(',')) {
+                if (cfSpendField != "" && (cfClassfield1 + ",").IndexOf("," + cfSpendField + ",") < 0) {
+                    cfClassfield1 = cfClassfield1 + "," + cfSpendField;
+                }
+            }
             if (isSameIncome) {
                 if (dMBINCOME.Tables[0].Rows[0]["ISFCY"].ToString().Trim() == "True") {
                     cfNetSQL = getNetSQL("EXCHANGERATE", "EXCHANGERATE", cfPLGroupField + cfClassfield1 + strISCTGCIC, " and CURRENCY='RMB'");
@@ -632,7 +637,14 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlChFeeDAL
                         vi.ITEMNO = iItemNo;
                         vi.DbOperationType = DbOperationType.DbotIns;
                         ModelObjectDB modbItem = new ModelObjectDB();
-                        modbItem.Save(vi, "");
+                        dr = modbItem.Save(vi, "");
+                        if (!dr.Success) {
+                            //保存失败，删除凭证并释放费用的凭证号
+                            MsCwVouchersGlDAL.MsCwVouchersGlDAL.Delete(cfORDNO.Trim(), strUserID);
+                            cfSQL = "update ch_fee set VOUALLNO='' where VOUALLNO='" + strVouAllNo + "'" + sAndGids;
+                            dbsql.GetExecuteSqlCommand(cfSQL);
+                            return -2;
+                        }
                         iItemNo++;
                     }
                 } else {
