@@ -602,8 +602,15 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlDAL
                     }
                 }
                 //更新财务报表
-                string strBQFDate = dal.GetStrSQL("VOUDATE", "SELECT top 1 SUBSTRING(convert(varchar,VOUDATE,23),1,7) as VOUDATE from [Cw_Vouchers_Gl] WITH(NOLOCK) where ORDNO in ('" + strFilter + "')");
-                bool isBQFOK = SaveBQFSE(strBQFDate, USERID, COMPANYID);
+                DataSet dsBQF = dal.GetAllSQL("SELECT DISTINCT SUBSTRING(convert(varchar,VOUDATE,23),1,7) as VOUDATE from [Cw_Vouchers_Gl] WITH(NOLOCK) where ORDNO in ('" + strFilter + "')");
+                bool isBQFOK = true;
+                if (dsBQF != null)
+                {
+                    foreach (DataRow rowBQF in dsBQF.Tables[0].Rows)
+                    {
+                        if (SaveBQFSE(rowBQF["VOUDATE"].ToString(), USERID, COMPANYID) == false) { isBQFOK = false; }
+                    }
+                }
                 if (isBQFOK == false)
                 {
                     dbResult.Success = false;
@@ -721,10 +728,12 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlDAL
                     {
                         while (PACCGID.Trim() != "")
                         {
+                            bool isFound = false;
                             for (int ii = 0; ii < ds.Tables[0].Rows.Count; ii++)
                             {
                                 if (ds.Tables[0].Rows[ii]["GID"].ToString().Trim() == PACCGID)
                                 {
+                                    isFound = true;
                                     //3、会计科目帐
                                     StrSql = "SELECT CURRENCY,sum(AMTYEARDR) as AMTYEARDR,sum(AMTYEARCR) as AMTYEARCR,sum(AMTYEARBLC) as AMTYEARBLC,sum(AMTDR) as AMTDR,sum(AMTCR) as AMTCR,sum(AMTBLC) as AMTBLC,sum(AMTLASTDR) as AMTLASTDR,sum(AMTLASTCR) as AMTLASTCR,sum(AMTLASTBLC) as AMTLASTBLC,sum(FCYYEARDR) as FCYYEARDR,sum(FCYYEARCR) as FCYYEARCR,sum(FCYYEARBLC) as FCYYEARBLC,sum(FCYDR) as FCYDR,sum(FCYCR) as FCYCR,sum(FCYBLC) as FCYBLC,sum(FCYLASTDR) as FCYLASTDR,sum(FCYLASTCR) as FCYLASTCR,sum(FCYLASTBLC) as FCYLASTBLC,sum(QTYYEARDR) as QTYYEARDR,sum(QTYYEARCR) as QTYYEARCR,sum(QTYYEARBLC) as QTYYEARBLC,sum(QTYDR) as QTYDR,sum(QTYCR) as QTYCR,sum(QTYBLC) as QTYBLC,sum(QTYLASTDR) as QTYLASTDR,sum(QTYLASTCR) as QTYLASTCR,sum(QTYLASTBLC) as QTYLASTBLC,sum(PFADR) as PFADR,sum(PFACR) as PFACR from [cw_genleg_accitems] WITH(NOLOCK) where ACCDATE=SUBSTRING(convert(varchar,'" + strACCDATE + "',23),1,7) and LINKGID in(select gid from cw_accitems_gl WITH(NOLOCK) where PACCGID='" + PACCGID.Trim() + "' and [YEAR]=SUBSTRING('" + strACCDATE + "',1,4)) group by CURRENCY";
                                     var rs = dal.GetAllSQL(StrSql);
@@ -863,6 +872,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlDAL
                                     break;
                                 }
                             }
+                            if (!isFound) { PACCGID = ""; }
                         }
                     }
                 }
