@@ -717,7 +717,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                         }
                     }
                     strSQLZFB = @"SELECT EXCHANGERATE,CURRENCY,(SUM(AMOUNT)-SUM(TAX)) AS je,(SUM(Convert(decimal(18,2),(AMOUNT*EXCHANGERATE)))-SUM(Convert(decimal(18,2),(TAX*EXCHANGERATE)))) AS hj " + strExplan3 + strExplan + " From VW_ch_fee_invoice WHERE 1=1 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY<>'RMB'";
-                    strSQLZFB = strSQLZFB + " group BY CURRENCY" + strExplan3 + strExplan;
+                    strSQLZFB = strSQLZFB + " group BY CURRENCY,EXCHANGERATE" + strExplan3 + strExplan;
                     strSQLZFB = strSQLZFB + " ORDER BY CURRENCY" + strExplan3 + strExplan;
                     #endregion
                 }
@@ -1208,7 +1208,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                             {
                                 for (int j = 0; j < dsCwDesignItem.Tables[0].Rows.Count; j++)
                                 {
-                                    if (dsMB.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[j]["OPTYPE"].ToString().Trim())
+                                    if (dsMB.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[j]["OPTYPE"].ToString().Trim())
                                     {
                                         cwvouitemsGl.ITEMGID = dsCwDesignItem.Tables[0].Rows[j]["ITEMGID"].ToString().Trim();
                                         strCoreName2 += "▁" + dsCwDesignItem.Tables[0].Rows[j]["ITEMNAME"].ToString().Trim();
@@ -1334,7 +1334,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                             {
                                 for (int j = 0; j < dsCwDesignItem.Tables[0].Rows.Count; j++)
                                 {
-                                    if (dsZMB.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[j]["OPTYPE"].ToString().Trim())
+                                    if (dsZMB.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[j]["OPTYPE"].ToString().Trim())
                                     {
                                         cwvouitemsGl.ITEMGID = dsCwDesignItem.Tables[0].Rows[j]["ITEMGID"].ToString().Trim();
                                         strCoreName2 += "▁" + dsCwDesignItem.Tables[0].Rows[j]["ITEMNAME"].ToString().Trim();
@@ -1463,7 +1463,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                             {
                                 for (int j = 0; j < dsCwDesignItem.Tables[0].Rows.Count; j++)
                                 {
-                                    if (dsFB.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[j]["OPTYPE"].ToString().Trim())
+                                    if (dsFB.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[j]["OPTYPE"].ToString().Trim())
                                     {
                                         cwvouitemsGl.ITEMGID = dsCwDesignItem.Tables[0].Rows[j]["ITEMGID"].ToString().Trim();
                                         strCoreName2 += "▁" + dsCwDesignItem.Tables[0].Rows[j]["ITEMNAME"].ToString().Trim();
@@ -1587,7 +1587,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                             {
                                 for (int j = 0; j < dsCwDesignItem.Tables[0].Rows.Count; j++)
                                 {
-                                    if (dsZFB.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[j]["OPTYPE"].ToString().Trim())
+                                    if (dsZFB.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[j]["OPTYPE"].ToString().Trim())
                                     {
                                         cwvouitemsGl.ITEMGID = dsCwDesignItem.Tables[0].Rows[j]["ITEMGID"].ToString().Trim();
                                         strCoreName2 += "▁" + dsCwDesignItem.Tables[0].Rows[j]["ITEMNAME"].ToString().Trim();
@@ -1709,7 +1709,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                             {
                                 for (int j = 0; j < dsCwDesignItem.Tables[0].Rows.Count; j++)
                                 {
-                                    if (dsSE.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[j]["OPTYPE"].ToString().Trim())
+                                    if (dsSE.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[j]["OPTYPE"].ToString().Trim())
                                     {
                                         cwvouitemsGl.ITEMGID = dsCwDesignItem.Tables[0].Rows[j]["ITEMGID"].ToString().Trim();
                                         strCoreName2 += "▁" + dsCwDesignItem.Tables[0].Rows[j]["ITEMNAME"].ToString().Trim();
@@ -1832,7 +1832,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                             {
                                 for (int j = 0; j < dsCwDesignItem.Tables[0].Rows.Count; j++)
                                 {
-                                    if (dsACCT.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[j]["OPTYPE"].ToString().Trim())
+                                    if (dsACCT.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[j]["OPTYPE"].ToString().Trim())
                                     {
                                         cwvouitemsGl.ITEMGID = dsCwDesignItem.Tables[0].Rows[j]["ITEMGID"].ToString().Trim();
                                         strCoreName2 += "▁" + dsCwDesignItem.Tables[0].Rows[j]["ITEMNAME"].ToString().Trim();
@@ -1921,6 +1921,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                         item.DbOperationType = DbOperationType.Add;
                         ModelObjectDB modelDB2 = new ModelObjectDB();
                         d = modelDB2.Save(item);
+                        if (!d.Success)
+                        {
+                            MsCwVouchersGlDAL.MsCwVouchersGlDAL.Delete(strSQL_Gid.Trim(), strUserID);
+                            string strUpdate = @"update ch_fee_invoice set VOUNO='' where VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim();
+                            bool blSave = T_ALL_DA.GetExecuteSqlCommand(strUpdate);
+                            return -2;
+                        }
                         icheck1 += 1;
                     }
                     #endregion
