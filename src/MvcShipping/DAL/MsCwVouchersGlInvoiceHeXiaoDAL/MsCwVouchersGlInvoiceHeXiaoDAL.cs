@@ -290,7 +290,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                 DBResult iSPostVoucher = onIsCwVouchers(strBILLNOs);
                 if (!iSPostVoucher.Success)
                 {
-                    strError = result.Message;
+                    strError = iSPostVoucher.Message;
                 }
                 else
                 {
@@ -313,7 +313,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                     }
                     else
                     {
-                        strError = "共" + sSplit.Length + "票发票单，生成1条凭证，失败0条凭证！";
+                        strError = "共" + sSplit.Length + "票发票单，生成0条凭证，失败1条凭证！";
                     }
                 }
             }
@@ -634,13 +634,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                         //本币
                         SQLDRF = "SELECT EXCHANGERATE,CURRENCY,(SUM(AMOUNT)-SUM(TAX)) AS je,(SUM(AMOUNT)-SUM(TAX)) AS hj " + corpname + conName;
                         SQLDRF = SQLDRF + " From VW_ch_fee_invoicehexiao WHERE 1=1 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY='RMB'";
-                        SQLDRF = SQLDRF + " group BY CURRENCY" + corpname + conName;
+                        SQLDRF = SQLDRF + " group BY CURRENCY,EXCHANGERATE" + corpname + conName;
                         SQLDRF = SQLDRF + " ORDER BY CURRENCY" + corpname + conName;
 
                         //外币
                         SQLCRF = "SELECT EXCHANGERATE,CURRENCY,(SUM(AMOUNT)-SUM(TAX)) AS je,(SUM(Convert(decimal(18,2),(AMOUNT*EXCHANGERATE)))-SUM(Convert(decimal(18,2),(TAX*EXCHANGERATE)))) AS hj " + corpname + conName;
                         SQLCRF = SQLCRF + " From VW_ch_fee_invoicehexiao WHERE 1=1 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY<>'RMB'";
-                        SQLCRF = SQLCRF + " group BY CURRENCY" + corpname + conName;
+                        SQLCRF = SQLCRF + " group BY CURRENCY,EXCHANGERATE" + corpname + conName;
                         SQLCRF = SQLCRF + " ORDER BY CURRENCY" + corpname + conName;
                     }
                     else
@@ -734,7 +734,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                     //外币
                     SQLCRF = "SELECT EXCHANGERATE,CURRENCY,(SUM(AMOUNT)-SUM(TAX)) AS je,(SUM(Convert(decimal(18,2),(AMOUNT*EXCHANGERATE)))-SUM(Convert(decimal(18,2),(TAX*EXCHANGERATE)))) AS hj " + corpname + conName;
                     SQLCRF = SQLCRF + " From VW_ch_fee_invoicehexiao WHERE 1=1 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY<>'RMB'";
-                    SQLCRF = SQLCRF + " group BY CURRENCY" + corpname + conName;
+                    SQLCRF = SQLCRF + " group BY CURRENCY,EXCHANGERATE" + corpname + conName;
                     SQLCRF = SQLCRF + " ORDER BY CURRENCY" + corpname + conName;
                 }
 
@@ -781,13 +781,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                     //本币
                     zfSQLDR = "SELECT EXCHANGERATE,CURRENCY,SUM(TAX) AS je,SUM(TAX*EXCHANGERATE) AS hj " + corpname + taxName;
                     zfSQLDR = zfSQLDR + " From VW_ch_fee_invoicehexiao WHERE 1=1 and TAX<>0 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY='RMB'";
-                    zfSQLDR = zfSQLDR + " group BY CURRENCY" + corpname + taxName;
+                    zfSQLDR = zfSQLDR + " group BY CURRENCY,EXCHANGERATE" + corpname + taxName;
                     zfSQLDR = zfSQLDR + " ORDER BY CURRENCY" + corpname + taxName;
 
                     //外币
                     zfSQLCR = "SELECT EXCHANGERATE,CURRENCY,SUM(TAX) AS je,SUM(Convert(decimal(18,2),(TAX*EXCHANGERATE))) AS hj " + corpname + taxName;
                     zfSQLCR = zfSQLCR + " From VW_ch_fee_invoicehexiao WHERE 1=1 and TAX<>0 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY<>'RMB'";
-                    zfSQLCR = zfSQLCR + " group BY CURRENCY" + corpname + taxName;
+                    zfSQLCR = zfSQLCR + " group BY CURRENCY,EXCHANGERATE" + corpname + taxName;
                     zfSQLCR = zfSQLCR + " ORDER BY CURRENCY" + corpname + taxName;
                 }
                 else
@@ -815,6 +815,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                         }
                     }
                 }
+
+                if (Rrdm == "")
+                    Rrdm = " WHEN 1=0 THEN EXCHANGERATE";
 
                 //取暂估汇率
                 if (dsCwDesign.Tables[0].Rows[0]["AP"].ToString().Trim() == dsCwDesign.Tables[0].Rows[0]["APFC"].ToString().Trim())
@@ -1002,13 +1005,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                         //本币
                         SQLDRF = "SELECT EXCHANGERATE,CURRENCY,(SUM(AMOUNT)-SUM(TAX)) AS je,(SUM(AMOUNT)-SUM(TAX)) AS hj " + corpname + conName;
                         SQLDRF = SQLDRF + " From VW_ch_fee_invoicehexiao WHERE 1=1 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY='RMB'";
-                        SQLDRF = SQLDRF + " group BY CURRENCY" + corpname + conName;
+                        SQLDRF = SQLDRF + " group BY CURRENCY,EXCHANGERATE" + corpname + conName;
                         SQLDRF = SQLDRF + " ORDER BY CURRENCY" + corpname + conName;
 
                         //外币
                         SQLCRF = "SELECT (CASE" + Rrdm + " ELSE EXCHANGERATE END) as EXCHANGERATE,CURRENCY,(SUM(AMOUNT)-SUM(TAX)) AS je,(SUM(Convert(decimal(18,2),(AMOUNT*(CASE" + Rrdm + " ELSE EXCHANGERATE END))))-SUM(Convert(decimal(18,2),(TAX*(CASE" + Rrdm + " ELSE EXCHANGERATE END))))) AS hj " + corpname + conName;
                         SQLCRF = SQLCRF + " From VW_ch_fee_invoicehexiao WHERE 1=1 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY<>'RMB'";
-                        SQLCRF = SQLCRF + " group BY CURRENCY" + corpname + conName;
+                        SQLCRF = SQLCRF + " group BY CURRENCY,EXCHANGERATE" + corpname + conName;
                         SQLCRF = SQLCRF + " ORDER BY CURRENCY" + corpname + conName;
                     }
                     else
@@ -1102,7 +1105,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                     //外币
                     SQLCRF = "SELECT (CASE" + Rrdm + " ELSE EXCHANGERATE END) as EXCHANGERATE,CURRENCY,(SUM(AMOUNT)-SUM(TAX)) AS je,(SUM(Convert(decimal(18,2),(AMOUNT*(CASE" + Rrdm + " ELSE EXCHANGERATE END))))-SUM(Convert(decimal(18,2),(TAX*(CASE" + Rrdm + " ELSE EXCHANGERATE END))))) AS hj " + corpname + conName;
                     SQLCRF = SQLCRF + " From VW_ch_fee_invoicehexiao WHERE 1=1 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY<>'RMB'";
-                    SQLCRF = SQLCRF + " group BY CURRENCY" + corpname + conName;
+                    SQLCRF = SQLCRF + " group BY CURRENCY,EXCHANGERATE" + corpname + conName;
                     SQLCRF = SQLCRF + " ORDER BY CURRENCY" + corpname + conName;
                 }
 
@@ -1149,13 +1152,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                     //本币
                     zfSQLDR = "SELECT EXCHANGERATE,CURRENCY,SUM(TAX) AS je,SUM(TAX) AS hj " + corpname + taxName;
                     zfSQLDR = zfSQLDR + " From VW_ch_fee_invoicehexiao WHERE 1=1 and TAX<>0 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY='RMB'";
-                    zfSQLDR = zfSQLDR + " group BY CURRENCY" + corpname + taxName;
+                    zfSQLDR = zfSQLDR + " group BY CURRENCY,EXCHANGERATE" + corpname + taxName;
                     zfSQLDR = zfSQLDR + " ORDER BY CURRENCY" + corpname + taxName;
 
                     //外币
                     zfSQLCR = "SELECT (CASE" + Rrdm + " ELSE EXCHANGERATE END) as EXCHANGERATE,CURRENCY,SUM(TAX) AS je,SUM(Convert(decimal(18,2),(TAX*(CASE" + Rrdm + " ELSE EXCHANGERATE END)))) AS hj " + corpname + taxName;
                     zfSQLCR = zfSQLCR + " From VW_ch_fee_invoicehexiao WHERE 1=1 and TAX<>0 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY<>'RMB'";
-                    zfSQLCR = zfSQLCR + " group BY CURRENCY" + corpname + taxName;
+                    zfSQLCR = zfSQLCR + " group BY CURRENCY,EXCHANGERATE" + corpname + taxName;
                     zfSQLCR = zfSQLCR + " ORDER BY CURRENCY" + corpname + taxName;
                 }
                 else
@@ -1259,7 +1262,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                             {
                                 for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                 {
-                                    if ((DSDR0.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim()))
+                                    if ((DSDR0.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim()))
                                     {
                                         ml.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                         sACCITEMName += "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -1392,7 +1395,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                             {
                                 for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                 {
-                                    if ((DSCR0.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim()))
+                                    if ((DSCR0.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim()))
                                     {
                                         ml.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                         sACCITEMName += "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -1530,7 +1533,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                             {
                                 for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                 {
-                                    if ((DSDRF.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim()))
+                                    if ((DSDRF.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim()))
                                     {
                                         ml.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                         sACCITEMName += "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -1661,7 +1664,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                             {
                                 for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                 {
-                                    if ((DSCRF.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim()))
+                                    if ((DSCRF.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim()))
                                     {
                                         ml.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                         sACCITEMName += "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -1793,7 +1796,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                             {
                                 for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                 {
-                                    if ((DSzf.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim()))
+                                    if ((DSzf.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim()))
                                     {
                                         ml.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                         sACCITEMName += "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -1923,7 +1926,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                             {
                                 for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                 {
-                                    if ((DSzfCR.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim()))
+                                    if ((DSzfCR.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim()))
                                     {
                                         ml.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                         sACCITEMName += "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -2021,6 +2024,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceHeXiaoDAL
                         ml.DbOperationType = DbOperationType.Add;
                         ModelObjectDB objCwVouitemaddml = new ModelObjectDB();
                         DBResult resultml = objCwVouitemaddml.Save(ml);
+                        if (!resultml.Success)
+                        {
+                            MsCwVouchersGlDAL.MsCwVouchersGlDAL.Delete(ORDNO.Trim(), strUserID);
+                            string sSqlCW = "update ch_fee_invoicehexiao set VOUNO='' where VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim();
+                            bool bCW = da.GetExecuteSqlCommand(sSqlCW);
+                            return -2;
+                        }
                         S++;
                     }
                 }
