@@ -118,7 +118,7 @@ namespace CalbeRo.MvcShipping.DAL.MsExchangesUnitDAL
                     headdata.NAME = dr["NAME"] == null ? "" : Convert.ToString(dr["NAME"]);
                     headdata.EnFullName = dr["EnFullName"] == null ? "" : Convert.ToString(dr["EnFullName"]);
 
-                    headdata.STATUS = dr["STATUS"] == null ? 0 : Convert.ToInt32(dr["STATUS"]);
+                    headdata.STATUS = dr["STATUS"] == DBNull.Value ? 0 : Convert.ToInt32(dr["STATUS"]);
                     headdata.ADDR = dr["ADDR"] == null ? "" : Convert.ToString(dr["ADDR"]);
                     headdata.EMAIL = dr["EMAIL"] == null ? "" : Convert.ToString(dr["EMAIL"]);
                     headdata.WEB = dr["WEB"] == null ? "" : Convert.ToString(dr["WEB"]);
@@ -129,22 +129,22 @@ namespace CalbeRo.MvcShipping.DAL.MsExchangesUnitDAL
                     headdata.SALE = dr["SALE"] == null ? "" : Convert.ToString(dr["SALE"]);
                     headdata.OP = dr["OP"] == null ? "" : Convert.ToString(dr["OP"]);
                     headdata.DOC = dr["DOC"] == null ? "" : Convert.ToString(dr["DOC"]);
-                    headdata.ISCARRIER = dr["ISCARRIER"] != null && Convert.ToBoolean(dr["ISCARRIER"]);
-                    headdata.ISBOOKING = dr["ISBOOKING"] != null && Convert.ToBoolean(dr["ISBOOKING"]);
-                    headdata.ISYARD = dr["ISYARD"] != null && Convert.ToBoolean(dr["ISYARD"]);
+                    headdata.ISCARRIER = dr["ISCARRIER"] != DBNull.Value && Convert.ToBoolean(dr["ISCARRIER"]);
+                    headdata.ISBOOKING = dr["ISBOOKING"] != DBNull.Value && Convert.ToBoolean(dr["ISBOOKING"]);
+                    headdata.ISYARD = dr["ISYARD"] != DBNull.Value && Convert.ToBoolean(dr["ISYARD"]);
 
-                    headdata.ISTRUCK = dr["ISTRUCK"] != null && Convert.ToBoolean(dr["ISTRUCK"]);
-                    headdata.ISCONTROLLER = dr["ISCONTROLLER"] != null && Convert.ToBoolean(dr["ISCONTROLLER"]);
-                    headdata.ISCUSTOM = dr["ISCUSTOM"] != null && Convert.ToBoolean(dr["ISCUSTOM"]);
-                    headdata.ISAGENT = dr["ISAGENT"] != null && Convert.ToBoolean(dr["ISAGENT"]);
-                    headdata.ISAGENTCN = dr["ISAGENTCN"] != null && Convert.ToBoolean(dr["ISAGENTCN"]);
-                    headdata.ISEXPRESS = dr["ISEXPRESS"] != null && Convert.ToBoolean(dr["ISEXPRESS"]);
-                    headdata.ISAIRLINES = dr["ISAIRLINES"] != null && Convert.ToBoolean(dr["ISAIRLINES"]);
+                    headdata.ISTRUCK = dr["ISTRUCK"] != DBNull.Value && Convert.ToBoolean(dr["ISTRUCK"]);
+                    headdata.ISCONTROLLER = dr["ISCONTROLLER"] != DBNull.Value && Convert.ToBoolean(dr["ISCONTROLLER"]);
+                    headdata.ISCUSTOM = dr["ISCUSTOM"] != DBNull.Value && Convert.ToBoolean(dr["ISCUSTOM"]);
+                    headdata.ISAGENT = dr["ISAGENT"] != DBNull.Value && Convert.ToBoolean(dr["ISAGENT"]);
+                    headdata.ISAGENTCN = dr["ISAGENTCN"] != DBNull.Value && Convert.ToBoolean(dr["ISAGENTCN"]);
+                    headdata.ISEXPRESS = dr["ISEXPRESS"] != DBNull.Value && Convert.ToBoolean(dr["ISEXPRESS"]);
+                    headdata.ISAIRLINES = dr["ISAIRLINES"] != DBNull.Value && Convert.ToBoolean(dr["ISAIRLINES"]);
 
-                    headdata.ISSHIPPER = dr["ISSHIPPER"] != null && Convert.ToBoolean(dr["ISSHIPPER"]);
-                    headdata.ISCONSIGNEE = dr["ISCONSIGNEE"] != null && Convert.ToBoolean(dr["ISCONSIGNEE"]);
-                    headdata.ISNOTIFYPARTY = dr["ISNOTIFYPARTY"] != null && Convert.ToBoolean(dr["ISNOTIFYPARTY"]);
-                    headdata.ISWAREHOUSE = dr["ISWAREHOUSE"] != null && Convert.ToBoolean(dr["ISWAREHOUSE"]);
+                    headdata.ISSHIPPER = dr["ISSHIPPER"] != DBNull.Value && Convert.ToBoolean(dr["ISSHIPPER"]);
+                    headdata.ISCONSIGNEE = dr["ISCONSIGNEE"] != DBNull.Value && Convert.ToBoolean(dr["ISCONSIGNEE"]);
+                    headdata.ISNOTIFYPARTY = dr["ISNOTIFYPARTY"] != DBNull.Value && Convert.ToBoolean(dr["ISNOTIFYPARTY"]);
+                    headdata.ISWAREHOUSE = dr["ISWAREHOUSE"] != DBNull.Value && Convert.ToBoolean(dr["ISWAREHOUSE"]);
                     headdata.COUNTRY = dr["COUNTRY"] == null ? "" : Convert.ToString(dr["COUNTRY"]);
                     headdata.PROVINCE = dr["PROVINCE"] == null ? "" : Convert.ToString(dr["PROVINCE"]);
                     headdata.CITY = dr["CITY"] == null ? "" : Convert.ToString(dr["CITY"]);
@@ -152,7 +152,7 @@ namespace CalbeRo.MvcShipping.DAL.MsExchangesUnitDAL
                     headdata.CORPID = dr["CORPID"] == null ? "" : Convert.ToString(dr["CORPID"]);
                     headdata.BLCONTENT = dr["BLCONTENT"] == null ? "" : Convert.ToString(dr["BLCONTENT"]);
 
-                    headdata.ISSTOP = dr["ISSTOP"] != null && Convert.ToBoolean(dr["ISSTOP"]);
+                    headdata.ISSTOP = dr["ISSTOP"] != DBNull.Value && Convert.ToBoolean(dr["ISSTOP"]);
                     headdata.BillRises1 = dr["BillRises1"] == null ? "" : Convert.ToString(dr["BillRises1"]);
                     headdata.BillRises2 = dr["BillRises2"] == null ? "" : Convert.ToString(dr["BillRises2"]);
                     headdata.USDBillRises = dr["USDBillRises"] == null ? "" : Convert.ToString(dr["USDBillRises"]);
@@ -167,12 +167,12 @@ namespace CalbeRo.MvcShipping.DAL.MsExchangesUnitDAL
                     headdata.CustomAttributes1 = dr["CustomAttributes1"] == null ? "" : Convert.ToString(dr["CustomAttributes1"]);
                     headdata.CustomAttributes2 = dr["CustomAttributes2"] == null ? "" : Convert.ToString(dr["CustomAttributes2"]);
 
-                    headdata.USDMaxAmountCredit = dr["USDMaxAmountCredit"] == null ? 0 : Convert.ToDecimal(dr["USDMaxAmountCredit"]);
-                    headdata.RMBMaxAmountCredit = dr["RMBMaxAmountCredit"] == null ? 0 : Convert.ToDecimal(dr["RMBMaxAmountCredit"]);
-                    headdata.MaxAmountCredit = dr["MaxAmountCredit"] == null ? 0 : Convert.ToDecimal(dr["MaxAmountCredit"]);
+                    headdata.USDMaxAmountCredit = dr["USDMaxAmountCredit"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["USDMaxAmountCredit"]);
+                    headdata.RMBMaxAmountCredit = dr["RMBMaxAmountCredit"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["RMBMaxAmountCredit"]);
+                    headdata.MaxAmountCredit = dr["MaxAmountCredit"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["MaxAmountCredit"]);
                     headdata.STLNAME = dr["STLNAME"] == null ? "" : Convert.ToString(dr["STLNAME"]);
                     headdata.REMARK = dr["REMARK"] == null ? "" : Convert.ToString(dr["REMARK"]);
-                    headdata.USDExchangeRate = dr["USDExchangeRate"] == null ? 0 : Convert.ToDecimal(dr["USDExchangeRate"]);
+                    headdata.USDExchangeRate = dr["USDExchangeRate"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["USDExchangeRate"]);
                     headdata.STLDATE = dr["STLDATE"] == null ? "" : Convert.ToString(dr["STLDATE"]);
                     headdata.STLFIRSTHALFDATE = dr["STLFIRSTHALFDATE"] == null ? "" : Convert.ToString(dr["STLFIRSTHALFDATE"]);
                     headdata.STLMIDDLEDATE = dr["STLMIDDLEDATE"] == null ? "" : Convert.ToString(dr["STLMIDDLEDATE"]);
@@ -182,19 +182,19 @@ namespace CalbeRo.MvcShipping.DAL.MsExchangesUnitDAL
                     headdata.LOGINPASSWORD = dr["LOGINPASSWORD"] == null ? "" : Convert.ToString(dr["LOGINPASSWORD"]);
                     headdata.QQ = dr["QQ"] == null ? "" : Convert.ToString(dr["QQ"]);
                     headdata.MSN = dr["MSN"] == null ? "" : Convert.ToString(dr["MSN"]);
-                    headdata.ISWHARF = dr["ISWHARF"] != null && Convert.ToBoolean(dr["ISWHARF"]);
-                    headdata.ISSHIPPINGAGENT = dr["ISSHIPPINGAGENT"] != null && Convert.ToBoolean(dr["ISSHIPPINGAGENT"]);
+                    headdata.ISWHARF = dr["ISWHARF"] != DBNull.Value && Convert.ToBoolean(dr["ISWHARF"]);
+                    headdata.ISSHIPPINGAGENT = dr["ISSHIPPINGAGENT"] != DBNull.Value && Convert.ToBoolean(dr["ISSHIPPINGAGENT"]);
                     headdata.FARCODE = dr["FARCODE"] == null ? "" : Convert.ToString(dr["FARCODE"]);
                     headdata.FAPCODE = dr["FAPCODE"] == null ? "" : Convert.ToString(dr["FAPCODE"]);
-                    headdata.ISINSURE = dr["ISINSURE"] != null && Convert.ToBoolean(dr["ISINSURE"]);
-                    headdata.ISLEASING = dr["ISLEASING"] != null && Convert.ToBoolean(dr["ISLEASING"]);
-                    headdata.ISTRADINGAGENCY = dr["ISTRADINGAGENCY"] != null && Convert.ToBoolean(dr["ISTRADINGAGENCY"]);
-                    headdata.ISOTHER = dr["ISOTHER"] != null && Convert.ToBoolean(dr["ISOTHER"]);
+                    headdata.ISINSURE = dr["ISINSURE"] != DBNull.Value && Convert.ToBoolean(dr["ISINSURE"]);
+                    headdata.ISLEASING = dr["ISLEASING"] != DBNull.Value && Convert.ToBoolean(dr["ISLEASING"]);
+                    headdata.ISTRADINGAGENCY = dr["ISTRADINGAGENCY"] != DBNull.Value && Convert.ToBoolean(dr["ISTRADINGAGENCY"]);
+                    headdata.ISOTHER = dr["ISOTHER"] != DBNull.Value && Convert.ToBoolean(dr["ISOTHER"]);
                     headdata.OTHERS = dr["OTHERS"] == null ? "" : Convert.ToString(dr["OTHERS"]);
                     headdata.UNITPRICE = dr["UNITPRICE"] == null ? "" : Convert.ToString(dr["UNITPRICE"]);
                     headdata.REGISTRATIONNO = dr["REGISTRATIONNO"] == null ? "" : Convert.ToString(dr["REGISTRATIONNO"]);
                     headdata.ORDERNO = dr["ORDERNO"] == null ? "" : Convert.ToString(dr["ORDERNO"]);
-                    headdata.ISENTERP = dr["ISENTERP"] != null && Convert.ToBoolean(dr["ISENTERP"]);
+                    headdata.ISENTERP = dr["ISENTERP"] != DBNull.Value && Convert.ToBoolean(dr["ISENTERP"]);
                     headdata.TAXNO = dr["TAXNO"] == null ? "" : Convert.ToString(dr["TAXNO"]);
 
                     headdata.EDICODE = dr["EDICODE"] == null ? "" : Convert.ToString(dr["EDICODE"]);
@@ -407,17 +407,17 @@ namespace CalbeRo.MvcShipping.DAL.MsExchangesUnitDAL
                     headdata.TEL = dr["TEL"] == null ? "" : Convert.ToString(dr["TEL"]);
                     headdata.FAX = dr["FAX"] == null ? "" : Convert.ToString(dr["FAX"]);
                     headdata.MOBILE = dr["MOBILE"] == null ? "" : Convert.ToString(dr["MOBILE"]);
-                    headdata.ISFINANCIALSTAFF = dr["ISFINANCIALSTAFF"] != null && Convert.ToBoolean(dr["ISFINANCIALSTAFF"]);
-                    headdata.ISOPERATOR = dr["ISOPERATOR"] != null && Convert.ToBoolean(dr["ISOPERATOR"]);
-                    headdata.ISSALEMAN = dr["ISSALEMAN"] != null && Convert.ToBoolean(dr["ISSALEMAN"]);
-                    headdata.ISOTHER = dr["ISOTHER"] != null && Convert.ToBoolean(dr["ISOTHER"]);
-                    headdata.CONTACTTYPE1 = dr["CONTACTTYPE1"] != null && Convert.ToBoolean(dr["CONTACTTYPE1"]);
-                    headdata.CONTACTTYPE2 = dr["CONTACTTYPE2"] != null && Convert.ToBoolean(dr["CONTACTTYPE2"]);
-                    headdata.CONTACTTYPE3 = dr["CONTACTTYPE3"] != null && Convert.ToBoolean(dr["CONTACTTYPE3"]);
-                    headdata.CONTACTTYPE4 = dr["CONTACTTYPE4"] != null && Convert.ToBoolean(dr["CONTACTTYPE4"]);
-                    headdata.CONTACTTYPE5 = dr["CONTACTTYPE5"] != null && Convert.ToBoolean(dr["CONTACTTYPE5"]);
-                    headdata.CONTACTTYPE6 = dr["CONTACTTYPE6"] != null && Convert.ToBoolean(dr["CONTACTTYPE6"]);
-                    headdata.CONTACTTYPE7 = dr["CONTACTTYPE7"] != null && Convert.ToBoolean(dr["CONTACTTYPE7"]);
+                    headdata.ISFINANCIALSTAFF = dr["ISFINANCIALSTAFF"] != DBNull.Value && Convert.ToBoolean(dr["ISFINANCIALSTAFF"]);
+                    headdata.ISOPERATOR = dr["ISOPERATOR"] != DBNull.Value && Convert.ToBoolean(dr["ISOPERATOR"]);
+                    headdata.ISSALEMAN = dr["ISSALEMAN"] != DBNull.Value && Convert.ToBoolean(dr["ISSALEMAN"]);
+                    headdata.ISOTHER = dr["ISOTHER"] != DBNull.Value && Convert.ToBoolean(dr["ISOTHER"]);
+                    headdata.CONTACTTYPE1 = dr["CONTACTTYPE1"] != DBNull.Value && Convert.ToBoolean(dr["CONTACTTYPE1"]);
+                    headdata.CONTACTTYPE2 = dr["CONTACTTYPE2"] != DBNull.Value && Convert.ToBoolean(dr["CONTACTTYPE2"]);
+                    headdata.CONTACTTYPE3 = dr["CONTACTTYPE3"] != DBNull.Value && Convert.ToBoolean(dr["CONTACTTYPE3"]);
+                    headdata.CONTACTTYPE4 = dr["CONTACTTYPE4"] != DBNull.Value && Convert.ToBoolean(dr["CONTACTTYPE4"]);
+                    headdata.CONTACTTYPE5 = dr["CONTACTTYPE5"] != DBNull.Value && Convert.ToBoolean(dr["CONTACTTYPE5"]);
+                    headdata.CONTACTTYPE6 = dr["CONTACTTYPE6"] != DBNull.Value && Convert.ToBoolean(dr["CONTACTTYPE6"]);
+                    headdata.CONTACTTYPE7 = dr["CONTACTTYPE7"] != DBNull.Value && Convert.ToBoolean(dr["CONTACTTYPE7"]);
 
                     headdata.CREATEUSER = dr["CREATEUSER"] == null ? "" : Convert.ToString(dr["CREATEUSER"]);
                     if (dr["CREATETIME"] != DBNull.Value)
@@ -426,9 +426,9 @@ namespace CalbeRo.MvcShipping.DAL.MsExchangesUnitDAL
 
                     if (dr["MODIFIEDTIME"] != DBNull.Value)
                         headdata.MODIFIEDTIME = Convert.ToDateTime(dr["MODIFIEDTIME"]);
-                    headdata.ISSTOP = dr["ISSTOP"] != null && Convert.ToBoolean(dr["ISSTOP"]);
+                    headdata.ISSTOP = dr["ISSTOP"] != DBNull.Value && Convert.ToBoolean(dr["ISSTOP"]);
 
-                    headdata.ISDELETED = dr["ISDELETED"] != null && Convert.ToBoolean(dr["ISDELETED"]);
+                    headdata.ISDELETED = dr["ISDELETED"] != DBNull.Value && Convert.ToBoolean(dr["ISDELETED"]);
                     headdata.REMARK = dr["REMARK"] == null ? "" : Convert.ToString(dr["REMARK"]);
                     if (dr["ANNIVERSARY2"] != DBNull.Value)
                         headdata.ANNIVERSARY2 = Convert.ToDateTime(dr["ANNIVERSARY2"]);
@@ -440,14 +440,14 @@ namespace CalbeRo.MvcShipping.DAL.MsExchangesUnitDAL
                         headdata.ANNIVERSARY1 = Convert.ToDateTime(dr["ANNIVERSARY1"]);
 
                     headdata.AREMARK1 = dr["AREMARK1"] == null ? "" : Convert.ToString(dr["AREMARK1"]);
-                    headdata.ISBIRTHDAY = dr["ISBIRTHDAY"] != null && Convert.ToBoolean(dr["ISBIRTHDAY"]);
+                    headdata.ISBIRTHDAY = dr["ISBIRTHDAY"] != DBNull.Value && Convert.ToBoolean(dr["ISBIRTHDAY"]);
 
-                    headdata.ISANNIVERSARY1 = dr["ISANNIVERSARY1"] != null && Convert.ToBoolean(dr["ISANNIVERSARY1"]);
-                    headdata.ISANNIVERSARY2 = dr["ISANNIVERSARY2"] != null && Convert.ToBoolean(dr["ISANNIVERSARY2"]);
-                    headdata.BIRTHDAYDAY = dr["BIRTHDAYDAY"] == null ? 0 : Convert.ToInt32(dr["BIRTHDAYDAY"]);
+                    headdata.ISANNIVERSARY1 = dr["ISANNIVERSARY1"] != DBNull.Value && Convert.ToBoolean(dr["ISANNIVERSARY1"]);
+                    headdata.ISANNIVERSARY2 = dr["ISANNIVERSARY2"] != DBNull.Value && Convert.ToBoolean(dr["ISANNIVERSARY2"]);
+                    headdata.BIRTHDAYDAY = dr["BIRTHDAYDAY"] == DBNull.Value ? 0 : Convert.ToInt32(dr["BIRTHDAYDAY"]);
 
-                    headdata.ANNIVERSARYDAY1 = dr["ANNIVERSARYDAY1"] == null ? 0 : Convert.ToInt32(dr["ANNIVERSARYDAY1"]);
-                    headdata.ANNIVERSARYDAY2 = dr["ANNIVERSARYDAY2"] == null ? 0 : Convert.ToInt32(dr["ANNIVERSARYDAY2"]);
+                    headdata.ANNIVERSARYDAY1 = dr["ANNIVERSARYDAY1"] == DBNull.Value ? 0 : Convert.ToInt32(dr["ANNIVERSARYDAY1"]);
+                    headdata.ANNIVERSARYDAY2 = dr["ANNIVERSARYDAY2"] == DBNull.Value ? 0 : Convert.ToInt32(dr["ANNIVERSARYDAY2"]);
                     headdata.JOB = dr["JOB"] == null ? "" : Convert.ToString(dr["JOB"]);
 
                     headdata.SEX = dr["SEX"] == null ? "" : Convert.ToString(dr["SEX"]);
