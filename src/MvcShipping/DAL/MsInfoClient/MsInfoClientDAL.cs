@@ -144,7 +144,7 @@ namespace CalbeRo.MvcShipping.DAL.MsInfoClient
                     ls.CodeAndName = Convert.ToString(dr["CodeAndName"]);
                     ls.DESCRIPTION = Convert.ToString(dr["DESCRIPTION"]);
                     ls.ENFULLNAME = Convert.ToString(dr["ENFULLNAME"]);
-                    ls.STATUS = Convert.ToInt16(dr["STATUS"]);
+                    if (dr["STATUS"] != DBNull.Value) ls.STATUS = Convert.ToInt16(dr["STATUS"]);
                     ls.ADDR = Convert.ToString(dr["ADDR"]);//结算地址
                     ls.EMAIL = Convert.ToString(dr["EMAIL"]);
                     ls.WEB = Convert.ToString(dr["WEB"]);
@@ -879,6 +879,7 @@ namespace CalbeRo.MvcShipping.DAL.MsInfoClient
                     rang = " 1=1 ";
                 }
             }
+            if (!string.IsNullOrEmpty(rang)) rang = " (" + rang + ") ";
             return rang;
 
         }
@@ -918,7 +919,7 @@ namespace CalbeRo.MvcShipping.DAL.MsInfoClient
         public static int GetShipperRdCount(string strCondition)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.Append("SELECT Count(info_shipper) AS CT from info_shipper (NOLOCK) ");
+            strSql.Append("SELECT Count(shipperID) AS CT from info_shipper (NOLOCK) ");
             if (strCondition.Trim() != string.Empty)
             {
                 strSql.Append(" where " + strCondition);
