@@ -393,9 +393,10 @@ namespace CalbeRo.MvcShipping.DAL.MsInfoSaleProfitShareSet
 
             strSql.Append(@"SELECT ");
             strSql.Append(@"GID,PLANID,SALEID,SALE,COMPANYID,CREATEUSER,CREATETIME,REMARKS,(SELECT PLANNAME FROM info_sale_profitShare WHERE GID=info_sale_profitShareSet.PLANID) PLANREF from info_sale_profitShareSet ");
+            strSql.Append(" where COMPANYID='" + (companyid ?? "").Replace("'", "''") + "'");
             if (!string.IsNullOrEmpty(strCondition))
             {
-                strSql.Append(" where " + strCondition);
+                strSql.Append(" and " + strCondition);
             }
             string sortstring = CalbeRo.Areas.CommMng.Models.DatasetSort.Getsortstring(sort);
             if (!string.IsNullOrEmpty(sortstring))
