@@ -691,7 +691,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAireDAL
                         string strB = da.GetStrSQL("BANKSHEAD", "SELECT TOP 1 BANKSHEAD FROM company WHERE GID='" + QuoteSql(strCompanyID.Trim()) + "'");
                         strc = strB + strc;
                         string strColumn = QuoteName(strfield);
-                        strNo = da.GetStrSQL(strfield, "select top 1 " + strColumn + " from [op_Seae] where " + strColumn + " like '" + QuoteSql(strc.Trim()) + "%' order by " + strColumn + " DESC");
+                        strNo = da.GetStrSQL(strfield, "select top 1 " + strColumn + " from [op_aire] where " + strColumn + " like '" + QuoteSql(strc.Trim()) + "%' order by " + strColumn + " DESC");
                         if (strNo == "")
                         {
                             strNo = "1";
@@ -1054,7 +1054,10 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAireDAL
                                     + "' OR B.CUSTSERVICE='" + QuoteSql(Convert.ToString(dr1["SHOWNAME"])) + "' ";
                                 }
                             }
-                            whereclausestr = whereclausestr + ")";
+                            if (whereclausestr == "")
+                                whereclausestr = "1=2";
+                            else
+                                whereclausestr = whereclausestr + ")";
                             dr1.Close();
                         }
                         finally
