@@ -608,7 +608,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAiriDAL
                                     db.AddInParameter(cmd2, "@HBLNO", DbType.String, item.HBLNO);
                                     db.AddInParameter(cmd2, "@BSSTATUS", DbType.Boolean, item.BSSTATUS);
                                     db.AddInParameter(cmd2, "@FEESTATUS", DbType.Boolean, item.FEESTATUS);
-                                    db.AddInParameter(cmd2, "@BSDATE", DbType.Date, DateTime.Now);
+                                    db.AddInParameter(cmd2, "@BSDATE", DbType.Date, item.BSDATE);
                                     db.AddInParameter(cmd2, "@ACCDATE", DbType.String, item.ACCDATE);
                                     db.AddInParameter(cmd2, "@CUSTOMERNAME", DbType.String, item.CUSTOMERNAME);
                                     db.AddInParameter(cmd2, "@INPUTBY", DbType.String, item.INPUTBY);
@@ -897,7 +897,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAiriDAL
 
                         //查找最最大业务编号
 
-                        strWhere = oAll.GetStrSQL(strfield, "select top 1 " + strfield + " from [op_Seae] where " + strfield + " like '" + EscapeSqlValue(strResult.Trim()) + "%' order by " + strfield + " DESC");
+                        strWhere = oAll.GetStrSQL(strfield, "select top 1 " + strfield + " from [op_airi] where " + strfield + " like '" + EscapeSqlValue(strResult.Trim()) + "%' order by " + strfield + " DESC");
                         if (strWhere == "")
                         {
                             strWhere = "1";
@@ -1041,7 +1041,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAiriDAL
                                 strWhere = strWhere + " or B.OP='" + showName + @"' OR B.SALE='" + showName + @"' OR B.CUSTSERVICE='" + showName + @"' ";
                                 }
                             }
-                            strWhere =strWhere + ")";
+                            strWhere = strWhere == "" ? "1=2" : strWhere + ")";
                             reader.Close();
                         }
                         finally
