@@ -325,7 +325,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAirnDAL
                         strNO = strDataFormart2 + strDataFormart1;
                         strcompanyBook = t_all.GetStrSQL("BANKSHEAD", "SELECT TOP 1 BANKSHEAD FROM company WHERE GID='" + strCompanyID.Trim().Replace("'", "''") + "'");
                         strNO = strcompanyBook + strNO;
-                        strMaxNO = t_all.GetStrSQL(strfield, "select top 1 " + strfield + " from [op_Seae] where " + strfield + " like '" + strNO.Trim() + "%' order by " + strfield + " DESC");
+                        strMaxNO = t_all.GetStrSQL(strfield, "select top 1 " + strfield + " from [op_airn] where " + strfield + " like '" + strNO.Trim() + "%' order by " + strfield + " DESC");
                         if (strMaxNO == "")
                         {
                             strMaxNO ="1";
@@ -540,6 +540,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAirnDAL
                         CTOTAL = Convert.ToString(reader["CTOTAL"]),
                         
 
+                        OTFEE1 = Convert.ToString(reader["OTFEE1"]),
                         OTFEE1AMOUNT = (reader["OTFEE1AMOUNT"] == DBNull.Value) ? null : Convert.ToString(reader["OTFEE1AMOUNT"]),
                         OTFEE2 = Convert.ToString(reader["OTFEE2"]),
                         OTFEE2AMOUNT = (reader["OTFEE2AMOUNT"] == DBNull.Value) ? null : Convert.ToString(reader["OTFEE2AMOUNT"]) ,
