@@ -222,7 +222,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAirnDAL
                 DbTransaction tran = conn.BeginTransaction();
                 try
                 {
-                    DbCommand cmd1 = db.GetSqlStringCommand("delete from op_aire_bill where BSNO=@BSNO");
+                    DbCommand cmd1 = db.GetSqlStringCommand("delete from op_airn_RECEIPT where BSNO=@BSNO");
                     db.AddInParameter(cmd1, "@BSNO", DbType.String, bsno);
                     db.ExecuteNonQuery(cmd1, tran);
                     tran.Commit();
