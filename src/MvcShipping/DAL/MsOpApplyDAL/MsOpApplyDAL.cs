@@ -627,7 +627,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpApplyDAL
             {
                 while (reader.Read())
                 {
-                    ct = Convert.ToInt16(reader["CT"]);
+                    ct = Convert.ToInt32(reader["CT"]);
                 }
                 reader.Close();
             }
