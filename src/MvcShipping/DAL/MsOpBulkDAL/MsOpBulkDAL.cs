@@ -1387,7 +1387,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpBulkDAL
             {
                 while (dataReader.Read())
                 {
-                    ct = Convert.ToInt16(dataReader["CT"]);
+                    ct = Convert.ToInt32(dataReader["CT"]);
                 }
                 dataReader.Close();
             }
