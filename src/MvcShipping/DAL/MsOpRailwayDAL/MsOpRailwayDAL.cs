@@ -1861,7 +1861,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpRailwayDAL
             strSql.Append("SELECT ");
             strSql.Append("Gid,CODENAME AS CustCode, SHORTNAME AS CustName,CODENAME + '-' + SHORTNAME AS CodeAndName,BillRises1");
             strSql.Append(",UNITPRICE,description,SHORTNAME+'_'+description KFCodename,SALE");
-            strSql.Append(" from info_Client  where SHORTNAME IN (SELECT CUSTOMERNAME from ch_Fee where BSNO='" + bsno + "' AND FEETYPE=2)");
+            strSql.Append(" from info_Client  where SHORTNAME IN (SELECT CUSTOMERNAME from ch_Fee where BSNO='" + (bsno ?? "").Replace("'", "''") + "' AND FEETYPE=2)");
             return SetCustomRefData(strSql);
         }
 
