@@ -433,7 +433,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpReceiptDAL
             {
                 rangDAStr = @"select GID AS OPCODE from [user] where GID='" + EscapeSqlLiteral(userid) + @"'";
             }
-            else if (VISIBLERANGE == "2")
+            else if (OPERATERANGE == "2")
             {
                 RangeDA RangDA = new RangeDA();
                 string CORPID = RangDA.GetCORPID(userid);            //本部门ID
@@ -441,7 +441,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpReceiptDAL
 
                 rangDAStr = @" select USERID AS OPCODE from user_company where COMPANYID='" + EscapeSqlLiteral(CORPID) + @"' and USERID in (select userid from user_baseinfo where DEPTNAME='" + EscapeSqlLiteral(DEPTNAME) + @"')";
             }
-            else if (VISIBLERANGE == "1")
+            else if (OPERATERANGE == "1")
             {
                 RangeDA RangDA = new RangeDA();
                 string CORPID = RangDA.GetCORPID(userid);            //本部门ID
