@@ -135,12 +135,11 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 {
                     // Four characters are skipped: "TEL" plus one separator such as ":" or a
                     // space. At most 23 characters are kept. For example, in
-                    // "...TEL:86-21-12345678" the value becomes "86-21-12345678". If "TEL" sits
-                    // within the last three characters, the length goes negative, Substring
-                    // throws, and the catch below returns the generic error.
+                    // "...TEL:86-21-12345678" the value becomes "86-21-12345678". If no number
+                    // follows "TEL", the value is empty.
                     int l = txt.Length - txt.IndexOf("TEL") - 4;
                     if (l > 23) l = 23;
-                    string tel = txt.Substring(txt.IndexOf("TEL") + 4, l);
+                    string tel = l > 0 ? txt.Substring(txt.IndexOf("TEL") + 4, l) : "";
                     db.AddInParameter(dbCommandAfr, "@SHIPPERTEL", DbType.String, tel);
                 }
                 else
@@ -195,7 +194,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 {
                     int l = txt.Length - txt.IndexOf("TEL") - 4;
                     if (l > 23) l = 23;
-                    string tel = txt.Substring(txt.IndexOf("TEL") + 4, l);
+                    string tel = l > 0 ? txt.Substring(txt.IndexOf("TEL") + 4, l) : "";
                     db.AddInParameter(dbCommandAfr, "@CONSIGNEETEL", DbType.String, tel);
                 }
                 else
@@ -248,7 +247,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 {
                     int l = txt.Length - txt.IndexOf("TEL") - 4;
                     if (l > 23) l = 23;
-                    string tel = txt.Substring(txt.IndexOf("TEL") + 4, l);
+                    string tel = l > 0 ? txt.Substring(txt.IndexOf("TEL") + 4, l) : "";
                     db.AddInParameter(dbCommandAfr, "@NOTIFYPARTYTEL", DbType.String, tel);
                 }
                 else
