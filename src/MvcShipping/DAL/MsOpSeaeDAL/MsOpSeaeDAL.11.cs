@@ -684,7 +684,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 }
                 // BLFRT is matched by substring, so a value containing both PREPAID and COLLECT
                 // triggers both the prepaid and the collect place checks.
-                if (headData[i].BLFRT.IndexOf("PREPAID") >= 0)
+                if ((headData[i].BLFRT ?? "").IndexOf("PREPAID") >= 0)
                 {
                     if (carrier == "YML")
                     {
@@ -701,7 +701,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         }
                     }
                 }
-                if (headData[i].BLFRT.IndexOf("COLLECT") >= 0)
+                if ((headData[i].BLFRT ?? "").IndexOf("COLLECT") >= 0)
                 {
                     if (carrier == "YML")
                     {
