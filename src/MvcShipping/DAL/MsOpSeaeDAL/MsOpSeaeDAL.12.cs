@@ -37,18 +37,19 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             StreamWriter sw = new StreamWriter(fs1, System.Text.Encoding.Default);
             T_ALL_DA al = new T_ALL_DA();
             // Counts the segments written for the UNT trailer. Every segment written after UNB
-            // must add to it, because UNT reports this number. UNB is counted once at the start of
-            // each booking.
+            // must add to it, because UNT reports this number. UNT is counted with UNH at the
+            // start of each booking.
             int count = 0;//整票统计数
-            // Holds the customer number of the last booking in the loop. The UNT and UNZ trailers
-            // after the loop use it as their reference, so with several bookings they carry only
-            // the last one.
+            // Holds the customer number of the booking being written. Its UNT trailer uses it as
+            // the reference, the same as its UNH.
             string docno = "";//文件头唯一编码        
             // Replaced by the bill record only when isbill is 1. Otherwise the bill fields are
             // never read.
             MsOpSeaeBill modelBill = new MsOpSeaeBill();
-            // Each booking gets its own UNB and UNH header, but only one UNT and one UNZ trailer
-            // are written after the loop.
+            // One UNB opens the file, each booking gets its own UNH header and UNT trailer, and
+            // one UNZ closes the file after the loop. The first booking's customer number is the
+            // interchange reference.
+            string unbref = null;
             foreach (MsOpSeae item in headData)
             {
                 // Looks up the operator by the display name held in DOC. Quotes are doubled to
@@ -60,13 +61,17 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     modelBill = GetBillData("BSNO='" + item.BSNO.Replace("'", "''") + "'");
 
                 //第一层交换用对象头
-                sw.WriteLine("UNB+UNOC:2+" + ftpset.SENDCODE + "SO:" + "ZZZ+" + ftpset.RECEIVECODE + ":" + "ZZZ+"
-                    + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + item.CUSTNO + "'");
+                if (unbref == null)
+                {
+                    unbref = item.CUSTNO;
+                    sw.WriteLine("UNB+UNOC:2+" + ftpset.SENDCODE + "SO:" + "ZZZ+" + ftpset.RECEIVECODE + ":" + "ZZZ+"
+                        + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + item.CUSTNO + "'");
+                }
 
                 //过渡型报文头
                 sw.WriteLine("UNH+" + item.CUSTNO + "+IFTMIN:D:99B:UN'");
-                // Counts UNB and UNH together, so the UNT count also includes the interchange
-                // header.
+                // Counts UNH together with the UNT that closes the message, which the count
+                // includes.
                 count += 2;
 
                 // For booking data, HLCU gets the customer number as the document number and other
@@ -264,12 +269,13 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 
                 #region 提单或订单号
                 // COSU gets no RFF+BN or RFF+BM. HLCU gets only RFF+BM from the booking MBL, even
-                // in bill mode, yet it is counted as two segments.
+                // in bill mode, and it is counted as one segment.
                 if (carrier != "COSU")
                 {
                     if (carrier == "HLCU")
                     {
                         sw.WriteLine("RFF+BM:" + item.MBLNO + "'");
+                        count++;
                     }
                     else
                     {
@@ -291,9 +297,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         {
                             sw.WriteLine("RFF+BM:" + modelBill.MBLNO + "'");
                         }
+                        count += 2;
                     }
-
-                    count += 2;
                 }
                 #endregion
 
@@ -784,6 +789,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     {
                         sw.WriteLine("NAD+FW+" + ftpset.SENDCODE + ":160:86++" + ftpset.SENDNAME + "'");
                     }
+                    count++;
                 }
                 #endregion
 
@@ -821,9 +827,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     sw.WriteLine("GID+1+" + modelBill.PKGS.ToString() + ":" + GetPackageEDICode(modelBill.KINDPKGS, "INTTR").Trim() + "::6:" + modelBill.KINDPKGS + "'");
                 }
 
-                // Counts the forwarder NAD, NAD+HI, the three operator segments, NAD+MR, CTA+NT
-                // and its COM, which is seven, plus GID. The forwarder NAD is counted here and not
-                // where it is written.
+                // Counts NAD+HI, the three operator segments, NAD+MR, CTA+NT and its COM, which is
+                // seven, plus GID. The forwarder NAD is counted where it is written.
                 count += 8;
                 #endregion
 
@@ -953,24 +958,28 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     sw.WriteLine("EQN+" + ctnitem.CTNNUM.ToString() + "'");
                     count += 2;
                     // Reefer cargo repeats its ventilation and temperature settings for every
-                    // container type. MEA is written only when a ventilation value is present, but
-                    // it is always counted.
+                    // container type. MEA is written only when a ventilation value is present, and
+                    // only then counted.
                     if (item.CARGOID == "R")
                     {
                         if (item.REEFERF != "")
+                        {
                             sw.WriteLine("MEA+AAE+AAS+CBM:" + item.REEFERF + "'");
+                            count++;
+                        }
 
                         sw.WriteLine("TMP+2+" + item.TEMPSET + ":CEL'");
-                        count += 2;
+                        count++;
                     }
                 }
                 #endregion
+                // UNT closes the message using its count and the booking's customer number, and
+                // the count starts again for the next message.
+                sw.WriteLine("UNT+" + count.ToString() + "+" + docno + "'");
+                count = 0;
             }
-            // UNT closes the message using the running count and the last booking's customer
-            // number.
-            sw.WriteLine("UNT+" + count.ToString() + "+" + docno + "'");
             // UNZ reports the number of bookings, which matches the number of UNH headers written.
-            sw.WriteLine("UNZ+" + headData.Count.ToString() + "+" + docno + "'");
+            sw.WriteLine("UNZ+" + headData.Count.ToString() + "+" + unbref + "'");
             // Closing the writer flushes the buffered segments before the path is returned.
             sw.Close();
             fs1.Close();
