@@ -46,11 +46,18 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             // inside an isbill == 1 branch, except the shared MARKS and AS_ID choices, which
             // follow the same test.
             MsOpSeaeBill m = new MsOpSeaeBill();
-            // custno keeps the CUSTNO of the last booking written. It becomes the control
-            // reference in the closing UNT and UNZ.
+            // custno keeps the CUSTNO of the booking being written. It becomes the control
+            // reference in that booking's UNT.
             string custno = "";
+            // The first booking's CUSTNO, the interchange reference in UNB and UNZ.
+            string unbref = null;
             foreach (MsOpSeae m1 in headData)
             {
+                if (segcount > 0)
+                {
+                    strWrite.WriteLine("UNT+" + segcount.ToString() + "+" + custno + "'");
+                    segcount = 0;
+                }
                 T_ALL_DA da = new T_ALL_DA();
                 // The ds row read here supplies the CTA and COM contact lines further down.
                 // Rows[0] is read without a count check, so a user whose SHOWNAME equals DOC must
@@ -62,9 +69,14 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 { 
                     m = GetBillData("BSNO='" + m1.BSNO.Replace("'", "''") + "'"); 
                 }
-                // A UNB and UNH pair is written for every booking, but UNT and UNZ are written
-                // only once after the loop. segcount therefore keeps running across all bookings.
-                strWrite.WriteLine("UNB+UNOC:2+" + ftpset.SENDCODE + ":ZZZ+" + ftpset.RECEIVECODE + ":ZZZ+" + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + m1.CUSTNO + "'");
+                // One UNB opens the file and a UNH is written for every booking. The previous
+                // booking's UNT is written at the start of the next booking, and the last one's
+                // after the loop, followed by the one UNZ.
+                if (unbref == null)
+                {
+                    unbref = m1.CUSTNO;
+                    strWrite.WriteLine("UNB+UNOC:2+" + ftpset.SENDCODE + ":ZZZ+" + ftpset.RECEIVECODE + ":ZZZ+" + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + m1.CUSTNO + "'");
+                }
                 strWrite.WriteLine("UNH+" + m1.CUSTNO + "+IFTMIN:D:99B:UN'");
                 // BGM function code 9 is used when filerole is "9"; any other filerole gives 5. In
                 // bill mode the document number comes from the bill, otherwise from the booking.
@@ -115,8 +127,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 else { 
                 strWrite.WriteLine("FTX+AAI+++" + m1.BLFRT + " Payable at " + bljh + " " + m1.SERVICE + " " + m1.PKGS + m1.KINDPKGS + "'");
                 }
-                // This adds the five lines written so far for this booking: UNB, UNH, BGM, TSR and
-                // the first FTX.
+                // This adds the four lines written so far for this booking, UNH, BGM, TSR and the
+                // first FTX, and the UNT that closes the message.
                 segcount = segcount + 5;
                 string[] arrTemp;
                 string mark;
@@ -252,7 +264,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 }
                 if (ams.BYCOUNTRY == "USA")
                 {
-                    strWrite.WriteLine("REF+TN:" + ams.ITNCODE + "'");
+                    strWrite.WriteLine("RFF+TN:" + ams.ITNCODE + "'");
                     segcount = segcount + 1;
                 }
                 // The CPI payment code is P for prepaid, C for collect, and B when BLFRT contains
@@ -689,7 +701,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         // For UASC there is one GID per detail row, with its own HS code,
                         // description and a single SGP for that row's container. Rows are numbered
                         // from 1 in query order.
-                        string gidsql = "SELECT d.HSCODE,d.KINDPKGS,d.DESCRIPTION,c.CTNALL,c.CNTRNO,c.SEALNO,d.PKGS,d.KGS,d.CBM from op_ctn_detail d left join op_ctn as c on (c.CTN_ID=d.CTN_ID) where d.CTN_ID in (select CTN_ID from op_ctn where bsno='" + m1.BSNO.ToString().Replace("'", "''") + "') ";
+                        string gidsql = "SELECT d.HSCODE,d.KINDPKGS,d.DESCRIPTION,c.CTNALL,c.CNTRNO,c.SEALNO,d.PKGS,isnull(d.KGS,0) as KGS,isnull(d.CBM,0) as CBM from op_ctn_detail d left join op_ctn as c on (c.CTN_ID=d.CTN_ID) where d.CTN_ID in (select CTN_ID from op_ctn where bsno='" + m1.BSNO.ToString().Replace("'", "''") + "') ";
                         DataSet gDataset = da.GetAllSQL(gidsql);
                         if (gDataset != null)
                         {
@@ -714,8 +726,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                                         }
                                     }
                                     // KGS and CBM are parsed from text with decimal.Parse under
-                                    // the current culture. A null column becomes "" and makes the
-                                    // parse throw.
+                                    // the current culture. Null columns are read as 0 by the
+                                    // query.
                                     strWrite.WriteLine("MEA+AAE+WT+KGM:" + Math.Round(decimal.Parse(gDataset.Tables[0].Rows[i]["KGS"].ToString()), 3) + "'");
                                     segcount = segcount + 1;
                                     strWrite.WriteLine("MEA+AAE+AAW+MTQ:" + Math.Round(decimal.Parse(gDataset.Tables[0].Rows[i]["CBM"].ToString()), 3) + "'");
@@ -887,13 +899,13 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     }
                 }
             }
-            // UNT carries the total of every line counted for all bookings, including UNB and UNH.
+            // UNT carries the total of every line counted for the last booking, including UNH and UNT.
             // UNH is never counted, so the values must stay in step if segments are added or
             // removed.
             strWrite.WriteLine("UNT+" + segcount.ToString() + "+" + custno + "'");
-            // UNZ reports the number of bookings, which matches the number of UNB and UNH pairs
-            // written.
-            strWrite.WriteLine("UNZ+" + headData.Count.ToString() + "+" + custno + "'");
+            // UNZ reports the number of bookings, which matches the number of UNH and UNT pairs
+            // written, and repeats the UNB reference.
+            strWrite.WriteLine("UNZ+" + headData.Count.ToString() + "+" + unbref + "'");
             // The writer is closed first so its buffer is flushed to the stream before the stream
             // is closed. Closing in the other order would lose buffered text.
             strWrite.Close();
