@@ -583,18 +583,18 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     }
                 }
                 
-                // BLFRT is dereferenced with IndexOf, so a null freight term throws here even
-                // though the empty check above already reported it. A term that contains both
+                // A null freight term skips these checks, since the empty check above already
+                // reported it. A term that contains both
                 // PREPAID and COLLECT needs both the prepaid place and the payable place to
                 // resolve.
-                if (thisline.BLFRT.IndexOf("PREPAID") >= 0)
+                if (thisline.BLFRT != null && thisline.BLFRT.IndexOf("PREPAID") >= 0)
                 {
                     if (GetPortEDICodeByEname(thisline.PREPARDAT, "MAERSK") == "")
                     {
                         strwrong = strwrong + "<br />提单号：" + thisline.MBLNO + " 预付地点或预付地点EDI代码不能为空";
                     }
                 }
-                if (thisline.BLFRT.IndexOf("COLLECT") >= 0)
+                if (thisline.BLFRT != null && thisline.BLFRT.IndexOf("COLLECT") >= 0)
                 {
                     if (GetPortEDICodeByEname(thisline.PAYABLEAT, "MAERSK") == "")
                     {
