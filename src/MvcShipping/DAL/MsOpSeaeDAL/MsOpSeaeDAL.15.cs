@@ -42,11 +42,18 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 
             int segmentcount = 0;
             string custno = "";
+            // The first record's CUSTNO, the interchange reference in UNB and UNZ.
+            string unbref = null;
             // billData is replaced on each record only when isbill is 1. Otherwise the empty
             // instance is never read.
             MsOpSeaeBill billData = new MsOpSeaeBill();
             foreach (MsOpSeae mbl in headData)
             {
+                if (segmentcount > 0)
+                {
+                    wr.WriteLine("UNT+" + segmentcount.ToString() + "+" + custno + "'");
+                    segmentcount = 0;
+                }
                 #region init 声明
                 CalbeRo.EntityDA.T_ALL_DA tall = new T_ALL_DA();
                 DataSet user = tall.GetAllSQL("select top 1 * from [user] as u INNER JOIN user_baseinfo as b on u.GID=b.USERID where [SHOWNAME]='" + mbl.OP.ToString().Replace("'", "''") + "'");
@@ -59,7 +66,14 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 #endregion
 
                 #region Maersk:HEAD
-                wr.WriteLine("UNB+UNOA:1+" + ftpset.SENDCODE + ":ZZZ+" + ftpset.RECEIVECODE + ":ZZZ+" + System.DateTime.Now.ToString("yyMMdd:HHmm") + "+" + mbl.CUSTNO + "'");
+                // One UNB opens the file, with the first record. Each record writes its own UNH and
+                // UNT.
+                if (unbref == null)
+                {
+                    unbref = mbl.CUSTNO;
+                    wr.WriteLine("UNB+UNOA:1+" + ftpset.SENDCODE + ":ZZZ+" + ftpset.RECEIVECODE + ":ZZZ+" + System.DateTime.Now.ToString("yyMMdd:HHmm") + "+" + mbl.CUSTNO + "'");
+                }
+                // Counts the UNT that closes this record's message.
                 segmentcount++;
 
                 wr.WriteLine("UNH+" + mbl.CUSTNO + "+IFTMBF:D:99B:UN'");
@@ -140,11 +154,14 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 else { wr.WriteLine("NAD+BA+" + ftpset.SENDCOMPANYCODE + ":160:86++" + ftpset.SENDNAME + "'"); }
                 segmentcount++;
                 // This takes the first user row whose SHOWNAME matches mbl.OP. If no user matches,
-                // the lookup throws here.
-                wr.WriteLine("CTA+IC+:" + user.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
-                wr.WriteLine("COM+" + user.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");//1ST PARTY 公司电话
-                wr.WriteLine("COM+" + user.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");//1ST PARTY公司邮箱
-                segmentcount += 3;
+                // the contact segments are left out.
+                if (user.Tables[0].Rows.Count > 0)
+                {
+                    wr.WriteLine("CTA+IC+:" + user.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
+                    wr.WriteLine("COM+" + user.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");//1ST PARTY 公司电话
+                    wr.WriteLine("COM+" + user.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");//1ST PARTY公司邮箱
+                    segmentcount += 3;
+                }
                 #endregion
 
                 MsOpSeaeAms amsData = GetAmsData("BSNO='" + (mbl.BSNO ?? "").Replace("'", "''") + "'");
@@ -453,14 +470,14 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             }
 
             #region Maersk:TAILER
-            // The UNT count is the running total of segments written for every record in headData,
-            // and it uses the last record's CUSTNO. UNB and UNH are included in it. Any new
+            // The UNT count is the running total of segments written for the last record in headData,
+            // and it uses the last record's CUSTNO. UNH and UNT are included in it. Any new
             // WriteLine inside the loop must bump segmentcount, or the count will no longer match
             // the file.
             wr.WriteLine("UNT+" + segmentcount.ToString() + "+" + custno + "'");
-            // The interchange count is headData.Count. Each record writes its own UNB/UNH pair,
-            // but only one UNT/UNZ pair closes the whole file.
-            wr.WriteLine("UNZ+" + headData.Count.ToString() + "+" + custno + "'");
+            // The interchange count is headData.Count, one UNH/UNT pair per record, and UNZ repeats
+            // the UNB reference.
+            wr.WriteLine("UNZ+" + headData.Count.ToString() + "+" + unbref + "'");
             #endregion
 
             wr.Close();
