@@ -43,8 +43,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 
             // i counts the segments written, from UNH onward, and is later written into UNT as the
             // segment count. Every sw.WriteLine after UNB must add to i, or the count in UNT will
-            // be wrong. i is never reset between bookings, so with several bookings it keeps
-            // adding across all of them.
+            // be wrong. i is reset to 0 when the next booking's message starts, after its UNT.
             Int32 i = 0;
 
             // This stays an empty bill when isbill != 1. The bill branches below read it only when
@@ -52,8 +51,10 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             CalbeRo.MvcShipping.Models.MsOpSeaeBill.MsOpSeaeBill billhead = new CalbeRo.MvcShipping.Models.MsOpSeaeBill.MsOpSeaeBill();
 
             // Only the last booking's CUSTNO ends up here. It becomes the reference in the final
-            // UNT and UNZ.
+            // UNT.
             string mbllist = "";
+            // The first booking's CUSTNO, used as the interchange reference in UNB and UNZ.
+            string unbref = null;
             foreach (MsOpSeae msOpSeae in headData)
             {
                 T_ALL_DA T_ALL_DA = new T_ALL_DA();
@@ -63,6 +64,11 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 DataSet opds = T_ALL_DA.GetAllSQL("select top 1 * from [user] as u INNER JOIN user_baseinfo as b on u.GID=b.USERID where [SHOWNAME]='" + msOpSeae.OP.ToString().Replace("'", "''") + "'");
 
 
+                if (unbref != null)
+                {
+                    sw.WriteLine("UNT+" + (i + 1).ToString() + "+" + mbllist + "'");
+                    i = 0;
+                }
                 mbllist = msOpSeae.CUSTNO;
                 // AMS data supplies the house booking numbers, the country-specific party data
                 // (USA, CANADA, BRAZIL) and the dangerous-goods contact. An empty BYCOUNTRY means
@@ -72,10 +78,14 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 if (isbill == 1)
                     billhead = GetBillData("BSNO='" + msOpSeae.BSNO.ToString().Replace("'", "''") + "'");
 
-                // A UNB/UNH header is written for each booking, but only one UNT/UNZ pair is
-                // written at the very end, after the loop. The UNB control reference is this
-                // booking's CUSTNO.
-                sw.WriteLine("UNB+UNOA:1+" + ftpset.SENDCODE + ":ZZZ+" + ftpset.RECEIVECODE + ":ZZZ+" + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + msOpSeae.CUSTNO + "'");
+                // A UNB is written once, for the first booking, and a UNH for each booking. Each
+                // message is closed by its own UNT, and the UNZ is written at the very end, after
+                // the loop. The UNB control reference is the first booking's CUSTNO.
+                if (unbref == null)
+                {
+                    unbref = msOpSeae.CUSTNO;
+                    sw.WriteLine("UNB+UNOA:1+" + ftpset.SENDCODE + ":ZZZ+" + ftpset.RECEIVECODE + ":ZZZ+" + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + msOpSeae.CUSTNO + "'");
+                }
                 sw.WriteLine("UNH+" + msOpSeae.CUSTNO + "+IFTMIN:D:99B:UN'");
                 // UNH is counted as the first segment. UNB is not counted, since it sits outside
                 // the message.
@@ -107,6 +117,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     sw.WriteLine("TSR+29+2'");
                 }
                 else sw.WriteLine("TSR+30+2'");
+                i++;
                 // If BLFRT contains both PREPAID and COLLECT, COLLECT wins, because it is checked
                 // second. If it contains neither, the payable-at text is empty.
                 string payat = "";
@@ -121,8 +132,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     sw.WriteLine("FTX+AAI+++" + msOpSeae.BLFRT + " Payable at " + payat + " " + billhead.SERVICE + " " + billhead.PKGS + billhead.KINDPKGS + "'");
 
 
-                // One increment for the TSR and one for the FTX would both be needed, but only one
-                // is made, so the TSR line is not counted.
+                // This counts the FTX. The TSR is counted just after it is written.
                 i++;
 
                 //备注
@@ -213,8 +223,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 }
                 else
                 {
-                    // In bill mode RFF+BN is written but not counted in i.
+                    // In bill mode RFF+BN is written from the booking's MBLNO.
                     sw.WriteLine("RFF+BN:" + msOpSeae.MBLNO + "'");
+                    i++;
                 }
                 if (isbill != 1)
                     sw.WriteLine("RFF+BM:" + msOpSeae.MBLNO + "'");
@@ -803,9 +814,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             }
             // The count includes UNH and UNT itself, which is why i started counting at UNH. The
             // control reference is the last booking's CUSTNO.
-            sw.WriteLine("UNT+" + i.ToString() + "+" + mbllist + "'");
+            sw.WriteLine("UNT+" + (i + 1).ToString() + "+" + mbllist + "'");
             // The UNZ count equals the number of bookings, matching one UNH per booking.
-            sw.WriteLine("UNZ+" + headData.Count.ToString() + "+" + mbllist + "'");
+            sw.WriteLine("UNZ+" + headData.Count.ToString() + "+" + (unbref ?? mbllist) + "'");
 
             // The writer is closed only on this path. Any exception earlier leaves the file handle
             // open.
