@@ -275,7 +275,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 { res += "<br />提单号：" + head.MBLNO + " 运输条款不能为空"; }
                 // The service term must resolve to a HANJIN EDI code. It is upper-cased before the
                 // lookup, so the code table is matched in upper case.
-                string SERVICEEDICode = GetSERVICEEDICode(head.SERVICE.ToUpper(), "HANJIN");
+                string SERVICEEDICode = GetSERVICEEDICode((head.SERVICE ?? "").ToUpper(), "HANJIN");
                 if (SERVICEEDICode == "")
                 { res += "<br />提单号：" + head.MBLNO + " 运输条款EDI代码不能为空"; }
                 if (head.CONTRACTNO == null || head.CONTRACTNO == "")
@@ -377,12 +377,12 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 // The freight term decides which payment place is needed. A term containing
                 // "PREPAID" needs a prepaid place with a port EDI code, and a term containing
                 // "COLLECT" needs a payable place. A term containing both words needs both places.
-                if (head.BLFRT.IndexOf("PREPAID") >= 0)
+                if ((head.BLFRT ?? "").IndexOf("PREPAID") >= 0)
                     if (head.PREPARDAT == "" || GetPortEDICodeByEname(head.PREPARDAT, "HANJIN") == "")
                     {
                         res += "<br />提单号：" + head.MBLNO + " 预付地点或预付地点EDI代码不能为空";
                     }
-                if (head.BLFRT.IndexOf("COLLECT") >= 0)
+                if ((head.BLFRT ?? "").IndexOf("COLLECT") >= 0)
                     if (head.PAYABLEAT == "" || GetPortEDICodeByEname(head.PAYABLEAT, "HANJIN") == "")
                     {
                         res += "<br />提单号：" + head.MBLNO + " 到付地点或到付地点EDI代码不能为空";
@@ -531,7 +531,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         // of its split detail rows. For example, a container of 100 packages split
                         // into 60 and 30 is reported with 100 against 90. The INNER JOIN leaves
                         // out containers with no detail rows.
-                        string sql = "SELECT * from (SELECT c.CTN_ID,c.CNTRNO,c.PKGS,c.KGS,c.CBM,isnull(sum(d.PKGS),0) as PKGS_d,isnull(sum(d.KGS),0) as KGS_d,isnull(sum(d.CBM),0) as CBM_d from op_ctn as c INNER JOIN op_ctn_detail as d on c.CTN_ID=d.CTN_ID GROUP BY c.CTN_ID,c.CNTRNO,c.PKGS,c.KGS,c.CBM) as a where PKGS<>PKGS_d or KGS<>KGS_d or CBM<>CBM_d";
+                        string sql = "SELECT * from (SELECT c.CTN_ID,c.CNTRNO,c.PKGS,c.KGS,c.CBM,isnull(sum(d.PKGS),0) as PKGS_d,isnull(sum(d.KGS),0) as KGS_d,isnull(sum(d.CBM),0) as CBM_d from op_ctn as c INNER JOIN op_ctn_detail as d on c.CTN_ID=d.CTN_ID where c.BSNO='" + safeASID + "' GROUP BY c.CTN_ID,c.CNTRNO,c.PKGS,c.KGS,c.CBM) as a where PKGS<>PKGS_d or KGS<>KGS_d or CBM<>CBM_d";
                         DataSet dset = tda.GetAllSQL(sql);
                         if (dset != null)
                         {
