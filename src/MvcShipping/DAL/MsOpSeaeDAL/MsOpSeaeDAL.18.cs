@@ -44,6 +44,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             T_ALL_DA ada = new T_ALL_DA();
             String custno = "";
             int count = 0;
+            bool unbdone = false;
+            String unbref = "";
 
             CalbeRo.MvcShipping.Models.MsOpSeaeBill.MsOpSeaeBill billdata = new CalbeRo.MvcShipping.Models.MsOpSeaeBill.MsOpSeaeBill();
             foreach (var item in headData)
@@ -63,9 +65,14 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 }
                 MsOpSeaeAms AMSdata = GetAmsData("BSNO='" + item.BSNO.Replace("'", "''") + "'");
 
-                // The interchange header is written again for every item, inside the loop, while
-                // only one UNZ trailer ends the file.
-                w.WriteLine("UNB+UNOC:1+" + ftpset.SENDCODE + ":ZZ+" + ftpset.RECEIVECODE + ":ZZ+" + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + item.CUSTNO + "'");
+                // The interchange header is written once, with the first item, and one UNZ
+                // trailer ends the file.
+                if (!unbdone)
+                {
+                    w.WriteLine("UNB+UNOC:1+" + ftpset.SENDCODE + ":ZZ+" + ftpset.RECEIVECODE + ":ZZ+" + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + item.CUSTNO + "'");
+                    unbref = item.CUSTNO;
+                    unbdone = true;
+                }
                 if (isbill != 1)
                 {
                     w.WriteLine("UNH+" + item.CUSTNO + "+IFTMBF:D:99B:UN'");
@@ -139,9 +146,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 }
 
 
-                // The quote is added before splitting, so it ends the last remark component and
-                // then a second quote closes the segment.
-                comm = formatEdiStr(item.EDIREMARK) + "'";
+                // The remark is split into lines and a single quote closes the segment.
+                comm = formatEdiStr(item.EDIREMARK);
                 comm = comm.Replace("\n", "\\");
                 comm = comm.Replace("\r", "");
 
@@ -433,9 +439,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 {
                     if (item.REEFERF != "")
                     {
-                        // This MEA line is written only when REEFERF is set, but count still rises
-                        // by two below, so the count includes it even when it is skipped.
+                        // This MEA line is written and counted only when REEFERF is set.
                         w.WriteLine("MEA+AAE+AAS+CBM:" + item.REEFERF + "'");
+                        count++;
                     }
 
                     string CM = "";
@@ -449,17 +455,18 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     }
 
                     w.WriteLine("TMP+2+" + tempcy + ":" + CM + "'");
-                    count = count + 2;
+                    count++;
                 }
+
+                // Each message ends with its own trailer; the count covers UNH through UNT and
+                // the reference repeats the one in UNH.
+                w.WriteLine("UNT+" + (count + 1) + "+" + (isbill != 1 ? item.CUSTNO : billdata.CUSTNO) + "'");
+                count = 0;
             }
 
-            // The trailer count and reference cover the whole file, not each message: count keeps
-            // growing across every item, and custno is whatever the last item set, so with several
-            // bookings one UNT closes all UNH headers together.
-            w.WriteLine("UNT+" + count + "+" + custno + "'");
-            // UNZ reports the number of bookings as the message count; with an empty list it
-            // writes "UNT+0+" and "UNZ+0+" with no messages at all.
-            w.WriteLine("UNZ+" + headData.Count + "+" + custno + "'");
+            // UNZ reports the number of bookings as the message count and repeats the UNB
+            // reference; with an empty list it writes "UNZ+0+" with no messages at all.
+            w.WriteLine("UNZ+" + headData.Count + "+" + unbref + "'");
             w.Close();
             fs.Close();
 
