@@ -207,18 +207,18 @@ namespace CalbeRo.MvcShipping.DAL.MsCtBankCheckingDAL
                     {
                         obj.VOUDATE = Convert.ToDateTime(dr["VOUDATE"]);
                     }
-                    obj.ITEMNO = dr["ITEMNO"] == null ? 0 : Convert.ToInt32(dr["ITEMNO"]);
+                    obj.ITEMNO = dr["ITEMNO"] == DBNull.Value ? 0 : Convert.ToInt32(dr["ITEMNO"]);
                     obj.ACCDATE = dr["ACCDATE"] == null ? "" : Convert.ToString(dr["ACCDATE"]);
-                    obj.SETTLETYPE = dr["SETTLETYPE"] == null ? 0 : Convert.ToInt32(dr["SETTLETYPE"]);
+                    obj.SETTLETYPE = dr["SETTLETYPE"] == DBNull.Value ? 0 : Convert.ToInt32(dr["SETTLETYPE"]);
                     obj.BILLNO = dr["BILLNO"] == null ? "" : Convert.ToString(dr["BILLNO"]);
                     obj.DC = dr["DC"] == null ? "" : Convert.ToString(dr["DC"]);
-                    obj.DR = dr["DR"] == null ? 0 : Convert.ToDecimal(dr["DR"]);
-                    obj.CR = dr["CR"] == null ? 0 : Convert.ToDecimal(dr["CR"]);
-                    obj.FCYEXRATE = dr["FCYEXRATE"] == null ? 0 : Convert.ToDecimal(dr["FCYEXRATE"]);
-                    obj.BLC = dr["BLC"] == null ? 0 : Convert.ToDecimal(dr["BLC"]);
+                    obj.DR = dr["DR"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["DR"]);
+                    obj.CR = dr["CR"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["CR"]);
+                    obj.FCYEXRATE = dr["FCYEXRATE"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["FCYEXRATE"]);
+                    obj.BLC = dr["BLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["BLC"]);
                     obj.EXPLAN = dr["EXPLAN"] == null ? "" : Convert.ToString(dr["EXPLAN"]);
                     obj.ENTERED = dr["ENTERED"] == null ? "" : Convert.ToString(dr["ENTERED"]);
-                    obj.ISIMPORT = dr["ISIMPORT"] != null && Convert.ToBoolean(dr["ISIMPORT"]);
+                    obj.ISIMPORT = dr["ISIMPORT"] != DBNull.Value && Convert.ToBoolean(dr["ISIMPORT"]);
                     obj.CHECKINGGID = dr["CHECKINGGID"] == null ? "" : Convert.ToString(dr["CHECKINGGID"]);
                     obj.STARTGID = dr["STARTGID"] == null ? "" : Convert.ToString(dr["STARTGID"]);
                     obj.CORPID = dr["CORPID"] == null ? "" : Convert.ToString(dr["CORPID"]);
