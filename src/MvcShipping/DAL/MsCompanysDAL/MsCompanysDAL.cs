@@ -36,7 +36,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCompanysDAL
             {
                 if (!string.IsNullOrEmpty(strCondition))
                 {
-                    strCondition = strCondition + " and " + strrangda;
+                    strCondition = "(" + strCondition + ") and " + strrangda;
                 }
                 else
                 {
@@ -82,7 +82,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCompanysDAL
             {
                 if (!string.IsNullOrEmpty(strCondition))
                 {
-                    strCondition = strCondition + " and " + strrangda;
+                    strCondition = "(" + strCondition + ") and " + strrangda;
                 }
                 else
                 {
