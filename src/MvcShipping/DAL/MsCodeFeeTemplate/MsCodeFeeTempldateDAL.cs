@@ -26,7 +26,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCodeFeeTemplate
             {
                 if (!string.IsNullOrEmpty(strCondition))
                 {
-                    strCondition = strCondition + " and " + strsql;
+                    strCondition = "(" + strCondition + ") and " + strsql;
                 }
                 else
                 {
