@@ -62,6 +62,10 @@ namespace CalbeRo.Tests
             string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "REMARKS='" + remark + "'");
             Assert.Contains(remark, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("\"DEFVALUE\": \"SHANGHAI\"", list);
+            string other = Guid.NewGuid().ToString(), otherRemark = WebSession.Unique("OD");
+            WebSession.Execute("INSERT INTO CODE_OPDEF (GID, BSTYPE, FIELDNAME, FIELDTYPE, DEFVALUE, CORPID, REMARKS) VALUES (@p0, 1, 'ISSUEPLACE', 'STR', 'QINGDAO', @p0, @p1)", other, otherRemark);
+            Assert.DoesNotContain(other, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "REMARKS='" + otherRemark + "' or REMARKS='" + remark + "'"));
+            WebSession.Execute("DELETE FROM CODE_OPDEF WHERE GID=@p0", other);
             Assert.Contains(Ok, job.Call("Delete", "data", "[{\"GID\":\"" + gid + "\"}]"));
             Assert.DoesNotContain(gid, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "REMARKS='" + remark + "'"));
         }
