@@ -77,6 +77,10 @@ namespace CalbeRo.Tests
             string gid = Guid.NewGuid().ToString(), field = WebSession.Unique("F");
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"BSTYPE\":\"1\",\"FIELDNAME\":\"" + field + "\",\"ISMUST\":true,\"ISCOLOR\":false}"));
             Assert.Contains(field, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            string other = Guid.NewGuid().ToString(), otherField = WebSession.Unique("F");
+            WebSession.Execute("INSERT INTO code_opmustfield (GID, BSTYPE, FIELDNAME, CORPID, ISMUST, ISCOLOR) VALUES (@p0, 1, @p1, @p0, 1, 0)", other, otherField);
+            Assert.DoesNotContain(other, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "FIELDNAME='" + otherField + "' or FIELDNAME='" + field + "'"));
+            WebSession.Execute("DELETE FROM code_opmustfield WHERE GID=@p0", other);
             Assert.Contains(Ok, job.Call("Delete", "data", "[{\"GID\":\"" + gid + "\"}]"));
             Assert.DoesNotContain(gid, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "FIELDNAME='" + field + "'"));
         }
