@@ -175,10 +175,11 @@ namespace CalbeRo.Tests
             var dui = new MvcJob("MvcShipping/MsCodeDuiTemplate");
             string id = Guid.NewGuid().ToString(), name = WebSession.Unique("DT");
             Assert.Contains(Ok, dui.Call("Save", "opstatus", "add", "data", "{\"DM_ID\":\"" + id + "\",\"NAME\":\"" + name + "\"}",
-                "body", "[{\"FeeType\":1,\"FeeName\":\"海运费\",\"Currency\":\"USD\"},{\"FeeType\":2,\"FeeName\":\"拖车费\",\"Currency\":\"RMB\"}]",
+                "body", "[{\"FeeType\":1,\"FeeName\":\"海运费\",\"Currency\":\"USD\",\"DisplayName\":\"OCEAN FREIGHT\",\"FeeCode\":\"OF\"},{\"FeeType\":2,\"FeeName\":\"拖车费\",\"Currency\":\"RMB\"}]",
                 "bodywork", "[{\"SortType\":1,\"SortNum\":1,\"FieldName\":\"MBLNO\"}]"));
             Assert.Contains("\"INPUTBY\": \"管理员\"", dui.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
             Assert.Contains("拖车费", dui.Call("GetBodyList", "condition", "DM_ID='" + id + "'"));
+            Assert.Equal("OCEAN FREIGHT|OF", Convert.ToString(WebSession.Scalar("SELECT DisplayName + '|' + FeeCode FROM code_dui_format_fee WHERE DM_ID=@p0 AND FeeName='海运费'", id)));
             Assert.Contains("\"SortTypeRef\": \"升序\"", dui.Call("GetSortList", "condition", "DM_ID='" + id + "'"));
             Assert.Contains(name, dui.Call("GetData", "handle", "edit", "condition", "DM_ID='" + id + "'"));
             Assert.Contains("\"MBLNO\"", dui.Call("GetFieldList", "condition", "").ToUpperInvariant());
