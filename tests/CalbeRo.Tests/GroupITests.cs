@@ -326,6 +326,10 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"CODENAME\":\"" + code + "\",\"NAME\":\"青岛公司\",\"FULLNAME\":\"青岛分公司有限公司\",\"ENNAME\":\"QINGDAO\"}"));
             Assert.Contains("青岛公司", job.Call("GetNoPicDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
             Assert.Contains("\"MODIFIEDUSERNAME\": \"管理员\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            // disabled together with a new logo
+            Assert.Contains(Ok, job.Web.Upload("MvcShipping/MsCompanys/Save", null, "upload", "logo.gif", new byte[] { 71, 73, 70, 56, 57, 97 }, "opstatus", "edit",
+                "data", "{\"GID\":\"" + gid + "\",\"CODENAME\":\"" + code + "\",\"NAME\":\"青岛公司\",\"FULLNAME\":\"青岛分公司有限公司\",\"ENNAME\":\"QINGDAO\",\"ISDISABLE\":true}"));
+            Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISDISABLE FROM company WHERE GID=@p0", gid)));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Contains("\"totalCount\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
         }
