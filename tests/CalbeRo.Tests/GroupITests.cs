@@ -581,7 +581,7 @@ namespace CalbeRo.Tests
         public void FeeTemplatesOutsideTheUsersRangeShowOnlyWhenPublic()
         {
             var codes = new MvcJob("MvcShipping/MsCodeFeeTemplate");
-            string name = WebSession.Unique("FT"), shared = Guid.NewGuid().ToString(), own = Guid.NewGuid().ToString();
+            string name = WebSession.Unique("FT"), shared = Guid.NewGuid().ToString(), own = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
             foreach (string gid in new[] { shared, own })
                 Assert.Contains(Ok, codes.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"1\",\"FEETYPE\":1,\"NAME\":\"" + name + "\",\"ISPUBLIC\":\"" + (gid == shared ? "是" : "否") + "\"}", "body", "[]"));
             var job = new MvcJob("MvcShipping/MsFeeTemplate");
@@ -594,8 +594,12 @@ namespace CalbeRo.Tests
                 Assert.Contains("\"total\": 1", list);
                 Assert.Contains(shared, list);
                 Assert.Contains("\"count\": 0", codes.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
+                // the user's own: not a colleague's of the same company
+                WebSession.Execute("INSERT INTO code_fee_template (GID, OPTYPE, FEETYPE, NAME, CREATEUSER, CORPID, ISPUBLIC) SELECT @p0, OPTYPE, FEETYPE, NAME, @p0, CORPID, ISPUBLIC FROM code_fee_template WHERE GID=@p1", other, own);
+                WebSession.Execute(range, 3);
+                Assert.Contains("\"count\": 2", codes.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
             }
-            finally { WebSession.Execute(range, 0); }
+            finally { WebSession.Execute(range, 0); WebSession.Execute("DELETE FROM code_fee_template WHERE GID=@p0", other); }
         }
 
         [Fact]
