@@ -119,8 +119,14 @@ namespace CalbeRo.Tests
             Assert.Contains(bank, unmatched.Call("GetDataList2", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
 
             var checking = new MvcJob("MvcShipping/MsCtBankChecking");
+            // entries of which a number or flag was never written (NULL) are listed too
+            WebSession.Execute("UPDATE ct_bank_journal SET FENTRYID=NULL WHERE GID=@p0", journal);
+            WebSession.Execute("UPDATE ct_bank_statement SET ISIMPORT=NULL WHERE GID=@p0", bank);
             Assert.Contains(journal, checking.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
             Assert.Contains(bank, checking.Call("GetDataListStatement", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
+            WebSession.Execute("UPDATE ct_bank_journal SET FENTRYID=0 WHERE GID=@p0", journal);
+            // a match on a date that does not exist is not saved, and not reported as saved
+            Assert.Contains("\"Success\": false", checking.Call("onAddClick", "gidJ", journal, "gidS", bank, "sACCGID", acc, "sVOUDATE", "2024-02-30"));
             Assert.Contains("操作成功", checking.Call("onAddClick", "gidJ", journal, "gidS", bank, "sACCGID", acc, "sVOUDATE", "2024-01-08"));
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_bank_checking WHERE LINKGID IN (@p0, @p1)", journal, bank)));
 
