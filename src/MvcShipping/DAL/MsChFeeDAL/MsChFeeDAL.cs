@@ -224,7 +224,7 @@ namespace CalbeRo.MvcShipping.DAL.MsChFeeDAL
                                 }
                                 else
                                 {
-                                    if (Convert.ToBoolean(insertFeeEntity.IsInvoice) == true || insertFeeEntity.IsInvoice=="t")  //若是非常规的true,false则进行转化
+                                    if (insertFeeEntity.IsInvoice=="t" || Convert.ToBoolean(insertFeeEntity.IsInvoice) == true)  //若是非常规的true,false则进行转化
                                     {
                                         parms[32].Value = "1";
                                     }
@@ -341,7 +341,7 @@ namespace CalbeRo.MvcShipping.DAL.MsChFeeDAL
                                 }
                                 else
                                 {
-                                    if (Convert.ToBoolean(insertFeeEntity.IsInvoice) == true || insertFeeEntity.IsInvoice == "t")  //若是非常规的true,false则进行转化
+                                    if (insertFeeEntity.IsInvoice == "t" || Convert.ToBoolean(insertFeeEntity.IsInvoice) == true)  //若是非常规的true,false则进行转化
                                     {
                                         parms[25].Value = "1";
                                     }
@@ -1459,7 +1459,7 @@ namespace CalbeRo.MvcShipping.DAL.MsChFeeDAL
                         }
                         else
                         {
-                            decimal DCJFD = Math.Round(dcCBM / 1000, 2);
+                            decimal DCJFD = Math.Round(dcCBM, 2);
                             if (DCJFD < 1)
                                 DCJFD = 1;
                             MsFeeUnit jfdNewInfo = new MsFeeUnit();
@@ -1828,6 +1828,7 @@ namespace CalbeRo.MvcShipping.DAL.MsChFeeDAL
             }
             else
             {
+                ext = -1;
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("Select CURRENCYID,VALUE ");
                 strSql.Append(" from currency_exchange ");
@@ -1849,6 +1850,7 @@ namespace CalbeRo.MvcShipping.DAL.MsChFeeDAL
                 }
                 if (ext == -1)//没找到+日期取默认
                 {
+                    strSql.Clear();
                     strSql.Append("Select CODENAME,DEFAULTRATE ");
                     strSql.Append(" from code_currency where CODENAME='USD'");
                     IDataReader idrdefault = db.ExecuteReader(CommandType.Text, strSql.ToString());
@@ -2315,7 +2317,7 @@ namespace CalbeRo.MvcShipping.DAL.MsChFeeDAL
                 DbTransaction trans = conn.BeginTransaction();
                 try
                 {
-                    DbCommand cm = db.GetSqlStringCommand("update " + oplb + " set ISPRINTPR='1' where BSNO=@BSNO");
+                    DbCommand cm = db.GetSqlStringCommand("update " + QuoteName(oplb) + " set ISPRINTPR='1' where BSNO=@BSNO");
                     cm.Parameters.Clear();
                     db.AddInParameter(cm, "@BSNO", DbType.String, bsno);
                     db.ExecuteNonQuery(cm, trans);
@@ -2331,7 +2333,7 @@ namespace CalbeRo.MvcShipping.DAL.MsChFeeDAL
                             SysParamSet isstaus2 = MsSysParamSetDAL.GetData("PARAMNAME='closeafterPrintProfit'");
                             if (isstaus2.PARAMVALUE == "1")
                             {
-                                DbCommand cm2 = db.GetSqlStringCommand("update " + oplb + " set FEESTATUS=1 where BSNO=@BSNO");
+                                DbCommand cm2 = db.GetSqlStringCommand("update " + QuoteName(oplb) + " set FEESTATUS=1 where BSNO=@BSNO");
                                 cm2.Parameters.Clear();
                                 db.AddInParameter(cm2, "@BSNO", DbType.String, bsno);
                                 db.ExecuteNonQuery(cm2, trans);
@@ -2352,8 +2354,8 @@ namespace CalbeRo.MvcShipping.DAL.MsChFeeDAL
                 catch (Exception)
                 {
                     trans.Rollback();
-                    returnValue.Success = true;
-                    returnValue.Message = "成功";
+                    returnValue.Success = false;
+                    returnValue.Message = "打印核算单出现错误，请重试或联系系统管理员";
                 }
             }
             return returnValue;
@@ -3022,6 +3024,12 @@ namespace CalbeRo.MvcShipping.DAL.MsChFeeDAL
         private static string EscapeSql(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        //表名拼入SQL前加方括号并转义
+        private static string QuoteName(string name)
+        {
+            return "[" + (name ?? "").Replace("]", "]]") + "]";
         }
 
     }
