@@ -614,8 +614,10 @@ namespace CalbeRo.MvcShipping.DAL.Chfee_AuditDAL
                             }
                             else
                             {
+                                transaction.Rollback();
                                 result.Success = false;
                                 result.Message = "提交审核错误!";
+                                return result;
                             }
                         }
                     }
@@ -791,8 +793,10 @@ namespace CalbeRo.MvcShipping.DAL.Chfee_AuditDAL
                                 }
                                 else
                                 {
+                                    transaction.Rollback();
                                     result.Success = false;
                                     result.Message = "提交审核错误!";
+                                    return result;
                                 }
                             }
                         }
