@@ -1791,8 +1791,10 @@ namespace CalbeRo.MvcShipping.DAL.Chfee_AuditDAL
                         }
                         else
                         {
+                            transaction.Rollback();
                             result.Success = false;
                             result.Message = "批准申请错误!";
+                            return result;
                         }
                     }
                     result = new HcUtility.Comm.DBResult();
