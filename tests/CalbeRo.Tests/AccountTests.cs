@@ -28,6 +28,47 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain("2031-06", job.Call("GetNowPeriod", "condition", ""));
         }
 
+        [Fact]
+        public void AFebruaryPeriodEndsOnItsLastDayWhenTheMonthIsClosedOnThe31st()
+        {
+            var job = new MvcJob("Account/ChMonthClose");
+            string param = System.Guid.NewGuid().ToString();
+            WebSession.Scalar("DELETE FROM Period WHERE PERIOD = '2035-01'");
+            WebSession.Scalar("INSERT INTO Period (PERIOD, PYEAR, PMONTH, FDAY, TDAY, CLOSED, COMPANYID) VALUES ('2035-01', 2035, 1, '2035-01-01', '2035-01-31', '1', '" + Company + "')");
+            WebSession.Scalar("INSERT INTO sys_param_set (GID, PARAMNAME, PARAMVALUE) VALUES ('" + param + "', 'MONTHCLOSEDATE', '31')");
+            try
+            {
+                Assert.Contains("\"TDAY\": \"2035-02-28\"", job.Call("GetNowPeriod", "condition", ""));
+            }
+            finally
+            {
+                WebSession.Scalar("DELETE FROM sys_param_set WHERE GID = '" + param + "'");
+                WebSession.Scalar("DELETE FROM Period WHERE PERIOD = '2035-01'");
+            }
+        }
+
+        [Fact]
+        public void ClosingAMonthKeepsOtherCompaniesBalancesAndASecondCloseOfItFails()
+        {
+            var job = new MvcJob("Account/ChMonthClose");
+            string other = System.Guid.NewGuid().ToString();
+            string period = "{\"PERIOD\":\"2035-02\",\"PYEAR\":2035,\"PMONTH\":2,\"FDAY\":\"2035-02-01\",\"TDAY\":\"2035-02-28\",\"COMPANYID\":\"" + Company + "\"}";
+            WebSession.Scalar("DELETE FROM Period WHERE PERIOD = '2035-02'");
+            WebSession.Scalar("INSERT INTO ch_custbalance (YEAR, MONTH, CORPID, CUSTOMERNAME, MONTHDRBAL) VALUES (2035, 2, '" + other + "', '" + other + "', 100)");
+            try
+            {
+                Assert.Contains("\"Success\": true", job.Call("Save", "type", "1", "data", period));
+                string kept = System.Convert.ToString(WebSession.Scalar("SELECT COUNT(*) FROM ch_custbalance WHERE CORPID = '" + other + "'"));
+                string again = job.Call("Save", "type", "1", "data", period);
+                Assert.Equal("1 False", kept + " " + again.Contains("\"Success\": true"));
+            }
+            finally
+            {
+                WebSession.Scalar("DELETE FROM Period WHERE PERIOD = '2035-02'");
+                WebSession.Scalar("DELETE FROM ch_custbalance WHERE YEAR = 2035");
+            }
+        }
+
         static string AddFee(MvcJob job, string row)
         {
             string saved = job.Call("Save", "opstatus", "add",

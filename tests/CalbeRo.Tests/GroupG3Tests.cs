@@ -159,6 +159,15 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ABillWhoseVolumeOutweighsItsTonsIsChargedByItsVolume()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("SE", 30);
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, MBLNO, PKGS, KGS, CBM) VALUES (@p0, @p0, @p0, 10, 2000, 30)", bsno);
+            Assert.Matches("\"UNIT\": \"计费吨\",\\s*\"SUNIT\": \"[^\"]*\",\\s*\"QUANTITY\": 30", job.Web.Post("MvcShipping/MsChFee/GetCtnUnitList", new Dictionary<string, string> { { "bsno", bsno }, { "bstype", "op_Seae" } }));
+        }
+
+        [Fact]
         public void FeeScreenReadsABillsContainersUnitsCurrenciesGainsAndModifyApplications()
         {
             var job = new MvcJob("MvcShipping/MsOpSeae");

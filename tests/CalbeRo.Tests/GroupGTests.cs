@@ -762,6 +762,26 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ReconciliationListsABillTakenWithItsFeesOnce()
+        {
+            var job = new MvcJob("MvcShipping/MsChDui");
+            string cust = WebSession.Unique("整票客户"), fee, bsno = BillWithFee(job.Web, cust, 300, out fee);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"DUINO\":\"\",\"CUSTNAME\":\"" + cust + "\",\"DUINAME\":\"整票\",\"DC\":\"收\"}"));
+            string duino = Convert.ToString(WebSession.Scalar("SELECT DUINO FROM ch_dui WHERE CUSTNAME = @p0", cust));
+            Assert.Contains(Ok, job.Call("AddBill", "duino", duino, "duicust", cust, "data", "[{\"DUINO\":\"" + duino + "\",\"BSNO\":\"" + bsno + "\"}]", "feesql", " F.BSNO='" + bsno + "'"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_dui_bill WHERE DUINO = @p0 AND BSNO = @p1", duino, bsno)));
+        }
+
+        [Fact]
+        public void AFeeSentWithItsInvoiceFlagAsTIsSavedNeedingAnInvoice()
+        {
+            var web = new MvcJob("MvcShipping/MsChDui").Web;
+            string fee;
+            BillWithFee(web, WebSession.Unique("开票客户"), 100, out fee, ",\"IsInvoice\":\"t\"");
+            Assert.Equal("1", Convert.ToString(WebSession.Scalar("SELECT CAST(ISINVOICE AS int) FROM ch_fee WHERE GId = @p0", fee)));
+        }
+
+        [Fact]
         public void ReconciliationGivesABillBackAndIsLockedAndUnlockedFromTheList()
         {
             var job = new MvcJob("MvcShipping/MsChDui");

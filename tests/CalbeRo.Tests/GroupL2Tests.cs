@@ -256,6 +256,7 @@ namespace CalbeRo.Tests
             WebSession.Execute("UPDATE ch_fee SET CustomerName = '' WHERE GId = @p0", blank);
             string check = job.Call("GetErrorFeeMbl", "bsnos", " and BSNO IN ('" + bs + "')", "optype", "op_seae", "feetype", "0");
             Assert.Contains("提单号:" + bs + ", 费用录入不完整", check);
+            Assert.Contains("提单号:" + bs + ", 费用录入不完整", job.Call("GetErrorFeeMbl", "bsnos", " and BSNO IN ('" + bs + "')", "optype", "op_seae", "feetype", "2"));
             WebSession.Execute("UPDATE ch_fee SET CustomerName = @p1 WHERE GId = @p0", blank, customer);
             Assert.Contains("提交审核成功", job.Call("GetErrorFeeMbl", "bsnos", " and BSNO IN ('" + bs + "')", "optype", "op_seae", "feetype", "0"));
 
