@@ -636,7 +636,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAirnDAL
                                 rstr = rstr + " or B.OP='" + Convert.ToString(readerDS["SHOWNAME"]).Replace("'", "''") + "' OR B.SALE='" + Convert.ToString(readerDS["SHOWNAME"]).Replace("'", "''") + "' ";
                             }
                         }
-                        rstr = rstr + ")";
+                        rstr = rstr == "" ? "1=2" : rstr + ")";
                         readerDS.Close();
                     }
                 }
