@@ -867,6 +867,7 @@ namespace CalbeRo.MvcShipping.DAL.MsInfoClient
                             }
                             dr_company.Close();
                         }
+                        if (rang == "") rang = "1=2";
                     }
                     else
                     {
