@@ -905,7 +905,7 @@ namespace CalbeRo.MvcShipping.DAL.MsInfoClient
             {
                 while (dr.Read())
                 {
-                    rdCount = Convert.ToInt16(dr["CT"]);
+                    rdCount = Convert.ToInt32(dr["CT"]);
                 }
                 dr.Close();
             }
@@ -931,7 +931,7 @@ namespace CalbeRo.MvcShipping.DAL.MsInfoClient
             {
                 while (dr.Read())
                 {
-                    rdCount = Convert.ToInt16(dr["CT"]);
+                    rdCount = Convert.ToInt32(dr["CT"]);
                 }
                 dr.Close();
             }
@@ -957,7 +957,7 @@ namespace CalbeRo.MvcShipping.DAL.MsInfoClient
             {
                 while (dr.Read())
                 {
-                    rdCount = Convert.ToInt16(dr["CT"]);
+                    rdCount = Convert.ToInt32(dr["CT"]);
                 }
                 dr.Close();
             }
