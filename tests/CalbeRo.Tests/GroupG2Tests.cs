@@ -169,15 +169,22 @@ namespace CalbeRo.Tests
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_apply WHERE MASTERNO = @p0", ai)));
             Assert.Contains(Ok, Call(web, "MsOpAiri/SaveFen", "bsno", ai, "fenbody", "[{\"BSNO\":\"" + fen + "\",\"MASTERNO\":\"*\",\"CUSTNO\":\"" + fen + "\",\"HBLNO\":\"" + WebSession.Unique("HB") + "\",\"ETA\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"BLTYPE\":\"空运分票\"}]"));
             Assert.Equal(ai, Convert.ToString(WebSession.Scalar("SELECT MASTERNO FROM op_airi WHERE BSNO = @p0", fen)));
+            // saved again from its list, the house bill keeps its business date
+            WebSession.Execute("UPDATE op_airi SET BSDATE = '2024-05-20' WHERE BSNO = @p0", fen);
+            string fhbl = Convert.ToString(WebSession.Scalar("SELECT HBLNO FROM op_airi WHERE BSNO = @p0", fen));
+            Assert.Contains(Ok, Call(web, "MsOpAiri/SaveFen", "bsno", ai, "fenbody", "[{\"BSNO\":\"" + fen + "\",\"MASTERNO\":\"" + ai + "\",\"CUSTNO\":\"" + fen + "\",\"HBLNO\":\"" + fhbl + "\",\"BSDATE\":\"2024-05-20\",\"ETA\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"BLTYPE\":\"空运分票\"}]"));
+            Assert.Equal("2024-05-20", Convert.ToDateTime(WebSession.Scalar("SELECT BSDATE FROM op_airi WHERE BSNO = @p0", fen)).ToString("yyyy-MM-dd"));
             Assert.Contains(Ok, Call(web, "MsOpAiri/CancelFenAdd", "data", "[{\"BSNO\":\"" + fen + "\"}]"));
             Assert.Equal(fen, Convert.ToString(WebSession.Scalar("SELECT MASTERNO FROM op_airi WHERE BSNO = @p0", fen)));
 
             Assert.Contains(Ok, Call(web, "MsOpAirn/Save", "opstatus", "add", "data", "{\"BSNO\":\"" + an + "\",\"BLTYPE\":\"国内分单\",\"MBLNO\":\"\",\"HBLNO\":\"\",\"MASTERNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-05-08\",\"ACCDATE\":\"2024-05\"}",
                 "data2", "{\"PKGS\":5}", "data3", "{\"KGS\":12.5}", "CargoBody", "[]", "CargoDelBody", "[]"));
             string nhbl = WebSession.Unique("HN");
-            Assert.Contains(Ok, Call(web, "MsOpAirn/BillSave", "opstatus", "add", "data", AirDoc(an, nhbl), "body", "[]"));
+            Assert.Contains(Ok, Call(web, "MsOpAirn/BillSave", "opstatus", "add", "data", AirDoc(an, nhbl).Replace("\"OTFEE1AMOUNT\"", "\"OTFEE1\":\"燃油费\",\"OTFEE1AMOUNT\""), "body", "[]"));
             string nid = Convert.ToString(WebSession.Scalar("SELECT AS_ID FROM op_aire_bill WHERE BSNO = @p0", an));
-            Assert.Contains("\"HBLNO\": \"" + nhbl + "\"", Call(web, "MsOpAirn/GetBillData", "handle", "edit", "condition", "AS_ID='" + nid + "'"));
+            string nbill = Call(web, "MsOpAirn/GetBillData", "handle", "edit", "condition", "AS_ID='" + nid + "'");
+            Assert.Contains("\"HBLNO\": \"" + nhbl + "\"", nbill);
+            Assert.Contains("\"OTFEE1\": \"燃油费\"", nbill);
             Assert.Contains(Ok, Call(web, "MsOpAirn/SaveBG", "data", "{\"BSNO\":\"" + an + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\"}", "data2", "{\"PKGS\":5}"));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_apply WHERE MASTERNO = @p0", an)));
 
@@ -186,6 +193,30 @@ namespace CalbeRo.Tests
                 "CargoBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"PLAN_GID\":\"\",\"CARGO_NAME\":\"普货\",\"MINFEE\":\"300\",\"W_100\":\"12.5\"}]", "CargoDelBody", "[]"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM OpAirn_FreightPLAN WHERE DESCRIPTION = @p0", plan));
             Assert.Contains("12.5", Call(web, "MsOpAirn/GetFreightList", "start", "0", "limit", "20", "sort", "", "condition", "PLAN_GID='" + gid + "'"));
+        }
+
+        /// <summary>A user of DEMO (a code of six characters at most) signed in, in no department, given each right named at the visible and operate ranges that follow it.</summary>
+        internal static WebSession UserWithoutDepartment(string code, params object[] rights)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES (@p0, @p1, @p1, 'pw1', @p1)", gid, code);
+            WebSession.Execute("INSERT INTO user_baseinfo (GID, USERID, COMPANYNAME) VALUES (@p0, @p1, N'演示公司')", Guid.NewGuid().ToString(), gid);
+            WebSession.Execute("INSERT INTO user_company (USERID, COMPANYID) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001')", gid);
+            WebSession.Execute("INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, 'A0000000-0000-0000-0000-000000000001', 'true')", Guid.NewGuid().ToString(), gid);
+            for (int i = 0; i + 2 < rights.Length; i += 3)
+                WebSession.Execute("INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) SELECT NEWID(), @p0, GID, @p1, @p2 FROM user_authority_info WHERE NAME = @p3", gid, rights[i + 1], rights[i + 2], rights[i]);
+            var web = new WebSession();
+            web.LogIn("DEMO", code, "pw1");
+            Assert.EndsWith("/Default.aspx", web.LastUrl);
+            return web;
+        }
+
+        [Fact]
+        public void AUserWhoseDepartmentListsNoUsersSeesNoAirBills()
+        {
+            var web = UserWithoutDepartment(WebSession.Unique("rg", 6), "modOpAireList", 2, 2, "modOpAiriList", 2, 2, "modOpAirnList", 2, 2);
+            foreach (string list in new[] { "MsOpAire", "MsOpAiri", "MsOpAirn" })
+                Assert.Matches("\"total(Count)?\": 0\\b", Call(web, list + "/GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "", "load", ""));
         }
 
         [Fact]

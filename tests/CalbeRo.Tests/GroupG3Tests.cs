@@ -292,6 +292,23 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void AUserSeesTheClientsAndOperatorsOfHisOwnRanges()
+        {
+            string code = WebSession.Unique("rg", 6), client = WebSession.Unique("RC");
+            var web = GroupG2Tests.UserWithoutDepartment(code, "modExchangesUnit", 2, 2, "modOpReceiptManagement", 3, 2);
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, SALE, CORPID) VALUES (@p0, @p1, @p1, @p2, 'C0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), client, code);
+            Func<string, string> clients = condition => web.Post("MvcShipping/MsInfoClient/GetDataList", new Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", condition } });
+            // his department lists no users: no client
+            Assert.DoesNotContain(client, clients("SHORTNAME='" + client + "'"));
+            // his own: the client he sells to, and only where it meets the search
+            WebSession.Execute("UPDATE user_authority_range SET VISIBLERANGE = 3 WHERE USERID = (SELECT GID FROM [user] WHERE CODENAME = @p0)", code);
+            Assert.Contains(client, clients("SHORTNAME='" + client + "'"));
+            Assert.DoesNotContain(client, clients("SHORTNAME='" + client + "X'"));
+            // operators within his operate range (his department), not every user
+            Assert.DoesNotContain("U0000000-0000-0000-0000-000000000001", web.Post("MvcShipping/MsOpReceipt/GetReceiptOpRang", new Dictionary<string, string>()));
+        }
+
+        [Fact]
         public void WarehouseIssueIsLoadedItsFeeWorkedOutAgainDeletedAndItsReceiptUnlocked()
         {
             // a receipt of 10 (charged from 2024-06-01 at 0.8 a day), booked, and an issue of 4 of it on 2024-06-10, entered through the screen

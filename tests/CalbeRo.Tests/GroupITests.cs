@@ -258,6 +258,11 @@ namespace CalbeRo.Tests
             Assert.Contains("\"EDAY\": 30", job.Call("GetSaleProfitLxDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
             Assert.Contains(Ok, job.Call("SaveSaleProfitSet", "body", "[{\"GID\":\"*\",\"PLANID\":\"" + plan + "\",\"SALE\":\"管理员\",\"SALEID\":\"U0000000-0000-0000-0000-000000000001\"}]"));
             Assert.Contains("\"PLANREF\": \"" + name + "\"", job.Call("GetSaleProfitSetDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
+            // another company's salesman on the same plan is not listed to this one
+            string other = WebSession.Unique("SO"), company = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO info_sale_profitShareSet (GID, PLANID, SALE, SALEID, COMPANYID) VALUES (@p0, @p1, @p2, @p0, @p3)", Guid.NewGuid().ToString(), plan, other, company);
+            Assert.DoesNotContain(other, job.Call("GetSaleProfitSetDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
+            WebSession.Execute("DELETE FROM info_sale_profitShareSet WHERE COMPANYID = @p0", company);
             foreach (var part in new[] { "Detail", "Lx", "Set" })
             {
                 string row = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_sale_profitShare" + part + " WHERE PLANID=@p0", plan));

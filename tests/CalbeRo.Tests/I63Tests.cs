@@ -57,6 +57,12 @@ namespace CalbeRo.Tests
             string first = Convert.ToString(Scalar("SELECT GID FROM info_client_contact WHERE SHOWNAME = @p0", "甲" + code));
             Assert.Contains("\"Success\": true", Call(web, "MvcShipping/MsExchangesUnit/DeleteContact", "LINKID", gid, "data", "{\"GID\":\"" + first + "\"}"));
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM info_client_contact WHERE LINKID = @p0", gid)));
+            // a client and a contact whose status, flags and numbers are NULL are still listed
+            WebSession.Execute("UPDATE info_client SET STATUS = NULL, ISCARRIER = NULL, ISSTOP = NULL, MaxAmountCredit = NULL, USDExchangeRate = NULL WHERE GID = @p0", gid);
+            WebSession.Execute("UPDATE info_client_contact SET ISOTHER = NULL, ISSTOP = NULL, BIRTHDAYDAY = NULL WHERE LINKID = @p0", gid);
+            Assert.Contains("简" + code, Call(web, "MvcShipping/MsExchangesUnit/GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "GID='" + gid + "'"));
+            Assert.Contains("乙" + code, Call(web, "MvcShipping/MsExchangesUnit/GetDataListContact", "start", "0", "limit", "100", "sort", "", "condition", "LINKID='" + gid + "'"));
+            Assert.Contains("简" + code, Call(web, "MvcShipping/MsInfoClient/GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "GID='" + gid + "'"));
         }
 
         [Fact]
