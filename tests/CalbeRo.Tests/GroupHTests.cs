@@ -30,12 +30,12 @@ namespace CalbeRo.Tests
             return gid;
         }
 
-        /// <summary>An account (科目) of the chart, as the chart's screen leaves it: detailed, enabled, of the year 2024,
-        /// a top account of its kind (ZC assets, SY profit and loss...).</summary>
-        static string Account(string accid, string name, string dc, string kind = "ZC", string attribute = "资产")
+        /// <summary>An account (科目) of the chart, as the chart's screen leaves it: detailed, enabled, of the year 2024
+        /// (or the year given), a top account of its kind (ZC assets, SY profit and loss...).</summary>
+        static string Account(string accid, string name, string dc, string kind = "ZC", string attribute = "资产", string year = "2024")
         {
             string gid = Guid.NewGuid().ToString();
-            WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, PACCGID, ACCATTRIBUTE) VALUES (@p0, @p1, @p2, 1, @p3, '2024', '01', 1, 0, @p4, @p5)", gid, accid, name, dc, kind, attribute);
+            WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, PACCGID, ACCATTRIBUTE) VALUES (@p0, @p1, @p2, 1, @p3, @p6, '01', 1, 0, @p4, @p5)", gid, accid, name, dc, kind, attribute, year);
             return gid;
         }
 
@@ -332,6 +332,78 @@ namespace CalbeRo.Tests
             WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE GID = @p0", old);
             Assert.Contains("操作成功", job.Call("setSTARTMONTH", "isSTART", "0", "STARTMONTH", "2019-05"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_design_startusing WHERE STARTMONTH = '2019-05'")));
+        }
+
+        /// <summary>An opening balance (期初) of 1000 of an account in a year and currency, not posted: the row's GID.</summary>
+        static string Ledger(string account, string year, string currency)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_genleg_accitems (GID, [YEAR], [MONTH], LINKGID, DEPTACC, EMPLACC, CORPACC, ITEMACC, CURRENCY, AMTYEARDR, ACCDATE, ISDELETE, ISENABLE, IsInitialEntry, CORPID, MODIFIEDTIME) "
+                + "VALUES (@p0, @p1, '01', @p2, '', '', '', '', @p3, 1000, @p4, 0, 0, 1, 'C0000000-0000-0000-0000-000000000001', GETDATE())", gid, year, account, currency, year + "-01");
+            return gid;
+        }
+
+        /// <summary>The year of the books' month.</summary>
+        static string BooksYear(MvcJob job)
+        {
+            return System.Text.RegularExpressions.Regex.Match(job.Web.Post("MvcShipping/MsCwCurrencyRate/GetACCDATE", new Dictionary<string, string>()), "\"data\": \"(\\d{4})-").Groups[1].Value;
+        }
+
+        /// <summary>What the chart's opening screen sends for an account's opening of 100 under its parent.</summary>
+        static string OpeningRow(string account, string parent)
+        {
+            return "{\"GID\":\"" + account + "\",\"ACCNAME\":\"明细\",\"DC\":\"借\",\"DR\":100,\"CR\":0,\"PACCGID\":\"" + parent + "\"}";
+        }
+
+        [Fact]
+        public void LedgerRowWithoutAmountsOrFlagsIsListed()
+        {
+            var job = new MvcJob("MvcShipping/MsCwGenlegAccitems");
+            string account = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_genleg_accitems (GID, [YEAR], [MONTH], LINKGID, CURRENCY, ISDELETE, ISENABLE, CORPID, MODIFIEDTIME) VALUES (@p0, '2024', '01', @p1, 'RMB', 0, NULL, 'C0000000-0000-0000-0000-000000000001', GETDATE())", Guid.NewGuid().ToString(), account);
+            Assert.Matches("\"total\": 1[^$]*\"AMTYEARDR\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID='" + account + "'"));
+        }
+
+        [Fact]
+        public void ParentsOpeningAddsUpItsAccountsOpeningsOfTheYearOnly()
+        {
+            var job = new MvcJob("MvcShipping/MsCwGenlegAccitems");
+            FinanceSet(job);
+            string year = BooksYear(job), parent = Account(WebSession.Unique("1012", 12), "其他货币资金", "借", year: year);
+            string child = Account(WebSession.Unique("1012", 12), "存出投资款", "借", parent, year: year), other = Account(WebSession.Unique("1012", 12), "银行汇票", "借", parent, year: year);
+            Ledger(other, (int.Parse(year) - 1).ToString(), "RMB");   // the other account's opening of the year before
+            Func<decimal> opening = () => Convert.ToDecimal(WebSession.Scalar("SELECT AMTYEARDR FROM cw_genleg_accitems WHERE LINKGID = @p0", parent));
+            Assert.Contains("\"Success\": true", job.Call("SaveRow", "data", OpeningRow(child, parent)));
+            Assert.Contains("\"Success\": true", job.Call("SaveRow", "data", OpeningRow(child, parent)));
+            Assert.Equal(100m, opening());
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_genleg_accitems WHERE LINKGID = @p0", child));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "dataER", "{\"GID\":\"" + child + "\",\"ISENABLE\":false,\"PACCGID\":\"" + parent + "\"}", "data", "{\"GID\":\"" + line + "\"}"));
+            Assert.Equal(0m, opening());
+            WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE LINKGID IN (@p0, @p1)", parent, other);
+        }
+
+        [Fact]
+        public void OpeningUnderAParentOutsideTheYearsChartIsSaved()
+        {
+            var job = new MvcJob("MvcShipping/MsCwGenlegAccitems");
+            FinanceSet(job);
+            string account = Account(WebSession.Unique("1012", 12), "存出保证金", "借", year: BooksYear(job));
+            Assert.Contains("\"Success\": true", job.Call("SaveRow", "data", OpeningRow(account, Guid.NewGuid().ToString())));
+            WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE LINKGID = @p0", account);
+        }
+
+        [Fact]
+        public void DeletionIsAnsweredWhenTheParentsSumsFailAfterItIsCommitted()
+        {
+            var job = new MvcJob("MvcShipping/MsCwGenlegAccitems");
+            FinanceSet(job);
+            string year = BooksYear(job), parent = Account(WebSession.Unique("1012", 12), "其他货币资金", "借", year: year);
+            string child = Account(WebSession.Unique("1012", 12), "存出投资款", "借", parent, year: year), other = Account(WebSession.Unique("1012", 12), "银行汇票", "借", parent, year: year);
+            string currency = WebSession.Unique("Q", 8), line = Ledger(child, year, currency);   // a currency without a rate: the parent's new row cannot be priced
+            Ledger(other, year, currency);
+            Assert.Contains("删除出现错误", job.Call("DeleteDetail", "dataER", "{\"GID\":\"" + child + "\",\"ISENABLE\":false,\"PACCGID\":\"" + parent + "\"}", "data", "{\"GID\":\"" + line + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_genleg_accitems WHERE GID = @p0", line)));
+            WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE LINKGID IN (@p0, @p1)", parent, other);
         }
 
         [Fact]
@@ -695,6 +767,8 @@ namespace CalbeRo.Tests
             string code = WebSession.Unique("C", 6), cur = Guid.NewGuid().ToString();
             WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DEFAULTRATE) VALUES (@p0, @p1, N'测试币', 6.5)", cur, code);
             string year = System.Text.RegularExpressions.Regex.Match(job.Call("GetACCDATE"), "\"data\": \"(\\d{4})-").Groups[1].Value;
+            // a rate of the year that another company keeps does not stand for this company's rates
+            WebSession.Execute("INSERT INTO cw_currency_rate (GID, LINKGID, ACCDATE, BEGRATE, ENDRATE, CORPID, ISDELETE) VALUES (@p0, @p1, @p2, 7, 7, @p3, 0)", Guid.NewGuid().ToString(), cur, year + "-01", Guid.NewGuid().ToString());
             string list = job.Call("GetDataList", "currency", code);
             Assert.Contains("\"total\": 12", list);
             Assert.Contains("\"ACCDATE\": \"" + year + "-12\"", list);
