@@ -569,7 +569,8 @@ namespace CalbeRo.MvcShipping.Controllers
                         }
                         catch
                         {
-
+                            tran.Rollback();
+                            throw;
                         }
                         finally
                         {
@@ -710,7 +711,8 @@ namespace CalbeRo.MvcShipping.Controllers
                         }
                         catch
                         {
-
+                            tran.Rollback();
+                            throw;
                         }
                         finally
                         {
