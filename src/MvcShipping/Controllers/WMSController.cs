@@ -1543,7 +1543,8 @@ namespace CalbeRo.MvcShipping.Controllers
                         string strOrgCode = EDA.GetStrSQL("BANKSHEAD", "SELECT TOP 1 BANKSHEAD FROM company WHERE codename='" + EscapeSql(ORGCODE) + "'");
                         strCode = strOrgCode + strCode;
 
-                        strnum = EDA.GetStrSQL(strfield, "select top 1 " + strfield + " from [" + tablename + "] where " + strfield + " like '" + EscapeSql(strCode.Trim()) + "%' and ISDELETE=0 order by " + strfield + " DESC");
+                        string strFieldName = "[" + strfield.Replace("]", "]]") + "]";
+                        strnum = EDA.GetStrSQL(strfield, "select top 1 " + strFieldName + " from [" + tablename.Replace("]", "]]") + "] where " + strFieldName + " like '" + EscapeSql(strCode.Trim()) + "%' and ISDELETE=0 order by " + strFieldName + " DESC");
 
                         if (strnum == "")
                         {
