@@ -605,7 +605,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 while (dr.Read())
                 {
                     ExpResult += "{";
-                    ExpResult += "VOUDATE:\"" + Convert.ToString(dr["VOUDATE"]) + "\",VKNO:\"" + Convert.ToString(dr["VKNO"]) + "\",VOUNO:\"" + Convert.ToString(dr["VOUNO"]) + "\",EXPLAN:\"" + Convert.ToString(dr["EXPLAN"]) + "\",DR:\"" + Convert.ToString(dr["DR"]) + "\",CR:\"" + Convert.ToString(dr["CR"]) + "\",DC:\"" + Convert.ToString(dr["DC"]) + "\"";
+                    ExpResult += "VOUDATE:\"" + Convert.ToString(dr["VOUDATE"]) + "\",VKNO:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["VKNO"])) + "\",VOUNO:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["VOUNO"])) + "\",EXPLAN:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["EXPLAN"])) + "\",DR:\"" + Convert.ToString(dr["DR"]) + "\",CR:\"" + Convert.ToString(dr["CR"]) + "\",DC:\"" + Convert.ToString(dr["DC"]) + "\"";
                     ExpResult += "},";
                 }
                 dr.Close();
