@@ -1111,10 +1111,12 @@ namespace CalbeRo.Tests
             string cust = WebSession.Unique("出库客户"), outno = WebSession.Unique("CK", 20);
             string gid = ReceiptWithIssue(job, cust, outno);
             // 4 issued from 2024-06-01 to 2024-06-10: 9 days at 0.8
-            string fee = job.Call("SetWMSFee", "strSTARTBILLINGDATE", "2024-06-01", "strOLDCUSTFEEDATE", "2024-06-10", "strINBSNO", gid, "strCUSTOMERNAME", cust, "outnums", "4", "strASSOCIATEDNO", Guid.NewGuid().ToString(), "strFEETYPE", "1",
+            string line = Guid.NewGuid().ToString();
+            string fee = job.Call("SetWMSFee", "strSTARTBILLINGDATE", "2024-06-01", "strOLDCUSTFEEDATE", "2024-06-10", "strINBSNO", gid, "strCUSTOMERNAME", cust, "outnums", "4", "strASSOCIATEDNO", line, "strFEETYPE", "1",
                 "strUserID", "U0000000-0000-0000-0000-000000000001", "strShowName", "管理员", "sBillno", outno, "ck_jsfee", "true", "isKuCun", "false");
             Assert.Contains("\"sumfee\": \"28.8", fee);
             Assert.Contains("\"feedays\": \"9\"", fee);
+            Assert.Equal(28.8m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(OUTFEE) FROM wms_rate_detail WHERE ASSOCIATEDNO = @p0", line)));   // the fee lines it reported are kept
             // charged from 2024-06-03 instead: the issue's fee is 7 days at 0.8
             Assert.Contains(Ok, job.Call("SetNewWMSBillingDate", "WMSGID", gid, "WMSDATE", "2024-06-01", "STARTBILLINGDATE", "2024-06-03", "STARTBILLINGDATEAP", "2024-06-03"));
             Assert.Equal(22.4m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM wms_out_detail WHERE INBSNO = @p0", gid)));

@@ -506,6 +506,8 @@ namespace CalbeRo.Tests
                 "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "strSubjectAccount", "", "acctype", "1", "sumfieldtype", "本期合计", "isDETAILED", "true");
             Assert.Contains("\"sum\": 1", chart);
             Assert.Matches("\"OBJNAME\": \"" + bank[1] + "\",\\s*\"OBJNUM\": 420", chart);
+            // the month's voucher lines of the account asked for by its name
+            Assert.Contains("EXPLAN:\"收运费\"", job.Call("GetDataListDetail", "strACCDATE", "2024-09", "strCURRENCY", "RMB", "strACCID", bank[0], "strInquireField", bank[1], "sumfieldtype", "本期合计", "acctype", "1"));
         }
 
         [Fact]

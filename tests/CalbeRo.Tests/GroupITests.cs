@@ -636,6 +636,11 @@ namespace CalbeRo.Tests
             Assert.Contains("\"SALE\": \"管理员\"", job.Call("SaleListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", ""));
             Assert.Contains("\"OP\": \"管理员\"", job.Call("OpListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", ""));
             Assert.Contains("\"TTLCR\": 700.", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", ""));
+            // a user without the report's range sees no bill, though the condition asks for one bill or another
+            const string range = "UPDATE user_authority_range SET VISIBLERANGE=@p0 WHERE AUTHORITYID IN (SELECT GID FROM user_authority_info WHERE NAME='modZjTotalreportRange')";
+            WebSession.Execute(range, 4);
+            try { Assert.Contains("\"sum\": 0", job.Call("CustListData", "start", "0", "limit", "20", "condition", where + " or B.BSNO=''", "sort", "", "printstr", "")); }
+            finally { WebSession.Execute(range, 0); }
         }
 
         [Fact]

@@ -22,6 +22,9 @@ namespace CalbeRo.Tests
             string months = job.Call("SumListData", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "", "sumfieldtype", "利润", "startmonth", "2024-02-01", "endmonth", "2024-04-01");
             Assert.Matches("\"MONTHNAME\": \"2024年03月\",\\s*\"MONTHNO\": 1,\\s*\"MONTHNUM\": 500\\.", months);
             Assert.Matches("\"MONTHNAME\": \"2024年04月\",\\s*\"MONTHNO\": 2,\\s*\"MONTHNUM\": 0", months);
+            // the month's gain and arrearage lists with only the customer given: the filters left out are no filter
+            foreach (string list in new[] { "GetCompareGainInfo", "GetCompareArrearageInfo" })
+                Assert.Contains("MBLNO:\"M" + bsno + "\"", job.Call(list, "strYear", "2024", "strMonth", "03", "strCUSTOMER", "月度客户"));
         }
     }
 }

@@ -104,6 +104,12 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("AuditWebOrder", "data", list.Substring(at, list.LastIndexOf("}", list.LastIndexOf("]")) - at + 1), "accdate", "2026-12", "op", "管理员", "custservice", "管理员"));
             Assert.Equal("网上订舱", Convert.ToString(Scalar("SELECT ORDERTYPE FROM op_seae WHERE BSNO = @p0 AND OP = N'管理员'", bsno)));
             Assert.Equal("CI20150711000006", Convert.ToString(Scalar("SELECT BSSTATUS FROM BookingCargoSpace WHERE BSNO = @p0", bsno)));
+            // a booking with no sailing date yet is accepted too
+            string undated = WebSession.Unique("WB", 20);
+            WebSession.Execute("INSERT INTO BookingCargoSpace (BSNO, BSDATE, BSSTATUS, FORWARDER, MBLNO, VESSEL, VOYNO, PKGS, KGS, CBM) VALUES (@p0, '2026-12-01', 'CI20150711000002', 'FWD', @p0, 'MSC', 'V1', 10, 120, 3)", undated);
+            list = job.Call("GetWebDataList", "start", "0", "limit", "10", "sort", "", "condition", "B.BSNO='" + undated + "'");
+            at = list.IndexOf("{", list.IndexOf("\"rows\""));
+            Assert.Contains(Ok, job.Call("AuditWebOrder", "data", list.Substring(at, list.LastIndexOf("}", list.LastIndexOf("]")) - at + 1), "accdate", "2026-12", "op", "管理员", "custservice", "管理员"));
         }
     }
 }

@@ -34,6 +34,14 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("DeleteOUT", "data", record.Substring(0, record.LastIndexOf('}')), "USERID", ""));
             Assert.Equal(16m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM wms WHERE GID = @p0", gid)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_out WHERE BSNO = @p0", outno)));
+            // an issue saved with no lines is deleted too
+            string empty = WebSession.Unique("CK", 20);
+            Assert.Contains(Ok, job.Call("SaveWMSOUT", "opstatus", "add", "data", "{\"GID\":\"\",\"BSNO\":\"" + empty + "\",\"ASSOCIATEDNO\":\"\",\"DODATE\":\"2026-12-10\",\"CUSTOMERNAME\":\"" + customer + "\"}",
+                "WMSOUTDetailBody", "[]", "WMSOUTDetailBodyDel", "[]"));
+            loaded = job.Call("GetWMSOUTData", "handle", "edit", "condition", "BSNO='" + empty + "'");
+            record = loaded.Substring(loaded.IndexOf("\"data\": ") + 8);
+            Assert.Contains(Ok, job.Call("DeleteOUT", "data", record.Substring(0, record.LastIndexOf('}')), "USERID", ""));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_out WHERE BSNO = @p0", empty)));
         }
 
         // 7f. 仓储入库: a new receipt (Save, add) is stored with the time it is made, not 1900-01-01.
