@@ -516,7 +516,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
                             }
 
-                            strvr = strvr + ")";
+                            strvr = strvr == "" ? "1=2" : strvr + ")";
 
                             myreader.Close();
                         }
