@@ -178,7 +178,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                 strresult = strresult + " or B.OP='" + SqlQuote(Convert.ToString(reader["SHOWNAME"])) + "' OR B.SALE='" + SqlQuote(Convert.ToString(reader["SHOWNAME"])) + "'";
                             }
                         }
-                        strresult = strresult + ")";
+                        strresult = strresult == "" ? "1=2" : strresult + ")";
                         reader.Close();
                     }
                 }

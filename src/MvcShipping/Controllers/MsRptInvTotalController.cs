@@ -456,7 +456,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                     returnstr = returnstr + " or B.OP='" + SqlQuote(Convert.ToString(reader["SHOWNAME"])) + "' OR B.SALE='" + SqlQuote(Convert.ToString(reader["SHOWNAME"])) + "'";
                                 }
                             }
-                            returnstr = returnstr + ")";
+                            returnstr = returnstr == "" ? "1=2" : returnstr + ")";
                             reader.Close();
                         }
                     }

@@ -197,7 +197,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                         + SqlQuote(Convert.ToString(dr["SHOWNAME"])) + "'";
                                 }
                             }
-                            str = str + ")";
+                            str = str == "" ? "1=2" : str + ")";
                             dr.Close();
                         }
                     }

@@ -106,7 +106,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                 }
                             }
 
-                            ret = ret + ")";
+                            ret = ret == "" ? "1=2" : ret + ")";
                             idrWorkRange.Close();
                         }
                     }

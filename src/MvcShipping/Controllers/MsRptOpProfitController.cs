@@ -822,7 +822,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                 strSql = strSql + " or B.OP='" + showName + "' OR B.SALE='" + showName + "'";
                             }
                         }
-                        strSql = strSql + ")";
+                        strSql = strSql == "" ? "1=2" : strSql + ")";
                         reader1.Close();
                     }
                 }

@@ -573,7 +573,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                 strResult = strResult + " or B.OP='" + SqlQuote(Convert.ToString(dataReader["SHOWNAME"])) + "' OR B.SALE='" + SqlQuote(Convert.ToString(dataReader["SHOWNAME"])) + "'";
 
                         }
-                        strResult = strResult + ")";
+                        strResult = strResult == "" ? "1=2" : strResult + ")";
                         dataReader.Close();
                     }
                 }

@@ -98,7 +98,7 @@ namespace CalbeRo.MvcShipping.Controllers
                             }
 
                         }
-                        rangeStr = rangeStr + ")";
+                        rangeStr = rangeStr == "" ? "1=2" : rangeStr + ")";
                         myDataReader.Close();
                     }
                 }

@@ -155,7 +155,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                     result = result + " or B.OP='" + EscapeSqlValue(Convert.ToString(dr["SHOWNAME"])) + "' OR B.SALE='" + EscapeSqlValue(Convert.ToString(dr["SHOWNAME"])) + "'";
                                 }
                             }
-                            result = result + ")";
+                            result = result == "" ? "1=2" : result + ")";
                             dr.Close();
                         }
                         finally

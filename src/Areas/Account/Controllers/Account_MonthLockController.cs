@@ -196,7 +196,7 @@ namespace CalbeRo.Areas.Account.Controllers
                                     rangeDAstr = rangeDAstr + " or B.OP='" + SqlQuote(Convert.ToString(dr["SHOWNAME"])) + "' OR B.SALE='" + SqlQuote(Convert.ToString(dr["SHOWNAME"])) + "'";
                                 }
                             }
-                            rangeDAstr = rangeDAstr + ")";
+                            rangeDAstr = rangeDAstr == "" ? "1=2" : rangeDAstr + ")";
                             dr.Close();
                         }
                     }

@@ -223,7 +223,7 @@ namespace CalbeRo.Areas.Account.Controllers
                                     strVISIBLERANGE = strVISIBLERANGE + " or B.OP='" + SqlQuote(Convert.ToString(dr["SHOWNAME"])) + "' OR B.SALE='" + SqlQuote(Convert.ToString(dr["SHOWNAME"])) + "'";
                                 }
                             }
-                            strVISIBLERANGE = strVISIBLERANGE + ")";
+                            strVISIBLERANGE = strVISIBLERANGE == "" ? "1=2" : strVISIBLERANGE + ")";
                             dr.Close();
                         }
                     }

@@ -177,7 +177,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
                                 tempStr = tempStr + " or A.usercode='" + Convert.ToString(myDataReader_user["codename"]) + "'";
                             }
                         }
-                        tempStr = tempStr + ")";
+                        tempStr = tempStr == "" ? "1=2" : tempStr + ")";
                         myDataReader_user.Close();
                     }
                 }

@@ -2224,7 +2224,7 @@ namespace CalbeRo.MvcShipping.DAL.Chfee_AuditDAL
                             else
                                 rangstr = rangstr + " or v_op_bill.OP='" + SqlText(Convert.ToString(idr["SHOWNAME"])) + "' OR v_op_bill.SALE='" + SqlText(Convert.ToString(idr["SHOWNAME"])) + "'";
                         }
-                        rangstr = rangstr + ")";
+                        rangstr = rangstr == "" ? "1=2" : rangstr + ")";
                         idr.Close();
                     }
                 }

@@ -562,7 +562,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                                 strrange = strrange + " or INPUTBY='" + EscapeSqlValue(Convert.ToString(reader["SHOWNAME"])) + "'";
                             }
                         }
-                        strrange = strrange + ")";
+                        strrange = strrange == "" ? "1=2" : strrange + ")";
                         reader.Close();
                     }
                     finally

@@ -452,7 +452,7 @@ namespace CalbeRo.MvcShipping.DAL.MsRptSaleBalProfitShareDAL
                                 strCondition_Rang = strCondition_Rang + " or B.OP='" + showName + "' OR B.SALE='" + showName + "'";
                             }
                         }
-                        strCondition_Rang = strCondition_Rang + ")";
+                        strCondition_Rang = strCondition_Rang == "" ? "1=2" : strCondition_Rang + ")";
                         reader1.Close();
                     }
                     finally
