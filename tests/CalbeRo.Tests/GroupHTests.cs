@@ -99,6 +99,51 @@ namespace CalbeRo.Tests
             Assert.Contains("\"VOUDATE\": \"2024-01-09", answer);
         }
 
+        const string BalanceOf = "SELECT DC + ' ' + CONVERT(varchar(20), CONVERT(decimal(18,2), BLC)) FROM ct_bank_journal WHERE GID = @p0";
+
+        [Fact]
+        public void BankJournalRunningBalanceKeepsTheSignOfAnOverdrawnDay()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), acc = Account(WebSession.Unique("1002", 12), "中国银行", "借");
+            Opening(ct, acc, 0);
+            string outflow = Entry(job, acc, "2024-01-05", 0, 300, WebSession.Unique("J")), inflow = Entry(job, acc, "2024-01-06", 100, 0, WebSession.Unique("J"));
+            Assert.Equal("贷 300.00", WebSession.Scalar(BalanceOf, outflow));
+            Assert.Equal("贷 200.00", WebSession.Scalar(BalanceOf, inflow));
+        }
+
+        [Fact]
+        public void BankJournalFirstEntryOfAnAccountWithoutAnOpeningIsSaved()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            CashierSet(job);
+            string acc = Account(WebSession.Unique("1002", 12), "中国银行", "借");
+            Assert.Equal("借 1000.00", WebSession.Scalar(BalanceOf, Entry(job, acc, "2024-01-05", 1000, 0, WebSession.Unique("J"))));
+        }
+
+        [Fact]
+        public void BankJournalDeletingAnEntryRecalculatesTheEntriesAfterIt()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), acc = Account(WebSession.Unique("1002", 12), "中国银行", "借");
+            Opening(ct, acc, 500);
+            Entry(job, acc, "2024-01-04", 100, 0, WebSession.Unique("J"));
+            string deleted = Entry(job, acc, "2024-01-05", 1000, 0, WebSession.Unique("J")), later = Entry(job, acc, "2024-01-06", 0, 300, WebSession.Unique("J"));
+            Assert.Equal("借 1300.00", WebSession.Scalar(BalanceOf, later));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "gids", deleted));
+            Assert.Equal("借 300.00", WebSession.Scalar(BalanceOf, later));
+        }
+
+        [Fact]
+        public void BankJournalSavesAnEntryOfASubAccountOfCash()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), cashid = WebSession.Unique("1001", 12), cash = Account(cashid, "库存现金", "借");
+            string acc = Account(cashid + "01", "人民币", "借", cash);
+            Opening(ct, acc, 100);
+            Assert.Equal("借 150.00", WebSession.Scalar(BalanceOf, Entry(job, acc, "2024-01-05", 50, 0, WebSession.Unique("J"))));
+        }
+
         [Fact]
         public void JournalAndStatementEntriesAreMatchedAndAMatchedEntryIsKeptUntilTheMatchIsUndone()
         {
@@ -729,6 +774,32 @@ namespace CalbeRo.Tests
             WebSession.Execute("DELETE FROM ct_bank_deploy WHERE ACCGID = @p0", acc);
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + ct + "\"}"));
             Assert.DoesNotContain(ct, job.Call("GetDataList", "condition", ""));
+        }
+
+        [Fact]
+        public void CashierSetWithoutADeleteTimeIsListed()
+        {
+            var job = new MvcJob("MvcShipping/MsCtDesignStartusing");
+            string ct = CashierSet(job);
+            WebSession.Execute("UPDATE ct_design_startusing SET DELETETIME = NULL WHERE GID = @p0", ct);
+            try { Assert.Contains(ct, job.Call("GetDataList", "condition", "")); }
+            finally { WebSession.Execute("UPDATE ct_design_startusing SET DELETETIME = CREATETIME WHERE GID = @p0", ct); }
+        }
+
+        [Fact]
+        public void CashierSetEnabledIsTheOneTheCashierScreensWorkIn()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), other = Guid.NewGuid().ToString();
+            // the company's cashier set of another finance set, enabled before
+            WebSession.Execute("INSERT INTO ct_design_startusing (GID, STARTMONTH, STARTGID, ISENABLE, CORPID, ISDELETE, CREATETIME, MODIFIEDTIME) "
+                + "SELECT @p0, '2099-01', @p1, 1, CORPID, 0, GETDATE(), GETDATE() FROM ct_design_startusing WHERE GID = @p2", other, Guid.NewGuid().ToString(), ct);
+            try
+            {
+                Assert.Contains("\"Success\": true", job.Web.Post("MvcShipping/MsCtDesignStartusing/onISENABLE", new Dictionary<string, string> { { "data", "{\"GID\":\"" + ct + "\"}" } }));
+                Assert.Contains(ct + "，2024-01", job.Call("GetInitData", "isInitial", "0"));
+            }
+            finally { WebSession.Execute("DELETE FROM ct_design_startusing WHERE GID = @p0", other); }
         }
 
         [Fact]
