@@ -113,6 +113,15 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void BankJournalRunningBalanceStartsFromAnOverdrawnOpening()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), acc = Account(WebSession.Unique("1002", 12), "中国银行", "借");
+            Opening(ct, acc, -500);
+            Assert.Equal("贷 300.00", WebSession.Scalar(BalanceOf, Entry(job, acc, "2024-01-05", 200, 0, WebSession.Unique("J"))));
+        }
+
+        [Fact]
         public void BankJournalFirstEntryOfAnAccountWithoutAnOpeningIsSaved()
         {
             var job = new MvcJob("MvcShipping/MsCtBankJournal");

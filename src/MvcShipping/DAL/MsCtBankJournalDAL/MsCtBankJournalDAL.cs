@@ -506,7 +506,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCtBankJournalDAL
 
             decimal BLC = 0;
             bool Jxing = false;
-            decimal openBLC = (ds != null && ds.Tables[0].Rows.Count > 0) ? decimal.Parse(ds.Tables[0].Rows[0]["BLC"].ToString()) : 0;
+            decimal openBLC = (ds != null && ds.Tables[0].Rows.Count > 0) ? (ds.Tables[0].Rows[0]["DC"].ToString() == "贷" ? -1 : 1) * decimal.Parse(ds.Tables[0].Rows[0]["BLC"].ToString()) : 0;
             if (ds1 != null)
             {
                 if (ds1.Tables[0].Rows.Count > 0)
