@@ -89,7 +89,7 @@ function SubmitAuditBL() {
 }
 function GetErrorFeeMbl() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("GetErrorFeeMbl") %>', { bsnos: View.cols(rows, "BSNO"), optype: View.val("a_GetErrorFeeMbl_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_GetErrorFeeMbl_feetype", View.chosen(View.last || "grid")[0], "feetype") });
+    View.load("result", '<%= Url.Action("GetErrorFeeMbl") %>', { bsnos: " and BSNO in (" + View.cols(rows, "BSNO", true) + ")", optype: View.val("a_GetErrorFeeMbl_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_GetErrorFeeMbl_feetype", View.chosen(View.last || "grid")[0], "feetype") });
 }
 function CancelAudit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
