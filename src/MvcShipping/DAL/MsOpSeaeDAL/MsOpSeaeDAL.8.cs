@@ -177,12 +177,11 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     // Four characters after the start of "TEL" are skipped, for example "TEL:" or
                     // "TEL ", and at most 23 follow. Example: "ACME\TEL:0123" has length 13 with
                     // "TEL" at 5, so length is 13 - 5 - 4 = 4 and Substring(9, 4) gives "0123". If
-                    // fewer than four characters follow the start of "TEL", length is negative,
-                    // Substring throws, and the failure result is returned.
+                    // no number follows "TEL", the value is empty.
                     int length = shipper.Length - shipper.IndexOf("TEL") - 4;
                     if (length > 23)
                         length = 23;
-                    string shiptel = shipper.Substring((shipper.IndexOf("TEL") + 4), length);
+                    string shiptel = length > 0 ? shipper.Substring((shipper.IndexOf("TEL") + 4), length) : "";
                     db.AddInParameter(cmd, "@SHIPPERTEL", DbType.String, shiptel);
                 }
                 else
@@ -261,7 +260,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     int length = consignee.Length - consignee.IndexOf("TEL") - 4;
                     if (length > 23)
                         length = 23;
-                    string consigtel = consignee.Substring((consignee.IndexOf("TEL") + 4), length);
+                    string consigtel = length > 0 ? consignee.Substring((consignee.IndexOf("TEL") + 4), length) : "";
                     db.AddInParameter(cmd, "@CONSIGNEETEL", DbType.String, consigtel);
                 }
                 else
@@ -341,7 +340,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     int length = notify.Length - notify.IndexOf("TEL") - 4;
                     if (length > 23)
                         length = 23;
-                    string notitel = notify.Substring((notify.IndexOf("TEL") + 4), length);
+                    string notitel = length > 0 ? notify.Substring((notify.IndexOf("TEL") + 4), length) : "";
                     db.AddInParameter(cmd, "@NOTIFYPARTYTEL", DbType.String, notitel);
                 }
                 else
