@@ -826,7 +826,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                                     // one SGP with that row's own weight and volume. Rows whose HS
                                     // code, kind or description is NULL are not matched by '=' and
                                     // so get no SGP.
-                                    string gidsql1 = "SELECT c.CTNALL,c.CNTRNO,c.SEALNO,d.PKGS,d.KINDPKGS,d.KGS,d.CBM,d.HSCODE,d.[DESCRIPTION] from op_ctn as c INNER JOIN op_ctn_detail as d on c.CTN_ID=d.CTN_ID where c.bsno='" + m1.BSNO.ToString().Replace("'", "''") + "' and d.HSCODE='" + gDataset.Tables[0].Rows[i]["HSCODE"].ToString().Replace("'", "''") + "' and d.KINDPKGS='" + gDataset.Tables[0].Rows[i]["KINDPKGS"].ToString().Replace("'", "''") + "' and d.DESCRIPTION='" + gDataset.Tables[0].Rows[i]["DESCRIPTION"].ToString().Replace("'", "''") + "'";
+                                    string gidsql1 = "SELECT c.CTNALL,c.CNTRNO,c.SEALNO,d.PKGS,d.KINDPKGS,isnull(d.KGS,0) as KGS,isnull(d.CBM,0) as CBM,d.HSCODE,d.[DESCRIPTION] from op_ctn as c INNER JOIN op_ctn_detail as d on c.CTN_ID=d.CTN_ID where c.bsno='" + m1.BSNO.ToString().Replace("'", "''") + "' and d.HSCODE='" + gDataset.Tables[0].Rows[i]["HSCODE"].ToString().Replace("'", "''") + "' and d.KINDPKGS='" + gDataset.Tables[0].Rows[i]["KINDPKGS"].ToString().Replace("'", "''") + "' and d.DESCRIPTION='" + gDataset.Tables[0].Rows[i]["DESCRIPTION"].ToString().Replace("'", "''") + "'";
                                     DataSet gDataset1 = da.GetAllSQL(gidsql1);
                                     if (gDataset1 != null)
                                     {
