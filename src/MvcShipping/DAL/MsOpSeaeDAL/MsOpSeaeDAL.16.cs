@@ -241,9 +241,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 }
                 if (amshead.BYCOUNTRY == "USA")
                 {
-                    // Only for USA: the ITN code goes out in a REF segment rather than an RFF
-                    // segment.
-                    sw.WriteLine("REF+TN:" + amshead.ITNCODE + "'");
+                    // Only for USA: the ITN code goes out in an RFF segment.
+                    sw.WriteLine("RFF+TN:" + amshead.ITNCODE + "'");
                     i++;
                 }
 
