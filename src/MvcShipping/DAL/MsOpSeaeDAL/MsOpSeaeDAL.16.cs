@@ -59,8 +59,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             {
                 T_ALL_DA T_ALL_DA = new T_ALL_DA();
                 // Looks up the operator by display name, for the CTA/COM contact lines further
-                // down. If no user matches, Rows[0] throws when the contact lines are written, and
-                // the half-written file is left open.
+                // down. If no user matches, the contact lines are left out.
                 DataSet opds = T_ALL_DA.GetAllSQL("select top 1 * from [user] as u INNER JOIN user_baseinfo as b on u.GID=b.USERID where [SHOWNAME]='" + msOpSeae.OP.ToString().Replace("'", "''") + "'");
 
 
@@ -510,12 +509,17 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 else sw.WriteLine("NAD+BA+" + ftpset.SENDCOMPANYCODE + ":160:86++" + ftpset.SENDNAME + "'");
 
                 //写联系方式
-                sw.WriteLine("CTA+IC+:" + opds.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
-                sw.WriteLine("COM+" + opds.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");
-                sw.WriteLine("COM+" + opds.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
+                // If no user matches, the contact segments are left out.
+                if (opds.Tables[0].Rows.Count > 0)
+                {
+                    sw.WriteLine("CTA+IC+:" + opds.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
+                    sw.WriteLine("COM+" + opds.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");
+                    sw.WriteLine("COM+" + opds.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
+                    i = i + 3;
+                }
 
-                // Adds 5 for the carrier NAD, the booking-agent NAD, the CTA and two COM lines.
-                i = i + 5;
+                // Adds 2 for the carrier NAD and the booking-agent NAD.
+                i = i + 2;
 
                 //------------------单证发行信息-----------
                 if (msOpSeae.ISSUETYPE == "正本")
