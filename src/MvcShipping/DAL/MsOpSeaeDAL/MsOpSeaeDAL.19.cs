@@ -35,12 +35,13 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             //创建写入流
             System.IO.StreamWriter wwg = new System.IO.StreamWriter(dwg, System.Text.Encoding.Default);
 
-            // All shipments in headData are written into one string, and only one UNT and one UNZ
-            // close it after the loop, so the segment count and control reference cover every
-            // shipment together.
+            // All shipments in headData are written into one string: one UNB, a UNH and UNT per
+            // shipment, and one UNZ after the loop.
             T_ALL_DA da = new T_ALL_DA();
             string EdiString = "";
             string custno = "";
+            // The first shipment's customer number, the interchange reference in UNB and UNZ.
+            string unbref = null;
             // indexnum counts the segments written for the UNT trailer; every EdiString addition
             // must be matched by an increment here, or the count sent to the carrier will be
             // wrong.
@@ -53,8 +54,6 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 DataSet dsCreator = da.GetAllSQL("select top 1 * from [user] as u INNER JOIN user_baseinfo as b on u.GID=b.USERID where [SHOWNAME]='" + headModel.OP.ToString().Replace("'", "''") + "'");
                 string strRemark = "";
 
-                // custno is overwritten for each shipment, so the UNT and UNZ trailers carry the
-                // customer number of the last shipment in headData.
                 custno = headModel.CUSTNO;
 
                 if (isbill == 1)
@@ -66,9 +65,13 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 }
                 MsOpSeaeAms AmsModel = GetAmsData("BSNO='" + headModel.BSNO.Replace("'", "''") + "'");
 
-                // The UNB header is written again for every shipment, but it is not added to
+                // The UNB header is written once, with the first shipment, and it is not added to
                 // indexnum.
-                EdiString += "UNB+UNOA:1+" + ftpset.SENDCODE + ":ZZ+" + ftpset.RECEIVECODE + ":ZZ+" + System.DateTime.Now.ToString("yyMMdd:HHmm") + "+" + headModel.CUSTNO + "'";
+                if (unbref == null)
+                {
+                    unbref = headModel.CUSTNO;
+                    EdiString += "UNB+UNOA:1+" + ftpset.SENDCODE + ":ZZ+" + ftpset.RECEIVECODE + ":ZZ+" + System.DateTime.Now.ToString("yyMMdd:HHmm") + "+" + headModel.CUSTNO + "'";
+                }
                 if (isbill != 1)
                     EdiString += "UNH+" + headModel.CUSTNO + "+IFTMBF:D:98B:UN'";
                 else
@@ -124,9 +127,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     indexnum++;
                 }
 
-                // A quote is appended before splitting, so the AAI free text ends with an extra
-                // segment terminator ahead of the one added below.
-                strRemark = formatEdiStr(headModel.EDIREMARK) + "'";
+                // The remark is split into lines and a single quote closes the segment.
+                strRemark = formatEdiStr(headModel.EDIREMARK);
                 strRemark = strRemark.Replace("\n", "\\");
                 strRemark = strRemark.Replace("\r", "");
                 string[] onHAJSplit = strRemark.Split('\\');
@@ -376,12 +378,11 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 
                 if (headModel.CARGOID == "R")
                 {
-                    // The ventilation MEA is optional, but indexnum is still raised by 2 for the
-                    // reefer block whether or not it is written, so the count is high by one when
-                    // REEFERF is empty.
+                    // The ventilation MEA is optional, and it is counted only when it is written.
                     if (headModel.REEFERF != "")
                     {
                         EdiString += "MEA+AAE+AAS+CBM:" + headModel.REEFERF + "'";//通风量
+                        indexnum++;
                     }
                     string TemSign = "";
                     // Any temperature unit other than C is sent as Fahrenheit.
@@ -392,15 +393,19 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     else
                         TemSign = "FAH";
                     EdiString += "TMP+2+" + tempstr + ":" + TemSign + "'";
-                    indexnum += 2;
+                    indexnum++;
                 }
+
+                // Each message ends with its own UNT; the count covers UNH through UNT and the
+                // reference repeats the one in UNH.
+                EdiString += "UNT+" + (indexnum + 1) + "+" + (isbill != 1 ? headModel.CUSTNO : AsModel.CUSTNO) + "'";
+                indexnum = 0;
             }
 
             //end
-            EdiString += "UNT+" + indexnum + "+" + custno + "'";
-            // UNZ reports the number of shipments, although only one UNH/UNT pair per shipment is
-            // opened and a single UNT closes them all.
-            EdiString += "UNZ+" + headData.Count + "+" + custno + "'";
+            // UNZ reports the number of shipments, one UNH/UNT pair each, and repeats the UNB
+            // reference.
+            EdiString += "UNZ+" + headData.Count + "+" + unbref + "'";
 
             wwg.WriteLine(EdiString);
             //关闭流
