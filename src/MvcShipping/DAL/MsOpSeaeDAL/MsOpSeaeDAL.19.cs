@@ -50,7 +50,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             foreach (MsOpSeae headModel in headData)
             {
                 // The clerk's contact details come from the first user whose display name equals
-                // the shipment's OP value; if no user matches, the Rows[0] reads below throw.
+                // the shipment's OP value; if no user matches, the contact segments are left out.
                 DataSet dsCreator = da.GetAllSQL("select top 1 * from [user] as u INNER JOIN user_baseinfo as b on u.GID=b.USERID where [SHOWNAME]='" + headModel.OP.ToString().Replace("'", "''") + "'");
                 string strRemark = "";
 
@@ -84,16 +84,19 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     EdiString += "BGM+335+" + AsModel.MBLNO + "+" + filerole + "'";
                 indexnum++;
 
-                EdiString += "CTA+IC+:" + dsCreator.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'";
-                indexnum++;
+                if (dsCreator.Tables[0].Rows.Count > 0)
+                {
+                    EdiString += "CTA+IC+:" + dsCreator.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'";
+                    indexnum++;
 
-                // Three COM segments are written together, so indexnum grows by three below.
-                EdiString += "COM+" + dsCreator.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'";
-                EdiString += "COM+" + dsCreator.Tables[0].Rows[0]["FAX"].ToString().Trim() + ":FX'";
-                EdiString += "COM+" + dsCreator.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'";
+                    // Three COM segments are written together, so indexnum grows by three below.
+                    EdiString += "COM+" + dsCreator.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'";
+                    EdiString += "COM+" + dsCreator.Tables[0].Rows[0]["FAX"].ToString().Trim() + ":FX'";
+                    EdiString += "COM+" + dsCreator.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'";
 
 
-                indexnum += 3;
+                    indexnum += 3;
+                }
 
                 EdiString += "DTM+137:" + System.DateTime.Now.ToString("yyyyMMddHHmm") + ":203'";
                 indexnum++;
