@@ -625,11 +625,11 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                     {
 
                         strSQLFB = @"SELECT EXCHANGERATE,CURRENCY,(SUM(AMOUNT)-SUM(TAX)) AS je,(SUM(Convert(decimal(18,2),(AMOUNT*EXCHANGERATE)))-SUM(Convert(decimal(18,2),(TAX*EXCHANGERATE)))) AS hj " + strExplan3 + strExplan + " From VW_ch_fee_invoice WHERE 1=1 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY='RMB'";
-                        strSQLFB = strSQLFB + " group BY CURRENCY" + strExplan3 + strExplan;
+                        strSQLFB = strSQLFB + " group BY CURRENCY,EXCHANGERATE" + strExplan3 + strExplan;
                         strSQLFB = strSQLFB + " ORDER BY CURRENCY" + strExplan3 + strExplan;
 
                         strSQLZFB = @"SELECT EXCHANGERATE,CURRENCY,(SUM(AMOUNT)-SUM(TAX)) AS je,(SUM(Convert(decimal(18,2),(AMOUNT*EXCHANGERATE)))-SUM(Convert(decimal(18,2),(TAX*EXCHANGERATE)))) AS hj " + strExplan3 + strExplan + " From VW_ch_fee_invoice WHERE 1=1 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY<>'RMB'";
-                        strSQLZFB = strSQLZFB + " group BY CURRENCY" + strExplan3 + strExplan;
+                        strSQLZFB = strSQLZFB + " group BY CURRENCY,EXCHANGERATE" + strExplan3 + strExplan;
                         strSQLZFB = strSQLZFB + " ORDER BY CURRENCY" + strExplan3 + strExplan;
                     }
                     else
@@ -760,13 +760,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                 {
 
                     strSQLSE = @"SELECT EXCHANGERATE,CURRENCY,SUM(TAX) AS je,SUM(Convert(decimal(18,2),(TAX*EXCHANGERATE))) AS hj " + strExplan3 + strExplan + " From VW_ch_fee_invoice WHERE 1=1 and TAX<>0 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY='RMB'";
-                    strSQLSE = strSQLSE + " group BY CURRENCY" + strExplan3 + strExplan;
+                    strSQLSE = strSQLSE + " group BY CURRENCY,EXCHANGERATE" + strExplan3 + strExplan;
 
                     strSQLSE = strSQLSE + " ORDER BY CURRENCY" + strExplan3 + strExplan;
 
 
                     strSQLZSE = @"SELECT EXCHANGERATE,CURRENCY,SUM(TAX) AS je,SUM(Convert(decimal(18,2),(TAX*EXCHANGERATE))) AS hj " + strExplan3 + strExplan + " From VW_ch_fee_invoice WHERE 1=1 and TAX<>0 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY<>'RMB'";
-                    strSQLZSE = strSQLZSE + " group BY CURRENCY" + strExplan3 + strExplan;
+                    strSQLZSE = strSQLZSE + " group BY CURRENCY,EXCHANGERATE" + strExplan3 + strExplan;
                     strSQLZSE = strSQLZSE + " ORDER BY CURRENCY" + strExplan3 + strExplan;
                 }
                 else
@@ -962,11 +962,11 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                     {
 
                         strSQLFB = @"SELECT EXCHANGERATE,CURRENCY,(SUM(AMOUNT)-SUM(TAX)) AS je,(SUM(Convert(decimal(18,2),(AMOUNT*EXCHANGERATE)))-SUM(Convert(decimal(18,2),(TAX*EXCHANGERATE)))) AS hj " + strExplan3 + strExplan + " From VW_ch_fee_invoice WHERE 1=1 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY='RMB'";
-                        strSQLFB = strSQLFB + " group BY CURRENCY" + strExplan3 + strExplan;
+                        strSQLFB = strSQLFB + " group BY CURRENCY,EXCHANGERATE" + strExplan3 + strExplan;
                         strSQLFB = strSQLFB + " ORDER BY CURRENCY" + strExplan3 + strExplan;
 
                         strSQLZFB = "SELECT (CASE" + strRateToSQL + " ELSE EXCHANGERATE END) as EXCHANGERATE,CURRENCY,(SUM(AMOUNT)-SUM(TAX)) AS je,(SUM(Convert(decimal(18,2),(AMOUNT*(CASE" + strRateToSQL + " ELSE EXCHANGERATE END))))-SUM(Convert(decimal(18,2),(TAX*(CASE" + strRateToSQL + " ELSE EXCHANGERATE END))))) AS hj " + strExplan3 + strExplan + " From VW_ch_fee_invoice WHERE 1=1 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY<>'RMB'";
-                        strSQLZFB = strSQLZFB + " group BY CURRENCY" + strExplan3 + strExplan;
+                        strSQLZFB = strSQLZFB + " group BY CURRENCY,EXCHANGERATE" + strExplan3 + strExplan;
                         strSQLZFB = strSQLZFB + " ORDER BY CURRENCY" + strExplan3 + strExplan;
                     }
                     else
@@ -1050,7 +1050,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                         }
                     }
                     strSQLZFB = "SELECT (CASE" + strRateToSQL + " ELSE EXCHANGERATE END) as EXCHANGERATE,CURRENCY,(SUM(AMOUNT)-SUM(TAX)) AS je,(SUM(Convert(decimal(18,2),(AMOUNT*(CASE" + strRateToSQL + " ELSE EXCHANGERATE END))))-SUM(Convert(decimal(18,2),(TAX*(CASE" + strRateToSQL + " ELSE EXCHANGERATE END))))) AS hj " + strExplan3 + strExplan + " From VW_ch_fee_invoice WHERE 1=1 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY<>'RMB'";
-                    strSQLZFB = strSQLZFB + " group BY CURRENCY" + strExplan3 + strExplan;
+                    strSQLZFB = strSQLZFB + " group BY CURRENCY,EXCHANGERATE" + strExplan3 + strExplan;
                     strSQLZFB = strSQLZFB + " ORDER BY CURRENCY" + strExplan3 + strExplan;
                 }
 
@@ -1092,12 +1092,12 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                 {
 
                     strSQLSE = @"SELECT EXCHANGERATE,CURRENCY,SUM(TAX) AS je,SUM(Convert(decimal(18,2),(TAX*EXCHANGERATE))) AS hj " + strExplan3 + strExplan + " From VW_ch_fee_invoice WHERE 1=1 and TAX<>0 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY='RMB'";
-                    strSQLSE = strSQLSE + " group BY CURRENCY" + strExplan3 + strExplan;
+                    strSQLSE = strSQLSE + " group BY CURRENCY,EXCHANGERATE" + strExplan3 + strExplan;
 
                     strSQLSE = strSQLSE + " ORDER BY CURRENCY" + strExplan3 + strExplan;
 
                     strSQLZSE = "SELECT (CASE" + strRateToSQL + " ELSE EXCHANGERATE END) as EXCHANGERATE,CURRENCY,SUM(TAX) AS je,SUM(Convert(decimal(18,2),(TAX*(CASE" + strRateToSQL + " ELSE EXCHANGERATE END)))) AS hj " + strExplan3 + strExplan + " From VW_ch_fee_invoice WHERE 1=1 and TAX<>0 and VOUNO='" + cfVOUALLNO + "'" + sAndGids.Trim() + " and CURRENCY<>'RMB'";
-                    strSQLZSE = strSQLZSE + " group BY CURRENCY" + strExplan3 + strExplan;
+                    strSQLZSE = strSQLZSE + " group BY CURRENCY,EXCHANGERATE" + strExplan3 + strExplan;
                     strSQLZSE = strSQLZSE + " ORDER BY CURRENCY" + strExplan3 + strExplan;
                 }
                 else
