@@ -794,6 +794,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                         }
                     }
                 }
+                if (strRateToSQL == "")
+                    strRateToSQL = " WHEN 1=0 THEN EXCHANGERATE";
                 if (dsCwDesign.Tables[0].Rows[0]["AR"].ToString().Trim() == dsCwDesign.Tables[0].Rows[0]["ARFC"].ToString().Trim())
                 {
                     strExplan = "";
