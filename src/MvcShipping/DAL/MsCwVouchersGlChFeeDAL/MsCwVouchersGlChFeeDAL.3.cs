@@ -113,6 +113,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlChFeeDAL
                         }
                     }
                 }
+                if (cfDW == "") {
+                    cfDW = " WHEN 1=0 THEN EXCHANGERATE";
+                }
                 cfFcyRate = "(CASE" + cfDW + " ELSE EXCHANGERATE END)";
                 cfFcyRateCol = cfFcyRate + " as EXCHANGERATE";
             }
