@@ -316,7 +316,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL
                         }
                         else
                         {
-                            strShow = "共" + strGid.Length.ToString() + "票发票单，生成1条凭证，失败0条凭证！";
+                            strShow = "共" + strGid.Length.ToString() + "票发票单，生成0条凭证，失败1条凭证！";
                         }
                     }
                 }
