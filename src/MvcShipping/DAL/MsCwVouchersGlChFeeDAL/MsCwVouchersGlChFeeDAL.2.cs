@@ -115,7 +115,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlChFeeDAL
                     }
                     else
                     {
-                        strMessage = "共" + aBSNO.Length + "票委托单，生成1条凭证，失败0条凭证！";
+                        strMessage = "共" + aBSNO.Length + "票委托单，生成0条凭证，失败1条凭证！";
                     }
                 }
             }
