@@ -93,7 +93,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlChFeeDAL
                 DBResult dbResult1 = onIsCwVouchers(strGids);
                 if (dbResult1.Success == false)//存在已审核的凭证不能生成
                 {
-                    strMessage = dbResult.Message;
+                    strMessage = dbResult1.Message;
                 }
                 else
                 {
