@@ -348,6 +348,35 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void VouchersOfTwoMonthsAuditedTogetherAreEachInTheLedgerOfTheirMonth()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), vkno = WebSession.Unique("记", 5);
+            string bankGid = Account(bank, "银行存款", "借");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            string may = Voucher(job, vkno, "2024-05-10", bank, 100, income, 100), june = Voucher(job, vkno, "2024-06-10", bank, 200, income, 200);
+            Assert.Contains("成功：2条", job.Call("setISCHECKED", "gids", may + "," + june, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            Assert.Equal(100m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_genleg_accitems WHERE LINKGID = @p0 AND ACCDATE = '2024-05'", bankGid)));
+            Assert.Equal(200m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_genleg_accitems WHERE LINKGID = @p0 AND ACCDATE = '2024-06'", bankGid)));
+        }
+
+        [Fact]
+        public void VoucherOnAnAccountWhoseParentIsOfAnotherYearIsAudited()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string parent = Guid.NewGuid().ToString(), bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12);
+            // the parent account as last year's chart has it
+            WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, PACCGID, ACCATTRIBUTE) VALUES (@p0, @p1, N'银行存款', 0, N'借', '2023', '01', 1, 0, 'ZC', N'资产')", parent, WebSession.Unique("1002", 12));
+            string bankGid = Account(bank, "农业银行", "借", parent);
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            string ordno = Voucher(job, WebSession.Unique("记", 5), "2024-07-10", bank, 300, income, 300);
+            Assert.Contains("成功：1条", job.Call("setISCHECKED", "gids", ordno, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_genleg_accitems WHERE LINKGID = @p0 AND ACCDATE = '2024-07'", bankGid)));
+        }
+
+        [Fact]
         public void OpeningBalancesOfTheChartAreEnteredCheckedForBalanceAndDeletedUnlessPosted()
         {
             var job = new MvcJob("MvcShipping/MsCwGenlegAccitems");
@@ -690,6 +719,25 @@ namespace CalbeRo.Tests
                 WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, customername) VALUES (NEWID(), 'BS-H', @p0, N'海运费', @p1, 'RMB', 800, 1, N'船公司')", fee, billno);
                 Assert.Contains("生成1条凭证，失败0条凭证", writeOff.Call("onAddCwVouchers", "strBILLNOs", billno, "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-05\"}", "jsonBody", "[{\"CURR\":\"RMB\",\"FCYEXRATE\":\"1\"}]"));
                 Assert.Equal(cost + ":800:0;" + ap + ":0:800;", VoucherLines(WebSession.Scalar("SELECT VOUNO FROM ch_fee_invoicehexiao WHERE BILLNO = @p0", billno)));
+
+                // no rate given (all in the home currency): the voucher is made all the same
+                string[] plain = Invoice("RMB", 120, 0);
+                Assert.Contains("生成1条凭证，失败0条凭证", job.Call("onAddCwVouchers", "strGids", plain[0], "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-01\"}", "jsonBody", "[]"));
+                Assert.Equal(ar + ":120:0;" + income + ":0:120;", VoucherLines(WebSession.Scalar("SELECT VOUNO FROM ch_fee_invoice WHERE GID = @p0", plain[0])));
+                string plainBill = WebSession.Unique("HX");
+                WebSession.Execute("INSERT INTO ch_fee_invoicehexiao (BILLNO, BILLSTATUS, CURR, CUSTOMERNAME, INVNO, AMOUNT, INVAMOUNT, TAXRATE, TAX, INVDATE, OP, OPDATE, VOUNO) VALUES (@p0, 1, 'RMB', N'船公司', @p0, 150, 150, 0, 0, '2024-02-05', N'管理员', GETDATE(), '')", plainBill);
+                WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, customername) VALUES (NEWID(), 'BS-H', NEWID(), N'海运费', @p0, 'RMB', 150, 1, N'船公司')", plainBill);
+                Assert.Contains("生成1条凭证，失败0条凭证", writeOff.Call("onAddCwVouchers", "strBILLNOs", plainBill, "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-05\"}", "jsonBody", "[]"));
+                Assert.Equal(cost + ":150:0;" + ap + ":0:150;", VoucherLines(WebSession.Scalar("SELECT VOUNO FROM ch_fee_invoicehexiao WHERE BILLNO = @p0", plainBill)));
+
+                // a bill in dollars on a cost account kept in foreign currency, at the rate given
+                WebSession.Execute("UPDATE cw_accitems_gl SET ISFCY = 1 WHERE ACCID = @p0", cost);
+                WebSession.Execute("INSERT INTO cw_accitems_currency (GID, LINKGID, CURRENCY) SELECT NEWID(), GID, 'USD' FROM cw_accitems_gl WHERE ACCID = @p0", ap);
+                string usdBill = WebSession.Unique("HX");
+                WebSession.Execute("INSERT INTO ch_fee_invoicehexiao (BILLNO, BILLSTATUS, CURR, CUSTOMERNAME, INVNO, AMOUNT, INVAMOUNT, TAXRATE, TAX, INVDATE, OP, OPDATE, VOUNO) VALUES (@p0, 1, 'USD', N'船公司', @p0, 100, 100, 0, 0, '2024-02-05', N'管理员', GETDATE(), '')", usdBill);
+                WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, customername) VALUES (NEWID(), 'BS-H', NEWID(), N'海运费', @p0, 'USD', 100, 7, N'船公司')", usdBill);
+                Assert.Contains("生成1条凭证，失败0条凭证", writeOff.Call("onAddCwVouchers", "strBILLNOs", usdBill, "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-05\"}", "jsonBody", "[{\"CURR\":\"RMB\",\"FCYEXRATE\":\"1\"},{\"CURR\":\"USD\",\"FCYEXRATE\":\"7\"}]"));
+                Assert.Equal(cost + ":700:0;" + ap + ":0:700;", VoucherLines(WebSession.Scalar("SELECT VOUNO FROM ch_fee_invoicehexiao WHERE BILLNO = @p0", usdBill)));
             }
             finally
             {
