@@ -704,6 +704,7 @@ namespace CalbeRo.Tests
             Account(tax, "应交税费", "贷", "FZ", "负债");
             // the ledger's settings (no screen of the program keeps them): the accounts that the vouchers take
             WebSession.Execute("UPDATE cw_design_gl SET AR = @p0, ARFC = @p0, AP = @p1, APFC = @p1, MBINCOME = @p2, TMFCI = @p2, MBSPENDING = @p3, TMSFC = @p3, OUTPUTTAX = @p4, INPUTTAX = @p4, TVW = N'记'", ar, ap, income, cost, tax);
+            string seaItem = Guid.NewGuid().ToString(), airItem = Guid.NewGuid().ToString();
             try
             {
                 string[] invoice = Invoice("RMB", 300, 0);
@@ -738,10 +739,26 @@ namespace CalbeRo.Tests
                 WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, customername) VALUES (NEWID(), 'BS-H', NEWID(), N'海运费', @p0, 'USD', 100, 7, N'船公司')", usdBill);
                 Assert.Contains("生成1条凭证，失败0条凭证", writeOff.Call("onAddCwVouchers", "strBILLNOs", usdBill, "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-05\"}", "jsonBody", "[{\"CURR\":\"RMB\",\"FCYEXRATE\":\"1\"},{\"CURR\":\"USD\",\"FCYEXRATE\":\"7\"}]"));
                 Assert.Equal(cost + ":700:0;" + ap + ":0:700;", VoucherLines(WebSession.Scalar("SELECT VOUNO FROM ch_fee_invoicehexiao WHERE BILLNO = @p0", usdBill)));
+
+                // item accounting on the receivable account: each line takes the item of its own bill's kind
+                string sea = WebSession.Unique("BS"), air = WebSession.Unique("BS");
+                WebSession.Execute("INSERT INTO op_seae (BSNO) VALUES (@p0)", sea);
+                WebSession.Execute("INSERT INTO op_aire (BSNO) VALUES (@p0)", air);
+                WebSession.Execute("INSERT INTO cw_item (GID, ITEMCODE, ITEMNAME) VALUES (@p0, @p1, N'海运出口项目'), (@p2, @p3, N'空运出口项目')", seaItem, WebSession.Unique("I"), airItem, WebSession.Unique("I"));
+                WebSession.Execute("INSERT INTO cw_design_gl_item (GID, ITEMGID, OPTYPE) VALUES (NEWID(), @p0, N'海运出口'), (NEWID(), @p1, N'空运出口')", seaItem, airItem);
+                WebSession.Execute("UPDATE cw_accitems_gl SET ISITEMACC = 1 WHERE ACCID = @p0", ar);
+                string[] both = Invoice("RMB", 100, 0);
+                WebSession.Execute("UPDATE ch_fee_do SET bsno = @p0 WHERE BILLNO = @p1", sea, both[1]);
+                WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, customername) VALUES (NEWID(), @p0, NEWID(), N'空运费', @p1, 'RMB', 200, 1, N'测试客户')", air, both[1]);
+                Assert.Contains("生成1条凭证，失败0条凭证", job.Call("onAddCwVouchers", args[0], both[0], args[2], args[3], args[4], args[5]));
+                string itemLine = "SELECT i.ITEMGID FROM cw_vouitems_gl i JOIN cw_vouchers_gl v ON v.ORDNO = i.ORDNO JOIN ch_fee_invoice f ON f.VOUNO = v.VOUALLNO WHERE f.GID = @p0 AND i.AMTDR = @p1";
+                Assert.Equal(seaItem, Convert.ToString(WebSession.Scalar(itemLine, both[0], 100)));
+                Assert.Equal(airItem, Convert.ToString(WebSession.Scalar(itemLine, both[0], 200)));
             }
             finally
             {
                 WebSession.Execute("UPDATE cw_design_gl SET AR = NULL, ARFC = NULL, AP = NULL, APFC = NULL, MBINCOME = NULL, TMFCI = NULL, MBSPENDING = NULL, TMSFC = NULL, OUTPUTTAX = NULL, INPUTTAX = NULL, TVW = NULL");
+                WebSession.Execute("DELETE FROM cw_design_gl_item WHERE ITEMGID IN (@p0, @p1)", seaItem, airItem);
             }
         }
 
