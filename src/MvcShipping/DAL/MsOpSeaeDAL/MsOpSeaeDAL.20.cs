@@ -37,9 +37,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             T_ALL_DA da = new T_ALL_DA();
             String CUSTNO = "";
             String UNHMBLNO = "";
-            // UNB and UNH are written once per booking, but UNT and UNZ are written only once
-            // after the loop. They take their references from the last row, so the envelope
-            // balances only when headData holds a single row.
+            // One UNB opens the file, with the first booking's CUSTNO as its reference; each
+            // booking writes its own UNH and UNT, and one UNZ after the loop closes the file.
+            String unbref = null;
             foreach (var data in headData)
             {
                 // The operator's contact details come from the first user whose SHOWNAME equals
@@ -55,7 +55,11 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 if (isbill == 1)
                     billdata = GetBillData("BSNO='" + (billdata.BSNO ?? "").Replace("'", "''") + "'");
                 //UNB
-                sw.WriteLine("UNB+UNOA:1+" + ftpset.SENDCODE + ":ZZ+" + ftpset.RECEIVECODE + ":ZZ+" + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + data.CUSTNO + "'");
+                if (unbref == null)
+                {
+                    unbref = data.CUSTNO;
+                    sw.WriteLine("UNB+UNOA:1+" + ftpset.SENDCODE + ":ZZ+" + ftpset.RECEIVECODE + ":ZZ+" + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + data.CUSTNO + "'");
+                }
                 // UNB is the interchange header and is left out of count. UNH is the first segment
                 // counted.
                 sw.WriteLine("UNH+" + UNHMBLNO + "+IFTMIN:D:99B:UN'");
@@ -467,13 +471,14 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         }
                     }
                 }
+                // Each message ends with its own UNT; the count covers UNH through UNT and the
+                // reference repeats the one in UNH.
+                sw.WriteLine("UNT+" + (count + 1).ToString() + "+" + UNHMBLNO + "'");
+                count = 0;
             }
-            // The closing segments are written after the loop, so they take UNHMBLNO and CUSTNO
-            // from the last booking processed.
-            sw.WriteLine("UNT+" + count.ToString() + "+" + UNHMBLNO + "'");
             // The UNZ count is the number of bookings, which matches the number of UNH segments
-            // written.
-            sw.WriteLine("UNZ+" + headData.Count.ToString() + "+" + CUSTNO + "'");
+            // written, and the reference repeats the UNB's.
+            sw.WriteLine("UNZ+" + headData.Count.ToString() + "+" + unbref + "'");
             // The writer and stream are closed only on this path. An exception anywhere above
             // leaves the file handle open.
             sw.Close();
