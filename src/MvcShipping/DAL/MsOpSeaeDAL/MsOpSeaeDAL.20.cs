@@ -159,13 +159,18 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 sw.WriteLine("RFF+CT:" + data.CONTRACTNO + "'");
                 // Counts the four RFF segments: BM, BN, CR and CT.
                 count = count + 4;
-                // When BLFRT contains neither COLLECT nor PREPAID, no CPI is written, yet count
-                // still rises by one.
+                // When BLFRT contains neither COLLECT nor PREPAID, no CPI is written and none is
+                // counted.
                 if (data.BLFRT.IndexOf("COLLECT") >= 0)
+                {
                     sw.WriteLine("CPI+4++C'");  //提单支付标识
+                    count = count + 1;
+                }
                 else if (data.BLFRT.IndexOf("PREPAID") >= 0)
+                {
                     sw.WriteLine("CPI+4++P'");  //提单支付标识
-                count = count + 1;
+                    count = count + 1;
+                }
                 //TDT
                 string voyNo = data.VOYNO;
                 // Only the part after the first dot is sent as the voyage number, so "ABC.123W"
@@ -417,9 +422,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     sw.WriteLine("MEA+AAE+PKG+" + GetPackageEDICode(cntdata.KINDPKGS, "HANJIN").Trim() + ":" + cntdata.PKGS.ToString() + "'");
                     sw.WriteLine("MEA+AAE+VOL+CBM:" + cntdata.CBM.ToString() + "'");
                     sw.WriteLine("SEL+" + cntdata.SEALNO + ":'");
-                    // Five segments are written per container but six are counted, so UNT is one
-                    // higher per container than the segments actually written.
-                    count = count + 6;
+                    // Five segments are written per container, and five are counted.
+                    count = count + 5;
 
                     // Reefer cargo marked R adds one TMP per container, using the same padding and
                     // unit rule as the DGS block.
