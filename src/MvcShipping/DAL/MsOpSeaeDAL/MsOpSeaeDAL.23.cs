@@ -42,18 +42,23 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             // bill's number, quantities, parties, description and marks are written instead of the
             // booking's.
             MsOpSeaeBill bill = new MsOpSeaeBill();
-            // This holds the last booking's CUSTNO after the loop, and it is the only reference
-            // used in the UNT and UNZ trailers.
+            // This holds the CUSTNO of the booking being written. It becomes the control
+            // reference in that booking's UNT.
             string SENDER = "";
+            // The first booking's CUSTNO, the interchange reference in UNB and UNZ.
+            string unbref = null;
             foreach (MsOpSeae model in headData)
             {
+                if (lines > 0)
+                {
+                    m_streamWriter.WriteLine("UNT+" + lines.ToString() + "+" + SENDER + "'");//报尾区
+                    lines = 0;
+                }
                 // The operator lookup returns the first user whose display name matches; if no row
                 // is found, the contact segments further down fail on Rows[0].
                 EntityDA.T_ALL_DA da = new EntityDA.T_ALL_DA();
                 //根据操作员显示名称取到对应的电话和传真
                 DataSet ds = da.GetAllSQL("select top 1 * from [user] as u INNER JOIN user_baseinfo as b on u.GID=b.USERID where [SHOWNAME]='" + model.OP.ToString().Replace("'", "''") + "'");
-                // SENDER is overwritten on every pass, so for several bookings only the last one's
-                // customer number reaches the trailers.
                 SENDER = model.CUSTNO;
                 //根据业务编号查询美加单单表的对应数据
                 MsOpSeaeAms amsmodel = GetAmsData("BSNO='" + model.BSNO.Replace("'", "''") + "'");
@@ -62,9 +67,14 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 if (isbill == 1)
                     bill = GetBillData("BSNO='" + model.BSNO.Replace("'", "''") + "'");
 
-                // Each booking writes its own UNB and UNH header, yet only one UNT and one UNZ are
-                // written at the end of the file, after all bookings.
-                m_streamWriter.WriteLine("UNB+UNOC:2+" + ftpset.SENDCODE + ":ZZZ+" + ftpset.RECEIVECODE + ":ZZZ+" + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + model.CUSTNO + "'");//报头区
+                // One UNB opens the file and a UNH is written for every booking. The previous
+                // booking's UNT is written at the start of the next booking, and the last one's
+                // after the loop, followed by the one UNZ.
+                if (unbref == null)
+                {
+                    unbref = model.CUSTNO;
+                    m_streamWriter.WriteLine("UNB+UNOC:2+" + ftpset.SENDCODE + ":ZZZ+" + ftpset.RECEIVECODE + ":ZZZ+" + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + model.CUSTNO + "'");//报头区
+                }
                 m_streamWriter.WriteLine("UNH+" + model.CUSTNO + "+IFTMIN:D:99B:UN'");
                 // Document status 9 is written only when filerole is exactly "9"; any other value,
                 // including null, gives status 5.
@@ -119,8 +129,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 else
                     m_streamWriter.WriteLine("FTX+AAI+++" + model.BLFRT + " Payable at " + playable + " " + bill.SERVICE + " " + bill.PKGS + bill.KINDPKGS + "'");//文本型（付费等其他）
 
-                // The count of five covers UNH, BGM, TSR and this FTX plus one more line; UNB is
-                // written above, so UNB appears to be the fifth line counted.
+                // The count of five covers UNH, BGM, TSR and this FTX, and the UNT that closes the
+                // message.
                 lines = lines + 5;
 
                 //EDIREMARK自动折行
@@ -768,10 +778,10 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 
             }
 
-            // UNT carries the segment count summed over all bookings in the file, and UNZ carries
-            // the number of bookings.
+            // UNT carries the segment count of the last booking, and UNZ carries the number of
+            // bookings and repeats the UNB reference.
             m_streamWriter.WriteLine("UNT+" + lines.ToString() + "+" + SENDER + "'");//报尾区
-            m_streamWriter.WriteLine("UNZ+" + headData.Count + "+" + SENDER + "'");//报尾区
+            m_streamWriter.WriteLine("UNZ+" + headData.Count + "+" + unbref + "'");//报尾区
             // The writers are closed only on this path; an exception above leaves the file open
             // until the finalizer runs.
             m_streamWriter.Close();
