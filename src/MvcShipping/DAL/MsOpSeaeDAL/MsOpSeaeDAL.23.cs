@@ -237,7 +237,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 //美加-特受对应号
                 if (amsmodel.BYCOUNTRY == "USA")
                 {
-                    m_streamWriter.WriteLine("REF+TN:" + amsmodel.ITNCODE + "'");
+                    m_streamWriter.WriteLine("RFF+TN:" + amsmodel.ITNCODE + "'");
                     lines = lines + 1;
                 }
 
