@@ -142,7 +142,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 iLine++;
                 if (AmsData.BYCOUNTRY == "USA")
                 {
-                    MySw1.WriteLine("REF+TS:" + AmsData.ITNCODE + "'");
+                    MySw1.WriteLine("RFF+TS:" + AmsData.ITNCODE + "'");
                     iLine++;
                 }
 
