@@ -32,8 +32,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             int UNt = 0;
             string amsno = "";
             MsOpSeaeBill BillHead = new MsOpSeaeBill();
-            // Each order writes its own UNB and UNH header. UNt keeps counting across all orders,
-            // and only one UNT/UNZ pair closes the file, after the loop.
+            // One UNB opens the file, with the first order's CUSTNO as its reference. Each order
+            // writes its own UNH and UNT, and one UNZ closes the file after the loop.
+            string unbref = null;
             foreach (var item in headData)
             {
                 T_ALL_DA Ws = new T_ALL_DA();
@@ -45,7 +46,11 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 {
                     BillHead = GetBillData("BSNO='" + (item.BSNO ?? "").Replace("'", "''") + "'");
                 }
-                swSource.WriteLine("UNB+UNOA:2+" + ftpset.SENDCODE + ":ZZ+" + ftpset.RECEIVECODE + ":01+" + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + item.CUSTNO + "'");
+                if (unbref == null)
+                {
+                    unbref = item.CUSTNO;
+                    swSource.WriteLine("UNB+UNOA:2+" + ftpset.SENDCODE + ":ZZ+" + ftpset.RECEIVECODE + ":01+" + DateTime.Now.ToString("yyMMdd:HHmm") + "+" + item.CUSTNO + "'");
+                }
                 swSource.WriteLine("UNH+" + item.CUSTNO + "+IFTMBF:D:96B:UN'");
                 UNt++;
 
@@ -413,12 +418,14 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     }
                 }
 
+                // This increment counts the UNT segment itself; each order's message ends with its
+                // own UNT, whose reference repeats the one in UNH.
+                UNt++;
+                swSource.WriteLine("UNT+" + UNt.ToString() + "+" + amsno + "'");
+                UNt = 0;
             }
-            // This increment counts the UNT segment itself.
-            UNt++;
-            swSource.WriteLine("UNT+" + UNt.ToString() + "+" + amsno + "'");
-            // The UNZ count is the number of orders, and the reference is the last order's CUSTNO.
-            swSource.WriteLine("UNZ+" + headData.Count.ToString() + "+" + amsno + "'");
+            // The UNZ count is the number of orders, and the reference repeats the UNB's.
+            swSource.WriteLine("UNZ+" + headData.Count.ToString() + "+" + unbref + "'");
             swSource.Close();
             fsSource.Close();
             return Filepath;
