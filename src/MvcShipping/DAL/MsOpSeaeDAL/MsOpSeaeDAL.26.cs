@@ -31,6 +31,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             int iLine = 0;
             MsOpSeaeBill headAnotherData = new MsOpSeaeBill();
             string refno = "";
+            // One UNB opens the file, with the first booking's CUSTNO as its reference; each
+            // booking writes its own UNH and UNT, and one UNZ closes the file after the loop.
+            string unbref = null;
             foreach (MsOpSeae headdate in headData)
             {
                 EntityDA.T_ALL_DA AllDa = new EntityDA.T_ALL_DA();
@@ -39,7 +42,11 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 MsOpSeaeAms AmsData = GetAmsData("BSNO='" + headdate.BSNO + "'");
                 if (isbill==1) headAnotherData = GetBillData("BSNO='"+headdate.BSNO+"'");
                 //提单头
-                MySw1.WriteLine("UNB+UNOA:1+" + ftpset.SENDCODE + "+" + ftpset.RECEIVECODE + ":01+" + System.DateTime.Now.ToString("yyMMdd:HHmm") + "+" + headdate.CUSTNO + "'");
+                if (unbref == null)
+                {
+                    unbref = headdate.CUSTNO;
+                    MySw1.WriteLine("UNB+UNOA:1+" + ftpset.SENDCODE + "+" + ftpset.RECEIVECODE + ":01+" + System.DateTime.Now.ToString("yyMMdd:HHmm") + "+" + headdate.CUSTNO + "'");
+                }
                 MySw1.WriteLine("UNH+" + headdate.CUSTNO + "+IFTMIN:D:96B:UN'");
                 iLine++;
                 if (isbill != 1)
@@ -99,6 +106,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 }
 
                 //正副本
+                // Counts the UNT that closes this booking's message.
                 iLine++;
                 string iNumber = "";
                 if (headdate.ISSUETYPE == "正本")
@@ -611,9 +619,12 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         }
                     }
                 }
+                // Each message ends with its own UNT; the count covers UNH through UNT and the
+                // reference repeats the one in UNH.
+                MySw1.WriteLine("UNT+" + iLine.ToString() + "+" + refno + "'");
+                iLine = 0;
             }
-            MySw1.WriteLine("UNT+" + iLine.ToString() + "+" + refno + "'");
-            MySw1.WriteLine("UNZ+" + headData.Count.ToString() + "+" + refno + "'");
+            MySw1.WriteLine("UNZ+" + headData.Count.ToString() + "+" + unbref + "'");
             MySw1.Close();
             MyStream1.Close();
             return MyFilename;
