@@ -110,7 +110,6 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     }
 
                 }
-                UNt++;
 
                 if (isbill != 1)
                     swSource.WriteLine("RFF+BN:" + item.CUSTNO + "'");
