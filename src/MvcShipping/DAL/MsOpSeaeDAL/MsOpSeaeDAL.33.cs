@@ -165,7 +165,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     int telLength = (shipper).Length - (shipper).IndexOf("TEL") - 4;
                     if (telLength > 23)
                         telLength = 23; //只取23位限制
-                    string tel = (shipper).Substring((shipper).IndexOf("TEL") + 4, telLength);
+                    string tel = telLength > 0 ? (shipper).Substring((shipper).IndexOf("TEL") + 4, telLength) : "";
 
                     db.AddInParameter(com, "@SHIPPERTEL", DbType.String, tel);
                 }
@@ -246,7 +246,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     int telLength = (consignee).Length - (consignee).IndexOf("TEL") - 4;
                     if (telLength > 23)
                         telLength = 23; //只取23位限制
-                    string tel = (consignee).Substring((consignee).IndexOf("TEL") + 4, telLength);
+                    string tel = telLength > 0 ? (consignee).Substring((consignee).IndexOf("TEL") + 4, telLength) : "";
 
                     db.AddInParameter(com, "@CONSIGNEETEL", DbType.String, tel);
                 }
@@ -317,7 +317,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     int telLength = (notifyparty).Length - (notifyparty).IndexOf("TEL") - 4;
                     if (telLength > 23)
                         telLength = 23; //只取23位限制
-                    string tel = (notifyparty).Substring((notifyparty).IndexOf("TEL") + 4, telLength);
+                    string tel = telLength > 0 ? (notifyparty).Substring((notifyparty).IndexOf("TEL") + 4, telLength) : "";
                     db.AddInParameter(com, "@NOTIFYPARTYTEL", DbType.String, tel);
                 }
                 else
