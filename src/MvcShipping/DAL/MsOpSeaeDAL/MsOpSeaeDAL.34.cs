@@ -119,7 +119,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         // index 5. That gives a length of 16 - 5 - 4 = 7 and the result "5551234".
                         int len = account.Length - account.IndexOf("TEL") - 4;
                         if (len > 23) len = 23;
-                        string Attn = account.Substring(account.IndexOf("TEL") + 4, len);
+                        string Attn = len > 0 ? account.Substring(account.IndexOf("TEL") + 4, len) : "";
                         db.AddInParameter(dbCmder, "@SHIPPERTEL", DbType.String, Attn);
                     }
                     else
@@ -185,7 +185,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     {
                         int len = account.Length - account.IndexOf("TEL") - 4;
                         if (len > 23) len = 23;
-                        string Attn = account.Substring(account.IndexOf("TEL") + 4, len);
+                        string Attn = len > 0 ? account.Substring(account.IndexOf("TEL") + 4, len) : "";
                         db.AddInParameter(dbCmder, "@CONSIGNEETEL", DbType.String, Attn);
                     }
                     else
@@ -250,7 +250,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     {
                         int len = account.Length - account.IndexOf("TEL") - 4;
                         if (len > 23) len = 23;
-                        string Attn = account.Substring(account.IndexOf("TEL") + 4, len);
+                        string Attn = len > 0 ? account.Substring(account.IndexOf("TEL") + 4, len) : "";
                         db.AddInParameter(dbCmder, "@NOTIFYPARTYTEL", DbType.String, Attn);
                     }
                     else
