@@ -277,11 +277,10 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         // the result is "021-5555". IndexOf must be greater than zero, so a block
                         // that starts with "TEL" is skipped.
                         int tellen = (BSHIPPER.Length - BSHIPPER.IndexOf("TEL") - 4);
-                        // If "TEL" sits within the last three characters, tellen goes negative and
-                        // Substring throws. The catch then rolls back the whole manifest record.
+                        // If no number follows "TEL", the phone is empty.
                         if (tellen > 23)
                             tellen = 23;
-                        string tel = BSHIPPER.Substring(BSHIPPER.IndexOf("TEL") + 4, tellen);
+                        string tel = tellen > 0 ? BSHIPPER.Substring(BSHIPPER.IndexOf("TEL") + 4, tellen) : "";
                         db.AddInParameter(headCmd, "@SHIPPERTEL", DbType.String, tel);
                     }
                     else
@@ -354,7 +353,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         int tellen = (BSHIPPER.Length - BSHIPPER.IndexOf("TEL") - 4);
                         if (tellen > 23)
                             tellen = 23;
-                        string tel = BSHIPPER.Substring(BSHIPPER.IndexOf("TEL") + 4, tellen);
+                        string tel = tellen > 0 ? BSHIPPER.Substring(BSHIPPER.IndexOf("TEL") + 4, tellen) : "";
                         db.AddInParameter(headCmd, "@CONSIGNEETEL", DbType.String, tel);
                     }
                     else
@@ -426,7 +425,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         int tellen = (BSHIPPER.Length - BSHIPPER.IndexOf("TEL") - 4);
                         if (tellen > 23)
                             tellen = 23;
-                        string tel = BSHIPPER.Substring(BSHIPPER.IndexOf("TEL") + 4, tellen);
+                        string tel = tellen > 0 ? BSHIPPER.Substring(BSHIPPER.IndexOf("TEL") + 4, tellen) : "";
                         db.AddInParameter(headCmd, "@NOTIFYPARTYTEL", DbType.String, tel);
                     }
                     else
