@@ -150,11 +150,11 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 else if (shipper.IndexOf("TEL") > 0)
                 {
                     // For example, "ACME TEL:12345" has "TEL" at index 5, so the value starts at 9
-                    // and is 14 - 9 = 5 characters long: "12345". If "TEL" closes the text, the
-                    // length goes negative, Substring throws, and the catch reports failure.
+                    // and is 14 - 9 = 5 characters long: "12345". If no number follows "TEL",
+                    // the value is empty.
                     int length = shipper.Length - (shipper.IndexOf("TEL")+4);
                     if (length > 23) length = 23;
-                    string shiptel = shipper.Substring(shipper.IndexOf("TEL")+4,length);
+                    string shiptel = length > 0 ? shipper.Substring(shipper.IndexOf("TEL")+4,length) : "";
                     db.AddInParameter(cmd, "@SHIPPERTEL", DbType.String, shiptel);
                 }
                 else
@@ -222,7 +222,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     // This uses the same offset and 23-character cap as the shipper phone.
                     int length = consignee.Length - (consignee.IndexOf("TEL") + 4);
                     if (length > 23) length = 23;
-                    string consigneetel = consignee.Substring(consignee.IndexOf("TEL") + 4, length);
+                    string consigneetel = length > 0 ? consignee.Substring(consignee.IndexOf("TEL") + 4, length) : "";
                     db.AddInParameter(cmd, "@CONSIGNEETEL", DbType.String, consigneetel);
                 }
                 else
@@ -291,7 +291,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     // This uses the same offset and 23-character cap as the shipper phone.
                     int length = notify.Length - (notify.IndexOf("TEL") + 4);
                     if (length > 23) length = 23;
-                    string notifytel = notify.Substring(notify.IndexOf("TEL") + 4, length);
+                    string notifytel = length > 0 ? notify.Substring(notify.IndexOf("TEL") + 4, length) : "";
                     db.AddInParameter(cmd, "@NOTIFYPARTYTEL", DbType.String, notifytel);
                 }
                 else
