@@ -53,8 +53,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             foreach (MsOpSeae item in headData)
             {
                 // Looks up the operator by the display name held in DOC. Quotes are doubled to
-                // keep the SQL literal intact. Row 0 is read later without a check, so a DOC with
-                // no matching user fails when the contact segments are written.
+                // keep the SQL literal intact. If no user matches, the contact segments are left
+                // out.
                 DataSet ds2= al.GetAllSQL("select top 1 * from [user] as u INNER JOIN user_baseinfo as b on u.GID=b.USERID where [SHOWNAME]='" + item.DOC.ToString().Replace("'", "''") + "'");
                 docno = item.CUSTNO;
                 if (isbill == 1)
@@ -808,13 +808,21 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 #region 制单人
 
                 // The operator's contact comes from the user row found at the start of the loop.
-                sw.WriteLine("CTA+IC+:" + ds2.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
-                sw.WriteLine("COM+" + ds2.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");
-                sw.WriteLine("COM+" + ds2.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
+                if (ds2.Tables[0].Rows.Count > 0)
+                {
+                    sw.WriteLine("CTA+IC+:" + ds2.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
+                    sw.WriteLine("COM+" + ds2.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");
+                    sw.WriteLine("COM+" + ds2.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
+                    count += 3;
+                }
 
                 sw.WriteLine("NAD+MR+++" + ftpset.SENDNAME + "'");
-                sw.WriteLine("CTA+NT+:" + ds2.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
-                sw.WriteLine("COM+" + ds2.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
+                if (ds2.Tables[0].Rows.Count > 0)
+                {
+                    sw.WriteLine("CTA+NT+:" + ds2.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
+                    sw.WriteLine("COM+" + ds2.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
+                    count += 2;
+                }
                 #endregion
 
                 #region 件数及包装种类
@@ -827,9 +835,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     sw.WriteLine("GID+1+" + modelBill.PKGS.ToString() + ":" + GetPackageEDICode(modelBill.KINDPKGS, "INTTR").Trim() + "::6:" + modelBill.KINDPKGS + "'");
                 }
 
-                // Counts NAD+HI, the three operator segments, NAD+MR, CTA+NT and its COM, which is
-                // seven, plus GID. The forwarder NAD is counted where it is written.
-                count += 8;
+                // Counts NAD+HI, NAD+MR and GID. The operator segments and the forwarder NAD are
+                // counted where they are written.
+                count += 3;
                 #endregion
 
 
