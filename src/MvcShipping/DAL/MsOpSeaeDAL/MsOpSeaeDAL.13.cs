@@ -59,9 +59,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     segcount = 0;
                 }
                 T_ALL_DA da = new T_ALL_DA();
-                // The ds row read here supplies the CTA and COM contact lines further down.
-                // Rows[0] is read without a count check, so a user whose SHOWNAME equals DOC must
-                // exist.
+                // The ds row read here supplies the CTA and COM contact lines further down. If no
+                // user's SHOWNAME equals DOC, those lines are left out.
                 DataSet ds = da.GetAllSQL("select top 1 * from [user] as u INNER JOIN user_baseinfo as b on u.GID=b.USERID where [SHOWNAME]='" + m1.DOC.ToString().Replace("'", "''") + "'");
                 custno = m1.CUSTNO;
                 MsOpSeaeAms ams = GetAmsData("BSNO='" + m1.BSNO.Replace("'", "''") + "'");
@@ -537,16 +536,21 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 else
                     strWrite.WriteLine(mark + "'");
                 segcount = segcount + 1;
-                // NAD+CA, NAD+HI, CTA and the two COM lines make up the five counted below.
+                // NAD+CA and NAD+HI are counted below, and CTA and the two COM lines where they
+                // are written.
                 strWrite.WriteLine("NAD+CA+" + carrier + ":160:86++" + m1.CARRIER + "'");
                 if (ftpset.SENDNAME.Length > 35)
                     strWrite.WriteLine("NAD+HI+" + ftpset.SENDCODE + ":160:86++" + ftpset.SENDNAME.Substring(0, 35) + "+" + ftpset.SENDNAME.Substring(35) + "'");
                 else
                     strWrite.WriteLine("NAD+HI+" + ftpset.SENDCODE + ":160:86++" + ftpset.SENDNAME + "'");
-                strWrite.WriteLine("CTA+IC+:" + ds.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
-                strWrite.WriteLine("COM+" + ds.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");
-                strWrite.WriteLine("COM+" + ds.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
-                segcount = segcount + 5;
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    strWrite.WriteLine("CTA+IC+:" + ds.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
+                    strWrite.WriteLine("COM+" + ds.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");
+                    strWrite.WriteLine("COM+" + ds.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
+                    segcount = segcount + 3;
+                }
+                segcount = segcount + 2;
                 // ISSUETYPE maps to a DOC code: originals, telex release and copies give 706, sea
                 // waybill types give 710, and HOUSE BILL gives 714. Any other value writes no DOC
                 // line.
