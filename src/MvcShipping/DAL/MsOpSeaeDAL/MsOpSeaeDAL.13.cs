@@ -903,9 +903,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     }
                 }
             }
-            // UNT carries the total of every line counted for the last booking, including UNH and UNT.
-            // UNH is never counted, so the values must stay in step if segments are added or
-            // removed.
+            // UNT carries the total of every line counted for the last booking, including UNH and UNT,
+            // so the counts must stay in step if segments are added or removed.
             strWrite.WriteLine("UNT+" + segcount.ToString() + "+" + custno + "'");
             // UNZ reports the number of bookings, which matches the number of UNH and UNT pairs
             // written, and repeats the UNB reference.
