@@ -60,7 +60,7 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, EDICODE) VALUES (@p0, @p1, @p1, 'CRX')", Guid.NewGuid().ToString(), carrier);
             string data2 = "{\"VESSEL\":\"COSCO ASIA\",\"VESSELID\":\"UN9\",\"VOYNO\":\"V01\",\"PLACERECEIPT\":\"QINGDAO\",\"PLACERECEIPTID\":\"CNTAO\",\"PORTLOAD\":\"QINGDAO\",\"PORTLOADID\":\"CNTAO\","
                 + "\"PORTDISCHARGE\":\"HAMBURG\",\"PORTDISCHARGEID\":\"DEHAM\",\"PLACEDELIVERY\":\"HAMBURG\",\"PLACEDELIVERYID\":\"DEHAM\",\"DESTINATION\":\"HAMBURG\",\"DESTINATIONID\":\"DEHAM\","
-                + "\"BLFRT\":\"FREIGHT PREPAID\",\"PREPARDAT\":\"" + prepaid + "\",\"SERVICE\":\"" + service + "\",\"ISSUEPLACE\":\"QINGDAO\",\"ISSUEPLACEID\":\"CNTAO\",\"CONTRACTNO\":\"SC1\"}",
+                + "\"BLFRT\":\"FREIGHT PREPAID\",\"PREPARDAT\":\"" + prepaid + "\",\"SERVICE\":\"" + service + "\",\"ISSUEPLACE\":\"QINGDAO\",\"ISSUEPLACEID\":\"CNTAO\",\"CONTRACTNO\":\"SC1\",\"NOBILL\":\"3\"}",
                 data3 = "{\"CARGOID\":\"S\",\"SHIPPER\":\"QINGDAO SHIPPER TRADING CO LTD\\nNO 1 HONGKONG ROAD QINGDAO\",\"CONSIGNEE\":\"CONSIGNEE CO\",\"NOTIFYPARTY\":\"NOTIFY CO\",\"DESCRIPTION\":\"TOYS\",\"MARKS\":\"N/M\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5,\"EDIREMARK\":\"HANDLE WITH CARE\"}";
             var bsnos = new List<string>();
             string mblno = WebSession.Unique("MB");
@@ -74,13 +74,15 @@ namespace CalbeRo.Tests
                     "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"" + ctn + "\",\"CTNNUM\":1,\"CNTRNO\":\"TGHU1234567\",\"SEALNO\":\"S1\",\"CTNSTATUS\":\"F\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}]"));
             }
             string both = string.Join(",", bsnos);
-            foreach (string[] edi in new[] { new[] { "INTTR", "SaveINTTRList" }, new[] { "MAERSK", "SaveMAERSKList" }, new[] { "HANJIN", "SaveHANJINList" } })
+            // the booking files, and the INTTR, Hanjin, YML and OOCL SI files (filetype E)
+            foreach (string[] edi in new[] { new[] { "INTTR", "SaveINTTRList", "B" }, new[] { "MAERSK", "SaveMAERSKList", "B" }, new[] { "HANJIN", "SaveHANJINList", "B" },
+                new[] { "INTTR", "SaveINTTRList", "E" }, new[] { "HANJIN", "SaveHANJINList", "E" }, new[] { "YMLSI", "SaveEDIList", "E" }, new[] { "OOCL", "SaveOOCLList", "B" }, new[] { "OOCL", "SaveOOCLList", "E" } })
             {
                 string gid = Guid.NewGuid().ToString();
                 OutsideHostsTests.LocalFtpSetting(ftp, gid, edi[0], edi[0] == "MAERSK" ? carrier : "", ",\"SENDNAME\":\"QD FORWARDER\"");
-                string written = seae.Call(edi[1], "bsnos", both, "mblno", mblno, "filetype", "B", "filerole", "9", "isbill", "0", "carrier", carrier, "IsNADFW", "0", "tbNADFWID", "", "tbNADFW", "");
-                Assert.True(written.Contains(Ok), edi[1] + ": " + written);
-                AssertOneInterchange(edi[1], seae.Web.Get("EDIFiles/SeaeEdi/" + System.Text.RegularExpressions.Regex.Match(written, "\"Message\": \"([^\"]+)\"").Groups[1].Value), 2);
+                string written = seae.Call(edi[1], "bsnos", both, "mblno", mblno, "filetype", edi[2], "filerole", "9", "isbill", "0", "carrier", carrier, "IsNADFW", "0", "tbNADFWID", "", "tbNADFW", "", "type", "YML", "isnoctn", "0");
+                Assert.True(written.Contains(Ok), edi[1] + edi[2] + ": " + written);
+                AssertOneInterchange(edi[1] + edi[2], seae.Web.Get("EDIFiles/SeaeEdi/" + System.Text.RegularExpressions.Regex.Match(written, "\"Message\": \"([^\"]+)\"").Groups[1].Value), 2);
                 Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             }
         }
