@@ -43,7 +43,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             foreach (var data in headData)
             {
                 // The operator's contact details come from the first user whose SHOWNAME equals
-                // OP. If no user matches, Rows[0] below throws and the file stays open.
+                // OP. If no user matches, the contact segments below are left out.
                 var udata = da.GetAllSQL("select top 1 * from [user] as u INNER JOIN user_baseinfo as b on u.GID=b.USERID where [SHOWNAME]='" + data.OP.Replace("'", "''") + "'");
                 String TRADE_CODE = "";
                 CUSTNO = data.CUSTNO;
@@ -71,12 +71,15 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     sw.WriteLine("BGM+340+" + billdata.MBLNO + "+" + filerole + "'");
                 count = count + 1;
                 //CTA
-                sw.WriteLine("CTA+IC+:" + udata.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
-                count = count + 1;
-                sw.WriteLine("COM+" + udata.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
-                sw.WriteLine("COM+" + udata.Tables[0].Rows[0]["FAX"].ToString().Trim() + ":FX'");
-                sw.WriteLine("COM+" + udata.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");
-                count = count + 3;
+                if (udata.Tables[0].Rows.Count > 0)
+                {
+                    sw.WriteLine("CTA+IC+:" + udata.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
+                    count = count + 1;
+                    sw.WriteLine("COM+" + udata.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
+                    sw.WriteLine("COM+" + udata.Tables[0].Rows[0]["FAX"].ToString().Trim() + ":FX'");
+                    sw.WriteLine("COM+" + udata.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");
+                    count = count + 3;
+                }
                 //DTM
                 sw.WriteLine("DTM+137:" + DateTime.Now.ToString("yyyyMMddHHmm") + ":203'");
                 count = count + 1;
