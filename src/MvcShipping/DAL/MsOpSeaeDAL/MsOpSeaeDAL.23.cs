@@ -55,7 +55,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     lines = 0;
                 }
                 // The operator lookup returns the first user whose display name matches; if no row
-                // is found, the contact segments further down fail on Rows[0].
+                // is found, the contact segments further down are left out.
                 EntityDA.T_ALL_DA da = new EntityDA.T_ALL_DA();
                 //根据操作员显示名称取到对应的电话和传真
                 DataSet ds = da.GetAllSQL("select top 1 * from [user] as u INNER JOIN user_baseinfo as b on u.GID=b.USERID where [SHOWNAME]='" + model.OP.ToString().Replace("'", "''") + "'");
@@ -504,11 +504,16 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 }
 
 
-                m_streamWriter.WriteLine("CTA+IC+:" + ds.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");//联系人
-                m_streamWriter.WriteLine("COM+" + ds.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");//联系电话
-                m_streamWriter.WriteLine("COM+" + ds.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");//联系邮箱
-                // The count of five covers NAD CA, NAD HI, CTA and the two COM lines.
-                lines = lines + 5;
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    m_streamWriter.WriteLine("CTA+IC+:" + ds.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");//联系人
+                    m_streamWriter.WriteLine("COM+" + ds.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");//联系电话
+                    m_streamWriter.WriteLine("COM+" + ds.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");//联系邮箱
+                    lines = lines + 3;
+                }
+                // The count of two covers NAD CA and NAD HI; CTA and the two COM lines are counted
+                // where they are written.
+                lines = lines + 2;
 
 
                 // Issue types that match none of the listed values write no DOC segment.
