@@ -201,12 +201,15 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 swSource.WriteLine(nadBk + "'");
                 UNt++;
                 // The booking contact is the first user whose SHOWNAME equals the order's OP.
-                // Rows[0] requires such a user to exist.
-                swSource.WriteLine("CTA+BK+:" + DsWsyLxr.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
-                swSource.WriteLine("COM+" + DsWsyLxr.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");
-                swSource.WriteLine("COM+" + DsWsyLxr.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
-                // Three segments were written above, so the count goes up by three.
-                UNt += 3;
+                // If no user matches, the contact segments are left out.
+                if (DsWsyLxr.Tables[0].Rows.Count > 0)
+                {
+                    swSource.WriteLine("CTA+BK+:" + DsWsyLxr.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
+                    swSource.WriteLine("COM+" + DsWsyLxr.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");
+                    swSource.WriteLine("COM+" + DsWsyLxr.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
+                    // Three segments were written above, so the count goes up by three.
+                    UNt += 3;
+                }
                 swSource.WriteLine("GID+1'");
                 UNt++;
                 swSource.WriteLine("HAN+OSB'");
