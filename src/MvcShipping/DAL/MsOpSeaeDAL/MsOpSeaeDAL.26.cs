@@ -351,11 +351,14 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 else MySw1.WriteLine(nopty + "'");
                 // 通知人
                 iLine++;
-                MySw1.WriteLine("CTA+IC+:" + MyDataSet.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
-                MySw1.WriteLine("COM+" + MyDataSet.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");
-                //联系人信息
-                MySw1.WriteLine("COM+" + MyDataSet.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
-                iLine = iLine + 3;
+                if (MyDataSet.Tables[0].Rows.Count > 0)
+                {
+                    MySw1.WriteLine("CTA+IC+:" + MyDataSet.Tables[0].Rows[0]["USERNAME"].ToString().Trim() + "'");
+                    MySw1.WriteLine("COM+" + MyDataSet.Tables[0].Rows[0]["OFFICEPHONE"].ToString().Trim() + ":TE'");
+                    //联系人信息
+                    MySw1.WriteLine("COM+" + MyDataSet.Tables[0].Rows[0]["EMAIL1"].ToString().Trim() + ":EM'");
+                    iLine = iLine + 3;
+                }
                 //判断是否是拼箱
                 string IsPxSql = "select count(*) as inum from op_ctn_detail where CTN_ID in (select CTN_ID from op_ctn where bsno='" + headdate.BSNO.ToString().Replace("'", "''") + "')";
                 int inum = int.Parse(AllDa.GetStrSQL("inum", IsPxSql));
