@@ -327,6 +327,10 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             {
                 strSql.Append(" where  B.SALE='" + (usercode ?? "").Replace("'", "''") + "' AND " + strCondition);
             }
+            else
+            {
+                strSql.Append(" where  B.SALE='" + (usercode ?? "").Replace("'", "''") + "'");
+            }
             return SetDataSum(strSql);
         }
         #endregion
