@@ -318,7 +318,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     // discharge code is written.
                     if (sportload != "") lionlot = sportdischarge; else lionlot = GetPortEDICode(o.PORTDISCHARGEID, type);
                     m_streamWriter.WriteLine("12:" + n.MBLNO.Trim() + "::::::" + lionltt + ":"
-                                                  + n.PORTLOAD + ":" + n.SERVICE + ":" + bk + ":" + GetDateStr(o.ETD, "yyyyMMdd"));
+                                                  + n.PORTLOAD + ":" + n.SERVICE + ":" + bk + ":" + GetDateStr(o.ETD, "yyyyMMdd") + "'");
                     m_streamWriter.WriteLine("13:" + lionlot + ":" + n.PORTDISCHARGE + ":"
                                                   + GetPortEDICode(n.PLACEDELIVERYID, type) + ":" + n.PLACEDELIVERY + "'");
                     
@@ -408,8 +408,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 m_streamWriter.WriteLine("41:001:" + s + ":" 
                     + o.PKGS.ToString() + "::" + o.KINDPKGS + ":" + string.Format("{0:0.00}",o.KGS) + "::" + string.Format("{0:0.000}",o.CBM) + "'");
 
-                // k is raised by 4 to cover the 12 and 13 lines already counted, the party lines,
-                // and the 41 line, however many party lines were actually written.
+                // k is raised by 4 for the three party lines and the 41 line; a party line is
+                // always written, as formatlengthStr gives at least one piece even for empty text.
                 k = k + 4;
 
                 if (s == "D")
@@ -440,9 +440,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         if (i*5+j < list.Count) q = q + list[i*5+j];
                         if (j < 4) q = q + ":";
                     }
-                    // A line holding only its prefix still has four colons, for example "44:::::",
-                    // so this check never matches and an empty 44 line can be written.
-                    if (q != "44:" && q != "44:001")
+                    // A line holding only its prefix and four colons, for example "44:::::", is
+                    // not written.
+                    if (q != "44:::::" && q != "44:001::::")
                     {
                         m_streamWriter.WriteLine(q + "'");
                         k = k + 1;
