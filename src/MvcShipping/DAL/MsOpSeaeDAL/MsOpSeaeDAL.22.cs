@@ -109,6 +109,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         sw.WriteLine("23:" + ftpset.SENDCODE + ":" + ftpset.SENDNAME + ":NORTHWIND FREIGHT AGENCY:::::::::'");
                         sw.WriteLine("24:::EASTBAY FREIGHT KK::::'");
                         sw.WriteLine("25:::EASTBAY FREIGHT KK::::'");
+                        num += 3;
                     }
                     if (item.AGENTID == "斗宇")
                     {
@@ -212,7 +213,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                                 _s = "44:1:" + _strList[i] + ":";
                             else
                             {
-                                if (uu == 5)
+                                if (uu == 10)
                                     _s = _s + _strList[i];
                                 else
                                     _s = _s + _strList[i] + ":";
