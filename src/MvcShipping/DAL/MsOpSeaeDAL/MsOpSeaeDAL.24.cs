@@ -523,16 +523,15 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 }
                 // BLFRT is searched for a substring, so a value that contains both PREPAID and
                 // COLLECT needs both places. These places are looked up by English name, not by
-                // id. BLFRT is read here without a null check, even though an empty value was
-                // reported earlier.
-                if (entity.BLFRT.IndexOf("PREPAID") >=0)
+                // id. A null BLFRT, already reported earlier, skips both place checks.
+                if (entity.BLFRT != null && entity.BLFRT.IndexOf("PREPAID") >=0)
                 {
                     if (GetPortEDICodeByEname(entity.PREPARDAT, "OOCL") == "")
                     {
                         result = result + "<br />提单号：" + entity.MBLNO + " 预付地点或预付地点EDI代码不能为空";
                     }
                 }
-                if (entity.BLFRT.IndexOf("COLLECT") >= 0)
+                if (entity.BLFRT != null && entity.BLFRT.IndexOf("COLLECT") >= 0)
                 {
                     if (GetPortEDICodeByEname(entity.PAYABLEAT, "OOCL") == "")
                     {
