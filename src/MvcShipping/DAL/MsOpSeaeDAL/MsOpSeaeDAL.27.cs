@@ -174,6 +174,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     MsOpSeaeDetail ctnBody = msBody;
                     sw.WriteLine("40:" + ID.ToString() + ":" + GetCtnEDICode(ctnBody.CTNALL) + ":" + ctnBody.CTNNUM + ":F:::" + issoc + "'");
                     messageLen++;
+                    ID++;
                 }
 
                 //GID+GDS 货物
@@ -195,7 +196,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 {
                     sw.WriteLine("43:1:" + msHead.DCLASS + ":" + msHead.DPAGE + ":" + msHead.DUNNO + ":" + msHead.DLABEL + "::::::::::::'");
                 }
-                messageLen++;
+                if (msHead.CARGOID == "R" || msHead.CARGOID == "D") messageLen++;
 
                 //唛头
                 if (isbill == 1) USR = formatEdiStr(billHead.MARKS); else USR = formatEdiStr(msHead.MARKS);
@@ -213,6 +214,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     if (rowStr != "44:")
                     {
                         sw.WriteLine(rowStr + "'");
+                        messageLen++;
                     }
                 }
 
