@@ -111,7 +111,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     if (rdr["TAREWEIGHT"] != DBNull.Value) lo.TAREWEIGHT = Convert.ToDecimal(rdr["TAREWEIGHT"]);
                     lo.GOODSNAME = Convert.ToString(rdr["GOODSNAME"]);
                     lo.WEIGHTYPE = Convert.ToString(rdr["WEIGHTYPE"]);
-                    lo.WEIGHKGS = Convert.ToDecimal(rdr["WEIGHKGS"]);
+                    if (rdr["WEIGHKGS"] != DBNull.Value) lo.WEIGHKGS = Convert.ToDecimal(rdr["WEIGHKGS"]);
                     lo.WEIGHATTN = Convert.ToString(rdr["WEIGHATTN"]);
                     lo.WEIGHTEL = Convert.ToString(rdr["WEIGHTEL"]);
                     lo.WEIGHSIGN = Convert.ToString(rdr["WEIGHSIGN"]);
@@ -165,9 +165,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     lo.CTNNUM = Convert.ToInt32(rdr["CTNNUM"]);
                     lo.CTNALL = Convert.ToString(rdr["CTNALL"]);
                     lo.TEU = Convert.ToInt32(rdr["TEU"]);
-                    lo.PKGS = Convert.ToInt32(rdr["PKGS"]);
-                    lo.KGS = Convert.ToDecimal(rdr["KGS"]);
-                    lo.CBM = Convert.ToDecimal(rdr["CBM"]);
+                    if (rdr["PKGS"] != DBNull.Value) lo.PKGS = Convert.ToInt32(rdr["PKGS"]);
+                    if (rdr["KGS"] != DBNull.Value) lo.KGS = Convert.ToDecimal(rdr["KGS"]);
+                    if (rdr["CBM"] != DBNull.Value) lo.CBM = Convert.ToDecimal(rdr["CBM"]);
 
                     list.Add(lo);
                 }
@@ -219,10 +219,10 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 
                     lo.GID = rdr["GID"] == null ? "" : Convert.ToString(rdr["GID"]);
                     lo.CTN_ID = rdr["CTN_ID"] == null ? "" : Convert.ToString(rdr["CTN_ID"]);
-                    lo.PKGS = rdr["PKGS"] == null ? 0 : Convert.ToInt32(rdr["PKGS"]);
+                    lo.PKGS = rdr["PKGS"] == DBNull.Value ? 0 : Convert.ToInt32(rdr["PKGS"]);
                     lo.KINDPKGS = rdr["KINDPKGS"] == null ? "" : Convert.ToString(rdr["KINDPKGS"]);
-                    lo.KGS = rdr["KGS"] == null ? 0 : Convert.ToDecimal(rdr["KGS"]);
-                    lo.CBM = rdr["CBM"] == null ? 0 : Convert.ToDecimal(rdr["CBM"]);
+                    lo.KGS = rdr["KGS"] == DBNull.Value ? 0 : Convert.ToDecimal(rdr["KGS"]);
+                    lo.CBM = rdr["CBM"] == DBNull.Value ? 0 : Convert.ToDecimal(rdr["CBM"]);
                     lo.HSCODE = rdr["HSCODE"] == null ? "" : Convert.ToString(rdr["HSCODE"]);
                     lo.DESCRIPTION = rdr["DESCRIPTION"] == null ? "" : Convert.ToString(rdr["DESCRIPTION"]);
                     lo.MARKS = rdr["MARKS"] == null ? "" : Convert.ToString(rdr["MARKS"]);
