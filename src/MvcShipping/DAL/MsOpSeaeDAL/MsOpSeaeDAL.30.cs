@@ -191,16 +191,16 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 {
                     //冷藏箱
                     sw.WriteLine("43::::::::::" + skey.REEFERF + ":C:" + skey.TEMPSET + ":" + skey.TEMPMIN + ":" + skey.TEMPMAX + ":::::'");
+                    rowcount++;
                 }
                 else if (cargoid == "D")
                 {
                     //危险品
                     sw.WriteLine("43:" + skey.DCLASS + ":" + skey.DPAGE + ":" + skey.DUNNO + ":" + skey.DLABEL + ":::::::::::::::'");
+                    rowcount++;
                 }
-                // This increment is applied even when no 43 line was written (cargo other than R
-                // or D), so for plain cargo the 99 count is one higher than the lines actually
-                // present.
-                rowcount++;
+                // The count is raised only when a 43 line was written (cargo R or D), so plain
+                // cargo adds nothing to the 99 count.
                 if (isbill == 1)
                     m = formatEdiStr(data.MARKS);
                 else
@@ -221,7 +221,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     }
                     // An all-empty pass produces "44:" plus eight separators, and this comparison
                     // is what keeps that blank line out of the file.
-                    if (strcount != "44::::::::")
+                    if (strcount != "44:::::::::")
                     {
                         sw.WriteLine(strcount + "'");
                         rowcount++;
