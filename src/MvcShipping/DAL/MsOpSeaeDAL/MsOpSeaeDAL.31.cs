@@ -145,7 +145,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             foreach (MsOpSeae tm in headData)
             {
                 // Counts the segments written for this message, from UNH through the last
-                // container segment. The UNT line itself is not counted.
+                // container segment. The UNT line itself is added just before it is written.
                 int iend = 0;
                 mySw.WriteLine("UNH+" + tm.CUSTNO + "+VERMAS:D:16A:UN:1.0'");
                 iend++;
@@ -210,6 +210,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 
                 // The trailer repeats the UNH reference. Each count applies only to its own
                 // message.
+                iend++;
                 mySw.WriteLine("UNT+" + iend + "+" + tm.CUSTNO + "'");
             }
             // Gives the number of messages, one per record, and repeats the interchange reference
