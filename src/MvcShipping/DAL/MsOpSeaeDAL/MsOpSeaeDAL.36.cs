@@ -312,8 +312,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 db.AddInParameter(cmd, "@PORTDISCHARGE", DbType.String, bs.PORTDISCHARGE);
                 db.AddInParameter(cmd, "@DESTINATIONID", DbType.String, bs.DESTINATIONID);
                 db.AddInParameter(cmd, "@DESTINATION", DbType.String, bs.DESTINATION);
-                db.AddInParameter(cmd, "@PLACEDELIVERYID", DbType.String, bs.PORTLOADID);
-                db.AddInParameter(cmd, "@PLACEDELIVERY", DbType.String, bs.PORTLOAD);
+                db.AddInParameter(cmd, "@PLACEDELIVERYID", DbType.String, bs.PLACEDELIVERYID);
+                db.AddInParameter(cmd, "@PLACEDELIVERY", DbType.String, bs.PLACEDELIVERY);
                 db.AddInParameter(cmd, "@SERVICE", DbType.String, bs.SERVICE);
                 db.AddInParameter(cmd, "@MARKS", DbType.String, bill.MARKS);
                 db.AddInParameter(cmd, "@DESCRIPTION", DbType.String, bill.DESCRIPTION);
