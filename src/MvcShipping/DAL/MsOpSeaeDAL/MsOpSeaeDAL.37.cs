@@ -113,7 +113,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                                 else
                                     s += " or B.OP='" + showname + "' OR B.SALE='" + showname + "' OR B.CUSTSERVICE='" + showname + "' OR B.DOC='" + showname + "'";
                             }
-                            s += ")";
+                            s = s == "" ? "1=2" : s + ")";
                             srdTmp.Close();
                         }
                     }
