@@ -656,7 +656,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                                     #region
                                     if (i == 2)
                                     {
-                                        ctn.CNTRNO = acontent;
+                                        ctn.CNTRNO = acontent.Trim();
                                     }
                                     if (i == 4)
                                     {
