@@ -77,6 +77,12 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     CNTRNO = CNTRNO.Trim().Substring(0, CNTRNO.Trim().Length - 1);
                 }
             }
+            else
+            {
+                // GetAllSQL gives null, not an empty set, when the bill has no container left.
+                sql = "update " + bstype + " set CNTR1=0,CNTR2=0,CNTR3=0,CNTR4=0,CNTR5=0,CNTR6=0,CNTR7=0,CNTR8=0,CNTR9=0,CNTR10=0,OTCNTR=0  where BSNO='" + strBSNO + "'";
+                mylotusdaall.GetExecuteSqlCommand(sql);
+            }
             sql = "update op_seae set CNTRTOTAL='" + CNTRNO.Replace("'", "''") + "',CNTRSEALNO='" + CNTRSEALNO.Replace("'", "''") + "',TEU=" + TEU + " where BSNO='" + strBSNO + "'";
             bool result = mylotusdaall.GetExecuteSqlCommand(sql);
         }
