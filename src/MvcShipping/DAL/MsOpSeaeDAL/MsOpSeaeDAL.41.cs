@@ -85,16 +85,16 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                                 {
                                     m.CTN = td;
                                     // Chinese box types are mapped to ISO-style suffixes, for
-                                    // example size "40" with "超高箱" gives "40HC". For the freezer
-                                    // tests IndexOf must be > 0, so a label that starts with "超高冻"
-                                    // or "冻" is not matched and CTNALL stays unset.
+                                    // example size "40" with "超高箱" gives "40HC". The freezer
+                                    // tests match "超高冻" or "冻" anywhere in the label, including
+                                    // at its start.
                                     if (td == "普通箱")
                                         m.CTNALL = size + "GP";
                                     else if (td == "超高箱")
                                         m.CTNALL = size + "HC";
-                                    else if (td.IndexOf("超高冻") > 0)
+                                    else if (td.IndexOf("超高冻") >= 0)
                                         m.CTNALL = size + "RH";
-                                    else if (td.IndexOf("冻") > 0)
+                                    else if (td.IndexOf("冻") >= 0)
                                         m.CTNALL = size + "RF";
                                 }
                                 if (j == 6)
@@ -173,9 +173,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                                         m.CTNALL = size + "GP";
                                     else if (td == "超高箱")
                                         m.CTNALL = size + "HC";
-                                    else if (td.IndexOf("超高冻") > 0)
+                                    else if (td.IndexOf("超高冻") >= 0)
                                         m.CTNALL = size + "RH";
-                                    else if (td.IndexOf("冻") > 0)
+                                    else if (td.IndexOf("冻") >= 0)
                                         m.CTNALL = size + "RF";
                                 }
                                 if (j == 6)
@@ -257,9 +257,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                                         m.CTNALL = size + "GP";
                                     else if (td == "超高箱")
                                         m.CTNALL = size + "HC";
-                                    else if (td.IndexOf("超高冻") > 0)
+                                    else if (td.IndexOf("超高冻") >= 0)
                                         m.CTNALL = size + "RH";
-                                    else if (td.IndexOf("冻") > 0)
+                                    else if (td.IndexOf("冻") >= 0)
                                         m.CTNALL = size + "RF";
                                 }
                                 if (j == 12)
