@@ -681,7 +681,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 {
                     URL = "http://www.penavicogw.com/%E6%8F%90%E5%8D%95%E6%9F%A5%E8%AF%A2-2/?billno=" + mblno + "&queryflag=%E6%9F%A5%E8%AF%A2",
                     Encoding = null,
-                    Host = "www.sd.sinotrans.com",
+                    Host = "www.penavicogw.com",
                     UserAgent = "Mozilla/5.0 (compatible; MSIE 9.0; Windows NT 6.1; Trident/5.0)",
                     Accept = "text/html, application/xhtml+xml, */*",
                     ContentType = "text/html",
