@@ -505,8 +505,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     cookie = "ASP.NET_SessionId=oanzqr2c1klvi0iuuykktmbo";
                 }
                 string str3 = "__EVENTTARGET=LBUserPublicLogin&__EVENTARGUMENT=&__VIEWSTATE=%2F" + str1 + "&Login1%24UserName=&Login1%24Password=&__EVENTVALIDATION=%2F" + str2;
-                str3 = str1.Replace("+", "%2B");
-                str3 = str1.Replace("/", "%2F");
+                str3 = str3.Replace("+", "%2B");
+                str3 = str3.Replace("/", "%2F");
 
                 item = new DotNet4.Utilities.HttpItem()
                 {
@@ -758,6 +758,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     ifrom = html.IndexOf("<FORM");
                 }
                 ito = html.IndexOf("</form>");
+                if (ito < 0) ito = html.IndexOf("</FORM>");
                 html = html.Remove(ifrom, ito + 7 - ifrom);
                 dbResult.Data = html;
             }
@@ -840,7 +841,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     if (item.ISCUSTOMCLEAR && !objNew.ISCUSTOMCLEAR) IsOut = true;
 
                     if (!IsOut)
-                        if (item.LOADCLEARSTR != "") if (IsOut) objNew = item;
+                        if (item.LOADCLEARSTR != "") IsOut = true;
+                    if (IsOut) objNew = item;
                 }
                 ind += 1;
             }
