@@ -286,8 +286,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 
                         // The size-type code is read by position: the first two characters are the
                         // size and the rest is the type, e.g. "40HC" gives size 40 and type "HC".
-                        // A value shorter than two characters or starting with non-digits throws,
-                        // which rolls back the whole import.
+                        // A non-empty value shorter than two characters or starting with non-digits
+                        // throws, which rolls back the whole import.
+                        if (ctn.Trim() == "") { icount++; continue; }
                         int size=int.Parse(ctn.ToString().Trim().Substring(0, 2));
                         string ctntype=ctn.ToString().Trim().Substring(2);
                         int teu=1;
@@ -305,8 +306,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         else
                              strcode=icount.ToString();
                         // Rows with an empty size-type still advance the counter, so code numbers
-                        // follow the spreadsheet row position. An empty value already throws in
-                        // the parsing above before this check is reached.
+                        // follow the spreadsheet row position. An empty value is skipped before
+                        // the parsing above is reached.
                         if (ctn!="") {
                         
                      
