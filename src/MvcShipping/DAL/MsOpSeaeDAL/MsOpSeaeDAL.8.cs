@@ -364,8 +364,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 db.AddInParameter(cmd, "@PORTDISCHARGE", DbType.String, bill.PORTDISCHARGE);
                 db.AddInParameter(cmd, "@DESTINATIONID", DbType.String, bill.DESTINATIONID);
                 db.AddInParameter(cmd, "@DESTINATION", DbType.String, bill.DESTINATION);
-                db.AddInParameter(cmd, "@PLACEDELIVERYID", DbType.String, bill.PORTLOADID);
-                db.AddInParameter(cmd, "@PLACEDELIVERY", DbType.String, bill.PORTLOAD);
+                db.AddInParameter(cmd, "@PLACEDELIVERYID", DbType.String, bill.PLACEDELIVERYID);
+                db.AddInParameter(cmd, "@PLACEDELIVERY", DbType.String, bill.PLACEDELIVERY);
                 db.AddInParameter(cmd, "@SERVICE", DbType.String, bill.SERVICE);
                 db.AddInParameter(cmd, "@MARKS", DbType.String, bill.MARKS);
 
