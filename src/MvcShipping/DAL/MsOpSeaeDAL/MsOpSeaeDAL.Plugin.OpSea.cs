@@ -92,7 +92,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                             if (shipperList.Count > 0)
                             {
                                 sw.WriteLine("58:" + shipperList[0].ToString() + ":"
-                                                + shipperList[1].ToString() + ":"
+                                                + (shipperList.Count > 1 ? shipperList[1].ToString() : "") + ":"
                                                 + item.WEIGHATTN + "::"
                                                 + item.WEIGHTEL + "::"
                                                 + item.WEIGHSIGN + ":'");
@@ -437,7 +437,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         }
                     }
                     // UNT carries the number of segments written for this message since its UNH.
-                    // UNT itself is not included in that number.
+                    // UNT itself is included in that number.
+                    count++;
                     sw.WriteLine("UNT+" + count.ToString() + "+" + head.CUSTNO + "'");
                 }
                 // UNZ carries the number of messages, which is one UNH message per bill.
@@ -657,7 +658,6 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                             sw.WriteLine("NAD+CZ+::192+" + shipperList[0].ToString() + ":'");
                             count++;
                         }
-                        count++;
                         // The carrier's EDI code comes from GetCustEdi, and the carrier name is
                         // written alongside it.
                         sw.WriteLine("NAD+CA+" + GetCustEdi(head.CARRIER) + "::87+" + head.CARRIER + "'");
@@ -666,6 +666,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 }
                 // The count covers the segments from UNH onward for this bill. It was reset at the
                 // start of the loop.
+                count++;
                 sw.WriteLine("UNT+" + count.ToString() + "+" + Regex.Match(head.CUSTNO, @"\d+").ToString() + "'");
             }
             // The interchange reference is the whole CUSTNO of the first bill, not the digits-only
