@@ -346,9 +346,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                     reInfo = reInfo + "<br />提单号：" + head.MBLNO + " 卸货港不能为空";
                 }
                
-                // BLFRT is dereferenced here even when it was found null above, so a bill with no
-                // freight term throws instead of being reported.
-                if (head.BLFRT.IndexOf("PREPAID") >= 0)
+                // A bill with no freight term was already reported above and skips this check.
+                if (head.BLFRT != null && head.BLFRT.IndexOf("PREPAID") >= 0)
                 {
                     if (head.PREPARDAT == "" || MsOpSeaeDAL.MsOpSeaeDAL.GetPortEDICode(head.PREPARDAT, "") == "")
                     {
