@@ -346,10 +346,10 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                 i++;
             }
             string sr2 = "";
-            string[] arr2 = MsOpSeaeDAL.MsOpSeaeDAL.formatEdiStr(bill.SHIPPER).Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] arr2 = MsOpSeaeDAL.MsOpSeaeDAL.formatEdiStr(bill.MARKS).Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
             if (arr2.Length == 1)
             {
-                arr2 = MsOpSeaeDAL.MsOpSeaeDAL.formatEdiStr(bill.SHIPPER).Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
+                arr2 = MsOpSeaeDAL.MsOpSeaeDAL.formatEdiStr(bill.MARKS).Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
             }
             if (arr2.Length > 0)
             {
