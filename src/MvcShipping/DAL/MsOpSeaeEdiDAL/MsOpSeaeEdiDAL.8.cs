@@ -240,10 +240,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                 File.Delete(fileurlstr);
             }
             FileStream fs = new FileStream(fileurlstr, FileMode.Create);
-            // The XML declaration below claims UTF-8, but the writer uses the ANSI code page. Pure
-            // ASCII content reads the same either way; other characters are written in the ANSI
-            // code page regardless of what the declaration says.
-            StreamWriter sw = new StreamWriter(fs, Encoding.Default);
+            // The XML declaration below claims UTF-8, and the writer uses UTF-8 without a byte
+            // order mark, so every character is written as the declaration says.
+            StreamWriter sw = new StreamWriter(fs, new UTF8Encoding(false));
             sw.WriteLine("<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"no\"?>");
             sw.WriteLine("<Manifest xmlns=\"urn:Declaration:datamodel:standard:CN:MT2101:1\">");
             sw.WriteLine("<Head>");
@@ -352,12 +351,12 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                 // not written.
                 List<string> newlist = MsOpSeaeDAL.MsOpSeaeDAL.formatlengthStr(strshipper, 35);
                 if (newlist.Count >= 1)
-                    sw.WriteLine("<Name>" + newlist[0].ToString() + "</Name>");
+                    sw.WriteLine("<Name>" + System.Security.SecurityElement.Escape(newlist[0].ToString()) + "</Name>");
                 else
                     sw.WriteLine("<Name></Name>");
                 sw.WriteLine("<Address>");
                 if (newlist.Count >= 2)
-                    sw.WriteLine("<Line>" + newlist[1].ToString() + "</Line>");
+                    sw.WriteLine("<Line>" + System.Security.SecurityElement.Escape(newlist[1].ToString()) + "</Line>");
                 else
                     sw.WriteLine("<Line></Line>");
                 sw.WriteLine("</Address>");
@@ -367,12 +366,12 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                 strshipper = MsOpSeaeDAL.MsOpSeaeDAL.formatEdiStr(head.SHIPPER);
                 List<string> newlist1 = MsOpSeaeDAL.MsOpSeaeDAL.formatlengthStr(strshipper, 35);
                 if (newlist1.Count >= 1)
-                    sw.WriteLine("<Name>" + newlist1[0].ToString() + "</Name>");
+                    sw.WriteLine("<Name>" + System.Security.SecurityElement.Escape(newlist1[0].ToString()) + "</Name>");
                 else
                     sw.WriteLine("<Name></Name>");
                 sw.WriteLine("<Address>");
                 if (newlist1.Count >= 2)
-                    sw.WriteLine("<Line>" + newlist1[1].ToString() + "</Line>");
+                    sw.WriteLine("<Line>" + System.Security.SecurityElement.Escape(newlist1[1].ToString()) + "</Line>");
                 else
                     sw.WriteLine("<Line></Line>");
                 sw.WriteLine("</Address>");
@@ -382,12 +381,12 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                 strshipper = MsOpSeaeDAL.MsOpSeaeDAL.formatEdiStr(head.NOTIFYPARTY);
                 List<string> newlist2 = MsOpSeaeDAL.MsOpSeaeDAL.formatlengthStr(strshipper, 35);
                 if (newlist2.Count >= 1)
-                    sw.WriteLine("<Name>" + newlist2[0].ToString() + "</Name>");
+                    sw.WriteLine("<Name>" + System.Security.SecurityElement.Escape(newlist2[0].ToString()) + "</Name>");
                 else
                     sw.WriteLine("<Name></Name>");
                 sw.WriteLine("<Address>");
                 if (newlist2.Count >= 2)
-                    sw.WriteLine("<Line>" + newlist2[1].ToString() + "</Line>");
+                    sw.WriteLine("<Line>" + System.Security.SecurityElement.Escape(newlist2[1].ToString()) + "</Line>");
                 else
                     sw.WriteLine("<Line></Line>");
                 sw.WriteLine("</Address>");
@@ -439,7 +438,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                     }
                     strmark = strmark.Replace("\n", "\\");
                     strmark = strmark.Replace("\r", " ");
-                    sw.WriteLine("<MarksNumbers>" + strmark + "</MarksNumbers>");
+                    sw.WriteLine("<MarksNumbers>" + System.Security.SecurityElement.Escape(strmark) + "</MarksNumbers>");
                     sw.WriteLine("</ConsignmentItemPackaging>");
                     sw.WriteLine("<Commodity>");
                     //货名英文
@@ -450,9 +449,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                     }
                     strmark = strmark.Replace("\n", "\\");
                     strmark = strmark.Replace("\r", " ");
-                    sw.WriteLine("<CargoDescription>" + strmark + "</CargoDescription>");
+                    sw.WriteLine("<CargoDescription>" + System.Security.SecurityElement.Escape(strmark) + "</CargoDescription>");
                     //危险品信息
-                    if (head.TEMPID.Trim() == "D")
+                    if (head.CARGOID == "D")
                     {
                         sw.WriteLine("<UNDGCode>" + head.DUNNO + "</UNDGCode>");
                     }
