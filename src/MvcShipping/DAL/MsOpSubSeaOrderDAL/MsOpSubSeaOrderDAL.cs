@@ -2427,9 +2427,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSubSeaOrderDAL
                 }
                 string strFrt = "";
                 string strService = "";
-                if (bh.BLFRT.IndexOf("FREIGHT PREPAID") > 0)
+                if (bh.BLFRT.IndexOf("FREIGHT PREPAID") >= 0)
                     strFrt = "PO";
-                else if (bh.BLFRT.IndexOf("FREIGHT COLLECT") > 0)
+                else if (bh.BLFRT.IndexOf("FREIGHT COLLECT") >= 0)
                     strFrt = "CC";
                 else
                     strFrt = "PO";
@@ -2445,7 +2445,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSubSeaOrderDAL
                 else
                     strService = "10";
                 sw.WriteLine("12:" + bh.MBLNO.Trim() + "::::" + bh.PLACEDELIVERYID + ":" + bh.PLACEDELIVERY + ":" + bh.PORTLOADID + ":" + bh.PORTLOAD + ":" + strService + ":" + strFrt + ":" + GetDateStr(bh.ETD, "yyyyMMddHHmm") + "086:::::" + bh.HBLNO + ":" + bh.PKGS.ToString() + ":" + GetPackageEDICode(bh.KINDPKGS).Trim() + ":" + bh.KGS.ToString() + ":::::::001'");
-                sw.WriteLine("13:" + bh.PORTDISCHARGEID + ":" + bh.PORTDISCHARGE + ":" + bh.DESTINATIONID + ":" + bh.DESTINATION + ":::JP:::'" + GetDateStr(bh.ETA, "yyyyMMdd") + "::'");
+                sw.WriteLine("13:" + bh.PORTDISCHARGEID + ":" + bh.PORTDISCHARGE + ":" + bh.DESTINATIONID + ":" + bh.DESTINATION + ":::JP:::" + GetDateStr(bh.ETA, "yyyyMMdd") + "::'");
                 
                 sw.WriteLine("14:JP'");
                 sw.WriteLine("14:CN'");
@@ -2496,8 +2496,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSubSeaOrderDAL
                     liCount++;
                 }
 
-                sw.WriteLine("44:" + formatEdiStr(bh.MARKS).Replace("//r//n", " ") + "'");
-                sw.WriteLine("47:" + formatEdiStr(bh.DESCRIPTION).Replace("//r//n", " ") + "'");
+                sw.WriteLine("44:" + formatEdiStr(bh.MARKS).Replace("\r\n", " ").Replace("\n", " ") + "'");
+                sw.WriteLine("47:" + formatEdiStr(bh.DESCRIPTION).Replace("\r\n", " ").Replace("\n", " ") + "'");
                 liCount += 2;
                 foreach (MsOpSubSeaOrderCtn b in ctncodeList)
                 {
