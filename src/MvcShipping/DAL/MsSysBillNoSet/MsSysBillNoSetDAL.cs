@@ -266,7 +266,7 @@ namespace CalbeRo.MvcShipping.DAL.MsSysBillNoSet
                                 db.AddInParameter(insertCommand, "@BillName", DbType.String, obj.BillName);
                                 db.AddInParameter(insertCommand, "@BillGrp", DbType.String, obj.BillGrp);
                                 db.AddInParameter(insertCommand, "@IsRule", DbType.String, obj.IsRule);
-                                db.AddInParameter(insertCommand, "@NoLength", DbType.Int16, obj.NoLength);
+                                db.AddInParameter(insertCommand, "@NoLength", DbType.Int32, obj.NoLength);
                                 db.AddInParameter(insertCommand, "@IsPrefix", DbType.String, obj.IsPrefix);
                                 db.AddInParameter(insertCommand, "@PrefixLen", DbType.Int16, obj.PrefixLen);
                                 db.AddInParameter(insertCommand, "@PrefixNo", DbType.String, obj.PrefixNo);
@@ -276,7 +276,7 @@ namespace CalbeRo.MvcShipping.DAL.MsSysBillNoSet
                                 db.AddInParameter(insertCommand, "@YearNo", DbType.String, obj.YearNo);
                                 db.AddInParameter(insertCommand, "@MonthNo", DbType.String, obj.MonthNo);
                                 db.AddInParameter(insertCommand, "@DayNo", DbType.String, obj.DayNo);
-                                db.AddInParameter(insertCommand, "@MaxSerial", DbType.Int16, obj.MaxSerial);
+                                db.AddInParameter(insertCommand, "@MaxSerial", DbType.Int32, obj.MaxSerial);
                                 db.AddInParameter(insertCommand, "@BillHeadTbl", DbType.String, obj.BillHeadTbl);
                                 db.AddInParameter(insertCommand, "@IsOrgPrefix", DbType.String, obj.IsOrgPrefix);
                                 db.AddInParameter(insertCommand, "@IsEmpPrefix", DbType.String, obj.IsEmpPrefix);                               
@@ -290,7 +290,7 @@ namespace CalbeRo.MvcShipping.DAL.MsSysBillNoSet
                                 db.AddInParameter(updateCommand, "@BillName", DbType.String, obj.BillName);
                                 db.AddInParameter(updateCommand, "@BillGrp", DbType.String, obj.BillGrp);
                                 db.AddInParameter(updateCommand, "@IsRule", DbType.String, obj.IsRule);
-                                db.AddInParameter(updateCommand, "@NoLength", DbType.Int16, obj.NoLength);
+                                db.AddInParameter(updateCommand, "@NoLength", DbType.Int32, obj.NoLength);
                                 db.AddInParameter(updateCommand, "@IsPrefix", DbType.String, obj.IsPrefix);
                                 db.AddInParameter(updateCommand, "@PrefixLen", DbType.Int16, obj.PrefixLen);
                                 db.AddInParameter(updateCommand, "@PrefixNo", DbType.String, obj.PrefixNo);
@@ -300,7 +300,7 @@ namespace CalbeRo.MvcShipping.DAL.MsSysBillNoSet
                                 db.AddInParameter(updateCommand, "@YearNo", DbType.String, obj.YearNo);
                                 db.AddInParameter(updateCommand, "@MonthNo", DbType.String, obj.MonthNo);
                                 db.AddInParameter(updateCommand, "@DayNo", DbType.String, obj.DayNo);
-                                db.AddInParameter(updateCommand, "@MaxSerial", DbType.Int16, obj.MaxSerial);
+                                db.AddInParameter(updateCommand, "@MaxSerial", DbType.Int32, obj.MaxSerial);
                                 db.AddInParameter(updateCommand, "@BillHeadTbl", DbType.String, obj.BillHeadTbl);
                                 db.AddInParameter(updateCommand, "@IsOrgPrefix", DbType.String, obj.IsOrgPrefix);
                                 db.AddInParameter(updateCommand, "@IsEmpPrefix", DbType.String, obj.IsEmpPrefix);
@@ -405,7 +405,10 @@ namespace CalbeRo.MvcShipping.DAL.MsSysBillNoSet
                     string nowbasetextbac = custi.Substring(custi.Length - 1, 1);//当前编码
                     string nowbasetext = tempallCode.Substring(nowint, 1);
                     if (nowbasetextbac != nowbasetext)
+                    {
                         maxno = nowbasetext;
+                        break;
+                    }
                     nowint++;
                 }
                 dr.Close();
