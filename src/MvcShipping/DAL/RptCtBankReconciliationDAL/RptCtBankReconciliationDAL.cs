@@ -107,7 +107,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCtBankReconciliationDAL
 
                 // This first transaction commits by itself, so that the second pass can read its
                 // line 3 and line 5 rows. If the first pass fails, nothing from it is kept, and
-                // the second pass then works from whatever rows remain.
+                // the error is passed on to the caller without running the second pass.
                 flag = 1;
                 trans.Commit();
             }
@@ -115,6 +115,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCtBankReconciliationDAL
             {
                 trans.Rollback();
                 flag = -1;
+                throw;
             }
             finally
             {
@@ -289,6 +290,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCtBankReconciliationDAL
             {
                 trans.Rollback();
                 flag = -1;
+                throw;
             }
             finally
             {
