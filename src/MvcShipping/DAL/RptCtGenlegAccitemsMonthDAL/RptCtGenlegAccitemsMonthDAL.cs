@@ -47,9 +47,9 @@ namespace CalbeRo.MvcShipping.DAL.RptCtGenlegAccitemsMonthDAL
                     Entity.LINKGID = dr["LINKGID"] == null ? "" : Convert.ToString(dr["LINKGID"]);
                     Entity.CURRENCY = dr["CURRENCY"] == null ? "" : Convert.ToString(dr["CURRENCY"]);
 
-                    Entity.AMTYEARDR = dr["AMTYEARDR"] == null ? 0 : Convert.ToDecimal(dr["AMTYEARDR"]);
-                    Entity.AMTYEARCR = dr["AMTYEARCR"] == null ? 0 : Convert.ToDecimal(dr["AMTYEARCR"]);
-                    Entity.AMTYEARBLC = dr["AMTYEARBLC"] == null ? 0 : Convert.ToDecimal(dr["AMTYEARBLC"]);
+                    Entity.AMTYEARDR = dr["AMTYEARDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["AMTYEARDR"]);
+                    Entity.AMTYEARCR = dr["AMTYEARCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["AMTYEARCR"]);
+                    Entity.AMTYEARBLC = dr["AMTYEARBLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["AMTYEARBLC"]);
 
                     Entity.AMTDR = dr["AMTDR"] == null ? 0 : Convert.ToDecimal(dr["AMTDR"]);
                     Entity.AMTCR = dr["AMTCR"] == null ? 0 : Convert.ToDecimal(dr["AMTCR"]);
@@ -59,9 +59,9 @@ namespace CalbeRo.MvcShipping.DAL.RptCtGenlegAccitemsMonthDAL
                     Entity.AMTLASTCR = dr["AMTLASTCR"] == null ? 0 : Convert.ToDecimal(dr["AMTLASTCR"]);
                     Entity.AMTLASTBLC = dr["AMTLASTBLC"] == null ? 0 : Convert.ToDecimal(dr["AMTLASTBLC"]);
 
-                    Entity.FCYYEARDR = dr["FCYYEARDR"] == null ? 0 : Convert.ToDecimal(dr["FCYYEARDR"]);
-                    Entity.FCYYEARCR = dr["FCYYEARCR"] == null ? 0 : Convert.ToDecimal(dr["FCYYEARCR"]);
-                    Entity.FCYYEARBLC = dr["FCYYEARBLC"] == null ? 0 : Convert.ToDecimal(dr["FCYYEARBLC"]);
+                    Entity.FCYYEARDR = dr["FCYYEARDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["FCYYEARDR"]);
+                    Entity.FCYYEARCR = dr["FCYYEARCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["FCYYEARCR"]);
+                    Entity.FCYYEARBLC = dr["FCYYEARBLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["FCYYEARBLC"]);
 
                     Entity.FCYDR = dr["FCYDR"] == null ? 0 : Convert.ToDecimal(dr["FCYDR"]);
                     Entity.FCYCR = dr["FCYCR"] == null ? 0 : Convert.ToDecimal(dr["FCYCR"]);
@@ -71,9 +71,9 @@ namespace CalbeRo.MvcShipping.DAL.RptCtGenlegAccitemsMonthDAL
                     Entity.FCYLASTCR = dr["FCYLASTCR"] == null ? 0 : Convert.ToDecimal(dr["FCYLASTCR"]);
                     Entity.FCYLASTBLC = dr["FCYLASTBLC"] == null ? 0 : Convert.ToDecimal(dr["FCYLASTBLC"]);
 
-                    Entity.QTYYEARDR = dr["QTYYEARDR"] == null ? 0 : Convert.ToDecimal(dr["QTYYEARDR"]);
-                    Entity.QTYYEARCR = dr["QTYYEARCR"] == null ? 0 : Convert.ToDecimal(dr["QTYYEARCR"]);
-                    Entity.QTYYEARBLC = dr["QTYYEARBLC"] == null ? 0 : Convert.ToDecimal(dr["QTYYEARBLC"]);
+                    Entity.QTYYEARDR = dr["QTYYEARDR"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["QTYYEARDR"]);
+                    Entity.QTYYEARCR = dr["QTYYEARCR"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["QTYYEARCR"]);
+                    Entity.QTYYEARBLC = dr["QTYYEARBLC"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["QTYYEARBLC"]);
 
                     Entity.QTYDR = dr["QTYDR"] == null ? 0 : Convert.ToDecimal(dr["QTYDR"]);
                     Entity.QTYCR = dr["QTYCR"] == null ? 0 : Convert.ToDecimal(dr["QTYCR"]);
@@ -226,8 +226,8 @@ namespace CalbeRo.MvcShipping.DAL.RptCtGenlegAccitemsMonthDAL
             strSqlBld.Append(",DC=(CASE WHEN QTYYEARBLC<0 THEN '贷' ELSE '借' END)");
             strSqlBld.Append(",DC2=(CASE WHEN QTYLASTBLC<0 THEN '贷' ELSE '借' END)");
 
-            strSqlBld.Append(",iDR=(SELECT COUNT(*) AS inum from ct_bank_journal WHERE DR<>0 AND ACCGID=b.LINKGID and ACCDATE>='" + ACCDATEbgn + "' and ACCDATE<='" + ACCDATEbgn + "' and FCYNO='" + sCURRENCY + "')");
-            strSqlBld.Append(",iCR=(SELECT COUNT(*) AS inum from ct_bank_journal WHERE CR<>0 AND ACCGID=b.LINKGID and ACCDATE>='" + ACCDATEbgn + "' and ACCDATE<='" + ACCDATEbgn + "' and FCYNO='" + sCURRENCY + "') ");
+            strSqlBld.Append(",iDR=(SELECT COUNT(*) AS inum from ct_bank_journal WHERE DR<>0 AND ACCGID=b.LINKGID and ACCDATE>='" + ACCDATEbgn + "' and ACCDATE<='" + ACCDATEend3 + "' and FCYNO='" + sCURRENCY + "')");
+            strSqlBld.Append(",iCR=(SELECT COUNT(*) AS inum from ct_bank_journal WHERE CR<>0 AND ACCGID=b.LINKGID and ACCDATE>='" + ACCDATEbgn + "' and ACCDATE<='" + ACCDATEend3 + "' and FCYNO='" + sCURRENCY + "') ");
 
             strSqlBld.Append(" from ");
 
