@@ -358,7 +358,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwCfsDAL
                 dbres.Message = "没有默认方案，请联系管理员！";
                 return dbres;
             }
-            sqlStr = "SELECT * from cw_cfs_model_item WITH(NOLOCK) where MODELGID='" + DEFAULTGID + "' and [PACCGID]='0'";
+            sqlStr = "SELECT * from cw_cfs_model_item WITH(NOLOCK) where MODELGID='" + DEFAULTGID + "' and [PACCGID]='0' order by LINENUM";
             DataSet tempDs = da.GetAllSQL(sqlStr);
             if (tempDs == null)
             {
@@ -422,7 +422,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwCfsDAL
                 result1 = da.GetExecuteSqlCommand(sqlStr);
                 if (result1)
                 {
-                    sqlStr = "SELECT * from cw_cfs_model_item WITH(NOLOCK) where MODELGID='" + newGID + "' and [PACCGID]='0'";
+                    sqlStr = "SELECT * from cw_cfs_model_item WITH(NOLOCK) where MODELGID='" + newGID + "' and [PACCGID]='0' order by LINENUM";
                     DataSet tempDs4 = da.GetAllSQL(sqlStr);
 
                     if (tempDs4 != null)
@@ -1013,15 +1013,19 @@ namespace CalbeRo.MvcShipping.DAL.RptCwCfsDAL
                 cf = decimal.Parse(dbres.Message.ToString());
             }
             decimal cf_ = decimal.Parse(da.GetStrSQL("QTYYEARBLC", "SELECT isnull(QTYYEARBLC,0) as QTYYEARBLC from cw_sofp_template where ACCDATE='" + SqlQuote(sACCDATE) + "' and LINENUM=2"));
-            string strWhere = "SELECT top 1 * from VW_CwCfsTemplate_ModelItem where ACCDATE='" + SqlQuote(sACCDATE) + "' ORDER BY LINENUM DESC";
+            string strWhere = "SELECT top 1 * from VW_CwCfsTemplate_ModelItem where MODELGID='" + SqlQuote(sMODELGID) + "' and ACCDATE='" + SqlQuote(sACCDATE) + "' ORDER BY LINENUM DESC";
             DataSet tempDs = da.GetAllSQL(strWhere);
+            if (tempDs == null || tempDs.Tables[0].Rows.Count == 0)
+            {
+                return;
+            }
             decimal ha = decimal.Parse(tempDs.Tables[0].Rows[0]["QTYLASTBLC"].ToString()) - cf;
             decimal hb = decimal.Parse(tempDs.Tables[0].Rows[0]["QTYBLC"].ToString()) - cf_;
             using (SqlTransaction tran = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction))
             {
                 try
                 {
-                    string sqlstr = "update cw_cfs_template set QTYLASTBLC_H=isnull((QTYLASTBLC_H+" + ha + "),0),QTYBLC_H=isnull((QTYBLC_H+" + hb + "),0) where MODELGID='" + SqlQuote(sMODELGID) + "' and ACCDATE='" + SqlQuote(sACCDATE) + "' and ITEMGID=(SELECT top 1 GID from cw_cfs_model_item where ITEMNAME like '%支付其他与经营活动有关的现金%')";
+                    string sqlstr = "update cw_cfs_template set QTYLASTBLC_H=isnull((QTYLASTBLC_H+" + ha + "),0),QTYBLC_H=isnull((QTYBLC_H+" + hb + "),0) where MODELGID='" + SqlQuote(sMODELGID) + "' and ACCDATE='" + SqlQuote(sACCDATE) + "' and ITEMGID=(SELECT top 1 GID from cw_cfs_model_item where MODELGID='" + SqlQuote(sMODELGID) + "' and ITEMNAME like '%支付其他与经营活动有关的现金%')";
                     inum = -1;
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text, sqlstr);
 
