@@ -419,7 +419,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwGLDAL
                                                 info1.EMPLACC = "";
                                                 info1.CORPACC = "";
                                                 info1.ITEMACC = "";
-                                                if (info1.FCYDR.ToString().Trim() != "0" || info1.FCYCR.ToString().Trim() != "0")
+                                                if (decimal.Parse(ds2.Tables[0].Rows[0]["FCYDR"].ToString().Trim()) != 0 || decimal.Parse(ds2.Tables[0].Rows[0]["FCYCR"].ToString().Trim()) != 0)
                                                 {
                                                     info1.CURRENCY = "USD";
                                                 }
