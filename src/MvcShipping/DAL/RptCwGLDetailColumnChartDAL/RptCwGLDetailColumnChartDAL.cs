@@ -91,7 +91,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwGLDetailColumnChartDAL
                     }
                     else
                     {
-                        selitemsql = "(case when ACCATTRIBUTE='损益' THEN (case when DC='借' then sum(FCYLASTCR) else sum(FCYLASTCR) end) ELSE sum(FCYLASTBLC) END) as OBJNUM";
+                        selitemsql = "(case when ACCATTRIBUTE='损益' THEN (case when DC='借' then sum(FCYLASTDR) else sum(FCYLASTCR) end) ELSE sum(FCYLASTBLC) END) as OBJNUM";
                     }
                     where += " and ACCYEAR='" + strACCDATE_LAST + "' and ACCDATE='" + strACCDATE.Replace("'", "''") + "' and YEAR='" + strACCDATE_LAST + "'";
                 }
