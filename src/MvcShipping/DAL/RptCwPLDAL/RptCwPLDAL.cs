@@ -161,7 +161,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwPLDAL
 
                 try
                 {
-                    System.Data.Common.DbCommand facade = crmdb.GetSqlStringCommand("delete from cw_pl_template_detail WITH(NOLOCK) where GID=@GID");
+                    System.Data.Common.DbCommand facade = crmdb.GetSqlStringCommand("delete from cw_pl_template_detail where GID=@GID");
                     crmdb.AddInParameter(facade, "@GID", DbType.String, head.GID.ToString().Trim());
                     crmdb.ExecuteNonQuery(facade, tra);
                     tra.Commit();
@@ -207,7 +207,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwPLDAL
                         SQL = SQL + " from VW_cw_vouchers_vouitems_gl WITH(NOLOCK) where (ISDELETE=0 or ISDELETE is NULL) and (CarryOverType='' or CarryOverType is null) and ISCHECKED=1 and ACCDATE='" + SqlEscape(ACCDATE) + "' GROUP by ACCYEAR,ACCID,ACCNAME,DC ";
                         SQL = SQL + " ) as a where a.LINKGID in (select GID from cw_accitems_gl WITH(NOLOCK) where ACCID like '" + SqlEscape(ds.Tables[0].Rows[i]["ACCID"].ToString()) + "%' and [YEAR]='" + DateTime.Parse(ACCDATE + "-01").Year.ToString() + "') group by DC ),0) ";
                         SQL = SQL + " ,QTYLASTBLC=isnull(( select QTYLASTBLC=(case when DC='D' then (isnull(sum(QTYLASTDR),0)-isnull(sum(QTYLASTCR),0)) else (isnull(sum (QTYLASTCR),0)-isnull(sum(QTYLASTDR),0)) end)  from ";
-                        SQL = SQL + " ( select LINKGID=(select top 1 GID from cw_accitems_gl WITH(NOLOCK) where ACCID=VW_cw_vouchers_vouitems_gl.ACCID and ACCYEAR=VW_cw_vouchers_vouitems_gl.ACCYEAR),ACCID,ACCNAME,DC ,isnull(sum(AMTDR),0) as QTYLASTDR,isnull(sum(AMTCR),0) as QTYLASTCR ";
+                        SQL = SQL + " ( select LINKGID=(select top 1 GID from cw_accitems_gl WITH(NOLOCK) where ACCID=VW_cw_vouchers_vouitems_gl.ACCID and [YEAR]=VW_cw_vouchers_vouitems_gl.ACCYEAR),ACCID,ACCNAME,DC ,isnull(sum(AMTDR),0) as QTYLASTDR,isnull(sum(AMTCR),0) as QTYLASTCR ";
                         SQL = SQL + " from VW_cw_vouchers_vouitems_gl WITH(NOLOCK) where (ISDELETE=0 or ISDELETE is NULL) and (CarryOverType='' or CarryOverType is null) and ISCHECKED=1  and ACCDATE<='" + SqlEscape(ACCDATE) + "' and ACCYEAR='" + DateTime.Parse(ACCDATE + "-01").Year.ToString() + "' GROUP by ACCYEAR,ACCID,ACCNAME,DC  ";
                         SQL = SQL + " ) as a where a.LINKGID in (select gid from cw_accitems_gl WITH(NOLOCK) where ACCID like '" + SqlEscape(ds.Tables[0].Rows[i]["ACCID"].ToString()) + "%' and [YEAR]='" + DateTime.Parse(ACCDATE + "-01").Year.ToString() + "') group by DC  ),0) ";
                         SQL = SQL + " where ACCGID='" + SqlEscape(ds.Tables[0].Rows[i]["GID"].ToString()) + "' and " + strCondition + "";
@@ -390,7 +390,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwPLDAL
                         int RecountStatus = -2;
                         SqlHelper.ExecuteNonQuery(tran, CommandType.Text, SQL);
                         SQL = "INSERT INTO [cw_pl_template_detail]([GID],[LINKGID],[ACCGID],[OPERATORS],[QTYLASTBLC],[QTYBLC],[MODIFIEDUSER],[MODIFIEDTIME]) ";
-                        SQL = SQL + "SELECT NEWID() as [GID],[LINKGID]=(SELECT top 1 [GID] FROM [cw_pl_template] WITH(NOLOCK) where LINENUM=(select top 1 LINENUM from cw_pl_template WITH(NOLOCK) where gid=cw_pl_template_detail.LINKGID) and ACCDATE='" + SqlEscape(ACCDATE) + "'),[ACCGID],[OPERATORS],0 as [QTYLASTBLC],0 as [QTYBLC],'" + SqlEscape(USERID) + "' as [MODIFIEDUSER],GETDATE() FROM [cw_pl_template_detail] WITH(NOLOCK) where LINKGID in (SELECT [GID] FROM [cw_pl_template] WITH(NOLOCK) where ACCDATE='" + SqlEscape(objnum) + "' and TEMPLATE='" + SqlEscape(TEMPLATE) + "')";
+                        SQL = SQL + "SELECT NEWID() as [GID],[LINKGID]=(SELECT top 1 [GID] FROM [cw_pl_template] WITH(NOLOCK) where LINENUM=(select top 1 LINENUM from cw_pl_template WITH(NOLOCK) where gid=cw_pl_template_detail.LINKGID) and ACCDATE='" + SqlEscape(ACCDATE) + "' and TEMPLATE='" + SqlEscape(TEMPLATE) + "'),[ACCGID],[OPERATORS],0 as [QTYLASTBLC],0 as [QTYBLC],'" + SqlEscape(USERID) + "' as [MODIFIEDUSER],GETDATE() FROM [cw_pl_template_detail] WITH(NOLOCK) where LINKGID in (SELECT [GID] FROM [cw_pl_template] WITH(NOLOCK) where ACCDATE='" + SqlEscape(objnum) + "' and TEMPLATE='" + SqlEscape(TEMPLATE) + "')";
                         RecountStatus = -3;
                         SqlHelper.ExecuteNonQuery(tran, CommandType.Text, SQL);
                         RecountStatus = 1;
