@@ -343,6 +343,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwSofpDAL
             catch (Exception)
             {
                 tran.Rollback();
+                throw;
             }
             finally
             {
@@ -406,6 +407,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwSofpDAL
             catch (Exception)
             {
                 tran.Rollback();
+                throw;
             }
             finally
             {
@@ -445,7 +447,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwSofpDAL
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text, strSql);
 
                     //凭证
-                    strSql = "INSERT INTO [cw_sofp_template_detail]([GID],[LINKGID],[LINKNUM],[ACCGID],[OPERATORS],[ACCESS],[QTYLASTBLC],[QTYYEARBLC],[MODIFIEDUSER],[MODIFIEDTIME]) SELECT NEWID() as [GID],[LINKGID]=(SELECT top 1 [GID] FROM [cw_sofp_template] where LINENUM=(select top 1 LINENUM from cw_sofp_template WITH(NOLOCK) where gid=cw_sofp_template_detail.LINKGID) and ACCDATE='" + ACCDATE + "'),[LINKNUM],[ACCGID],[OPERATORS],[ACCESS],0 as [QTYLASTBLC],0 as [QTYBLC],'" + USERID + "' as [MODIFIEDUSER],GETDATE() FROM [cw_sofp_template_detail] WITH(NOLOCK) where LINKGID in (SELECT [GID] FROM [cw_sofp_template] WITH(NOLOCK) where ACCDATE='" + strMaxDate + "' and TEMPLATE='" + TEMPLATE + "')";
+                    strSql = "INSERT INTO [cw_sofp_template_detail]([GID],[LINKGID],[LINKNUM],[ACCGID],[OPERATORS],[ACCESS],[QTYLASTBLC],[QTYYEARBLC],[MODIFIEDUSER],[MODIFIEDTIME]) SELECT NEWID() as [GID],[LINKGID]=(SELECT top 1 [GID] FROM [cw_sofp_template] where LINENUM=(select top 1 LINENUM from cw_sofp_template WITH(NOLOCK) where gid=cw_sofp_template_detail.LINKGID) and ACCDATE='" + ACCDATE + "' and TEMPLATE='" + TEMPLATE + "'),[LINKNUM],[ACCGID],[OPERATORS],[ACCESS],0 as [QTYLASTBLC],0 as [QTYBLC],'" + USERID + "' as [MODIFIEDUSER],GETDATE() FROM [cw_sofp_template_detail] WITH(NOLOCK) where LINKGID in (SELECT [GID] FROM [cw_sofp_template] WITH(NOLOCK) where ACCDATE='" + strMaxDate + "' and TEMPLATE='" + TEMPLATE + "')";
                     _key = -3;
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text, strSql);
 
@@ -455,6 +457,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwSofpDAL
                 catch (Exception)
                 {
                     tran.Rollback();
+                    throw;
                 }
                 finally
                 {
