@@ -1359,6 +1359,11 @@ namespace CalbeRo.MvcShipping.DAL.WMS
                                             else
                                             {
                                                 day1 = feedays_0;
+                                                day2 = feedays_0;
+                                                if (feeaddprice_fea > 0)
+                                                {
+                                                    day1 = feeday_fea;
+                                                }
                                                 theendDay = strOLDCUSTFEEDATE;
                                             }
                                             #endregion
@@ -2107,6 +2112,7 @@ namespace CalbeRo.MvcShipping.DAL.WMS
                 DbTransaction dbObject = conn.BeginTransaction();
                 try
                 {
+                    auditResult.Success = true;
                     foreach (WMSmb model in billList)
                     {
                         Resultmb workfloreault = WorkFlowDAL.WorkFlowStart(strFlowName, model.GID, USERID);
@@ -2132,10 +2138,13 @@ namespace CalbeRo.MvcShipping.DAL.WMS
                             auditResult.Message = "提交审核错误! " + workfloreault.Message;
                         }
                     }
-                    auditResult = new DBResult();
-                    auditResult.Success = true;
+                    if (auditResult.Success)
+                    {
+                        auditResult = new DBResult();
+                        auditResult.Success = true;
 
-                    auditResult.Message = "提交审核成功";
+                        auditResult.Message = "提交审核成功";
+                    }
                     dbObject.Commit();
                 }
                 catch (Exception ex)
@@ -2168,6 +2177,7 @@ namespace CalbeRo.MvcShipping.DAL.WMS
                 DbTransaction dbObject = conn.BeginTransaction();
                 try
                 {
+                    auditResult.Success = true;
                     foreach (WMSmb model in billList)
                     {
                         string strBillGid = model.GID;
@@ -2186,9 +2196,12 @@ namespace CalbeRo.MvcShipping.DAL.WMS
                         }
 
                     }
-                    auditResult = new DBResult();
-                    auditResult.Success = true;
-                    auditResult.Message = "撤销提交成功";
+                    if (auditResult.Success)
+                    {
+                        auditResult = new DBResult();
+                        auditResult.Success = true;
+                        auditResult.Message = "撤销提交成功";
+                    }
                     dbObject.Commit();
                 }
                 catch (Exception ex)
@@ -2220,6 +2233,7 @@ namespace CalbeRo.MvcShipping.DAL.WMS
                 DbTransaction dbObject = conn.BeginTransaction();
                 try
                 {
+                    auditResult.Success = true;
                     foreach (WMSmb model in billList)
                     {
                         string strBillGid = model.GID;
@@ -2238,9 +2252,12 @@ namespace CalbeRo.MvcShipping.DAL.WMS
                             auditResult.Message = "审核错误!";
                         }
                     }
-                    auditResult = new DBResult();
-                    auditResult.Success = true;
-                    auditResult.Message = "审核成功";
+                    if (auditResult.Success)
+                    {
+                        auditResult = new DBResult();
+                        auditResult.Success = true;
+                        auditResult.Message = "审核成功";
+                    }
 
                     dbObject.Commit();
                 }
