@@ -223,8 +223,8 @@ namespace CalbeRo.MvcShipping.Helper.Repository
                 dbResult.Message = "数据为浏览状态不允许保存!";
                 return dbResult;
             }
-            // "I" maps to insert and "E" to update; every other status, including null or unknown
-            // codes, becomes a delete.
+            // "I" maps to insert, "E" to update and "D" to delete; every other status, including
+            // null or unknown codes, is refused.
             if (headdata.ModelUIStatus == "I")
             {
                 headdata.DbOperationType = DbOperationType.Insert;
@@ -233,9 +233,15 @@ namespace CalbeRo.MvcShipping.Helper.Repository
             {
                 headdata.DbOperationType = DbOperationType.Update;
             }
-            else
+            else if (headdata.ModelUIStatus == "D")
             {
                 headdata.DbOperationType = DbOperationType.Delete;
+            }
+            else
+            {
+                dbResult.Success = false;
+                dbResult.Message = "数据状态无效，不允许保存!";
+                return dbResult;
             }
             dbResult.Success = true;
             dbResult.Message = "处理主表数据成功";
