@@ -45,7 +45,8 @@ namespace CalbeRo
                     }
                     else
                     {
-                        throw new Exception();
+                        Response.Redirect("login.aspx");
+                        Response.End();
                     }
                 }
                 else
