@@ -300,7 +300,7 @@ namespace CalbeRo.PRITEVIK
 
 
             T_ALL_DA T_ALL_DA = new T_ALL_DA();
-            string strSQL = "select count(*) num from wms_out_detail where INBSNO in ('" + SqlText(sGIDS.Trim()) + "')";
+            string strSQL = "select count(*) num from wms_out_detail where INBSNO in ('" + SqlText(sGIDS.Trim()).Replace(",", "','") + "')";
             string num = T_ALL_DA.GetStrSQL("num", strSQL);
 
             return num;
