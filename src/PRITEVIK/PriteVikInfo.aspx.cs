@@ -294,6 +294,7 @@ namespace CalbeRo.PRITEVIK
                     if (tbWMSNO.Text.Trim() == "")
                     {
                         addmodel.WMSNO = getCodeRule("入库单号", "WMSNO");
+                        tbWMSNO.Text = addmodel.WMSNO;
                     }
                     else
                     {
@@ -361,6 +362,7 @@ namespace CalbeRo.PRITEVIK
                     if (tbWMSNO.Text.Trim() == "")
                     {
                         addmodel.WMSNO = getCodeRule("入库单号", "WMSNO");
+                        tbWMSNO.Text = addmodel.WMSNO;
                     }
                     else
                     {
@@ -709,7 +711,7 @@ namespace CalbeRo.PRITEVIK
                 tempWmsInEntity.CNTRNO = "";
                 tempWmsInEntity.SEALNO = "";
                 // BSNO takes the order number from the text box. If the number was generated
-                // during this save, the box was not updated, and BSNO keeps what the box held.
+                // during this save, the box already holds the generated number.
                 tempWmsInEntity.BSNO = tbWMSNO.Text.Trim();
                 tempWmsInEntity.GOODSTYPE = "";
                 tempWmsInEntity.GOODSSTANDARD = "";
