@@ -405,7 +405,7 @@ namespace CalbeRo.PRITEVIK
                 {
                     int dcc = dt.Columns.Count;
 
-                    sb.Append("<row id=\"" + dt.Rows[i]["GID"].ToString() + "\">");
+                    sb.Append("<row id=\"" + HttpUtility.HtmlEncode(dt.Rows[i]["GID"].ToString()) + "\">");
                     sb.Append("<cell>0</cell>");
 
                     for (int j = 1; j < dcc; j++)
@@ -415,61 +415,61 @@ namespace CalbeRo.PRITEVIK
                         {
                             case 1:
                                 strCodeValue = dt.Rows[i][j].ToString().Trim();
-                                string strResult = GetCRMClientCells(dt.Rows[i][j].ToString().Trim());
+                                string strResult = GetCRMClientCells(HttpUtility.HtmlEncode(dt.Rows[i][j].ToString().Trim()));
                                 if (strResult != "")
                                 {
                                     sb.Append(strResult);
                                 }
                                 else
                                 {
-                                    sb.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                    sb.Append("<cell>" + HttpUtility.HtmlEncode(dt.Rows[i][j].ToString()) + "</cell>");
                                 }
                                 break;
                             case 2:
-                                strResult = GetAREANAME(dt.Rows[i][j].ToString().Trim(), strCodeValue);
+                                strResult = GetAREANAME(HttpUtility.HtmlEncode(dt.Rows[i][j].ToString().Trim()), strCodeValue);
                                 if (strResult != "")
                                 {
                                     sb.Append(strResult);
                                 }
                                 else
                                 {
-                                    sb.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                    sb.Append("<cell>" + HttpUtility.HtmlEncode(dt.Rows[i][j].ToString()) + "</cell>");
                                 }
                                 break;
                             case 3:
-                                strResult = GetGOODSNAME(dt.Rows[i][j].ToString().Trim());
+                                strResult = GetGOODSNAME(HttpUtility.HtmlEncode(dt.Rows[i][j].ToString().Trim()));
                                 if (strResult != "")
                                 {
                                     sb.Append(strResult);
                                 }
                                 else
                                 {
-                                    sb.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                    sb.Append("<cell>" + HttpUtility.HtmlEncode(dt.Rows[i][j].ToString()) + "</cell>");
                                 }
                                 break;
                             case 4:
-                                sb.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                sb.Append("<cell>" + HttpUtility.HtmlEncode(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 5:
-                                sb.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                sb.Append("<cell>" + HttpUtility.HtmlEncode(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 6:
-                                sb.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                sb.Append("<cell>" + HttpUtility.HtmlEncode(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 7:
-                                sb.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                sb.Append("<cell>" + HttpUtility.HtmlEncode(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 8:
-                                sb.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                sb.Append("<cell>" + HttpUtility.HtmlEncode(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 9:
-                                sb.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                sb.Append("<cell>" + HttpUtility.HtmlEncode(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 10:
-                                sb.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                sb.Append("<cell>" + HttpUtility.HtmlEncode(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 11:
-                                sb.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                sb.Append("<cell>" + HttpUtility.HtmlEncode(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                         }
                     }
