@@ -292,7 +292,7 @@ namespace CalbeRo.PRITEVIK
                     userSettingEntity.Name = "VwWmsStocktakeListGridSetting";
                     userSettingEntity.Description = "库存盘点Grid设置";
                     userSettingEntity.UserID = strUserID;
-                    userSettingEntity.Type = 1;
+                    userSettingEntity.Type = 51;
 
                     string strUrl = Request.Url.ToString();
                     string strUrlSub = strUrl.Substring(0, strUrl.LastIndexOf("/"));
