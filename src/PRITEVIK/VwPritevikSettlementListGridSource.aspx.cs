@@ -255,6 +255,10 @@ namespace CalbeRo.PRITEVIK
                     tempGridCol.Description = tempDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iIndex].ChildNodes[1].InnerText.Trim();
                     tempGridCol.Index = int.Parse(tempDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iIndex].ChildNodes[2].InnerText.Trim());
                     tempGridCol.Width = int.Parse(tempDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iIndex].ChildNodes[3].InnerText.Trim());
+                    if (tempDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iIndex].ChildNodes.Count > 4)
+                    {
+                        tempGridCol.VisibleState = int.Parse(tempDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iIndex].ChildNodes[4].InnerText.Trim());
+                    }
                     //添加到表格集合中
                     tempGridColumns.Add(tempGridCol);
                 }
