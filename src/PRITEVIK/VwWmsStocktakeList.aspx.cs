@@ -198,7 +198,7 @@ namespace CalbeRo.PRITEVIK
 
                     userSettingEntity.Description = "库存盘点Grid设置";
                     userSettingEntity.UserID = strUserID;
-                    userSettingEntity.Type = 1;
+                    userSettingEntity.Type = int.Parse(strType);
 
                     string url = Request.Url.ToString();
                     string beginPath = url.Substring(0, url.LastIndexOf("/"));//此为动作路径
@@ -401,6 +401,7 @@ namespace CalbeRo.PRITEVIK
                     gridCol.Description = doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridCol.Index = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridCol.Width = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridCol.VisibleState = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     listCol.Add(gridCol);
                 }
                 gridEntity.Columns = listCol;
