@@ -305,17 +305,17 @@ namespace CalbeRo.PRITEVIK
             strJson.Append("rows:[");
             for (int i = 0; i < objTable.Rows.Count; i++)
             {
-                strJson.Append("{id:\"" + objTable.Rows[i][0].ToString() + "\",");
+                strJson.Append("{id:\"" + EscapeJsonValue(objTable.Rows[i][0].ToString()) + "\",");
                 strJson.Append("data:[");
                 for (int j = 1; j < objTable.Columns.Count; j++)
                 {
                     if (j == objTable.Columns.Count - 1)
                     {
-                        strJson.Append("\"" + objTable.Rows[i][j].ToString() + "\"");
+                        strJson.Append("\"" + EscapeJsonValue(objTable.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        strJson.Append("\"" + objTable.Rows[i][j].ToString() + "\",");
+                        strJson.Append("\"" + EscapeJsonValue(objTable.Rows[i][j].ToString()) + "\",");
                     }
                 }
 
@@ -332,6 +332,11 @@ namespace CalbeRo.PRITEVIK
             strJson.Append("}");
 
             return strJson.ToString();
+        }
+
+        private static string EscapeJsonValue(string value)
+        {
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\t", "\\t");
         }
 
         private DataTable GetSqlDataIndex(DataTable tempTable)
