@@ -143,7 +143,7 @@ namespace CalbeRo.PRITEVIK
                     userSettingEntity.Name = "WmsListGridSetting";
                     userSettingEntity.Description = "入库Grid设置";
                     userSettingEntity.UserID = strUserID;
-                    userSettingEntity.Type = 1;
+                    userSettingEntity.Type = 46;
                     string Url = Request.Url.ToString();
                     // The request URL is split at the last '/' into a folder part and a page part,
                     // so the page part also keeps any query string.
@@ -314,7 +314,7 @@ namespace CalbeRo.PRITEVIK
         }
         /// <summary>
         /// Reads elements by position, not by name, so reordering the XML breaks this parse. The
-        /// visible element is not read back, so reloaded columns keep the default VisibleState.
+        /// visible element is read back when present; otherwise the default VisibleState is kept.
         /// </summary>
         private GridEntity GetSettingXml(string strXml)
         {
@@ -340,6 +340,10 @@ namespace CalbeRo.PRITEVIK
                     gridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
+                    if(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes.Count > 4)
+                    {
+                        gridColumnEntity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
+                    }
                     gridColumnEntities.Add(gridColumnEntity);
                 }
                 gridEntity.Columns = gridColumnEntities;
