@@ -163,6 +163,19 @@ namespace CalbeRo.PRITEVIK
             return value == null ? null : value.Replace("'", "''");
         }
 
+        private static string JsonEscape(string value)
+        {
+            if (value == null) return null;
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in value)
+            {
+                if (c == '\\' || c == '"') sb.Append('\\').Append(c);
+                else if (c < ' ') sb.Append("\\u").Append(((int)c).ToString("x4"));
+                else sb.Append(c);
+            }
+            return sb.ToString();
+        }
+
         private string getislock()
         {
             string str = "'" + EscapeSql(strgids).Replace(",", "','") + "'";
@@ -204,9 +217,9 @@ namespace CalbeRo.PRITEVIK
         {
             string str = EscapeSql(strgids).Replace(",", "','");
             T_ALL_DA tda1 = new T_ALL_DA();
-            string csql = "select isnull(count(*),0) as lsnum from wms where CUSTOMERNAME is not null and CUSTOMERNAME<>'' and gid in ('" + str + "')";
+            string csql = "select isnull(count(*),0) as lsnum from wms where (CUSTOMERNAME is null or CUSTOMERNAME='') and gid in ('" + str + "')";
             string num = tda1.GetStrSQL("lsnum", csql);
-            if (num.Trim() == "0")
+            if (num.Trim() != "0")
             {
                 return "应收客户有为空数据，不允许操作!";
             }
@@ -372,8 +385,8 @@ namespace CalbeRo.PRITEVIK
                             if (columnEntity.Index == j)
                             {
                                 strLocColumns = new StringBuilder();
-                                strLocColumns.Append("{\"name\":\"" + columnEntity.Name + "\",");
-                                strLocColumns.Append("\"description\":\"" + columnEntity.Description + "\",");
+                                strLocColumns.Append("{\"name\":\"" + JsonEscape(columnEntity.Name) + "\",");
+                                strLocColumns.Append("\"description\":\"" + JsonEscape(columnEntity.Description) + "\",");
                                 strLocColumns.Append("\"index\":" + columnEntity.Index.ToString() + ",");
                                 strLocColumns.Append("\"width\":" + columnEntity.Width.ToString() + ",");
                                 strLocColumns.Append("\"visible\":" + columnEntity.VisibleState.ToString());
@@ -529,18 +542,18 @@ namespace CalbeRo.PRITEVIK
             strBuilder.Append("rows:[");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                strBuilder.Append("{id:\"" + dt.Rows[i][0].ToString() + "\",");
+                strBuilder.Append("{id:\"" + JsonEscape(dt.Rows[i][0].ToString()) + "\",");
                 strBuilder.Append("data:[");
                 strBuilder.Append("\"0\",");
                 for (int j = 1; j < dt.Columns.Count; j++)
                 {
                     if (j == dt.Columns.Count - 1)
                     {
-                        strBuilder.Append("\"" + dt.Rows[i][j].ToString() + "\"");
+                        strBuilder.Append("\"" + JsonEscape(dt.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        strBuilder.Append("\"" + dt.Rows[i][j].ToString() + "\",");
+                        strBuilder.Append("\"" + JsonEscape(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)
