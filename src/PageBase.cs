@@ -74,6 +74,11 @@ namespace CalbeRo
 
                         }
                     }
+                    else
+                    {
+                        Response.Redirect("login.aspx");
+                        Response.End();
+                    }
                 }
                 else
                 {
