@@ -165,7 +165,7 @@ namespace CalbeRo.ParameterSet
             CRMClientDA tempCRMClientDA = new CRMClientDA();
             DataTable QuotationTable;
 
-            if (!strReadXmlType.Equals("exist"))
+            if (!strReadXmlType.Equals("exist") && !strReadXmlType.Equals("add"))
             {
                 QuotationTable = new DataTable();
                 string SQLString;
