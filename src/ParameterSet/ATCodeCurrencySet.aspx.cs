@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using CalbeRo.EntityDA;
 using CalbeRo.Log;
 using System.Collections;
+using System.Web.Script.Serialization;
 
 
 
@@ -151,7 +152,7 @@ namespace CalbeRo.ParameterSet
 
         public CalbeRo.Models.JsonCodeCurrencySetGroupEntity GetPostEntity(String tempValue)
         {
-            CalbeRo.Models.JsonCodeCurrencySetGroupEntity jsonCodeCurrencySetGroupEntity = (JsonCodeCurrencySetGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
+            CalbeRo.Models.JsonCodeCurrencySetGroupEntity jsonCodeCurrencySetGroupEntity = new JavaScriptSerializer().Deserialize<JsonCodeCurrencySetGroupEntity>(tempValue);
             return jsonCodeCurrencySetGroupEntity;
         }
 
