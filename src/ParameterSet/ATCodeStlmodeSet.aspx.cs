@@ -10,6 +10,7 @@ using CalbeRo.EntityDA;
 using JsonHelper;
 using CalbeRo.Log;
 using System.Collections;
+using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -166,7 +167,7 @@ namespace CalbeRo.ParameterSet
         /// </summary>
         public JsonCodeStlmodeSetGroupEntity GetPostEntity(string tempValue)
         {
-            JsonCodeStlmodeSetGroupEntity serializeEntity = (JsonCodeStlmodeSetGroupEntity)JSON.Instance.ToObject(tempValue);
+            JsonCodeStlmodeSetGroupEntity serializeEntity = new JavaScriptSerializer().Deserialize<JsonCodeStlmodeSetGroupEntity>(tempValue);
             return serializeEntity;
         }
     }
