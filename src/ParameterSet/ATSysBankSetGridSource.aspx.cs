@@ -146,7 +146,7 @@ namespace CalbeRo.ParameterSet
         {
             AccountDA AccountDA = new AccountDA();
 
-            if (!strReadXmlType.Equals("exist"))
+            if (!strReadXmlType.Equals("exist") && !strReadXmlType.Equals("add"))
             {
                 System.Data.DataTable dtC = new System.Data.DataTable();
                 string strSql = "";
