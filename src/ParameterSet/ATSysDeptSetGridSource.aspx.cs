@@ -97,9 +97,7 @@ namespace CalbeRo.ParameterSet
                 {
                     string strXml = "";
                     strXml = GetCells(iShowCount, strReadXmlType);
-                    // Ampersands are escaped after the XML is built because cell values are
-                    // inserted raw. Any existing &amp; in the data also becomes &amp;amp;.
-                    strXml = strXml.Replace("&", "&amp;");
+                    // Row ids and cell values are XML-escaped as GetCells builds the XML.
                     Response.ContentType = "text/xml";
                     Response.Write(strXml);
                 }
@@ -192,7 +190,7 @@ namespace CalbeRo.ParameterSet
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     int iColumnCount = dt.Columns.Count;
-                    strRow.Append("<row id=\"" + dt.Rows[i]["GID"].ToString() + "\">");
+                    strRow.Append("<row id=\"" + System.Security.SecurityElement.Escape(dt.Rows[i]["GID"].ToString()) + "\">");
                     // Column 0 is GID, which is already written as the row id, so cells start at
                     // column 1. The switch emits only columns 1 to 3, so any extra column would be
                     // dropped.
@@ -201,13 +199,13 @@ namespace CalbeRo.ParameterSet
                         switch (j)
                         {
                             case 1:
-                                strRow.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                strRow.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 2:
-                                strRow.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                strRow.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 3:
-                                strRow.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                strRow.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
 
                         }
