@@ -48,6 +48,7 @@ namespace CalbeRo.ParameterSet
             {
                 UnicodeEncoding uni = new UnicodeEncoding();
                 string strCodename = uni.GetString(uni.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["codename"].ToString())));
+                strCodename = strCodename.Replace("'", "''");
                 strRange = strRange + " and (CODENAME like '%" + strCodename + "%' or SHOWNAME like '%" + strCodename + "%')";
             }
             if (!strReadXmlType.Equals(""))
@@ -126,11 +127,11 @@ namespace CalbeRo.ParameterSet
         {
             Models.UserEntity temp = new Models.UserEntity();
             UserDA userda = new UserDA();
-            if (!strReadXmlType.Equals("exist"))
+            if (!strReadXmlType.Equals("exist") && !strReadXmlType.Equals("add"))
             {
                 #region 显示工作表
                 DataTable dtGrid = new DataTable();
-                string strSQL = "SELECT B.GID,A.CODENAME,A.SHOWNAME,B.FINANCESOFTCODE FROM [user] AS A INNER JOIN user_baseinfo as B ON A.GID = B.USERID AND A.ISDELETED=0 order by A.SHOWNAME";
+                string strSQL = "SELECT B.GID,A.CODENAME,A.SHOWNAME,B.FINANCESOFTCODE FROM [user] AS A INNER JOIN user_baseinfo as B ON A.GID = B.USERID AND A.ISDELETED=0" + strRange + " order by A.SHOWNAME";
                 dtGrid = getStatusNameTable(userda.GetExcuteSql(strSQL).Tables[0]);
                 StringBuilder sb = new StringBuilder();
                 sb.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
