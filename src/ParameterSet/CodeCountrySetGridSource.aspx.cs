@@ -199,8 +199,8 @@ namespace CalbeRo.ParameterSet
                             {
 
                                 StringBuilder sb = new StringBuilder();
-                                sb.Append("{\"name\":\"" + gridColumnEntity.Name + "\",");
-                                sb.Append("\"description\":\"" + gridColumnEntity.Description + "\",");
+                                sb.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(gridColumnEntity.Name) + "\",");
+                                sb.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(gridColumnEntity.Description) + "\",");
                                 sb.Append("\"index\":" + gridColumnEntity.Index + ",");
                                 sb.Append("\"width\":" + gridColumnEntity.Width + ",");
                                 sb.Append("\"visible\":" + gridColumnEntity.VisibleState);
