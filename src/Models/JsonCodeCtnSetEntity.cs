@@ -12,7 +12,7 @@ namespace CalbeRo.Models
         private string _ctntype;
         private string _ctn;
         private string _edicode;
-        private decimal _ctnweight;
+        private decimal? _ctnweight;
         private string _eexplain;
         private string _cexplain;
         #endregion Model
@@ -56,7 +56,7 @@ namespace CalbeRo.Models
             set { _edicode = value; }
         }
 
-        public decimal CodeCtnSet6
+        public decimal? CodeCtnSet6
         {
             get { return _ctnweight; }
             set { _ctnweight = value; }

@@ -187,7 +187,7 @@ namespace CalbeRo.ParameterSet
                             string ctnweight = tempJson.CodeCtnSet6.ToString().Trim().Equals("null") ? "" : tempJson.CodeCtnSet6.ToString().Trim();
                             if (!sourceDt.Rows[i]["CTNWEIGHT"].ToString().Trim().Equals(ctnweight))
                             {
-                                tempUpdateSqlSet += string.Format(",CTNWEIGHT = '{0}'", decimal.Parse(ctnweight));
+                                tempUpdateSqlSet += string.Format(",CTNWEIGHT = '{0}'", decimal.Parse(ctnweight.Equals("") ? "0" : ctnweight));
                                 tempUpdateWriteLog += string.Format(logger.GetLogContentTemplate(Logger.LogTypes.UPDATE),
                                     "箱皮重", sourceDt.Rows[i]["CTNWEIGHT"].ToString().Trim(), ctnweight);
                             }
@@ -276,7 +276,7 @@ namespace CalbeRo.ParameterSet
                 InsertEntity.CTNTYPE = temp.CodeCtnSet3.Trim().Equals("null") ? "" : temp.CodeCtnSet3.Trim();
                 InsertEntity.CTN = temp.CodeCtnSet4.Trim().Equals("null") ? "" : temp.CodeCtnSet4.Trim();
                 InsertEntity.EDICODE = temp.CodeCtnSet5.Trim().Equals("null") ? "" : temp.CodeCtnSet5.Trim();
-                InsertEntity.CTNWEIGHT = decimal.Parse(temp.CodeCtnSet6.ToString().Trim().Equals("null") ? "0" : temp.CodeCtnSet6.ToString().Trim());
+                InsertEntity.CTNWEIGHT = decimal.Parse(temp.CodeCtnSet6.ToString().Trim().Equals("") ? "0" : temp.CodeCtnSet6.ToString().Trim());
                 InsertEntity.EEXPLAIN = temp.CodeCtnSet7.Trim().Equals("null") ? "" : temp.CodeCtnSet7.Trim();
                 InsertEntity.CEXPLAIN = temp.CodeCtnSet8.Trim().Equals("null") ? "" : temp.CodeCtnSet8.Trim();
 
