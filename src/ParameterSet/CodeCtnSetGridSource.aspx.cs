@@ -89,7 +89,7 @@ namespace CalbeRo.ParameterSet
                     string strXmlResult = GetCells(iShowCount, strReadXmlType);
 
                     Response.ContentType = "text/xml";
-                    strXmlResult = strXmlResult.Replace("&", "&amp;");
+                    strXmlResult = System.Text.RegularExpressions.Regex.Replace(strXmlResult, "&(?!(amp|lt|gt|quot|apos);)", "&amp;");
 
                     Response.Write(strXmlResult);
                 }
@@ -174,7 +174,7 @@ namespace CalbeRo.ParameterSet
             CodeCtnSetEntity CodeCtnSetEntity = new CodeCtnSetEntity();
             CodeCtnSetDA CodeCtnSetDA = new CodeCtnSetDA();
 
-            if (!strReadXmlType.Equals("exist"))
+            if (!strReadXmlType.Equals("exist") && !strReadXmlType.Equals("add"))
             {
                 System.Data.DataTable dtC = new System.Data.DataTable();
                 string strSql = "";
@@ -191,48 +191,48 @@ namespace CalbeRo.ParameterSet
                 for (int iDCount = dtC.Rows.Count, i = 0; i < iDCount; i++)
                 {
                     int iColumnCount = dtC.Columns.Count;
-                    strXmlSB.Append("<row id=\"" + dtC.Rows[i]["CTNID"].ToString() + "\">");
+                    strXmlSB.Append("<row id=\"" + System.Security.SecurityElement.Escape(dtC.Rows[i]["CTNID"].ToString()) + "\">");
 
                     for (int j = 1; j < iColumnCount; j++)
                     {
                         switch (j)
                         {
                             case 1:
-                                string ctn = GetCTNTYPE(dtC.Rows[i][j].ToString().Trim());
+                                string ctn = GetCTNTYPE(System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString().Trim()));
                                 if (ctn != "")
                                 {
                                     strXmlSB.Append(ctn);
                                 }
                                 else
                                 {
-                                    strXmlSB.Append("<cell>" + dtC.Rows[i][j].ToString() + "</cell>");
+                                    strXmlSB.Append("<cell>" + System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString()) + "</cell>");
                                 }
                                 break;
                             case 2:
-                                string ctnkindcode = GetCTNKINDCODE(dtC.Rows[i][j].ToString().Trim());
+                                string ctnkindcode = GetCTNKINDCODE(System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString().Trim()));
                                 if (ctnkindcode != "")
                                 {
                                     strXmlSB.Append(ctnkindcode);
                                 }
                                 else
                                 {
-                                    strXmlSB.Append("<cell>" + dtC.Rows[i][j].ToString() + "</cell>");
+                                    strXmlSB.Append("<cell>" + System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString()) + "</cell>");
                                 }
                                 break;
                             case 3:
-                                strXmlSB.Append("<cell>" + dtC.Rows[i][j].ToString() + "</cell>");
+                                strXmlSB.Append("<cell>" + System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 4:
-                                strXmlSB.Append("<cell>" + dtC.Rows[i][j].ToString() + "</cell>");
+                                strXmlSB.Append("<cell>" + System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 5:
-                                strXmlSB.Append("<cell>" + dtC.Rows[i][j].ToString() + "</cell>");
+                                strXmlSB.Append("<cell>" + System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 6:
-                                strXmlSB.Append("<cell>" + dtC.Rows[i][j].ToString() + "</cell>");
+                                strXmlSB.Append("<cell>" + System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 7:
-                                strXmlSB.Append("<cell>" + dtC.Rows[i][j].ToString() + "</cell>");
+                                strXmlSB.Append("<cell>" + System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString()) + "</cell>");
                                 break;
 
                         }
