@@ -152,7 +152,7 @@ namespace CalbeRo.ParameterSet
         {
             CalbeRo.EntityDA.CurrencyDA CurrencyDA = new CalbeRo.EntityDA.CurrencyDA();
             CalbeRo.EntityDA.CurrencyDA CurrencyCodeDA = new CalbeRo.EntityDA.CurrencyDA();
-            if (!strReadXmlType.Equals("exist"))
+            if (!strReadXmlType.Equals("exist") && !strReadXmlType.Equals("add"))
             {
                 DataTable dt = new DataTable();
                 string strSql = " SELECT GID,CODENAME,NAME,DESCRIPTION,DEFAULTRATE,FINANCESOFTCODE,CREATEUSER,CREATETIME,MODIFIEDUSER,MODIFIEDTIME FROM code_currency WHERE 1=1 " + strRange + " ORDER BY CODENAME";
@@ -163,25 +163,25 @@ namespace CalbeRo.ParameterSet
                 for (int i = 0, j = dt.Rows.Count; i < j; i++)
                 {
                     int z = dt.Columns.Count;
-                    sb.Append("<row id=\"" + dt.Rows[i]["GID"].ToString() + "\">");
+                    sb.Append("<row id=\"" + System.Security.SecurityElement.Escape(dt.Rows[i]["GID"].ToString()) + "\">");
                     for (int k = 1; k < z; k++)
                     {
                         switch (k)
                         {
                             case 1:
-                                sb.Append("<cell>"+dt.Rows[i][k].ToString()+"</cell>");
+                                sb.Append("<cell>"+System.Security.SecurityElement.Escape(dt.Rows[i][k].ToString())+"</cell>");
                                 break; //表格
                             case 2:
-                                sb.Append("<cell>" + dt.Rows[i][k].ToString() + "</cell>");
+                                sb.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[i][k].ToString()) + "</cell>");
                                 break;//表格
                             case 3:
-                                sb.Append("<cell>" + dt.Rows[i][k].ToString() + "</cell>");
+                                sb.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[i][k].ToString()) + "</cell>");
                                 break;//表格
                             case 4:
-                                sb.Append("<cell>" + dt.Rows[i][k].ToString() + "</cell>");
+                                sb.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[i][k].ToString()) + "</cell>");
                                 break; //表格
                             case 5:
-                                sb.Append("<cell>" + dt.Rows[i][k].ToString() + "</cell>");
+                                sb.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[i][k].ToString()) + "</cell>");
                                 break;//表格
                            
                         }
