@@ -251,6 +251,10 @@ namespace CalbeRo.ParameterSet
                     colEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[iColumnIndex].ChildNodes[1].InnerText.Trim();
                     colEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[iColumnIndex].ChildNodes[2].InnerText.Trim());
                     colEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[iColumnIndex].ChildNodes[3].InnerText.Trim());
+                    if (xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[iColumnIndex].ChildNodes.Count > 4)
+                    {
+                        colEntity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[iColumnIndex].ChildNodes[4].InnerText.Trim());
+                    }
                     //加入列集合
                     colEntityCollection.Add(colEntity);
                 }
