@@ -168,6 +168,8 @@ namespace CalbeRo.ParameterSet
             bool result = T_ALL_DA.GetExecuteSqlCommand(sSQL);
             if (result == true)
             {
+                this.ViewState["strHandleType"] = "edit";
+                hdHandleType.Value = "edit";
                 return true;
             }
             else
