@@ -187,6 +187,7 @@ namespace CalbeRo.ParameterSet
             bool blo = T_ALL_DA.GetExecuteSqlCommand(sSQL);
             if (blo)
             {
+                Cache.Insert("feecodes", new CalbeRo.EntityDA.FeeCodeDA().GetExcuteSql(" SELECT GID,ISNULL(FEECODE,'')+'    '+ISNULL(Name,'') AS FullName,Name FROM code_fee ORDER BY FEECODE ASC ").Tables[0]);
                 return true;
             }
             else
@@ -339,6 +340,7 @@ namespace CalbeRo.ParameterSet
                 bool blo = T_ALL_DA.GetExecuteSqlCommand("delete from code_fee where GID='" + SafeSqlText(ViewState["GID"].ToString().Trim()) + "'");
                 if (blo)
                 {
+                    Cache.Insert("feecodes", new CalbeRo.EntityDA.FeeCodeDA().GetExcuteSql(" SELECT GID,ISNULL(FEECODE,'')+'    '+ISNULL(Name,'') AS FullName,Name FROM code_fee ORDER BY FEECODE ASC ").Tables[0]);
                     ViewState["strHandleType"] = "edit";
                     hdHandleType.Value = "edit";
 
