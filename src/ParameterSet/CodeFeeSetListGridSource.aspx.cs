@@ -267,6 +267,10 @@ namespace CalbeRo.ParameterSet
                     gridColumnEntity.Description = userSetting.ChildNodes[0].ChildNodes[3].ChildNodes[k].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(userSetting.ChildNodes[0].ChildNodes[3].ChildNodes[k].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(userSetting.ChildNodes[0].ChildNodes[3].ChildNodes[k].ChildNodes[3].InnerText.Trim());
+                    if (userSetting.ChildNodes[0].ChildNodes[3].ChildNodes[k].ChildNodes.Count > 4)
+                    {
+                        gridColumnEntity.VisibleState = int.Parse(userSetting.ChildNodes[0].ChildNodes[3].ChildNodes[k].ChildNodes[4].InnerText.Trim());
+                    }
                     gridListEntity.Add(gridColumnEntity);
                 }
                 gridEntity.Columns = gridListEntity;
@@ -347,11 +351,11 @@ namespace CalbeRo.ParameterSet
                 {
                     if (j == dtLog.Columns.Count - 1)
                     {
-                        logStr.Append("\"" + dtLog.Rows[k][j].ToString() + "\"");
+                        logStr.Append("\"" + dtLog.Rows[k][j].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
                     }
                     else
                     {
-                        logStr.Append("\"" + dtLog.Rows[k][j].ToString() + "\",");
+                        logStr.Append("\"" + dtLog.Rows[k][j].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",");
                     }
                 }
 
