@@ -341,6 +341,7 @@ namespace CalbeRo.ParameterSet
                     gridColumn.Description = xmldoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();
                     gridColumn.Index = int.Parse(xmldoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
                     gridColumn.Width = int.Parse(xmldoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
+                    gridColumn.VisibleState = int.Parse(xmldoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
                     gridColumns.Add(gridColumn);
                 }
                 gridEntity.Columns = gridColumns;
