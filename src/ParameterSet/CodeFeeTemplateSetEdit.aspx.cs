@@ -60,6 +60,11 @@ namespace CalbeRo.ParameterSet
 
             if (this.h_post.Value.Trim() != "")
             {
+                if (!CanSaveFeeTemplate())
+                {
+                    Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>alert('无操作权限!');</script>");
+                    return;
+                }
                 if (h_post.Value.Trim().Equals("3") && h_feecache.Value.Trim() != "")
                 {
                     SaveFeeTemplateAndDetail();
@@ -306,9 +311,9 @@ namespace CalbeRo.ParameterSet
                         {
                             for (int i = 0; i < strRows.Length; i++)
                             {
-                                strRows[i] = strRows[i].ToString().Replace("{", "");
-                                strRows[i] = strRows[i].ToString().Replace("}", "");
-                                string[] strRow = strRows[i].Split(',');
+                                strRows[i] = strRows[i].ToString().TrimStart('{');
+                                strRows[i] = strRows[i].ToString().TrimEnd('}');
+                                string[] strRow = SplitFeeFields(strRows[i]);
                                 if (strRow.Length > 0)
                                 {
                                     FeeTemplateDetailEntity feeTemplateDetailEntity = new FeeTemplateDetailEntity();
@@ -324,7 +329,7 @@ namespace CalbeRo.ParameterSet
                                                 feeTemplateDetailEntity.FeeType = int.Parse(strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim());
                                                 break;
                                             case "fname":
-                                                feeTemplateDetailEntity.FeeName = (strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim().Equals("")) ? "" : UnicodeToGB(strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim());
+                                                feeTemplateDetailEntity.FeeName = (strRow[j].Split(new char[] { ':' }, 2)[1].ToString().Replace("\"", "").Trim().Equals("")) ? "" : UnicodeToGB(strRow[j].Split(new char[] { ':' }, 2)[1].ToString().Replace("\"", "").Trim());
                                                 break;
                                             case "cust":
                                                 feeTemplateDetailEntity.CustomerName = (strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim().ToLower().Equals("null")) ? "" : UnicodeToGB(strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim());
@@ -345,7 +350,7 @@ namespace CalbeRo.ParameterSet
                                                 feeTemplateDetailEntity.ExchangeRate = decimal.Parse(strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim());
                                                 break;
                                             case "remark":
-                                                feeTemplateDetailEntity.Remark = strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim();
+                                                feeTemplateDetailEntity.Remark = strRow[j].Split(new char[] { ':' }, 2)[1].ToString().Replace("\"", "").Trim();
                                                 break;
                                             case "sort":
                                                 feeTemplateDetailEntity.Sort = int.Parse(strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim());
@@ -425,7 +430,7 @@ namespace CalbeRo.ParameterSet
                         {
                             strRows[i] = strRows[i].ToString().Replace("{", "");
                             strRows[i] = strRows[i].ToString().Replace("}", "");
-                            string[] strRow = strRows[i].Split(',');
+                            string[] strRow = SplitFeeFields(strRows[i]);
                             if (strRow.Length > 0)
                             {
                                 FeeTemplateDetailEntity feeTemplateDetailEntity = new FeeTemplateDetailEntity();
@@ -441,7 +446,7 @@ namespace CalbeRo.ParameterSet
                                             feeTemplateDetailEntity.FeeType = int.Parse(strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim());
                                             break;
                                         case "fname":
-                                            feeTemplateDetailEntity.FeeName = UnicodeToGB(strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim());
+                                            feeTemplateDetailEntity.FeeName = UnicodeToGB(strRow[j].Split(new char[] { ':' }, 2)[1].ToString().Replace("\"", "").Trim());
                                             break;
                                         case "cust":
                                             feeTemplateDetailEntity.CustomerName = (strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim().ToLower().Equals("null")) ? "" : UnicodeToGB(strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim());
@@ -462,7 +467,7 @@ namespace CalbeRo.ParameterSet
                                             feeTemplateDetailEntity.ExchangeRate = decimal.Parse(strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim());
                                             break;
                                         case "remark":
-                                            feeTemplateDetailEntity.Remark = strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim();
+                                            feeTemplateDetailEntity.Remark = strRow[j].Split(new char[] { ':' }, 2)[1].ToString().Replace("\"", "").Trim();
                                             break;
                                         case "sort":
                                             feeTemplateDetailEntity.Sort = int.Parse(strRow[j].Split(':')[1].ToString().Replace("\"", "").Trim());
@@ -588,6 +593,40 @@ namespace CalbeRo.ParameterSet
                     break;
             }
             return clientId;
+        }
+
+        private bool CanSaveFeeTemplate()
+        {
+            RangeDA rangeDA = new RangeDA();
+            string strranges = rangeDA.GetVISIBLERANGE(strUserID, "modCodeFeeTemplateSet").Trim();
+            string strrangecontrol = rangeDA.GetOPERATERANGE(strUserID, "modCodeFeeTemplateSet").Trim();
+            string strid = h_templateid.Value.Trim();
+            if (strid == "")
+                return !strrangecontrol.Equals("4");
+            if (strranges == strrangecontrol)
+                return true;
+            if (strrangecontrol.Equals("1"))
+                return rangeDA.GetCodeFeeTemplateSetCompany(strUserID, strid) != "";
+            if (strrangecontrol.Equals("2"))
+                return rangeDA.GetCodeFeeTemplateSetDEPT(strDeptName, strid, strCompanyID, strUserID) != "";
+            if (strrangecontrol.Equals("3"))
+                return rangeDA.GetCodeFeeTemplateSetPerson(strUserID, strid, strCompanyID) != "";
+            return !strrangecontrol.Equals("4");
+        }
+
+        private string[] SplitFeeFields(string row)
+        {
+            List<string> fields = new List<string>();
+            bool inQuote = false;
+            int start = 0;
+            for (int k = 0; k < row.Length; k++)
+            {
+                if (row[k] == '\\') { k++; }
+                else if (row[k] == '"') { inQuote = !inQuote; }
+                else if (row[k] == ',' && !inQuote) { fields.Add(row.Substring(start, k - start)); start = k + 1; }
+            }
+            fields.Add(row.Substring(start));
+            return fields.ToArray();
         }
     }
 }
