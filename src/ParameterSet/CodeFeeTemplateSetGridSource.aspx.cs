@@ -416,6 +416,10 @@ namespace CalbeRo.ParameterSet
                     tempGridColumnEntity.Description = doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();
                     tempGridColumnEntity.Index = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
                     tempGridColumnEntity.Width = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
+                    if (doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes.Count > 4)
+                    {
+                        tempGridColumnEntity.VisibleState = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
+                    }
 
                     gridColumns.Add(tempGridColumnEntity);
                 }
@@ -705,9 +709,9 @@ namespace CalbeRo.ParameterSet
                     " SELECT {0} GID,FEENAME,CLIENT,CUSTOMERNAME,UNIT,UNITPRICE,CURRENCY,EXCHANGERATE,REMARK,SORT " +
                     " FROM code_fee_templatedetail WHERE TEMPLATEID = '" + tempFeeTemplateID + "' " +
                     " AND GID NOT IN " +
-                    " (SELECT {1} GID FROM code_fee_templatedetail WHERE TEMPLATEID = '" + tempFeeTemplateID + "' " + strsql + " ORDER BY sort,CREATETIME DESC ) " +
+                    " (SELECT {1} GID FROM code_fee_templatedetail WHERE TEMPLATEID = '" + tempFeeTemplateID + "' " + strsql + " ORDER BY sort,CREATETIME ) " +
                     strsql +
-                    " ORDER BY sort,CREATETIME DESC "
+                    " ORDER BY sort,CREATETIME "
                     , strTemp, strTemp2);
 
                 }
