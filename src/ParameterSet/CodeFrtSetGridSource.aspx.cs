@@ -274,18 +274,18 @@ namespace CalbeRo.ParameterSet
             log_content.Append("rows:[");
             for (int i = 0; i < dtLogContent.Rows.Count; i++)
             {
-                log_content.Append("{id:\"" + dtLogContent.Rows[i][0].ToString() + "\",");
+                log_content.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dtLogContent.Rows[i][0].ToString()) + "\",");
 
                 log_content.Append("data:[");
                 for (int n = 1; n < dtLogContent.Columns.Count; n++)
                 {
                     if (n == dtLogContent.Columns.Count - 1)
                     {
-                        log_content.Append("\"" + dtLogContent.Rows[i][n].ToString() + "\"");
+                        log_content.Append("\"" + HttpUtility.JavaScriptStringEncode(dtLogContent.Rows[i][n].ToString()) + "\"");
                     }
                     else
                     {
-                        log_content.Append("\"" + dtLogContent.Rows[i][n].ToString() + "\",");
+                        log_content.Append("\"" + HttpUtility.JavaScriptStringEncode(dtLogContent.Rows[i][n].ToString()) + "\",");
                     }
                 }
                 if (i == dtLogContent.Rows.Count - 1)
