@@ -101,7 +101,7 @@ namespace CalbeRo.ParameterSet
                 {
                     foreach (GridColumnEntity gridColumnEntity in gridEntity.Columns)
                     {
-                        if (gridColumnEntity.Description.Equals(jsonColumnEntity.col3))
+                        if (gridColumnEntity.Name.Equals(jsonColumnEntity.col2) || gridColumnEntity.Description.Equals(jsonColumnEntity.col3))
                         {
                             gridColumnEntity.Description = jsonColumnEntity.col3;
                             gridColumnEntity.Width = jsonColumnEntity.col5;
