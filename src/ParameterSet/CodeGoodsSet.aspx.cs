@@ -120,7 +120,7 @@ namespace CalbeRo.ParameterSet
                     usersetting_entity.Name = "CodeGoodsSetGridSetting";
                     usersetting_entity.Description = "品名Grid设置";
                     usersetting_entity.UserID = strUserID;
-                    usersetting_entity.Type = 1;
+                    usersetting_entity.Type = int.Parse(strType);
                     string url = this.Request.Url.ToString();
                     string tempurl = url.Substring(0, url.LastIndexOf("/"));
                     string temppage = url.Substring(url.LastIndexOf("/") + 1, url.Length - url.LastIndexOf("/") - 1);
@@ -325,6 +325,7 @@ namespace CalbeRo.ParameterSet
                     gridColumn_entity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumn_entity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumn_entity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridColumn_entity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     columns.Add(gridColumn_entity);
                 }
 
