@@ -270,6 +270,8 @@ namespace CalbeRo.ParameterSet
                 // The values are JavaScript-encoded because they are placed inside quoted string
                 // arguments of reloadParent.
                 Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','" + HttpUtility.JavaScriptStringEncode(strHandleType.Trim()) + "');</script>");
+                this.ViewState["strHandleType"] = "edit";
+                hdHandleType.Value = "edit";
             }
             else
             {
