@@ -328,11 +328,12 @@ namespace CalbeRo.ParameterSet
                 {
                     GridColumnEntity singleGridColumn = new GridColumnEntity();
                     // Inside each column the order is name, description, index, width, visible.
-                    // Only the first four are read back here.
+                    // All five are read back here.
                     singleGridColumn.Name = doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[0].InnerText.Trim();
                     singleGridColumn.Description = doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     singleGridColumn.Index = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     singleGridColumn.Width = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    singleGridColumn.VisibleState = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
 
                     tempGridColumnEntity.Add(singleGridColumn);
                 }
