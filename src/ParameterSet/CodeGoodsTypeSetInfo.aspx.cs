@@ -203,6 +203,9 @@ namespace CalbeRo.ParameterSet
 
             if (blnReturn)
             {
+                ViewState["strHandleType"] = "edit";
+                hdHandleType.Value = "edit";
+
                 return true;
             }
             else
