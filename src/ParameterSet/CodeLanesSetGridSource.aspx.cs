@@ -247,6 +247,7 @@ namespace CalbeRo.ParameterSet
                     gridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = Int32.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = Int32.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridColumnEntity.VisibleState = Int32.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     gridColumnList.Add(gridColumnEntity);
                 }
                 gridEntity.Columns = gridColumnList;
@@ -303,7 +304,7 @@ namespace CalbeRo.ParameterSet
                 {
                     strTopGo = "top " + ((tempShowPage) * (tempCurPage - 1));
                     strTopTotal = "top " + tempShowPage;
-                    strsql = string.Format(@"SELECT GID,LANEID,LANE,LANEEN,EDICODE FROM (SELECT {1} * FROM code_lanes WHERE GID NOT IN (SELECT {0} GID FROM code_lanes where 1=1 " + ViewState["hid_sel"].ToString().Trim() + " ORDER BY LANEID DESC) " + ViewState["hid_sel"].ToString().Trim() + " ORDER BY LANEID DESC) AS A", strTopGo, strTopTotal);
+                    strsql = string.Format(@"SELECT GID,LANEID,LANE,LANEEN,EDICODE FROM (SELECT {1} * FROM code_lanes WHERE GID NOT IN (SELECT {0} GID FROM code_lanes where 1=1 " + ViewState["hid_sel"].ToString().Trim() + " ORDER BY LANEID) " + ViewState["hid_sel"].ToString().Trim() + " ORDER BY LANEID) AS A ORDER BY LANEID", strTopGo, strTopTotal);
                 }
             }
             else
