@@ -225,6 +225,7 @@ namespace CalbeRo.ParameterSet
                     gridColumnEntityModel.Description = xmld.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumnEntityModel.Index = int.Parse(xmld.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntityModel.Width = int.Parse(xmld.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridColumnEntityModel.VisibleState = int.Parse(xmld.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     ilistColumns.Add(gridColumnEntityModel);
                 }
                 gridEntityModel.Columns = ilistColumns;
