@@ -193,6 +193,8 @@ namespace CalbeRo.ParameterSet
                 this.ibDel.Enabled = true;
                 this.ibAdd.Enabled = true;
                 this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','" + HttpUtility.JavaScriptStringEncode(this.strHandleType.Trim()) + "');</script>");
+                this.ViewState["strHandleType"] = "edit";
+                this.hdHandleType.Value = "edit";
             }
             else
             {
