@@ -102,7 +102,7 @@ namespace CalbeRo.ParameterSet
             int intIdex = 0;
             CalbeRo.EntityDA.T_ALL_DA t_all_da = new CalbeRo.EntityDA.T_ALL_DA();
 
-            str = t_all_da.GetStrSQL("TABLENAME", "select top 1 TABLENAME from [code_owefee_module] where TABLENAME like 'temp_owefee_module_%' order by TABLENAME DESC");
+            str = t_all_da.GetStrSQL("TABLENAME", "select top 1 TABLENAME from [code_owefee_module] where TABLENAME like 'temp_owefee_module_%' order by LEN(TABLENAME) DESC, TABLENAME DESC");
             if (str == "")
             {
                 str = "1";
@@ -358,8 +358,8 @@ namespace CalbeRo.ParameterSet
 
             for (int i = 0; i < ListBox2.Items.Count; i++)
             {
-                gv_gidfee.Value = getBSNO("CodeOweFeeModuleDetail");
-                CodeOwefeeModuleSetDA.InsertFee(gv_gidfee.Value, gv_gid.Value, ListBox2.Items[i].Value, ListBox2.Items[i].Text, false, i);
+                string strGidDetail = getBSNO("CodeOweFeeModuleDetail");
+                CodeOwefeeModuleSetDA.InsertFee(strGidDetail, gv_gid.Value, ListBox2.Items[i].Value, ListBox2.Items[i].Text, false, i);
             }
         }
 
