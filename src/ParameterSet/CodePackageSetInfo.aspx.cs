@@ -190,7 +190,7 @@ namespace CalbeRo.ParameterSet
             {
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
-                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + this.ViewState["GID"].ToString().Trim() + "','" + strHandleType.Trim() + "');</script>");
+                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','" + strHandleType.Trim() + "');</script>");
 
             }
             else
