@@ -270,6 +270,10 @@ namespace CalbeRo.ParameterSet
                     subGridColumnEntity.Description = xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[indexI].ChildNodes[1].InnerText.Trim();
                     subGridColumnEntity.Index = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[indexI].ChildNodes[2].InnerText.Trim());
                     subGridColumnEntity.Width = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[indexI].ChildNodes[3].InnerText.Trim());
+                    if (xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[indexI].ChildNodes.Count > 4)
+                    {
+                        subGridColumnEntity.VisibleState = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[indexI].ChildNodes[4].InnerText.Trim());
+                    }
                     ilListGridColumn.Add(subGridColumnEntity);
                 }
                 gridEntity.Columns = ilListGridColumn;
