@@ -178,6 +178,8 @@ namespace CalbeRo.ParameterSet
                 {
                     ibDel.Enabled = true;
                     ibAdd.Enabled = true;
+                    this.ViewState["strHandleType"] = "edit";
+                    hdHandleType.Value = "edit";
                     this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','" + HttpUtility.JavaScriptStringEncode(strHandleType.Trim()) + "');</script>");
                 }
                 else
