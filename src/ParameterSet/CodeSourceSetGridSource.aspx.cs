@@ -63,11 +63,11 @@ namespace CalbeRo.ParameterSet
                 {
                     if (j == (sqlDataIndex.Columns.Count - 1))
                     {
-                        builder.Append("\"" + sqlDataIndex.Rows[i][j].ToString() + "\"");
+                        builder.Append("\"" + JsonEscape(sqlDataIndex.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        builder.Append("\"" + sqlDataIndex.Rows[i][j].ToString() + "\",");
+                        builder.Append("\"" + JsonEscape(sqlDataIndex.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == (sqlDataIndex.Rows.Count - 1))
@@ -82,6 +82,11 @@ namespace CalbeRo.ParameterSet
             builder.Append("]");
             builder.Append("}");
             return builder.ToString();
+        }
+
+        private static string JsonEscape(string value)
+        {
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
 
         private string GetSeaExportInfoBusinessGridSource()
@@ -219,7 +224,7 @@ namespace CalbeRo.ParameterSet
                             {
                                 StringBuilder builder3 = new StringBuilder();
                                 builder3.Append("{\"name\":\"" + entity3.Name + "\",");
-                                builder3.Append("\"description\":\"" + entity3.Description + "\",");
+                                builder3.Append("\"description\":\"" + JsonEscape(entity3.Description) + "\",");
                                 builder3.Append("\"index\":" + entity3.Index.ToString() + ",");
                                 builder3.Append("\"width\":" + entity3.Width.ToString() + ",");
                                 builder3.Append("\"visible\":" + entity3.VisibleState.ToString());
@@ -269,7 +274,8 @@ namespace CalbeRo.ParameterSet
                         Name = document.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[0].InnerText.Trim(),
                         Description = document.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim(),
                         Index = int.Parse(document.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim()),
-                        Width = int.Parse(document.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim())
+                        Width = int.Parse(document.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim()),
+                        VisibleState = int.Parse(document.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim())
                     };
                     list.Add(item);
                 }
