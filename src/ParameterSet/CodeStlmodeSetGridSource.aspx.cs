@@ -107,7 +107,7 @@ namespace CalbeRo.ParameterSet
         {
             CodeStlmodeSetDA cda = new CodeStlmodeSetDA();
             CodeStlmodeSetDA cda2 = new CodeStlmodeSetDA();
-            if (!this.strReadXmlType.Equals("exist"))
+            if (!this.strReadXmlType.Equals("exist") && !this.strReadXmlType.Equals("add"))
             {
                 DataTable table = new DataTable();
                 string strSQL = " SELECT GID,STLCODE,STLNAME,FINANCESOFTCODE FROM code_stlmode WHERE 1=1 " + this.strRange + " ORDER BY STLCODE";
