@@ -273,6 +273,7 @@ namespace CalbeRo.ParameterSet
                     columnEntity.Description = tempXmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iLoop].ChildNodes[1].InnerText.Trim();
                     columnEntity.Index = Int32.Parse(tempXmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iLoop].ChildNodes[2].InnerText.Trim());
                     columnEntity.Width = Int32.Parse(tempXmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iLoop].ChildNodes[3].InnerText.Trim());
+                    columnEntity.VisibleState = Int32.Parse(tempXmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iLoop].ChildNodes[4].InnerText.Trim());
                     columnEntityList.Add(columnEntity);
                 }
                 tempGridEntity.Columns = columnEntityList;
