@@ -454,11 +454,13 @@ namespace CalbeRo.ParameterSet
                 {
                     strNotInTop = "top " + tempShowPage * (tempCurPage - 1) + "";
                     strRowTop = "top " + tempShowPage + "";
-                    strSql = string.Format(@"SELECT VOID,VSID=(select VESSEL from code_vessel where VSID=code_voyno.VSID),VOYNO,PORTLOAD,ENTREPORT,PORTDISCHARGE,ETD,CLOSINGDATE,ETA,YARDID " +
+                    strSql = string.Format(@"SELECT VOID,VSID=(select VESSEL from code_vessel where VSID=A.VSID),VOYNO,PORTLOAD,ENTREPORT,PORTDISCHARGE,ETD,CLOSINGDATE,ETA,YARDID " +
                         @"FROM (SELECT {1} * FROM code_voyno WHERE VOID NOT IN " +
                         @"(SELECT {0} VOID FROM code_voyno where 1=1 "
                         + hid_strSel.ToString().Trim() +
-                        @" ORDER BY VOYNO) ORDER BY VOYNO) AS A  where 1=1 "
+                        @" ORDER BY VOYNO) "
+                        + hid_strSel.ToString().Trim() +
+                        @" ORDER BY VOYNO) AS A  where 1=1 "
                         + hid_strSel.ToString().Trim() + "",
                       strNotInTop, strRowTop);
                 }
@@ -632,7 +634,7 @@ namespace CalbeRo.ParameterSet
                                         sqlTable.Columns.Add(tempTable.Columns[j].ColumnName, tempTable.Columns[j].DataType);
                                         for (int m = 0; m < tempTable.Rows.Count; m++)
                                         {
-                                            sqlTable.Rows[m][tempTable.Columns[j].ColumnName] = tempTable.Rows[m][tempTable.Columns[j].ColumnName].ToString();
+                                            sqlTable.Rows[m][tempTable.Columns[j].ColumnName] = tempTable.Rows[m][tempTable.Columns[j].ColumnName];
                                         }
 
                                         break;
