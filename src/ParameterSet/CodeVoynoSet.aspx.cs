@@ -333,8 +333,8 @@ namespace CalbeRo.ParameterSet
             bool flag = false;
             if (hdHandleType.Value.Trim().Equals("add"))
             {
-                //判断船名英文名称是否重复
-                obj = T_ALL_DA.GetStrSQL("VESSEL", "select VESSEL from code_voyno where VESSEL='" + SqlText(tbVESSEL.Text.Trim()) + "'");
+                //判断该船航次是否重复
+                obj = T_ALL_DA.GetStrSQL("VESSEL", "select VESSEL from code_voyno where VESSEL='" + SqlText(tbVESSEL.Text.Trim()) + "' and VOYNO='" + SqlText(tbVOYNO.Text.Trim()) + "'");
                 if (obj.Trim() != "")
                 {
                     this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key1", "<script>alert('船名英文名称不允许重复！');</script>");
@@ -347,8 +347,8 @@ namespace CalbeRo.ParameterSet
             }
             else if (hdHandleType.Value.Trim().Equals("edit"))
             {
-                //判断船名英文名称是否重复
-                obj = T_ALL_DA.GetStrSQL("VESSEL", "select VESSEL from code_voyno where VESSEL='" + SqlText(tbVESSEL.Text.Trim()) + "' and VESSELID<>'" + SqlText(hdGid.Value.ToString().Trim()) + "'");
+                //判断该船航次是否重复
+                obj = T_ALL_DA.GetStrSQL("VESSEL", "select VESSEL from code_voyno where VESSEL='" + SqlText(tbVESSEL.Text.Trim()) + "' and VOYNO='" + SqlText(tbVOYNO.Text.Trim()) + "' and VOID<>'" + SqlText(hdGid.Value.ToString().Trim()) + "'");
                 if (obj.Trim() != "")
                 {
                     this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>alert('船名英文名称不允许重复！');</script>");
