@@ -179,15 +179,16 @@ namespace CalbeRo.ParameterSet
         protected void ibDel_Click(object sender, EventArgs e)
         {
             string Temp = T_ALL_DA.GetStrSQL("AREANAME","select [AREANAME] from wms_storage_area where GID='" + SqlText(ViewState["GID"].ToString().Trim()) + "'");
-            if (Temp.Trim() != this.tbAREANAME.Text.Trim())
+            if (Temp.Trim() != "")
             {
-                Temp = T_ALL_DA.GetStrSQL("AREANAME", "select AREANAME from wms_in where AREANAME='" + SqlText(Temp.Trim()) + "'");
+                string OldName = Temp;
+                Temp = T_ALL_DA.GetStrSQL("AREANAME", "select AREANAME from wms_in where AREANAME='" + SqlText(OldName.Trim()) + "'");
                 if (Temp.Trim() != "")
                 {
                     this.Page.ClientScript.RegisterStartupScript(GetType(), "key5", "<script>alert('库位名称已经启用，因此不允许删除！');</script>");
                     return;
                 }
-                Temp = T_ALL_DA.GetStrSQL("AREANAME", "select AREANAME from wms_out_detail where AREANAME='" + SqlText(Temp.Trim()) + "'");
+                Temp = T_ALL_DA.GetStrSQL("AREANAME", "select AREANAME from wms_out_detail where AREANAME='" + SqlText(OldName.Trim()) + "'");
                 if (Temp.Trim() != "")
                 {
                     this.Page.ClientScript.RegisterStartupScript(GetType(), "key5", "<script>alert('库位名称已经启用，因此不允许删除！');</script>");
@@ -250,13 +251,14 @@ namespace CalbeRo.ParameterSet
                 Temp =T_ALL_DA.GetStrSQL("AREANAME","select [AREANAME] from wms_storage_area where GID='" + SqlText(ViewState["GID"].ToString().Trim()) + "'");
                 if (Temp.Trim() != this.tbAREANAME.Text.Trim())
                 {
-                    Temp =T_ALL_DA.GetStrSQL("AREANAME","select AREANAME from wms_in where AREANAME='" + SqlText(Temp.Trim()) + "'");
+                    string OldName = Temp;
+                    Temp =T_ALL_DA.GetStrSQL("AREANAME","select AREANAME from wms_in where AREANAME='" + SqlText(OldName.Trim()) + "'");
                     if (Temp.Trim() != "")
                     {
                         this.Page.ClientScript.RegisterStartupScript(GetType(), "key5", "<script>alert('库位名称已经启用，因此不允许修改！');</script>");
                         return;
                     }
-                    Temp = T_ALL_DA.GetStrSQL("AREANAME", "select AREANAME from wms_out_detail where AREANAME='" + SqlText(Temp.Trim()) + "'");
+                    Temp = T_ALL_DA.GetStrSQL("AREANAME", "select AREANAME from wms_out_detail where AREANAME='" + SqlText(OldName.Trim()) + "'");
                     if (Temp.Trim() != "")
                     {
                         this.Page.ClientScript.RegisterStartupScript(GetType(), "key5", "<script>alert('库位名称已经启用，因此不允许修改！');</script>");
