@@ -46,8 +46,8 @@ namespace CalbeRo.ParameterSet
             }
             else
             {
-                Session["USERID"] = "1BEC90E1-9780-472F-90C2-0C6390C044A4";
-                strUserID = Session["USERID"].ToString().Trim();
+                Server.Transfer("~/Error/FriendError.aspx");
+                return;
             } 
             if (hid_setting.Value.Trim() != "")
             {
@@ -68,7 +68,7 @@ namespace CalbeRo.ParameterSet
             if (hid_id.Value.Trim() != "")
             {
                 string strs=T_ALL_DA.GetStrSQL("AREANAME", "select [AREANAME] from wms_storage_area where GID='" + hid_id.Value.Trim().Replace("'", "''") + "'");
-                if (strs.Trim() != tbAREANAME.Text.Trim())
+                if (strs.Trim() != "")
                 {
                     string areaName = strs.Trim().Replace("'", "''");
                     strs = T_ALL_DA.GetStrSQL("AREANAME", "select AREANAME from wms_in where AREANAME='" + areaName + "'");
@@ -141,7 +141,7 @@ namespace CalbeRo.ParameterSet
                     entity.Description = "库位代码Grid设置";
                     entity.UserID = strUserID;
 
-                    entity.Type = 1;
+                    entity.Type = 21;
                     string url = Request.Url.ToString();
                     string path = url.Substring(0, url.LastIndexOf("/"));
                     string filename = url.Substring(url.LastIndexOf("/") + 1, url.Length - url.LastIndexOf("/") - 1);
@@ -318,6 +318,7 @@ namespace CalbeRo.ParameterSet
                     gridColumn.Description = docXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumn.Index = int.Parse(docXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumn.Width = int.Parse(docXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridColumn.VisibleState = int.Parse(docXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     gridColumns.Add(gridColumn);
                 }
                 gridEntity.Columns = gridColumns;
