@@ -167,7 +167,7 @@ namespace CalbeRo.ParameterSet
                             {
                                 StringBuilder strB = new StringBuilder();
                                 strB.Append("{\"name\":\"" + gridColumnEntity.Name + "\",");
-                                strB.Append("\"description\":\"" + gridColumnEntity.Description + "\",");
+                                strB.Append("\"description\":\"" + EscapeJsonValue(gridColumnEntity.Description) + "\",");
                                 strB.Append("\"index\":" + gridColumnEntity.Index.ToString() + ",");
                                 strB.Append("\"width\":" + gridColumnEntity.Width.ToString() + ",");
                                 strB.Append("\"visible\":" + gridColumnEntity.VisibleState.ToString());
@@ -280,17 +280,17 @@ namespace CalbeRo.ParameterSet
             // 数据
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                resultString.Append("{id:\"" + dt.Rows[i][0].ToString() + "\",");
+                resultString.Append("{id:\"" + EscapeJsonValue(dt.Rows[i][0].ToString()) + "\",");
                 resultString.Append("data:[");
                 for (int j = 1; j < dt.Columns.Count; j++)
                 {
                     if (j == dt.Columns.Count - 1)
                     {
-                        resultString.Append("\"" + dt.Rows[i][j].ToString() + "\"");
+                        resultString.Append("\"" + EscapeJsonValue(dt.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        resultString.Append("\"" + dt.Rows[i][j].ToString() + "\",");
+                        resultString.Append("\"" + EscapeJsonValue(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)
@@ -305,6 +305,39 @@ namespace CalbeRo.ParameterSet
             resultString.Append("]");
             resultString.Append("}");
             return resultString.ToString();
+        }
+
+        private static string EscapeJsonValue(string value)
+        {
+            if (value == null)
+            {
+                return "";
+            }
+            StringBuilder sb = new StringBuilder();
+            foreach (char ch in value)
+            {
+                switch (ch)
+                {
+                    case '\\': sb.Append("\\\\"); break;
+                    case '"': sb.Append("\\\""); break;
+                    case '\n': sb.Append("\\n"); break;
+                    case '\r': sb.Append("\\r"); break;
+                    case '\t': sb.Append("\\t"); break;
+                    case '<': sb.Append("\\u003c"); break;
+                    case '>': sb.Append("\\u003e"); break;
+                    default:
+                        if (ch < ' ')
+                        {
+                            sb.Append("\\u" + ((int)ch).ToString("x4"));
+                        }
+                        else
+                        {
+                            sb.Append(ch);
+                        }
+                        break;
+                }
+            }
+            return sb.ToString();
         }
 
         private string GetSeaExportInfoBusinessListGridSource()
