@@ -401,6 +401,11 @@ namespace CalbeRo.ParameterSet
         {
             #region 数据检测
             //数据检测====
+            if (!IsNumeric(tbAFFIXNO.Text.Trim()))
+            {
+                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key8", "<script>alert('出错，请重新填写！');</script>");
+                return;
+            }
             if (cbISATTNOTCVVGV.Checked)
             {
                 cbISCLIENTNAME.Checked = false;
