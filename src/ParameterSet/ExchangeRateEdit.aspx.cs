@@ -177,7 +177,11 @@ namespace CalbeRo.ParameterSet
             }
             if (Request.Form["txt_rateval"] != null)
             {
-                dValue = decimal.Parse(Request.Form["txt_rateval"].ToString().Trim());
+                if (!decimal.TryParse(Request.Form["txt_rateval"].ToString().Trim(), out dValue))
+                {
+                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key1", "<script>alert('汇率值格式不正确');</script>");
+                    return;
+                }
             }
             if (Request.Form["sel_type"] != null)
             {
