@@ -62,6 +62,8 @@ namespace CalbeRo.ParameterSet
                         case "addfull":
                             //获得组列表
                             getDataSet("select * from currency_exchange where Gid='" + EscapeSql(this.ViewState["GID"].ToString().Trim()) + "'");
+                            this.ViewState["GID"] = getBSNO();
+                            hdGid.Value = this.ViewState["GID"].ToString().Trim();
                             ibDel.Enabled = false;
                             ibAdd.Enabled = false;
                             ibFullAdd.Enabled = false;
@@ -230,7 +232,7 @@ namespace CalbeRo.ParameterSet
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
                 ibFullAdd.Enabled = true;
-                Page.ClientScript.RegisterStartupScript(this.GetType(), "key4", "<script>reloadParent('" + this.ViewState["GID"].ToString().Trim() + "','" + strHandleType.Trim() + "');</script>");
+                Page.ClientScript.RegisterStartupScript(this.GetType(), "key4", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','" + HttpUtility.JavaScriptStringEncode(strHandleType.Trim()) + "');</script>");
             }
             else
             {
