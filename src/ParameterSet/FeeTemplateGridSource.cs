@@ -290,6 +290,19 @@ namespace CalbeRo.ParameterSet
                     {
                         for (int i = 0; i < tempOldCache.Rows.Count; i++)    //更新tempDTAdd
                         {
+                            bool bOldEx = false;
+                            for (int k = 0; k < tempDTAdd.Rows.Count; k++)
+                            {
+                                if (tempDTAdd.Rows[k]["GID"].ToString().Trim().Equals(tempOldCache.Rows[i]["GID"].ToString().Trim()))
+                                {
+                                    bOldEx = true;
+                                    break;
+                                }
+                            }
+                            if (bOldEx)
+                            {
+                                continue;
+                            }
                             DataRow dr1 = tempDTAdd.NewRow();
 
                             dr1["GID"] = tempOldCache.Rows[i]["GID"].ToString();
@@ -504,7 +517,7 @@ namespace CalbeRo.ParameterSet
                     strSql = string.Format(" SELECT {0} A.GID,A.FEENAME,A.CLIENT,A.CUSTOMERNAME,A.UNIT,A.UNITPRICE,A.CURRENCY,A.EXCHANGERATE,A.REMARK "
                         + " FROM code_fee_templatedetail as A INNER JOIN [user] as B ON A.CREATEUSER = B.GID "
                         + " WHERE TEMPLATEID = '" + EscapeSql(tempFeeTemplateID) + "' AND A.GID NOT IN " 
-                        + " (SELECT {1} GID FROM code_fee_templatedetail  WHERE TEMPLATEID = '" + EscapeSql(tempFeeTemplateID) + "' " + strExt + " ORDER BY CREATETIME DESC ) " 
+                        + " (SELECT {1} GID FROM code_fee_templatedetail as A WHERE TEMPLATEID = '" + EscapeSql(tempFeeTemplateID) + "' " + strExt + " ORDER BY CREATETIME DESC ) " 
                         + strExt + " ORDER BY A.CREATETIME DESC ", strAfter, strBefore);
                 }
             }
@@ -713,7 +726,7 @@ namespace CalbeRo.ParameterSet
                     strSql = string.Format(" SELECT {0} A.GID,A.OPTYPE,A.FEETYPE,A.NAME,A.DESCRIPTION,B.SHOWNAME,A.CREATETIME,A.REMARK "
                         + " FROM code_fee_template as A INNER JOIN [user] as B ON A.CREATEUSER = B.GID "
                         + " WHERE FEETYPE = " + tempFeeType + " and A.GID NOT IN " 
-                        + " (SELECT {1} GID FROM code_fee_template  WHERE FEETYPE = " + tempFeeType + " " + strExt + " ORDER BY CREATETIME DESC ) " 
+                        + " (SELECT {1} GID FROM code_fee_template as A WHERE FEETYPE = " + tempFeeType + " " + strExt + " ORDER BY CREATETIME DESC ) " 
                         + strExt + " ORDER BY A.CREATETIME DESC ", strAfter, strBefore);
 
                 }
@@ -916,7 +929,7 @@ namespace CalbeRo.ParameterSet
                     strTemp = strTemp.Replace("[", "");
                     strTemp = strTemp.Replace("]", "");
                     strTemp = EscapeSql(strTemp);
-                    string[] arrSearchCondition = strTemp.Split(',');
+                    string[] arrSearchCondition = System.Text.RegularExpressions.Regex.Split(strTemp, ",(?=[^,:]*:)");
                     for (int i = 0; i < arrSearchCondition.Length; i++)
                     {
                         string strSearchTemp = arrSearchCondition[i];
@@ -965,7 +978,7 @@ namespace CalbeRo.ParameterSet
                     strSql = string.Format(" SELECT {0} A.GID,A.OPTYPE,A.FEETYPE,A.NAME,A.DESCRIPTION,B.SHOWNAME,A.CREATETIME,A.REMARK "
                         + " FROM code_fee_template as A INNER JOIN [user] as B ON A.CREATEUSER = B.GID "
                         + " WHERE A.GID NOT IN " 
-                        + " (SELECT {1} GID FROM code_fee_template  WHERE 1>0 " + strExt + " ORDER BY CREATETIME DESC ) " + strExt
+                        + " (SELECT {1} GID FROM code_fee_template as A WHERE 1>0 " + strExt + " ORDER BY CREATETIME DESC ) " + strExt
                         + " ORDER BY A.CREATETIME DESC ", strAfter, strBefore);
                 }
             }
@@ -1080,7 +1093,7 @@ namespace CalbeRo.ParameterSet
                     strSql = string.Format(" SELECT {0} A.GID,A.FEENAME,A.CLIENT,A.CUSTOMERNAME,A.UNIT,A.UNITPRICE,A.CURRENCY,A.EXCHANGERATE,A.REMARK "
                         + " FROM code_fee_templatedetail as A INNER JOIN [user] as B ON A.CREATEUSER = B.GID "
                         + " WHERE TEMPLATEID = '" + EscapeSql(tempFeeTemplateID) + "' AND A.GID NOT IN "
-                        + " (SELECT {1} GID FROM code_fee_templatedetail  WHERE TEMPLATEID = '" + EscapeSql(tempFeeTemplateID) + "' " + strExt + " ORDER BY CREATETIME DESC ) "
+                        + " (SELECT {1} GID FROM code_fee_templatedetail as A WHERE TEMPLATEID = '" + EscapeSql(tempFeeTemplateID) + "' " + strExt + " ORDER BY CREATETIME DESC ) "
                         + strExt + " ORDER BY A.CREATETIME DESC ", strAfter, strBefore);
                 }
             }
