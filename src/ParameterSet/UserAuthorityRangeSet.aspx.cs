@@ -80,6 +80,7 @@ namespace CalbeRo.ParameterSet
             else
             {
                 string ss = "";
+                string err = "";
                 for (int i = 0; i < dllist.Items.Count; i++)
                 {
                     string authorityid = dllist.DataKeys[i].ToString();
@@ -107,9 +108,11 @@ namespace CalbeRo.ParameterSet
                         {
                             ss = T_ALL_DA.GetUserAuthorityRangeUpdate(ListBox1.SelectedValue.ToString().Trim(), authorityid, ss3, ss4, strUserID.Trim());
                         }
+                        if (ss != "" && err == "")
+                            err = ss;
                     }
                 }
-                if (ss == "")
+                if (err == "")
                 {
                     this.getuserlist();
                     Response.Write("<script>alert('成功提交！');</script>");
@@ -117,7 +120,7 @@ namespace CalbeRo.ParameterSet
 
                 else
                 {
-                    Response.Write("<script>alert('" + ss + "');history.back();</script>");
+                    Response.Write("<script>alert('" + err + "');history.back();</script>");
                 }
             }
         }
