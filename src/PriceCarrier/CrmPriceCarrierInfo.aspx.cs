@@ -45,6 +45,10 @@ namespace CalbeRo.PriceCarrier
                 strDeptName = Session["DEPTNAME"].ToString();
             }
 
+            if (IsPostBack && hdGid.Value.Trim() != "")
+            {
+                Session["GID"] = hdGid.Value.Trim();
+            }
             if (!IsPostBack)
             {
                 if (Request.QueryString["handle"] != null)
@@ -379,7 +383,7 @@ namespace CalbeRo.PriceCarrier
                     }
                 }
 
-                if (isEnabled.Value.Trim() == "1")
+                if (isEnabled.Value.Trim() == "1" || (strHandleType.Trim() == "edit" && isEnabled.Value.Trim() != "0"))
                 {
                     if (strHandleType.Trim() == "edit")
                     {
@@ -984,7 +988,7 @@ namespace CalbeRo.PriceCarrier
         protected bool getEdit()
         {
 
-            CrmPriceCarrierEntity.GID = Session["GID"].ToString().Trim();
+            CrmPriceCarrierEntity.GID = hdGid.Value.Trim();
             CrmPriceCarrierEntity.PODLOAD = hd_comboPODLOAD.Value.Trim();
             CrmPriceCarrierEntity.PORTDISCHARGE = hd_comboPORTDISCHARGE.Value.Trim();
             CrmPriceCarrierEntity.DESTINATION = hd_comboDESTINATION.Value.Trim();
