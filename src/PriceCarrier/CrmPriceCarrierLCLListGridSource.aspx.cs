@@ -328,6 +328,10 @@ namespace CalbeRo.PriceCarrier
                     gridColumn.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();
                     gridColumn.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
                     gridColumn.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
+                    if (xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes.Count > 4)
+                    {
+                        gridColumn.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
+                    }
                     list.Add(gridColumn);
                 }
                 gridEntity.Columns = list;
@@ -408,6 +412,7 @@ namespace CalbeRo.PriceCarrier
                 for (int tempCol = 0; tempCol < dataTable.Columns.Count; tempCol++)
                 {
                     string strTemp = dataTable.Rows[tempRow][tempCol].ToString();
+                    strTemp = strTemp.Replace("\\", "\\\\").Replace("\"", "\\\"");
                     //由于存在换行将造成数据混乱，必须去掉换行
                     strTemp = strTemp.Replace("\r\n", "  ");
                     strTemp = strTemp.Replace("\n", "  ");
