@@ -336,6 +336,10 @@ namespace CalbeRo.PriceCarrier
                     column.Description = stb.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     column.Index = Int32.Parse(stb.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     column.Width = Int32.Parse(stb.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    if (stb.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes.Count > 4)
+                    {
+                        column.VisibleState = Int32.Parse(stb.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
+                    }
                     columns.Add(column);
                 }
 
