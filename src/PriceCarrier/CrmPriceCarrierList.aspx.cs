@@ -609,6 +609,7 @@ namespace CalbeRo.PriceCarrier
                     gce.Description = smXmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gce.Index = int.Parse(smXmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gce.Width = int.Parse(smXmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gce.VisibleState = int.Parse(smXmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     colEnt.Add(gce);
                 }
                 gridEntity.Columns = colEnt;
