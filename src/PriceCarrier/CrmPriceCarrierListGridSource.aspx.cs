@@ -47,6 +47,11 @@ namespace CalbeRo.PriceCarrier
                 this.strDeptName = Session["DEPTNAME"].ToString();
             }
 
+            if (this.strUserID == null)
+            {
+                Response.Write("-1");
+                return;
+            }
             this.strRange = RangeDA.GetVISIBLERANGE(this.strUserID.Trim(), "modCrmPriceCarrierList");
             if (this.strRange.Trim().Equals("0"))
             {
@@ -259,8 +264,8 @@ namespace CalbeRo.PriceCarrier
                             if (gridColumn.Index == iCount)
                             {
                                 StringBuilder sbTemp = new StringBuilder();
-                                sbTemp.Append("{\"name\":\"" + gridColumn.Name + "\",");
-                                sbTemp.Append("\"description\":\"" + gridColumn.Description + "\",");
+                                sbTemp.Append("{\"name\":\"" + EscapeJson(gridColumn.Name) + "\",");
+                                sbTemp.Append("\"description\":\"" + EscapeJson(gridColumn.Description) + "\",");
                                 sbTemp.Append("\"index\":" + gridColumn.Index + ",");
                                 sbTemp.Append("\"width\":" + gridColumn.Width + ",");
                                 sbTemp.Append("\"visible\":" + gridColumn.VisibleState);
@@ -393,6 +398,7 @@ namespace CalbeRo.PriceCarrier
                     string strValue = DT.Rows[i][j].ToString();
                     strValue = strValue.Replace("\r\n", "  ");
                     strValue = strValue.Replace("\n", "  ");
+                    strValue = EscapeJson(strValue);
 
                     if (j == DT.Columns.Count - 1)
                     {
@@ -631,6 +637,15 @@ namespace CalbeRo.PriceCarrier
             xmlDoc.AppendChild(xmlElement_UserSettings);
 
             return xmlDoc;
+        }
+
+        private static string EscapeJson(string value)
+        {
+            if (value == null)
+            {
+                return "";
+            }
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
         #endregion
     }
