@@ -393,6 +393,7 @@ ISISSUE=(case ISISSUE when 'True' then '是' when 'False' then '否' end),LANE,P
         for (int j = 1; j < dt.Columns.Count; j++)
         {
           string strTemp = dt.Rows[i][j].ToString();
+          strTemp=strTemp.Replace("\\","\\\\").Replace("\"","\\\"");
           strTemp=strTemp.Replace("\r\n","  ");
           strTemp=strTemp.Replace("\n","  ");
           if (j == dt.Columns.Count - 1)
