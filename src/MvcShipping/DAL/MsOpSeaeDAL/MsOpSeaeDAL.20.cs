@@ -53,7 +53,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 // code.
                 var amsdata = GetAmsData("BSNO='" + (data.BSNO ?? "").Replace("'", "''") + "'");
                 if (isbill == 1)
-                    billdata = GetBillData("BSNO='" + (billdata.BSNO ?? "").Replace("'", "''") + "'");
+                    billdata = GetBillData("BSNO='" + (data.BSNO ?? "").Replace("'", "''") + "'");
                 //UNB
                 if (unbref == null)
                 {
