@@ -716,10 +716,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                                         }
                                     }
                                 }
-                                // This query filters only by HS code, package kind and
-                                // description, not by booking, so it can also return containers
-                                // from other bookings that share the same values.
-                                sql = "SELECT c.CTNALL,c.CNTRNO,c.SEALNO,d.PKGS,d.KINDPKGS,d.KGS,d.CBM,d.HSCODE,d.[DESCRIPTION] from op_ctn as c INNER JOIN op_ctn_detail as d on c.CTN_ID=d.CTN_ID where d.HSCODE='" + ds_op_ctn_detail.Tables[0].Rows[i]["HSCODE"].ToString().Replace("'", "''") + "' and d.KINDPKGS='" + ds_op_ctn_detail.Tables[0].Rows[i]["KINDPKGS"].ToString().Replace("'", "''") + "' and d.DESCRIPTION='" + ds_op_ctn_detail.Tables[0].Rows[i]["DESCRIPTION"].ToString().Replace("'", "''") + "'";
+                                // This query filters by HS code, package kind and description
+                                // within this booking's containers.
+                                sql = "SELECT c.CTNALL,c.CNTRNO,c.SEALNO,d.PKGS,d.KINDPKGS,d.KGS,d.CBM,d.HSCODE,d.[DESCRIPTION] from op_ctn as c INNER JOIN op_ctn_detail as d on c.CTN_ID=d.CTN_ID where d.HSCODE='" + ds_op_ctn_detail.Tables[0].Rows[i]["HSCODE"].ToString().Replace("'", "''") + "' and d.KINDPKGS='" + ds_op_ctn_detail.Tables[0].Rows[i]["KINDPKGS"].ToString().Replace("'", "''") + "' and d.DESCRIPTION='" + ds_op_ctn_detail.Tables[0].Rows[i]["DESCRIPTION"].ToString().Replace("'", "''") + "' and c.bsno='" + model.BSNO.ToString().Replace("'", "''") + "'";
                                 DataSet ds_op_ctn_detail2 = da.GetAllSQL(sql);
                                 if (ds_op_ctn_detail2 != null)
                                 {
