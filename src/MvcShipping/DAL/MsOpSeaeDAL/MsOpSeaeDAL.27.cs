@@ -211,7 +211,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         if (i * 5 + j < strList.Count) rowStr = rowStr + strList[i * 5 + j];
                         if (j < 4) rowStr = rowStr + ":";
                     }
-                    if (rowStr != "44:")
+                    if (rowStr != "44:::::")
                     {
                         sw.WriteLine(rowStr + "'");
                         messageLen++;
