@@ -176,8 +176,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 splitresult = formatlengthStr(str_msg, 35);
                 // The loop runs Count/9 + 1 times, so it can make one pass too many. With 18
                 // pieces it makes 3 passes and the third builds only "44:" plus colons, which is
-                // neither empty nor "44:" and still gets written. With no pieces, the single pass
-                // builds colons only and is written as well.
+                // not written. With no pieces, the single pass builds colons only and is not
+                // written either.
                 for (int i = 0; i <= splitresult.Count / 9; i++)
                 {
                     string markln = "44:";
@@ -186,9 +186,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                         if (i * 9 + j < splitresult.Count) markln += splitresult[i * 9 + j];
                         if (j < 8) markln += ":";
                     }
-                    // Since the separators are always appended, markln never equals "44:" at this
-                    // point, so this test never holds back a line.
-                    if (markln != "44:")
+                    // The separators are always appended, so a line with no pieces is "44:" and
+                    // eight colons.
+                    if (markln != "44:::::::::")
                     {
                         sw.WriteLine(markln + "'");
                         lineNo += 1;
