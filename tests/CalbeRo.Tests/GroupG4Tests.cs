@@ -87,6 +87,77 @@ namespace CalbeRo.Tests
             }
         }
 
+        /// <summary>A reefer booking with two container types, five marks lines and the agent that adds records 23 to 25: the IFTMBF booking file numbers its 40 lines 1 and 2, it and the ZT and (bill) COSCO manifests write no empty 44 line, end the 12 line and give the 99 trailer the count of the lines written.</summary>
+        [Fact]
+        public void BookingAndManifestFilesCountTheLinesTheyWrite()
+        {
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("IT"), mblno = WebSession.Unique("MB"), pkg = WebSession.Unique("CTN", 8), ctn1 = WebSession.Unique("20G", 8), ctn2 = WebSession.Unique("40H", 8);
+            WebSession.Execute("INSERT INTO code_ctn (CTN, CTNALL, CTNSIZE, EDICODE, CTNWEIGHT) VALUES (@p0, @p0, '20', '22G1', 2200)", ctn1);
+            WebSession.Execute("INSERT INTO code_ctn (CTN, CTNALL, CTNSIZE, EDICODE, CTNWEIGHT) VALUES (@p0, @p0, '40', '45G1', 3900)", ctn2);
+            WebSession.Execute("INSERT INTO code_package (GID, PKGS, EDICODE) VALUES (@p0, @p1, 'CT')", Guid.NewGuid().ToString(), pkg);
+            string row = "\"BSNO\":\"*\",\"CTNNUM\":1,\"SEALNO\":\"S1\",\"CTNSTATUS\":\"F\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":5,\"KGS\":500,\"CBM\":2}";
+            Assert.Contains(Ok, seae.Call("Save", "opstatus", "add",
+                "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"测试客户\",\"BSDATE\":\"2026-02-03\",\"ETD\":\"2026-02-10\",\"ETA\":\"2026-03-20\",\"OP\":\"管理员\",\"CARRIER\":\"COSCO\"}",
+                "data2", "{\"VESSEL\":\"COSCO ASIA\",\"VESSELID\":\"UN9\",\"VOYNO\":\"V01\",\"PLACERECEIPT\":\"QINGDAO\",\"PLACERECEIPTID\":\"CNTAO\",\"PORTLOAD\":\"QINGDAO\",\"PORTLOADID\":\"CNTAO\",\"PORTDISCHARGE\":\"HAMBURG\",\"PORTDISCHARGEID\":\"DEHAM\","
+                    + "\"PLACEDELIVERY\":\"HAMBURG\",\"PLACEDELIVERYID\":\"DEHAM\",\"DESTINATION\":\"HAMBURG\",\"DESTINATIONID\":\"DEHAM\",\"BLFRT\":\"FREIGHT PREPAID\",\"SERVICE\":\"CY-CY\",\"ISSUEPLACE\":\"QINGDAO\",\"ISSUEPLACEID\":\"CNTAO\"}",
+                "data3", "{\"CARGOID\":\"R\",\"TEMPSET\":\"-18\",\"SHIPPER\":\"SHIPPER CO\",\"CONSIGNEE\":\"CONSIGNEE CO\",\"NOTIFYPARTY\":\"NOTIFY CO\",\"AGENTID\":\"日本顺发\",\"AGENT\":\"AGENT CO\",\"DESCRIPTION\":\"FROZEN FISH\",\"MARKS\":\"M1\\nM2\\nM3\\nM4\\nM5\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":4}",
+                "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"CTNALL\":\"" + ctn1 + "\",\"CNTRNO\":\"TGHU1111111\"," + row + ",{\"CTN_ID\":\"" + bsno + "-2\",\"CTNALL\":\"" + ctn2 + "\",\"CNTRNO\":\"TGHU2222222\"," + row + "]"));
+            Func<string, string> file = answer => { Assert.True(answer.Contains(Ok), answer); return seae.Web.Get("EDIFiles/SeaeEdi/" + System.Text.RegularExpressions.Regex.Match(answer, "\"Message\": \"([^\"]+)\"").Groups[1].Value); };
+            Func<string, List<string>> lines = edi => new List<string>(edi.TrimStart('\uFEFF').Replace("\r", "").Replace("\n", "").TrimEnd('\'').Split('\''));
+
+            var ftp = new MvcJob("MvcShipping/MsCodeFtpSet");
+            string carrier = WebSession.Unique("CR", 8), ftpGid = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + ftpGid + "\",\"EDINAME\":\"IFTMBF\",\"CARRIERID\":\"" + carrier + "\",\"SERVERIP\":\"\",\"FOLDERNAME\":\"\",\"USERNAME\":\"\",\"PASSWORD\":\"\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"RCVCODE\"}"));
+            List<string> booking = lines(file(seae.Call("SaveIFTMBFList", "bsnos", bsno, "mblno", mblno, "filetype", "B", "filerole", "9", "isbill", "0", "carrier", carrier)));
+            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + ftpGid + "\"}"));
+            Assert.Equal(new[] { "40:1:", "40:2:" }, booking.FindAll(x => x.StartsWith("40:")).ConvertAll(x => x.Substring(0, 5)));
+            // the 00 header is left out of the IFTMBF count
+            Assert.Equal("99:" + (booking.Count - 1), booking[booking.Count - 1]);
+            Assert.DoesNotContain("44:::::", booking);
+            // the COSCO manifest from the booking's bill
+            WebSession.Execute("INSERT INTO op_seae_billmanage (AS_ID, BSNO, MBLNO, HBLNO, TEMPLATE, BILLTYPE, BLFRT, SHIPPER, CONSIGNEE, NOTIFYPARTY, MARKS, DESCRIPTION, PORTLOAD, PORTDISCHARGE, PLACEDELIVERY, SERVICE) "
+                + "VALUES (@p0, @p1, @p2, '', N'标准', N'主单', 'FREIGHT PREPAID', 'SHIPPER CO', 'CONSIGNEE CO', 'NOTIFY CO', @p3, 'FROZEN FISH', 'QINGDAO', 'HAMBURG', 'HAMBURG', 'CY-CY')", Guid.NewGuid().ToString(), bsno, mblno, "M1\nM2\nM3\nM4\nM5");
+            foreach (string[] type in new[] { new[] { "ZT", "0" }, new[] { "MANIFEST", "1" } })
+            {
+                List<string> manifest = lines(file(seae.Call("SaveEDIList", "bsnos", bsno, "mblno", mblno, "type", type[0], "filetype", "9", "filerole", "9", "isbill", type[1], "isnoctn", "0", "portload", "", "portdischarge", "", "receiverop", "")));
+                Assert.Equal(type[0] + ": 99:" + manifest.Count, type[0] + ": " + manifest[manifest.Count - 1]);
+                Assert.Single(manifest.FindAll(x => x.StartsWith("13:")));
+                Assert.Empty(manifest.FindAll(x => x.StartsWith("44:") && x.Trim(':', '1', '4', '0') == ""));
+            }
+        }
+
+        /// <summary>Two bookings whose container goods share HS code, package kind and description: the YML SI file of one lists only its own container.</summary>
+        [Fact]
+        public void YmlSiFileListsOnlyTheBookingsOwnContainers()
+        {
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string ctn = WebSession.Unique("20G", 8), pkg = WebSession.Unique("CTN", 8), hs = WebSession.Unique("HS", 10), mblno = WebSession.Unique("MB"), carrier = WebSession.Unique("CR", 8), prepaid = WebSession.Unique("PP");
+            WebSession.Execute("INSERT INTO code_loadport (PORTID, PORT, EDICODE) VALUES (@p0, @p0, 'CNPPX')", prepaid);
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, EDICODE) VALUES (@p0, @p1, @p1, 'CRX')", Guid.NewGuid().ToString(), carrier);
+            WebSession.Execute("INSERT INTO code_ctn (CTN, CTNALL, CTNSIZE, EDICODE) VALUES (@p0, @p0, '20', '22G1')", ctn);
+            WebSession.Execute("INSERT INTO code_package (GID, PKGS, EDICODE) VALUES (@p0, @p1, 'CT')", Guid.NewGuid().ToString(), pkg);
+            var bsnos = new List<string>();
+            for (int n = 0; n < 2; n++)
+            {
+                string bsno = WebSession.Unique("IT");
+                bsnos.Add(bsno);
+                Assert.Contains(Ok, seae.Call("Save", "opstatus", "add",
+                    "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + n + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"测试客户\",\"BSDATE\":\"2026-02-03\",\"ETD\":\"2026-02-10\",\"ETA\":\"2026-03-20\",\"OP\":\"管理员\",\"CARRIER\":\"" + carrier + "\"}",
+                    "data2", "{\"VESSEL\":\"COSCO ASIA\",\"VESSELID\":\"UN9\",\"VOYNO\":\"V01\",\"PLACERECEIPT\":\"QINGDAO\",\"PLACERECEIPTID\":\"CNTAO\",\"PORTLOAD\":\"QINGDAO\",\"PORTLOADID\":\"CNTAO\",\"PORTDISCHARGE\":\"HAMBURG\",\"PORTDISCHARGEID\":\"DEHAM\","
+                        + "\"PLACEDELIVERY\":\"HAMBURG\",\"PLACEDELIVERYID\":\"DEHAM\",\"DESTINATION\":\"HAMBURG\",\"DESTINATIONID\":\"DEHAM\",\"BLFRT\":\"FREIGHT PREPAID\",\"SERVICE\":\"CY-CY\",\"ISSUEPLACE\":\"QINGDAO\",\"ISSUEPLACEID\":\"CNTAO\",\"NOBILL\":\"3\",\"PREPARDAT\":\"" + prepaid + "\",\"CONTRACTNO\":\"SC1\"}",
+                    "data3", "{\"CARGOID\":\"S\",\"SHIPPER\":\"SHIPPER CO\",\"CONSIGNEE\":\"CONSIGNEE CO\",\"NOTIFYPARTY\":\"NOTIFY CO\",\"DESCRIPTION\":\"TOYS\",\"MARKS\":\"N/M\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}",
+                    "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"" + ctn + "\",\"CTNNUM\":1,\"CNTRNO\":\"CNTR" + bsno + "\",\"SEALNO\":\"S1\",\"CTNSTATUS\":\"F\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}]"));
+                WebSession.Execute("INSERT INTO op_ctn_detail (GID, CTN_ID, PKGS, KINDPKGS, KGS, CBM, HSCODE, DESCRIPTION, MARKS) SELECT @p0, CTN_ID, 10, @p2, 1000, 5, @p3, 'TOYS', 'N/M' FROM op_ctn WHERE BSNO = @p1",
+                    Guid.NewGuid().ToString(), bsno, pkg, hs);
+            }
+            string written = seae.Call("SaveEDIList", "bsnos", bsnos[0], "mblno", mblno, "type", "YML", "filetype", "E", "filerole", "9", "isbill", "0", "isnoctn", "0", "portload", "", "portdischarge", "", "receiverop", "");
+            Assert.True(written.Contains(Ok), written);
+            string edi = seae.Web.Get("EDIFiles/SeaeEdi/" + System.Text.RegularExpressions.Regex.Match(written, "\"Message\": \"([^\"]+)\"").Groups[1].Value);
+            Assert.Contains("SGP+CNTR" + bsnos[0] + "+10'", edi);
+            Assert.DoesNotContain("CNTR" + bsnos[1], edi);
+        }
+
         /// <summary>One UNB and one UNZ with the same reference and the count of the messages; each UNH closed by a UNT with its reference and the count of its segments, UNH and UNT included; no empty segment.</summary>
         static void AssertOneInterchange(string what, string edi, int messages)
         {
