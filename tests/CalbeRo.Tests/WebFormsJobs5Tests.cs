@@ -59,6 +59,21 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ARateFormSavesItsOwnRateAfterAnotherRateIsOpened()
+        {
+            var web = WebSession.Admin();
+            string first = AddRate(WebSession.Unique("J5")), second = AddRate(WebSession.Unique("J5"));
+            Func<string, decimal> price = gid => Convert.ToDecimal(WebSession.Scalar("SELECT [20GP0] FROM crm_price_carrier WHERE GID = @p0", gid));
+
+            string page = web.Get(RateInfo + first);
+            web.Get(RateInfo + second);
+            string saved = web.PostBack(RateInfo + first, page, "", new Dictionary<string, string> { { "hdEnter", "1" }, { "tb20GP0", "1250" } });
+            web.PostBack(RateInfo + first, saved, "", new Dictionary<string, string> { { "hdEnter", "1" }, { "tb20GP0", "1260" } });
+            Assert.Equal(1260m, price(first));
+            Assert.Equal(1200m, price(second));
+        }
+
+        [Fact]
         public void SeaExportFeeGridListsTheReceivableFeesOfABusiness()
         {
             var web = WebSession.Admin();
