@@ -40,6 +40,10 @@ namespace CalbeRo.PriceCarrier
 				strDeptName	= Session["DEPTNAME"].ToString();
 			}
 			
+			if (IsPostBack && hdGid.Value.Trim() != "")
+			{
+				Session["GID"] = hdGid.Value.Trim();
+			}
 			if (!IsPostBack)
 			{
 				if(Request.QueryString["handle"] !=null)//接收查询条件

@@ -45,6 +45,10 @@ namespace CalbeRo.PriceCarrier
                 strDeptName = Session["DEPTNAME"].ToString();
 
             }
+            if (IsPostBack && hdGid.Value.Trim() != "")
+            {
+                Session["GID"] = hdGid.Value.Trim();
+            }
             if (!IsPostBack)
             {
                 if (Request.QueryString["handle"] != null)
