@@ -56,6 +56,11 @@ namespace CalbeRo.PriceCarrier
         this.strDeptName = Session["DEPTNAME"].ToString();
       }
 
+      if (this.strUserID == null)
+      {
+        Response.Write("-1");
+        return;
+      }
       strRange = RangeDA.GetVISIBLERANGE(this.strUserID.Trim(), "modCrmPriceCarrierSellList");
       if (strRange.Trim().Equals("0"))
       {

@@ -50,6 +50,11 @@ namespace CalbeRo.PriceCarrier
             {
                 strDeptName = Session["DEPTNAME"].ToString();
             }
+            if (strUserID == null)
+            {
+                Response.Write("-1");
+                return;
+            }
             //权限范围
             strRange = RangeDA.GetVISIBLERANGE(strUserID.Trim(), "modCrmPriceCarrierSellList");
             if (strRange.Trim().Equals("0"))//全部

@@ -59,6 +59,11 @@ namespace CalbeRo.PriceCarrier
             if (Session["DEPTNAME"] != null)
             { strDeptName = Session["DEPTNAME"].ToString(); }
 
+            if (strUserID == null)
+            {
+                Response.Write("-1");
+                return;
+            }
             //公共权限
             strRange = RangeDA.GetVISIBLERANGE(strUserID.Trim(), "modCrmPriceCarrierSellList");
             if (strRange.Trim().Equals("0"))

@@ -62,6 +62,11 @@ namespace CalbeRo.PriceCarrier
 
             #region 查找显示范围
 
+            if (strUserID == null)
+            {
+                Response.Write("-1");
+                return;
+            }
             strRange = RangeDA.GetVISIBLERANGE(strUserID.Trim(), "modEBPricequeryLogList");
 
             if (strRange.Trim().Equals("0"))

@@ -53,6 +53,11 @@ namespace CalbeRo.PriceCarrier
 
             #region 权限
 
+            if (strUserID == null)
+            {
+                Response.Write("-1");
+                return;
+            }
             strRange = RangeDA.GetVISIBLERANGE(strUserID.Trim(), "modEBPricequeryLogList");
             if (strRange.Trim().Equals("0"))
             {

@@ -48,6 +48,11 @@ namespace CalbeRo.PriceCarrier
                 strDeptName = Session["DEPTNAME"].ToString();
             }
 
+            if (strUserID == null)
+            {
+                Response.Write("-1");
+                return;
+            }
                 strRange = RangeDA.GetVISIBLERANGE(strUserID.Trim(), "modEBPricequeryLogList");
 
                 if (strRange.Trim().Equals("0"))
