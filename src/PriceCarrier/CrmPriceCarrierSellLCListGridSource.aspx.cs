@@ -351,6 +351,7 @@ namespace CalbeRo.PriceCarrier
                 for (int j = 1; j < dt.Columns.Count; j++)
                 {
                     string strValue = dt.Rows[i][j].ToString();
+                    strValue = strValue.Replace("\\", "\\\\").Replace("\"", "\\\"");
                     strValue = strValue.Replace("\r\n", "  ");
                     strValue = strValue.Replace("\n", "  ");
                     if (j == dt.Columns.Count - 1)

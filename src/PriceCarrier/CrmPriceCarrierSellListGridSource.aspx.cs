@@ -401,6 +401,7 @@ namespace CalbeRo.PriceCarrier
                 for (int j = 1; j < dtContentSchema.Columns.Count; j++)
                 {
                     string strTempData = dtContentSchema.Rows[i][j].ToString();
+                    strTempData = strTempData.Replace("\\", "\\\\").Replace("\"", "\\\"");
                     strTempData = strTempData.Replace("\r\n", "  ");
                     strTempData = strTempData.Replace("\n", "  ");
                     if (j == dtContentSchema.Columns.Count - 1)

@@ -355,6 +355,7 @@ namespace CalbeRo.PriceCarrier
                 for (n = 1; n < dt.Columns.Count; n++)
                 {
                     string str = dt.Rows[m][n].ToString();
+                    str = str.Replace("\\", "\\\\").Replace("\"", "\\\"");
                     str = str.Replace("\r\n", "  ");
                     str = str.Replace("\n", "  ");
                     if (n == dt.Columns.Count - 1)
