@@ -581,6 +581,7 @@ namespace CalbeRo.PriceCarrier
                     gce.Description = xmldoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gce.Index = int.Parse(xmldoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gce.Width = int.Parse(xmldoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gce.VisibleState = int.Parse(xmldoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     myColumns.Add(gce);
                 }
                 gridEntity.Columns = myColumns;

@@ -322,6 +322,10 @@ namespace CalbeRo.PriceCarrier
           column.Description = settings.ChildNodes[0].ChildNodes[3].ChildNodes[idx].ChildNodes[1].InnerText.Trim();
           column.Index = int.Parse(settings.ChildNodes[0].ChildNodes[3].ChildNodes[idx].ChildNodes[2].InnerText.Trim());
           column.Width = int.Parse(settings.ChildNodes[0].ChildNodes[3].ChildNodes[idx].ChildNodes[3].InnerText.Trim());
+          if (settings.ChildNodes[0].ChildNodes[3].ChildNodes[idx].ChildNodes.Count > 4)
+          {
+            column.VisibleState = int.Parse(settings.ChildNodes[0].ChildNodes[3].ChildNodes[idx].ChildNodes[4].InnerText.Trim());
+          }
           gridColumns.Add(column);
         }
         gridEntity.Columns = gridColumns;

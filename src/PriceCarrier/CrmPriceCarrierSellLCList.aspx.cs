@@ -496,6 +496,7 @@ namespace CalbeRo.PriceCarrier
                     column.Description = tempDoc.ChildNodes[0].ChildNodes[3].ChildNodes[a].ChildNodes[1].InnerText.Trim();
                     column.Index = int.Parse(tempDoc.ChildNodes[0].ChildNodes[3].ChildNodes[a].ChildNodes[2].InnerText.Trim());
                     column.Width = int.Parse(tempDoc.ChildNodes[0].ChildNodes[3].ChildNodes[a].ChildNodes[3].InnerText.Trim());
+                    column.VisibleState = int.Parse(tempDoc.ChildNodes[0].ChildNodes[3].ChildNodes[a].ChildNodes[4].InnerText.Trim());
                     columns.Add(column);
                 }
 
