@@ -254,6 +254,36 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void GeneralLedgerDetailInAllCurrenciesConvertsAForeignLineOfOverAMillion()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12);
+            Account(bank, "银行存款", "借");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            string ordno = Voucher(job, WebSession.Unique("记", 5), "2024-04-16", bank, 1400000, income, 1400000);
+            Assert.Contains("成功：1条", job.Call("setISCHECKED", "gids", ordno, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            // the bank line in a foreign currency: 200000 at 7, its local amount left to the rate
+            WebSession.Execute("UPDATE cw_vouitems_gl SET AMTDR = 0, FCYDR = 200000, FCYEXRATE = 7 WHERE ORDNO = @p0 AND ACCID = @p1", ordno, bank);
+            string rows = new MvcJob("MvcShipping/RptCwGLDetail").Call("GetDataList", "start", "0", "limit", "50", "sort", "", "condition", "ACCDATE>='2024-04' and ACCDATE<='2024-04'",
+                "ACCDATEbgn", " and ACCDATE='2024-04'", "ACCDATEend", " and ACCDATE='2024-04'", "strCURRENCY", "综合本位币", "strACCID", bank,
+                "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "sType", "0");
+            Assert.Matches("\"DR\": 1400000[^}]*\"ORDNO\": \"" + ordno + "\"", rows);
+        }
+
+        [Fact]
+        public void UnmatchedJournalEntriesKeepTheCentsOfTheirBalanceInTheLocalCurrency()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), acc = Account(WebSession.Unique("1002", 12), "花旗银行", "借");
+            Opening(ct, acc, 0);
+            string entry = Entry(job, acc, "2024-01-15", 100, 0, WebSession.Unique("J"));
+            WebSession.Execute("UPDATE ct_bank_journal SET FCYEXRATE = 7.125 WHERE GID = @p0", entry);
+            string unmatched = new MvcJob("MvcShipping/RptCtBankJSChecking").Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'");
+            Assert.Matches("\"QTYBLC\": 712\\.5", unmatched);
+        }
+
+        [Fact]
         public void CashierDayIsClosedOnceEntriesBeforeItAreRefusedAndItIsReopened()
         {
             var job = new MvcJob("MvcShipping/MsCtCarryOver");
