@@ -215,6 +215,19 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void BankReconciliationOnADayThatDoesNotExistIsNotAnsweredWithTheLastRunsRows()
+        {
+            var report = new MvcJob("MvcShipping/RptCtBankReconciliation");
+            CashierSet(report);
+            string acc = Account(WebSession.Unique("1002", 12), "交通银行", "借");
+            Assert.Contains("调节后余额（单位）", report.Call("GetDataList", "start", "0", "limit", "50", "sort", "", "sACCGID", acc, "sFCYNO", "RMB", "sVOUDATE", "2024-01-31"));
+            string answer;
+            try { answer = report.Call("GetDataList", "start", "0", "limit", "50", "sort", "", "sACCGID", acc, "sFCYNO", "RMB", "sVOUDATE", "2024-02-30"); }
+            catch (Exception e) { answer = e.Message; }
+            Assert.DoesNotContain("\"success\": true", answer);
+        }
+
+        [Fact]
         public void GeneralLedgerDetailListsTheAccountsAuditedVoucherLinesWithItsMonthsTotals()
         {
             var job = new MvcJob("MvcShipping/MsCwVouchersGl");
