@@ -172,9 +172,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
             {
                 sw.WriteLine("43:::::::::C:" + bill.TEMPSET + "::::::'");
             }
-            // The pattern replaced is the literal text "//r//n", not a CR LF pair.
-            sw.WriteLine("44:" + formatEdiStr(bill.MARKS).Replace("//r//n", " ") + "'");
-            sw.WriteLine("47:" + formatEdiStr(bill.DESCRIPTION).Replace("//r//n", " ") + "'");
+            // Line breaks (CR LF or a bare LF) become spaces, so each record stays on one line.
+            sw.WriteLine("44:" + formatEdiStr(bill.MARKS).Replace("\r\n", " ").Replace("\n", " ") + "'");
+            sw.WriteLine("47:" + formatEdiStr(bill.DESCRIPTION).Replace("\r\n", " ").Replace("\n", " ") + "'");
             // The 43, 44 and 47 records are counted as a fixed 4 whether or not a 43 line was
             // written for this cargo type.
             section += 4;
