@@ -436,9 +436,15 @@ namespace CalbeRo.TruckMng.Helper.Repository
             {
                 headdata.DbOperationType = DbOperationType.Update;
             }
-            else
+            else if (headdata.ModelUIStatus == "D")
             {
                 headdata.DbOperationType = DbOperationType.Del;
+            }
+            else
+            {
+                ret.Success = false;
+                ret.Message = "数据状态无效，不允许保存!";
+                return ret;
             }
             ret.Success = true;
             ret.Message = "处理主表数据成功";
