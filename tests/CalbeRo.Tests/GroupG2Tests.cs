@@ -470,5 +470,21 @@ namespace CalbeRo.Tests
             Assert.Contains("00:CN1101::9:", cn1101);
             Assert.Contains("42:" + cntr, cn1101);
         }
+
+        [Fact]
+        public void SubOrderCn1101ManifestWritesACollectBillAsCollectAndKeepsEachRecordOnItsLine()
+        {
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = Guid.NewGuid().ToString(), mbl = WebSession.Unique("MB");
+            WebSession.Execute("INSERT INTO op_seaorder_ctn (CTN_ID, BSNO, CTNALL, CNTRNO, STATUS, PKGS, KGS, CBM) VALUES (@p0, @p1, '20GP', @p2, 'F', 10, 100, 1)", Guid.NewGuid().ToString(), bsno, WebSession.Unique("TGHU", 11));
+            string head = "[{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"" + mbl + "\",\"BLFRT\":\"FREIGHT COLLECT\",\"VESSEL\":\"COSCO\",\"VOYNO\":\"V1\",\"PORTLOADID\":\"CNTAO\",\"PORTLOAD\":\"QINGDAO\",\"ETD\":\"2024-06-10\",\"ETA\":\"2024-06-20\","
+                + "\"PORTDISCHARGEID\":\"JPTYO\",\"PORTDISCHARGE\":\"TOKYO\",\"DESTINATION\":\"TOKYO\",\"CARGOID\":\"S\",\"DESCRIPTION\":\"TOYS\\r\\nGAMES\",\"MARKS\":\"N/M\\nNO 1\",\"PKGS\":10,\"KGS\":100,\"CBM\":1}]";
+            string saved = Call(seae.Web, "MsOpSubSeaOrder/SaveEDIList2", "headData", head, "mblno", mbl);
+            string cn1101 = seae.Web.Get("EDIFiles/SeaeEdi/" + System.Text.RegularExpressions.Regex.Match(saved, "\"Message\": \"([^\"]+)\"").Groups[1].Value);
+            Assert.Contains(":10:CC:", cn1101);
+            Assert.Contains(":TOKYO:::JP:::20240620::'", cn1101);
+            Assert.Contains("44:N/M NO 1'", cn1101);
+            Assert.Contains("47:TOYS GAMES'", cn1101);
+        }
     }
 }

@@ -1122,5 +1122,19 @@ namespace CalbeRo.Tests
             Assert.Equal(22.4m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM wms_out_detail WHERE INBSNO = @p0", gid)));
             Assert.Equal(new DateTime(2024, 6, 3), Convert.ToDateTime(WebSession.Scalar("SELECT STARTBILLINGDATE FROM wms WHERE GID = @p0", gid)));
         }
+
+        [Fact]
+        public void WarehouseFeeWithARisingRateChargesEachStepUpToTheIssueDate()
+        {
+            var job = new MvcJob("MvcShipping/WMS");
+            string cust = WebSession.Unique("出库客户"), outno = WebSession.Unique("CK", 20);
+            string gid = ReceiptWithIssue(job, cust, outno);
+            // the rate rises by 0.2 every 5 days: 4 issued for the 12 days to 2024-06-13 are 5 days at 0.8, 5 at 1.0 and 2 at 1.2
+            WebSession.Execute("UPDATE wms_rate SET FEESCALE = 5, ADDPRICE = 0.2 WHERE BSNO = @p0", gid);
+            string fee = job.Call("SetWMSFee", "strSTARTBILLINGDATE", "2024-06-01", "strOLDCUSTFEEDATE", "2024-06-13", "strINBSNO", gid, "strCUSTOMERNAME", cust, "outnums", "4", "strASSOCIATEDNO", Guid.NewGuid().ToString(), "strFEETYPE", "1",
+                "strUserID", "U0000000-0000-0000-0000-000000000001", "strShowName", "管理员", "sBillno", outno, "ck_jsfee", "true", "isKuCun", "false");
+            Assert.Contains("\"sumfee\": \"45.6", fee);
+            Assert.Contains("\"feedays\": \"12\"", fee);
+        }
     }
 }

@@ -51,6 +51,16 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ASaveWithoutAddOrEditIsRefusedAndTheTruckKept()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTruck");
+            string truckNo = "苏C" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Assert.Contains("\"Success\": true", Save(job, "add", truckNo, "[]"));
+            Assert.Contains("\"Success\": false", Save(job, "", truckNo, "[]"));
+            Assert.Contains("\"totalCount\": 1", List(job, truckNo));
+        }
+
+        [Fact]
         public void TheTruckListKeepsToTheUsersVisibleRange()
         {
             var job = new MvcJob("TruckMng/ValreRelTruck");
