@@ -549,7 +549,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             foreach (MsOpSeae tm in headData)
             {
                 // The counter starts again for each message. It counts UNH through the last NAD
-                // and leaves out the UNT line.
+                // and the UNT line itself.
                 int iend = 0;
                 // This header carries no association code after UN, unlike the INTTRA message
                 // header.
@@ -597,6 +597,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     }
                 }
 
+                iend++;
                 mySw.WriteLine("UNT+" + iend + "+" + tm.CUSTNO + "'");
             }
             // Counts one message per record, matching the UNH lines above.
