@@ -271,10 +271,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 db.AddInParameter(dbCommandAfr, "@PORTDISCHARGE", DbType.String, bill.PORTDISCHARGE);
                 db.AddInParameter(dbCommandAfr, "@DESTINATIONID", DbType.String, bill.DESTINATIONID);
                 db.AddInParameter(dbCommandAfr, "@DESTINATION", DbType.String, bill.DESTINATION);
-                // The place-of-delivery columns are filled from the port-of-loading fields, not
-                // from any delivery field on the bill.
-                db.AddInParameter(dbCommandAfr, "@PLACEDELIVERYID", DbType.String, bill.PORTLOADID);
-                db.AddInParameter(dbCommandAfr, "@PLACEDELIVERY", DbType.String, bill.PORTLOAD);
+                db.AddInParameter(dbCommandAfr, "@PLACEDELIVERYID", DbType.String, bill.PLACEDELIVERYID);
+                db.AddInParameter(dbCommandAfr, "@PLACEDELIVERY", DbType.String, bill.PLACEDELIVERY);
 
                 db.AddInParameter(dbCommandAfr, "@SERVICE", DbType.String, bill.SERVICE);
 

@@ -338,10 +338,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                 db.AddInParameter(com, "@PORTDISCHARGE", DbType.String, bill.PORTDISCHARGE);
                 db.AddInParameter(com, "@DESTINATIONID", DbType.String, bill.DESTINATIONID);
                 db.AddInParameter(com, "@DESTINATION", DbType.String, bill.DESTINATION);
-                // The place of delivery is filled from the port of loading fields, not from a
-                // separate delivery field on the bill.
-                db.AddInParameter(com, "@PLACEDELIVERYID", DbType.String, bill.PORTLOADID);
-                db.AddInParameter(com, "@PLACEDELIVERY", DbType.String, bill.PORTLOAD);
+                db.AddInParameter(com, "@PLACEDELIVERYID", DbType.String, bill.PLACEDELIVERYID);
+                db.AddInParameter(com, "@PLACEDELIVERY", DbType.String, bill.PLACEDELIVERY);
                 db.AddInParameter(com, "@SERVICE", DbType.String, bill.SERVICE);
                 db.AddInParameter(com, "@MARKS", DbType.String, bill.MARKS);
                 db.AddInParameter(com, "@DESCRIPTION", DbType.String, bill.DESCRIPTION);

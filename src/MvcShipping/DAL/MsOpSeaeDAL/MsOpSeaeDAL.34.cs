@@ -271,8 +271,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     db.AddInParameter(dbCmder, "@PORTDISCHARGE", DbType.String, bill.PORTDISCHARGE);
                     db.AddInParameter(dbCmder, "@DESTINATIONID", DbType.String, bill.DESTINATIONID);
                     db.AddInParameter(dbCmder, "@DESTINATION", DbType.String, bill.DESTINATION);
-                    db.AddInParameter(dbCmder, "@PLACEDELIVERYID", DbType.String, bill.PORTLOADID);
-                    db.AddInParameter(dbCmder, "@PLACEDELIVERY", DbType.String, bill.PORTLOAD);
+                    db.AddInParameter(dbCmder, "@PLACEDELIVERYID", DbType.String, bill.PLACEDELIVERYID);
+                    db.AddInParameter(dbCmder, "@PLACEDELIVERY", DbType.String, bill.PLACEDELIVERY);
                     db.AddInParameter(dbCmder, "@SERVICE", DbType.String, bill.SERVICE);
                     db.AddInParameter(dbCmder, "@MARKS", DbType.String, bill.MARKS);
                     db.AddInParameter(dbCmder, "@DESCRIPTION", DbType.String, bill.DESCRIPTION);

@@ -447,10 +447,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
                     db.AddInParameter(headCmd, "@PORTDISCHARGE", DbType.String, bs.PORTDISCHARGE);
                     db.AddInParameter(headCmd, "@DESTINATIONID", DbType.String, bs.DESTINATIONID);
                     db.AddInParameter(headCmd, "@DESTINATION", DbType.String, bs.DESTINATION);
-                    // The place of delivery is filled from the port of loading fields, not from
-                    // any delivery fields on the booking.
-                    db.AddInParameter(headCmd, "@PLACEDELIVERYID", DbType.String, bs.PORTLOADID);
-                    db.AddInParameter(headCmd, "@PLACEDELIVERY", DbType.String, bs.PORTLOAD);
+                    db.AddInParameter(headCmd, "@PLACEDELIVERYID", DbType.String, bs.PLACEDELIVERYID);
+                    db.AddInParameter(headCmd, "@PLACEDELIVERY", DbType.String, bs.PLACEDELIVERY);
 
                     db.AddInParameter(headCmd, "@SERVICE", DbType.String, bs.SERVICE);
                     db.AddInParameter(headCmd, "@MARKS", DbType.String, bill.MARKS);
