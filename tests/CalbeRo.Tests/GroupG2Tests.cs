@@ -116,6 +116,18 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void SeaExportBillsContainerCountsAreClearedWhenItsLastContainerIsDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("SE", 30), ctn = bsno + "-1", counts = "SELECT CNTR1+CNTR2+CNTR3+CNTR4+CNTR5+CNTR6+CNTR7+CNTR8+CNTR9+CNTR10+OTCNTR FROM op_seae WHERE BSNO = @p0";
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + WebSession.Unique("MB") + "\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\",\"ACCDATE\":\"2024-06\"}",
+                "data2", "{\"VESSEL\":\"COSCO\"}", "data3", "{\"PKGS\":7,\"KGS\":700}", "body", "[{\"CTN_ID\":\"" + ctn + "\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1,\"TEU\":1}]"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar(counts, bsno)));
+            Assert.Contains(Ok, job.Call("DeleteDetail", "data", "{\"CTN_ID\":\"" + ctn + "\",\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar(counts, bsno)));
+        }
+
+        [Fact]
         public void BranchBookingsContainerIsMarkedReceivedItsArrivalNoticeListedItsFeeDeletedAndTheBookingTurnedIntoASeaImportBill()
         {
             var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
