@@ -158,6 +158,41 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain("CNTR" + bsnos[1], edi);
         }
 
+        [Fact]
+        public void TwoBookingsGiveOneInterchangeWithAMessageEachInTheVgmFiles()
+        {
+            var ftp = new MvcJob("MvcShipping/MsCodeFtpSet");
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string carrier = WebSession.Unique("CR", 8), ctn = WebSession.Unique("20G", 8), mblno = WebSession.Unique("MB");
+            WebSession.Execute("INSERT INTO code_ctn (CTN, CTNALL, CTNSIZE, EDICODE) VALUES (@p0, @p0, '20', '22G1')", ctn);
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, EDICODE) VALUES (@p0, @p1, @p1, 'CRX')", Guid.NewGuid().ToString(), carrier);
+            string data2 = "{\"VESSEL\":\"COSCO ASIA\",\"VOYNO\":\"V01\",\"PORTLOAD\":\"QINGDAO\",\"PORTLOADID\":\"CNTAO\",\"PORTDISCHARGE\":\"HAMBURG\",\"PORTDISCHARGEID\":\"DEHAM\","
+                + "\"PLACEDELIVERY\":\"HAMBURG\",\"PLACEDELIVERYID\":\"DEHAM\",\"DESTINATION\":\"HAMBURG\",\"DESTINATIONID\":\"DEHAM\",\"SERVICE\":\"CY-CY\"}";
+            var bsnos = new List<string>();
+            for (int n = 0; n < 2; n++)
+            {
+                string bsno = WebSession.Unique("VG"), box = "";
+                bsnos.Add(bsno);
+                for (int c = 1; c <= 2; c++)    // two weighed containers: each adds its segments to its message's UNT count
+                    box += (c > 1 ? "," : "") + "{\"CTN_ID\":\"" + bsno + "-" + c + "\",\"BSNO\":\"*\",\"CTNALL\":\"" + ctn + "\",\"CTNNUM\":1,\"CNTRNO\":\"TGHU123456" + c + "\",\"SEALNO\":\"S" + c + "\","
+                        + "\"WEIGHTYPE\":\"总重\",\"WEIGHKGS\":3200,\"WEIGHATTN\":\"LI MING\",\"WEIGHTEL\":\"0532-1234\",\"WEIGHSIGN\":\"LI MING\",\"WEIGHDATE\":\"2026-02-08\"}";
+                Assert.Contains(Ok, seae.Call("Save", "opstatus", "add",
+                    "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + n + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"测试客户\",\"BSDATE\":\"2026-02-03\",\"ETD\":\"2026-02-10\",\"ETA\":\"2026-03-20\",\"ACCDATE\":\"2026-02\",\"OP\":\"管理员\",\"CARRIER\":\"" + carrier + "\"}",
+                    "data2", data2, "data3", "{\"CARGOID\":\"S\",\"SHIPPER\":\"QINGDAO SHIPPER TRADING CO LTD\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}", "body", "[" + box + "]"));
+            }
+            foreach (string[] vgm in new[] { new[] { "INTTRAVGM", "SaveINTTRList" }, new[] { "MAERSKVGM", "SaveMAERSKList" }, new[] { "CMAVGM", "SaveCMAVGMList" }, new[] { "HANJINVGM", "SaveHANJINList" } })
+            {
+                string gid = Guid.NewGuid().ToString();
+                OutsideHostsTests.LocalFtpSetting(ftp, gid, vgm[0], vgm[0] == "MAERSKVGM" ? carrier : "");
+                string written = seae.Call(vgm[1], "bsnos", string.Join(",", bsnos), "mblno", mblno, "filetype", "V", "filerole", "9", "isbill", "0", "carrier", carrier, "IsNADFW", "0", "tbNADFWID", "", "tbNADFW", "",
+                    "tbWEIGHCompany", "QD WEIGH", "tbWEIGHATTN", "LI MING", "tbWEIGHAddr", "QINGDAO", "tbWEIGHTE", "0532-1234", "tbWEIGHEM", "vgm@weigh.test");
+                Assert.True(written.Contains(Ok), vgm[0] + ": " + written);
+                string edi = seae.Web.Get("EDIFiles/SeaeEdi/" + System.Text.RegularExpressions.Regex.Match(written, "\"Message\": \"([^\"]+)\"").Groups[1].Value).TrimStart('\uFEFF');
+                AssertOneInterchange(vgm[0], edi.StartsWith("UNA") ? edi.Substring(edi.IndexOf('\n') + 1) : edi, 2);   // Maersk's starts with the UNA service string
+                Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            }
+        }
+
         /// <summary>One UNB and one UNZ with the same reference and the count of the messages; each UNH closed by a UNT with its reference and the count of its segments, UNH and UNT included; no empty segment.</summary>
         static void AssertOneInterchange(string what, string edi, int messages)
         {
