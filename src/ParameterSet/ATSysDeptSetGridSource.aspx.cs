@@ -174,7 +174,7 @@ namespace CalbeRo.ParameterSet
             DataTable dt;
             string sqlw, strXml;
             StringBuilder strRow;
-            if (!strReadXmlType.Equals("exist"))
+            if (!strReadXmlType.Equals("exist") && !strReadXmlType.Equals("add"))
             {
                 dt = new DataTable();
                 // WHERE 1=1 lets strRange be appended whether it is empty or starts with " and ".
