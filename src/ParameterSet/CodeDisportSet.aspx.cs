@@ -116,7 +116,7 @@ namespace CalbeRo.ParameterSet
                     entity.Name = "CodeDisportSetGridSetting";
                     entity.Description = "港口Grid设置";
                     entity.UserID = strUserID;
-                    entity.Type = 1;
+                    entity.Type = int.Parse(strType);
                     string url = Request.Url.ToString();
                     string tempUrl = url.Substring(0, url.LastIndexOf(@"/"));
                     string tempPageName = url.Substring(url.LastIndexOf(@"/") + 1, url.Length - url.LastIndexOf(@"/") - 1);

@@ -129,7 +129,7 @@ namespace CalbeRo.ParameterSet
                     userSetting.Name = "CodeGoodsSetGridSetting";
                     userSetting.Description = "品名Grid设置";
                     userSetting.UserID = strUserID;
-                    userSetting.Type = 1;
+                    userSetting.Type = int.Parse(strType);
                     string strUrl = this.Request.Url.ToString();
                     string strParentPath = strUrl.Substring(0, strUrl.LastIndexOf("/"));
                     string strFileName = strUrl.Substring(strUrl.LastIndexOf("/") + 1, strUrl.Length - strUrl.LastIndexOf("/") - 1);
