@@ -10,6 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
+using System.Web.Script.Serialization;
 
 
 namespace CalbeRo.ParameterSet
@@ -232,7 +233,7 @@ namespace CalbeRo.ParameterSet
         /// <returns></returns>
         public JsonATCwAccitemsSetGroupEntity GetPostEntity(string tempValue)
         {
-            JsonATCwAccitemsSetGroupEntity tempJsonGroupEntity = (JsonATCwAccitemsSetGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
+            JsonATCwAccitemsSetGroupEntity tempJsonGroupEntity = new JavaScriptSerializer().Deserialize<JsonATCwAccitemsSetGroupEntity>(tempValue);
             return tempJsonGroupEntity;
         }
     }

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using CalbeRo.Log;
+using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -143,9 +144,7 @@ namespace CalbeRo.ParameterSet
         /// <returns>实体类</returns>
         public JsonSysBankGroupEntity GetPostEntity(string tempValue)
         {
-            // The cast requires the JSON to describe a JsonSysBankGroupEntity; any other type
-            // throws InvalidCastException.
-            JsonSysBankGroupEntity aJsonSysBankGroupEntity = (JsonSysBankGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
+            JsonSysBankGroupEntity aJsonSysBankGroupEntity = new JavaScriptSerializer().Deserialize<JsonSysBankGroupEntity>(tempValue);
             return aJsonSysBankGroupEntity;
         }
         #endregion

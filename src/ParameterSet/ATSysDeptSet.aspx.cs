@@ -9,6 +9,7 @@ using System.Collections;
 using CalbeRo.EntityDA;
 using System.Data.SqlClient;
 using CalbeRo.Models;
+using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -157,7 +158,7 @@ namespace CalbeRo.ParameterSet
 
         public JsonSysDeptGroupEntity GetPostEntity(string tempValue)
         {
-            JsonSysDeptGroupEntity tempJsonEntity = (JsonSysDeptGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
+            JsonSysDeptGroupEntity tempJsonEntity = new JavaScriptSerializer().Deserialize<JsonSysDeptGroupEntity>(tempValue);
             return tempJsonEntity;
         }
     }

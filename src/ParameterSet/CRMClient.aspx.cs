@@ -15,6 +15,7 @@ using System.Data.OleDb;
 using CalbeRo.Models;
 using JsonHelper;
 using CalbeRo.Log;
+using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -157,7 +158,7 @@ namespace CalbeRo.ParameterSet
 
         public JsonCRMClientGroupEntity GetPostEntity(string tempValue)
         {
-            JsonCRMClientGroupEntity tempGroupEntity = (JsonCRMClientGroupEntity)JSON.Instance.ToObject(tempValue);
+            JsonCRMClientGroupEntity tempGroupEntity = new JavaScriptSerializer().Deserialize<JsonCRMClientGroupEntity>(tempValue);
             return tempGroupEntity;
         }
     }

@@ -11,6 +11,7 @@ using System.Xml;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Collections.Generic;
+using System.Web.Script.Serialization;
 
 
 namespace CalbeRo.ParameterSet
@@ -201,7 +202,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity tempJsonColumnGroupEntity = new JsonColumnGroupEntity();
             try
             {
-                tempJsonColumnGroupEntity = (JsonColumnGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
+                tempJsonColumnGroupEntity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
             }
             catch (Exception err)
             {

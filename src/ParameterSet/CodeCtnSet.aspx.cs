@@ -11,6 +11,7 @@ using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Collections;
 using CalbeRo.Log;
+using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -301,7 +302,7 @@ namespace CalbeRo.ParameterSet
 
         public JsonCodeCtnSetGroupEntity GetPostEntity(string tempValue)
         {
-            JsonCodeCtnSetGroupEntity rootEntity = (JsonCodeCtnSetGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
+            JsonCodeCtnSetGroupEntity rootEntity = new JavaScriptSerializer().Deserialize<JsonCodeCtnSetGroupEntity>(tempValue);
 
             return rootEntity;
         }

@@ -12,6 +12,7 @@ using System.Xml;
 using System.IO.Compression;
 using CalbeRo.Models;
 using JsonHelper;
+using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -199,7 +200,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity result = new JsonColumnGroupEntity();
             try
             {
-                result = (JsonColumnGroupEntity)JSON.Instance.ToObject(tempValue);
+                result = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
             }
             catch (Exception e)
             {

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using JsonHelper;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
+using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -192,7 +193,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity page = new JsonColumnGroupEntity();
             try
             {
-                page = (JsonColumnGroupEntity)(JSON.Instance.ToObject(tempValue));
+                page = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
             }
             catch (Exception ex)
             {

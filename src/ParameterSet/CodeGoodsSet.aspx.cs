@@ -11,6 +11,7 @@ using System.Xml;
 using CalbeRo.EntityDA;
 using JsonHelper;
 using CalbeRo.Models;
+using System.Web.Script.Serialization;
 
 
 namespace CalbeRo.ParameterSet
@@ -187,7 +188,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity entity = new JsonColumnGroupEntity();
             try
             {
-                entity = (JsonColumnGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
+                entity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
             }
             catch (Exception ex)
             {
