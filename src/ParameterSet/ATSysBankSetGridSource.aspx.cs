@@ -80,7 +80,6 @@ namespace CalbeRo.ParameterSet
                     string strXmlResult = GetCells(iShowCount, strReadXmlType);
 
                     Response.ContentType = "text/xml";
-                    strXmlResult = strXmlResult.Replace("&", "&amp;");
 
                     Response.Write(strXmlResult);
                 }
@@ -161,26 +160,26 @@ namespace CalbeRo.ParameterSet
                 for (int iDCount = dtC.Rows.Count, i = 0; i < iDCount; i++)
                 {
                     int iColumnCount = dtC.Columns.Count;
-                    strXmlSB.Append("<row id=\"" + dtC.Rows[i]["GID"].ToString() + "\">");
+                    strXmlSB.Append("<row id=\"" + System.Security.SecurityElement.Escape(dtC.Rows[i]["GID"].ToString()) + "\">");
 
                     for (int j = 1; j < iColumnCount; j++)
                     {
                         switch (j)
                         {
                             case 1:
-                                strXmlSB.Append("<cell>" + dtC.Rows[i][j].ToString() + "</cell>");
+                                strXmlSB.Append("<cell>" + System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 2:
-                                strXmlSB.Append("<cell>" + dtC.Rows[i][j].ToString() + "</cell>");
+                                strXmlSB.Append("<cell>" + System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 3:
-                                strXmlSB.Append("<cell>" + dtC.Rows[i][j].ToString() + "</cell>");
+                                strXmlSB.Append("<cell>" + System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 4:
-                                strXmlSB.Append("<cell>" + dtC.Rows[i][j].ToString() + "</cell>");
+                                strXmlSB.Append("<cell>" + System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 5:
-                                strXmlSB.Append("<cell>" + dtC.Rows[i][j].ToString() + "</cell>");
+                                strXmlSB.Append("<cell>" + System.Security.SecurityElement.Escape(dtC.Rows[i][j].ToString()) + "</cell>");
                                 break;
                         }
                     }

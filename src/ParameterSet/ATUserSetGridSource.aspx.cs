@@ -73,7 +73,6 @@ namespace CalbeRo.ParameterSet
                     string userXML = "";
                     userXML = GetCells(iShowCount, this.strReadXmlType);
                     Response.ContentType = "text/xml";
-                    userXML = userXML.Replace("&", "&amp;");
                     Response.Write(userXML);
                 }
             }
@@ -141,19 +140,19 @@ namespace CalbeRo.ParameterSet
                 for (int iRow = 0; iRow < iRowCount; iRow++)
                 {
                     int iColumnCount = dtGrid.Columns.Count;
-                    sb.Append("<row id=\"" + dtGrid.Rows[iRow]["GID"].ToString() + "\">");
+                    sb.Append("<row id=\"" + System.Security.SecurityElement.Escape(dtGrid.Rows[iRow]["GID"].ToString()) + "\">");
                     for (int iColumn = 1; iColumn < iColumnCount; iColumn++)
                     {
                         switch (iColumn)
                         {
                             case 1: //工号
-                                sb.Append("<cell>" + dtGrid.Rows[iRow][iColumn].ToString() + "</cell>");
+                                sb.Append("<cell>" + System.Security.SecurityElement.Escape(dtGrid.Rows[iRow][iColumn].ToString()) + "</cell>");
                                 break;
                             case 2: //名称
-                                sb.Append("<cell>" + dtGrid.Rows[iRow][iColumn].ToString() + "</cell>");
+                                sb.Append("<cell>" + System.Security.SecurityElement.Escape(dtGrid.Rows[iRow][iColumn].ToString()) + "</cell>");
                                 break;
                             case 3: //财务软件代码
-                                sb.Append("<cell>" + dtGrid.Rows[iRow][iColumn].ToString() + "</cell>");
+                                sb.Append("<cell>" + System.Security.SecurityElement.Escape(dtGrid.Rows[iRow][iColumn].ToString()) + "</cell>");
                                 break;
 
                         }
