@@ -205,8 +205,8 @@ namespace CalbeRo.ParameterSet
                             {
                                 System.Text.StringBuilder strTemp1 = new System.Text.StringBuilder();
 
-                                strTemp1.Append("{\"name\":\"" + cEntity.Name + "\",");
-                                strTemp1.Append("\"description\":\"" + cEntity.Description + "\",");
+                                strTemp1.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(cEntity.Name) + "\",");
+                                strTemp1.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(cEntity.Description) + "\",");
                                 strTemp1.Append("\"index\":" + cEntity.Index + ",");
                                 strTemp1.Append("\"width\":" + cEntity.Width + ",");
                                 strTemp1.Append("\"visible\":" + cEntity.VisibleState);

@@ -355,8 +355,8 @@ namespace CalbeRo.ParameterSet
                             if (tempGridColumnEntity.Index == count)
                             {
                                 StringBuilder sbjson = new StringBuilder();
-                                sbjson.Append("{\"name\":\"" + tempGridColumnEntity.Name + "\",");
-                                sbjson.Append("\"description\":\"" + tempGridColumnEntity.Description + "\",");
+                                sbjson.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(tempGridColumnEntity.Name) + "\",");
+                                sbjson.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(tempGridColumnEntity.Description) + "\",");
                                 sbjson.Append("\"index\":" + tempGridColumnEntity.Index.ToString() + ",");
                                 sbjson.Append("\"width\":" + tempGridColumnEntity.Width.ToString() + ",");
                                 sbjson.Append("\"visible\":" + tempGridColumnEntity.VisibleState.ToString());

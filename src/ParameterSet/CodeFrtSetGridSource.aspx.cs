@@ -157,8 +157,8 @@ namespace CalbeRo.ParameterSet
                             if (gc.Index == index)
                             {
                                 StringBuilder sbJsonTemp = new StringBuilder();
-                                sbJsonTemp.Append("{\"name\":\"" + gc.Name + "\",");
-                                sbJsonTemp.Append("\"description\":\"" + gc.Description + "\",");
+                                sbJsonTemp.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(gc.Name) + "\",");
+                                sbJsonTemp.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(gc.Description) + "\",");
                                 sbJsonTemp.Append("\"index\":" + gc.Index.ToString() + ",");
                                 sbJsonTemp.Append("\"width\":" + gc.Width.ToString() + ",");
                                 sbJsonTemp.Append("\"visible\":" + gc.VisibleState.ToString());

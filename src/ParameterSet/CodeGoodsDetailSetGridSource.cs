@@ -212,8 +212,8 @@ namespace CalbeRo.ParameterSet
                             if (c.Index == i)
                             {
                                 StringBuilder sb_tmp = new StringBuilder();
-                                sb_tmp.Append("{\"name\":\"" + c.Name + "\",");
-                                sb_tmp.Append("\"description\":\"" + c.Description + "\",");
+                                sb_tmp.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(c.Name) + "\",");
+                                sb_tmp.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(c.Description) + "\",");
                                 sb_tmp.Append("\"index\":" + c.Index.ToString() + ",");
                                 sb_tmp.Append("\"width\":" + c.Width.ToString() + ",");
                                 sb_tmp.Append("\"visible\":" + c.VisibleState.ToString());

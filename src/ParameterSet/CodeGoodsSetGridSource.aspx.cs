@@ -190,8 +190,8 @@ namespace CalbeRo.ParameterSet
                             if (temp.Index == iColumns)
                             {
                                 StringBuilder sbColumn = new StringBuilder();
-                                sbColumn.Append("{\"name\":\"" + temp.Name + "\",");
-                                sbColumn.Append("\"description\":\"" + temp.Description + "\",");
+                                sbColumn.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(temp.Name) + "\",");
+                                sbColumn.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(temp.Description) + "\",");
                                 sbColumn.Append("\"index\":" + temp.Index.ToString() + ",");
                                 sbColumn.Append("\"width\":" + temp.Width.ToString() + ",");
                                 sbColumn.Append("\"visible\":" + temp.VisibleState.ToString());
