@@ -244,6 +244,17 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void DischargePortAddedAndSavedAgainOnTheSameFormKeepsTheChange()
+        {
+            var web = WebSession.Admin();
+            string port = WebSession.Unique("PIRAEUS "), form = "ParameterSet/CodeDisportSetInfo.aspx?handle=add";
+            string page = Enter(web, form, "tbPORT", port, "tbCNAME", port, "tbEDICODE", "GRPIR");
+            string again = web.PostBack(form, page, "", new Dictionary<string, string> { { "hdEnter", "1" }, { "tbPORT", port }, { "tbCNAME", port }, { "tbEDICODE", "GRPI2" } });
+            Assert.DoesNotContain("不允许重复", again);
+            Assert.Equal("GRPI2", WebSession.Scalar("SELECT EDICODE FROM code_disport WHERE PORT = @p0", port));
+        }
+
+        [Fact]
         public void VesselFormAddsAVesselItsVoyageFormAVoyageAndAVesselWithVoyagesStays()
         {
             var web = WebSession.Admin();
@@ -500,6 +511,19 @@ namespace CalbeRo.Tests
 
             Assert.Equal("1", web.Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=deletedetail&detailid=" + detail));
             Assert.Equal("{rows:[]}", web.Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=detaillist&cur_page=1&show_page=30&id=" + gid));
+        }
+
+        [Fact]
+        public void FeeTemplateFeeSavedWithCommasAndColonsInItsRemark()
+        {
+            var web = WebSession.Admin();
+            string name = WebSession.Unique("出口模板"), form = "ParameterSet/CodeFeeTemplateSetEdit.aspx?handle=add";
+            web.PostBack(form, web.Get(form), "", new Dictionary<string, string> { { "h_post", "2" }, { "sel_optype", "1" }, { "sel_feetype", "1" }, { "txt_name", name } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_fee_template WHERE NAME = @p0", name)), detail = Guid.NewGuid().ToString();
+            string edit = "ParameterSet/CodeFeeTemplateSetEdit.aspx?handle=edit&id=" + gid, remark = "FOB, cut-off 10:30, per TEU";
+            string fees = "[{\"id\":\"" + detail + "\",\"type\":\"1\",\"fname\":\"海运费\",\"cust\":\"\",\"client\":\"委托单位\",\"unit\":\"TEU\",\"price\":\"1200\",\"cur\":\"USD\",\"exchange\":\"6.5\",\"remark\":\"" + remark + "\",\"sort\":\"1\"}]";
+            Assert.Contains("保存成功", web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "h_post", "1" }, { "h_feecache", fees } }));
+            Assert.Equal(remark, WebSession.Scalar("SELECT REMARK FROM code_fee_templatedetail WHERE GID = @p0", detail));
         }
 
         [Fact]
@@ -1329,6 +1353,18 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data(grid + "delete&gid=" + id));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_ctn WHERE CTNID = @p0", id)));
             Assert.Equal("-3", web.Data(grid + "delete&gid=" + id));
+        }
+
+        [Fact]
+        public void ContainerTypeWeightClearedInTheEditedGridSavedAsZero()
+        {
+            var web = WebSession.Admin();
+            string id = Guid.NewGuid().ToString(), ctn = WebSession.Unique("FR", 8);
+            Func<string, string> row = weight => GridJson("JsonCodeCtnSetGroupEntity", "JsonCodeCtnSetEntities", "JsonCodeCtnSetEntity", "CodeCtnSet", new[] { id, "40", "FR", ctn, "45P3", weight, "Flat rack", "框架箱" });
+            SaveGrid(web, "ParameterSet/CodeCtnSet.aspx", row("5.2"));
+            SaveGrid(web, "ParameterSet/CodeCtnSet.aspx", row(""));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT CTNWEIGHT FROM code_ctn WHERE CTNID = @p0", id)));
+            Assert.Equal("1", web.Data("ParameterSet/CodeCtnSetGridSource.aspx?read=delete&gid=" + id));
         }
     }
 }
