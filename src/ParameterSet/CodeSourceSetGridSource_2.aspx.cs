@@ -279,6 +279,7 @@ namespace CalbeRo.ParameterSet
                     geModel.Description = xmldoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     geModel.Index = int.Parse(xmldoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     geModel.Width = int.Parse(xmldoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    geModel.VisibleState = int.Parse(xmldoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     Columns.Add(geModel);
                 }
                 gsModel.Columns = Columns;
