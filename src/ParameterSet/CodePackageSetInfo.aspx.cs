@@ -191,7 +191,8 @@ namespace CalbeRo.ParameterSet
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
                 this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','" + strHandleType.Trim() + "');</script>");
-
+                this.ViewState["strHandleType"] = "edit";
+                hdHandleType.Value = "edit";
             }
             else
             {

@@ -193,6 +193,7 @@ namespace CalbeRo.ParameterSet
                     ibDel.Enabled = true;
                     ibAdd.Enabled = true;
                     this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>" + "reloadParent('" + hdGid.Value.ToString().Trim() + "','" + hdHandleType.Value.Trim() + "');" + "</script>");
+                    hdHandleType.Value = "edit";
                 }
                 else
                 {
