@@ -182,7 +182,7 @@ namespace CalbeRo.ParameterSet
                     ibDel.Enabled = true;
                     ibAdd.Enabled = true;
 
-                    ClientScript.RegisterStartupScript(GetType(), "key10", "<script>reloadParent('" + ViewState["GID"].ToString().Trim() + "','" + strHandleType.Trim() + "');</script>");
+                    ClientScript.RegisterStartupScript(GetType(), "key10", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(ViewState["GID"].ToString().Trim()) + "','" + strHandleType.Trim() + "');</script>");
                 }
                 else
                 {
@@ -264,7 +264,7 @@ namespace CalbeRo.ParameterSet
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
 
-                ClientScript.RegisterStartupScript(GetType(), "key9", "<script>reloadParent('" + ViewState["GID"].ToString().Trim() + "','del');</script>");
+                ClientScript.RegisterStartupScript(GetType(), "key9", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(ViewState["GID"].ToString().Trim()) + "','del');</script>");
             }
             else
             {

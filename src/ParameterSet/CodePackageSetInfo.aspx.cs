@@ -219,7 +219,7 @@ namespace CalbeRo.ParameterSet
                 getDataSet("select top 1 * from code_package order by PKGS");
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
-                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key9", "<script>reloadParent('" + this.ViewState["GID"].ToString().Trim() + "','del');</script>");
+                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key9", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','del');</script>");
             }
             else
             {

@@ -192,7 +192,7 @@ namespace CalbeRo.ParameterSet
                     //重置ibDel ibAdd是可变的
                     ibDel.Enabled = true;
                     ibAdd.Enabled = true;
-                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>" + "reloadParent('" + hdGid.Value.ToString().Trim() + "','" + hdHandleType.Value.Trim() + "');" + "</script>");
+                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>" + "reloadParent('" + HttpUtility.JavaScriptStringEncode(hdGid.Value.ToString().Trim()) + "','" + hdHandleType.Value.Trim() + "');" + "</script>");
                     hdHandleType.Value = "edit";
                 }
                 else
@@ -230,7 +230,7 @@ namespace CalbeRo.ParameterSet
                     getDataSet("select top 1 * from code_vessel order by VESSEL");
                     ibDel.Enabled = true;
                     ibAdd.Enabled = true;
-                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key9", "<script>" + "reloadParent('" + hdGid.Value.ToString().Trim() + "','del');" + "</script>");
+                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key9", "<script>" + "reloadParent('" + HttpUtility.JavaScriptStringEncode(hdGid.Value.ToString().Trim()) + "','del');" + "</script>");
                 }
                 else
                 {

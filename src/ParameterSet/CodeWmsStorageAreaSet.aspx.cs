@@ -203,7 +203,7 @@ namespace CalbeRo.ParameterSet
                 getDataSet("select top 1 * from wms_storage_area order by AREANAME");
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
-                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + ViewState["GID"].ToString().Trim() + "','del');</script>");
+                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(ViewState["GID"].ToString().Trim()) + "','del');</script>");
             }
             else
             {
@@ -271,7 +271,7 @@ namespace CalbeRo.ParameterSet
             {
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
-                this.Page.ClientScript.RegisterStartupScript(GetType(), "key6", "<script>reloadParent('" + ViewState["GID"].ToString().Trim() + "','" + strHandleType.Trim() + "');</script>");
+                this.Page.ClientScript.RegisterStartupScript(GetType(), "key6", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(ViewState["GID"].ToString().Trim()) + "','" + strHandleType.Trim() + "');</script>");
             }
             else
             {

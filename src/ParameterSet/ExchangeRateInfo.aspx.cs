@@ -202,7 +202,7 @@ namespace CalbeRo.ParameterSet
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
                 ibFullAdd.Enabled = true;
-                Page.ClientScript.RegisterStartupScript(this.GetType(), "key1", "<script>reloadParent('" + this.ViewState["GID"].ToString().Trim() + "','" + strHandleType.Trim() + "');</script>");
+                Page.ClientScript.RegisterStartupScript(this.GetType(), "key1", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','" + strHandleType.Trim() + "');</script>");
             }
             else
             {
@@ -271,7 +271,7 @@ namespace CalbeRo.ParameterSet
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
                 ibFullAdd.Enabled = true;
-                Page.ClientScript.RegisterStartupScript(this.GetType(), "key7", "<script>reloadParent('" + this.ViewState["GID"].ToString().Trim() + "','del');</script>");
+                Page.ClientScript.RegisterStartupScript(this.GetType(), "key7", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','del');</script>");
             }
             else
             {
