@@ -141,7 +141,7 @@ namespace CalbeRo.ParameterSet
                     userSetting.Name = "CodeServiceSetGridSetting";
                     userSetting.Description = "运输条款Grid设置";
                     userSetting.UserID = strUserID;
-                    userSetting.Type = 1;
+                    userSetting.Type = int.Parse(this.strType);
                     string url = Request.Url.ToString();
                     string UserUrl = url.Substring(0, url.LastIndexOf("/"));
                     string UserWeb = url.Substring(url.LastIndexOf("/") + 1, url.Length - url.LastIndexOf("/") - 1);
