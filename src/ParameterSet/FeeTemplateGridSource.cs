@@ -467,7 +467,7 @@ namespace CalbeRo.ParameterSet
                     strTemp = strTemp.Replace("[", "");
                     strTemp = strTemp.Replace("]", "");
                     strTemp = EscapeSql(strTemp);
-                    string[] arrSearchCondition = strTemp.Split(',');
+                    string[] arrSearchCondition = System.Text.RegularExpressions.Regex.Split(strTemp, ",(?=[^,:]*:)");
                     for (int i = 0; i < arrSearchCondition.Length; i++)
                     {
                         string strSearchTemp = arrSearchCondition[i];
@@ -618,7 +618,7 @@ namespace CalbeRo.ParameterSet
                     strTemp = strTemp.Replace("[", "");
                     strTemp = strTemp.Replace("]", "");
                     strTemp = EscapeSql(strTemp);
-                    string[] arrSearchCondition = strTemp.Split(',');
+                    string[] arrSearchCondition = System.Text.RegularExpressions.Regex.Split(strTemp, ",(?=[^,:]*:)");
                     for (int i = 0; i < arrSearchCondition.Length; i++)
                     {
                         string strSearchTemp = arrSearchCondition[i];
@@ -677,7 +677,7 @@ namespace CalbeRo.ParameterSet
                     strTemp = strTemp.Replace("[", "");
                     strTemp = strTemp.Replace("]", "");
                     strTemp = EscapeSql(strTemp);
-                    string[] arrSearchCondition = strTemp.Split(',');
+                    string[] arrSearchCondition = System.Text.RegularExpressions.Regex.Split(strTemp, ",(?=[^,:]*:)");
                     for (int i = 0; i < arrSearchCondition.Length; i++)
                     {
                         string strSearchTemp = arrSearchCondition[i];
@@ -814,7 +814,7 @@ namespace CalbeRo.ParameterSet
                     strTemp = strTemp.Replace("[", "");
                     strTemp = strTemp.Replace("]", "");
                     strTemp = EscapeSql(strTemp);
-                    string[] arrSearchCondition = strTemp.Split(',');
+                    string[] arrSearchCondition = System.Text.RegularExpressions.Regex.Split(strTemp, ",(?=[^,:]*:)");
                     for (int i = 0; i < arrSearchCondition.Length; i++)
                     {
                         string strSearchTemp = arrSearchCondition[i];
@@ -871,7 +871,7 @@ namespace CalbeRo.ParameterSet
                     strTemp = strTemp.Replace("[", "");
                     strTemp = strTemp.Replace("]", "");
                     strTemp = EscapeSql(strTemp);
-                    string[] arrSearchCondition = strTemp.Split(',');
+                    string[] arrSearchCondition = System.Text.RegularExpressions.Regex.Split(strTemp, ",(?=[^,:]*:)");
                     for (int i = 0; i < arrSearchCondition.Length; i++)
                     {
                         string strSearchTemp = arrSearchCondition[i];
@@ -1044,7 +1044,7 @@ namespace CalbeRo.ParameterSet
                     strTemp = strTemp.Replace("[", "");
                     strTemp = strTemp.Replace("]", "");
                     strTemp = EscapeSql(strTemp);
-                    string[] arrSearchCondition = strTemp.Split(',');
+                    string[] arrSearchCondition = System.Text.RegularExpressions.Regex.Split(strTemp, ",(?=[^,:]*:)");
                     for (int i = 0; i < arrSearchCondition.Length; i++)
                     {
                         string strSearchTemp = arrSearchCondition[i];
