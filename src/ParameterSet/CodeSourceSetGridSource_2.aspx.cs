@@ -350,7 +350,7 @@ namespace CalbeRo.ParameterSet
                 {
                     strMinPage = "top " + (tempShowPage * (tempCurPage - 1));
                     strShowPage = "top " + tempShowPage;
-                    strSQL = string.Format(@"SELECT SOURCEDETAILID,SOURCENAME=(select SOURCENAME from code_source where SOURCEID=A.SOURCEID),SOURCEDETAIL FROM (SELECT {1} * FROM code_source_detail WHERE SOURCEDETAILID NOT IN (SELECT {0} SOURCEDETAILID FROM code_source_detail where 1=1 "+hid_strSel.ToString().Trim()+" ORDER BY SOURCEDETAIL) ORDER BY SOURCEDETAIL) AS A  where 1=1 "+hid_strSel.ToString().Trim()+"",
+                    strSQL = string.Format(@"SELECT SOURCEDETAILID,SOURCENAME=(select SOURCENAME from code_source where SOURCEID=A.SOURCEID),SOURCEDETAIL FROM (SELECT {1} * FROM code_source_detail WHERE SOURCEDETAILID NOT IN (SELECT {0} SOURCEDETAILID FROM code_source_detail where 1=1 "+hid_strSel.ToString().Trim()+" ORDER BY SOURCEDETAIL) "+hid_strSel.ToString().Trim()+" ORDER BY SOURCEDETAIL) AS A  where 1=1 "+hid_strSel.ToString().Trim()+"",
                         strMinPage, strShowPage);
                 }
             }
