@@ -1366,5 +1366,52 @@ namespace CalbeRo.Tests
             Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT CTNWEIGHT FROM code_ctn WHERE CTNID = @p0", id)));
             Assert.Equal("1", web.Data("ParameterSet/CodeCtnSetGridSource.aspx?read=delete&gid=" + id));
         }
+
+        [Fact]
+        public void VoyageFormAddsASecondVoyageOfAVesselAndRefusesTheSameVoyageAgain()
+        {
+            var web = WebSession.Admin();
+            string vessel = WebSession.Unique("COSCO "), vsid = Added(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=add", "code_vessel", "VSID", "VESSEL", vessel);
+            string form = "ParameterSet/CodeVoynoSet.aspx?handle=add&vsid=" + vsid, first = WebSession.Unique("V", 6), second = WebSession.Unique("V", 6);
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "tbVESSEL", vessel, "tbVOYNO", first));
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "tbVESSEL", vessel, "tbVOYNO", second));
+            Assert.Contains("船名英文名称不允许重复", Enter(web, form, "tbVESSEL", vessel, "tbVOYNO", first));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_voyno WHERE VSID = @p0", vsid)));
+        }
+
+        [Fact]
+        public void GoodsTypeFormSavedAgainAfterAddingChangesTheNewType()
+        {
+            var web = WebSession.Admin();
+            string form = "ParameterSet/CodeGoodsTypeSetInfo.aspx?handle=add", code = WebSession.Unique("GT", 8), name = WebSession.Unique("类型");
+            string added = Enter(web, form, "tbGoodsTypeCode", code, "tbGoodsTypeName", name, "tbDescription", "first");
+            Assert.Contains("<script>reloadParent(", added);
+            Assert.Contains("<script>reloadParent(", web.PostBack(form, added, "", new Dictionary<string, string> { { "hdEnter", "1" },
+                { "tbGoodsTypeCode", code }, { "tbGoodsTypeName", name }, { "tbDescription", "second" } }));
+            Assert.Equal("second", WebSession.Scalar("SELECT Description FROM code_GoodsType WHERE GoodsTypeCode = @p0", code));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_GoodsType WHERE GoodsTypeCode = @p0", code)));
+        }
+
+        [Fact]
+        public void LoadPortListLayoutKeepsAColumnsVisibilityWhenSentAgainOrRenamed()
+        {
+            const string admin = "U0000000-0000-0000-0000-000000000001", list = "ParameterSet/CodeLoadportSet.aspx", source = "ParameterSet/CodeLoadportSetGridSource.aspx?handle=";
+            Func<string, string> layout = visible => "{\"$type\":\"CalbeRo.Models.JsonColumnGroupEntity, CalbeRo\",\"ShowCount\":20,\"JsonColumnEntities\":["
+                + "{\"$type\":\"CalbeRo.Models.JsonColumnEntity, CalbeRo\",\"col1\":\"1\",\"col2\":\"PORT\",\"col3\":\"英文名称\",\"col4\":0,\"col5\":80,\"col6\":" + visible + "}]}";
+            WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0 AND TYPE = 36", admin);
+            try
+            {
+                var web = WebSession.Admin();
+                web.PostBack(list, web.Get(list), "", new Dictionary<string, string> { { "hid_setting", layout("1") } });
+                web.PostBack(list, web.Get(list), "", new Dictionary<string, string> { { "hid_setting", layout("-1") } });
+                Assert.Contains("\"visible\":1", web.Data(source + "setting"));
+                web.Data(source + "rename&old_header=" + Esc("英文名称") + "&new_header=" + Esc("港口"));
+                Assert.Contains("\"description\":\"港口\",\"index\":0,\"width\":80,\"visible\":1", web.Data(source + "setting"));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0 AND TYPE = 36", admin);
+            }
+        }
     }
 }
