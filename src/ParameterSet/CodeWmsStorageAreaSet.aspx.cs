@@ -139,6 +139,8 @@ namespace CalbeRo.ParameterSet
             bool T_ALL_B = T_ALL_DA.GetExecuteSqlCommand(sSQL);
             if (T_ALL_B)
             {
+                ViewState["strHandleType"] = "edit";
+                hdHandleType.Value = "edit";
                 return true;
             }
             else
