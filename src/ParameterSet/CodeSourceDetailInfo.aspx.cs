@@ -216,6 +216,7 @@ namespace CalbeRo.ParameterSet
                     ibDel.Enabled = true;
                     ibAdd.Enabled = true;
                     Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(hdGid.Value.ToString().Trim()) + "','" + HttpUtility.JavaScriptStringEncode(hdHandleType.Value.Trim()) + "');</script>");
+                    hdHandleType.Value = "edit";
                 }
                 else
                 {

@@ -217,6 +217,7 @@ namespace CalbeRo.ParameterSet
                 ibAdd.Enabled = true;
                 //父页面重新加载
                 Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(hdGid.Value.ToString().Trim()) + "','" + HttpUtility.JavaScriptStringEncode(hdHandleType.Value.Trim()) + "');</script>");
+                hdHandleType.Value = "edit";
             }
             else
             {
