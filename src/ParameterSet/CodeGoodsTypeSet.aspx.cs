@@ -9,6 +9,7 @@ using System.Data.SqlClient;
 using System.Xml;
 using JsonHelper;
 using CalbeRo.Models;
+using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -207,9 +208,7 @@ namespace CalbeRo.ParameterSet
 
             try
             {
-                // The cast expects the JSON to deserialize to JsonColumnGroupEntity. Input of any
-                // other shape throws an InvalidCastException, which is rethrown.
-                tempJsonEntity = (JsonColumnGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
+                tempJsonEntity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
             }
             catch (Exception ex)
             {

@@ -10,6 +10,7 @@ using System.Xml;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using JsonHelper;
+using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -215,7 +216,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity JsonColumnGroup = new JsonColumnGroupEntity();
             try
             {
-                JsonColumnGroup = (JsonColumnGroupEntity)JSON.Instance.ToObject(tempValue);
+                JsonColumnGroup = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
             }
             catch (Exception ex)
             {

@@ -10,6 +10,7 @@ using System.Xml;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
 using JsonHelper;
+using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -183,7 +184,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity jsonColumnGroupEntity = new JsonColumnGroupEntity();
             try
             {
-                jsonColumnGroupEntity = (JsonColumnGroupEntity)JSON.Instance.ToObject(tempValue);
+                jsonColumnGroupEntity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
                 return jsonColumnGroupEntity;
             }
             catch (Exception ex)

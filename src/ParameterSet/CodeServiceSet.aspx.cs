@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 using System.Xml;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
+using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -197,7 +198,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity jsonColumnGroupEntity = new JsonColumnGroupEntity();
             try
             {
-                jsonColumnGroupEntity = (JsonColumnGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
+                jsonColumnGroupEntity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
             }
             catch (Exception ex)
             {

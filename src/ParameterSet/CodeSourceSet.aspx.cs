@@ -15,6 +15,7 @@ using CalbeRo.Models;
 using CalbeRo.EntityDA;
 
 using Newtonsoft.Json;
+using System.Web.Script.Serialization;
 
 
 namespace CalbeRo.ParameterSet
@@ -402,7 +403,7 @@ namespace CalbeRo.ParameterSet
 
             try
             {
-                postEntity = (JsonColumnGroupEntity)JSON.Instance.ToObject(tempValue);
+                postEntity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
             }
             catch (Exception ex)
             {
@@ -663,7 +664,7 @@ namespace CalbeRo.ParameterSet
 
             try
             {
-                postEntity = (JsonColumnGroupEntity)JSON.Instance.ToObject(tempValue);
+                postEntity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
             }
             catch (Exception ex)
             {

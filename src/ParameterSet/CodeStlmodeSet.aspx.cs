@@ -12,6 +12,7 @@ using CalbeRo.EntityDA;
 
 using System.Data.SqlClient;
 using JsonHelper;
+using System.Web.Script.Serialization;
 namespace CalbeRo.ParameterSet
 {
     public partial class CodeStlmodeSet : System.Web.UI.Page
@@ -191,7 +192,7 @@ namespace CalbeRo.ParameterSet
 
         public JsonCodeStlmodeSetGroupEntity GetPostEntity(string tempValue)
         {
-            JsonCodeStlmodeSetGroupEntity CodeStlmodeSetJGEntity = (JsonCodeStlmodeSetGroupEntity)JSON.Instance.ToObject(tempValue);
+            JsonCodeStlmodeSetGroupEntity CodeStlmodeSetJGEntity = new JavaScriptSerializer().Deserialize<JsonCodeStlmodeSetGroupEntity>(tempValue);
             return CodeStlmodeSetJGEntity;
         }
 
