@@ -187,8 +187,8 @@ namespace CalbeRo.ParameterSet
                             if (gridColEntity.Index == num)
                             {
                                 StringBuilder item = new StringBuilder();
-                                item.Append("{" + "\"name\":\"" + gridColEntity.Name + "\",");
-                                item.Append("\"description\":\"" + gridColEntity.Description + "\",");
+                                item.Append("{" + "\"name\":\"" + HttpUtility.JavaScriptStringEncode(gridColEntity.Name) + "\",");
+                                item.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(gridColEntity.Description) + "\",");
                                 item.Append("\"index\":" + gridColEntity.Index.ToString() + ",");
                                 item.Append("\"width\":" + gridColEntity.Width.ToString() + ",");
                                 item.Append("\"visible\":" + gridColEntity.VisibleState.ToString());

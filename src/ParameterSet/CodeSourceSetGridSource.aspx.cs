@@ -223,7 +223,7 @@ namespace CalbeRo.ParameterSet
                             if (entity3.Index == num)
                             {
                                 StringBuilder builder3 = new StringBuilder();
-                                builder3.Append("{\"name\":\"" + entity3.Name + "\",");
+                                builder3.Append("{\"name\":\"" + JsonEscape(entity3.Name) + "\",");
                                 builder3.Append("\"description\":\"" + JsonEscape(entity3.Description) + "\",");
                                 builder3.Append("\"index\":" + entity3.Index.ToString() + ",");
                                 builder3.Append("\"width\":" + entity3.Width.ToString() + ",");

@@ -211,8 +211,8 @@ namespace CalbeRo.ParameterSet
                             if (gModel.Index == iorder)
                             {
                                 StringBuilder sbtemp = new StringBuilder();
-                                sbtemp.Append("{\"name\":\"" + gModel.Name + "\",");
-                                sbtemp.Append("\"description\":\"" + gModel.Description + "\",");
+                                sbtemp.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(gModel.Name) + "\",");
+                                sbtemp.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(gModel.Description) + "\",");
                                 sbtemp.Append("\"index\":" + gModel.Index.ToString() + ",");
                                 sbtemp.Append("\"width\":" + gModel.Width.ToString() + ",");
                                 sbtemp.Append("\"visible\":" + gModel.VisibleState.ToString());

@@ -215,8 +215,8 @@ namespace CalbeRo.ParameterSet
                             if (columnEntity.Index == iLoop)
                             {
                                 currentBuilder = new StringBuilder();
-                                currentBuilder.Append("{\"name\":\"" + columnEntity.Name + "\",");
-                                currentBuilder.Append("\"description\":\"" + columnEntity.Description + "\",");
+                                currentBuilder.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(columnEntity.Name) + "\",");
+                                currentBuilder.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(columnEntity.Description) + "\",");
                                 currentBuilder.Append("\"index\":" + columnEntity.Index + ",");
                                 currentBuilder.Append("\"width\":" + columnEntity.Width + ",");
                                 currentBuilder.Append("\"visible\":" + columnEntity.VisibleState);

@@ -306,8 +306,8 @@ namespace CalbeRo.ParameterSet
                             {
                                 StringBuilder strTemp = new StringBuilder();
 
-                                strTemp.Append("{\"name\":\"" + gridColumnEntity.Name + "\",");
-                                strTemp.Append("\"description\":\"" + gridColumnEntity.Description + "\",");
+                                strTemp.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(gridColumnEntity.Name) + "\",");
+                                strTemp.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(gridColumnEntity.Description) + "\",");
                                 strTemp.Append("\"index\":" + gridColumnEntity.Index.ToString() + ",");
                                 strTemp.Append("\"width\":" + gridColumnEntity.Width.ToString() + ",");
                                 strTemp.Append("\"visible\":" + gridColumnEntity.VisibleState.ToString());

@@ -166,7 +166,7 @@ namespace CalbeRo.ParameterSet
                             if (gridColumnEntity.Index == i)
                             {
                                 StringBuilder strB = new StringBuilder();
-                                strB.Append("{\"name\":\"" + gridColumnEntity.Name + "\",");
+                                strB.Append("{\"name\":\"" + EscapeJsonValue(gridColumnEntity.Name) + "\",");
                                 strB.Append("\"description\":\"" + EscapeJsonValue(gridColumnEntity.Description) + "\",");
                                 strB.Append("\"index\":" + gridColumnEntity.Index.ToString() + ",");
                                 strB.Append("\"width\":" + gridColumnEntity.Width.ToString() + ",");
