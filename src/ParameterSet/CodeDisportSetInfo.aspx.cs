@@ -247,7 +247,7 @@ namespace CalbeRo.ParameterSet
                 {
                     ibDel.Enabled = true;
                     ibAdd.Enabled = true;
-                    Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + this.ViewState["GID"].ToString().Trim() + "','" + strHandleType.Trim() + "');</script>");
+                    Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','" + strHandleType.Trim() + "');</script>");
                 }
                 else
                 {
@@ -280,7 +280,7 @@ namespace CalbeRo.ParameterSet
                 getDataSet("select top 1 *,LANE=(select LANE from code_lanes where GID=code_disport.LANEGID) from code_disport order by PORT");
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
-                Page.ClientScript.RegisterStartupScript(this.GetType(), "key9", "<script>reloadParent('" + this.ViewState["GID"].ToString().Trim() + "','del');</script>");
+                Page.ClientScript.RegisterStartupScript(this.GetType(), "key9", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','del');</script>");
             }
             else
             {

@@ -215,7 +215,7 @@ namespace CalbeRo.ParameterSet
             {
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
-                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + this.ViewState["GID"].ToString().Trim() + "','" + strHandleType.Trim() + "');</script>");//刷新父窗口，并关闭子窗口
+                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key10", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','" + strHandleType.Trim() + "');</script>");//刷新父窗口，并关闭子窗口
             }
             else
             {
@@ -248,7 +248,7 @@ namespace CalbeRo.ParameterSet
                 getDataSet("select top 1 * from code_frt order by FRT");
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
-                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key9", "<script>reloadParent('" + this.ViewState["GID"].ToString().Trim() + "','del');</script>");
+                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key9", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','del');</script>");
             }
             else
             {

@@ -201,7 +201,7 @@ namespace CalbeRo.ParameterSet
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
 
-                ClientScript.RegisterStartupScript(GetType(), "key10", "<script>reloadParent('" + ViewState["GID"].ToString().Trim() + "','" + strHandleType.Trim() + "');</script>");
+                ClientScript.RegisterStartupScript(GetType(), "key10", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(ViewState["GID"].ToString().Trim()) + "','" + strHandleType.Trim() + "');</script>");
             }
             else
             {
@@ -231,7 +231,7 @@ namespace CalbeRo.ParameterSet
                 ibDel.Enabled = true;
                 ibAdd.Enabled = true;
 
-                ClientScript.RegisterStartupScript(GetType(), "key9", "<script>reloadParent('" + ViewState["GID"].ToString().Trim() + "','del');</script>");
+                ClientScript.RegisterStartupScript(GetType(), "key9", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(ViewState["GID"].ToString().Trim()) + "','del');</script>");
             }
             else
             {
