@@ -139,6 +139,9 @@ namespace CalbeRo.ParameterSet
 
             if (blnReturn)
             {
+                ViewState["strHandleType"] = "edit";
+                hdHandleType.Value = "edit";
+
                 return true;
             }
             else
