@@ -1393,6 +1393,20 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void GoodsDetailFormSavedAgainAfterAddingChangesTheNewBrand()
+        {
+            var web = WebSession.Admin();
+            string goods = WebSession.Unique("钢材"), detail = WebSession.Unique("品牌"), form = "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add";
+            string gid = Added(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "code_goods", "GID", "GOODCODE", WebSession.Unique("G"), "tbGOODNAME", goods, "tbARRATE", "1", "tbAPRATE", "1", "tbAROUTRATE", "0", "tbAPOUTRATE", "0");
+            string added = Enter(web, form, "hd_comboGOODSNAME", goods, "tbGOODSDETAILNAME", detail, "tbREMARK", "first");
+            Assert.Contains("<script>reloadParent(", added);
+            Assert.Contains("<script>reloadParent(", web.PostBack(form, added, "", new Dictionary<string, string> { { "hdEnter", "1" },
+                { "hd_comboGOODSNAME", goods }, { "tbGOODSDETAILNAME", detail + "B" }, { "tbREMARK", "second" } }));
+            Assert.Equal(detail + "B|second", WebSession.Scalar("SELECT GOODSDETAILNAME + '|' + REMARK FROM code_goods_detail WHERE LINKGID = @p0", gid));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_goods_detail WHERE LINKGID = @p0", gid)));
+        }
+
+        [Fact]
         public void LoadPortListLayoutKeepsAColumnsVisibilityWhenSentAgainOrRenamed()
         {
             const string admin = "U0000000-0000-0000-0000-000000000001", list = "ParameterSet/CodeLoadportSet.aspx", source = "ParameterSet/CodeLoadportSetGridSource.aspx?handle=";
