@@ -218,7 +218,7 @@ namespace CalbeRo.WMS
                             userSettingEntity.Name = "VwWmsStocktakeListGridSetting";
                             userSettingEntity.Description = "库存盘点Grid设置";
                             userSettingEntity.UserID = strUserID;
-                            userSettingEntity.Type = 1;
+                            userSettingEntity.Type = 51;
                             string strUrl = Request.Url.ToString();
                             string strSqlHref = strUrl.Substring(0, strUrl.LastIndexOf("/"));
                             string strSqlPage = strUrl.Substring(strUrl.LastIndexOf("/") + 1, strUrl.Length - strUrl.LastIndexOf("/") - 1);

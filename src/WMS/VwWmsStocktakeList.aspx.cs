@@ -138,7 +138,7 @@ namespace CalbeRo.WMS
 
                     userSettingEntity.Description = "库存盘点Grid设置";
                     userSettingEntity.UserID = strUserID;
-                    userSettingEntity.Type = 1;
+                    userSettingEntity.Type = 51;
 
                     string url = Request.Url.ToString();
                     string beginPath = url.Substring(0, url.LastIndexOf("/"));//此为动作路径
