@@ -275,6 +275,10 @@ namespace CalbeRo.PRITEVIK
                     eGridColumn.Description = doc.ChildNodes[0].ChildNodes[3].ChildNodes[iNum].ChildNodes[1].InnerText.Trim();
                     eGridColumn.Index = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[iNum].ChildNodes[2].InnerText.Trim());
                     eGridColumn.Width = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[iNum].ChildNodes[3].InnerText.Trim());
+                    if (doc.ChildNodes[0].ChildNodes[3].ChildNodes[iNum].ChildNodes.Count > 4)
+                    {
+                        eGridColumn.VisibleState = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[iNum].ChildNodes[4].InnerText.Trim());
+                    }
                     iCol.Add(eGridColumn);
                 }
                 eGridEntity.Columns = iCol;

@@ -497,6 +497,10 @@ namespace CalbeRo.PRITEVIK
                     gridColumnEntity.Description = gridXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(gridXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(gridXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    if (gridXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes.Count > 4)
+                    {
+                        gridColumnEntity.VisibleState = int.Parse(gridXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
+                    }
                     list.Add(gridColumnEntity);
                 }
 

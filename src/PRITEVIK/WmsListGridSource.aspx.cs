@@ -455,6 +455,10 @@ namespace CalbeRo.PRITEVIK
                     columnEntity.Index = int.Parse(xmlSetting.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
                     //列宽
                     columnEntity.Width = int.Parse(xmlSetting.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
+                    if (xmlSetting.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes.Count > 4)
+                    {
+                        columnEntity.VisibleState = int.Parse(xmlSetting.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
+                    }
 
                     columns.Add(columnEntity);
                 }

@@ -239,6 +239,10 @@ namespace CalbeRo.PRITEVIK
                     columnEntity.Index = int.Parse(xmlUserSetting.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     //width
                     columnEntity.Width = int.Parse(xmlUserSetting.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    if (xmlUserSetting.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes.Count > 4)
+                    {
+                        columnEntity.VisibleState = int.Parse(xmlUserSetting.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
+                    }
                     lstGridColumnEntity.Add(columnEntity);
                 }
                 gridEntity.Columns = lstGridColumnEntity;
