@@ -48,6 +48,20 @@ namespace CalbeRo.Tests
             Assert.Contains("用户名不存在，或用户名、密码错误", page);
         }
 
+        // a sign-in cookie whose login record is gone sends the visitor to login, on both page bases
+        [Fact]
+        public void AStaleSignInCookieIsSentToLogin()
+        {
+            foreach (string page in new[] { "Default.aspx", "Invoice/InvoiceBookEdit.aspx?handle=add" })
+            {
+                var cookies = new System.Net.CookieContainer();
+                cookies.Add(new System.Uri(WebSession.BaseUrl), new System.Net.Cookie("DSUSERID", System.Guid.NewGuid().ToString()));
+                var answer = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { CookieContainer = cookies }).GetAsync(WebSession.BaseUrl + page).Result;
+                Assert.True((int)answer.StatusCode < 500, page + " answered " + (int)answer.StatusCode);
+                Assert.EndsWith("/login.aspx", answer.RequestMessage.RequestUri.AbsolutePath.ToLowerInvariant());
+            }
+        }
+
         [Fact]
         public void MainPageSendsAnonymousVisitorsToLogin()
         {
