@@ -452,6 +452,18 @@ namespace CalbeRo.Tests
             Assert.Equal("0", web.Data(october + "getislock&gids=" + lot));
         }
 
+        // a bill saved with a blank number takes the rule's number, and its lines take that number as their BSNO
+        [Fact]
+        public void HandlingInBillSavedWithABlankNumberGivesItsLinesTheGeneratedNumber()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("装卸客户"), line = Guid.NewGuid().ToString();
+            SaveInBill(web, "PRITEVIK/PriteVikInfo.aspx?handle=add", "", client, InLines(line + "|钢坯|4|10|30|12"));
+            string wmsno = Convert.ToString(WebSession.Scalar("SELECT WMSNO FROM WMS WHERE CUSTOMERNAME = @p0", client));
+            Assert.NotEqual("", wmsno);
+            Assert.Equal(wmsno, WebSession.Scalar("SELECT BSNO FROM WMS_IN WHERE GID = @p0", line));
+        }
+
         private static string InLines(params string[] lines)
         {
             var items = new List<string>();
