@@ -464,6 +464,16 @@ namespace CalbeRo.Tests
             Assert.Equal(wmsno, WebSession.Scalar("SELECT BSNO FROM WMS_IN WHERE GID = @p0", line));
         }
 
+        // locking lots where one has no client refuses, and locks none of them
+        [Fact]
+        public void HandlingInListDoesNotLockLotsWhenOneHasNoClient()
+        {
+            var web = WebSession.Admin();
+            string lot = Lot(WebSession.Unique("入库客户"), "", "钢坯", 10, 4, 30, 12, "2026-10-02"), bare = Lot("", "", "钢坯", 5, 2, 10, 4, "2026-10-02");
+            Assert.Equal("应收客户有为空数据，不允许操作!", web.Data("PRITEVIK/WmsListGridSource.aspx?handle=islock&gids=" + lot + "," + bare + "&islockdate=2026-10-31"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS WHERE GID IN (@p0, @p1) AND ISLOCK = 1", lot, bare)));
+        }
+
         private static string InLines(params string[] lines)
         {
             var items = new List<string>();
