@@ -220,7 +220,7 @@ namespace CalbeRo.PRITEVIK
                             {
                                 StringBuilder cellBuilder = new StringBuilder();
                                 cellBuilder.Append("{\"name\":\"" + gcItem.Name + "\",");
-                                cellBuilder.Append("\"description\":\"" + gcItem.Description + "\",");
+                                cellBuilder.Append("\"description\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(gcItem.Description) + "\",");
                                 cellBuilder.Append("\"index\":" + gcItem.Index.ToString() + ",");
                                 cellBuilder.Append("\"width\":" + gcItem.Width.ToString() + ",");
                                 cellBuilder.Append("\"visible\":" + gcItem.VisibleState.ToString());

@@ -197,7 +197,7 @@ namespace CalbeRo.PRITEVIK
                             {
                                 StringBuilder tempSbDataJson3 = new StringBuilder();
                                 tempSbDataJson3.Append("{\"name\":\"" + tempGridCol.Name + "\",");
-                                tempSbDataJson3.Append("\"description\":\"" + tempGridCol.Description + "\",");
+                                tempSbDataJson3.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(tempGridCol.Description) + "\",");
                                 tempSbDataJson3.Append("\"index\":" + tempGridCol.Index.ToString() + ",");
                                 tempSbDataJson3.Append("\"width\":" + tempGridCol.Width.ToString() + ",");
                                 tempSbDataJson3.Append("\"visible\":" + tempGridCol.VisibleState.ToString() + "");

@@ -181,7 +181,7 @@ namespace CalbeRo.PRITEVIK
                             {
                                 StringBuilder strMuColumn = new StringBuilder();
                                 strMuColumn.Append("{\"name\":\"" + entity.Name + "\",");
-                                strMuColumn.Append("\"description\":\"" + entity.Description + "\",");
+                                strMuColumn.Append("\"description\":\"" + EscapeJsonValue(entity.Description) + "\",");
                                 strMuColumn.Append("\"index\":" + entity.Index.ToString() + ",");
                                 strMuColumn.Append("\"width\":" + entity.Width.ToString() + ",");
                                 strMuColumn.Append("\"visible\":" + entity.VisibleState.ToString());

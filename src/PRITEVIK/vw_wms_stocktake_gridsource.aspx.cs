@@ -178,7 +178,7 @@ namespace CalbeRo.PRITEVIK
                                 //列名
                                 temp.Append("{\"name\":\"" + itemColumn.Name + "\",");
                                 //列描述
-                                temp.Append("\"description\":\"" + itemColumn.Description + "\",");
+                                temp.Append("\"description\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(itemColumn.Description) + "\",");
                                 //序号
                                 temp.Append("\"index\":" + itemColumn.Index.ToString() + ",");
                                 //宽度

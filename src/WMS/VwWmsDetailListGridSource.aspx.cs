@@ -260,7 +260,7 @@ namespace CalbeRo.WMS
                             {
                                 StringBuilder sb1 = new StringBuilder();
                                 sb1.Append("{\"name\":\"" + gridColumnEntity.Name + "\",");
-                                sb1.Append("\"description\":\"" + gridColumnEntity.Description + "\",");
+                                sb1.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(gridColumnEntity.Description) + "\",");
                                 sb1.Append("\"index\":" + gridColumnEntity.Index + ",");
                                 sb1.Append("\"width\":" + gridColumnEntity.Width + ",");
                                 sb1.Append("\"visible\":" + gridColumnEntity.VisibleState);

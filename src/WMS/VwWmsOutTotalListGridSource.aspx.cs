@@ -227,7 +227,7 @@ namespace CalbeRo.WMS
                             {
                                 StringBuilder strColumn = new StringBuilder();
                                 strColumn.Append("{\"name\":\"" + c.Name + "\",");
-                                strColumn.Append("\"description\":\"" + c.Description + "\",");
+                                strColumn.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(c.Description) + "\",");
                                 strColumn.Append("\"index\":" + c.Index.ToString() + ",");
                                 strColumn.Append("\"width\":" + c.Width.ToString() + ",");
                                 strColumn.Append("\"visible\":" + c.VisibleState.ToString());

@@ -220,7 +220,7 @@ namespace CalbeRo.WMS
                             {
                                 strColumn = new System.Text.StringBuilder();
                                 strColumn.Append("{\"name\":\"" + column.Name + "\",");
-                                strColumn.Append("\"description\":\"" + column.Description + "\",");
+                                strColumn.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(column.Description) + "\",");
                                 strColumn.Append("\"index\":" + column.Index.ToString() + ",");
                                 strColumn.Append("\"width\":" + column.Width.ToString() + ",");
                                 strColumn.Append("\"visible\":" + column.VisibleState.ToString());

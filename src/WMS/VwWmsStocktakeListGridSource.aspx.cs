@@ -208,7 +208,7 @@ namespace CalbeRo.WMS
                             {
                                 StringBuilder strJson = new StringBuilder();
                                 strJson.Append("{\"name\":\"" + column.Name + "\",");
-                                strJson.Append("\"description\":\"" + column.Description + "\",");
+                                strJson.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(column.Description) + "\",");
                                 strJson.Append("\"index\":" + column.Index.ToString() + ",");
                                 strJson.Append("\"width\":" + column.Width.ToString() + ",");
                                 strJson.Append("\"visible\":" + column.VisibleState.ToString());

@@ -217,7 +217,7 @@ namespace CalbeRo.WMS
                             {
                                 StringBuilder strSetting = new StringBuilder();
                                 strSetting.Append("{\"name\":\"" + gridColumnEntity.Name + "\",");
-                                strSetting.Append("\"description\":\"" + gridColumnEntity.Description + "\",");
+                                strSetting.Append("\"description\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(gridColumnEntity.Description) + "\",");
                                 strSetting.Append("\"index\":" + gridColumnEntity.Index.ToString() + ",");
                                 strSetting.Append("\"width\":" + gridColumnEntity.Width.ToString() + ",");
                                 strSetting.Append("\"visible\":" + gridColumnEntity.VisibleState.ToString());
