@@ -474,6 +474,25 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS WHERE GID IN (@p0, @p1) AND ISLOCK = 1", lot, bare)));
         }
 
+        // the in-list's column layout is saved once, under the type it is looked up by, and keeps a column's visibility when sent without one
+        [Fact]
+        public void HandlingInListLayoutIsSavedOnceAndKeepsItsVisibility()
+        {
+            string code = WebSession.Unique("wl", 6), user = Guid.NewGuid().ToString(), list = "PRITEVIK/WmsList.aspx";
+            WebSession.Execute("INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES (@p0, @p1, @p1, 'pw1', @p1)", user, code);
+            WebSession.Execute("INSERT INTO user_baseinfo (GID, USERID, COMPANYNAME) VALUES (@p0, @p1, N'演示公司')", Guid.NewGuid().ToString(), user);
+            WebSession.Execute("INSERT INTO user_company (USERID, COMPANYID) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001')", user);
+            WebSession.Execute("INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, 'A0000000-0000-0000-0000-000000000001', 'true')", Guid.NewGuid().ToString(), user);
+            var web = new WebSession();
+            web.LogIn("DEMO", code, "pw1");
+            Func<string, string, string> layout = (width, visible) => "{\"$type\":\"CalbeRo.Models.JsonColumnGroupEntity, CalbeRo\",\"ShowCount\":20,\"JsonColumnEntities\":["
+                + "{\"$type\":\"CalbeRo.Models.JsonColumnEntity, CalbeRo\",\"col1\":\"1\",\"col2\":\"WMSNO\",\"col3\":\"入库单号\",\"col4\":0,\"col5\":" + width + ",\"col6\":" + visible + "}]}";
+            web.PostBack(list, web.Get(list), "", new Dictionary<string, string> { { "hid_setting", layout("80", "1") } });
+            web.PostBack(list, web.Get(list), "", new Dictionary<string, string> { { "hid_setting", layout("90", "-1") } });
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_setting WHERE USERID = @p0", user)));
+            Assert.Contains("\"name\":\"WMSNO\",\"description\":\"入库单号\",\"index\":0,\"width\":90,\"visible\":1", web.Data("PRITEVIK/WmsListGridSource.aspx?handle=setting"));
+        }
+
         private static string InLines(params string[] lines)
         {
             var items = new List<string>();
