@@ -79,11 +79,14 @@ namespace JsonHelper
             }
         }
 
-        /// <summary>Finds a type by its full name in the loaded assemblies, whatever assembly the JSON names.</summary>
+        /// <summary>Finds a type by its full name in the loaded assemblies, whatever assembly the JSON names;
+        /// only the pages' JSON entities (CalbeRo.Models) are made, so posted text names no other server type.</summary>
         private class LooseBinder : DefaultSerializationBinder
         {
             public override Type BindToType(string assemblyName, string typeName)
             {
+                if (!typeName.StartsWith("CalbeRo.Models.", StringComparison.Ordinal))
+                    throw new JsonSerializationException("Type not allowed in JSON: " + typeName);
                 Type type = Type.GetType(typeName + (string.IsNullOrEmpty(assemblyName) ? "" : ", " + assemblyName), false);
                 if (type != null)
                     return type;
