@@ -10,7 +10,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using System.Web.Script.Serialization;
 
 
 namespace CalbeRo.ParameterSet
@@ -233,7 +232,7 @@ namespace CalbeRo.ParameterSet
         /// <returns></returns>
         public JsonATCwAccitemsSetGroupEntity GetPostEntity(string tempValue)
         {
-            JsonATCwAccitemsSetGroupEntity tempJsonGroupEntity = new JavaScriptSerializer().Deserialize<JsonATCwAccitemsSetGroupEntity>(tempValue);
+            JsonATCwAccitemsSetGroupEntity tempJsonGroupEntity = (JsonATCwAccitemsSetGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
             return tempJsonGroupEntity;
         }
     }

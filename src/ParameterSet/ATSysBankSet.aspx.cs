@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using CalbeRo.Log;
-using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -144,7 +143,9 @@ namespace CalbeRo.ParameterSet
         /// <returns>实体类</returns>
         public JsonSysBankGroupEntity GetPostEntity(string tempValue)
         {
-            JsonSysBankGroupEntity aJsonSysBankGroupEntity = new JavaScriptSerializer().Deserialize<JsonSysBankGroupEntity>(tempValue);
+            // The cast requires the JSON to describe a JsonSysBankGroupEntity; any other type
+            // throws InvalidCastException.
+            JsonSysBankGroupEntity aJsonSysBankGroupEntity = (JsonSysBankGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
             return aJsonSysBankGroupEntity;
         }
         #endregion

@@ -9,7 +9,6 @@ using System.Collections;
 using CalbeRo.EntityDA;
 using System.Data.SqlClient;
 using CalbeRo.Models;
-using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -158,7 +157,7 @@ namespace CalbeRo.ParameterSet
 
         public JsonSysDeptGroupEntity GetPostEntity(string tempValue)
         {
-            JsonSysDeptGroupEntity tempJsonEntity = new JavaScriptSerializer().Deserialize<JsonSysDeptGroupEntity>(tempValue);
+            JsonSysDeptGroupEntity tempJsonEntity = (JsonSysDeptGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
             return tempJsonEntity;
         }
     }

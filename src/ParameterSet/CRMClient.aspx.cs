@@ -15,7 +15,6 @@ using System.Data.OleDb;
 using CalbeRo.Models;
 using JsonHelper;
 using CalbeRo.Log;
-using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -158,7 +157,7 @@ namespace CalbeRo.ParameterSet
 
         public JsonCRMClientGroupEntity GetPostEntity(string tempValue)
         {
-            JsonCRMClientGroupEntity tempGroupEntity = new JavaScriptSerializer().Deserialize<JsonCRMClientGroupEntity>(tempValue);
+            JsonCRMClientGroupEntity tempGroupEntity = (JsonCRMClientGroupEntity)JSON.Instance.ToObject(tempValue);
             return tempGroupEntity;
         }
     }

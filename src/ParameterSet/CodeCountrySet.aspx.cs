@@ -11,7 +11,6 @@ using System.Xml;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Collections.Generic;
-using System.Web.Script.Serialization;
 
 
 namespace CalbeRo.ParameterSet
@@ -202,7 +201,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity tempJsonColumnGroupEntity = new JsonColumnGroupEntity();
             try
             {
-                tempJsonColumnGroupEntity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
+                tempJsonColumnGroupEntity = (JsonColumnGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
             }
             catch (Exception err)
             {

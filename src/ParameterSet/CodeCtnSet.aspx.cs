@@ -11,7 +11,6 @@ using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Collections;
 using CalbeRo.Log;
-using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -302,7 +301,7 @@ namespace CalbeRo.ParameterSet
 
         public JsonCodeCtnSetGroupEntity GetPostEntity(string tempValue)
         {
-            JsonCodeCtnSetGroupEntity rootEntity = new JavaScriptSerializer().Deserialize<JsonCodeCtnSetGroupEntity>(tempValue);
+            JsonCodeCtnSetGroupEntity rootEntity = (JsonCodeCtnSetGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
 
             return rootEntity;
         }

@@ -12,7 +12,6 @@ using System.Xml;
 using System.IO.Compression;
 using CalbeRo.Models;
 using JsonHelper;
-using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -200,7 +199,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity result = new JsonColumnGroupEntity();
             try
             {
-                result = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
+                result = (JsonColumnGroupEntity)JSON.Instance.ToObject(tempValue);
             }
             catch (Exception e)
             {

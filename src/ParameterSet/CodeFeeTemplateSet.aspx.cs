@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Xml;
-using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -236,7 +235,7 @@ namespace CalbeRo.ParameterSet
             {
                 //前台发送序列化的对象转换，重新转换成json集合对象
                 //将json字符串变成集合对象
-                jcge = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
+                jcge = (JsonColumnGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
             }
             catch (Exception ex)
             {

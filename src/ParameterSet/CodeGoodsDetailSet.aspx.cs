@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using JsonHelper;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -193,7 +192,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity page = new JsonColumnGroupEntity();
             try
             {
-                page = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
+                page = (JsonColumnGroupEntity)(JSON.Instance.ToObject(tempValue));
             }
             catch (Exception ex)
             {

@@ -11,7 +11,6 @@ using System.Xml;
 using CalbeRo.EntityDA;
 using JsonHelper;
 using CalbeRo.Models;
-using System.Web.Script.Serialization;
 
 
 namespace CalbeRo.ParameterSet
@@ -188,7 +187,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity entity = new JsonColumnGroupEntity();
             try
             {
-                entity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
+                entity = (JsonColumnGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
             }
             catch (Exception ex)
             {

@@ -9,7 +9,6 @@ using System.Data.SqlClient;
 using System.Xml;
 using JsonHelper;
 using CalbeRo.Models;
-using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -208,7 +207,9 @@ namespace CalbeRo.ParameterSet
 
             try
             {
-                tempJsonEntity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
+                // The cast expects the JSON to deserialize to JsonColumnGroupEntity. Input of any
+                // other shape throws an InvalidCastException, which is rethrown.
+                tempJsonEntity = (JsonColumnGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
             }
             catch (Exception ex)
             {

@@ -10,7 +10,6 @@ using System.Xml;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using JsonHelper;
-using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -216,7 +215,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity JsonColumnGroup = new JsonColumnGroupEntity();
             try
             {
-                JsonColumnGroup = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
+                JsonColumnGroup = (JsonColumnGroupEntity)JSON.Instance.ToObject(tempValue);
             }
             catch (Exception ex)
             {

@@ -10,7 +10,6 @@ using System.Xml;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
 using JsonHelper;
-using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -184,7 +183,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity jsonColumnGroupEntity = new JsonColumnGroupEntity();
             try
             {
-                jsonColumnGroupEntity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
+                jsonColumnGroupEntity = (JsonColumnGroupEntity)JSON.Instance.ToObject(tempValue);
                 return jsonColumnGroupEntity;
             }
             catch (Exception ex)

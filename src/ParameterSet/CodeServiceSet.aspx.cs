@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using System.Xml;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using System.Web.Script.Serialization;
 
 namespace CalbeRo.ParameterSet
 {
@@ -198,7 +197,7 @@ namespace CalbeRo.ParameterSet
             JsonColumnGroupEntity jsonColumnGroupEntity = new JsonColumnGroupEntity();
             try
             {
-                jsonColumnGroupEntity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
+                jsonColumnGroupEntity = (JsonColumnGroupEntity)JsonHelper.JSON.Instance.ToObject(tempValue);
             }
             catch (Exception ex)
             {

@@ -15,7 +15,6 @@ using CalbeRo.Models;
 using CalbeRo.EntityDA;
 
 using Newtonsoft.Json;
-using System.Web.Script.Serialization;
 
 
 namespace CalbeRo.ParameterSet
@@ -403,7 +402,7 @@ namespace CalbeRo.ParameterSet
 
             try
             {
-                postEntity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
+                postEntity = (JsonColumnGroupEntity)JSON.Instance.ToObject(tempValue);
             }
             catch (Exception ex)
             {
@@ -664,7 +663,7 @@ namespace CalbeRo.ParameterSet
 
             try
             {
-                postEntity = new JavaScriptSerializer().Deserialize<JsonColumnGroupEntity>(tempValue);
+                postEntity = (JsonColumnGroupEntity)JSON.Instance.ToObject(tempValue);
             }
             catch (Exception ex)
             {

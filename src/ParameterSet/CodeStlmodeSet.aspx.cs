@@ -12,7 +12,6 @@ using CalbeRo.EntityDA;
 
 using System.Data.SqlClient;
 using JsonHelper;
-using System.Web.Script.Serialization;
 namespace CalbeRo.ParameterSet
 {
     public partial class CodeStlmodeSet : System.Web.UI.Page
@@ -192,7 +191,7 @@ namespace CalbeRo.ParameterSet
 
         public JsonCodeStlmodeSetGroupEntity GetPostEntity(string tempValue)
         {
-            JsonCodeStlmodeSetGroupEntity CodeStlmodeSetJGEntity = new JavaScriptSerializer().Deserialize<JsonCodeStlmodeSetGroupEntity>(tempValue);
+            JsonCodeStlmodeSetGroupEntity CodeStlmodeSetJGEntity = (JsonCodeStlmodeSetGroupEntity)JSON.Instance.ToObject(tempValue);
             return CodeStlmodeSetJGEntity;
         }
 
