@@ -181,7 +181,7 @@ namespace CalbeRo.PRITEVIK
                             {
                                 StringBuilder strMuColumn = new StringBuilder();
                                 strMuColumn.Append("{\"name\":\"" + entity.Name + "\",");
-                                strMuColumn.Append("\"description\":\"" + EscapeJsonValue(entity.Description) + "\",");
+                                strMuColumn.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(entity.Description) + "\",");
                                 strMuColumn.Append("\"index\":" + entity.Index.ToString() + ",");
                                 strMuColumn.Append("\"width\":" + entity.Width.ToString() + ",");
                                 strMuColumn.Append("\"visible\":" + entity.VisibleState.ToString());
@@ -309,17 +309,17 @@ namespace CalbeRo.PRITEVIK
             strJson.Append("rows:[");
             for (int i = 0; i < objTable.Rows.Count; i++)
             {
-                strJson.Append("{id:\"" + EscapeJsonValue(objTable.Rows[i][0].ToString()) + "\",");
+                strJson.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(objTable.Rows[i][0].ToString()) + "\",");
                 strJson.Append("data:[");
                 for (int j = 1; j < objTable.Columns.Count; j++)
                 {
                     if (j == objTable.Columns.Count - 1)
                     {
-                        strJson.Append("\"" + EscapeJsonValue(objTable.Rows[i][j].ToString()) + "\"");
+                        strJson.Append("\"" + HttpUtility.JavaScriptStringEncode(objTable.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        strJson.Append("\"" + EscapeJsonValue(objTable.Rows[i][j].ToString()) + "\",");
+                        strJson.Append("\"" + HttpUtility.JavaScriptStringEncode(objTable.Rows[i][j].ToString()) + "\",");
                     }
                 }
 
@@ -336,11 +336,6 @@ namespace CalbeRo.PRITEVIK
             strJson.Append("}");
 
             return strJson.ToString();
-        }
-
-        private static string EscapeJsonValue(string value)
-        {
-            return value.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\t", "\\t");
         }
 
         private DataTable GetSqlDataIndex(DataTable tempTable)

@@ -163,19 +163,6 @@ namespace CalbeRo.PRITEVIK
             return value == null ? null : value.Replace("'", "''");
         }
 
-        private static string JsonEscape(string value)
-        {
-            if (value == null) return null;
-            StringBuilder sb = new StringBuilder();
-            foreach (char c in value)
-            {
-                if (c == '\\' || c == '"') sb.Append('\\').Append(c);
-                else if (c < ' ') sb.Append("\\u").Append(((int)c).ToString("x4"));
-                else sb.Append(c);
-            }
-            return sb.ToString();
-        }
-
         private string getislock()
         {
             string str = "'" + EscapeSql(strgids).Replace(",", "','") + "'";
@@ -385,8 +372,8 @@ namespace CalbeRo.PRITEVIK
                             if (columnEntity.Index == j)
                             {
                                 strLocColumns = new StringBuilder();
-                                strLocColumns.Append("{\"name\":\"" + JsonEscape(columnEntity.Name) + "\",");
-                                strLocColumns.Append("\"description\":\"" + JsonEscape(columnEntity.Description) + "\",");
+                                strLocColumns.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(columnEntity.Name) + "\",");
+                                strLocColumns.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(columnEntity.Description) + "\",");
                                 strLocColumns.Append("\"index\":" + columnEntity.Index.ToString() + ",");
                                 strLocColumns.Append("\"width\":" + columnEntity.Width.ToString() + ",");
                                 strLocColumns.Append("\"visible\":" + columnEntity.VisibleState.ToString());
@@ -546,18 +533,18 @@ namespace CalbeRo.PRITEVIK
             strBuilder.Append("rows:[");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                strBuilder.Append("{id:\"" + JsonEscape(dt.Rows[i][0].ToString()) + "\",");
+                strBuilder.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][0].ToString()) + "\",");
                 strBuilder.Append("data:[");
                 strBuilder.Append("\"0\",");
                 for (int j = 1; j < dt.Columns.Count; j++)
                 {
                     if (j == dt.Columns.Count - 1)
                     {
-                        strBuilder.Append("\"" + JsonEscape(dt.Rows[i][j].ToString()) + "\"");
+                        strBuilder.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        strBuilder.Append("\"" + JsonEscape(dt.Rows[i][j].ToString()) + "\",");
+                        strBuilder.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)

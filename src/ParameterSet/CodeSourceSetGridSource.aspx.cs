@@ -63,11 +63,11 @@ namespace CalbeRo.ParameterSet
                 {
                     if (j == (sqlDataIndex.Columns.Count - 1))
                     {
-                        builder.Append("\"" + JsonEscape(sqlDataIndex.Rows[i][j].ToString()) + "\"");
+                        builder.Append("\"" + HttpUtility.JavaScriptStringEncode(sqlDataIndex.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        builder.Append("\"" + JsonEscape(sqlDataIndex.Rows[i][j].ToString()) + "\",");
+                        builder.Append("\"" + HttpUtility.JavaScriptStringEncode(sqlDataIndex.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == (sqlDataIndex.Rows.Count - 1))
@@ -82,11 +82,6 @@ namespace CalbeRo.ParameterSet
             builder.Append("]");
             builder.Append("}");
             return builder.ToString();
-        }
-
-        private static string JsonEscape(string value)
-        {
-            return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
 
         private string GetSeaExportInfoBusinessGridSource()
@@ -223,8 +218,8 @@ namespace CalbeRo.ParameterSet
                             if (entity3.Index == num)
                             {
                                 StringBuilder builder3 = new StringBuilder();
-                                builder3.Append("{\"name\":\"" + JsonEscape(entity3.Name) + "\",");
-                                builder3.Append("\"description\":\"" + JsonEscape(entity3.Description) + "\",");
+                                builder3.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(entity3.Name) + "\",");
+                                builder3.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(entity3.Description) + "\",");
                                 builder3.Append("\"index\":" + entity3.Index.ToString() + ",");
                                 builder3.Append("\"width\":" + entity3.Width.ToString() + ",");
                                 builder3.Append("\"visible\":" + entity3.VisibleState.ToString());

@@ -11,6 +11,7 @@ using System.Data.SqlClient;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Text;
+using System.Web;
 using System.Text.RegularExpressions;
 
 namespace CalbeRo.ParameterSet
@@ -166,8 +167,8 @@ namespace CalbeRo.ParameterSet
                             if (gridColumnEntity.Index == i)
                             {
                                 StringBuilder strB = new StringBuilder();
-                                strB.Append("{\"name\":\"" + EscapeJsonValue(gridColumnEntity.Name) + "\",");
-                                strB.Append("\"description\":\"" + EscapeJsonValue(gridColumnEntity.Description) + "\",");
+                                strB.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(gridColumnEntity.Name) + "\",");
+                                strB.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(gridColumnEntity.Description) + "\",");
                                 strB.Append("\"index\":" + gridColumnEntity.Index.ToString() + ",");
                                 strB.Append("\"width\":" + gridColumnEntity.Width.ToString() + ",");
                                 strB.Append("\"visible\":" + gridColumnEntity.VisibleState.ToString());
@@ -281,17 +282,17 @@ namespace CalbeRo.ParameterSet
             // 数据
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                resultString.Append("{id:\"" + EscapeJsonValue(dt.Rows[i][0].ToString()) + "\",");
+                resultString.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][0].ToString()) + "\",");
                 resultString.Append("data:[");
                 for (int j = 1; j < dt.Columns.Count; j++)
                 {
                     if (j == dt.Columns.Count - 1)
                     {
-                        resultString.Append("\"" + EscapeJsonValue(dt.Rows[i][j].ToString()) + "\"");
+                        resultString.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        resultString.Append("\"" + EscapeJsonValue(dt.Rows[i][j].ToString()) + "\",");
+                        resultString.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)
@@ -306,39 +307,6 @@ namespace CalbeRo.ParameterSet
             resultString.Append("]");
             resultString.Append("}");
             return resultString.ToString();
-        }
-
-        private static string EscapeJsonValue(string value)
-        {
-            if (value == null)
-            {
-                return "";
-            }
-            StringBuilder sb = new StringBuilder();
-            foreach (char ch in value)
-            {
-                switch (ch)
-                {
-                    case '\\': sb.Append("\\\\"); break;
-                    case '"': sb.Append("\\\""); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\t': sb.Append("\\t"); break;
-                    case '<': sb.Append("\\u003c"); break;
-                    case '>': sb.Append("\\u003e"); break;
-                    default:
-                        if (ch < ' ')
-                        {
-                            sb.Append("\\u" + ((int)ch).ToString("x4"));
-                        }
-                        else
-                        {
-                            sb.Append(ch);
-                        }
-                        break;
-                }
-            }
-            return sb.ToString();
         }
 
         private string GetSeaExportInfoBusinessListGridSource()

@@ -264,8 +264,8 @@ namespace CalbeRo.PriceCarrier
                             if (gridColumn.Index == iCount)
                             {
                                 StringBuilder sbTemp = new StringBuilder();
-                                sbTemp.Append("{\"name\":\"" + EscapeJson(gridColumn.Name) + "\",");
-                                sbTemp.Append("\"description\":\"" + EscapeJson(gridColumn.Description) + "\",");
+                                sbTemp.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(gridColumn.Name) + "\",");
+                                sbTemp.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(gridColumn.Description) + "\",");
                                 sbTemp.Append("\"index\":" + gridColumn.Index + ",");
                                 sbTemp.Append("\"width\":" + gridColumn.Width + ",");
                                 sbTemp.Append("\"visible\":" + gridColumn.VisibleState);
@@ -402,7 +402,7 @@ namespace CalbeRo.PriceCarrier
                     string strValue = DT.Rows[i][j].ToString();
                     strValue = strValue.Replace("\r\n", "  ");
                     strValue = strValue.Replace("\n", "  ");
-                    strValue = EscapeJson(strValue);
+                    strValue = HttpUtility.JavaScriptStringEncode(strValue);
 
                     if (j == DT.Columns.Count - 1)
                     {
@@ -641,15 +641,6 @@ namespace CalbeRo.PriceCarrier
             xmlDoc.AppendChild(xmlElement_UserSettings);
 
             return xmlDoc;
-        }
-
-        private static string EscapeJson(string value)
-        {
-            if (value == null)
-            {
-                return "";
-            }
-            return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
         #endregion
     }
