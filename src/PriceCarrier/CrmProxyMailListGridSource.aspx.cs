@@ -204,7 +204,7 @@ namespace CalbeRo.PriceCarrier
                             {
                                 StringBuilder strTrBuilder = new StringBuilder();
                                 strTrBuilder.Append("{\"name\":\"" + column.Name + "\",");
-                                strTrBuilder.Append("\"description\":\"" + column.Description + "\",");
+                                strTrBuilder.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(column.Description) + "\",");
                                 strTrBuilder.Append("\"index\":" + column.Index.ToString() + ",");
                                 strTrBuilder.Append("\"width\":" + column.Width.ToString() + ",");
                                 strTrBuilder.Append("\"visible\":" + column.VisibleState.ToString());
@@ -331,11 +331,11 @@ namespace CalbeRo.PriceCarrier
                 {
                     if (j == dtable.Columns.Count - 1)
                     {
-                        htmlStr.Append("\"" + dtable.Rows[i][j].ToString() + "\"");
+                        htmlStr.Append("\"" + HttpUtility.JavaScriptStringEncode(dtable.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        htmlStr.Append("\"" + dtable.Rows[i][j].ToString() + "\",");
+                        htmlStr.Append("\"" + HttpUtility.JavaScriptStringEncode(dtable.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dtable.Rows.Count - 1)
