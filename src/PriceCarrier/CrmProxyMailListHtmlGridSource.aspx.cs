@@ -289,7 +289,7 @@ namespace CalbeRo.PriceCarrier
             StringBuilder stringBuilder = new StringBuilder();
             // The filter is appended after ISDELETE=0, and each condition starts with " and", so
             // an empty filter still produces valid SQL.
-            String strSql = string.Format("SELECT COUNT(*) FROM crm_proxy_mail where ISDELETE=0 " + strRange + this.ViewState["hid_sel"].ToString().Trim() + "", strUserID, strCompanyID);
+            String strSql = string.Format("SELECT COUNT(*) FROM crm_proxy_mail where ISDELETE=0 " + strRange + this.ViewState["hid_sel"].ToString().Trim().Replace("{", "{{").Replace("}", "}}") + "", strUserID, strCompanyID);
             int iCount = logDA.GetPageTotal(strSql);
             return iCount;
         }
@@ -306,7 +306,7 @@ namespace CalbeRo.PriceCarrier
                 if (tempCurPage == 1)
                 {
                     // Page 1 needs no skip set, so a single TOP show query is enough.
-                    strTop = string.Format("SELECT {0} GID,TITLE,CREATEUSER=(select SHOWNAME from [user] where GID=crm_proxy_mail.CREATEUSER),BEGINTIME FROM crm_proxy_mail where ISDELETE=0 " + strRange + this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY BEGINTIME DESC", "top " + tempShowPage);
+                    strTop = string.Format("SELECT {0} GID,TITLE,CREATEUSER=(select SHOWNAME from [user] where GID=crm_proxy_mail.CREATEUSER),BEGINTIME FROM crm_proxy_mail where ISDELETE=0 " + strRange + this.ViewState["hid_sel"].ToString().Trim().Replace("{", "{{").Replace("}", "}}") + " ORDER BY BEGINTIME DESC", "top " + tempShowPage);
                 }
                 else
                 {
@@ -319,7 +319,7 @@ namespace CalbeRo.PriceCarrier
                     // BEGINTIME DESC order, so the skipped set and the taken set come from one
                     // ordering.
                     strTop = string.Format("SELECT GID,TITLE,CREATEUSER=(select SHOWNAME from [user] where GID=crm_proxy_mail.CREATEUSER),BEGINTIME FROM " +
-                    "(SELECT {1} * FROM crm_proxy_mail WHERE ISDELETE=0 and GID NOT IN " + "(SELECT {0} GID FROM crm_proxy_mail where  ISDELETE=0 " + strRange + this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY BEGINTIME DESC ) " + strRange + this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY BEGINTIME DESC) AS A ", strTopOne, strTopTwo);
+                    "(SELECT {1} * FROM crm_proxy_mail WHERE ISDELETE=0 and GID NOT IN " + "(SELECT {0} GID FROM crm_proxy_mail where  ISDELETE=0 " + strRange + this.ViewState["hid_sel"].ToString().Trim().Replace("{", "{{").Replace("}", "}}") + " ORDER BY BEGINTIME DESC ) " + strRange + this.ViewState["hid_sel"].ToString().Trim().Replace("{", "{{").Replace("}", "}}") + " ORDER BY BEGINTIME DESC) AS A ", strTopOne, strTopTwo);
                 }
             }
             else
