@@ -134,7 +134,7 @@ namespace CalbeRo.PriceCarrier
             if (Request.QueryString["carrie"] != null && Request.QueryString["carrie"].ToString().Trim() != "")
             {
                 string carrie = unicode.GetString(unicode.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["carrie"].ToString().Trim())));
-                this.ViewState["hid_sel"] = this.ViewState["hid_sel"] + " and carrie='" + carrie.Replace("'", "''") + "'";
+                this.ViewState["hid_sel"] = this.ViewState["hid_sel"] + " and p.CARRIER='" + carrie.Replace("'", "''") + "'";
             }
             //起运港
             if (Request.QueryString["podload"] != null && Request.QueryString["podload"].ToString().Trim() != "")
@@ -387,6 +387,7 @@ namespace CalbeRo.PriceCarrier
                     gridColumnEntity.Description = xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
+                    gridColumnEntity.VisibleState = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
 
                     gridColumnList.Add(gridColumnEntity);
                 }
