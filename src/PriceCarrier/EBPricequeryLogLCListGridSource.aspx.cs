@@ -383,6 +383,7 @@ namespace CalbeRo.PriceCarrier
                     gridColumnEntity.Description = xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iColumnIndex].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iColumnIndex].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iColumnIndex].ChildNodes[3].InnerText.Trim());
+                    gridColumnEntity.VisibleState = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[iColumnIndex].ChildNodes[4].InnerText.Trim());
 
                     gridColumnList.Add(gridColumnEntity);
                 }
