@@ -404,6 +404,8 @@ namespace CalbeRo.PriceCarrier
                         int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     item.Width =
                         int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    item.VisibleState =
+                        int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     columnItems.Add(item);
                 }
                 gridEntity.Columns = columnItems;
