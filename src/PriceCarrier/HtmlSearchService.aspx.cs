@@ -159,14 +159,13 @@ namespace CalbeRo.PriceCarrier
             EBPricequeryDA aDA = new EBPricequeryDA();
             string strSQL = "";
 
-            strSQL = "SELECT COUNT(*) FROM eb_pricequery WHERE TYPE='FCL' and CORPID='" + strCompanyID.Trim() + "' " + strSelDate + strSearchOper;
+            strSQL = "SELECT COUNT(*) FROM eb_pricequery WHERE TYPE='FCL' " + strSelDate + strSearchOper;
 
             string strJqWhere = "";
             if (!ValidateSignIn(strUserID))
             {
-                strSQL = "SELECT COUNT(*) FROM eb_pricequery WHERE TYPE='FCL' and CORPID='" + strCompanyID.Trim() + "' and LEVEL='1' " + strSelDate + strSearchOper;
+                strSQL = "SELECT COUNT(*) FROM eb_pricequery WHERE TYPE='FCL' and LEVEL='1' " + strSelDate + strSearchOper;
             }
-            else
             {
                 if (strSearchString != null)
                 {
@@ -392,7 +391,7 @@ namespace CalbeRo.PriceCarrier
                 }
             }
 
-            if (iRecordCount > 0)
+            if (iRecordCount > 0 && iRows > 0)
             {
                 iTotalPage = iRecordCount % iRows > 0 ? iRecordCount / iRows + 1 : iRecordCount / iRows;
             }
@@ -472,6 +471,7 @@ namespace CalbeRo.PriceCarrier
                 for (int j = 1; j < dtData.Columns.Count; j++)
                 {
                     string test = dtData.Rows[i][j].ToString();
+                    test = test.Replace("\\", "\\\\").Replace("\"", "\\\"");
                     test = test.Replace("\r\n", "  ");
                     test = test.Replace("\n", "  ");
 
