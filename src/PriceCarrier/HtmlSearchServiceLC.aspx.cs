@@ -169,16 +169,16 @@ namespace CalbeRo.PriceCarrier
         {
             EBPricequeryDA enquiryDA = new EBPricequeryDA();
 
-             String strSql = "SELECT COUNT(*) FROM eb_pricequery WHERE TYPE='LC' and CORPID='" + SqlText(strCompanyID.Trim()) + "' " + strSearchOper;
+             String strSql = "SELECT COUNT(*) FROM eb_pricequery WHERE TYPE='LC' " + strSearchOper;
 
             String strAddSql = "";
 
 
 
 
-            if (!ValidateSignIn(strUserID))
+            if (this.strSearchString == null)
             {
-                strSql = "SELECT COUNT(*) FROM eb_pricequery WHERE TYPE='LC' and CORPID='" + SqlText(strCompanyID.Trim()) + "' " + strSearchOper;
+                strSql = "SELECT COUNT(*) FROM eb_pricequery WHERE TYPE='LC' " + strSearchOper;
 
             }
             else
@@ -578,6 +578,7 @@ namespace CalbeRo.PriceCarrier
                 for (int j = 1; j < dtPriceQuery.Columns.Count; j++)
                 {
                     String tmpstr = dtPriceQuery.Rows[i][j].ToString();
+                    tmpstr = tmpstr.Replace("\\", "\\\\").Replace("\"", "\\\"");
                     tmpstr = tmpstr.Replace("\r\n", "  ");
                     tmpstr = tmpstr.Replace("\n", "  ");
                     if (j == dtPriceQuery.Columns.Count - 1)
