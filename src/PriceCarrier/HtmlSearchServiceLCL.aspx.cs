@@ -161,13 +161,12 @@ public partial class HtmlSearchServiceLCL : System.Web.UI.Page
     private int GetEBPriceQueryTotal()
     {
         EBPricequeryDA eBPricequeryDA = new EBPricequeryDA();
-        string sql = "SELECT COUNT(*) FROM eb_pricequery WHERE TYPE='LCL' and CORPID='" + SqlQuote(strCompanyID.Trim()) + "' " + this.strSearchOper;
+        string sql = "SELECT COUNT(*) FROM eb_pricequery WHERE TYPE='LCL' " + this.strSearchOper;
         string convertSql = "";
         if (!ValidateSignIn(this.strUserID))
         {
-            sql = "SELECT COUNT(*) FROM eb_pricequery WHERE TYPE='LCL' and CORPID='" + SqlQuote(strCompanyID.Trim()) + "' " + this.strSearchOper;
+            sql = "SELECT COUNT(*) FROM eb_pricequery WHERE TYPE='LCL' " + this.strSearchOper;
         }
-        else
         {
             if (this.strSearchString != null)
             {
@@ -214,7 +213,7 @@ public partial class HtmlSearchServiceLCL : System.Web.UI.Page
                             else
                             {
                                 string[] da = sites[i].Split(':');
-                                if (!da[1].Replace("\"", "").Trim().Equals(""))
+                                if (da.Length > 1 && !da[1].Replace("\"", "").Trim().Equals(""))
                                 {
                                     switch (da[0].Replace("\"", ""))
                                     {
@@ -336,7 +335,7 @@ public partial class HtmlSearchServiceLCL : System.Web.UI.Page
                         else
                         {
                             string[] da = sites[i].Split(':');
-                            if (!da[1].Replace("\"", "").Trim().Equals(""))
+                            if (da.Length > 1 && !da[1].Replace("\"", "").Trim().Equals(""))
                             {
                                 switch (da[0].Replace("\"", ""))
                                 {
