@@ -232,7 +232,11 @@ namespace CalbeRo.PriceCarrier
         {
             if (FileUpload1.HasFile)
             {
-                string strName = FileUpload1.FileName.Replace(" ", "_");
+                string strName = Path.GetFileName(FileUpload1.FileName).Replace(" ", "_").TrimEnd('.');
+                if (IsBlockedUpload(strName))
+                {
+                    return "不允许上传此类型的文件！";
+                }
 
                 string sourceFile = Server.MapPath("FTPFiles/");
                 string fullname = sourceFile + strName;
@@ -268,6 +272,19 @@ namespace CalbeRo.PriceCarrier
             }
 
             return "";
+        }
+
+        private static bool IsBlockedUpload(string strName)
+        {
+            if (strName.Length == 0 || strName.IndexOf(':') >= 0)
+            {
+                return true;
+            }
+            string strExt = Path.GetExtension(strName).ToLowerInvariant();
+            string[] blocked = { ".aspx", ".asp", ".asa", ".ascx", ".ashx", ".asmx", ".asax", ".axd", ".config", ".cs", ".vb",
+                ".cshtml", ".vbhtml", ".svc", ".master", ".rem", ".soap", ".xamlx", ".shtml", ".shtm", ".stm", ".cer", ".cdx",
+                ".idc", ".php", ".exe", ".dll", ".bat", ".cmd", ".htaccess" };
+            return Array.IndexOf(blocked, strExt) >= 0;
         }
 
         protected void getEnter()
