@@ -278,8 +278,8 @@ namespace CalbeRo.PriceCarrier
                             if (item.Index == j)
                             {
                                 StringBuilder sresult = new StringBuilder();
-                                sresult.Append("{\"name\":\"" + item.Name + "\",");
-                                sresult.Append("\"description\":\"" + item.Description + "\",");
+                                sresult.Append("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(item.Name) + "\",");
+                                sresult.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(item.Description) + "\",");
                                 sresult.Append("\"index\":" + item.Index.ToString() + ",");
                                 sresult.Append("\"width\":" + item.Width.ToString() + ",");
                                 sresult.Append("\"visible\":" + item.VisibleState.ToString());
@@ -353,6 +353,10 @@ namespace CalbeRo.PriceCarrier
                     columnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();
                     columnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
                     columnEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
+                    if (xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes.Count > 4)
+                    {
+                        columnEntity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
+                    }
 
                     columnEntities.Add(columnEntity);
 
