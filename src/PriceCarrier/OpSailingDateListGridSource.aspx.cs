@@ -173,9 +173,8 @@ namespace CalbeRo.PriceCarrier
                     //获得UserSetting
                     tempGridEntity = GetSettingXml(tempUserSettingEntity.Xml);
 
-                    // GetSettingXml never fills VisibleState, so the saved XML holds that
-                    // property's value on a freshly created column entity, not the value stored
-                    // before.
+                    // GetSettingXml fills VisibleState from the stored XML, so the saved XML keeps
+                    // the visibility stored before.
                     foreach (GridColumnEntity tempGridColumnEntity in tempGridEntity.Columns)
                     {
                         if (tempGridColumnEntity.Description.Equals(tempOldHeader))
@@ -320,6 +319,11 @@ namespace CalbeRo.PriceCarrier
                     tempGridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     tempGridColumnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     tempGridColumnEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    XmlNode tempVisibleNode = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4];
+                    if (tempVisibleNode != null)
+                    {
+                        tempGridColumnEntity.VisibleState = int.Parse(tempVisibleNode.InnerText.Trim());
+                    }
 
                     tempGridColumnEntityList.Add(tempGridColumnEntity);
                 }
@@ -348,7 +352,7 @@ namespace CalbeRo.PriceCarrier
             LogDA tempLogDA = new LogDA();
 
             StringBuilder tempStringBuilder = new StringBuilder();
-            string tempCountSql = string.Format("SELECT COUNT(*) FROM op_sailingdate where ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim());
+            string tempCountSql = "SELECT COUNT(*) FROM op_sailingdate where ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim();
             int iRowCount = tempLogDA.GetPageTotal(tempCountSql);
 
             return iRowCount;
@@ -376,7 +380,7 @@ namespace CalbeRo.PriceCarrier
             {
                 if (tempCurPage == 1)
                 {
-                    tempSqlContent = string.Format("SELECT {0} GID,ISISSUE=(case ISISSUE when 'False' then '否' when 'True' then '是' end),TITLE,CREATEUSER=(select SHOWNAME from [user] where GID=op_sailingdate.CREATEUSER),CREATETIME FROM op_sailingdate where ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY CREATETIME DESC", "top " + tempShowPage);
+                    tempSqlContent = "SELECT " + "top " + tempShowPage + " GID,ISISSUE=(case ISISSUE when 'False' then '否' when 'True' then '是' end),TITLE,CREATEUSER=(select SHOWNAME from [user] where GID=op_sailingdate.CREATEUSER),CREATETIME FROM op_sailingdate where ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY CREATETIME DESC";
                 }
                 else
                 {
@@ -387,10 +391,9 @@ namespace CalbeRo.PriceCarrier
                     tempSubSQL = "top " + (tempShowPage * (tempCurPage - 1));
                     tempSubSQL2 = "top " + tempShowPage;
 
-                    tempSqlContent = string.Format("SELECT GID,ISISSUE=(case ISISSUE when 'False' then '否' when 'True' then '是' end),TITLE,CREATEUSER=(select SHOWNAME from [user] where GID=op_sailingdate.CREATEUSER),CREATETIME " +
-                        "FROM (SELECT {1} * FROM op_sailingdate WHERE ISDELETE=0 and GID NOT IN " +
-                        "(SELECT {0} GID FROM op_sailingdate where  ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY CREATETIME DESC ) " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY CREATETIME DESC) AS A ",
-                        tempSubSQL, tempSubSQL2);
+                    tempSqlContent = "SELECT GID,ISISSUE=(case ISISSUE when 'False' then '否' when 'True' then '是' end),TITLE,CREATEUSER=(select SHOWNAME from [user] where GID=op_sailingdate.CREATEUSER),CREATETIME " +
+                        "FROM (SELECT " + tempSubSQL2 + " * FROM op_sailingdate WHERE ISDELETE=0 and GID NOT IN " +
+                        "(SELECT " + tempSubSQL + " GID FROM op_sailingdate where  ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY CREATETIME DESC ) " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY CREATETIME DESC) AS A ";
                 }
             }
             else
