@@ -208,7 +208,7 @@ namespace CalbeRo.PriceCarrier
                             {
                                 string sstrKV = strArray[i];
                                 string[] strKVArray = sstrKV.Split(':');
-                                if (!strKVArray[1].Replace("\"", "").Trim().Equals(""))
+                                if (strKVArray.Length > 1 && !strKVArray[1].Replace("\"", "").Trim().Equals(""))
                                 {
                                     switch (strKVArray[0].Replace("\"", ""))
                                     {
@@ -258,7 +258,7 @@ namespace CalbeRo.PriceCarrier
                                     switch (strKVArray[0].Replace("\"", ""))
                                     {
                                         case "title":
-                                            strEKeyPortDischarge += string.Format(" AND title = '{0}' ", strKVArray[1].Replace("\"", "").Replace("##", ","));
+                                            strEKeyPortDischarge += string.Format(" AND title like '%{0}%' ", strKVArray[1].Replace("\"", "").Replace("##", ","));
                                             break;
 
                                         case "begintime":
@@ -385,7 +385,7 @@ namespace CalbeRo.PriceCarrier
                             {
                                 string sstrKV = strArray[i];
                                 string[] strKVArray = sstrKV.Split(':');
-                                if (!strKVArray[1].Replace("\"", "").Trim().Equals(""))
+                                if (strKVArray.Length > 1 && !strKVArray[1].Replace("\"", "").Trim().Equals(""))
                                 {
                                     switch (strKVArray[0].Replace("\"", ""))
                                     {
@@ -447,6 +447,18 @@ namespace CalbeRo.PriceCarrier
                                         case "begintime":
                                             strKeyPortLoad += string.Format(" AND BEGINTIME = '{0}' ", strKVArray[1].Replace("\"", "").Replace("##", ","));
                                             strBeginTime = strKVArray[1].Replace("\"", "").Replace("##", ",");
+                                            break;
+                                        case "dis":
+                                            strKeyPortLoad += string.Format(" AND PORTDISCHARGE = '{0}' ", strKVArray[1].Replace("\"", "").Replace("##", ","));
+                                            strSdischarge = strKVArray[1].Replace("\"", "").Replace("##", ",");
+                                            break;
+                                        case "load":
+                                            strKeyPortLoad += string.Format(" AND PODLOAD = '{0}'", strKVArray[1].Replace("\"", "").Replace("##", ","));
+                                            strSload = strKVArray[1].Replace("\"", "").Replace("##", ",");
+                                            break;
+                                        case "des":
+                                            strKeyPortLoad += string.Format(" AND DESTINATION = '{0}' ", strKVArray[1].Replace("\"", "").Replace("##", ","));
+                                            strSdes = strKVArray[1].Replace("\"", "").Replace("##", ",");
                                             break;
                                       
 
@@ -523,20 +535,20 @@ namespace CalbeRo.PriceCarrier
 
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                sb.Append("{\"id\":\"" + dt.Rows[i][0].ToString() + "\",");
+                sb.Append("{\"id\":\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][0].ToString()) + "\",");
                 for (int j = 1; j < dt.Columns.Count; j++)
                 {
                     if (j == dt.Columns.Count - 1)
                     {
                         sb.Append("\"" +
                            dt.Columns[j].ColumnName.ToString().ToLower() +
-                       "\":\"" + dt.Rows[i][j].ToString() + "\"");
+                       "\":\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
                         sb.Append("\"" +
                            dt.Columns[j].ColumnName.ToString().ToLower() +
-                       "\":\"" + dt.Rows[i][j].ToString() + "\",");
+                       "\":\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)
