@@ -64,7 +64,7 @@ namespace CalbeRo.PrineTix.DAL.PrineTix
                             data.AddInParameter(ManifestCmd, "@XmlMessageType", DbType.String, XObj.Head.MessageType);
                             data.AddInParameter(ManifestCmd, "@XmlSenderID", DbType.String, XObj.Head.SenderID);
                             data.AddInParameter(ManifestCmd, "@XmlReceiverID", DbType.String, XObj.Head.ReceiverID);
-                            data.AddInParameter(ManifestCmd, "@XmlSendTime", DbType.String, XObj.Head.FunctionCode);
+                            data.AddInParameter(ManifestCmd, "@XmlSendTime", DbType.String, XObj.Head.SendTime);
                             data.AddInParameter(ManifestCmd, "@XmlVersion", DbType.String, XObj.Head.Version);
                             data.AddInParameter(ManifestCmd, "@XmlSenderName", DbType.String, XObj.Declaration.RepresentativePerson.Name);
                             data.AddInParameter(ManifestCmd, "@XmlExitCustomsOffice", DbType.String, XObj.Declaration.ExitCustomsOffice.ID);
