@@ -37,6 +37,13 @@ namespace CalbeRo.Reports
             if (Request.QueryString["filename"] != null)
             {
                 filename = Request.QueryString["filename"].ToString();
+                string appRoot = Path.GetFullPath(HttpRuntime.AppDomainAppPath);
+                if (string.IsNullOrEmpty(strUserID) || !Path.GetFullPath(filename).StartsWith(appRoot, StringComparison.OrdinalIgnoreCase))
+                {
+                    Response.StatusCode = 403;
+                    Response.End();
+                    return;
+                }
             }
             if (!IsPostBack)
             {
