@@ -21,7 +21,7 @@ namespace CalbeRo.Reports
                 for (int i = 0; i < arrSearch.Length; i++)
                 {
                     string[] arr = arrSearch[i].Split(':');
-                    if (!arr[1].Replace("\"", "").Trim().Equals(""))
+                    if (arr.Length > 1 && !arr[1].Replace("\"", "").Trim().Equals(""))
                     {
                         switch (arr[0].Replace("\"", ""))
                         {
@@ -144,7 +144,7 @@ user_baseinfo.EMERGEMAIL, user_baseinfo.POSTCODE, user_baseinfo.QQ, user_baseinf
                 for (int i = 0; i < arrSearch.Length; i++)
                 {
                     string[] arr = arrSearch[i].Split(':');
-                    if (!arr[1].Replace("\"", "").Trim().Equals(""))
+                    if (arr.Length > 1 && !arr[1].Replace("\"", "").Trim().Equals(""))
                     {
                         switch (arr[0].Replace("\"", ""))
                         {
