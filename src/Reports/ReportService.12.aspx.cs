@@ -84,7 +84,7 @@ namespace CalbeRo.Reports
                 for (int i = 0; i < ss.Length; i++)
                 {
                     string[] ll = ss[i].Split(':');
-                    if (!ll[1].Replace("\"", "").Trim().Equals(""))
+                    if (ll.Length > 1 && !ll[1].Replace("\"", "").Trim().Equals(""))
                     {
                         switch (ll[0].Replace("\"", ""))
                         {
@@ -255,7 +255,7 @@ namespace CalbeRo.Reports
                 for (int i = 0; i < ss.Length; i++)
                 {
                     string[] ll = ss[i].Split(':');
-                    if (!ll[1].Replace("\"", "").Trim().Equals(""))
+                    if (ll.Length > 1 && !ll[1].Replace("\"", "").Trim().Equals(""))
                     {
 
                         switch (ll[0].Replace("\"", ""))
