@@ -37,7 +37,7 @@ namespace CalbeRo.Reports
                 {
                     strB = strA[i].Split(':');
 
-                    if (!strB[1].Replace("\"", "").Trim().Equals(""))
+                    if (strB.Length > 1 && !strB[1].Replace("\"", "").Trim().Equals(""))
                     {
                         switch (strB[0].Replace("\"", ""))
                         {
@@ -123,7 +123,7 @@ namespace CalbeRo.Reports
             rdse = rdsda.GetReportDBSourceByUserIDAndType(strUserID, "PAYSETTLELIST");
             if ((rdse.GID) != null)///有记录 修改原File
             {
-                rdse.SqlString_1 = " SELECT A.GID,A.BILLNO,(case A.BILLSTATUS when '1' then '锁定' else '未锁定' end) as BILLSTATUS,(case A.SETTLEMODE when '1' then '申请' when '2' then '自由' when '3' then '发票' when '4' then '流程' else '' end) as SETTLEMODE,A.CUSTOMERNAME,(case A.SETTLETYPE when '1' then '现金' when '2' then '支票' when '3' then '电汇' when '4' then '转账' when '5' then '承兑汇票' else '' end) as SETTLETYPE,CHEQUENUM=(select top 1 CHEQUENUM from ch_fee where gid in (select top 1 feeid from ch_fee_do where billno=A.billno)),A.AMOUNTUSD,A.AMOUNTRMB,B.SHOWNAME,A.SETTLETIME,replace(replace(A.REMARK,char(13),'|'),char(10),' ') REMARK  FROM ch_fee_settlement as A INNER JOIN [user] as B ON A.SETTLEUSER = B.GID WHERE BILLNO LIKE '%CR%' " + AuthoritySQLStr + SearchStr + " AND ISNULL(ISDELETE,0) <> 1 ORDER BY BILLNO DESC ";
+                rdse.SqlString_1 = " SELECT A.GID,A.BILLNO,(case A.BILLSTATUS when '1' then '锁定' when '2' then '未锁定' when '3' then '结算撤销' else '' end) as BILLSTATUS,(case A.SETTLEMODE when '1' then '申请' when '2' then '自由' when '3' then '发票' when '4' then '流程' else '' end) as SETTLEMODE,A.CUSTOMERNAME,(case A.SETTLETYPE when '1' then '现金' when '2' then '支票' when '3' then '电汇' when '4' then '转账' when '5' then '承兑汇票' else '' end) as SETTLETYPE,CHEQUENUM=(select top 1 CHEQUENUM from ch_fee where gid in (select top 1 feeid from ch_fee_do where billno=A.billno)),A.AMOUNTUSD,A.AMOUNTRMB,B.SHOWNAME,A.SETTLETIME,replace(replace(A.REMARK,char(13),'|'),char(10),' ') REMARK  FROM ch_fee_settlement as A INNER JOIN [user] as B ON A.SETTLEUSER = B.GID WHERE BILLNO LIKE '%CR%' " + AuthoritySQLStr + SearchStr + " AND ISNULL(ISDELETE,0) <> 1 ORDER BY BILLNO DESC ";
                 rdse.SqlString_2 = "";
                 rdse.SqlString_3 = "";
                 rdse.SqlString_4 = "";
