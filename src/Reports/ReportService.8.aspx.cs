@@ -33,7 +33,7 @@ namespace CalbeRo.Reports
                     for (int i = 0; i < strArray.Length; i++)
                     {
                         string[] strtemp = strArray[i].Split(':');
-                        if (!strtemp[1].Replace("\"", "").Trim().Equals(""))
+                        if (strtemp.Length > 1 && !strtemp[1].Replace("\"", "").Trim().Equals(""))
                         {
                             switch (strtemp[0].Replace("\"", ""))
                             {
@@ -278,7 +278,7 @@ namespace CalbeRo.Reports
                 _ReportDBSourceEntity.SqlString_7 = "SELECT "
                                 + "u.GID as 惟一编号,"
                                 + "u.USERNAME as 英文名,"
-                                + "u.PASSWORD as 登录密码,"
+                                + "'' as 登录密码,"
                                 + "u.CODENAME as 用户代码名,"
                                 + "u.SHOWNAME as 显示用户名,"
                                 + "u.ENROLLTIME as 注册时间,"
@@ -530,7 +530,7 @@ namespace CalbeRo.Reports
                 _ReportDBSourceEntity.SqlString_7 = "SELECT "
                                 + "u.GID as 惟一编号,"
                                 + "u.USERNAME as 英文名,"
-                                + "u.PASSWORD as 登录密码,"
+                                + "'' as 登录密码,"
                                 + "u.CODENAME as 用户代码名,"
                                 + "u.SHOWNAME as 显示用户名,"
                                 + "u.ENROLLTIME as 注册时间,"
