@@ -37,17 +37,23 @@ namespace CalbeRo.Reports
                     s = s.Replace("[", "");
                     s = s.Replace("]", "");
 
-                    // Each comma-separated entry is read as key:value. An entry without a colon
-                    // makes sNext[1] throw. A value that itself holds a colon or comma is cut at
-                    // that character, so a date filter should be a plain date such as 2020-01-01.
+                    // Each comma-separated entry is read as key:value. A following piece without a
+                    // colon is joined back to its entry, so a comma inside a value is kept. A value
+                    // that itself holds a colon is cut at that character, so a date filter should be
+                    // a plain date such as 2020-01-01.
                     string[] sArray = s.Split(',');
                     for (int i = 0; i < sArray.Length; i++)
                     {
-                        string[] sNext = sArray[i].Split(':');
+                        string entry = sArray[i];
+                        while (i + 1 < sArray.Length && sArray[i + 1].IndexOf(':') < 0)
+                        {
+                            entry += "," + sArray[++i];
+                        }
+                        string[] sNext = entry.Split(':');
                         string name;
                         // Keys whose value is empty after removing quotes add no condition.
                         // Unknown keys fall through the switch and are also ignored.
-                        if (!sNext[1].Replace("\"", "").Trim().Equals(""))
+                        if (sNext.Length > 1 && !sNext[1].Replace("\"", "").Trim().Equals(""))
                         {
                             switch (sNext[0].Replace("\"", ""))
                             {
