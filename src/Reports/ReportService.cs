@@ -156,8 +156,10 @@ namespace CalbeRo.Reports
                 entityReport.CreateUser = strUserID;
                 entityReport.UserID = strUserID;
                 entityReport.SqlString_1 = string.Format("SELECT *,applicantname=(select top 1 SHOWNAME from [user] where GID=a.applicant and ISDELETED=0) FROM ch_fee_recvapplication as A INNER JOIN ch_fee_do as B ON A.BILLNO = B.BILLNO INNER JOIN VW_Settlement as C ON B.BSNO = C.BSNO WHERE A.BILLNO = '{0}' ", tempBillNO);
-                entityReport.SqlString_2 = "";
-                entityReport.SqlString_3 = "";
+                //客户箱单列表
+                entityReport.SqlString_2 = "select M.HTH,M.billno,cd.feename,cd.amount,cd.doamount,c.currency from ch_fee_recvapplication cp inner join ch_fee_do cd on cd.billno=cp.billno inner join import_main m on M.contractno=cd.bsno inner join ch_fee c on c.gid=cd.feeid where c.feetype=1 and cp.billno='" +tempBillNO+ "' order by m.hth,cd.feename";
+                //客户箱单总计
+                entityReport.SqlString_3 = "select sum(cd.doamount) ZJ from ch_fee_do cd where billno='" +tempBillNO+ "'";
                 entityReport.SqlString_4 = "";
                 entityReport.SqlString_5 = "";
                 entityReport.SqlString_6 = "";
@@ -280,7 +282,16 @@ namespace CalbeRo.Reports
                 String amount2 = "";
                 for (int i = 0; i < strSearch.Length; i++)
                 {
-                    String[] strSearchContent = strSearch[i].Split(':');
+                    String strPiece = strSearch[i];
+                    while (i + 1 < strSearch.Length && strSearch[i + 1].IndexOf(':') < 0)
+                    {
+                        strPiece += "," + strSearch[++i];
+                    }
+                    String[] strSearchContent = strPiece.Split(':');
+                    if (strSearchContent.Length < 2)
+                    {
+                        continue;
+                    }
                     strSearchContent[1] = strSearchContent[1].Replace("'", "''");
                     if (!strSearchContent[1].Replace("\"", "").Trim().Equals(""))
                     {
