@@ -20,7 +20,7 @@ namespace CalbeRo.Settlements
         string strModuleName;
         string strCompanyID;
         string strDeptName;
-        string stroplb;
+        string stroplb = "";
         protected void Page_Load(object sender, EventArgs e)
         {
             if (this.Session["COMPANYID"] != null)
