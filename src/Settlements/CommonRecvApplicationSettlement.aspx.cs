@@ -171,7 +171,10 @@ namespace CalbeRo.Settlements
                             entityfees.Add(model);
                         }
                         FeeRecvSettleDA recvSettleDA = new FeeRecvSettleDA();
-                        iResult = recvSettleDA.SettleFeeRecvApplication(settleEntity, appModel, fees, strCompanyID, strUserID, null, null);
+                        if (appModel.GID != null)
+                        {
+                            iResult = recvSettleDA.SettleFeeRecvApplication(settleEntity, appModel, fees, strCompanyID, strUserID, null, null);
+                        }
                     }
                     if (iResult > 0)
                     {
