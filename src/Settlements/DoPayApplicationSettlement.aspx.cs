@@ -269,7 +269,7 @@ namespace CalbeRo.Settlements
             }
 
             // 03. 如果提交则要处理出账结算的相关操作
-            if (h_enter.Value.Trim() == "1")
+            if (h_enter.Value.Trim() == "1" && strMergeCacheName != null && iSettleType == 2)
             {
                 // 05. 合并付款申请单生成新单
                 PostPayApplicationSettle();                
