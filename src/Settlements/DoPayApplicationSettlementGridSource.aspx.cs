@@ -165,7 +165,7 @@ namespace CalbeRo.Settlements
                 DataTable dtable = new DataTable();
 
                 string strSql = "";
-                if (customername.ToString().Trim() == "")
+                if (customername == null || customername.ToString().Trim() == "")
                 {
                     strSql = @"SELECT GID,CUSTOMERNAME,BILLNO,CREATETIME,CURRENCY,EXCHANGERATE,AMOUNT,(AMOUNT-DOAMOUNT) as DOAMOUNT2,0 as DOAMOUNT 
 FROM ch_fee_advance_payment WHERE 1<0";
