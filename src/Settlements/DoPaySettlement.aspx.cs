@@ -234,7 +234,7 @@ namespace CalbeRo.Settlements
                         tempEntity.UnsettleAmount = decimal.Parse(tempFeeTable.Rows[iFee]["UCTL"].ToString());
                         tempEntity.CustomerName = tempFeeTable.Rows[iFee]["CUSTOMERNAME"].ToString(); //对账单位
                         tempEntity.FeeName = tempFeeTable.Rows[iFee]["FEENAME"].ToString();
-                        tempEntity.OriginalFeeName = tempFeeTable.Rows[iFee]["CUSTOMERNAME"].ToString(); //对账单位
+                        tempEntity.OriginalFeeName = tempFeeTable.Rows[iFee]["FEENAME"].ToString();
                         tempEntity.OriginalFeeCSTL = decimal.Parse(tempFeeTable.Rows[iFee]["CTL"].ToString());
 
                         if (strSettleCurrency == "1")
