@@ -566,14 +566,14 @@ namespace CalbeRo.Settlements
         }
         public string UnicodeToGB(string text)
         {
-            MatchCollection mc = Regex.Matches(text, @"([\w]+)|(\\u([\w]{4}))");
+            MatchCollection mc = Regex.Matches(text, @"(\\u([\w]{4}))|([^\\]+)|(\\)");
             if (mc != null && mc.Count > 0)
             {
                 StringBuilder sb = new StringBuilder();
                 foreach (Match ma in mc)
                 {
                     string v = ma.Value;
-                    if (v.IndexOf(@"\") >= 0)
+                    if (ma.Groups[1].Success)
                     {
                         string word = v.Substring(2);
                         byte[] codes = new byte[2];
