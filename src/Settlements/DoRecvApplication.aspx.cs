@@ -307,6 +307,10 @@ namespace CalbeRo.Settlements
             {
                 ds = (DataSet)Session[tempPostSessionName];
             }
+            if (ds == null || ds.Tables.Count < 3 || ds.Tables[2].Rows.Count < 1)
+            {
+                return;
+            }
             dtbill = ds.Tables[0];
             dtfee = ds.Tables[1];
             dttotal = ds.Tables[2];
