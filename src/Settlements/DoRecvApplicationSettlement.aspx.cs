@@ -745,7 +745,7 @@ namespace CalbeRo.Settlements
                         if (model.PREPAY_MONEY != 0)
                         {
                             decimal exrate1 = 1;
-                            if (model.PREPAY_RATE.ToString().Trim() == "")
+                            if (model.PREPAY_RATE.ToString().Trim() != "")
                             {
                                 exrate1 = model.PREPAY_RATE;
                                 if (exrate1 <= 0)
@@ -759,7 +759,7 @@ namespace CalbeRo.Settlements
                             }
 
                             string advance1 = "INSERT INTO [ch_fee_advance_payment](GID,LINKGID,BILLNO,FEETYPE,CUSTOMERNAME,CURRENCY,AMOUNT,CREATEUSER,CREATETIME,DOAMOUNT,SETTLEUSER,REMARK,ISDELETE,DELETEUSER,ISFINISH,COMPANYID,VOUCHERNO,EXCHANGERATE) " +
-                                " values ('" + model.GID.ToString() + "','" + model.GID.ToString() + "','" + model.BillNO.ToString() + "',1,'" + model.CustomerName.ToString().Replace("'", "''") + "','" + model.ACCOUNTS_CURRENCY.ToString().Replace("'", "''") + "','" + model.PREPAY_MONEY.ToString() + "','" + strUserID.Trim() + "',getdate(),0,'','" + "',0,'',0,'" + strCompanyID.Trim() + "','','" + exrate1 + "')";
+                                " values ('" + model.GID.ToString() + "','" + model.GID.ToString() + "','" + model.BillNO.ToString() + "',1,'" + model.CustomerName.ToString().Replace("'", "''") + "','" + model.PREPAY_CURRENCY.ToString().Replace("'", "''") + "','" + model.PREPAY_MONEY.ToString() + "','" + strUserID.Trim() + "',getdate(),0,'','" + "',0,'',0,'" + strCompanyID.Trim() + "','','" + exrate1 + "')";
                             stringinfo.Add(advance1);
 
 
