@@ -141,7 +141,7 @@ namespace CalbeRo.Settlements
         {
             if (value < 0)
             {
-                return Math.Round(value + 5 / Math.Pow(10, decimals + 1), decimals, MidpointRounding.AwayFromZero);
+                return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
             }
             else
             {
@@ -586,7 +586,7 @@ namespace CalbeRo.Settlements
         ///</summary>
         public  string UnicodeToGB(string text)
         {
-            MatchCollection mc = System.Text.RegularExpressions.Regex.Matches(text, "([\\w]+)|(\\\\u([\\w]{4}))");
+            MatchCollection mc = System.Text.RegularExpressions.Regex.Matches(text, "([\\w]+)|(\\\\u([\\w]{4}))|([^\\\\])");
             if (mc != null && mc.Count > 0)
             {
                 System.Text.StringBuilder sbld = new System.Text.StringBuilder();
