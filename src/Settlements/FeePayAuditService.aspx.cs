@@ -12,6 +12,7 @@ using System.Data.SqlClient;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
 using CalbeRo.WorkFlow;
+using WebSqlHelper;
 
 namespace CalbeRo.Settlements
 {
@@ -708,15 +709,20 @@ namespace CalbeRo.Settlements
                 }
             }
             WorkFlowHelper tempWorkFlowHelper = new WorkFlowHelper();
+            string strese = Convert.ToString(SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "SELECT top 1 [WORKFLOWID] FROM [workflow_do] where [BILLNO]=@BILLNO order by [AUDITTIME] desc", new SqlParameter("@BILLNO", tempBillNO)));
             WorkFlowEntity workFlow = new WorkFlowEntity();
-            // Unlike the pass path, the workflow last recorded for the bill is not consulted here.
-            // A single-type bill always uses its own workflow and a mixed bill uses the combined
+            // As in the pass path, a single-type bill last handled under a different workflow than
+            // its own is taken to be in the combined workflow; a mixed bill uses the combined
             // one.
             if (stroplb.ToLower() == "op_seae")
             {
                 if (flag == 0)
                 {
                     workFlow = tempWorkFlowHelper.FindWorkFlow(WorkFlowType.PAYSETTLEAUDIT, strCompanyID);
+                    if (workFlow != null && strese.Trim() != workFlow.GID.ToString().Trim())
+                    {
+                        workFlow = new WorkFlowHelper().FindWorkFlow(WorkFlowType.FeeSeaAllPaySettleAudit, strCompanyID);
+                    }
                 }
                 else
                 {
@@ -728,6 +734,10 @@ namespace CalbeRo.Settlements
                 if (flag == 0)
                 {
                     workFlow = tempWorkFlowHelper.FindWorkFlow(WorkFlowType.ZenmerioPAYSETTLEAUDIT, strCompanyID);
+                    if (workFlow != null && strese.Trim() != workFlow.GID.ToString().Trim())
+                    {
+                        workFlow = new WorkFlowHelper().FindWorkFlow(WorkFlowType.FeeSeaAllPaySettleAudit, strCompanyID);
+                    }
                 }
                 else
                 {
@@ -751,6 +761,10 @@ namespace CalbeRo.Settlements
                 if (flag == 0)
                 {
                     workFlow = tempWorkFlowHelper.FindWorkFlow(WorkFlowType.APPLYPAYSETTLEAUDIT, strCompanyID);
+                    if (workFlow != null && strese.Trim() != workFlow.GID.ToString().Trim())
+                    {
+                        workFlow = new WorkFlowHelper().FindWorkFlow(WorkFlowType.FeeSeaAllPaySettleAudit, strCompanyID);
+                    }
                 }
                 else
                 {
@@ -762,6 +776,10 @@ namespace CalbeRo.Settlements
                 if (flag == 0)
                 {
                     workFlow = tempWorkFlowHelper.FindWorkFlow(WorkFlowType.BULKPAYSETTLEAUDIT, strCompanyID);
+                    if (workFlow != null && strese.Trim() != workFlow.GID.ToString().Trim())
+                    {
+                        workFlow = new WorkFlowHelper().FindWorkFlow(WorkFlowType.FeeSeaAllPaySettleAudit, strCompanyID);
+                    }
                 }
                 else
                 {
