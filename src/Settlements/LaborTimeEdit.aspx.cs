@@ -159,8 +159,14 @@ namespace CalbeRo.Settlements
             }
             if (this.strReceiveAmountID != null)
             {
+                ReceiveAmountEntity existing = rada.GetRecvAmountByGID(strReceiveAmountID);
+                if (existing == null || existing.GID == null || existing.CompanyID != strCompanyID || existing.DoAmount > 0)
+                {
+                    this.h_post.Value = "";
+                    return;
+                }
                 rae.GID = strReceiveAmountID;
-                rae.Description = "";
+                rae.Description = txt_name.Value.Trim();
                 rae.ReceiveAmount = txt_recvamount.Value.Trim().Equals("") ? 0 : decimal.Parse(txt_recvamount.Value.Trim());
                 rae.ClientID = h_clientid.Value;
                 rae.Currency = sel_currency.Value;
@@ -170,7 +176,7 @@ namespace CalbeRo.Settlements
                 rae.SettleType = int.Parse(sel_settletype.Value);
                 rae.ModifiedUser = strUserID;
                 rae.Remark = txt_remark.Value.Trim();
-                rae.CompanyID = h_companyid.Value.Trim();
+                rae.CompanyID = existing.CompanyID;
                 rae.CreateTime = DateTime.Parse(Request.Form["txt_recvtime"].ToString().Trim());
                 int i = rada.UpdateReceiveAmount(rae);
 
