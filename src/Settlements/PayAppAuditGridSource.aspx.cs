@@ -216,7 +216,7 @@ namespace CalbeRo.Settlements
                     break;
             }
 
-            string tempStr = string.Format(" SELECT BSNO,OPLBNAME, CUSTOMERNAME,MBLNO,HBLNO,CUSTOMNO FROM VW_Settlement WHERE 1 > 0 AND  BSNO IN (SELECT A.BSNO FROM ch_fee as A INNER JOIN ch_fee_do as B ON A.GID = B.FEEID INNER JOIN workflow_do as C ON B.BILLNO = C.BILLNO  WHERE (A.FEESTATUS = 8 OR A.FEESTATUS = 0) AND B.BILLNO = '{0}' AND C.AUDITOR = '{1}') {2}" + tempSearchWhere, SqlText(tempBillNo), SqlText(tempUserID), yshow);
+            string tempStr = string.Format(" SELECT BSNO,OPLBNAME, CUSTOMERNAME,MBLNO,HBLNO,CUSTOMNO FROM VW_Settlement WHERE 1 > 0 AND  BSNO IN (SELECT A.BSNO FROM ch_fee as A INNER JOIN ch_fee_do as B ON A.GID = B.FEEID INNER JOIN workflow_do as C ON B.BILLNO = C.BILLNO  WHERE (A.FEESTATUS = 8 OR A.FEESTATUS = 0) AND B.BILLNO = '{0}' AND C.AUDITOR = '{1}') {2}" + tempSearchWhere, SqlText(tempBillNo), SqlText(this.strUserID), yshow);
 
             DataTable tempDT = feeDA.GetExcuteSql(tempStr).Tables[0];
             //取出JSON
@@ -232,11 +232,11 @@ namespace CalbeRo.Settlements
                 {
                     if (j == tempDT.Columns.Count - 1)
                     {
-                        jsonString.Append("\"" + tempDT.Rows[i][j].ToString() + "\"");
+                        jsonString.Append("\"" + HttpUtility.JavaScriptStringEncode(tempDT.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        jsonString.Append("\"" + tempDT.Rows[i][j].ToString() + "\",");
+                        jsonString.Append("\"" + HttpUtility.JavaScriptStringEncode(tempDT.Rows[i][j].ToString()) + "\",");
                     }
                 }
 
@@ -344,7 +344,8 @@ namespace CalbeRo.Settlements
 
             tempDT = getStatusNameTable(feeDA.GetExcuteSql(string.Format(" SELECT A.GID,A.FEETYPE,B.CUSTOMERNAME,A.FEENAME,B.CURRENCY,B.AMOUNT,B.DOAMOUNT,B.AMOUNT - B.DOAMOUNT " +
                 " FROM ch_fee as A INNER JOIN ch_fee_do as B ON A.GID = B.FEEID " +
-                " WHERE BILLNO = '{0}' AND A.BSNO = '{1}' AND CATEGORY = 4 " + tempSearchWhere, SqlText(tempBillNo), SqlText(tempBSNO))).Tables[0]);
+                " WHERE BILLNO = '{0}' AND A.BSNO = '{1}' AND CATEGORY = 4 " +
+                " AND EXISTS (SELECT 1 FROM workflow_do as C WHERE C.BILLNO = B.BILLNO AND C.AUDITOR = '{2}') " + tempSearchWhere, SqlText(tempBillNo), SqlText(tempBSNO), SqlText(this.strUserID))).Tables[0]);
 
             //取出JSON
             StringBuilder jsonString = new StringBuilder();
@@ -359,11 +360,11 @@ namespace CalbeRo.Settlements
                 {
                     if (j == tempDT.Columns.Count - 1)
                     {
-                        jsonString.Append("\"" + tempDT.Rows[i][j].ToString() + "\"");
+                        jsonString.Append("\"" + HttpUtility.JavaScriptStringEncode(tempDT.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        jsonString.Append("\"" + tempDT.Rows[i][j].ToString() + "\",");
+                        jsonString.Append("\"" + HttpUtility.JavaScriptStringEncode(tempDT.Rows[i][j].ToString()) + "\",");
                     }
                 }
 
