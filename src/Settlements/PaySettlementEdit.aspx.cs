@@ -220,7 +220,7 @@ namespace CalbeRo.Settlements
                 {
                     if (je2_this != 0)
                     {
-                        sql = "update [ch_fee_advance_payment] set DOAMOUNT=DOAMOUNT+" + decimal.Parse(txt_je2.Value.Trim()) + ",ISFINISH=0 where LINKGID='" + settle.GID.ToString() + "' and (ISDELETE=0 or ISDELETE is null)";
+                        sql = "update [ch_fee_advance_payment] set DOAMOUNT=DOAMOUNT+(" + (je2_this - settle.PREPAY_MONEY) + "),ISFINISH=0 where LINKGID='" + settle.GID.ToString() + "' and (ISDELETE=0 or ISDELETE is null)";
                         alInsert.Add(sql);//预付结算更新
                     }
                     else
@@ -284,7 +284,7 @@ namespace CalbeRo.Settlements
                             str_feeData_2[s] = str_feeData_2[s].ToString().Replace("{", "");
                             str_feeData_2[s] = str_feeData_2[s].ToString().Replace("}", "");
 
-                            string[] str_everyfield_2 = str_feeData_2[s].Split(',');
+                            string[] str_everyfield_2 = System.Text.RegularExpressions.Regex.Split(str_feeData_2[s], ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
                             if (str_everyfield_2.Length > 0)
                             {
                                 for (int j = 0; j < str_everyfield_2.Length; j++)
