@@ -134,7 +134,11 @@ namespace CalbeRo.Settlements
 
                 if (strHandle == "auditreject")
                 {
-                    if (strBillNO != null)
+                    if (ValidateUserRecvSettleApplicationAuthority() != 1)
+                    {
+                        Response.Write("-1");
+                    }
+                    else if (strBillNO != null)
                     {
                         Response.Write(FeeRecvApplicationAuditReject(strBillNO).ToString());
                     }
@@ -191,7 +195,11 @@ namespace CalbeRo.Settlements
                 #region 删除
                 if (strHandle == "deleteunsavedpaysettle")
                 {
-                    if (strRunSettleGID != null)
+                    if (ValidateUserRecvSettleAuthority() != 1)
+                    {
+                        Response.Write("-1");
+                    }
+                    else if (strRunSettleGID != null)
                     {
                         Response.Write(DeleteSavedUnSettlePay(strRunSettleGID));
                     }
@@ -209,7 +217,11 @@ namespace CalbeRo.Settlements
                 #region 结算撤销
                 if (strHandle == "cancelpaysettle")
                 {
-                    if (strPaySettleGID != null)
+                    if (ValidateUserRecvSettleAuthority() != 1)
+                    {
+                        Response.Write("-1");
+                    }
+                    else if (strPaySettleGID != null)
                     {
                         Response.Write(CacelPaySettle(strPaySettleGID));
                     }
@@ -327,6 +339,7 @@ namespace CalbeRo.Settlements
                     string strValue = dtTable.Rows[i][j].ToString();
                     strValue = strValue.Replace("\r\n", "  ");
                     strValue = strValue.Replace("\n", "  ");
+                    strValue = strValue.Replace("\\", "\\\\").Replace("\"", "\\\"");
                     if (j == dtTable.Columns.Count - 1)
                     {
                         str.Append("\"" + strValue + "\"");
@@ -974,7 +987,7 @@ namespace CalbeRo.Settlements
                     strSQL = string.Format(" SELECT {0} A.GID,A.BILLNO,A.BILLSTATUS,A.SETTLEMODE,A.CUSTOMERNAME,A.SETTLETYPE, CHEQUENUM=isnull((select top 1 CHEQUENUM from ch_fee where CURRENCY='RMB' and gid in (select feeid from ch_fee_do where billno=A.billno)),''), CHEQUENUMUSD=isnull((select top 1 CHEQUENUM from ch_fee where CURRENCY<>'RMB' and gid in (select feeid from ch_fee_do where billno=A.billno)),''),A.AMOUNTUSD,A.AMOUNTRMB,B.SHOWNAME,A.SETTLETIME,replace(replace(A.REMARK,char(13),'|'),char(10),'') REMARK "
                             + " FROM ch_fee_settlement as A LEFT JOIN [user] as B ON A.SETTLEUSER = B.GID "
                             + " WHERE BILLNO LIKE '%CR%' AND ISNULL(A.ISDELETE,0) <> 1 AND A.GID NOT IN "
-                            + " (SELECT {1} GID FROM ch_fee_settlement  WHERE BILLNO LIKE '%CR%' AND ISNULL(ISDELETE,0) <> 1 " + strSQLSearchVisRange + strEndRows + " ORDER BY BILLNO DESC ) " + strSQLSearchVisRange + strEndRows + " ORDER BY BILLNO DESC ", strTopRows, strSecTopRows);
+                            + " (SELECT {1} A.GID FROM ch_fee_settlement A WHERE A.BILLNO LIKE '%CR%' AND ISNULL(A.ISDELETE,0) <> 1 " + strSQLSearchVisRange + strEndRows + " ORDER BY A.BILLNO DESC ) " + strSQLSearchVisRange + strEndRows + " ORDER BY BILLNO DESC ", strTopRows, strSecTopRows);
                 }
             }
             else
@@ -1458,6 +1471,7 @@ namespace CalbeRo.Settlements
             if (iResult == 1)
             {
                 strBillNO = feePaySettleApplicationDA.GetBillNoByPaySettleAppID(paySettleAppID);
+                stroplb = stroplb ?? "";
                 WorkFlowHelper workFlowHelper = new WorkFlowHelper();
                 WorkFlowEntity workFlowEntity = new WorkFlowEntity();
 
@@ -1671,6 +1685,7 @@ namespace CalbeRo.Settlements
                         if (iResult == 1)
                         {
                             strBillNO = feePaySettleApplicationDA.GetBillNoByPaySettleAppID(tempPaySettleAppGID);
+                            stroplb = stroplb ?? "";
                             //查是否销售海运进口有不一样的业务类型
                             DataSet aatestset = all.GetAllSQL("SELECT BSNO,OPLBNAME,CUSTOMERNAME,MBLNO FROM VW_Settlement WHERE BSNO IN (SELECT C.BSNO FROM ch_fee_recvapplication as A INNER JOIN ch_fee_do as B ON A.BILLNO = B.BILLNO INNER JOIN ch_fee as C ON B.FEEID = C.GID WHERE A.BILLNO ='" + strBillNO.Trim().Replace("'", "''") + "')");
                             if (aatestset != null && aatestset.Tables[0].Rows.Count > 1)
