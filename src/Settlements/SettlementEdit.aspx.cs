@@ -230,7 +230,7 @@ namespace CalbeRo.Settlements
                     //update
                     if (OLDdOAMOUNT2 != 0)
                     {
-                        sql = "update [ch_fee_advance_payment] set DOAMOUNT=DOAMOUNT+" + decimal.Parse(txt_je2.Value.Trim()) + ",ISFINISH=0 where LINKGID='" + SqlSafe(fee.GID.ToString()) + "' and (ISDELETE=0 or ISDELETE is null)";
+                        sql = "update [ch_fee_advance_payment] set DOAMOUNT=DOAMOUNT+(" + (OLDdOAMOUNT2 - fee.PREPAY_MONEY) + "),ISFINISH=0 where LINKGID='" + SqlSafe(fee.GID.ToString()) + "' and (ISDELETE=0 or ISDELETE is null)";
                         List.Add(sql);
                     }
                     else
