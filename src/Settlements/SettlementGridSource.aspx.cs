@@ -1400,7 +1400,7 @@ namespace CalbeRo.Settlements
         {
             FeeSettlementDA feeSettlementDA = new FeeSettlementDA();
             DataTable cntrInfoTable;
-            string tempSql = "SELECT BSNO,OPLBNAMNE,CUSTOMERNAME,MBLNO,HBLNO,CUSTOMNO FROM VW_Settlement WHERE BSNO IN (SELECT BSNO FROM ch_fee WHERE (FEESTATUS = 8 OR FEESTATUS = 0)) ";
+            string tempSql = "SELECT BSNO,OPLBNAME,CUSTOMERNAME,MBLNO,HBLNO,CUSTOMNO FROM VW_Settlement WHERE BSNO IN (SELECT BSNO FROM ch_fee WHERE (FEESTATUS = 8 OR FEESTATUS = 0)) ";
             cntrInfoTable = feeSettlementDA.GetExcuteSql(tempSql).Tables[0];
 
             StringBuilder sb = new StringBuilder();
@@ -2524,7 +2524,6 @@ namespace CalbeRo.Settlements
                             tempCacheTable.Rows.Remove(tempCacheTable.Rows[j]);
                             j--;
                             tempRows = tempCacheTable.Rows.Count;
-                            tempOrderCount--;
                         }
                         else if (tempCacheTable.Rows[j]["BSNO"].ToString().Trim().Equals(tempBSNO))
                         {
@@ -3126,7 +3125,7 @@ namespace CalbeRo.Settlements
                     }
                 }
 
-                tempResult = GetValidateResult(tempDiffCust, tempDiffCurr, 0, 0, tempVerifyClient, tempVerifyCurrency);
+                tempResult = GetValidateResult(tempDiffCust, tempDiffCurr, 0, 0, tempVerifyCurrency, tempVerifyClient);
             }
             else
             {
@@ -3807,6 +3806,9 @@ namespace CalbeRo.Settlements
                     case 10:
                         tempBsnoTable = " and OPLBNAME='进口贸易' ";
                         break;
+                    case 11:
+                        tempBsnoTable = " and OPLBNAME='报关业务' ";
+                        break;
                 }
                 string tempSql = string.Format(@" SELECT BSNO,OPLBNAME,CUSTOMERNAME,CUSTNO,MBLNO,HBLNO,CUSTOMNO,CUSTOMNO2 FROM VW_Settlement WHERE BSNO IN 
  (SELECT BSNO FROM ch_fee WHERE gid not in(select feeid from run_fee_do) and ((FEESTATUS = 0 OR FEESTATUS = 8)) {0} {1} ) {2}{3} ORDER BY CUSTOMERNAME DESC ", tempCondition, tempCondition3, tempCondition2, tempBsnoTable);
@@ -3834,7 +3836,7 @@ namespace CalbeRo.Settlements
                     Session[strBsnoCacheName] = orderInfoTable;
                 }
 
-                string tempSql2 = string.Format(@" SELECT GID,BSNO,FEETYPE,CUSTOMERNAME,FEENAME,CURRENCY,AMOUNT,(CASE WHEN ((case when AMOUNT<0 then (-AMOUNT) else AMOUNT end) > (case when SETTLEMENT<0 then (-SETTLEMENT) else SETTLEMENT end)) THEN AMOUNT - SETTLEMENT ELSE 0 END) as CTL,(CASE WHEN ((case when AMOUNT<0 then (-AMOUNT) else AMOUNT end) > (case when SETTLEMENT<0 then (-SETTLEMENT) else SETTLEMENT end)) THEN AMOUNT - SETTLEMENT ELSE 0 END) as UCTL,REMARK FROM ch_fee WHERE ((FEESTATUS = 0 OR FEESTATUS = 8)) " + tempCondition);
+                string tempSql2 = string.Format(@" SELECT GID,BSNO,FEETYPE,CUSTOMERNAME,FEENAME,CURRENCY,AMOUNT,(CASE WHEN ((case when AMOUNT<0 then (-AMOUNT) else AMOUNT end) > (case when SETTLEMENT<0 then (-SETTLEMENT) else SETTLEMENT end)) THEN AMOUNT - SETTLEMENT ELSE 0 END) as CTL,(CASE WHEN ((case when AMOUNT<0 then (-AMOUNT) else AMOUNT end) > (case when SETTLEMENT<0 then (-SETTLEMENT) else SETTLEMENT end)) THEN AMOUNT - SETTLEMENT ELSE 0 END) as UCTL,REMARK FROM ch_fee WHERE ((FEESTATUS = 0 OR FEESTATUS = 8)) {0} {1} AND BSNO IN (SELECT BSNO FROM VW_Settlement WHERE BSNO IN (SELECT BSNO FROM ch_fee WHERE gid not in(select feeid from run_fee_do) and ((FEESTATUS = 0 OR FEESTATUS = 8)) {0} {1} ) {2}{3}) ", tempCondition, tempCondition3, tempCondition2, tempBsnoTable);
                 DataTable tempTempTable = feeSettlementDA.GetExcuteSql(tempSql2).Tables[0];
 
                 if (Session[strOrderCacheName] != null)
