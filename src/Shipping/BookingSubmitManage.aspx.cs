@@ -26,11 +26,6 @@ namespace CalbeRo.Shipping
         public string strDeptName;       //部门名字
         protected void Page_Load(object sender, EventArgs e)
         {
-            Session["USERID"] = "b775e6db-fa3b-40a2-8e38-a59b03125881";
-            Session["SHOWNAME"] = "李明";
-            Session["COMPANYID"] = "Comcab2d43f60454327af30a131fc1d3abd";
-            Session["DEPTNAME"] = "";
-
             //验证是否网站超时
             if (Session["USERID"] != null)
             {
