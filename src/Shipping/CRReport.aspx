@@ -35,7 +35,7 @@
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdCompanyID" runat="server" />
         <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" OnClientClick="return excel()" />
-        <table id="grid" border="1"><thead><tr><th>BSTYPE</th><th>CUSTOMERNAME</th><th>ACCDATE</th><th>DATE</th><th>RMB SS</th><th>RMB WS</th><th>USD</th><th>USD SS</th><th>USD WS</th><th>TOTAL</th><th>TOTAL SS</th><th>TOTAL WS</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th>BSTYPE</th><th>CUSTOMERNAME</th><th>ACCDATE</th><th>DATE</th><th>RMB</th><th>RMB SS</th><th>RMB WS</th><th>USD</th><th>USD SS</th><th>USD WS</th><th>TOTAL</th><th>TOTAL SS</th><th>TOTAL WS</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
         // the filters as the grid source's hid_sel (the kind of business is the bills' OPLBNAME, VW_SUMCR's bstype)

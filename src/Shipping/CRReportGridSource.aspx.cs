@@ -347,7 +347,7 @@ namespace CalbeRo.Shipping
                 {
                     if (this.ViewState["hid_sel"].ToString().Trim().IndexOf("and ACCDATE=") > -1)
                     {
-                        strSQL = string.Format("select {0} nid,bstype,customername,ACCDATE,getdate() as rqdatehjRMB,hjRMBSS,hjRMBWS,hjUSD,hjUSDSS,hjUSDWS,hj,hjSS,hjWS"
+                        strSQL = string.Format("select {0} nid,bstype,customername,ACCDATE,getdate() as rqdatehjRMB,hjRMB,hjRMBSS,hjRMBWS,hjUSD,hjUSDSS,hjUSDWS,hj,hjSS,hjWS"
                            + " from (SELECT nid+ACCDATE as nid,bstype,customername,ACCDATE,sum(hjRMB) as hjRMB,sum(hjRMBSS) as hjRMBSS,sum(hjRMBWS) as hjRMBWS,sum(hjUSD) as hjUSD,"
                            + " sum(hjUSDSS) as hjUSDSS,sum(hjUSDWS) as hjUSDWS,sum(hj) as hj,sum(hjSS) as hjSS,sum(hjWS) as hjWS "
                            + " FROM VW_SUMCR WHERE 1=1  " + this.ViewState["hid_sel"].ToString().Trim()
@@ -356,7 +356,7 @@ namespace CalbeRo.Shipping
                     }
                     else
                     {
-                        strSQL = string.Format("select {0} nid,bstype,customername,'' as ACCDATE,getdate() as rqdatehjRMB,hjRMBSS,hjRMBWS,hjUSD,hjUSDSS,hjUSDWS,hj,hjSS,hjWS"
+                        strSQL = string.Format("select {0} nid,bstype,customername,'' as ACCDATE,getdate() as rqdatehjRMB,hjRMB,hjRMBSS,hjRMBWS,hjUSD,hjUSDSS,hjUSDWS,hj,hjSS,hjWS"
                             + " from (SELECT nid as nid,bstype,customername,sum(hjRMB) as hjRMB,sum(hjRMBSS) as hjRMBSS,sum(hjRMBWS) as hjRMBWS,sum(hjUSD) as hjUSD,"
                             + " sum(hjUSDSS) as hjUSDSS,sum(hjUSDWS) as hjUSDWS,sum(hj) as hj,sum(hjSS) as hjSS,sum(hjWS) as hjWS "
                             + " FROM VW_SUMCR WHERE 1=1  " + this.ViewState["hid_sel"].ToString().Trim()
@@ -370,7 +370,7 @@ namespace CalbeRo.Shipping
                     strTop = "top " + tempShowPage;
                     if (this.ViewState["hid_sel"].ToString().Trim().IndexOf("and ACCDATE=") > -1)
                     {
-                        strSQL = "select nid,bstype,customername,ACCDATE,getdate() as rqdatehjRMB,hjRMBSS,hjRMBWS,hjUSD,hjUSDSS,hjUSDWS,hj,hjSS,hjWS"
+                        strSQL = "select nid,bstype,customername,ACCDATE,getdate() as rqdatehjRMB,hjRMB,hjRMBSS,hjRMBWS,hjUSD,hjUSDSS,hjUSDWS,hj,hjSS,hjWS"
                         + " from "
                         + " (select {1} * from "
                         + " (SELECT nid+ACCDATE as nid,bstype,customername,ACCDATE,sum(hjRMB) as hjRMB,sum(hjRMBSS) as hjRMBSS,sum(hjRMBWS) as hjRMBWS,sum(hjUSD) as hjUSD,"
@@ -388,7 +388,7 @@ namespace CalbeRo.Shipping
                     }
                     else
                     {
-                        strSQL = "select nid,bstype,customername,'' as ACCDATE,getdate() as rqdatehjRMB,hjRMBSS,hjRMBWS,hjUSD,hjUSDSS,hjUSDWS,hj,hjSS,hjWS"
+                        strSQL = "select nid,bstype,customername,'' as ACCDATE,getdate() as rqdatehjRMB,hjRMB,hjRMBSS,hjRMBWS,hjUSD,hjUSDSS,hjUSDWS,hj,hjSS,hjWS"
                         + " from "
                         + " (select {1} * from "
                         + " (SELECT nid,bstype,customername,sum(hjRMB) as hjRMB,sum(hjRMBSS) as hjRMBSS,sum(hjRMBWS) as hjRMBWS,sum(hjUSD) as hjUSD,"
@@ -409,7 +409,7 @@ namespace CalbeRo.Shipping
             }
             else
             {
-                strSQL = " SELECT nid,bstype,customername,ACCDATE,getdate() as rqdatehjRMB,hjRMBSS,hjRMBWS,hjUSD,hjUSDSS,hjUSDWS,hj,hjSS,hjWS "
+                strSQL = " SELECT nid,bstype,customername,ACCDATE,getdate() as rqdatehjRMB,hjRMB,hjRMBSS,hjRMBWS,hjUSD,hjUSDSS,hjUSDWS,hj,hjSS,hjWS "
                     + " FROM VW_SUMCR WHERE 1<0 ";
             }
             DataTable resultDataTable = GetSqlDataIndex(entityDA.GetExcuteSql(strSQL).Tables[0]);
