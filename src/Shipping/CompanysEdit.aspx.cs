@@ -54,7 +54,7 @@ namespace CalbeRo.Shipping
             if ((setClasses != null) && !setClasses.Equals(""))
             {
                 int index = setClasses.IndexOf('.');
-                setClasses = setClasses.Substring(0, index);
+                setClasses = (index >= 0) ? setClasses.Substring(0, index) : setClasses;
                 if (setClasses.Length > 1)
                 {
                     builder.Append("\"classes\":\"" + setClasses + "\"");
