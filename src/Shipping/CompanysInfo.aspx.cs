@@ -435,6 +435,8 @@ namespace CalbeRo.Shipping
                 CompanyEntity = CompanyDA.GetCompanyTop1();
                 if (CompanyEntity.GID != null)
                 {
+                    ViewState["GID"] = CompanyEntity.GID.Trim();
+                    hdGid.Value = CompanyEntity.GID.Trim();
                     this.tbCODENAME.Text = CompanyEntity.CODENAME.ToString().Trim();
                     this.tbNAME.Text = CompanyEntity.NAME.ToString().Trim();
                     this.tbFULLNAME.Text = CompanyEntity.FULLNAME.ToString().Trim();
