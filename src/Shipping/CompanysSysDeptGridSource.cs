@@ -3,6 +3,7 @@ using CalbeRo.Models;
 using System;
 using System.Data;
 using System.Linq;
+using System.Security;
 using System.Text;
 using System.Web;
 using System.Web.UI;
@@ -59,7 +60,6 @@ namespace CalbeRo.Shipping
                 {
                     strReturnCells = GetCells(iShowCount, strReadXmlType);
                     Response.ContentType = "text/xml";
-                    strReturnCells = strReturnCells.Replace("&", "&amp;");
                     Response.Write(strReturnCells);
                 }
             }
@@ -157,29 +157,29 @@ namespace CalbeRo.Shipping
                 for (int i = 0; i < Counts; i++)
                 {
                     int Cols = dtReturn.Columns.Count;                    
-                    strBuilder.Append("<row id=\"" + dtReturn.Rows[i]["GID"].ToString() + "\">");
+                    strBuilder.Append("<row id=\"" + SecurityElement.Escape(dtReturn.Rows[i]["GID"].ToString()) + "\">");
                         for (int j = 1; j < Cols; j++)
                         {
                             switch (j)
                             {
                                 case 2:
-                                    strBuilder.Append("<cell>" + dtReturn.Rows[i][j].ToString() + "</cell>");
+                                    strBuilder.Append("<cell>" + SecurityElement.Escape(dtReturn.Rows[i][j].ToString()) + "</cell>");
                                     break;
                                 case 3:
-                                    strBuilder.Append("<cell>" + dtReturn.Rows[i][j].ToString() + "</cell>");
+                                    strBuilder.Append("<cell>" + SecurityElement.Escape(dtReturn.Rows[i][j].ToString()) + "</cell>");
                                     break;
                                 case 4:
-                                    strBuilder.Append("<cell>" + dtReturn.Rows[i][j].ToString() + "</cell>");
+                                    strBuilder.Append("<cell>" + SecurityElement.Escape(dtReturn.Rows[i][j].ToString()) + "</cell>");
 
                                     break;
                                 case 5:
-                                    strBuilder.Append("<cell>" + dtReturn.Rows[i][j] + "</cell>");
+                                    strBuilder.Append("<cell>" + SecurityElement.Escape(dtReturn.Rows[i][j].ToString()) + "</cell>");
                                     break;
                                 case 6:
-                                    strBuilder.Append("<cell>" + dtReturn.Rows[i][j] + "</cell>");
+                                    strBuilder.Append("<cell>" + SecurityElement.Escape(dtReturn.Rows[i][j].ToString()) + "</cell>");
                                     break;
                                 case 7:
-                                    strBuilder.Append("<cell>" + dtReturn.Rows[i][j] + "</cell>");
+                                    strBuilder.Append("<cell>" + SecurityElement.Escape(dtReturn.Rows[i][j].ToString()) + "</cell>");
                                     break;
                             }
                         }
