@@ -196,24 +196,24 @@ namespace CalbeRo.Shipping
                 for (int i = 0; i < feeDTRcount; i++)
                 {
                     int feeDTCcount = feeDT.Columns.Count;
-                    tagCells.Append("<row id=\"" + feeDT.Rows[i]["GID"].ToString() + "\">");
+                    tagCells.Append("<row id=\"" + HttpUtility.HtmlEncode(feeDT.Rows[i]["GID"].ToString()) + "\">");
                     tagCells.Append("<cell>0</cell>");
                     for (int j = 1; j < feeDTCcount; j++)
                     {
 
                         switch (j)
                         {
-                            case 2: tagCells.Append(GetFeeCodeCells(feeDT.Rows[i][j].ToString().Trim()));
+                            case 2: tagCells.Append(GetFeeCodeCells(HttpUtility.HtmlEncode(feeDT.Rows[i][j].ToString().Trim())));
                                 break;
-                            case 3: tagCells.Append(GetCRMClientCells(feeDT.Rows[i][j].ToString().Trim()));
+                            case 3: tagCells.Append(GetCRMClientCells(HttpUtility.HtmlEncode(feeDT.Rows[i][j].ToString().Trim())));
                                 break;
-                            case 4: tagCells.Append(GetUnitCells(feeDT.Rows[i][j].ToString().Trim()));
+                            case 4: tagCells.Append(GetUnitCells(HttpUtility.HtmlEncode(feeDT.Rows[i][j].ToString().Trim())));
                                 break;
-                            case 9: tagCells.Append(GetCurrencyCells(feeDT.Rows[i][j].ToString().Trim()));
+                            case 9: tagCells.Append(GetCurrencyCells(HttpUtility.HtmlEncode(feeDT.Rows[i][j].ToString().Trim())));
                                 break;
-                            case 10: tagCells.Append("<cell>" + feeDT.Rows[i][j].ToString() + "</cell>");
+                            case 10: tagCells.Append("<cell>" + HttpUtility.HtmlEncode(feeDT.Rows[i][j].ToString()) + "</cell>");
                                 break;
-                            case 11: tagCells.Append(GetFRTCells(feeDT.Rows[i][j].ToString()));
+                            case 11: tagCells.Append(GetFRTCells(HttpUtility.HtmlEncode(feeDT.Rows[i][j].ToString())));
                                 break;
                             case 13:
                                 string strIsAdvanced = feeDT.Rows[i][j].ToString().Trim().ToLower();
@@ -226,7 +226,7 @@ namespace CalbeRo.Shipping
                                     tagCells.Append("<cell>0</cell>");
                                 }
                                 break;
-                            default: tagCells.Append("<cell>" + feeDT.Rows[i][j].ToString() + "</cell>"); break;
+                            default: tagCells.Append("<cell>" + HttpUtility.HtmlEncode(feeDT.Rows[i][j].ToString()) + "</cell>"); break;
                         }
                     }
                     tagCells.Append("</row>");
@@ -245,6 +245,7 @@ namespace CalbeRo.Shipping
                 tagCells.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
                 tagCells.Append("<rows>");
                 tagCells.Append("<row id=\"" + Guid.NewGuid().ToString() + "\">");
+                tagCells.Append("<cell>0</cell>");
                 tagCells.Append("<cell>录入状态</cell>");
                 tagCells.Append(GetFeeCodeCells(""));
                 tagCells.Append(GetCRMClientCells(""));
