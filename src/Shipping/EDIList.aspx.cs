@@ -292,8 +292,8 @@ namespace CalbeRo.Shipping
                     {
                         try
                         {
-                            aryLine[i] = aryLine[i].ToString().Trim().Replace("\\n", "\r\n");
-                            aryLine[i] = aryLine[i].ToString().Trim().Replace("'", "’");
+                            aryLine[i] = aryLine[i].ToString().TrimStart().Replace("\\n", "\r\n");
+                            aryLine[i] = aryLine[i].ToString().TrimStart().Replace("'", "’");
                             if (aryLine[i].ToString().Trim().Substring(0, 4).Equals("STMF"))
                             {
                                 TempOpSeaeEdiEntity.DOCGID = aryLine[i].ToString().Substring(14, 24).Trim();
@@ -324,7 +324,7 @@ namespace CalbeRo.Shipping
                                     int nums = TempOpSeaeEdiDA.InserInfo(TempOpSeaeEdiEntity);
                                     if (nums > 0)
                                     {
-                                        for (int ii = 0; ii < arrCTN.Count; ii++)
+                                        for (int ii = 0; ii < arrCTN.Count && !"业务锁定状态".Equals(TempOpSeaeEdiEntity.CAUSE); ii++)
                                         {
                                             string strCNTR = arrCTN[ii].ToString();
                                             strFEI = strCNTR.Substring(0, 4);
@@ -363,12 +363,18 @@ namespace CalbeRo.Shipping
                                     else
                                     {
                                         bool boolIns = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, "insert into [temp_op_seae_edi](DOCGID,ISOK,CAUSE,BSNO,MBLNO) values('" + TempOpSeaeEdiEntity.DOCGID.Trim() + "','False','数据格式不匹配，导入失败！','" + TempOpSeaeEdiEntity.BSNO.Trim() + "','" + TempOpSeaeEdiEntity.MBLNO.Trim() + "')");
-                                        boolIns = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, "delete from [op_ctn] where BSNO='" + TempOpSeaeEdiEntity.BSNO.Trim() + "'");
+                                        if (!"业务锁定状态".Equals(TempOpSeaeEdiEntity.CAUSE))
+                                        {
+                                            boolIns = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, "delete from [op_ctn] where BSNO='" + TempOpSeaeEdiEntity.BSNO.Trim() + "'");
+                                        }
                                     }
                                 }
                                 else
                                 {
-                                    bool boolDel = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, "delete from [op_ctn] where BSNO='" + TempOpSeaeEdiEntity.BSNO.Trim() + "'");
+                                    if (!"业务锁定状态".Equals(TempOpSeaeEdiEntity.CAUSE))
+                                    {
+                                        bool boolDel = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, "delete from [op_ctn] where BSNO='" + TempOpSeaeEdiEntity.BSNO.Trim() + "'");
+                                    }
                                 }
 
                             }
@@ -412,7 +418,10 @@ namespace CalbeRo.Shipping
                                     }
                                 }
 
-                                bool xzb = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, "delete from op_ctn where BSNO='" + TempOpSeaeEdiEntity.BSNO.Trim() + "'");
+                                if (!"业务锁定状态".Equals(TempOpSeaeEdiEntity.CAUSE))
+                                {
+                                    bool xzb = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, "delete from op_ctn where BSNO='" + TempOpSeaeEdiEntity.BSNO.Trim() + "'");
+                                }
                             }
                             else if (aryLine[i].ToString().Trim().Substring(0, 4).Equals("BKNO"))
                             {
@@ -573,7 +582,7 @@ namespace CalbeRo.Shipping
                                 this.TempOpSeaeEdiEntity.CNTRTOTAL = this.TempOpSeaeEdiEntity.CNTRTOTAL + strFEI.Trim() + "*" + aryLine[i].ToString().Substring(8).Trim() + " / ";
                                 arrCTN.Add(strFEI.Trim() + "*" + aryLine[i].ToString().Substring(8).Trim());
                             }
-                            else if (aryLine[i].ToString().Trim().Substring(0, 4).Equals("CNTR"))
+                            else if (aryLine[i].ToString().Trim().Substring(0, 4).Equals("CNTR") && !"业务锁定状态".Equals(TempOpSeaeEdiEntity.CAUSE))
                             {
                                 TopCtnEntity.CNTRNO = aryLine[i].ToString().Substring(7, 11).Trim();
                                 strFEI = aryLine[i].ToString().Substring(18, 4).Trim();
@@ -644,7 +653,10 @@ namespace CalbeRo.Shipping
                             if (strChk2.Trim() == "")
                             {
                                 bool boolIns = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, "insert into [temp_op_seae_edi](DOCGID,ISOK,CAUSE,BSNO,MBLNO) values('" + TempOpSeaeEdiEntity.DOCGID.Trim() + "','False','" + strChk + "数据格式不匹配，导入失败！','" + TempOpSeaeEdiEntity.BSNO.Trim() + "','" + TempOpSeaeEdiEntity.MBLNO.Trim() + "')");
-                                boolIns = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, "delete from [op_ctn] where BSNO='" + TempOpSeaeEdiEntity.BSNO.Trim() + "'");
+                                if (!"业务锁定状态".Equals(TempOpSeaeEdiEntity.CAUSE))
+                                {
+                                    boolIns = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, "delete from [op_ctn] where BSNO='" + TempOpSeaeEdiEntity.BSNO.Trim() + "'");
+                                }
                             }
 
                         }
@@ -1125,7 +1137,10 @@ namespace CalbeRo.Shipping
                                 break;
                             }
                         }
-                        main_pkgs = main_pkgs + int.Parse(sss[loops]);
+                        if (sss[loops] != null)
+                        {
+                            main_pkgs = main_pkgs + int.Parse(sss[loops]);
+                        }
                     }
                 }
             }
