@@ -414,10 +414,10 @@ namespace CalbeRo.Shipping
                                         tableResult.Columns.Add(tempTable.Columns[i].ColumnName, tempTable.Columns[i].DataType);
                                         for (int j = 0; j < tempTable.Rows.Count; j++)
                                         {
-                                            // A blank value in a DateTime column is left as
+                                            // A null value, or a blank value in a DateTime column, is left as
                                             // DBNull. Assigning an empty string would fail
-                                            // conversion to DateTime.
-                                            if (tempTable.Columns[i].DataType.ToString().Trim().Equals("System.DateTime") && tempTable.Rows[j][tempTable.Columns[i].ColumnName].ToString().Trim().Equals(""))
+                                            // conversion to the typed column.
+                                            if (tempTable.Rows[j].IsNull(tempTable.Columns[i].ColumnName) || (tempTable.Columns[i].DataType.ToString().Trim().Equals("System.DateTime") && tempTable.Rows[j][tempTable.Columns[i].ColumnName].ToString().Trim().Equals("")))
                                             {
                                                 continue;
                                             }
