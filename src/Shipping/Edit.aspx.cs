@@ -172,7 +172,7 @@ namespace CalbeRo.Shipping
                 // A booking with bsstatus "True" is locked. Its first tab is then opened with
                 // hdenabled=false so it renders read-only. Any other result, including an empty
                 // one for an unknown bsno, opens it editable.
-                if (strHandleType.Equals("edit") && (!strGID.Equals("")))
+                if (strHandleType.Equals("edit") && (!string.IsNullOrEmpty(strGID)))
                 {
 
                     T_ALL_DA SoaDA = new T_ALL_DA();
@@ -191,7 +191,7 @@ namespace CalbeRo.Shipping
 
 
                 }
-                else if (strHandleType.Equals("addfull") && (!strGID.Equals("")))
+                else if (strHandleType.Equals("addfull") && (!string.IsNullOrEmpty(strGID)))
                 {
                     sbHtml.Append("<script type=\"text/javascript\">CreateTab(\"  首页  \",'H','shipping/SeaExportInfo.aspx?handle=" + EncodeQueryValue(strHandleType) + "&id=" + EncodeQueryValue(strGID) + "&opstatus=op_seae');</script></body></html>");
                 }
