@@ -154,7 +154,7 @@ namespace CalbeRo.Shipping
                                     if (ss[i].Trim() == "" && i == 2)
                                     { tbTEL.Text = ""; }
                                     else
-                                    { tbTEL.Text = ss[2].Trim(); }
+                                    { tbTEL.Text = ss.Length > 2 ? ss[2].Trim() : ""; }
                                 }
                             }
                             else //无"-"即填充到页面第1个
@@ -186,7 +186,7 @@ namespace CalbeRo.Shipping
                                     if (sa[i].Trim() == "" && i == 2)
                                     { tbFAX.Text = ""; }
                                     else
-                                    { tbFAX.Text = sa[2].Trim(); }
+                                    { tbFAX.Text = sa.Length > 2 ? sa[2].Trim() : ""; }
                                 }
                             }
                             else //无"-"即填充到页面第1个
@@ -562,7 +562,7 @@ namespace CalbeRo.Shipping
                         if (s[i].Trim() == "" && i == 2)
                         { tbTEL.Text = ""; }
                         else
-                        { tbTEL.Text = s[2].Trim(); }
+                        { tbTEL.Text = s.Length > 2 ? s[2].Trim() : ""; }
                     }
                 }
                 else //无"-"即填充到页面第1个
@@ -593,7 +593,7 @@ namespace CalbeRo.Shipping
                         if (s2[i].Trim() == "" && i == 2)
                         { tbFAX.Text = ""; }
                         else
-                        { tbFAX.Text = s2[2].Trim(); }
+                        { tbFAX.Text = s2.Length > 2 ? s2[2].Trim() : ""; }
                     }
                 }
                 else //无"-"即填充到页面第1个
