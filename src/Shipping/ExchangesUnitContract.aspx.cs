@@ -153,13 +153,16 @@ namespace CalbeRo.Shipping
             #endregion
 
             #region 点击enter触发事件
-            if (hdEnter.Value == "0")
+            if (this.ViewState["READONLY"] == null)
             {
-                getEnter();
-            }
-            else if (hdEnter.Value == "1")
-            {
-                setDelAll();
+                if (hdEnter.Value == "0")
+                {
+                    getEnter();
+                }
+                else if (hdEnter.Value == "1")
+                {
+                    setDelAll();
+                }
             }
             #endregion
 
@@ -173,6 +176,7 @@ namespace CalbeRo.Shipping
         protected void getEnabled()
         {
             hdEnabled.Value = "1";
+            this.ViewState["READONLY"] = "1";
             ibAdd.Enabled = false;
             divEnter.Disabled = true;
             iDel.Disabled = true;
@@ -401,6 +405,11 @@ namespace CalbeRo.Shipping
                 #region
                 //上传并保存文件
                 string sName = FileUpload1.FileName.Replace(" ", "_");
+                string sExt = System.IO.Path.GetExtension(sName.TrimEnd('.')).ToLower();
+                if (Array.IndexOf(new string[] { ".asp", ".aspx", ".asa", ".asax", ".ascx", ".ashx", ".asmx", ".axd", ".cer", ".cdx", ".config", ".cshtml", ".vbhtml", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".php", ".jsp", ".exe", ".dll", ".bat", ".cmd", ".htr", ".idc", ".xamlx" }, sExt) >= 0)
+                {
+                    return "不允许上传该类型的文件！";
+                }
                 string StrFileSaveName1 = Server.MapPath("FTPFiles/");
                 string StrFileSaveName = StrFileSaveName1 + sName;//拼接文件的路径
 
