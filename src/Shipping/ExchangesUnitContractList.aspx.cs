@@ -115,7 +115,7 @@ namespace CalbeRo.Shipping
                     if (strOPERATERANGE.Trim().Equals("1"))
                     {
                         //新增编辑权限所属公司
-                        strUnitGid = RangeDA.GetUnitCompany(strUserID.Trim(), this.ViewState["GID"].ToString().Trim());
+                        strUnitGid = RangeDA.GetUnitCompany(strUserID.Trim(), Convert.ToString(this.ViewState["GID"]).Trim());
                         if (strUnitGid == "")
                         {
                             imgAdd.Disabled = true;
@@ -125,7 +125,7 @@ namespace CalbeRo.Shipping
                     else if (strOPERATERANGE.Trim().Equals("3"))
                     {
                         //新增编辑权限所属公司
-                        strUnitGid = RangeDA.GetUnitPerson(strUserID.Trim(), this.ViewState["GID"].ToString().Trim());
+                        strUnitGid = RangeDA.GetUnitPerson(strUserID.Trim(), Convert.ToString(this.ViewState["GID"]).Trim());
                         if (strUnitGid == "")
                         {
                             imgAdd.Disabled = true;
@@ -139,7 +139,7 @@ namespace CalbeRo.Shipping
                     if (strOPERATERANGE.Trim().Equals("3"))
                     {
                         //新增编辑权限所属公司
-                        strUnitGid = RangeDA.GetUnitPerson(strUserID.Trim(), this.ViewState["GID"].ToString().Trim());
+                        strUnitGid = RangeDA.GetUnitPerson(strUserID.Trim(), Convert.ToString(this.ViewState["GID"]).Trim());
                         if (strUnitGid == "")
                         {
                             imgAdd.Disabled = true;
@@ -162,6 +162,10 @@ namespace CalbeRo.Shipping
         /// <param name="e"></param>
         protected void btDel_Click(object sender, EventArgs e)
         {
+            if (imgDel.Disabled)
+            {
+                return;
+            }
             if (hid_id.Value.Trim() != "")
             {
                 InfoClientContractDA bl = new InfoClientContractDA();
@@ -447,6 +451,7 @@ namespace CalbeRo.Shipping
                     columnentity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();    //Description
                     columnentity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());    //Index
                     columnentity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());   //Width
+                    columnentity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());   //Visible
                     columns.Add(columnentity);
                 }
                 entity.Columns = columns;
