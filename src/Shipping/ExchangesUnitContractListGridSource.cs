@@ -289,6 +289,7 @@ namespace CalbeRo.Shipping
                     columnEntity.Description = xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[ii].ChildNodes[1].InnerText.Trim();
                     columnEntity.Index = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[ii].ChildNodes[2].InnerText.Trim());
                     columnEntity.Width = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[ii].ChildNodes[3].InnerText.Trim());
+                    columnEntity.VisibleState = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[ii].ChildNodes[4].InnerText.Trim());
                     iltColumns.Add(columnEntity);
                 }
                 gridEntity.Columns = iltColumns;
@@ -341,10 +342,10 @@ namespace CalbeRo.Shipping
                     strTempTop = "top " + (tempShowPage * (tempCurPage - 1));
                     strTop = "top " + tempShowPage;
                     strSQL = string.Format("SELECT GID,CONTRACTNO,convert(char(10),SIGNINGDATE,20) AS SIGNINGDATE," +
-                        "convert(char(10),STARTDATE,20) AS STARTDATE,convert(char(10),CANCELDATE,20) AS CANCELDATE,CHIEF,MODIFIEDUSER=(select SHOWNAME from [user] where GID=info_client_Contract.MODIFIEDUSER),MODIFIEDTIME"+
+                        "convert(char(10),STARTDATE,20) AS STARTDATE,convert(char(10),CANCELDATE,20) AS CANCELDATE,CHIEF,MODIFIEDUSER=(select SHOWNAME from [user] where GID=A.MODIFIEDUSER),MODIFIEDTIME"+
                         " FROM (SELECT " + strTop +
-                        " * FROM info_client_Contract WHERE BSNO NOT IN (SELECT " + strTempTop + " LINKID FROM info_client_Contract where 1=1 " + strLINKID.Trim() + strRange + " ORDER BY BSDATE DESC ) and ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY MODIFIEDTIME DESC" +
-                        ") AS A "
+                        " * FROM info_client_Contract WHERE GID NOT IN (SELECT " + strTempTop + " GID FROM info_client_Contract where 1=1 " + strLINKID.Trim() + strRange + " ORDER BY MODIFIEDTIME DESC ) " + strLINKID.Trim() + strRange + " ORDER BY MODIFIEDTIME DESC" +
+                        ") AS A ORDER BY MODIFIEDTIME DESC"
                         );
                 }
 
