@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
+using WebSqlHelper;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using NPOI.HSSF.Util;
@@ -27,6 +29,7 @@ namespace CalbeRo.Shipping
         private TopSeaeEntity TopSeaeEntity = new TopSeaeEntity();
         private SeaExportInfoDA SeaExportInfoDA = new SeaExportInfoDA();
         private RangeDA RangeDA = new RangeDA();
+        private bool canOperate = true;
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -59,7 +62,7 @@ namespace CalbeRo.Shipping
                 tbLOGINPASSWORD.Visible = false;
             }
 
-            if (Request.QueryString["id"] != null)
+            if (Request.QueryString["id"] != null && !IsPostBack)
             {
                 ViewState["GID"] = Request.QueryString["id"].ToString();
                 hdGid.Value = ViewState["GID"].ToString().Trim();
@@ -254,6 +257,13 @@ namespace CalbeRo.Shipping
                                             getaddnull();
                                             break;
                                         }
+                                        if ((visible_power.Trim().Equals("1") && SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select GID from info_client where GID=@GID and GID in(" + RangeDA.GetUnitCompany(hdUserID.Value.Trim()) + ")", new SqlParameter("@GID", ViewState["GID"].ToString().Trim())) == null)
+                                            || (visible_power.Trim().Equals("3") && RangeDA.GetUnitPerson(hdUserID.Value.Trim(), ViewState["GID"].ToString().Trim()) == ""))
+                                        {
+                                            Response.Write("<script>alert('无权限打开往来单位信息！');window.parent.close();window.close();</script>");
+                                            Response.End();
+                                            return;
+                                        }
                                         if (ds.Tables[0].Rows[0]["ISSTOP"].ToString().Trim() == "True")
                                         {
                                             cbISSTOP.Checked = true;
@@ -298,7 +308,7 @@ namespace CalbeRo.Shipping
                                                 {
                                                     tbTEL2.Text = tdNo[1].Trim();
                                                 }
-                                                if (tdNo[2].Trim() == "" || tdNo[2].Trim() == "0")
+                                                if (tdNo.Length < 3 || tdNo[2].Trim() == "" || tdNo[2].Trim() == "0")
                                                 {
                                                     tbTEL.Text = "";
                                                 }
@@ -339,7 +349,7 @@ namespace CalbeRo.Shipping
                                                 {
                                                     tbFAX2.Text = fxNo[1].Trim();
                                                 }
-                                                if (fxNo[2].Trim() == "" || fxNo[2].Trim() == "0")
+                                                if (fxNo.Length < 3 || fxNo[2].Trim() == "" || fxNo[2].Trim() == "0")
                                                 {
                                                     tbFAX.Text = "";
                                                 }
@@ -618,6 +628,7 @@ namespace CalbeRo.Shipping
         /// </summary>
         protected void getEnabled()
         {
+            canOperate = false;
             ibAdd.Enabled = false;
             ibEnter.Disabled = true;
             imgDel.Disabled = true;
@@ -888,7 +899,7 @@ namespace CalbeRo.Shipping
                 {
                     Msg = getAdd();
                 }
-                else if (strHandleType.Equals("edit"))
+                else if (strHandleType.Equals("edit") && canOperate)
                 {
                     Msg = getEdit();
                 }
@@ -978,6 +989,10 @@ namespace CalbeRo.Shipping
 
         protected void btnDel_Click(object sender, EventArgs e)
         {
+            if (!canOperate)
+            {
+                return;
+            }
             string Msg = T_ALL_DA.GetInfoClientDel(" and Gid='" + ViewState["GID"].ToString().Trim().Replace("'", "''") + "' ", hdUserID.Value.Trim());
             if (Msg != "")
             {
@@ -992,6 +1007,8 @@ namespace CalbeRo.Shipping
                 DataSet ds;
 
                 ds = T_ALL_DA.GetAllSQL("select top 1 * from info_client order by CODENAME");
+                ViewState["GID"] = ds.Tables[0].Rows[0]["GID"].ToString().Trim();
+                hdGid.Value = ViewState["GID"].ToString();
                 if (ds.Tables[0].Rows[0]["ISSTOP"].ToString().Trim() == "True")
                 {
                     cbISSTOP.Checked = true;
@@ -1036,7 +1053,7 @@ namespace CalbeRo.Shipping
                         {
                             tbTEL2.Text = tdNo[1].Trim();
                         }
-                        if (tdNo[2].Trim() == "" || tdNo[2].Trim() == "0")
+                        if (tdNo.Length < 3 || tdNo[2].Trim() == "" || tdNo[2].Trim() == "0")
                         {
                             tbTEL.Text = "";
                         }
@@ -1077,7 +1094,7 @@ namespace CalbeRo.Shipping
                         {
                             tbFAX2.Text = fxNo[1].Trim();
                         }
-                        if (fxNo[2].Trim() == "" || fxNo[2].Trim() == "0")
+                        if (fxNo.Length < 3 || fxNo[2].Trim() == "" || fxNo[2].Trim() == "0")
                         {
                             tbFAX.Text = "";
                         }
