@@ -61,6 +61,10 @@ namespace CalbeRo.Shipping
                     }
 
                 }
+                else if (operateRange.Trim().Equals("4"))  //无权
+                {
+                    getEnabled();
+                }
             }
             else if (visibleRange.Trim().Equals("3"))  //个人
             {
