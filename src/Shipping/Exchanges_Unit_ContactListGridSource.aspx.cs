@@ -343,6 +343,10 @@ namespace CalbeRo.Shipping
                     GridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     GridColumnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     GridColumnEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    if (xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes.Count > 4)
+                    {
+                        GridColumnEntity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
+                    }
 
                     columns.Add(GridColumnEntity);
                 }
@@ -422,8 +426,8 @@ namespace CalbeRo.Shipping
                         + "ISSTOP=(case ISSTOP when 1 then '是' when 0 then '否' end), "
                         + "MODIFIEDUSER=(select SHOWNAME from [user] where GID=info_client_contact.MODIFIEDUSER), "
                         + "MODIFIEDTIME FROM (SELECT {1} * FROM info_client_contact WHERE " +
-                       "BSNO NOT IN (SELECT {0} LINKID FROM info_client_contact where ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY BSDATE DESC ) " +
-                       "and ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY MODIFIEDTIME DESC) AS A ", strTopOne, strTopTwo);
+                       "GID NOT IN (SELECT {0} GID FROM info_client_contact where ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY MODIFIEDTIME DESC ) " +
+                       "and ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY MODIFIEDTIME DESC) AS info_client_contact ", strTopOne, strTopTwo);
 
                 }
             }
