@@ -107,14 +107,14 @@ namespace CalbeRo.Shipping
             strJson.Append("rows:[");
             for (int i = 0; i < dtTables.Rows.Count; i++)
             {
-                strJson.Append("{id:\"" + dtTables.Rows[i][0].ToString() + "\",");
+                strJson.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dtTables.Rows[i][0].ToString()) + "\",");
                 strJson.Append("data:[");
                 for (int j = 1; j < dtTables.Columns.Count; j++)
                 {
                     if (j == dtTables.Columns.Count - 1)
-                        strJson.Append("\"" + dtTables.Rows[i][j].ToString() + "\"");
+                        strJson.Append("\"" + HttpUtility.JavaScriptStringEncode(dtTables.Rows[i][j].ToString()) + "\"");
                     else
-                        strJson.Append("\"" + dtTables.Rows[i][j].ToString() + "\",");
+                        strJson.Append("\"" + HttpUtility.JavaScriptStringEncode(dtTables.Rows[i][j].ToString()) + "\",");
                 }
                 if (i == dtTables.Rows.Count - 1)
                     strJson.Append("]}");
@@ -149,14 +149,14 @@ namespace CalbeRo.Shipping
             strJson.Append("rows:[");
             for (int i = 0; i < dtTables.Rows.Count; i++)
             {
-                strJson.Append("{id:\"" + dtTables.Rows[i][0].ToString() + "\",");
+                strJson.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dtTables.Rows[i][0].ToString()) + "\",");
                 strJson.Append("data:[");
                 for (int j = 1; j < dtTables.Columns.Count; j++)
                 {
                     if (j == dtTables.Columns.Count - 1)
-                        strJson.Append("\"" + dtTables.Rows[i][j].ToString() + "\"");
+                        strJson.Append("\"" + HttpUtility.JavaScriptStringEncode(dtTables.Rows[i][j].ToString()) + "\"");
                     else
-                        strJson.Append("\"" + dtTables.Rows[i][j].ToString() + "\",");
+                        strJson.Append("\"" + HttpUtility.JavaScriptStringEncode(dtTables.Rows[i][j].ToString()) + "\",");
                 }
                 if (i == dtTables.Rows.Count - 1)
                     strJson.Append("]}");
@@ -190,14 +190,14 @@ namespace CalbeRo.Shipping
             strJson.Append("rows:[");
             for (int i = 0; i < dtTables.Rows.Count; i++)
             {
-                strJson.Append("{id:\"" + dtTables.Rows[i][0].ToString() + "\",");
+                strJson.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dtTables.Rows[i][0].ToString()) + "\",");
                 strJson.Append("data:[");
                 for (int j = 1; j < dtTables.Columns.Count; j++)
                 {
                     if (j == dtTables.Columns.Count - 1)
-                        strJson.Append("\"" + dtTables.Rows[i][j].ToString() + "\"");
+                        strJson.Append("\"" + HttpUtility.JavaScriptStringEncode(dtTables.Rows[i][j].ToString()) + "\"");
                     else
-                        strJson.Append("\"" + dtTables.Rows[i][j].ToString() + "\",");
+                        strJson.Append("\"" + HttpUtility.JavaScriptStringEncode(dtTables.Rows[i][j].ToString()) + "\",");
                 }
                 if (i == dtTables.Rows.Count - 1)
                     strJson.Append("]}");
@@ -234,14 +234,14 @@ namespace CalbeRo.Shipping
             strJson.Append("rows:[");
             for (int i = 0; i < tempTable.Rows.Count; i++)
             {
-                strJson.Append("{id:\"" + tempTable.Rows[i][0].ToString() + "\",");
+                strJson.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(tempTable.Rows[i][0].ToString()) + "\",");
                 strJson.Append("data:[");
                 for (int j = 1; j < tempTable.Columns.Count; j++)
                 {
                     if (j == tempTable.Columns.Count - 1)
-                        strJson.Append("\"" + tempTable.Rows[i][j].ToString() + "\"");
+                        strJson.Append("\"" + HttpUtility.JavaScriptStringEncode(tempTable.Rows[i][j].ToString()) + "\"");
                     else
-                        strJson.Append("\"" + tempTable.Rows[i][j].ToString() + "\",");
+                        strJson.Append("\"" + HttpUtility.JavaScriptStringEncode(tempTable.Rows[i][j].ToString()) + "\",");
                 }
                 if (i == tempTable.Rows.Count - 1)
                     strJson.Append("]}");
@@ -276,14 +276,14 @@ namespace CalbeRo.Shipping
             strJson.Append("rows:[");
             for (int i = 0; i < dtTables.Rows.Count; i++)
             {
-                strJson.Append("{id:\"" + dtTables.Rows[i][0].ToString() + "\",");
+                strJson.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dtTables.Rows[i][0].ToString()) + "\",");
                 strJson.Append("data:[");
                 for (int j = 1; j < dtTables.Columns.Count; j++)
                 {
                     if (j == dtTables.Columns.Count - 1)
-                        strJson.Append("\"" + dtTables.Rows[i][j].ToString() + "\"");
+                        strJson.Append("\"" + HttpUtility.JavaScriptStringEncode(dtTables.Rows[i][j].ToString()) + "\"");
                     else
-                        strJson.Append("\"" + dtTables.Rows[i][j].ToString() + "\",");
+                        strJson.Append("\"" + HttpUtility.JavaScriptStringEncode(dtTables.Rows[i][j].ToString()) + "\",");
                 }
                 if (i == dtTables.Rows.Count - 1)
                     strJson.Append("]}");
