@@ -58,7 +58,7 @@ namespace CalbeRo.Shipping
                     Row.Attributes["title"] = "双击进入编辑";
                     // A row already in edit mode loses its click handler and cursor style, so
                     // clicking inside its inputs does not post the edit event again.
-                    if (Row.RowState == DataControlRowState.Edit)
+                    if ((Row.RowState & DataControlRowState.Edit) == DataControlRowState.Edit)
                     {
                         Row.Attributes.Remove("onclick");
                         Row.Attributes.Remove("style");
