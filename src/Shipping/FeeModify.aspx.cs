@@ -257,7 +257,7 @@ namespace CalbeRo.Shipping
 
                     if (workDoEntity == null)
                     {
-                        if (workDoEntity.GID == null)
+                        if (workDoEntity == null || workDoEntity.GID == null)
                         {
                             foreach (WorkFlowStepEntity tempStepEntity in workFlowEntity.WorkFlowSteps)
                             {
@@ -527,6 +527,10 @@ namespace CalbeRo.Shipping
             {
                 workFlowEntity = workFlowHelper.FindWorkFlow(WorkFlowType.SEANFEEMODIFYAUDIT, strCompanyID);
             }
+            else if (stroplb == "wms_out")
+            {
+                workFlowEntity = workFlowHelper.FindWorkFlow(WorkFlowType.WmsOutFEEMODIFYAUDIT, strCompanyID);
+            }
 
             if (workFlowEntity != null)
             {
@@ -564,6 +568,10 @@ namespace CalbeRo.Shipping
                             else if (stroplb == "op_Brinolor")
                             {
                                 iWorkFlowReject = workFlowHelper.DoWorkFlowReject(tempWorkFlowDoEntity, WorkFlowType.SEANFEEMODIFYAUDIT, feeDoList, tempFeeID, strCompanyID);
+                            }
+                            else if (stroplb == "wms_out")
+                            {
+                                iWorkFlowReject = workFlowHelper.DoWorkFlowReject(tempWorkFlowDoEntity, WorkFlowType.WmsOutFEEMODIFYAUDIT, feeDoList, tempFeeID, strCompanyID);
                             }
 
                             //更新订单状态
@@ -630,6 +638,10 @@ namespace CalbeRo.Shipping
             else if (stroplb == "op_Brinolor")
             {
                 workFlowEntity = workFlowHelper.FindWorkFlow(WorkFlowType.SEANFEEMODIFYAUDIT, strCompanyID);
+            }
+            else if (stroplb == "wms_out")
+            {
+                workFlowEntity = workFlowHelper.FindWorkFlow(WorkFlowType.WmsOutFEEMODIFYAUDIT, strCompanyID);
             }
             if (workFlowEntity != null)
             {
