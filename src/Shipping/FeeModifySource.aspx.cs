@@ -5,6 +5,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Security;
 
 namespace CalbeRo.Shipping
 {
@@ -67,10 +69,10 @@ namespace CalbeRo.Shipping
                 strFeeStr = GetCells(strFeeID, iApplyType, iApplyState, iCheckState);
 
                 Response.ContentType = "text/xml";
-                // Runs on the finished document, so every ampersand is escaped, including those in
-                // option text from the lookup tables. No other character is escaped, so values go
-                // out as stored.
-                strFeeStr = strFeeStr.Replace("&", "&amp;");
+                // Runs on the finished document, so every ampersand that does not already start an
+                // entity is escaped, including those in option text from the lookup tables. Row ids
+                // and plain cell values are escaped when the rows are built.
+                strFeeStr = Regex.Replace(strFeeStr, "&(?!(amp|lt|gt|quot|apos);)", "&amp;");
 
                 Response.Write(strFeeStr);
             }
@@ -193,8 +195,8 @@ namespace CalbeRo.Shipping
             {
                 int cellCount = tempFeeDataTable.Columns.Count;
 
-                // The GID text is written unescaped into the id attribute.
-                strbField.Append("<row id=\"" + tempFeeDataTable.Rows[i]["GID"].ToString() + "\">");
+                // The GID text is escaped before it is written into the id attribute.
+                strbField.Append("<row id=\"" + SecurityElement.Escape(tempFeeDataTable.Rows[i]["GID"].ToString()) + "\">");
 
                 // Starts at 1 because column 0 is GID, which becomes the row id rather than a
                 // cell. The case numbers are positions in the SELECT list, so reordering or
@@ -240,7 +242,7 @@ namespace CalbeRo.Shipping
                             }
                             break;
                         default:
-                            strbField.Append("<cell>" + tempFeeDataTable.Rows[i][j].ToString() + "</cell>");
+                            strbField.Append("<cell>" + SecurityElement.Escape(tempFeeDataTable.Rows[i][j].ToString()) + "</cell>");
                             break;
                     }
                 }
