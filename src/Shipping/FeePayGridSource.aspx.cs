@@ -5,6 +5,7 @@ namespace CalbeRo.Shipping
     using System;
     using System.Data;
     using System.Text;
+    using System.Text.RegularExpressions;
     using System.Web.UI;
 
     public class FeePayGridSource : Page
@@ -32,7 +33,7 @@ namespace CalbeRo.Shipping
                 string str = "";
                 str = this.GetCells(this.iShowCount, this.iType, this.strReadXmlType);
                 base.Response.ContentType = "text/xml";
-                str = str.Replace("&", "&amp;");
+                str = Regex.Replace(str, "&(?!(amp|lt|gt|quot|apos);)", "&amp;");
                 base.Response.Write(str);
             }
         }
@@ -83,12 +84,12 @@ namespace CalbeRo.Shipping
                             break;
 
                         case 10:
-                            builder.Append("<cell>" + table.Rows[i][j].ToString() + "</cell>");
+                            builder.Append("<cell>" + System.Security.SecurityElement.Escape(table.Rows[i][j].ToString()) + "</cell>");
                             builder.Append(this.GetFRTCells(""));
                             break;
 
                         default:
-                            builder.Append("<cell>" + table.Rows[i][j].ToString() + "</cell>");
+                            builder.Append("<cell>" + System.Security.SecurityElement.Escape(table.Rows[i][j].ToString()) + "</cell>");
                             break;
                     }
                 }
