@@ -164,25 +164,25 @@ namespace CalbeRo.Shipping
                 }
 
                 //删除CRM帐款
-                if (strHandle == "deletecrmfee" && strCrmOrderFeeID != null)
+                if (strHandle == "deletecrmfee" && strCrmOrderFeeID != null && strUserID != null)
                 {
                     Response.Write(DeleteCrmOrderFee(strCrmOrderFeeID));
                 }
 
                 //恢复CRM帐款
-                if (strHandle == "recovercrmfee" && strCrmOrderFeeID != null)
+                if (strHandle == "recovercrmfee" && strCrmOrderFeeID != null && strUserID != null)
                 {
                     Response.Write(RecoverCrmOrderFee(strCrmOrderFeeID).ToString());
                 }
 
                 //删除指定帐款
-                if (strHandle == "delete" && strFeeGid != null)
+                if (strHandle == "delete" && strFeeGid != null && strUserID != null)
                 {
                     Response.Write(DeleteOpSeaeFee(strFeeGid));
                 }
 
                 //恢复帐款
-                if (strHandle == "recover" && strFeeGid != null)
+                if (strHandle == "recover" && strFeeGid != null && strUserID != null)
                 {
                     Response.Write(RecoveOpSeaeFee(strFeeGid));
                 }
@@ -477,7 +477,7 @@ namespace CalbeRo.Shipping
         private int GetOpSeaeListPage()
         {
             SeaExportInfoDA cls_DA = new SeaExportInfoDA();
-            string strSql = "SELECT COUNT(*) FROM op_seae WHERE 1 > 0 ";
+            string strSql = "SELECT COUNT(*) FROM " + (stroplb == "op_Zenmerio" ? "op_zenmerio" : stroplb == "op_Brinolor" ? "op_brinolor" : "op_seae") + " WHERE 1 > 0 ";
             string strFilterCondition = "";
             string strVisibleCondition = "";
             Authority.UserAuthorityManage cls_UserAuthorityManage = new Authority.UserAuthorityManage(strUserID, "modOrderManagement");
@@ -511,10 +511,10 @@ namespace CalbeRo.Shipping
                     strSearchValue = strSearchValue.Replace("[", "");
                     strSearchValue = strSearchValue.Replace("]", "");
 
-                    string[] Contions = strSearchValue.Split(',');
+                    string[] Contions = strSearchValue.Split(new string[] { ",\"" }, StringSplitOptions.None);
                     for (int i = 0; i < Contions.Length; i++)
                     {
-                        string[] Values = Contions[i].Split(':');
+                        string[] Values = Contions[i].Split(new char[] { ':' }, 2);
                         if (!Values[1].Replace("\"","").Trim().Equals(""))
                         {
                             switch (Values[0].Replace("\"",""))
@@ -736,7 +736,7 @@ namespace CalbeRo.Shipping
                         strSql = string.Format(@" SELECT {0} A.GID, A.FEENAME, A.CUSTOMERNAME, A.UNIT, A.UNITPRICE, A.QUANTITY,A.COMMISSIONRATE,A.AMOUNT, A.CURRENCY, 
                             A.EXCHANGERATE,A.FEEFRT,A.REMARK,A.ISADVANCEDPAY,B.SHOWNAME,A.ENTERDATE 
                             FROM ch_fee as A LEFT JOIN [user] as B ON A.ENTEROPERATOR = B.GID 
-                            WHERE A.FEETYPE = 1 AND A.BSNO = '" + EscapeSqlValue(strBSNO) + "' " + strVisibleCondition, "top " + iShowPage);
+                            WHERE A.FEETYPE = 1 AND A.BSNO = '" + EscapeSqlValue(strBSNO) + "' " + strVisibleCondition + " ORDER BY A.ENTERDATE DESC ", "top " + iShowPage);
                     }
                     else if (iFeeType == 2)
                     {
@@ -761,7 +761,7 @@ namespace CalbeRo.Shipping
                         strSql = string.Format(@" SELECT {0} A.GID,A.FEENAME, A.CUSTOMERNAME, A.UNIT, A.UNITPRICE, A.QUANTITY,A.COMMISSIONRATE,A.AMOUNT, A.CURRENCY, 
                             A.EXCHANGERATE,A.FEEFRT,A.REMARK,A.ISADVANCEDPAY,B.SHOWNAME,A.ENTERDATE 
                             FROM ch_fee as A LEFT JOIN [user] as B ON A.ENTEROPERATOR = B.GID 
-                            WHERE A.FEETYPE = 2 AND A.BSNO = '" + EscapeSqlValue(strBSNO) + "' " + strVisibleCondition, "top " + iShowPage);
+                            WHERE A.FEETYPE = 2 AND A.BSNO = '" + EscapeSqlValue(strBSNO) + "' " + strVisibleCondition + " ORDER BY A.ENTERDATE DESC ", "top " + iShowPage);
                     }
                 }
                 else
@@ -880,6 +880,7 @@ namespace CalbeRo.Shipping
                     string strValue = dt.Rows[i][j].ToString();
                     strValue = strValue.Replace("\r\n", "  ");
                     strValue = strValue.Replace("\n", "  ");
+                    strValue = HttpUtility.JavaScriptStringEncode(strValue);
                     if (j == dt.Columns.Count - 1)
                     {
                         strBuilder.Append("\"" + strValue + "\"");
@@ -931,10 +932,10 @@ namespace CalbeRo.Shipping
                     strSearchValue = strSearchValue.Replace("[", "");
                     strSearchValue = strSearchValue.Replace("]", "");
 
-                    string[] Contions = strSearchValue.Split(',');
+                    string[] Contions = strSearchValue.Split(new string[] { ",\"" }, StringSplitOptions.None);
                     for (int i = 0; i < Contions.Length; i++)
                     {
-                        string[] Values = Contions[i].Split(':');
+                        string[] Values = Contions[i].Split(new char[] { ':' }, 2);
                         if (!Values[1].Replace("\"", "").Trim().Equals(""))
                         {
                             switch (Values[0].Replace("\"", ""))
@@ -1141,6 +1142,7 @@ namespace CalbeRo.Shipping
                     {
                         for (int i = 0; i < OldTable.Rows.Count; i++)
                         {
+                            if (CurrentTable.Rows.Cast<DataRow>().Any(r => r["GID"].ToString().Trim().Equals(OldTable.Rows[i]["GID"].ToString().Trim()))) continue;
                             DataRow dataRow = CurrentTable.NewRow();
                             dataRow["GID"] = OldTable.Rows[i]["GID"].ToString();
                             dataRow["FEENAME"] = OldTable.Rows[i]["FEENAME"].ToString();
@@ -1601,7 +1603,7 @@ namespace CalbeRo.Shipping
                         Authority.UserAuthorityManage cls_UserImportFeeAuthority =
                           new Authority.UserAuthorityManage(strUserID, "modZenmerioRecvFeeManagement");
 
-                        if (cls_UserExportFeeAuthority.OperateType!=Authority.AuthorityType.NULL)
+                        if ((stroplb == "op_Zenmerio" ? cls_UserImportFeeAuthority : cls_UserExportFeeAuthority).OperateType!=Authority.AuthorityType.NULL)
                         {
                             if (stroplb == "op_Seae")
                             {
@@ -1662,7 +1664,7 @@ namespace CalbeRo.Shipping
                                  new Authority.UserAuthorityManage(strUserID, "modRecvFeeManagement");
                             Authority.UserAuthorityManage cls_UserImportFeeAuthority =
                                  new Authority.UserAuthorityManage(strUserID, "modZenmerioRecvFeeManagement");
-                            if (cls_UserExportFeeAuthority.OperateType != Authority.AuthorityType.NULL)
+                            if ((stroplb == "op_Zenmerio" ? cls_UserImportFeeAuthority : cls_UserExportFeeAuthority).OperateType != Authority.AuthorityType.NULL)
                             {
                                 if (stroplb == "op_Seae")
                                 {
@@ -1721,7 +1723,7 @@ namespace CalbeRo.Shipping
                         Authority.UserAuthorityManage cls_ImportFeeAuthority =
                           new Authority.UserAuthorityManage(strUserID, "modZenmerioPayFeeManagement");
 
-                        if (cls_ExportFeeAuthority.OperateType!=Authority.AuthorityType.NULL)
+                        if ((stroplb == "op_Zenmerio" ? cls_ImportFeeAuthority : cls_ExportFeeAuthority).OperateType!=Authority.AuthorityType.NULL)
                         {
                             if (stroplb == "op_Seae")
                             {
@@ -1784,7 +1786,7 @@ namespace CalbeRo.Shipping
                                  new Authority.UserAuthorityManage(strUserID, "modZenmerioPayFeeManagement");
                             Authority.UserAuthorityManage cls_ImportLclFeeAuthority =
                                  new Authority.UserAuthorityManage(strUserID, "modZenmerioLCLPayFeeManagement");
-                            if (cls_ExportFeeAuthority.OperateType!=Authority.AuthorityType.NULL)
+                            if ((stroplb == "op_Zenmerio" ? cls_ImportFeeAuthority : cls_ExportFeeAuthority).OperateType!=Authority.AuthorityType.NULL)
                             {
                                 if (stroplb == "op_Seae")
                                 {
