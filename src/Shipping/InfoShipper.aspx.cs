@@ -79,13 +79,13 @@ namespace CalbeRo.Shipping
                 string rundate = "";
                 if (VisibleRange.Trim().Equals("4"))
                 {
-                    ibAdd.Enabled = true;
+                    ibAdd.Enabled = this.ViewState["codename"] != null;
                 }
                 else if (VisibleRange.Trim().Equals("1"))
                 {
                     if (OperateRange.Trim().Equals("1"))
                     {
-                        rundate = RangeDA.GetUnitCompany(strUserID.Trim(), this.ViewState["GID"].ToString().Trim());
+                        rundate = RangeDA.GetUnitCompany(strUserID.Trim(), Convert.ToString(this.ViewState["GID"]).Trim());
                         if (rundate == "")
                         {
                             getEnabled();
@@ -94,7 +94,7 @@ namespace CalbeRo.Shipping
                     }
                     else if (OperateRange.Trim().Equals("3"))
                     {
-                        rundate = RangeDA.GetUnitPerson(strUserID.Trim(), this.ViewState["GID"].ToString().Trim());
+                        rundate = RangeDA.GetUnitPerson(strUserID.Trim(), Convert.ToString(this.ViewState["GID"]).Trim());
                         if (rundate == "")
                         {
                             getEnabled();
@@ -105,7 +105,7 @@ namespace CalbeRo.Shipping
                 {
                     if (OperateRange.Trim().Equals("3"))
                     {
-                        rundate = RangeDA.GetUnitPerson(strUserID.Trim(), this.ViewState["GID"].ToString().Trim());
+                        rundate = RangeDA.GetUnitPerson(strUserID.Trim(), Convert.ToString(this.ViewState["GID"]).Trim());
                         if (rundate == "")
                         {
                             getEnabled();
