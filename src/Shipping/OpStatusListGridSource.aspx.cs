@@ -111,7 +111,7 @@ namespace CalbeRo.Shipping
                     string strResult = "";
                     strResult = GetCells(iShowCount, strReadXmlType);
                     Response.ContentType = "text/xml";
-                    strResult = strResult.Replace("&", "&amp;");
+                    strResult = System.Text.RegularExpressions.Regex.Replace(strResult, "&(?!(amp|lt|gt|quot|#39);)", "&amp;");
                     Response.Write(strResult);
                 }
             }
@@ -253,13 +253,13 @@ namespace CalbeRo.Shipping
                                     tempString2 = tempString2.Substring(0, tempLength);
                                     tempString2 = tempString2.Replace("-", "/");
                                 }
-                                builder.Append("<cell>" + tempString2 + "</cell>");
+                                builder.Append("<cell>" + HttpUtility.HtmlEncode(tempString2) + "</cell>");
                                 break;
                             case 3:
-                                builder.Append("<cell>" + cusTable.Rows[i][k].ToString() + "</cell>");
+                                builder.Append("<cell>" + HttpUtility.HtmlEncode(cusTable.Rows[i][k].ToString()) + "</cell>");
                                 break;
                             case 4:
-                                builder.Append("<cell>" + cusTable.Rows[i][k].ToString() + "</cell>");
+                                builder.Append("<cell>" + HttpUtility.HtmlEncode(cusTable.Rows[i][k].ToString()) + "</cell>");
                                 break;
 
                         }
