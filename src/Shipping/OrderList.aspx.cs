@@ -55,13 +55,16 @@ namespace CalbeRo.Shipping
                 stroplb = Request.QueryString["oplb"].ToString();
                 this.h_oplb.Value = stroplb;
             }
-            RangeDA rangeda = new RangeDA();
-            //可见范围
-            this.hdRangeV.Value = rangeda.GetVISIBLERANGE(strUserID.Trim(), "modOrderManagement");
-            //操作范围
-            this.hdRangeO.Value = rangeda.GetOPERATERANGE(strUserID.Trim(), "modOrderManagement");
-            //订舱号解锁
-            this.h_openlock.Value = rangeda.GetOPERATERANGE(strUserID.Trim(), "modUnblockBSSTATUS");
+            if (strUserID != null)
+            {
+                RangeDA rangeda = new RangeDA();
+                //可见范围
+                this.hdRangeV.Value = rangeda.GetVISIBLERANGE(strUserID.Trim(), "modOrderManagement");
+                //操作范围
+                this.hdRangeO.Value = rangeda.GetOPERATERANGE(strUserID.Trim(), "modOrderManagement");
+                //订舱号解锁
+                this.h_openlock.Value = rangeda.GetOPERATERANGE(strUserID.Trim(), "modUnblockBSSTATUS");
+            }
 
             if (Request.QueryString["searchcachename"] != null)
             {
