@@ -42,7 +42,7 @@ namespace CalbeRo.Shipping
             }
             else
             {
-                System.Data.DataTable dt = DB.GetTable(sql);
+                System.Data.DataTable dt = DB.GetTable(sql + " WHERE GID = " + iId);
                 if (dt.Rows.Count == 0)
                 {
                     Response.Write("error");
@@ -56,7 +56,7 @@ namespace CalbeRo.Shipping
                     sb.AppendFormat("<tr><td>ID：</td><td>{0}</td></tr>", dr["GID"]);
                     sb.AppendFormat("<tr><td>报价单号：</td><td>{0}</td></tr>", dr["USERNAME"]);
                     sb.AppendFormat("<tr><td>客户名称：</td><td>{0}</td></tr>", dr["CODENAME"]);
-                    sb.AppendFormat("<tr><td>录入人：</td><td>{0}</td></tr>", dr["PASSWORD"]);
+                    sb.AppendFormat("<tr><td>录入人：</td><td>{0}</td></tr>", "******");
                     sb.Append("</table>");
 
                     Response.Write(sb.ToString());
