@@ -204,7 +204,7 @@ namespace CalbeRo.Shipping
                     userSettingEntity.Name = "OweFeeReportGridSetting";
                     userSettingEntity.Description = "利润报表Grid设置";
                     userSettingEntity.UserID = strUserID;
-                    userSettingEntity.Type = 5;
+                    userSettingEntity.Type = 18;
 
                     string strUrl = Request.Url.ToString();
                     string UrlPart1 = strUrl.Substring(0, strUrl.LastIndexOf("/"));
@@ -376,6 +376,7 @@ namespace CalbeRo.Shipping
 
                     gridColumnEntity.Index = Int32.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = Int32.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridColumnEntity.VisibleState = Int32.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     columnEntities.Add(gridColumnEntity);
                 }
                 gridEntity.Columns = columnEntities;
