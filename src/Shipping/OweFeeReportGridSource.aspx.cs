@@ -581,18 +581,18 @@ namespace CalbeRo.Shipping
             stringBuilder.Append("rows:[");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                stringBuilder.Append("{id:\"" + dt.Rows[i][0].ToString() + "\",");
+                stringBuilder.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][0].ToString()) + "\",");
                 stringBuilder.Append("data:[");
                 stringBuilder.Append("\"0\",");
                 for (int j = 1; j < dt.Columns.Count; j++)
                 {
                     if (j == dt.Columns.Count - 1)
                     {
-                        stringBuilder.Append("\"" + dt.Rows[i][j].ToString() + "\"");
+                        stringBuilder.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        stringBuilder.Append("\"" + dt.Rows[i][j].ToString() + "\",");
+                        stringBuilder.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)
@@ -732,7 +732,7 @@ namespace CalbeRo.Shipping
                                         iDataTable.Columns.Add(tempTable.Columns[j].ColumnName, tempTable.Columns[j].DataType);
                                         for (int s = 0; s < tempTable.Rows.Count; s++)
                                         {
-                                            if (tempTable.Columns[j].DataType.ToString().Trim().Equals("System.DateTime") && tempTable.Rows[s][tempTable.Columns[j].ColumnName].ToString().Trim().Equals(""))
+                                            if (tempTable.Rows[s][tempTable.Columns[j].ColumnName] == DBNull.Value)
                                             {
                                                 continue;
                                             }
