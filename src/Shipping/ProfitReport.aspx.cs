@@ -183,7 +183,7 @@ namespace CalbeRo.Shipping
                     setBigEntity.Name = "ProfitReportGridSetting";
                     setBigEntity.Description = "利润报表Grid设置";
                     setBigEntity.UserID = strUserID;
-                    setBigEntity.Type = 5;
+                    setBigEntity.Type = 17;
                     string strUrl = Request.Url.ToString(); //获取父窗体信息
                     string strLeft = strUrl.Substring(0, strUrl.LastIndexOf("/")); //除去"/"左侧值
                     string strRight = strUrl.Substring(strUrl.LastIndexOf("/") + 1, strUrl.Length - strUrl.LastIndexOf("/") - 1);
@@ -389,6 +389,8 @@ namespace CalbeRo.Shipping
                     entity.Description = doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     entity.Index = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     entity.Width = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    if (doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes.Count > 4)
+                        entity.VisibleState = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     columns.Add(entity);
                 }
                 gridEntity.Columns = columns;
