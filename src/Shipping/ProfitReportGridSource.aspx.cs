@@ -299,7 +299,7 @@ GOODSNAME,CARRIER,VESSEL,VOYNO,LANE,FORWARDER,ETD,DEPTNAME,OP,SALE,isnull(NETWEI
             string tempstr = "";
             if (hidsel.Trim() != "")
             {
-                string str = "SELECT isnull(sum(RMBDR),0) as RMBDR,isnull(sum(USDDR),0) as USDDR,isnull(sum(RMBCR),0) as RMBCR,isnull(sum(USDCR),0) as USDCR,isnull(sum(DRTTL),0) as DRTTL,isnull(sum(CRTTL),0) as CRTTL,isnull(sum(RMBPROFIT),0) as RMBPROFIT,isnull(sum(USDPROFIT),0) as USDPROFIT,isnull(sum(TTLPROFIT),0) as TTLPROFIT,(case when ((isnull(sum(TTLPROFIT),0)=0) or (isnull(sum(DRTTL),0)=0)) then 0 else (isnull(sum(TTLPROFIT),0)/isnull(sum(CRTTL),4)*100) end) as PROFITRATE FROM VW_PROFIT WHERE 1=1 " + this.ViewState["hid_sel"].ToString().Trim() + " " + strRangeViewSQL;
+                string str = "SELECT isnull(sum(RMBDR),0) as RMBDR,isnull(sum(USDDR),0) as USDDR,isnull(sum(RMBCR),0) as RMBCR,isnull(sum(USDCR),0) as USDCR,isnull(sum(DRTTL),0) as DRTTL,isnull(sum(CRTTL),0) as CRTTL,isnull(sum(RMBPROFIT),0) as RMBPROFIT,isnull(sum(USDPROFIT),0) as USDPROFIT,isnull(sum(TTLPROFIT),0) as TTLPROFIT,(case when ((isnull(sum(TTLPROFIT),0)=0) or (isnull(sum(CRTTL),0)=0)) then 0 else (isnull(sum(TTLPROFIT),0)/isnull(sum(CRTTL),4)*100) end) as PROFITRATE FROM VW_PROFIT WHERE 1=1 " + this.ViewState["hid_sel"].ToString().Trim() + " " + strRangeViewSQL;
 
                 LogDA da = new LogDA();
                 DataTable myDataIndex = GetSqlDataIndex(da.GetExcuteSql(str).Tables[0]);
@@ -466,6 +466,10 @@ GOODSNAME,CARRIER,VESSEL,VOYNO,LANE,FORWARDER,ETD,DEPTNAME,OP,SALE,isnull(NETWEI
                     column.Description = xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     column.Index = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     column.Width = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    if (xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes.Count > 4)
+                    {
+                        column.VisibleState = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
+                    }
                     columns.Add(column);
                 }
                 settingEntity.Columns = columns;
