@@ -348,7 +348,7 @@ namespace CalbeRo.Shipping
                     getEnabledTrue();
                 }
             }
-            else
+            else if (!IsPostBack)
             {
                 this.hdEnabled.Value = "true";
                 getEnabledTrue();
@@ -3217,6 +3217,11 @@ namespace CalbeRo.Shipping
             if (ds != null)
             {
                 if (ds.Tables[0].Rows.Count > 0)
+                {
+                    this.gvMidway.DataSource = ds;
+                    this.gvMidway.DataBind();
+                }
+                else
                 {
                     this.gvMidway.DataSource = ds;
                     this.gvMidway.DataBind();
