@@ -156,6 +156,10 @@ namespace CalbeRo.Shipping
 
         protected void btDel_Click(object sender, EventArgs e)
         {
+            if (imgDel.Disabled)
+            {
+                return;
+            }
             if (hid_id.Value.Trim() != "")
             {
                 string returnValue = TopSeaeBillmanageDA.GetTopSeaeBillmanageDel(" or AS_ID='" + hid_id.Value.Trim().Replace("'", "''") + "'");
@@ -238,7 +242,7 @@ namespace CalbeRo.Shipping
 
                     userEntity.Description = "提单管理Grid设置";
                     userEntity.UserID = strUserID;
-                    userEntity.Type = 1;//表示是列设置
+                    userEntity.Type = 2;//表示是列设置
 
                     string url = Request.Url.ToString();
 
