@@ -150,8 +150,8 @@ namespace CalbeRo.Shipping
                                         }
                                         for (int m = 0; m < aListnum.Count; m++)
                                         {
-                                            sValuenumbers = s.Trim().Substring(int.Parse(aListnum[m].ToString().Trim()), int.Parse(aListnum2[m].ToString().Trim()));
-                                            string scol = s.Trim().Substring(int.Parse(aListnum[m].ToString().Trim()) + 1, int.Parse(aListnum2[m].ToString().Trim()) - 2);
+                                            sValuenumbers = ss.Trim().Substring(int.Parse(aListnum[m].ToString().Trim()), int.Parse(aListnum2[m].ToString().Trim()) - int.Parse(aListnum[m].ToString().Trim()));
+                                            string scol = ss.Trim().Substring(int.Parse(aListnum[m].ToString().Trim()) + 1, int.Parse(aListnum2[m].ToString().Trim()) - int.Parse(aListnum[m].ToString().Trim()) - 2);
                                             try
                                             {
                                                 s = s.Trim().Replace(sValuenumbers, dsField.Tables[0].Rows[0][scol].ToString().Trim());
@@ -191,8 +191,8 @@ namespace CalbeRo.Shipping
                                         }
                                         for (int m = 0; m < aListnum.Count; m++)
                                         {
-                                            sValuenumbers = s.Trim().Substring(int.Parse(aListnum[m].ToString().Trim()), int.Parse(aListnum2[m].ToString().Trim()));
-                                            string scol = s.Trim().Substring(int.Parse(aListnum[m].ToString().Trim()) + 1, int.Parse(aListnum2[m].ToString().Trim()) - 2);
+                                            sValuenumbers = ss.Trim().Substring(int.Parse(aListnum[m].ToString().Trim()), int.Parse(aListnum2[m].ToString().Trim()) - int.Parse(aListnum[m].ToString().Trim()));
+                                            string scol = ss.Trim().Substring(int.Parse(aListnum[m].ToString().Trim()) + 1, int.Parse(aListnum2[m].ToString().Trim()) - int.Parse(aListnum[m].ToString().Trim()) - 2);
                                             try
                                             {
                                                 s = s.Trim().Replace(sValuenumbers, dsField.Tables[0].Rows[0][scol].ToString().Trim());
@@ -503,6 +503,7 @@ namespace CalbeRo.Shipping
 
 
             Session["asid"] = T_ALL_DA.getSQLID("OpSeaeBillmanage");
+            hdGid.Value = Session["asid"].ToString().Trim();
             TopSeaeBillmanageEntity.AS_ID = Session["asid"].ToString().Trim();
             TopSeaeBillmanageEntity.BSNO = this.ViewState["GID"].ToString().Trim();
             TopSeaeBillmanageEntity.MBLNO = tbMBLNO.Text.Trim();
@@ -588,7 +589,7 @@ namespace CalbeRo.Shipping
             TopSeaeBillmanageEntity.ISSUEDATE = DateTime.Parse("0001-1-1 0:00:00");
 
             #region 参数赋值
-            TopSeaeBillmanageEntity.AS_ID = Session["asid"].ToString().Trim();
+            TopSeaeBillmanageEntity.AS_ID = hdGid.Value.Trim() != "" ? hdGid.Value.Trim() : Session["asid"].ToString().Trim();
             TopSeaeBillmanageEntity.BSNO = this.ViewState["GID"].ToString().Trim();
             TopSeaeBillmanageEntity.MBLNO = tbMBLNO.Text.Trim();
             TopSeaeBillmanageEntity.HBLNO = tbHBLNO.Text.Trim();
