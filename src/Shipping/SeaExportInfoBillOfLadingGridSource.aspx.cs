@@ -288,6 +288,10 @@ namespace CalbeRo.Shipping
                     GridColumnEntity.Description = XmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     GridColumnEntity.Index = int.Parse(XmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     GridColumnEntity.Width = int.Parse(XmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    if (XmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes.Count > 4)
+                    {
+                        GridColumnEntity.VisibleState = int.Parse(XmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
+                    }
                     Cols.Add(GridColumnEntity);
                 }
                 GridEntity.Columns = Cols;
@@ -356,7 +360,7 @@ namespace CalbeRo.Shipping
 
                     if (this.ViewState["strBSNO"] != null && this.ViewState["strBSNO"].ToString().Trim() != "")
                     {
-                        strSql = string.Format(@"SELECT {0} AS_ID,BILLTYPE,TEMPLATE,MBLNO,HBLNO FROM (SELECT {1} * FROM op_seae_billmanage WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_seae_billmanage where BSNO='" + this.ViewState["strBSNO"].ToString().Trim().Replace("'", "''") + "' " + strRange + " and (BILLTYPE='主单' or BILLTYPE='分单') ORDER BY BILLTYPE DESC ) and (BILLTYPE='主单' or BILLTYPE='分单') ORDER BY BILLTYPE DESC) AS A  where BSNO='" + this.ViewState["strBSNO"].ToString().Trim().Replace("'", "''") + "' " + strRange + " and (BILLTYPE='主单' or BILLTYPE='分单') ", strNotIn, strSelect);
+                        strSql = string.Format(@"SELECT {0} AS_ID,BILLTYPE,TEMPLATE,MBLNO,HBLNO FROM (SELECT {1} * FROM op_seae_billmanage WHERE AS_ID NOT IN (SELECT {0} AS_ID FROM op_seae_billmanage where BSNO='" + this.ViewState["strBSNO"].ToString().Trim().Replace("'", "''") + "' " + strRange + " and (BILLTYPE='主单' or BILLTYPE='分单') ORDER BY BILLTYPE DESC ) and BSNO='" + this.ViewState["strBSNO"].ToString().Trim().Replace("'", "''") + "' and (BILLTYPE='主单' or BILLTYPE='分单') ORDER BY BILLTYPE DESC) AS A  where BSNO='" + this.ViewState["strBSNO"].ToString().Trim().Replace("'", "''") + "' " + strRange + " and (BILLTYPE='主单' or BILLTYPE='分单') ", strNotIn, strSelect);
                     }
                 }
             }
