@@ -230,6 +230,7 @@ namespace CalbeRo.Shipping
                     gridColumnEntity.Description = xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridColumnEntity.VisibleState = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     gridColumnEntityList.Add(gridColumnEntity);
                 }
                 gridEntity.Columns = gridColumnEntityList;
@@ -308,11 +309,11 @@ namespace CalbeRo.Shipping
                     {
                         if (ViewState["strSel"].ToString().Trim() == "all")
                         {
-                            strSql = string.Format("SELECT BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE FROM (SELECT {1} * FROM op_seae WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_seae where 1=1 and BSNO not in (select BSNO from op_blissue where BLSTATUS='提单签出' and DElFLAG=0) and BSNO in (select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0) ORDER BY CUSTOMERNAME DESC ) ORDER BY CUSTOMERNAME DESC) AS A  where 1=1 and BSNO not in (select BSNO from op_blissue where BLSTATUS='提单签出' and DElFLAG=0) and BSNO in (select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0)", strBefore, strLast);
+                            strSql = string.Format("SELECT BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE FROM (SELECT {1} * FROM op_seae WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_seae where 1=1 and BSNO not in (select BSNO from op_blissue where BLSTATUS='提单签出' and DElFLAG=0) and BSNO in (select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0) ORDER BY CUSTOMERNAME DESC ) and BSNO not in (select BSNO from op_blissue where BLSTATUS='提单签出' and DElFLAG=0) and BSNO in (select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0) ORDER BY CUSTOMERNAME DESC) AS A  where 1=1 and BSNO not in (select BSNO from op_blissue where BLSTATUS='提单签出' and DElFLAG=0) and BSNO in (select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0)", strBefore, strLast);
                         }
                         else
                         {
-                            strSql = string.Format("SELECT BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE FROM (SELECT {1} * FROM op_seae WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_seae  where 1=1 " + ViewState["strSel"].ToString().Trim() + " and BSNO not in (select BSNO from op_blissue where BLSTATUS='提单签出' and DElFLAG=0) ORDER BY CUSTOMERNAME DESC ) and BSNO in (select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0) ORDER BY CUSTOMERNAME DESC) AS A  where 1=1 " + ViewState["strSel"].ToString().Trim() + " and BSNO not in (select BSNO from op_blissue where BLSTATUS='提单签出' and DElFLAG=0) and BSNO in (select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0)", strBefore, strLast);
+                            strSql = string.Format("SELECT BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE FROM (SELECT {1} * FROM op_seae WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_seae  where 1=1 " + ViewState["strSel"].ToString().Trim() + " and BSNO not in (select BSNO from op_blissue where BLSTATUS='提单签出' and DElFLAG=0) and BSNO in (select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0) ORDER BY CUSTOMERNAME DESC ) " + ViewState["strSel"].ToString().Trim() + " and BSNO not in (select BSNO from op_blissue where BLSTATUS='提单签出' and DElFLAG=0) and BSNO in (select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0) ORDER BY CUSTOMERNAME DESC) AS A  where 1=1 " + ViewState["strSel"].ToString().Trim() + " and BSNO not in (select BSNO from op_blissue where BLSTATUS='提单签出' and DElFLAG=0) and BSNO in (select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0)", strBefore, strLast);
                         }
                     }
                     #endregion
