@@ -426,7 +426,7 @@ namespace CalbeRo.Shipping
                     if (strBSINKNO != null && strBSINKNO.ToString().Trim() != "")
                     {
                         string strBsinknoSql = SqlQuote(strBSINKNO.ToString().Trim()).Replace("{", "{{").Replace("}", "}}");
-                        strSQL = string.Format("SELECT * FROM (SELECT {1} * FROM op_blissue WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_blissue where 1=1 and BSINKNO='" + strBsinknoSql + "' and DElFLAG=0 and BLSTATUS='申请提单' ORDER BY OPTIME DESC ) ORDER BY OPTIME DESC) AS A  where 1=1 and BSINKNO='" + strBsinknoSql + "' and DElFLAG=0 and BLSTATUS='申请提单'", strNotIn, strTop);
+                        strSQL = string.Format("SELECT * FROM (SELECT {1} * FROM op_blissue WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_blissue where 1=1 and BSINKNO='" + strBsinknoSql + "' and DElFLAG=0 and BLSTATUS='申请提单' ORDER BY OPTIME DESC ) and BSINKNO='" + strBsinknoSql + "' and DElFLAG=0 and BLSTATUS='申请提单' ORDER BY OPTIME DESC) AS A  where 1=1 and BSINKNO='" + strBsinknoSql + "' and DElFLAG=0 and BLSTATUS='申请提单'", strNotIn, strTop);
                     }
                 }
             }
@@ -442,7 +442,7 @@ namespace CalbeRo.Shipping
                 strBuilderJson.Append("rows:[");
                 for (int i = 0; i < dtSource.Rows.Count; i++)
                 {
-                    strBuilderJson.Append("{id:\"" + dtSource.Rows[i][0].ToString() + "\",");
+                    strBuilderJson.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dtSource.Rows[i][0].ToString()) + "\",");
                     strBuilderJson.Append("data:[");
                     strBuilderJson.Append("\"0\",");
                     for (int j = 1; j < dtSource.Columns.Count; j++)
@@ -450,6 +450,7 @@ namespace CalbeRo.Shipping
                         string strGridValue = dtSource.Rows[i][j].ToString();
                         strGridValue = strGridValue.Replace("\r\n", "  ");
                         strGridValue = strGridValue.Replace("\n", "  ");
+                        strGridValue = HttpUtility.JavaScriptStringEncode(strGridValue);
                         if (j == dtSource.Columns.Count - 1)
                         {
                             strBuilderJson.Append("\"" + strGridValue + "\"");
