@@ -274,7 +274,7 @@ namespace CalbeRo.Shipping
 
             if (strDisSQL.Trim() != "")
             {
-                int i2 = objOpBlissueDA.UpdateDElFLAG("update op_blissue set DElFLAG=1 where 1=0 " + strDisSQL);
+                int i2 = objOpBlissueDA.UpdateDElFLAG("update op_blissue set DElFLAG=1 where (1=0 " + strDisSQL + ")" + strRange);
                 if (i2 < 1)
                 {
 
@@ -292,7 +292,7 @@ namespace CalbeRo.Shipping
             String sReturn = "";
             T_ALL_DA objBaseDA = new T_ALL_DA();
 
-            bool a = objBaseDA.GetExecuteSqlCommand("update op_blissue set DElFLAG=1 where 1=0 " + strRecover);
+            bool a = objBaseDA.GetExecuteSqlCommand("update op_blissue set DElFLAG=1 where (1=0 " + strRecover + ")" + strRange);
             if (!a)
             {
 
@@ -523,11 +523,11 @@ namespace CalbeRo.Shipping
                 {
                     if (j == newDT.Columns.Count - 1)
                     {
-                        sb.Append("\"" + newDT.Rows[i][j].ToString() + "\"");
+                        sb.Append("\"" + HttpUtility.JavaScriptStringEncode(newDT.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        sb.Append("\"" + newDT.Rows[i][j].ToString() + "\",");
+                        sb.Append("\"" + HttpUtility.JavaScriptStringEncode(newDT.Rows[i][j].ToString()) + "\",");
                     }
 
                 }
