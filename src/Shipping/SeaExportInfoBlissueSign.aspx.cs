@@ -206,7 +206,7 @@ namespace CalbeRo.Shipping
                     userSetting.Name = "SeaExportInfoBlissueSignGridSetting";
                     userSetting.Description = "提单签收Grid设置";
                     userSetting.UserID = strUserID;
-                    userSetting.Type = 1;
+                    userSetting.Type = 7;
                     string url = Request.Url.ToString();
                     string tempUrl = url.Substring(0, url.LastIndexOf("/"));
                     string tempPage = url.Substring(url.LastIndexOf("/") + 1, (url.Length - url.LastIndexOf("/") - 1));
@@ -388,6 +388,7 @@ namespace CalbeRo.Shipping
                     gce.Description = xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gce.Index = int.Parse(xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gce.Width = int.Parse(xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gce.VisibleState = int.Parse(xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     gridColumns.Add(gce);
                 }
                 gridEntity.Columns = gridColumns;
