@@ -1,5 +1,8 @@
 using System;
 using System.Web.UI;
+using System.Data;
+using System.Data.SqlClient;
+using WebSqlHelper;
 
 namespace CalbeRo.Shipping
 {
@@ -127,7 +130,7 @@ namespace CalbeRo.Shipping
                     CalbeRo.Models.OpBlissueEntity OpBlissueEntity = new CalbeRo.Models.OpBlissueEntity();
                     OpBlissueEntity = OpBlissueDA.GetOpBlissueID(tempGid);
 
-                    if (OpBlissueEntity.ID != null)
+                    if (OpBlissueEntity.ID != null && IsInRange(OpBlissueEntity.ID.ToString()))
                     {
                         iRows = OpBlissueDA.DeleteById(OpBlissueEntity.ID);
                     }
@@ -145,7 +148,7 @@ namespace CalbeRo.Shipping
                 {
                     CalbeRo.Models.OpBlissueEntity OpBlissueEntity = new CalbeRo.Models.OpBlissueEntity();
                     OpBlissueEntity = OpBlissueDA.GetOpBlissueID(tempGid);
-                    if (OpBlissueEntity != null)
+                    if (OpBlissueEntity != null && IsInRange(Convert.ToString(OpBlissueEntity.ID)))
                     {
                         System.Text.StringBuilder strResultStr = new System.Text.StringBuilder();
                         strResultStr.Append(OpBlissueEntity.ID + ",");
@@ -168,6 +171,11 @@ namespace CalbeRo.Shipping
                 }
             }
             return strResult;
+        }
+
+        private bool IsInRange(string strId)
+        {
+            return Convert.ToInt32(SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select count(*) from op_blissue where ID=@ID" + strRange, new SqlParameter("@ID", strId))) > 0;
         }
 
         private string GetCells(int iShowCount, string readXmlType)
@@ -265,7 +273,7 @@ namespace CalbeRo.Shipping
                     strCells.Append(strT1);
                 }
                 string strrq = T_ALL_DA.GetStrSQL("rq", "select rq=getdate()");
-                strrq = DateTime.Parse(strrq).ToString("yyyy-MM-dd hh:mm:ss");
+                strrq = DateTime.Parse(strrq).ToString("yyyy-MM-dd HH:mm:ss");
                 strCells.Append("<cell>" + strrq + "</cell>");
                 string strShowName = T_ALL_DA.GetStrSQL("SHOWNAME", "select SHOWNAME from [user] where GID='" + strUserID.Trim() + "'");
                 strCells.Append("<cell>" + strShowName + "</cell>");//审核人
