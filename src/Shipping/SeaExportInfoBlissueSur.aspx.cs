@@ -73,6 +73,7 @@ namespace CalbeRo.Shipping
                 }
             }
             string company_code = "";
+            bool canOperate = true;
             if (hdRangeV.Value.Trim() != hdRangeO.Value.Trim())
             {
                 if (hdRangeO.Value.Trim().Equals("0"))
@@ -85,6 +86,7 @@ namespace CalbeRo.Shipping
                     company_code = RangeDA.GetOrderManagementCompany(strUserID.Trim(), hid_BSNO.Value.Trim());
                     if (company_code == "")
                     {
+                        canOperate = false;
                         this.imgApply.Disabled = true;
                         this.imgAdd.Disabled = true;
                         hdqx.Value = "0";
@@ -99,6 +101,7 @@ namespace CalbeRo.Shipping
                     company_code = RangeDA.GetOrderManagementDEPT(strUserID.Trim(), hid_BSNO.Value.Trim());
                     if (company_code == "")
                     {
+                        canOperate = false;
                         this.imgApply.Disabled = true;
                         this.imgAdd.Disabled = true;
                         hdqx.Value = "0";
@@ -113,6 +116,7 @@ namespace CalbeRo.Shipping
                     company_code = RangeDA.GetOrderManagementPerson(strUserID.Trim(), hid_BSNO.Value.Trim());
                     if (company_code == "")
                     {
+                        canOperate = false;
                         this.imgApply.Disabled = true;
                         this.imgAdd.Disabled = true;
                         hdqx.Value = "0";
@@ -124,6 +128,7 @@ namespace CalbeRo.Shipping
                 else if (hdRangeO.Value.Trim().Equals("4"))
                 {
                     //禁用
+                    canOperate = false;
                     this.imgApply.Disabled = true;
                     this.imgAdd.Disabled = true;
                     hdqx.Value = "0";
@@ -134,12 +139,23 @@ namespace CalbeRo.Shipping
             }
             recvJSON = "";
             recvJSON = recvContainer.Value.Trim();
-            if (!recvJSON.Trim().Equals(""))
+            if (canOperate && !recvJSON.Trim().Equals(""))
             {
                 JsonOpBlissueGroupEntity jsonOpBlissueGroupEntity = GetPostEntity1(recvJSON);
                 IList<JsonOpBlissueEntity> jsonOpBlissueEntities = new List<JsonOpBlissueEntity>();
                 jsonOpBlissueEntities = jsonOpBlissueGroupEntity.JsonOpBlissueEntities;
-                SaveRecvOpBlissue(jsonOpBlissueGroupEntity);
+                bool sameBSNO = true;
+                foreach (JsonOpBlissueEntity tempEntity in jsonOpBlissueEntities)
+                {
+                    if (!hid_BSNO.Value.Trim().Equals((tempEntity.OpBlissue8 ?? "").Trim()))
+                    {
+                        sameBSNO = false;
+                    }
+                }
+                if (sameBSNO)
+                {
+                    SaveRecvOpBlissue(jsonOpBlissueGroupEntity);
+                }
                 recvJSON = "";
             }
         }
