@@ -268,7 +268,7 @@ public class SeaExportInfoBlissueSurAudit : System.Web.UI.Page
         const string strMsg = "“{0}{1}”操作失败！";
         if (!tempSB.Equals("") || !tempRB.Equals(""))
         {
-            Page.ClientScript.RegisterStartupScript(GetType(), "key", "<script>alert('" + string.Format(strMsg, tempSB, tempRB) + "');</script>");
+            Page.ClientScript.RegisterStartupScript(GetType(), "key", "<script>alert('" + HttpUtility.JavaScriptStringEncode(string.Format(strMsg, tempSB, tempRB)) + "');</script>");
         }
 
     }
@@ -323,7 +323,7 @@ public class SeaExportInfoBlissueSurAudit : System.Web.UI.Page
                 UserSettingEntity.Name = "SeaExportInfoBlissueSurAuditGridSetting";
                 UserSettingEntity.Description = "提单电放审核Grid设置";
                 UserSettingEntity.UserID = strUserID;
-                UserSettingEntity.Type = 1;
+                UserSettingEntity.Type = 24;
 
                 string strBaseUrl = Request.Url.ToString();
                 string strUrlPath = strBaseUrl.Substring(0, strBaseUrl.LastIndexOf("/"));
