@@ -368,10 +368,11 @@ namespace CalbeRo.Shipping
                                 + ",OPTIME"
                                 + ",a.REMARK"
                                 + ",b.BSNO"
-                                + " FROM (SELECT {1} * FROM op_blissue WHERE id NOT IN (SELECT {0} id FROM op_blissue")
-                                + " where DElFLAG=0 ORDER BY OPTIME DESC ) "
+                                + " FROM (SELECT {1} a.* FROM op_blissue a inner join op_seae b on a.bsno=b.bsno WHERE a.id NOT IN (SELECT {0} a.id FROM op_blissue a inner join op_seae b on a.bsno=b.bsno")
+                                + " where DElFLAG=0 " + strCORPID + strBLSTATUS + this.strRange + " ORDER BY OPTIME DESC ) "
                                 + strBLSTATUS
                                 + " and DElFLAG=0 "
+                                + strCORPID
                                 + this.strRange
                                 + " ORDER BY OPTIME DESC) AS A inner join op_seae b on a.bsno=b.bsno where a.DElFLAG=0 "
                                 + strCORPID
@@ -413,6 +414,8 @@ namespace CalbeRo.Shipping
                 for (int n = 1; n < dtbTemp.Columns.Count; n++)
                 {
                     string tempValue = dtbTemp.Rows[m][n].ToString();
+                    tempValue = tempValue.Replace("\\", "\\\\");
+                    tempValue = tempValue.Replace("\"", "\\\"");
                     tempValue = tempValue.Replace("\r\n", "  ");
                     tempValue = tempValue.Replace("\n", "  ");
 
