@@ -97,6 +97,8 @@ namespace CalbeRo.Shipping
                         hdISSUETYPE.Value = topSeaeEntity.ISSUETYPE.ToString().Trim();
                     }
                 }
+                ViewState["GID"] = hdGID.Value.Trim();
+                ViewState["BSNO"] = hdBSNO.Value;
                 string safeBSNO = hdBSNO.Value.Replace("'", "''");
                 //右上角功能按钮栏状态设置(新增或修改)  
                 if (hdHandle.Value.Trim() == "edit")
@@ -131,7 +133,7 @@ namespace CalbeRo.Shipping
                         }
                         else if (operaterange.Trim().Equals("1"))
                         {
-                            visibleSQL = RangeDA.GetOrderManagementCompany(strUserID.Trim(), ViewState["GID"].ToString().Trim());
+                            visibleSQL = RangeDA.GetOrderManagementCompany(strUserID.Trim(), ViewState["BSNO"].ToString().Trim());
 
                             if (visibleSQL == "")
                             {
@@ -140,7 +142,7 @@ namespace CalbeRo.Shipping
                         }
                         else if (operaterange.Trim().Equals("2"))
                         {
-                            visibleSQL = RangeDA.GetOrderManagementDEPT(strUserID.Trim(), ViewState["GID"].ToString().Trim());
+                            visibleSQL = RangeDA.GetOrderManagementDEPT(strUserID.Trim(), ViewState["BSNO"].ToString().Trim());
 
                             if (visibleSQL == "")
                             {
@@ -149,7 +151,7 @@ namespace CalbeRo.Shipping
                         }
                         else if (operaterange.Trim().Equals("3"))
                         {
-                            visibleSQL = RangeDA.GetOrderManagementPerson(strUserID.Trim(), ViewState["GID"].ToString().Trim());
+                            visibleSQL = RangeDA.GetOrderManagementPerson(strUserID.Trim(), ViewState["BSNO"].ToString().Trim());
 
                             if (visibleSQL == "")
                             {
@@ -200,7 +202,7 @@ namespace CalbeRo.Shipping
                 #endregion
             }
             
-            if (hdEnter.Value == "1")
+            if (hdEnter.Value == "1" && ViewState["Enabled"] == null && hdGID.Value.Trim() == Convert.ToString(ViewState["GID"]) && hdBSNO.Value == Convert.ToString(ViewState["BSNO"]))
             {
                 getEnter();
             }
@@ -215,6 +217,7 @@ namespace CalbeRo.Shipping
         {
             imgEnter.Disabled = true;
             hdEnabled.Value = "false";
+            ViewState["Enabled"] = "false";
             tbPUTSINGLETIME.Enabled = false;
             tbPUTSINGLE.Enabled = false;
             tbPAYTIME.Enabled = false;
@@ -255,6 +258,7 @@ namespace CalbeRo.Shipping
                 {
                     hdEnter.Value = "0";  //清空【保存】按钮的状态
                     hdHandle.Value = "edit";  //将页表当前状态改为修改
+                    ViewState["GID"] = hdGID.Value.Trim();
                     Page.ClientScript.RegisterStartupScript(GetType(), "key1", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(hdBSNO.Value.Trim()) + "','" + HttpUtility.JavaScriptStringEncode(hdGID.Value.Trim()) + "');</script>");//清空【保存】按钮的状态，刷新上个页面
                 }
                 else
