@@ -152,7 +152,7 @@ namespace CalbeRo.PriceCarrier
                 if (strHandle.Trim().ToLower().Equals("excel") && strSel.Trim() != "")
                 {
                     string strInfo = "";
-                    strInfo = "SELECT LANE,PORTDISCHARGE,DESTINATION,CARRIER,[20GP] as D_20GP,[40GP] as D_40GP,[40HQ] as D_40HQ,[45HQ] as D_45HQ,VIA,ETD,TT,POC,SVC,OWS,EFFECTIVEDATE,VALIDDATE,REMARK,COMMODITY FROM eb_pricequery where TYPE='FCL' and CORPID='" + strCompanyID.Trim() + "' " + strRange + this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY ETD DESC";
+                    strInfo = "SELECT LANE,PORTDISCHARGE,DESTINATION,CARRIER,[20GP] as D_20GP,[40GP] as D_40GP,[40HQ] as D_40HQ,[45HQ] as D_45HQ,VIA,ETD,TT,POC,SVC,OWS,EFFECTIVEDATE,VALIDDATE,REMARK,COMMODITY FROM eb_pricequery where TYPE='FCL' and CORPID='" + strCompanyID.Trim() + "' " + strLEVEL + strRange + this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY ETD DESC";
                     Response.Write(strInfo);
                 }
 
@@ -337,7 +337,7 @@ namespace CalbeRo.PriceCarrier
             }
             else
             {
-                strSql = "SELECT {0} GID,LANE,PORTDISCHARGE,DESTINATION,CARRIER,[20GP] as D_20GP,[40GP] as D_40GP,[40HQ] as D_40HQ,[45HQ] as D_45HQ,VIA,ETD,TT,POC,SVC,OWS,EFFECTIVEDATE,VALIDDATE,REMARK,COMMODITY FROM eb_pricequery where 1>2";
+                strSql = "SELECT GID,LANE,PORTDISCHARGE,DESTINATION,CARRIER,[20GP] as D_20GP,[40GP] as D_40GP,[40HQ] as D_40HQ,[45HQ] as D_45HQ,VIA,ETD,TT,POC,SVC,OWS,EFFECTIVEDATE,VALIDDATE,REMARK,COMMODITY FROM eb_pricequery where 1>2";
             }
             #endregion
             DataTable dt = GetSqlDataIndex(DA.GetExcuteSql(strSql).Tables[0]);
