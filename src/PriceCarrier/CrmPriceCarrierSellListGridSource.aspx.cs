@@ -255,7 +255,7 @@ namespace CalbeRo.PriceCarrier
                                 //表格列配置
                                 StringBuilder tempGridColumnEntity = new StringBuilder();
                                 tempGridColumnEntity.Append("{\"name\":\"" + Columns.Name + "\",");
-                                tempGridColumnEntity.Append("\"description\":\"" + Columns.Description + "\",");
+                                tempGridColumnEntity.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(Columns.Description) + "\",");
                                 tempGridColumnEntity.Append("\"index\":" + Columns.Index + ",");
                                 tempGridColumnEntity.Append("\"width\":" + Columns.Width + ",");
                                 tempGridColumnEntity.Append("\"visible\":" + Columns.VisibleState + "");
