@@ -226,7 +226,7 @@ namespace CalbeRo.PriceCarrier
                             {
                                 StringBuilder stbJson = new StringBuilder();
                                 stbJson.Append("{\"name\":\"" + ce.Name + "\",");
-                                stbJson.Append("\"description\":\"" + ce.Description + "\",");
+                                stbJson.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(ce.Description) + "\",");
                                 stbJson.Append("\"index\":" + ce.Index.ToString() + ",");
                                 stbJson.Append("\"width\":" + ce.Width.ToString() + ",");
                                 stbJson.Append("\"visible\":" + ce.VisibleState.ToString());
