@@ -227,7 +227,7 @@ namespace CalbeRo.PriceCarrier
                             {
                                 StringBuilder strTem = new StringBuilder();
                                 strTem.Append("{\"name\":\"" + item.Name + "\",");
-                                strTem.Append("\"description\":\"" + item.Description + "\",");
+                                strTem.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(item.Description) + "\",");
                                 strTem.Append("\"index\":" + item.Index + ",");
                                 strTem.Append("\"width\":" + item.Width + ",");
                                 strTem.Append("\"visible\":" + item.VisibleState + "");
