@@ -561,6 +561,42 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void APublishedAgentNoticeIsFoundByATitleWithABrace()
+        {
+            var web = WebSession.Admin();
+            string title = WebSession.Unique("NOTICE{") + "}", gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO crm_proxy_mail (GID, TITLE, CONTENTS, ISISSUE, ISDELETE, BEGINTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'周一截关', 1, 0, '2026-06-01', 'U0000000-0000-0000-0000-000000000001', GETDATE())", gid, title);
+            string list = "PriceCarrier/CrmProxyMailListHtmlGridSource.aspx?cur_page=1&show_page=30&TITLE=" + Uri.EscapeDataString(title) + "&handle=";
+            Assert.Equal("1", web.Data(list + "page"));
+            Assert.Contains("{id:\"" + gid + "\"", web.Data(list + "list"));
+        }
+
+        [Fact]
+        public void ThePriceQueryLogOfLessThanContainerQueriesIsFilteredByCarrier()
+        {
+            var web = WebSession.Admin();
+            string carrier = WebSession.Unique("LOGC"), pol = WebSession.Unique("LOGP"), ours = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
+            foreach (var log in new Dictionary<string, string> { { ours, carrier }, { other, "COSCO" } })
+                WebSession.Execute("INSERT INTO crm_price_carrier_log (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, LOGTIME, CORPID) VALUES (@p0, 'LCL', @p1, 'HAMBURG', @p2, 'EU', GETDATE(), 'C0000000-0000-0000-0000-000000000001')", log.Key, pol, log.Value);
+            string rows = web.Data("PriceCarrier/EBPricequeryLogLCLListGridSource.aspx?handle=list&cur_page=1&show_page=30&strsel=1&podload=" + pol + "&carrie=" + carrier);
+            Assert.Contains("{id:\"" + ours + "\"", rows);
+            Assert.DoesNotContain(other, rows);
+        }
+
+        [Fact]
+        public void TheBookingSiteRateExportTakesOnlyTheRatesAtTheUsersLevel()
+        {
+            var web = WebSession.Admin();
+            string pol = WebSession.Unique("EBL");
+            string add = "INSERT INTO eb_pricequery (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, [20GP], [LEVEL], CORPID) VALUES (@p0, 'FCL', @p1, 'HAMBURG', 'COSCO', 'EU', @p2, @p3, 'C0000000-0000-0000-0000-000000000001')";
+            WebSession.Execute(add, "EBPQ" + Guid.NewGuid().ToString("N"), pol, "1350", "3");
+            WebSession.Execute(add, "EBPQ" + Guid.NewGuid().ToString("N"), pol, "1450", "1");
+            string sheet = Export(web, "PriceCarrier/EBPricequeryList", "podload=" + pol);
+            Assert.Contains("\t1350\t", sheet);
+            Assert.DoesNotContain("\t1450\t", sheet);
+        }
+
+        [Fact]
         public void TheBookingSiteSearchesShowVisitorsTheRatesOfTheirKindAndOnlyValidPublicContainerRates()
         {
             var web = new WebSession();
