@@ -208,7 +208,7 @@ namespace CalbeRo.PriceCarrier
                                 else
                                 {
                                     string[] strSecond = strs[i].Split(':');
-                                    if (!strSecond[1].Replace("\"", "").Trim().Equals(""))
+                                    if (strSecond.Length > 1 && !strSecond[1].Replace("\"", "").Trim().Equals(""))
                                     {
                                         switch (strSecond[0].Replace("\"", ""))
                                         {
@@ -330,7 +330,7 @@ namespace CalbeRo.PriceCarrier
                             else
                             {
                                 string[] strSecond = strs[i].Split(':');
-                                if (!strSecond[1].Replace("\"", "").Trim().Equals(""))
+                                if (strSecond.Length > 1 && !strSecond[1].Replace("\"", "").Trim().Equals(""))
                                 {
                                     switch (strSecond[0].Replace("\"", ""))
                                     {
