@@ -246,7 +246,7 @@ namespace CalbeRo.PriceCarrier
 
                                     String[] arr = arrStr[i].Split(':');
 
-                                    if (!arr[1].Replace("\"", "").Trim().Equals(""))
+                                    if (arr.Length > 1 && !arr[1].Replace("\"", "").Trim().Equals(""))
                                     {
                                         String strNextName = arr[0].Replace("\"", "");
                                         switch (strNextName)
@@ -405,7 +405,7 @@ namespace CalbeRo.PriceCarrier
 
                                 String[] arr = arrStr[i].Split(':');
 
-                                if (!arr[1].Replace("\"", "").Trim().Equals(""))
+                                if (arr.Length > 1 && !arr[1].Replace("\"", "").Trim().Equals(""))
                                 {
                                     String strNextName = arr[0].Replace("\"", "");
                                     switch (strNextName)
