@@ -330,7 +330,7 @@ namespace CalbeRo.PriceCarrier
             StringBuilder strBuilder = new StringBuilder();
 
             //SQL Count Text.
-            string strSqlCount = string.Format("SELECT COUNT(*) FROM op_sailingdate where ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim());
+            string strSqlCount = "SELECT COUNT(*) FROM op_sailingdate where ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim();
 
             int intPageTotal = logDataAccess.GetPageTotal(strSqlCount);
 
@@ -354,14 +354,14 @@ namespace CalbeRo.PriceCarrier
                 if (tempCurPage == 1)
                 {
                     //SQL sentence text.
-                    strSql = string.Format("SELECT {0} GID,TITLE,CREATEUSER=(select SHOWNAME from [user] where GID=op_sailingdate.CREATEUSER),BEGINTIME FROM op_sailingdate where ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY BEGINTIME DESC", "top " + tempShowPage);
+                    strSql = "SELECT " + "top " + tempShowPage + " GID,TITLE,CREATEUSER=(select SHOWNAME from [user] where GID=op_sailingdate.CREATEUSER),BEGINTIME FROM op_sailingdate where ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY BEGINTIME DESC";
                 }
                 else
                 {
                     notInTopString = "top " + (tempShowPage * (tempCurPage - 1));
                     showTopPage = "top " + tempShowPage;
                     //SQL sentence text.
-                    strSql = string.Format("SELECT GID,TITLE,CREATEUSER=(select SHOWNAME from [user] where GID=op_sailingdate.CREATEUSER),BEGINTIME FROM (SELECT {1} * FROM op_sailingdate WHERE ISDELETE=0 and GID NOT IN (SELECT {0} GID FROM op_sailingdate where  ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY BEGINTIME DESC ) " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY BEGINTIME DESC) AS A ", notInTopString, showTopPage);
+                    strSql = "SELECT GID,TITLE,CREATEUSER=(select SHOWNAME from [user] where GID=op_sailingdate.CREATEUSER),BEGINTIME FROM (SELECT " + showTopPage + " * FROM op_sailingdate WHERE ISDELETE=0 and GID NOT IN (SELECT " + notInTopString + " GID FROM op_sailingdate where  ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY BEGINTIME DESC ) " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY BEGINTIME DESC) AS A ";
                 }
 
             }
@@ -420,7 +420,7 @@ namespace CalbeRo.PriceCarrier
             StringBuilder strBuilder2 = new StringBuilder();
 
             //SQL Sentence String.
-            string strSql = string.Format("SELECT COUNT(*) FROM op_sailingdate where ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim());
+            string strSql = "SELECT COUNT(*) FROM op_sailingdate where ISDELETE=0 " + strRange + ViewState["hid_sel"].ToString().Trim();
 
             DataTable dataTable = logDataAccess.GetExcuteSql(strSql).Tables[0];
 
