@@ -629,6 +629,49 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void TheBookingSiteSearchesCountTheRatesTheyReturnAndKeepAQuoteInARemark()
+        {
+            var web = new WebSession();
+            foreach (var service in new Dictionary<string, string> { { "PriceCarrier/HtmlSearchService", "FCL" }, { "PriceCarrier/HtmlSearchServiceLCL", "LCL" }, { "PriceCarrier/HtmlSearchServiceLC", "LC" } })
+            {
+                string pol = WebSession.Unique("CNT"), rate = "EBPQ" + Guid.NewGuid().ToString("N");
+                WebSession.Execute("INSERT INTO eb_pricequery (GID, TYPE, PODLOAD, LANE, CARRIER, REMARK, [LEVEL], CORPID, VALIDDATE) VALUES (@p0, @p1, @p2, @p2, 'COSCO', N'12\" pallets', '1', 'C0000000-0000-0000-0000-000000000001', DATEADD(day, 30, GETDATE()))", rate, service.Value, pol);
+                string rows = web.Data(service.Key + ".aspx?page=1&rows=10&sidx=GID&sord=asc&searchString=" + Uri.EscapeDataString("{\"load\":\"" + pol + "\",\"lane\":\"" + pol + "\"}"));
+                Assert.Contains("{\"id\":\"" + rate + "\"", rows);
+                Assert.Contains("\"remark\":\"12\\\" pallets\"", rows);
+                Assert.Contains("\"record\":1,", rows);
+                Assert.EndsWith("\"total\":1}", rows);
+            }
+        }
+
+        [Fact]
+        public void TheBookingSiteSearchesFindALaneWithACommaInItsName()
+        {
+            var web = new WebSession();
+            foreach (var service in new Dictionary<string, string> { { "PriceCarrier/HtmlSearchService", "FCL" }, { "PriceCarrier/HtmlSearchServiceLCL", "LCL" }, { "PriceCarrier/HtmlSearchServiceLC", "LC" } })
+            {
+                string pol = WebSession.Unique("CMA"), rate = "EBPQ" + Guid.NewGuid().ToString("N");
+                WebSession.Execute("INSERT INTO eb_pricequery (GID, TYPE, PODLOAD, LANE, CARRIER, [LEVEL], CORPID, VALIDDATE) VALUES (@p0, @p1, @p2, @p3, @p2, '1', 'C0000000-0000-0000-0000-000000000001', DATEADD(day, 30, GETDATE()))", rate, service.Value, pol, pol + ",EAST");
+                string rows = web.Data(service.Key + ".aspx?page=1&rows=10&sidx=GID&sord=asc&searchString=" + Uri.EscapeDataString("{\"lane\":\"" + pol + ",EAST\",\"carr\":\"" + pol + "\"}"));
+                Assert.Contains("{\"id\":\"" + rate + "\"", rows);
+            }
+        }
+
+        [Fact]
+        public void ASailingScheduleWhoseTitleHasCurlyBracesIsFoundByItsTitle()
+        {
+            var web = WebSession.Admin();
+            string title = "{" + WebSession.Unique("SCHED") + "}", gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_sailingdate (GID, TITLE, CONTENTS, ISISSUE, ISDELETE, BEGINTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'周二截关', 1, 0, '2026-06-01', 'U0000000-0000-0000-0000-000000000001', GETDATE())", gid, title);
+            foreach (string source in new[] { "OpSailingDateListGridSource", "OpSailingDateListHtmlGridSource" })
+            {
+                string list = "PriceCarrier/" + source + ".aspx?handle=list&cur_page=1&show_page=30&TITLE=" + Uri.EscapeDataString(title);
+                Assert.Contains("{id:\"" + gid + "\"", web.Data(list));
+                Assert.Equal("1", web.Data(list.Replace("handle=list", "handle=page")));
+            }
+        }
+
+        [Fact]
         public void TheFeeSearchItsSettingsAndTheReportManagementListOpenFromTheMenuAsPlainPages()
         {
             var web = WebSession.Admin();
