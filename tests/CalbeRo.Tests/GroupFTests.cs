@@ -1639,6 +1639,7 @@ namespace CalbeRo.Tests
             const string Bill = "SELECT XmlMessageID + '|' + KINDPKGS + '|' + CONSIGNEE + '|' + SHIPPER + '|' + ZipFileName FROM op_custom_manifest WHERE MBLNO = @p0 AND XmlFunctionCode = @p1";
             Assert.Equal("M" + mbl + "|CT|CNEE|SHPR|" + mbl, Convert.ToString(WebSession.Scalar(Bill, mbl, "9")));
             Assert.Equal("AM" + mbl + "|CT|CNEE|SHPR|" + mbl, Convert.ToString(WebSession.Scalar(Bill, mbl, "0")));
+            Assert.Equal("20260101", Convert.ToString(WebSession.Scalar("SELECT XmlSendTime FROM op_custom_manifest WHERE MBLNO = @p0 AND XmlFunctionCode = '9'", mbl)));
             Assert.Equal("SEAL1|TOYS|1000.5", Convert.ToString(WebSession.Scalar("SELECT c.SEALNO + '|' + g.GOODSNAME + '|' + CAST(CAST(g.GROSSWEIGHT AS decimal(18,1)) AS varchar(20)) FROM op_custom_manifest m JOIN op_custom_manifest_ctn c ON c.BSNO = m.GID JOIN op_custom_manifest_cargo g ON g.BSNO = m.GID AND g.CNTRNO = c.CNTRNO WHERE m.MBLNO = @p0 AND m.XmlFunctionCode = '9'", mbl)));
             fields["Mblno"] = "../" + mbl;
             Assert.Contains("Invalid Mblno", Soap(web, "UpdateCustomMainfast", fields));
