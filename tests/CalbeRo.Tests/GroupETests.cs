@@ -823,11 +823,26 @@ namespace CalbeRo.Tests
         public void AFileWrittenOnTheServerIsSentBackAsItsDownload()
         {
             var web = WebSession.Admin();
-            string text = WebSession.Unique("export"), file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), text + ".txt");
+            // a file of the site's own folder (src, which the server serves), as its exports write them
+            string site = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(GroupETests).Assembly.Location), "..", "..", "..", "src"));
+            string text = WebSession.Unique("export"), file = System.IO.Path.Combine(site, text + ".txt");
             System.IO.File.WriteAllText(file, text);
             try
             {
                 Assert.Equal(text, web.Get("Reports/FileExport.aspx?filename=" + Uri.EscapeDataString(file)));
+            }
+            finally { System.IO.File.Delete(file); }
+        }
+
+        [Fact]
+        public void AFileOutsideTheSiteIsNotSentBack()
+        {
+            var web = WebSession.Admin();
+            string text = WebSession.Unique("export"), file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), text + ".txt");
+            System.IO.File.WriteAllText(file, text);
+            try
+            {
+                Assert.DoesNotContain(text, web.Get("Reports/FileExport.aspx?filename=" + Uri.EscapeDataString(file)));
             }
             finally { System.IO.File.Delete(file); }
         }
@@ -985,6 +1000,32 @@ namespace CalbeRo.Tests
             var chosen = PrintRows(PrintSql(PrintSource(web, "Reports/ReportService.aspx?handle=printwmsoutlist2&search=" + Uri.EscapeDataString("{\"cus\":\"出库二打印客户\"}") + "&bsno=" + bill), 1));
             Assert.Equal(1, chosen.Rows.Count);
             Assert.Equal(client, chosen.Rows[0]["货主"]);
+        }
+
+        [Fact]
+        public void TheOutboundListPrintsLeaveTheUsersPasswordOut()
+        {
+            var web = WebSession.Admin();
+            string search = Uri.EscapeDataString("{\"cus\":\"" + WebSession.Unique("出库清单客户") + "\"}");
+            foreach (string print in new[] { "printwmsoutlist", "printwmsoutlist2" })
+            {
+                var user = PrintRows(PrintSql(PrintSource(web, "Reports/ReportService.aspx?handle=" + print + "&search=" + search), 7));
+                Assert.Equal(1, user.Rows.Count);
+                Assert.Equal("", Convert.ToString(user.Rows[0]["登录密码"]));
+            }
+        }
+
+        [Fact]
+        public void TheSettlementListPrintsTakeAClientNameWithAComma()
+        {
+            var web = WebSession.Admin();
+            // the lists' search as their page writes it (JSON.stringify of its boxes), the client typed with a comma
+            string search = Uri.EscapeDataString("{\"cus\":\"" + WebSession.Unique("结算客户") + ",有限公司\",\"no\":\"\",\"billstatus\":\"\"}");
+            foreach (string print in new[] { "printpaysettlelist", "printrecvfeeauditlist", "printpayfeeauditlist" })
+            {
+                string source = PrintSource(web, "Reports/ReportService.aspx?handle=" + print + "&billno=&gids=&search=" + search);
+                Assert.Equal(0, PrintRows(PrintSql(source, 1)).Rows.Count);
+            }
         }
 
         [Fact]
