@@ -294,7 +294,7 @@ namespace CalbeRo.Settlements
                             strRowList[i] = strRowList[i].ToString().Replace("{", "");
                             strRowList[i] = strRowList[i].ToString().Replace("}", "");
                             //得到一行中的各个列
-                            strCellList = strRowList[i].Split(',');
+                            strCellList = System.Text.RegularExpressions.Regex.Split(strRowList[i], ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
                             if (strCellList.Length > 0)
                             {
                                 for (int j = 0; j < strCellList.Length; j++)
