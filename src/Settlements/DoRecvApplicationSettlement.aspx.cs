@@ -791,7 +791,7 @@ namespace CalbeRo.Settlements
                                         string isFinish = "";
                                         Jsoninfo[i] = Jsoninfo[i].ToString().Replace("{", "");
                                         Jsoninfo[i] = Jsoninfo[i].ToString().Replace("}", "");
-                                        string[] detailsInfo = Jsoninfo[i].Split(',');
+                                        string[] detailsInfo = Regex.Split(Jsoninfo[i], ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
                                         if (detailsInfo.Length > 0)
                                         {
 
