@@ -782,7 +782,7 @@ namespace CalbeRo.Settlements
 
                                         regexamsplit[m] = regexamsplit[m].ToString().Replace("{", "");
                                         regexamsplit[m] = regexamsplit[m].ToString().Replace("}", "");
-                                        string[] sds = regexamsplit[m].Split(new char[] { ',' });
+                                        string[] sds = Regex.Split(regexamsplit[m], ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
                                         if (sds.Length > 0)
                                         {
                                             for (int n = 0; n < sds.Length; n++)
