@@ -702,6 +702,7 @@ namespace CalbeRo.Settlements
                     string strValue = dtTable.Rows[i][j].ToString();
                     strValue = strValue.Replace("\r\n", "  ");
                     strValue = strValue.Replace("\n", "  ");
+                    strValue = strValue.Replace("\\", "\\\\").Replace("\"", "\\\"");
                     if (j == dtTable.Columns.Count - 1)
                     {
                         str.Append("\"" + strValue + "\"");
@@ -827,6 +828,7 @@ namespace CalbeRo.Settlements
                     string strValue = dtTable.Rows[i][j].ToString();
                     strValue = strValue.Replace("\r\n", "  ");
                     strValue = strValue.Replace("\n", "  ");
+                    strValue = strValue.Replace("\\", "\\\\").Replace("\"", "\\\"");
                     if (j == dtTable.Columns.Count - 1)
                     {
                         str.Append("\"" + strValue + "\"");
@@ -872,11 +874,11 @@ namespace CalbeRo.Settlements
                 {
                     if (j == dtTable.Columns.Count - 1)
                     {
-                        str.Append("\"" + dtTable.Rows[i][j].ToString() + "\"");
+                        str.Append("\"" + dtTable.Rows[i][j].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
                     }
                     else
                     {
-                        str.Append("\"" + dtTable.Rows[i][j].ToString() + "\",");
+                        str.Append("\"" + dtTable.Rows[i][j].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",");
                     }
                 }
                 if (i == dtTable.Rows.Count - 1)
@@ -1012,6 +1014,7 @@ namespace CalbeRo.Settlements
                     string strValue = dtTable.Rows[i][j].ToString();
                     strValue = strValue.Replace("\r\n", "  ");
                     strValue = strValue.Replace("\n", "  ");
+                    strValue = strValue.Replace("\\", "\\\\").Replace("\"", "\\\"");
                     if (j == dtTable.Columns.Count - 1)
                     {
                         str.Append("\"" + strValue + "\"");
