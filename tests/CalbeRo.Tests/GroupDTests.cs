@@ -1723,5 +1723,52 @@ namespace CalbeRo.Tests
             TickABill(web, "Settlements/CommonPaySettleApplication.aspx", "Settlements/SettlementGridSourceApp.aspx?do=paysettleapp", 2, "payrmb", "postpaysettle");
             TickABill(web, "Invoice/ImportFee.aspx", "Invoice/InvoiceApplicationGridSource.aspx?do=import", 1, "recvrmb", "postinvoiceapp");
         }
+
+        // Settlements/SettlementGridSource.aspx, orderlist: the orders that have open fees, with their business type
+        [Fact]
+        public void TheOrderListOfTheSettlementSourceListsAnOrderWithOpenFees()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BS");
+            AddBillFee(bsno, 2, 300);
+            Assert.Contains("{id:\"" + bsno + "\",data:[\"0\",\"海运出口\",\"青岛船代\",\"M" + bsno + "\",\"H" + bsno + "\"", web.Data("Settlements/SettlementGridSource.aspx?handle=orderlist"));
+        }
+
+        // Settlements/RecvSettleApplication.aspx's list (RecvSettlementGridSource.aspx, recvapp): a quote in a
+        // customer name and in a remark is sent escaped, so that the row still reads
+        [Fact]
+        public void TheRecvApplicationListKeepsAQuoteInACustomerName()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("AC"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_recvapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, AMOUNTUSD, AMOUNTRMB, APPLICANT, APPLYTIME, REMARK, ISDELETE) "
+                + "VALUES (@p0, @p1, '0', N'青岛\"船代', 0, 500, @p2, '2026-04-02', N'收费\"申请', 0)", gid, billno, Admin);
+            string list = web.Data("Settlements/RecvSettlementGridSource.aspx?handle=recvapp&cur_page=1&show_page=30" + Search("{\"no\":\"" + billno + "\"}"));
+            Assert.Contains("\"青岛\\\"船代\",\"0.0000\",\"500.0000\",", list);
+            Assert.Contains(",\"收费\\\"申请\",", list);
+        }
+
+        // Settlements/LaborTimeEdit.aspx (the received amount form): a received amount opened again and saved
+        // keeps the name entered on its form
+        [Fact]
+        public void AReceivedAmountSavedAgainKeepsItsName()
+        {
+            var web = WebSession.Admin();
+            string client = Guid.NewGuid().ToString(), name = WebSession.Unique("到账客户");
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, ISSTOP) VALUES (@p0, @p1, @p1, 0)", client, name);
+            var fields = new System.Collections.Generic.Dictionary<string, string> {
+                { "h_post", "1" }, { "h_clientid", client }, { "txt_name", "到账一" }, { "txt_recvamount", "100" }, { "sel_currency", "RMB" }, { "sel_settletype", "3" },
+                { "txt_voucher", "PZ1" }, { "txt_recvtime", "2026-04-09 10:00:00" }, { "txt_remark", "电汇到账" } };
+            Assert.Contains("保存成功！", web.PostBack("Settlements/LaborTimeEdit.aspx?handle=add", web.Get("Settlements/LaborTimeEdit.aspx?handle=add"), "", fields));
+            string gid = (string)WebSession.Scalar("SELECT GID FROM ch_fee_recvamount WHERE CLIENTID = @p0", client);
+
+            string url = "Settlements/LaborTimeEdit.aspx?handle=edit&id=" + gid, page = web.Get(url);
+            Assert.Contains("value=\"到账一\"", page);
+            fields["txt_name"] = "到账二";
+            fields["txt_recvamount"] = "150";
+            Assert.Contains("保存成功！", web.PostBack(url, page, "", fields));
+            Assert.Equal("到账二", WebSession.Scalar("SELECT DESCRIPTION FROM ch_fee_recvamount WHERE GID = @p0", gid));
+            Assert.Equal(150m, Convert.ToDecimal(WebSession.Scalar("SELECT RECVAMOUNT FROM ch_fee_recvamount WHERE GID = @p0", gid)));
+        }
     }
 }
