@@ -251,11 +251,12 @@ namespace CalbeRo.Shipping
                 {
                     GridColumnEntity objGridColumn = new GridColumnEntity();
                     // Each column's children are read by position as name, description, index,
-                    // width.
+                    // width, visible.
                     objGridColumn.Name = objDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[0].InnerText.Trim();
                     objGridColumn.Description = objDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     objGridColumn.Index = int.Parse(objDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     objGridColumn.Width = int.Parse(objDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    objGridColumn.VisibleState = int.Parse(objDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     objColumnList.Add(objGridColumn);
                 }
                 objGridEntity.Columns = objColumnList;
