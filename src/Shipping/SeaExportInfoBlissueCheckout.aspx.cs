@@ -190,7 +190,7 @@ namespace CalbeRo.Shipping
                     userSettingEntity.Name = "SeaExportInfoBlissueCheckoutGridSetting";
                     userSettingEntity.Description = "提单签出Grid设置";
                     userSettingEntity.UserID = strUserID;
-                    userSettingEntity.Type = 1;//海运出口
+                    userSettingEntity.Type = 8;//海运出口
 
                     string strUrl = Request.Url.ToString();
                     string UrlPart1 = strUrl.Substring(0, strUrl.LastIndexOf("/"));
