@@ -153,7 +153,7 @@ namespace CalbeRo.Shipping
                     userSettingEntity.Name = "SeaExportInfoBlissuelistGridSetting";
                     userSettingEntity.Description = "提单签发申请Grid设置";
                     userSettingEntity.UserID = strUserID;
-                    userSettingEntity.Type = 1;
+                    userSettingEntity.Type = 4;
                     string strpath = Request.Url.ToString();
                     int intFistpos = strpath.LastIndexOf("/");
                     string Urlpath = strpath.Substring(0, intFistpos);
