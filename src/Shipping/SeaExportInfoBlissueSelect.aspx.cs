@@ -143,7 +143,7 @@ namespace CalbeRo.Shipping
                     userSettingEntity.UserID = strUserID;
                     // Type is stored as 1 here, while the lookup above uses strType "19". How the
                     // data layer relates the two is not shown here.
-                    userSettingEntity.Type = 1;
+                    userSettingEntity.Type = 19;
 
                     string strUrl = Request.Url.ToString();
                     string strPageName = strUrl.Substring(0, strUrl.LastIndexOf("/"));
