@@ -458,7 +458,7 @@ namespace CalbeRo.Shipping
                     UserSettingEntity.Name = "SeaExportInfoBlissueSurGridSetting";
                     UserSettingEntity.Description = "提单电放申请Grid设置";
                     UserSettingEntity.UserID = strUserID;
-                    UserSettingEntity.Type = 1;
+                    UserSettingEntity.Type = 9;
                     string url = Request.Url.ToString();
                     string preUrl = url.Substring(0, url.LastIndexOf("/"));
                     string pageName = url.Substring(url.LastIndexOf("/") + 1, url.Length - url.LastIndexOf("/") - 1);
