@@ -603,6 +603,7 @@ namespace CalbeRo.Shipping
                     Column.Description = XmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     Column.Index = int.Parse(XmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     Column.Width = int.Parse(XmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    Column.VisibleState = int.Parse(XmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     ColumnAry.Add(Column);
                 }
                 GridEntity.Columns = ColumnAry;
