@@ -286,6 +286,7 @@ namespace CalbeRo.Shipping
                     tempColumn.Description = doc.ChildNodes[0].ChildNodes[3].ChildNodes[m].ChildNodes[1].InnerText.Trim();
                     tempColumn.Index = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[m].ChildNodes[2].InnerText.Trim());
                     tempColumn.Width = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[m].ChildNodes[3].InnerText.Trim());
+                    tempColumn.VisibleState = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[m].ChildNodes[4].InnerText.Trim());
 
                     tempColumnEntity.Add(tempColumn);
                 }
