@@ -358,6 +358,7 @@ namespace CalbeRo.Shipping
                     tempGridColumnEntity.Description = xDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();
                     tempGridColumnEntity.Index = int.Parse(xDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
                     tempGridColumnEntity.Width = int.Parse(xDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
+                    tempGridColumnEntity.VisibleState = int.Parse(xDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
                     listGridColumnEntity.Add(tempGridColumnEntity);
                 }
                 gridEntity.Columns = listGridColumnEntity;
