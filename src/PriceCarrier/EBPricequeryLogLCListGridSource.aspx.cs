@@ -115,7 +115,7 @@ namespace CalbeRo.PriceCarrier
             {
                 string tempcarrie = unicode.GetString(unicode.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["carrie"].ToString().Trim())));
 
-                this.ViewState["hid_sel"] = this.ViewState["hid_sel"] + " and carrie='" + tempcarrie.Replace("'", "''") + "'";
+                this.ViewState["hid_sel"] = this.ViewState["hid_sel"] + " and p.CARRIER='" + tempcarrie.Replace("'", "''") + "'";
             }
             #endregion
             #region 装运港

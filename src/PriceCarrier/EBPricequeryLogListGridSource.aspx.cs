@@ -107,7 +107,7 @@ namespace CalbeRo.PriceCarrier
                 if (Request.QueryString["carrie"] != null && Request.QueryString["carrie"].ToString().Trim() != "")
                 {
                     string carrie = unicode.GetString(unicode.GetBytes(Regex.Unescape(Request.QueryString["carrie"].ToString().Trim())));
-                    ViewState["hid_sel"] = ViewState["hid_sel"] + " and carrie='" + SqlQuote(carrie) + "'";
+                    ViewState["hid_sel"] = ViewState["hid_sel"] + " and p.CARRIER='" + SqlQuote(carrie) + "'";
                 }
 
                 if (Request.QueryString["podload"] != null && Request.QueryString["podload"].ToString().Trim() != "")
