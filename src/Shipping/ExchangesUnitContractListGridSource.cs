@@ -362,17 +362,17 @@ namespace CalbeRo.Shipping
             sb.Append("rows:[");
             for (int ii = 0; ii < tempTable.Rows.Count; ii++)
             {
-                sb.Append("{id:\"" + tempTable.Rows[ii][0].ToString() + "\",");
+                sb.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(tempTable.Rows[ii][0].ToString()) + "\",");
                 sb.Append("data:[");
                 for (int jj = 1; jj < tempTable.Columns.Count; jj++)
                 {
                     if (jj == tempTable.Columns.Count - 1)
                     {
-                        sb.Append("\"" + tempTable.Rows[ii][jj].ToString() + "\"");
+                        sb.Append("\"" + HttpUtility.JavaScriptStringEncode(tempTable.Rows[ii][jj].ToString()) + "\"");
                     }
                     else
                     {
-                        sb.Append("\"" + tempTable.Rows[ii][jj].ToString() + "\",");
+                        sb.Append("\"" + HttpUtility.JavaScriptStringEncode(tempTable.Rows[ii][jj].ToString()) + "\",");
                     }
                 }
                 if (ii == tempTable.Rows.Count - 1)
