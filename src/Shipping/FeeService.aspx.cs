@@ -1096,11 +1096,11 @@ namespace CalbeRo.Shipping
                 {
                     if (j == dt.Columns.Count - 1)
                     {
-                        strBuilder.Append("\"" + dt.Rows[i][j].ToString() + "\"");
+                        strBuilder.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        strBuilder.Append("\"" + dt.Rows[i][j].ToString() + "\",");
+                        strBuilder.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)
