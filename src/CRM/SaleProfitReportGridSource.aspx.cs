@@ -295,7 +295,7 @@ namespace CalbeRo.CRM
                         if (dr[strSPART[1].ToString().Trim()].ToString().Trim() != "")
                         {
                             strValue = dr[strSPART[0].ToString().Trim()].ToString().Trim() + " | " + dr[strSPART[1].ToString().Trim()].ToString().Trim();
-                            strXML.AppendFormat("<option value=\"{0}\">{1}</option>", dr[strSPART[0].ToString().Trim()].ToString().Trim(), strValue);
+                            strXML.AppendFormat("<option value=\"{0}\">{1}</option>", System.Security.SecurityElement.Escape(dr[strSPART[0].ToString().Trim()].ToString().Trim()), System.Security.SecurityElement.Escape(strValue));
 
                         }
                     }
@@ -310,7 +310,7 @@ namespace CalbeRo.CRM
                     {
                         if (dr[strField].ToString().Trim() != "")
                         {
-                            strXML.AppendFormat("<option value=\"{0}\">{1}</option>", dr[strField].ToString().Trim(), dr[strField].ToString().Trim());
+                            strXML.AppendFormat("<option value=\"{0}\">{1}</option>", System.Security.SecurityElement.Escape(dr[strField].ToString().Trim()), System.Security.SecurityElement.Escape(dr[strField].ToString().Trim()));
 
                         }
                     }
@@ -319,7 +319,7 @@ namespace CalbeRo.CRM
 
             strXML.AppendFormat("<option value=\"{0}\">{1}</option>", "", "");
             strXML.Append("</complete>");
-            return strXML.ToString().Replace("&", "&amp;");
+            return strXML.ToString();
 
         }
 
@@ -581,11 +581,11 @@ namespace CalbeRo.CRM
                 {
                     if (j == dt.Columns.Count - 1)
                     {
-                        strResult.Append("\"" + dt.Rows[i][j].ToString() + "\"");
+                        strResult.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        strResult.Append("\"" + dt.Rows[i][j].ToString() + "\",");
+                        strResult.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)
