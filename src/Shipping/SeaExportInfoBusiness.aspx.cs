@@ -213,7 +213,7 @@ namespace CalbeRo.Shipping
                     uEntity.Name = "SeaExportInfoBusinessGridSetting";
                     uEntity.Description = "业务函电Grid设置";
                     uEntity.UserID = strUserID;
-                    uEntity.Type = 1;
+                    uEntity.Type = 3;
                     string tempUrl = Request.Url.ToString();
                     string condition = tempUrl.Substring(0, tempUrl.LastIndexOf("/"));
                     string pageName = tempUrl.Substring(tempUrl.LastIndexOf("/") + 1, tempUrl.Length - tempUrl.LastIndexOf("/") - 1);
@@ -371,6 +371,7 @@ namespace CalbeRo.Shipping
                     column.Description = xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     column.Index = Int32.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     column.Width = Int32.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    column.VisibleState = Int32.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     columns.Add(column);
                 }
                 gridEntity.Columns = columns;
