@@ -263,6 +263,7 @@ namespace CalbeRo.Shipping
                     _column.Description = _XmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     _column.Index = int.Parse(_XmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     _column.Width = int.Parse(_XmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    _column.VisibleState = int.Parse(_XmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     _Columns.Add(_column);
                 }
 
@@ -334,8 +335,8 @@ namespace CalbeRo.Shipping
                         sqlLog = string.Format(
                                 "SELECT LE_ID,LETTERNAME,INPUTBY,INPUTTIME,UpdateTime FROM "
                                 + "(SELECT {1} * FROM op_letter "
-                                + "WHERE BSNO NOT IN "
-                                + "(SELECT {0} BSNO FROM op_letter where BSNO='" + ViewState["strBSNO"].ToString().Trim() + "' " + strRange + " ORDER BY INPUTTIME DESC ) ORDER BY INPUTTIME DESC) AS A  where BSNO='" + ViewState["strBSNO"].ToString().Trim() + "' " + strRange, strTop1, strTop);
+                                + "WHERE LE_ID NOT IN "
+                                + "(SELECT {0} LE_ID FROM op_letter where BSNO='" + ViewState["strBSNO"].ToString().Trim() + "' " + strRange + " ORDER BY INPUTTIME DESC ) AND BSNO='" + ViewState["strBSNO"].ToString().Trim() + "' " + strRange + " ORDER BY INPUTTIME DESC) AS A  where BSNO='" + ViewState["strBSNO"].ToString().Trim() + "' " + strRange, strTop1, strTop);
                     }
                 }
             }
@@ -485,7 +486,7 @@ namespace CalbeRo.Shipping
                                         dtTable.Columns.Add(tempTable.Columns[j].ColumnName, tempTable.Columns[j].DataType);
                                         for (int k = 0; k < tempTable.Rows.Count; k++)
                                         {
-                                            dtTable.Rows[k][tempTable.Columns[j].ColumnName] = tempTable.Rows[k][tempTable.Columns[j].ColumnName].ToString();
+                                            dtTable.Rows[k][tempTable.Columns[j].ColumnName] = tempTable.Rows[k][tempTable.Columns[j].ColumnName];
                                         }
                                         break;
                                     }
