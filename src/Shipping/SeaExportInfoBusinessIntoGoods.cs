@@ -386,7 +386,8 @@ namespace CalbeRo.Shipping
                                     }
 
                                 }
-                                tbCNTR.Text = tbCNTR.Text.Trim().Substring(0, tbCNTR.Text.Trim().Length - 1);
+                                if (tbCNTR.Text.Trim().Length > 0)
+                                    tbCNTR.Text = tbCNTR.Text.Trim().Substring(0, tbCNTR.Text.Trim().Length - 1);
                             }
 
                             #region 堆场
@@ -424,9 +425,16 @@ namespace CalbeRo.Shipping
 
                     imgPrint.Disabled = true;
                 }
+                this.ViewState["handle"] = Session["handle"];
+                this.ViewState["leid"] = Session["leid"];
+            }
+            else
+            {
+                Session["handle"] = this.ViewState["handle"];
+                Session["leid"] = this.ViewState["leid"];
             }
 
-            if (hdEnter.Value == "1")
+            if (hdEnter.Value == "1" && this.ViewState["ENABLED"] == null)
             {
                 getEnter();
             }
@@ -445,6 +453,7 @@ namespace CalbeRo.Shipping
             imgEnter.Disabled = true;
             imgPrint.Disabled = true;
             hdEnabled.Value = "false";
+            this.ViewState["ENABLED"] = "false";
             tbTO.Enabled = false;
             tbATTNTEL.Enabled = false;
             tbATTNFAX.Enabled = false;
@@ -598,6 +607,8 @@ namespace CalbeRo.Shipping
                     hdGid.Value = Session["leid"].ToString().Trim();
                     hdEnter.Value = "0";
                     Session["handle"] = "edit";
+                    this.ViewState["handle"] = "edit";
+                    this.ViewState["leid"] = Session["leid"];
 
                     this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key1", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','" + HttpUtility.JavaScriptStringEncode(Session["leid"].ToString().Trim()) + "');</script>");
                 }
