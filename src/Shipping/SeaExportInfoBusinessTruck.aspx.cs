@@ -65,7 +65,7 @@ namespace CalbeRo.Shipping
                             tbATTNFAX.Text = ds.Tables[0].Rows[0]["HEAD_ATTNFAX"].ToString().Trim();
                             tbFM.Text = ds.Tables[0].Rows[0]["INPUTBY"].ToString().Trim();
 
-                            ds = T_ALL_DA.GetTopLetterTruck(Request.QueryString["leid"].ToString().Trim());
+                            ds = T_ALL_DA.GetTopLetterTruck(Session["leid"].ToString().Trim());
                             if (ds != null)
                             {
                                 hd_comboTRUCK.Value = ds.Tables[0].Rows[0]["TRUCK"].ToString().Trim();
@@ -171,7 +171,7 @@ namespace CalbeRo.Shipping
                 }
             }
 
-            if (hdEnter.Value == "1")
+            if (hdEnter.Value == "1" && ViewState["READONLY"] == null)
             {
                 getEnter();
             }
@@ -182,6 +182,7 @@ namespace CalbeRo.Shipping
         #region getEnabled
         protected void getEnabled()
         {
+            ViewState["READONLY"] = "1";
             imgEnter.Disabled = true;
             imgPrint.Disabled = true;
             tbATTN.Enabled = false;
