@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Data;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
@@ -82,7 +83,7 @@ namespace CalbeRo.Shipping
                     string strGridXml = "";
                     strGridXml = GetCells(iShowCount, strReadXmlType);
                     Response.ContentType = "text/xml";
-                    strGridXml = strGridXml.Replace("&", "&amp;");
+                    strGridXml = Regex.Replace(strGridXml, "&(?!(amp|lt|gt|quot|apos);)", "&amp;");
                     Response.Write(strGridXml);
                 }
             }
@@ -230,34 +231,34 @@ namespace CalbeRo.Shipping
                         switch (j)
                         {
                             case 1:
-                                xmlBuilder.Append(GetCodeCtn(_xmlTable.Rows[i][j].ToString()));
+                                xmlBuilder.Append(GetCodeCtn(System.Security.SecurityElement.Escape(_xmlTable.Rows[i][j].ToString())));
                                 break;
                             case 2:
-                                xmlBuilder.Append("<cell>" + _xmlTable.Rows[i][j].ToString() + "</cell>");
+                                xmlBuilder.Append("<cell>" + System.Security.SecurityElement.Escape(_xmlTable.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 3:
-                                xmlBuilder.Append("<cell>" + _xmlTable.Rows[i][j].ToString() + "</cell>");
+                                xmlBuilder.Append("<cell>" + System.Security.SecurityElement.Escape(_xmlTable.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 4:
-                                xmlBuilder.Append("<cell>" + _xmlTable.Rows[i][j].ToString() + "</cell>");
+                                xmlBuilder.Append("<cell>" + System.Security.SecurityElement.Escape(_xmlTable.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 5:
-                                xmlBuilder.Append("<cell>" + _xmlTable.Rows[i][j].ToString() + "</cell>");
+                                xmlBuilder.Append("<cell>" + System.Security.SecurityElement.Escape(_xmlTable.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 6:
-                                xmlBuilder.Append(GetKINDPKGS(_xmlTable.Rows[i][j].ToString()));
+                                xmlBuilder.Append(GetKINDPKGS(System.Security.SecurityElement.Escape(_xmlTable.Rows[i][j].ToString())));
                                 break;
                             case 7:
-                                xmlBuilder.Append("<cell>" + _xmlTable.Rows[i][j].ToString() + "</cell>");
+                                xmlBuilder.Append("<cell>" + System.Security.SecurityElement.Escape(_xmlTable.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 8:
-                                xmlBuilder.Append("<cell>" + _xmlTable.Rows[i][j].ToString() + "</cell>");
+                                xmlBuilder.Append("<cell>" + System.Security.SecurityElement.Escape(_xmlTable.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 9:
-                                xmlBuilder.Append("<cell>" + _xmlTable.Rows[i][j].ToString() + "</cell>");
+                                xmlBuilder.Append("<cell>" + System.Security.SecurityElement.Escape(_xmlTable.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 10:
-                                xmlBuilder.Append("<cell>" + _xmlTable.Rows[i][j].ToString() + "</cell>");
+                                xmlBuilder.Append("<cell>" + System.Security.SecurityElement.Escape(_xmlTable.Rows[i][j].ToString()) + "</cell>");
                                 break;
                         }
                     }
