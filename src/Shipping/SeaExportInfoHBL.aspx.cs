@@ -133,6 +133,10 @@ namespace CalbeRo.Shipping
         }
         protected void btDel_Click(object sender, EventArgs e)
         {
+            if (this.imgDel.Disabled)
+            {
+                return;
+            }
             //删除
             String strWhere = "";
             if (hid_id.Value.Trim() != "")
@@ -205,7 +209,7 @@ namespace CalbeRo.Shipping
                     userSetEntity.Name = "SeaExportInfoBillOfLadingGridSetting";
                     userSetEntity.Description = "提单管理Grid设置";
                     userSetEntity.UserID = this.strUserID;
-                    userSetEntity.Type = 1;
+                    userSetEntity.Type = 2;
 
                     String url = Request.Url.ToString();
                     String path = url.Substring(0, url.LastIndexOf("/"));
@@ -383,6 +387,7 @@ namespace CalbeRo.Shipping
                     tempEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     tempEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     tempEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    tempEntity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
 
                     GridColumnEntity.Add(tempEntity);
                 }
