@@ -250,7 +250,7 @@ namespace CalbeRo.Shipping
                 {
                     imgPrint.Disabled = false;
                     Session["handle"] = "edit";
-                    Page.ClientScript.RegisterStartupScript(GetType(), "key", "<script>reloadParent('" + ViewState["GID"].ToString().Trim() + "','" + Session["asid"].ToString().Trim() + "');</script>");
+                    Page.ClientScript.RegisterStartupScript(GetType(), "key", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(ViewState["GID"].ToString().Trim()) + "','" + HttpUtility.JavaScriptStringEncode(Session["asid"].ToString().Trim()) + "');</script>");
                 }
                 else
                 {
