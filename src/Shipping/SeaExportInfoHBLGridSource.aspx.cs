@@ -242,6 +242,10 @@ namespace CalbeRo.Shipping
                     gridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    if (xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes.Count > 4)
+                    {
+                        gridColumnEntity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
+                    }
                     colList.Add(gridColumnEntity);
                 }
                 gridEntity.Columns = colList;
@@ -301,7 +305,7 @@ namespace CalbeRo.Shipping
                         if (this.ViewState["strBSNO"].ToString().Trim() != "")
                         {
                             strTemplate =
-                           string.Format(@"SELECT {0} AS_ID,BILLTYPE,MBLNO,HBLNO FROM (SELECT {1} * FROM op_seae_billmanage WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_seae_billmanage where BSNO='" + this.ViewState["strBSNO"].ToString().Trim() + "' " + strRange + " and BILLTYPE='分票' ORDER BY BILLTYPE DESC ) and BILLTYPE='分票' ORDER BY BILLTYPE DESC) AS A  where BSNO='" + this.ViewState["strBSNO"].ToString().Trim() + "' " + strRange + " and BILLTYPE='分票' ",
+                           string.Format(@"SELECT {1} AS_ID,BILLTYPE,MBLNO,HBLNO FROM (SELECT * FROM op_seae_billmanage WHERE AS_ID NOT IN (SELECT {0} AS_ID FROM op_seae_billmanage where BSNO='" + this.ViewState["strBSNO"].ToString().Trim() + "' " + strRange + " and BILLTYPE='分票' ORDER BY BILLTYPE DESC ) and BILLTYPE='分票') AS A  where BSNO='" + this.ViewState["strBSNO"].ToString().Trim() + "' " + strRange + " and BILLTYPE='分票' ORDER BY BILLTYPE DESC",
                                    t1, t2);
                         }
                     }
