@@ -66,6 +66,7 @@ namespace CalbeRo.Shipping
 
                 }
                 string vCompanyid = "";
+                bool blnCanSave = true;
 
                 //全部权限则可以操作
                 if (hdRangeV.Value.Trim() != hdRangeO.Value.Trim())
@@ -79,6 +80,7 @@ namespace CalbeRo.Shipping
                         //公司
                         if (vCompanyid == "")
                         {
+                            blnCanSave = false;
                             //disable
                             divadd.Disabled = true;
                             divsave.Disabled = true;
@@ -93,6 +95,7 @@ namespace CalbeRo.Shipping
                         //部门
                         if (vCompanyid == "")
                         {
+                            blnCanSave = false;
                             //disable
                             divadd.Disabled = true;
                             divsave.Disabled = true;
@@ -107,6 +110,7 @@ namespace CalbeRo.Shipping
                         //个人
                         if (vCompanyid == "")
                         {
+                            blnCanSave = false;
                             divadd.Disabled = true;
                             divsave.Disabled = true;
                             divdel.Disabled = true;
@@ -116,6 +120,7 @@ namespace CalbeRo.Shipping
                     }
                     else if (hdRangeO.Value.Trim().Equals("4"))
                     {
+                        blnCanSave = false;
                         divadd.Disabled = true;
                         divsave.Disabled = true;
                         divdel.Disabled = true;
@@ -125,7 +130,7 @@ namespace CalbeRo.Shipping
                 }
 
 
-                if (!recvJSON.Trim().Equals(""))
+                if (!recvJSON.Trim().Equals("") && blnCanSave)
                 {
 
                     JsonOpSeaeHSGroupEntity tempGroupEntity = GetPostEntity(recvJSON);
@@ -161,7 +166,7 @@ namespace CalbeRo.Shipping
                 string strSql = "";
                 if (tempGroupEntity.JsonOpSeaeHSEntities.Count > 0)
                 {
-                    string strBsno = tempGroupEntity.JsonOpSeaeHSEntities[0].OpSeaeHS20.Trim();
+                    string strBsno = strSeaBSNO.Trim();
                     //条件
                     strSql = " SELECT GID,BSNO,CNTRNO,CARGOCODE,CARGOID,PKGS1,KINDPKGS1,NOPKGS1,CARGOGROSSWT1,CARGOMEASUREMENT1,PKGS2,"
                      + "KINDPKGS2,NOPKGS2,CARGOGROSSWT2,CARGOMEASUREMENT2,KGS,CBM,CONSIGNMENTNO,COUNTRYCODE,REMARK"
@@ -302,7 +307,7 @@ namespace CalbeRo.Shipping
                                 {
                                     strSqlToModify = strSqlToModify.Trim().Substring(1);
                                 }
-                                strSql = string.Format("UPDATE {0} SET {1} WHERE GID = '{2}'", "op_seae_hs", strSqlToModify, SqlText(jse.OpSeaeHS1.Trim()));
+                                strSql = string.Format("UPDATE {0} SET {1} WHERE GID = '{2}' AND BSNO = '{3}'", "op_seae_hs", strSqlToModify, SqlText(jse.OpSeaeHS1.Trim()), SqlText(strSeaBSNO.Trim()));
                                 myArrayListToModify.Add(strSql);
                                 myArrayListLogToModify.Add(string.Format("更新账户标识 {0} {1}", jse.OpSeaeHS1.Trim(), tempLog));
 
@@ -392,7 +397,7 @@ namespace CalbeRo.Shipping
                 strColumn += ",REMARK";
                 strValue += string.Format(",'{0}'", SqlText(jse.OpSeaeHS19.Trim().Equals("null") ? "" : jse.OpSeaeHS19.Trim()));
                 strColumn += ",BSNO";
-                strValue += string.Format(",'{0}'", SqlText(jse.OpSeaeHS20));
+                strValue += string.Format(",'{0}'", SqlText(strSeaBSNO.Trim()));
                 strColumn += ",CREATEUSER";
                 strValue += string.Format(",'{0}'", SqlText(strUserID.Trim()));
 
