@@ -5,6 +5,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Text;
+using System.Security;
+using System.Text.RegularExpressions;
 
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
@@ -109,7 +111,7 @@ namespace CalbeRo.Shipping
                     String json = "";
                     json = GetCells(iShowCount, strReadXmlType);
                     Response.ContentType = "text/xml";
-                    json = json.Replace("&", "&amp;");
+                    json = Regex.Replace(json, "&(?!(?:amp|lt|gt|quot|apos);)", "&amp;");
                     Response.Write(json);
                 }
             }
@@ -450,7 +452,7 @@ namespace CalbeRo.Shipping
                 DataRow dr = dtNew.NewRow();
                 for (int j = 0; j < dt.Columns.Count; j++)
                 {
-                    dr[dt.Columns[j].ColumnName] = dt.Rows[i][j];
+                    dr[dt.Columns[j].ColumnName] = dt.Rows[i][j] is string ? (object)SecurityElement.Escape((string)dt.Rows[i][j]) : dt.Rows[i][j];
                 }
                 dtNew.Rows.Add(dr);
             }
