@@ -354,6 +354,9 @@ namespace CalbeRo.Shipping {
                     //Width
                     gridColumnEntity.Width = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
 
+                    //Visible
+                    gridColumnEntity.VisibleState = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
+
                     gridColumnEntityList.Add(gridColumnEntity);
                 }
                 gridEntity.Columns = gridColumnEntityList;
