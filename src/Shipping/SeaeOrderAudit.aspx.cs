@@ -185,9 +185,14 @@ namespace CalbeRo.Shipping
 
         protected void btAudit1_Click(object sender, EventArgs e)
         {
+            if (hdRangeO.Value.Trim().Equals("4"))
+            {
+                return;
+            }
+
             CrmSeaeorderEntity = CrmSeaeorderDA.GetID(hd_ORDNO.Value.Trim());
 
-            if (CrmSeaeorderEntity.ORDNO != null)
+            if (CrmSeaeorderEntity.ORDNO != null && (Convert.ToString(CrmSeaeorderEntity.ORSTATUS).Trim().Equals("1") || Convert.ToString(CrmSeaeorderEntity.ORSTATUS).Trim().Equals("2")))
             {
                 TopSeaeEntity.BSNO = CrmSeaeorderEntity.ORDNO.ToString().Trim();
 
@@ -811,6 +816,7 @@ namespace CalbeRo.Shipping
                     gridColumnEntity.Description = xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridColumnEntity.VisibleState = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     GridColumnEntities.Add(gridColumnEntity);
                 }
                 gridEntity.Columns = GridColumnEntities;
