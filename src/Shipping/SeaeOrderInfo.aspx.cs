@@ -1121,7 +1121,7 @@ namespace CalbeRo.Shipping
             CrmSeaeorderEntity.TEMPMIN = "";
             CrmSeaeorderEntity.CUSTOMSNUM = 0;
             CrmSeaeorderEntity.ORDTYPE = "";
-            CrmSeaeorderEntity.REMARK = "";
+            CrmSeaeorderEntity.REMARK = tbREMARK.Text.Trim();
             CrmSeaeorderEntity.STATUS1 = false;
             CrmSeaeorderEntity.STATUS2 = false;
             CrmSeaeorderEntity.STATUS3 = false;
@@ -1206,7 +1206,7 @@ namespace CalbeRo.Shipping
             {
                 CrmSeaeorderEntity.ORSTATUS = "9";
             }
-            else if (lbORSTATUS.Text.Trim().Equals("提交审核"))
+            else if (lbORSTATUS.Text.Trim().Equals("提交审核") && isEnabled.Value.Trim().Equals("1"))
             {
                 CrmSeaeorderEntity.ORSTATUS = "1";
             }
@@ -1284,13 +1284,13 @@ namespace CalbeRo.Shipping
 
             CrmSeaeorderEntity.TOTALNO = tbTOTALNO.Text.Trim();
             CrmSeaeorderEntity.REMARK = tbREMARK.Text.Trim();
-            if (this.ViewState["CNTRTOTAL"] != null)
+            if (this.ViewState["CNTRTOTAL"] != null && this.ViewState["CNTRTOTAL"].ToString().Trim() != "")
             {
                 CrmSeaeorderEntity.CNTRTOTAL = this.ViewState["CNTRTOTAL"].ToString().Trim();
             }
             else
             {
-                CrmSeaeorderEntity.CNTRTOTAL = "";
+                CrmSeaeorderEntity.CNTRTOTAL = CrmSeaeorderDA.GetID(Session["ORDNO"].ToString().Trim()).CNTRTOTAL ?? "";
             }
 
             CrmSeaeorderEntity.INPUTBY = "";
@@ -1316,7 +1316,7 @@ namespace CalbeRo.Shipping
             CrmSeaeorderEntity.TEMPMIN = "";
             CrmSeaeorderEntity.CUSTOMSNUM = 0;
             CrmSeaeorderEntity.ORDTYPE = "";
-            CrmSeaeorderEntity.REMARK = "";
+            CrmSeaeorderEntity.REMARK = tbREMARK.Text.Trim();
             CrmSeaeorderEntity.STATUS1 = false;
             CrmSeaeorderEntity.STATUS2 = false;
             CrmSeaeorderEntity.STATUS3 = false;
