@@ -302,6 +302,7 @@ namespace CalbeRo.Shipping
                     tempColumn.Description = tempXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     tempColumn.Index = int.Parse(tempXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     tempColumn.Width = int.Parse(tempXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    tempColumn.VisibleState = int.Parse(tempXml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     list.Add(tempColumn);
                 }
 
