@@ -238,12 +238,15 @@ namespace CalbeRo.Shipping
             builder.Append(",");
             string class_temp = tempJSTreeEntity.SetClasses;
             // The class is the icon file name up to its first dot, e.g. "folder.gif" gives
-            // "folder". A name with no dot makes IndexOf return -1, and Substring then throws. A
+            // "folder". A name with no dot is used whole. A
             // class of one character or less is left out.
             if (class_temp != null && !class_temp.Equals(""))
             {
                 int position = class_temp.IndexOf('.');
-                class_temp = class_temp.Substring(0, position);
+                if (position >= 0)
+                {
+                    class_temp = class_temp.Substring(0, position);
+                }
                 if (class_temp.Length > 1)
                 {
                     builder.Append("\"classes\":\"" + class_temp + "\"");
