@@ -286,6 +286,7 @@ namespace CalbeRo.Shipping
                     item.Description = doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     item.Index = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     item.Width = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    item.VisibleState = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     items.Add(item);
                 }
                 gridEntity.Columns = items;
@@ -343,7 +344,7 @@ namespace CalbeRo.Shipping
                     strSql = "SELECT ORDNO,ORSTATUS=(case ORSTATUS when 1 then '提交审核' when 0 then '审核通过' when 2 then '驳回' when 9 then '录入状态' end),CUSTOMERNAME,SALE,OP,DOC,ETD,CNTRTOTAL,CARRIER,FORWARDER,INPUTBY,BSDATE" +
                         " FROM " +
                         "(SELECT {1} * FROM crm_seaeorder" +
-                        " WHERE BSNO NOT IN (SELECT {0} ORDNO FROM crm_seaeorder where 1=1 " 
+                        " WHERE ORDNO NOT IN (SELECT {0} ORDNO FROM crm_seaeorder where 1=1 " 
 
                         + strORSTATUS.Trim() + strRange + ViewState["hid_sel"].ToString().Trim() +
                         " ORDER BY ETD DESC ) " +
@@ -367,18 +368,18 @@ namespace CalbeRo.Shipping
             oStb.Append("rows:[");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                oStb.Append("{id:\"" + dt.Rows[i][0].ToString() + "\",");
+                oStb.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][0].ToString()) + "\",");
                 oStb.Append("data:[");
 
                 for (int j = 1; j < dt.Columns.Count; j++)
                 {
                     if (j == dt.Columns.Count - 1)
                     {
-                        oStb.Append("\"" + dt.Rows[i][j].ToString() + "\"");
+                        oStb.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        oStb.Append("\"" + dt.Rows[i][j].ToString() + "\",");
+                        oStb.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)
