@@ -341,7 +341,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsMBINCOME.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -386,7 +386,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsMBINCOME.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -416,7 +416,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsTMFCI.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -447,7 +447,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsMBSPENDING.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -492,7 +492,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsMBSPENDING.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -520,7 +520,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsTMSFC.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -551,7 +551,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsMBINCOME.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -609,7 +609,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsMBINCOME.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -644,7 +644,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsTMFCI.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -687,6 +687,10 @@ namespace CalbeRo.Temp
                                         + bodyList[hl].FCYEXRATE.ToString().Trim();
                         }
                     }
+                }
+                if (strFCYRATE == "")
+                {
+                    strFCYRATE = " WHEN 1=0 THEN EXCHANGERATE";
                 }
                 if (dsCwDesign.Tables[0].Rows[0]["AR"].ToString().Trim() == dsCwDesign.Tables[0].Rows[0]["ARFC"].ToString().Trim())
                 {
@@ -906,7 +910,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsMBINCOME.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -952,7 +956,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsMBINCOME.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -980,7 +984,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsTMFCI.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -1010,7 +1014,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsMBSPENDING.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -1055,7 +1059,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsMBSPENDING.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -1083,7 +1087,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsTMSFC.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -1113,7 +1117,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsMBINCOME.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -1171,7 +1175,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsMBINCOME.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -1206,7 +1210,7 @@ namespace CalbeRo.Temp
                     strGROUP_ACC = "";
                     if (dsTMFCI.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                     {
-                        if (dsCwDesign.Tables[0].Rows[0]["ISCLIENTNAME"].ToString().Trim() != "True")
+                        if (strGROUP_MBI.IndexOf(",SETTLEMENTNAME") < 0)
                         {
                             strGROUP_ACC += ",SETTLEMENTNAME";
                         }
@@ -1362,7 +1366,7 @@ namespace CalbeRo.Temp
                             {
                                 for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                 {
-                                    if (dsJF_J.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
+                                    if (dsJF_J.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
                                     {
                                         MsCwVouitemsGlModel.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                         strSource = strSource + "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -2902,6 +2906,12 @@ namespace CalbeRo.Temp
                         MsCwVouitemsGlModel.DbOperationType = DbOperationType.Add;
                         ModelObjectDB MDBi = new ModelObjectDB();
                         DBResult bDResult = MDBi.Save(MsCwVouitemsGlModel, "");
+                        if (bDResult.Success != true)
+                        {
+                            MDBi.Delete(list.Take(j - 1));
+                            MDB.Delete(MsCwVouchersGlModel);
+                            return -2;
+                        }
                         j = j + 1;
                     }
                     //最终修改CW_VOUCHERS_GL
