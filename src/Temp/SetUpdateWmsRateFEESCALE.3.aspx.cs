@@ -108,13 +108,10 @@ namespace CalbeRo.Temp
                                 string sCHECKEDGID = ds22.Tables[0].Rows[0]["CHECKEDGID"].ToString();
                                 DateTime dateCHECKEDTIME = DateTime.Parse(ds22.Tables[0].Rows[0]["CHECKEDTIME"].ToString() == "" ? DateTime.Now.ToString() : ds22.Tables[0].Rows[0]["CHECKEDTIME"].ToString());
                                 
-                                // Posted items for accounts 5101 and 5401 go before the voucher
-                                // headers of the same ORDNO. Regeneration then writes new ones
-                                // under the same ORDNO, VKNO, VOUNO and VOUALLNO read above, so
-                                // the voucher numbers stay the same.
-                                bool f = DA.GetExecuteSqlCommand("delete from cw_vouitems_gl where ORDNO='" + EscapeSqlValue(strORDNO) + "' and (ACCID='5101' or ACCID='5401')");//库存商品5101--成本5401
-                                f = DA.GetExecuteSqlCommand("delete from cw_vouchers_gl where ORDNO='" + EscapeSqlValue(strORDNO) + "'");//删除凭证
-
+                                // Once its checks pass, the call deletes the posted items for
+                                // accounts 5101 and 5401 and the voucher headers of the same ORDNO,
+                                // then writes new ones under the same ORDNO, VKNO, VOUNO and
+                                // VOUALLNO read above, so the voucher numbers stay the same.
                                 HcUtility.Comm.DBResult r = new HcUtility.Comm.DBResult();
                                 r = SetUpdateWmsRateFEESCALE.onAddCwVouchersGlToSettlement(gids, cwVouchersGlHeadModel, cwVouchersGlItems, strUserID, strSHOWNAME, companyid, dateMODIFIEDTIME, strORDNO, sVKNO, sVOUNO, sVOUALLNO, blISCHECKED, sCHECKEDGID, dateCHECKEDTIME); //生成凭证
 
@@ -147,9 +144,6 @@ namespace CalbeRo.Temp
                                         string sCHECKEDGID = "4741d389-81dd-4569-ac9b-330c61cecb1c";
                                         DateTime dateCHECKEDTIME = DateTime.Parse(ds32.Tables[0].Rows[0]["CHECKEDTIME"].ToString() == "" ? DateTime.Now.ToString() : ds32.Tables[0].Rows[0]["CHECKEDTIME"].ToString());
 
-                                        bool f1 = DA.GetExecuteSqlCommand("delete from cw_vouitems_gl where ORDNO='" + EscapeSqlValue(strORDNO) + "' and (ACCID='5101' or ACCID='5401')");//库存商品5101--成本5401
-                                        bool f = DA.GetExecuteSqlCommand("delete from cw_vouchers_gl where ORDNO='" + EscapeSqlValue(strORDNO) + "'");//删除凭证
-
                                         HcUtility.Comm.DBResult r1 = new HcUtility.Comm.DBResult();
                                         r1 = SetUpdateWmsRateFEESCALE.onAddCwVouchersGlToSettlement(gids, cwVouchersGlHeadModel, cwVouchersGlItems, strUserID, strSHOWNAME, companyid, dateMODIFIEDTIME, strORDNO, sVKNO, sVOUNO, sVOUALLNO, blISCHECKED, sCHECKEDGID, dateCHECKEDTIME); //生成凭证
                                     }
@@ -180,9 +174,6 @@ namespace CalbeRo.Temp
                                     bool blISCHECKED = bool.Parse(ds32.Tables[0].Rows[0]["ISCHECKED"].ToString());
                                     string sCHECKEDGID = "4741d389-81dd-4569-ac9b-330c61cecb1c";
                                     DateTime dateCHECKEDTIME = DateTime.Parse(ds32.Tables[0].Rows[0]["CHECKEDTIME"].ToString() == "" ? DateTime.Now.ToString() : ds32.Tables[0].Rows[0]["CHECKEDTIME"].ToString());
-
-                                    bool f1 = DA.GetExecuteSqlCommand("delete from cw_vouitems_gl where ORDNO='" + EscapeSqlValue(strORDNO) + "' and (ACCID='5101' or ACCID='5401')");//库存商品5101--成本5401
-                                    bool f = DA.GetExecuteSqlCommand("delete from cw_vouchers_gl where ORDNO='" + EscapeSqlValue(strORDNO) + "'");//删除凭证
 
                                     HcUtility.Comm.DBResult r2 = new HcUtility.Comm.DBResult();
                                     r2 = SetUpdateWmsRateFEESCALE.onAddCwVouchersGlToSettlement(gids, cwVouchersGlHeadModel, cwVouchersGlItems, strUserID, strSHOWNAME, companyid, dateMODIFIEDTIME, strORDNO, sVKNO, sVOUNO, sVOUALLNO, blISCHECKED, sCHECKEDGID, dateCHECKEDTIME); //生成凭证
@@ -252,7 +243,7 @@ namespace CalbeRo.Temp
                     }
 
                     // A single unmapped account rejects the whole voucher before any new voucher
-                    // is generated. The old vouchers were already deleted by the caller.
+                    // is generated. The old vouchers are deleted only after this check passes.
                     if (notSetAccount > 0)
                     {
                         r.Success = false;
@@ -262,6 +253,8 @@ namespace CalbeRo.Temp
                 }
             }
             #endregion
+            DA.GetExecuteSqlCommand("delete from cw_vouitems_gl where ORDNO='" + EscapeSqlValue(strORDNO) + "' and (ACCID='5101' or ACCID='5401')");//库存商品5101--成本5401
+            DA.GetExecuteSqlCommand("delete from cw_vouchers_gl where ORDNO='" + EscapeSqlValue(strORDNO) + "'");//删除凭证
 
             // This splits the already quoted list, so each element keeps its quotes ("'a'"). Its
             // length is the settlement count shown in the messages. An empty list still gives one
