@@ -173,7 +173,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsISMB.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strISMGSC1 += ",DEPTGID";
+                        strISMGSC1 += ",DEPTGID,DEPTNAME";
                     }
                     if (dsISMB.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -209,7 +209,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsISMB.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strISMGSC2 += ",DEPTGID";
+                        strISMGSC2 += ",DEPTGID,DEPTNAME";
                     }
                     if (dsISMB.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -231,7 +231,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsISTM.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strISMGSC3 += ",DEPTGID";
+                        strISMGSC3 += ",DEPTGID,DEPTNAME";
                     }
                     if (dsISTM.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -260,7 +260,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsIS.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strISMGSC1 += ",DEPTGID";
+                        strISMGSC1 += ",DEPTGID,DEPTNAME";
                     }
                     if (dsIS.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -296,7 +296,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsIS.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strISMGSC2 += ",DEPTGID";
+                        strISMGSC2 += ",DEPTGID,DEPTNAME";
                     }
                     if (dsIS.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -318,7 +318,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsISFC.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strISMGSC3 += ",DEPTGID";
+                        strISMGSC3 += ",DEPTGID,DEPTNAME";
                     }
                     if (dsISFC.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -349,7 +349,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsIPMB.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strISMGSC1 += ",DEPTGID";
+                        strISMGSC1 += ",DEPTGID,DEPTNAME";
                     }
                     if (dsIPMB.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -385,7 +385,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsIPMB.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strISMGSC2 += ",DEPTGID";
+                        strISMGSC2 += ",DEPTGID,DEPTNAME";
                     }
                     if (dsIPMB.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -406,7 +406,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsIPTM.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strISMGSC3 += ",DEPTGID";
+                        strISMGSC3 += ",DEPTGID,DEPTNAME";
                     }
                     if (dsIPTM.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -433,7 +433,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsIP.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strISMGSC1 += ",DEPTGID";
+                        strISMGSC1 += ",DEPTGID,DEPTNAME";
                     }
                     if (dsIP.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -467,7 +467,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsIP.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strISMGSC2 += ",DEPTGID";
+                        strISMGSC2 += ",DEPTGID,DEPTNAME";
                     }
                     if (dsIP.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -488,7 +488,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsIPFC.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strISMGSC3 += ",DEPTGID";
+                        strISMGSC3 += ",DEPTGID,DEPTNAME";
                     }
                     if (dsIPFC.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -1999,6 +1999,12 @@ namespace CalbeRo.Temp
                         item.DbOperationType = DbOperationType.Add;
                         ModelObjectDB modelObjectDB = new ModelObjectDB();
                         DBResult dbResDIV = modelObjectDB.Save(item, "");
+                        if (!dbResDIV.Success)
+                        {
+                            modelObjectDB.Delete(listItem.Take(iItemNo - 1));
+                            modelObjectDBIMB.Delete(dataIMB);
+                            return -2;
+                        }
 
                         iItemNo++;
                     }
