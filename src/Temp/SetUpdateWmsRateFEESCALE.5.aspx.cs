@@ -25,7 +25,7 @@ namespace CalbeRo.Temp
 
                     for (int i = 0; i < AllDs.Tables[0].Rows.Count; i++)
                     {
-                        sql = "SELECT * FROM cw_vouchers_gl where VKNO='" + AllDs.Tables[0].Rows[i]["VKNO"].ToString().Replace("'", "''") + "' and ACCMONTH='" + AllDs.Tables[0].Rows[i]["ACCMONTH"].ToString().Replace("'", "''") + "' ORDER BY VOUALLNO";
+                        sql = "SELECT * FROM cw_vouchers_gl where VKNO='" + AllDs.Tables[0].Rows[i]["VKNO"].ToString().Replace("'", "''") + "' and ACCYEAR='" + AllDs.Tables[0].Rows[i]["ACCYEAR"].ToString().Replace("'", "''") + "' and ACCMONTH='" + AllDs.Tables[0].Rows[i]["ACCMONTH"].ToString().Replace("'", "''") + "' ORDER BY VOUALLNO";
                         DataSet dataDs = all_pd.GetAllSQL(sql);
                         if (dataDs != null)
                         {
