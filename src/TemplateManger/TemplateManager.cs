@@ -59,8 +59,8 @@ namespace CalbeRo.TemplateManger
         {
             XmlDocument doc = new XmlDocument();
             XmlNode result = null;
-            string strPre = HttpContext.Current.Request.Url.AbsoluteUri;
-            string strFileArr = strPre.Substring(0, strPre.Substring(0, strPre.LastIndexOf("/")).LastIndexOf("/") + 1) + tempXmlUrl;
+            string strPre = HttpContext.Current.Request.Path;
+            string strFileArr = HttpContext.Current.Server.MapPath(strPre.Substring(0, strPre.Substring(0, strPre.LastIndexOf("/")).LastIndexOf("/") + 1) + tempXmlUrl);
             try
             {
                 doc.Load(strFileArr);
