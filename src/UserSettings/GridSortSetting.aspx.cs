@@ -57,7 +57,7 @@ namespace CalbeRo.UserSettings
 
             }
          
-            if (Request.QueryString["tablename"] != "")
+            if (!string.IsNullOrEmpty(Request.QueryString["tablename"]))
             {
                 strtableName = Request.QueryString["tablename"].ToString();
                
@@ -116,7 +116,7 @@ namespace CalbeRo.UserSettings
         {
             string strSortValue = hd_listbox3.Value;
             string strSql = "SELECT * FROM [user_setting_gridsort] WHERE USERID='" + SqlText(strUserID.Trim()) + "' AND CORPID='" + SqlText(strCompanyID.Trim()) + "'";
-            string strSaveSQL = "INSERT [user_setting_gridsort](USERID,CORPID,TABLENAME,[CONTENT]) VALUES('" + SqlText(strUserID.Trim()) + "','" + SqlText(strCompanyID.Trim()) + "','"+SqlText(strtableName.Trim())+"','" + SqlText(strSortValue) + "') ";
+            string strSaveSQL = "INSERT [user_setting_gridsort](USERID,CORPID,TABLENAME,[CONTENT]) VALUES('" + SqlText(strUserID.Trim()) + "','" + SqlText(strCompanyID.Trim()) + "','"+SqlText((strtableName ?? "").Trim())+"','" + SqlText(strSortValue) + "') ";
             string strUpdateSQL = "UPDATE [user_setting_gridsort] SET [CONTENT]='" + SqlText(strSortValue.Trim()) + "' WHERE USERID='" + SqlText(strUserID.Trim()) + "' AND CORPID='" + SqlText(strCompanyID.Trim()) + "' ";
             DataSet dataset = T_ALL_DA.GetAllSQL(strSql);
             if (dataset == null)
