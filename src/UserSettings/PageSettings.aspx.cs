@@ -48,7 +48,7 @@ namespace CalbeRo.UserSettings
                 //取得用户列表设置
                 if (this.strHandle.Trim().ToLower().Equals("uid"))
                 {
-                    this.strUserID = Request.QueryString["gid"].ToString();
+                    this.strUserID = Request.QueryString["uid"].ToString();
                 }
                 //取得用户设置ID
                 if (this.strHandle.Trim().ToLower().Equals("gid"))
@@ -112,6 +112,7 @@ namespace CalbeRo.UserSettings
             pagePreElement.InnerText = gridEntity.DefaultPrePageCount.ToString();
             pageElement.AppendChild(pagePreElement);
             rootXmlElement.AppendChild(pageElement);
+            xmlDoc.AppendChild(rootXmlElement);
             
             return xmlDoc;
         }
@@ -143,30 +144,30 @@ namespace CalbeRo.UserSettings
                     {
                         xmlDoc.LoadXml(userSettingEntity.Xml.Trim());
                         //GID
-                        gridEntity.GID = xmlDoc.ChildNodes[0].ChildNodes[0].ToString();
+                        gridEntity.GID = xmlDoc.ChildNodes[0].ChildNodes[0].InnerText;
                         //用户ID
-                        gridEntity.UserID = xmlDoc.ChildNodes[0].ChildNodes[1].ToString();
+                        gridEntity.UserID = xmlDoc.ChildNodes[0].ChildNodes[1].InnerText;
                         //设置时间
-                        gridEntity.CreateTime = DateTime.Parse(xmlDoc.ChildNodes[0].ChildNodes[2].ToString());
+                        gridEntity.CreateTime = DateTime.Parse(xmlDoc.ChildNodes[0].ChildNodes[2].InnerText);
                         //列坐标集合
                         IList<GridColumnEntity> gridColumnList = new List<GridColumnEntity>();
-                        for (int iColumn = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes.Count, i = 0; i < iColumn; i++)
+                        for (int iColumn = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes.Count, i = 0; i + 2 < iColumn; i += 3)
                         {
                             GridColumnEntity gridColumnEntity = new GridColumnEntity();
                             //列GID
                             gridColumnEntity.GID = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[0].ToString();
                             //列名
-                            gridColumnEntity.Name = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[1].ToString();
+                            gridColumnEntity.Name = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].InnerText;
                             //列描述
-                            gridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[2].ToString();
+                            gridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i + 1].InnerText;
                             //列坐标
-                            gridColumnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[3].ToString());
+                            gridColumnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i + 2].InnerText);
                             gridColumnList.Add(gridColumnEntity);
                         }
                         gridEntity.Columns = gridColumnList;
                         //每页可显示的记录数
-                        gridEntity.DefaultPrePageCount = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[4].ToString());
-                        gridEntity.PagePreCount = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[5].ToString());
+                        gridEntity.DefaultPrePageCount = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[5].ChildNodes[1].InnerText);
+                        gridEntity.PagePreCount = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[5].ChildNodes[0].InnerText);
                     }
                     catch (Exception ex)
                     {
@@ -174,7 +175,7 @@ namespace CalbeRo.UserSettings
                     }
                 }
             }
-            result = SaveUserSetting(gridEntity).ToString();
+            result = SaveUserSetting(gridEntity).OuterXml;
             return result;
         }
     }
