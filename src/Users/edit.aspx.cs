@@ -451,9 +451,9 @@ namespace CalbeRo.Users
             if (!strUrl.Equals("#"))
             {
                 // In edit mode the user's handle and id are passed on to each module page so it
-                // opens the same user; strHandleType is not null here because DoGet ends the
-                // response first when it is.
-                if (strHandleType.Equals("edit") && !string.IsNullOrEmpty(strGID))
+                // opens the same user; strHandleType may still be null here because the tree is
+                // built before DoGet checks it.
+                if ("edit".Equals(strHandleType) && !string.IsNullOrEmpty(strGID))
                 {
                     strUrl = "../" + strUrl + "?handle=" + strHandleType + "&id=" + EncodeQueryValue(strGID);
                 }
