@@ -123,7 +123,7 @@ namespace CalbeRo.WMS
                             for (int s = 0; s < arrSearch.Length; s++)
                             {
                                 string[] arrItem = arrSearch[s].Split(':');
-                                if (!arrItem[1].Replace("\"", "").Trim().Equals(""))
+                                if (arrItem.Length > 1 && !arrItem[1].Replace("\"", "").Trim().Equals(""))
                                 {
                                     switch (arrItem[0].Replace("\"", ""))
                                     {
@@ -350,7 +350,7 @@ namespace CalbeRo.WMS
                     for (int s = 0; s < arrSearch.Length; s++)
                     {
                         string[] arrItem = arrSearch[s].Split(':');
-                        if (!arrItem[1].Replace("\"", "").Trim().Equals(""))
+                        if (arrItem.Length > 1 && !arrItem[1].Replace("\"", "").Trim().Equals(""))
                         {
                             switch (arrItem[0].Replace("\"", ""))
                             {
@@ -421,7 +421,7 @@ namespace CalbeRo.WMS
                     for (int s = 0; s < arrSearch.Length; s++)
                     {
                         string[] arrItem = arrSearch[s].Split(':');
-                        if (!arrItem[1].Replace("\"", "").Trim().Equals(""))
+                        if (arrItem.Length > 1 && !arrItem[1].Replace("\"", "").Trim().Equals(""))
                         {
                             switch (arrItem[0].Replace("\"", ""))
                             {
@@ -440,7 +440,7 @@ namespace CalbeRo.WMS
                                     tempQrySql += string.Format(" AND DODATE_OUT <= '{0}' ", SqlQuote(arrItem[1].Replace("\"", "")));
                                     break;
                                 case "cus":
-                                    tempQrySql += string.Format(" AND (CUSTOMERNAME LIKE  '{0}' or CUSTOMERNAME_OUT LIKE  '{0}')", SqlQuote(arrItem[1].Replace("\"", "")));
+                                    tempQrySql += string.Format(" AND (CUSTOMERNAME LIKE  '%{0}%' or CUSTOMERNAME_OUT LIKE  '%{0}%')", SqlQuote(arrItem[1].Replace("\"", "")));
                                     break;
                                 case "goodsname":
                                     tempQrySql += string.Format(" AND GOODSNAME='{0}'", SqlQuote(arrItem[1].Replace("\"", "")));
@@ -504,6 +504,8 @@ namespace CalbeRo.WMS
                 for (int j = 1; j < tempDataTable.Columns.Count; j++)
                 {
                     string tempCell = tempDataTable.Rows[i][j].ToString();
+                    tempCell = tempCell.Replace("\\", "\\\\");
+                    tempCell = tempCell.Replace("\"", "\\\"");
                     tempCell = tempCell.Replace(" ", "，");
                     tempCell = tempCell.Replace("\r\n", "。");
                     if (j == tempDataTable.Columns.Count - 1)
