@@ -371,11 +371,11 @@ namespace CalbeRo.WMS
                 {
                     if (j == dtbIndex.Columns.Count - 1)
                     {
-                        strBuilder.Append("\"" + dtbIndex.Rows[i][j].ToString() + "\"");
+                        strBuilder.Append(JsonConvert.ToString(dtbIndex.Rows[i][j].ToString()));
                     }
                     else
                     {
-                        strBuilder.Append("\"" + dtbIndex.Rows[i][j].ToString() + "\",");
+                        strBuilder.Append(JsonConvert.ToString(dtbIndex.Rows[i][j].ToString()) + ",");
                     }
                 }
 
@@ -488,7 +488,7 @@ namespace CalbeRo.WMS
                     for (int k = 0; k < tempTable.Rows.Count; k++)
                     {
                         DataRow newRow = dtbIndex.NewRow();
-                        newRow[tempTable.Columns[0].ColumnName] = tempTable.Rows[k][tempTable.Columns[0].ColumnName].ToString();
+                        newRow[tempTable.Columns[0].ColumnName] = tempTable.Rows[k][tempTable.Columns[0].ColumnName];
 
                         dtbIndex.Rows.Add(newRow);
                     }
@@ -507,7 +507,7 @@ namespace CalbeRo.WMS
 
                                         for (int k = 0; k < tempTable.Rows.Count; k++)
                                         {
-                                            dtbIndex.Rows[k][tempTable.Columns[j].ColumnName] = tempTable.Rows[k][tempTable.Columns[j].ColumnName].ToString();
+                                            dtbIndex.Rows[k][tempTable.Columns[j].ColumnName] = tempTable.Rows[k][tempTable.Columns[j].ColumnName];
                                         }
                                         break;
                                     }
