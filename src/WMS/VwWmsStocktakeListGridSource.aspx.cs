@@ -348,11 +348,11 @@ namespace CalbeRo.WMS
                 {
                     if (col == dt.Columns.Count - 1)
                     {
-                        sbJson.Append("\"" + dt.Rows[row][col].ToString() + "\"");
+                        sbJson.Append(JsonConvert.ToString(dt.Rows[row][col].ToString()));
                     }
                     else
                     {
-                        sbJson.Append("\"" + dt.Rows[row][col].ToString() + "\",");
+                        sbJson.Append(JsonConvert.ToString(dt.Rows[row][col].ToString()) + ",");
                     }
                 }
                 if (row == dt.Rows.Count - 1)
@@ -460,7 +460,7 @@ namespace CalbeRo.WMS
                     for (int j = 0; j < tempTable.Rows.Count; j++)
                     {
                         DataRow drNew = dt.NewRow();
-                        drNew[tempTable.Columns[0].ColumnName] = tempTable.Rows[j][tempTable.Columns[0].ColumnName].ToString();
+                        drNew[tempTable.Columns[0].ColumnName] = tempTable.Rows[j][tempTable.Columns[0].ColumnName];
                         dt.Rows.Add(drNew);
                     }
 
@@ -477,7 +477,7 @@ namespace CalbeRo.WMS
                                         dt.Columns.Add(tempTable.Columns[j].ColumnName, tempTable.Columns[j].DataType);
                                         for (int k = 0; k < tempTable.Rows.Count; k++)
                                         {
-                                            dt.Rows[k][tempTable.Columns[j].ColumnName] = tempTable.Rows[k][tempTable.Columns[j].ColumnName].ToString();
+                                            dt.Rows[k][tempTable.Columns[j].ColumnName] = tempTable.Rows[k][tempTable.Columns[j].ColumnName];
                                         }
                                         break;
                                     }
