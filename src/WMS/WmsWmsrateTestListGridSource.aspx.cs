@@ -356,7 +356,7 @@ namespace CalbeRo.WMS
                     foreach (String param in temp_json.Split(','))
                     {
                         String[] paramArray = param.Split(':');
-                        if (!paramArray[1].Replace("\"", "").Trim().Equals(""))
+                        if (paramArray.Length > 1 && !paramArray[1].Replace("\"", "").Trim().Equals(""))
                         {
                             switch (paramArray[0].Replace("\"", ""))
                             {
@@ -685,19 +685,19 @@ namespace CalbeRo.WMS
             sb.Append("rows:[");
             for (int i = 0; i < dtLog.Rows.Count; i++)
             {
-                sb.Append("{id:\"" + dtLog.Rows[i][0].ToString() + "\",");
+                sb.Append("{id:\"" + System.Web.HttpUtility.JavaScriptStringEncode(dtLog.Rows[i][0].ToString()) + "\",");
                 sb.Append("data:[");
                 sb.Append("\"0\",");
                 for (int j = 1; j < dtLog.Columns.Count; j++)
                 {
                     if (j == dtLog.Columns.Count - 1)
                     {
-                        sb.Append("\"" + dtLog.Rows[i][j].ToString() + "\"");
+                        sb.Append("\"" + System.Web.HttpUtility.JavaScriptStringEncode(dtLog.Rows[i][j].ToString()) + "\"");
 
                     }
                     else
                     {
-                        sb.Append("\"" + dtLog.Rows[i][j].ToString() + "\",");
+                        sb.Append("\"" + System.Web.HttpUtility.JavaScriptStringEncode(dtLog.Rows[i][j].ToString()) + "\",");
 
                     }
                 }
