@@ -45,7 +45,7 @@ namespace CalbeRo.WorkFlow
                 strWorkFlowID = Request.QueryString["flowid"].ToString();
                 h_workflowid.Value = strWorkFlowID;
             }
-            if (strHandle != null)
+            if (strHandle != null && !IsPostBack)
             {
                 InitWorkFlowInfo();
             }
