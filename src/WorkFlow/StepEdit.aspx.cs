@@ -68,7 +68,7 @@ namespace CalbeRo.WorkFlow
                     {
                         tempstrarr[i] = tempstrarr[i].ToString().Replace("{", "");
                         tempstrarr[i] = tempstrarr[i].ToString().Replace("}", "");
-                        string[] tempvalue = tempstrarr[i].Split(','); 
+                        string[] tempvalue = Regex.Split(tempstrarr[i], ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)"); 
                         if (tempvalue.Length > 0)
                         {
                             WorkFlowStepEntity tempentity = new WorkFlowStepEntity();
@@ -77,7 +77,7 @@ namespace CalbeRo.WorkFlow
                             for (int j = 0; j < tempvalue.Length; j++)
                             {
 
-                                string[] temparr1 = tempvalue[j].Split(':');
+                                string[] temparr1 = tempvalue[j].Split(new char[] { ':' }, 2);
 
                                 switch (temparr1[0].Replace("\"",""))
                                 { 
@@ -167,7 +167,7 @@ namespace CalbeRo.WorkFlow
         /// <returns></returns>
         public string UnicodeToGB(string text)
         {
-            MatchCollection mc = Regex.Matches(text, @"([\w]+)|(\\u([\w]{4}))");
+            MatchCollection mc = Regex.Matches(text, @"(\\u([\w]{4}))|([^\\]+)|(\\\\?)");
             if (mc != null && mc.Count > 0)
             {
                 StringBuilder sb = new StringBuilder();
@@ -175,7 +175,7 @@ namespace CalbeRo.WorkFlow
                 foreach (Match me in mc)
                 {
                     string v = me.Value;
-                    if (v.IndexOf("\\") >= 0)
+                    if (v.Length == 6 && v.StartsWith("\\u"))
                     {
                         string word = v.Substring(2);
                         byte[] codes = new byte[2];
@@ -186,7 +186,7 @@ namespace CalbeRo.WorkFlow
                         sb.Append(Encoding.Unicode.GetString(codes));
                     }
                     else {
-                        sb.Append(v);
+                        sb.Append(v == "\\\\" ? "\\" : v);
                     }
                    
                 }
