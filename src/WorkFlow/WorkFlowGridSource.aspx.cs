@@ -172,11 +172,11 @@ namespace CalbeRo.WorkFlow
                     {
                         if (j == dt.Columns.Count - 1)
                         {
-                            sbGridTreeXML.Append("\"" + dt.Rows[i][j].ToString() + "\"");
+                            sbGridTreeXML.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\"");
                         }
                         else
                         {
-                            sbGridTreeXML.Append("\"" + dt.Rows[i][j].ToString() + "\",");
+                            sbGridTreeXML.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\",");
                         }
                     }
                     if (i == dt.Rows.Count - 1)
@@ -217,11 +217,11 @@ namespace CalbeRo.WorkFlow
                     {
                         if (j == dt.Columns.Count - 1)
                         {
-                            sbGridTreeXML.Append("\"" + dt.Rows[i][j].ToString() + "\"");
+                            sbGridTreeXML.Append("\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(dt.Rows[i][j].ToString())) + "\"");
                         }
                         else
                         {
-                            sbGridTreeXML.Append("\"" + dt.Rows[i][j].ToString() + "\",");
+                            sbGridTreeXML.Append("\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(dt.Rows[i][j].ToString())) + "\",");
                         }
                     }
                     if (i == dt.Rows.Count - 1)
@@ -263,7 +263,7 @@ namespace CalbeRo.WorkFlow
                     {
                         sbDataTreeXML.Append(",{id:\"" + list[i].GID + "#comp\",");
                     }
-                    sbDataTreeXML.Append("text:\"" + list[i].NAME + "\"");
+                    sbDataTreeXML.Append("text:\"" + HttpUtility.JavaScriptStringEncode(list[i].NAME) + "\"");
                     IList<SysDeptEntity> deptlist = new List<SysDeptEntity>();
                     SysDeptDA deptDal = new SysDeptDA();
                     deptlist = deptDal.GetDepartmentByCompanyID(list[i].GID);
@@ -273,7 +273,7 @@ namespace CalbeRo.WorkFlow
                         for (int j = 0; j < deptlist.Count; j++)
                         {
                             sbDataTreeXML.Append("{id:\"" + deptlist[j].GID + "#dept\",");
-                            sbDataTreeXML.Append("text:\"" + deptlist[j].DEPTNAME + "\"");
+                            sbDataTreeXML.Append("text:\"" + HttpUtility.JavaScriptStringEncode(deptlist[j].DEPTNAME) + "\"");
                             IList<UserEntity> userlist = new List<UserEntity>();
                             UserDA userDal = new UserDA();
                             userlist = userDal.GetUserByCompanyAndDept(list[i].GID, deptlist[j].DEPTNAME);
@@ -283,7 +283,7 @@ namespace CalbeRo.WorkFlow
                                 for (int k = 0; k < userlist.Count; k++)
                                 {
                                     sbDataTreeXML.Append("{id:\"" + userlist[k].Gid + "#user\",");
-                                    sbDataTreeXML.Append("text:\"" + userlist[k].ShowName + "\"");
+                                    sbDataTreeXML.Append("text:\"" + HttpUtility.JavaScriptStringEncode(userlist[k].ShowName) + "\"");
                                     if (k == userlist.Count - 1)
                                     {
                                         sbDataTreeXML.Append("}");
@@ -334,7 +334,7 @@ namespace CalbeRo.WorkFlow
                     {
                         sbDataTreeXML.Append(",{id:\"" + list[i].GID + "\",");
                     }
-                    sbDataTreeXML.Append("text:\"" + list[i].NAME + "\"");
+                    sbDataTreeXML.Append("text:\"" + HttpUtility.JavaScriptStringEncode(list[i].NAME) + "\"");
                     sbDataTreeXML.Append("}");
                 }
                 sbDataTreeXML.Append("]");
@@ -362,7 +362,7 @@ namespace CalbeRo.WorkFlow
                     {
                         sbDataTreeXML.Append(",{id:\"" + list[i].GID + "#comp\",");
                     }
-                    sbDataTreeXML.Append("text:\"" + list[i].NAME + "\"");
+                    sbDataTreeXML.Append("text:\"" + HttpUtility.JavaScriptStringEncode(list[i].NAME) + "\"");
                     IList<SysDeptEntity> deptlist = new List<SysDeptEntity>();
                     SysDeptDA deptDal = new SysDeptDA();
                     deptlist = deptDal.GetDepartmentByCompanyID(list[i].GID);
@@ -372,7 +372,7 @@ namespace CalbeRo.WorkFlow
                         for (int j = 0; j < deptlist.Count; j++)
                         {
                             sbDataTreeXML.Append("{id:\"" + deptlist[j].GID + "#dept\",");
-                            sbDataTreeXML.Append("text:\"" + deptlist[j].DEPTNAME + "\"");
+                            sbDataTreeXML.Append("text:\"" + HttpUtility.JavaScriptStringEncode(deptlist[j].DEPTNAME) + "\"");
                             if (j == deptlist.Count - 1)
                             {
                                 sbDataTreeXML.Append("}");
