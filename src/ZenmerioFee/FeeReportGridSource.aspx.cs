@@ -322,6 +322,10 @@ namespace CalbeRo.ZenmerioFee
                     gridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    if (xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes.Count > 4)
+                    {
+                        gridColumnEntity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
+                    }
 
                     listColumns.Add(gridColumnEntity);
                 }
@@ -400,19 +404,19 @@ namespace CalbeRo.ZenmerioFee
             sbData.Append("rows:[");
             for (int j = 0; j < dtReturn.Rows.Count; j++)
             {
-                sbData.Append("{id:\"" + dtReturn.Rows[j][0].ToString() + "\",");
+                sbData.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dtReturn.Rows[j][0].ToString()) + "\",");
                 sbData.Append("data:[");
                 sbData.Append("\"" + "0" + "\",");
                 for (int k = 1; k < dtReturn.Columns.Count; k++)
                 {
                     if (k == (dtReturn.Columns.Count - 1))
                     {
-                        sbData.Append("\"" + dtReturn.Rows[j][k].ToString() + "\"");
+                        sbData.Append("\"" + HttpUtility.JavaScriptStringEncode(dtReturn.Rows[j][k].ToString()) + "\"");
                     }
                     else
                     {
 
-                        sbData.Append("\"" + dtReturn.Rows[j][k].ToString() + "\",");
+                        sbData.Append("\"" + HttpUtility.JavaScriptStringEncode(dtReturn.Rows[j][k].ToString()) + "\",");
                     }
                 }
                 if (j == (dtReturn.Rows.Count - 1))
