@@ -44,13 +44,13 @@ namespace CalbeRo.ZenmerioFee
                         temp[i] = temp[i].ToString().Replace("{", "");   //旧值替换称新值
                         temp[i] = temp[i].ToString().Replace("}", "");   //旧值替换称新值
                         string content = temp[i];     //去掉{}号的结果集
-                        string[] tempArr = content.Split(new char[] { ',' });
+                        string[] tempArr = Regex.Split(content, ",(?=\"[^\"]*\":)");
                         if (tempArr.Length > 0)
                         {
                             for (int j = 0; j < tempArr.Length; j++)   //tempArr：    ["cinvcode":"AGAG"]
                             {
                                 string strObjAttr = tempArr[j];
-                                string[] tempObjAttr = strObjAttr.Split(new char[] { ':' });
+                                string[] tempObjAttr = strObjAttr.Split(new char[] { ':' }, 2);
 
                                 switch (tempObjAttr[0].Replace("\"", ""))
                                 {
@@ -102,11 +102,11 @@ namespace CalbeRo.ZenmerioFee
                                         break;
                                     case "validdate":
                                         theWoEntity.VALIDDATE = tempObjAttr[1].ToString().Replace("\"", "").Trim() == "" ? DateTime.Parse("0001-01-01 00:00:00") : DateTime.Parse(tempObjAttr[1].ToString().Replace("\"", "").Trim());
-                                        txt_inspectionno.Value = tempObjAttr[1].ToString().Replace("\"", "").Trim();
+                                        txt_validdate.Value = tempObjAttr[1].ToString().Replace("\"", "").Trim();
                                         break;
                                     case "remark2":
                                         theWoEntity.REMARK2 = unicode.GetString(unicode.GetBytes(Regex.Unescape(tempObjAttr[1].ToString().Replace("\"", "").Trim())));
-                                        txt_inspectionno.Value = theWoEntity.REMARK2;
+                                        txt_remark2.Value = theWoEntity.REMARK2;
                                         break;
                                     case "totalno":
                                         theWoEntity.TOTALNO = unicode.GetString(unicode.GetBytes(Regex.Unescape(tempObjAttr[1].ToString().Replace("\"", "").Trim())));
