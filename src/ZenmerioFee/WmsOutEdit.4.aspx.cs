@@ -25,9 +25,8 @@ namespace CalbeRo.ZenmerioFee
         /// <summary>
         /// Hand-split parser for the browser's rate rows, not a JSON reader. It keeps only the text
         /// between the first '[' and the first ']', splits rows on "},{" and fields on ',' then
-        /// ':'. Any value holding a comma, colon, brace or bracket is cut apart, and a time like
-        /// "2020-01-01 10:30" keeps only the part before its colon. Parsed rows are appended to the
-        /// list passed in, which is also returned.
+        /// at the first ':'. Any value holding a comma, brace or bracket is cut apart. Parsed rows
+        /// are appended to the list passed in, which is also returned.
         /// </summary>
         private IList<WmsRateDetailEntity> ResolverecvJSON_2(string tempJSON, IList<WmsRateDetailEntity> tempRateEntities)
         {
@@ -52,7 +51,7 @@ namespace CalbeRo.ZenmerioFee
                             WmsRateDetailEntity tempWmsRateDetailEntity = new WmsRateDetailEntity();
                             for (int j = 0; j < fields.Length; j++)
                             {
-                                string[] field = fields[j].Split(':');
+                                string[] field = fields[j].Split(new char[] { ':' }, 2);
                                 // Keys are matched after removing quotes, and unknown keys are
                                 // ignored. A field with no ':' throws IndexOutOfRangeException on
                                 // field[1] unless its key falls to the default case.
@@ -127,7 +126,7 @@ namespace CalbeRo.ZenmerioFee
         {
             if (value < 0)
             {
-                return Math.Round(value + (decimal)(5 / Math.Pow(10, decimals + 1)), decimals, MidpointRounding.AwayFromZero);
+                return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
             }
             else
             {
@@ -354,10 +353,9 @@ namespace CalbeRo.ZenmerioFee
                         string ttt = T_ALL_DA.GetStrSQL("BANKSHEAD", "SELECT TOP 1 BANKSHEAD FROM company WHERE GID='" + strCompanyID.Trim().Replace("'", "''") + "'");
                         strsql = ttt + strsql;
 
-                        // The highest existing value with this prefix is found by string order.
-                        // Padding to a fixed width keeps that order numeric, while longer unpadded
-                        // numbers can sort lower.
-                        strMAXNO = T_ALL_DA.GetStrSQL(strfield, "select top 1 " + strfield + " from [wms_out_detail] where " + strfield + " like '" + strsql.Trim().Replace("'", "''") + "%' order by " + strfield + " DESC");
+                        // The highest existing value with this prefix is found by length, then by
+                        // string order, so longer numbers rank above shorter ones.
+                        strMAXNO = T_ALL_DA.GetStrSQL(strfield, "select top 1 " + strfield + " from [wms_out_detail] where " + strfield + " like '" + strsql.Trim().Replace("'", "''") + "%' order by len(" + strfield + ") DESC, " + strfield + " DESC");
                         if (strMAXNO == "")
                         {
                             strMAXNO = "1";
