@@ -283,6 +283,8 @@ namespace CalbeRo.ZenmerioFee
                 {
                     if (!recvJSON_3.Trim().Equals("") || !payJSON_3.Trim().Equals(""))
                     {
+                        recvJSON = recvJSON_3;
+                        payJSON = payJSON_3;
                         SaveFeeAction();
                     }
                 }
