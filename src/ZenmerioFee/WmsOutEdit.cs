@@ -135,9 +135,9 @@ namespace CalbeRo.ZenmerioFee
                     string[] strOut = outBSNO.Trim().Split(new string[] { "，" }, StringSplitOptions.RemoveEmptyEntries); ;
                     dFeeOut = decimal.Parse(strOut[0].ToString());
                     dOutFeeAll += dFeeOut;
-                    // days accumulates across lines, so each line's FEEDAYS holds the running
-                    // total so far. Lines of 3 and 5 days store 3 and then 8.
-                    days += int.Parse(strOut[1].ToString());
+                    // days holds only this line's own day count. Lines of 3 and 5 days store 3
+                    // and then 5.
+                    days = int.Parse(strOut[1].ToString());
                     wmsOutDetailEntity.DODATE = wmsOutEntity.DODATE;
                     // A zero fee is kept as 0. Any other fee is rounded to 2 decimals before it is
                     // stored on the line.
@@ -146,7 +146,7 @@ namespace CalbeRo.ZenmerioFee
                     // With no start billing date the end date stays at the 0001-01-01 default.
                     // Otherwise it becomes the old customer's fee date.
                     wmsOutDetailEntity.ENDBILLINGDATE = wmsOutDetailEntity.STARTBILLINGDATE.ToString().Trim().IndexOf("0001") > -1 ? Convert.ToDateTime("0001-01-01 00:00:00") : wmsOutEntity.OLDCUSTFEEDATE;
-                    // This takes the accumulated total from above, not only this line's own days.
+                    // This takes this line's own day count from above.
                     wmsOutDetailEntity.FEEDAYS = days;
                     wmsOutDetailEntity.FEEDAYSAP = 0;
 
@@ -767,7 +767,7 @@ namespace CalbeRo.ZenmerioFee
                     //暂时修改wms_in，如果wms_in对应货品多条，则一个入库单下的所有货品，都重新制作一遍 
                     sSQL = "delete from wms_in where ASSOCIATEDNO = '" + wmsentitynew.GID.ToString().Trim() + "' ";
                     iInsertFlag = SqlHelper.ExecuteNonQuery(tran, CommandType.Text, sSQL, null);
-                    if (iInsertFlag != 1)
+                    if (iInsertFlag < 1)
                     {
                         tran.Rollback();
                         flag = -9;
