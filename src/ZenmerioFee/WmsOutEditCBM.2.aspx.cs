@@ -147,17 +147,17 @@ values(@GID,@BSNO,@CUSTOMERNAME,@DODATE,@STORAGENAME,@GOODSNAME,@GOODSMODEL,@GOO
                             // differ slightly from the sum of the stored line fees.
                             GOODSOUTFEE += decFee;
 
-                            // intFeedays and intFeedaysAP are declared outside the loop and keep
-                            // growing from line to line. The value written to each line is the
-                            // running total up to that line.
-                            intFeedays += int.Parse((str1[1]).ToString());
+                            // intFeedays and intFeedaysAP are declared outside the loop but are
+                            // set afresh for each line. The value written to each line is that
+                            // line's own day count.
+                            intFeedays = int.Parse((str1[1]).ToString());
 
                             //计算协议仓租
                             strtmp = mWmsOutDetailDA.getWmsRate(trans, model.STARTBILLINGDATEAP.ToString().Trim(), mWmsOutModel.OLDCUSTFEEDATE.ToString().Trim(), model.INBSNO.ToString().Trim(), mWmsOutModel.CUSTOMERNAME.ToString().Trim(), CBM, model.GID.ToString(), 2, strUserID, strShowName, txt_outbsno.Value.Trim(), ck_jsfee.Checked, false);
                             string[] str2 = strtmp.Trim().Split(new string[] { "，" }, StringSplitOptions.RemoveEmptyEntries);
                             decFeeAP = decimal.Parse((str2[0]).ToString());
                             GOODSOUTFEEAP += decFeeAP;
-                            intFeedaysAP += int.Parse((str2[1]).ToString());
+                            intFeedaysAP = int.Parse((str2[1]).ToString());
                              
                             //数值修饰
                             decimal outfeeRound1 = Round(decFee, 2, "");
