@@ -122,7 +122,7 @@ namespace CalbeRo.ZenmerioFee
                         string[] strFEE = strBSNOJSSF.Trim().Split(new string[] { "，" }, StringSplitOptions.RemoveEmptyEntries);
                         countfee = Decimal.Parse(strFEE[0].ToString());//计费值
                         counttotalfee += countfee;
-                        serialno += int.Parse(strFEE[1].ToString());//计费天数 
+                        serialno = int.Parse(strFEE[1].ToString());//计费天数 
 
                         wde.GOODSOUTFEE = (countfee == 0 ? new Decimal(0) : Decimal.Parse(Round(countfee, 2, "").ToString()));//本次计费按照四舍五入保留两位小数
                         wde.GOODSOUTFEEAP = new Decimal(0);
@@ -874,6 +874,7 @@ namespace CalbeRo.ZenmerioFee
                     {
                         WmsOutDetailEntity wde = item;
                         intno++;
+                        wmsinde = new WmsInEntity();
 
                         #region new
                         //1.查询入库明细----新数据
