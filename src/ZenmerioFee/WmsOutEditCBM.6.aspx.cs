@@ -82,7 +82,7 @@ namespace CalbeRo.ZenmerioFee
             {
                 // The header must be saved before the details, because SaveWoDetailAction updates
                 // this same entity with the fee total afterwards.
-                isSuccess = WmsOutDA.Add(wmsOutEntity, "");
+                isSuccess = this.h_Handle.Value.Trim().Equals("edit") ? WmsOutDA.Update(wmsOutEntity, "") : WmsOutDA.Add(wmsOutEntity, "");
                 if (isSuccess == true)
                 {
                     this.h_wmsoutbsno.Value = wmsOutEntity.BSNO.ToString();
@@ -432,8 +432,13 @@ namespace CalbeRo.ZenmerioFee
                         {
                         }
 
-                        // Every detail gets a new GID and detail number on each save. This
-                        // replaces any GID and BSNO set while parsing "wmsoutdetailgid".
+                        // Details that already carry a GID from "wmsoutdetailgid" were stored on
+                        // an earlier save and are not inserted again. New details get a new GID
+                        // and detail number.
+                        if (!string.IsNullOrEmpty(wmsEntity.GID))
+                        {
+                            continue;
+                        }
                         bsno = System.Guid.NewGuid().ToString();
                         outbsno = getCodeRuleWmsOutDetail("出库明细单号", "BSNO");
                         wmsEntity.GID = bsno;
