@@ -523,10 +523,9 @@ namespace CalbeRo.ZenmerioFee
                             paraCompanyId.Value = strUserID;
                             tempsql1 = "select CODENAME from [company] where GID=(select top 1  COMPANYID from user_company where USERID=@USERID)";
                             DataSet dsCompany = SqlHelper.ExecuteQueryDataset(trans, CommandType.Text, tempsql1, new SqlParameter[] { paraCompanyId });
-                            // Rows[0] is read without a count check, so a user with no company
-                            // link throws an exception here. ToString never returns null, so this
-                            // check always takes the value as it stands.
-                            TempCompany = dsCompany.Tables[0].Rows[0]["CODENAME"].ToString().Equals(null) ? "" : dsCompany.Tables[0].Rows[0]["CODENAME"].ToString();
+                            // A user with no company link gets an empty value. ToString never
+                            // returns null, so this check always takes the value as it stands.
+                            TempCompany = dsCompany.Tables[0].Rows.Count == 0 || dsCompany.Tables[0].Rows[0]["CODENAME"].ToString().Equals(null) ? "" : dsCompany.Tables[0].Rows[0]["CODENAME"].ToString();
                         }
                         if (ds.Tables[0].Rows[0]["ISDEPT"].ToString().Trim().Equals("True"))
                         {
@@ -534,7 +533,7 @@ namespace CalbeRo.ZenmerioFee
                             paraCompanyId.Value = strUserID;
                             tempsql1 = "select DEPTNO from [sys_dept] where LINKID=(select top 1  COMPANYID from user_company where USERID=@USERID)";
                             DataSet dsDept = SqlHelper.ExecuteQueryDataset(trans, CommandType.Text, tempsql1, new SqlParameter[] { paraCompanyId });
-                            TempDept = dsDept.Tables[0].Rows[0]["DEPTNO"].ToString().Equals(null) ? "" : dsDept.Tables[0].Rows[0]["DEPTNO"].ToString();
+                            TempDept = dsDept.Tables[0].Rows.Count == 0 || dsDept.Tables[0].Rows[0]["DEPTNO"].ToString().Equals(null) ? "" : dsDept.Tables[0].Rows[0]["DEPTNO"].ToString();
                         }
                         TempCon = ds.Tables[0].Rows[0]["RULECONTENT"].ToString().Trim();
                         TempCon = TempCon.Replace("《COMPANY》", TempCompany);
