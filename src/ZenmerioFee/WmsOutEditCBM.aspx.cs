@@ -532,28 +532,23 @@ namespace CalbeRo.ZenmerioFee
             if (tempJSON.IndexOf("[") >= 0 && tempJSON.IndexOf("]") > 0)
             {
                 //获取实体数组数据
-                strRateContainerJSON = tempJSON.Substring(tempJSON.IndexOf("[") + 1, tempJSON.IndexOf("]") - tempJSON.IndexOf("[") - 1);
+                strRateContainerJSON = tempJSON.Substring(tempJSON.IndexOf("["), tempJSON.LastIndexOf("]") - tempJSON.IndexOf("[") + 1);
                 //分割为独立业务单元
-                string[] tempstring = strRateContainerJSON.Split(new string[] { "},{" }, StringSplitOptions.RemoveEmptyEntries);
+                List<Dictionary<string, string>> tempstring = JsonConvert.DeserializeObject<List<Dictionary<string, string>>>(strRateContainerJSON, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None, FloatParseHandling = FloatParseHandling.Decimal });
 
-                if (tempstring.Length > 0)
+                if (tempstring != null && tempstring.Count > 0)
                 {
-                    for (int i = 0; i < tempstring.Length; i++)
+                    for (int i = 0; i < tempstring.Count; i++)
                     {
-                        tempstring[i] = tempstring[i].ToString().Replace("{", "");
-                        tempstring[i] = tempstring[i].ToString().Replace("}", "");
-                        //获取一个业务单元字符串
-                        string singObjStr = tempstring[i];
-                        string[] singleAttribute = singObjStr.Split(',');
-                        if (singleAttribute.Length > 0)
+                        //获取一个业务单元
+                        Dictionary<string, string> singleAttribute = tempstring[i];
+                        if (singleAttribute != null && singleAttribute.Count > 0)
                         {
                             WmsRateDetailEntity tempEntity = new WmsRateDetailEntity();
-                            for (int j = 0; j < singleAttribute.Length; j++)
+                            foreach (KeyValuePair<string, string> objAttr in singleAttribute)
                             {
-                                //获取属性
-                                string objAttrStr = singleAttribute[j];
                                 //key-value对
-                                string[] singleAttr = objAttrStr.Split(':');
+                                string[] singleAttr = new string[] { objAttr.Key, JsonConvert.ToString(objAttr.Value ?? "") };
 
                                 switch (singleAttr[0].Replace("\"", ""))
                                 {
