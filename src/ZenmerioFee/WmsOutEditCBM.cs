@@ -179,11 +179,11 @@ namespace CalbeRo.ZenmerioFee
           strJsonStr = strJsonStr.Replace("[", "");
           strJsonStr = strJsonStr.Replace("]", "");
 
-          string[] words = strJsonStr.Split(new char[] { ',' });
+          string[] words = System.Text.RegularExpressions.Regex.Split(strJsonStr, ",(?=\"[^\"]*\":)");
           for (int i = 0; i < words.Length; i++)
           {
-            string[] words2 = words[i].Split(new char[] { ':' });
-            if (!words2[1].Replace("\"", "").Trim().Equals(""))
+            string[] words2 = words[i].Split(new char[] { ':' }, 2);
+            if (words2.Length > 1 && !words2[1].Replace("\"", "").Trim().Equals(""))
             {
               switch (words2[0].Replace("\"", ""))
               {
@@ -324,7 +324,7 @@ namespace CalbeRo.ZenmerioFee
     {
       if (value < 0)
       {
-        return Math.Round(value + (decimal)(5 / Math.Pow(10, (decimals + 1))), decimals, MidpointRounding.AwayFromZero);
+        return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
       }
       else
       {
