@@ -177,7 +177,7 @@ namespace CalbeRo.ZenmerioFee
                         sb.Append(fModel.GOODSPFSL + ",");
                         sb.Append(fModel.OUTFEE + ",");
                         sb.Append(fModel.REMARK + ",");
-                        sb.Append(fModel.CREATEUSER);
+                        sb.Append(fModel.CREATEUSER + ",");
                         sb.Append(fModel.CREATETIME + ",");
                         sb.Append(fModel.ASSOCIATEDNO);
 
