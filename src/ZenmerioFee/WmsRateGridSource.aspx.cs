@@ -1183,7 +1183,7 @@ from (SELECT *
                 {
                     strTop2 = "top " + (iShowPage * (iCurrentPage - 1)).ToString();
                     strTop = "top " + iShowPage.ToString();
-                    strSql = string.Format(@" SELECT {0} GID,CUSTOMERNAME,BLNO,CUSTOMNO,WMSNO,convert(char(10),INDATE,120) INDATE,convert(char(10),OUTDATE,120) OUTDATE,STORAGENAME,GOODSNAME,GOODSMODEL,GOODSSTOCK,GOODSPACKSTOCK,WMSDAYS,FEEDAYS,GOODSOUTFEE,MODIFIEDUSER,MODIFIEDTIME,ASSOCIATEDNO,0 ISWMSOUT  FROM wms_wmsrate_test WHERE BSNO NOT IN  (SELECT {1} BSNO FROM wms_wmsrate_test where CREATEUSER='" + strUserID + @"' and CORPID2='" + strCompanyID + @"' ORDER BY CUSTOMERNAME,BLNO ) CREATEUSER='" + strUserID + @"' and CORPID2='" + strCompanyID + @"' ORDER BY CUSTOMERNAME,iswmsout,BLNO ", strTop, strTop2);
+                    strSql = string.Format(@" SELECT {0} GID,CUSTOMERNAME,BLNO,CUSTOMNO,WMSNO,convert(char(10),INDATE,120) INDATE,convert(char(10),OUTDATE,120) OUTDATE,STORAGENAME,GOODSNAME,GOODSMODEL,GOODSSTOCK,GOODSPACKSTOCK,WMSDAYS,FEEDAYS,GOODSOUTFEE,MODIFIEDUSER,MODIFIEDTIME,ASSOCIATEDNO,0 ISWMSOUT  FROM wms_wmsrate_test WHERE BSNO NOT IN  (SELECT {1} BSNO FROM wms_wmsrate_test where CREATEUSER='" + strUserID + @"' and CORPID2='" + strCompanyID + @"' ORDER BY CUSTOMERNAME,BLNO ) and CREATEUSER='" + strUserID + @"' and CORPID2='" + strCompanyID + @"' ORDER BY CUSTOMERNAME,iswmsout,BLNO ", strTop, strTop2);
 
                 }
             }
@@ -2543,6 +2543,11 @@ from (SELECT *
             DataSet ds = new DataSet();
             DataTable dt = new DataTable();
 
+            object objCount = SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "select count(gid) nums from wms_out where GID=@GID" + strRange, new SqlParameter("@GID", tempGid ?? ""));
+            if (objCount == null || Convert.ToInt32(objCount) == 0)
+            {
+                return iResult;
+            }
 
             using (SqlTransaction tran = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction))
             {
