@@ -146,7 +146,7 @@ namespace CalbeRo.ZenmerioFee
                 {
                     Response.Write(ValidateOpStatus(strBSNO));
                 }
-                if (strHandle == "deletecrmfee" && strCrmOrderFeeID != null)
+                if (strHandle == "deletecrmfee" && strCrmOrderFeeID != null && strUserID != null)
                 {
                     Response.Write(DeleteCrmOrderFee(strCrmOrderFeeID));
                 }
@@ -154,7 +154,7 @@ namespace CalbeRo.ZenmerioFee
                 {
                     Response.Write(RecoverCrmOrderFee(strCrmOrderFeeID));
                 }
-                if (strHandle == "delete" && strFeeGid != null)
+                if (strHandle == "delete" && strFeeGid != null && strUserID != null)
                 {
                     Response.Write(DeleteOpSeaeFee(strFeeGid));//操作部费用删除
                 }
@@ -588,7 +588,7 @@ namespace CalbeRo.ZenmerioFee
                               " A.CURRENCY,  A.EXCHANGERATE,A.FEEFRT,A.REMARK,A.ISADVANCEDPAY,B.SHOWNAME,A.ENTERDATE " +
                               " FROM ch_fee as A LEFT JOIN [user] as B ON A.ENTEROPERATOR = B.GID " +
                               " WHERE A.FEETYPE = 1 AND A.BSNO = '" + SqlEscape(strBSNO) + "' " +
-                              strVisbleSql, "top " + iShowPage.ToString());
+                              strVisbleSql + " ORDER BY A.ENTERDATE DESC ", "top " + iShowPage.ToString());
                     }
                     else if (iFeeType == 2)
                     {
@@ -602,7 +602,7 @@ namespace CalbeRo.ZenmerioFee
                               " A.CURRENCY,  A.EXCHANGERATE,A.FEEFRT,A.REMARK,A.ISADVANCEDPAY,B.SHOWNAME,A.ENTERDATE " +
                               " FROM ch_fee as A LEFT JOIN [user] as B ON A.ENTEROPERATOR = B.GID " +
                               " WHERE A.FEETYPE = 2 AND A.BSNO = '" + SqlEscape(strBSNO) + "' " +
-                              strVisbleSql, "top " + iShowPage.ToString());
+                              strVisbleSql + " ORDER BY A.ENTERDATE DESC ", "top " + iShowPage.ToString());
                     }
                 }
                 else
@@ -699,11 +699,11 @@ namespace CalbeRo.ZenmerioFee
                     }
                     if (j == feeTable.Columns.Count - 1)
                     {
-                        strResult.Append("\"" + strValue + "\"");
+                        strResult.Append("\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(strValue)) + "\"");
                     }
                     else
                     {
-                        strResult.Append("\"" + strValue + "\",");
+                        strResult.Append("\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(strValue)) + "\",");
                     }
                 }
                 if (i == feeTable.Rows.Count - 1)
@@ -879,12 +879,12 @@ namespace CalbeRo.ZenmerioFee
                     copyJson = copyJson.Replace("}", "");
                     copyJson = copyJson.Replace("[", "");
                     copyJson = copyJson.Replace("]", "");
-                    string[] arrayJson = copyJson.Split(',');
+                    string[] arrayJson = copyJson.Split(new string[] { "\",\"" }, StringSplitOptions.None);
                     for (int i = 0; i < arrayJson.Length; i++)
                     {
                         string strArray = arrayJson[i];
-                        string[] valueArray = strArray.Split(':');
-                        if (!valueArray[1].Replace("\"", "").Trim().Equals(""))
+                        string[] valueArray = strArray.Split(new char[] { ':' }, 2);
+                        if (valueArray.Length > 1 && !valueArray[1].Replace("\"", "").Trim().Equals(""))
                         {
                             switch (valueArray[0].Replace("\"", ""))
                             {
@@ -934,12 +934,12 @@ namespace CalbeRo.ZenmerioFee
                     copyJson = copyJson.Replace("}", "");
                     copyJson = copyJson.Replace("[", "");
                     copyJson = copyJson.Replace("]", "");
-                    string[] arrayJson = copyJson.Split(',');
+                    string[] arrayJson = copyJson.Split(new string[] { "\",\"" }, StringSplitOptions.None);
                     for (int i = 0; i < arrayJson.Length; i++)
                     {
                         string strArray = arrayJson[i];
-                        string[] valueArray = strArray.Split(':');
-                        if (!valueArray[1].Replace("\"", "").Trim().Equals(""))
+                        string[] valueArray = strArray.Split(new char[] { ':' }, 2);
+                        if (valueArray.Length > 1 && !valueArray[1].Replace("\"", "").Trim().Equals(""))
                         {
                             switch (valueArray[0].Replace("\"", ""))
                             {
@@ -1000,11 +1000,11 @@ namespace CalbeRo.ZenmerioFee
                 {
                     if (j == zenmerioTable.Columns.Count - 1)
                     {
-                        strResult.Append("\"" + zenmerioTable.Rows[i][j].ToString() + "\"");
+                        strResult.Append("\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(zenmerioTable.Rows[i][j].ToString())) + "\"");
                     }
                     else
                     {
-                        strResult.Append("\"" + zenmerioTable.Rows[i][j].ToString() + "\",");
+                        strResult.Append("\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(zenmerioTable.Rows[i][j].ToString())) + "\",");
                     }
                 }
                 if (i == zenmerioTable.Rows.Count - 1)
