@@ -163,7 +163,7 @@ namespace CalbeRo.ZenmerioInfo
                     }
 
                 }
-                if (!recvJSON.Trim().Equals(""))
+                if (!recvJSON.Trim().Equals("") && !divsave.Disabled)
                 {
                     JsonImportReceiptListGroupEntity organizationGroupEntity = GetPostEntity(recvJSON);
                     List<JsonImportReceiptListEntity> organizationEntities = new List<JsonImportReceiptListEntity>();
@@ -264,7 +264,7 @@ namespace CalbeRo.ZenmerioInfo
                             {
                                 if (ImportReceiptList5.Trim().Equals("null") || ImportReceiptList5.Trim().Equals(""))
                                 {
-                                    sqlUpdateValues += string.Format(",Send_date ={0}", ImportReceiptList5);
+                                    sqlUpdateValues += ",Send_date =null";
                                 }
                                 else
                                 {
@@ -280,7 +280,7 @@ namespace CalbeRo.ZenmerioInfo
                             {
                                 if (ImportReceiptList6.Trim().Equals("null") || ImportReceiptList6.Trim().Equals(""))
                                 {
-                                    sqlUpdateValues += string.Format(",Receive_date ={0}", ImportReceiptList6);
+                                    sqlUpdateValues += ",Receive_date =null";
                                 }
                                 else
                                 {
