@@ -7,6 +7,8 @@ using System.Web.UI.HtmlControls;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Text;
+using System.Text.RegularExpressions;
+using WebSqlHelper;
 namespace CalbeRo.ZenmerioInfo
 {
 	public class ImportReceiptListGridSource : System.Web.UI.Page
@@ -126,7 +128,7 @@ namespace CalbeRo.ZenmerioInfo
                 {
                     string strXml = GetCells(iShowCount, strReadXmlType);
                     Response.ContentType = "text/xml";
-                    strXml = strXml.Replace("&", "&amp;");
+                    strXml = Regex.Replace(strXml, "&(?!(amp|lt|gt|quot|apos);)", "&amp;");
                     Response.Write(strXml);
                 }
             }
@@ -156,7 +158,10 @@ namespace CalbeRo.ZenmerioInfo
                     ImportReceiptListEntity Model = new ImportReceiptListEntity();
                     Model = impmodel.GetModel(int.Parse(strGID));
                     
-                    iResult = impmodel.Delete(Model.id);
+                    if (Convert.ToInt32(SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, "SELECT COUNT(*) FROM Import_receipt WHERE [Id] = @Id" + strRange, new SqlParameter("@Id", int.Parse(strGID)))) > 0)
+                    {
+                        iResult = impmodel.Delete(Model.id);
+                    }
 
                 }
                 strResult = iResult.ToString();
@@ -247,7 +252,7 @@ namespace CalbeRo.ZenmerioInfo
                                 }
                                 break;
                             case 2:
-                                strResult.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                strResult.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 3:
                                 string RECEIPTSTATE=GetRECEIPTSTATE(dt.Rows[i][j].ToString().Trim());
@@ -281,13 +286,13 @@ namespace CalbeRo.ZenmerioInfo
                                 strResult.Append("<cell>" + Receive_date + "</cell>");
                                 break;
                             case 6:
-                                strResult.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                strResult.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 7:
-                                strResult.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                strResult.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 8:
-                                strResult.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
+                                strResult.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 9:
                                 strResult.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
