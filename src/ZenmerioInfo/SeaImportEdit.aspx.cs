@@ -144,20 +144,20 @@ namespace CalbeRo.ZenmerioInfo
                     }
                     if (strEnabled.Trim() == "True")
                     {
-                        outHTML.Append("<script type=\"text/javascript\">CreateTab(\"  首页  \",'H','ZenmerioInfo/SeaImportInfo.aspx?handle=" + strHandleType + "&id=" + strGID + "&hdenabled=false&opstatus=op_zenmerio');</script></body></html>");
+                        outHTML.Append("<script type=\"text/javascript\">CreateTab(\"  首页  \",'H','ZenmerioInfo/SeaImportInfo.aspx?handle=" + strHandleType + "&id=" + Uri.EscapeDataString(strGID).Replace("'", "%27") + "&hdenabled=false&opstatus=op_zenmerio');</script></body></html>");
                     }
                     else
                     {
-                        outHTML.Append("<script type=\"text/javascript\">CreateTab(\"  首页  \",'H','ZenmerioInfo/SeaImportInfo.aspx?handle=" + strHandleType + "&id=" + strGID + "&opstatus=op_zenmerio');</script></body></html>");
+                        outHTML.Append("<script type=\"text/javascript\">CreateTab(\"  首页  \",'H','ZenmerioInfo/SeaImportInfo.aspx?handle=" + strHandleType + "&id=" + Uri.EscapeDataString(strGID).Replace("'", "%27") + "&opstatus=op_zenmerio');</script></body></html>");
                     }
                 }
                 else if (strHandleType.Equals("addfull") && !string.IsNullOrEmpty(strGID))
                 {
-                    outHTML.Append("<script type=\"text/javascript\">CreateTab(\"  首页  \",'H','ZenmerioInfo/SeaImportInfo.aspx?handle=" + strHandleType + "&id=" + strGID + "&opstatus=op_zenmerio');</script></body></html>");
+                    outHTML.Append("<script type=\"text/javascript\">CreateTab(\"  首页  \",'H','ZenmerioInfo/SeaImportInfo.aspx?handle=" + strHandleType + "&id=" + Uri.EscapeDataString(strGID).Replace("'", "%27") + "&opstatus=op_zenmerio');</script></body></html>");
                 }
                 else if (strHandleType.Equals("addhblno") && !string.IsNullOrEmpty(strGID))
                 {
-                    outHTML.Append("<script type=\"text/javascript\">CreateTab(\"  首页  \",'H','ZenmerioInfo/SeaImportInfo.aspx?handle=" + strHandleType + "&id=" + strGID + "&opstatus=op_zenmerio');</script></body></html>");
+                    outHTML.Append("<script type=\"text/javascript\">CreateTab(\"  首页  \",'H','ZenmerioInfo/SeaImportInfo.aspx?handle=" + strHandleType + "&id=" + Uri.EscapeDataString(strGID).Replace("'", "%27") + "&opstatus=op_zenmerio');</script></body></html>");
                 }
                 else
                 {
@@ -414,11 +414,11 @@ namespace CalbeRo.ZenmerioInfo
                 string bsstatus = ta.GetStrSQL("bsstatus", "select bsstatus from op_zenmerio where bsno='" + SqlQuote(strGID) + "'");
                 if (bsstatus.Trim() == "True")
                 {
-                    currentNode.Value = "CreateTab('" + tempEntity.ModuleDescription + "','H','" + moduleUrl + "?handle=edit&opstatus=op_zenmerio&id=" + strGID + "&hdenabled=false');";
+                    currentNode.Value = "CreateTab('" + tempEntity.ModuleDescription + "','H','" + moduleUrl + "?handle=edit&opstatus=op_zenmerio&id=" + Uri.EscapeDataString(strGID ?? "").Replace("'", "%27") + "&hdenabled=false');";
                 }
                 else
                 {
-                    currentNode.Value = "CreateTab('" + tempEntity.ModuleDescription + "','H','" + moduleUrl + "?handle=edit&opstatus=op_zenmerio&id=" + strGID + "');";
+                    currentNode.Value = "CreateTab('" + tempEntity.ModuleDescription + "','H','" + moduleUrl + "?handle=edit&opstatus=op_zenmerio&id=" + Uri.EscapeDataString(strGID ?? "").Replace("'", "%27") + "');";
                 }
             }
             else
