@@ -1043,7 +1043,7 @@ namespace CalbeRo.ZenmerioInfo
                         else
                         {
                             strNum = strNum.Replace(strResult.Trim(), "");
-                            iIndex = int.Parse(strNum.Trim());
+                            int.TryParse(System.Text.RegularExpressions.Regex.Match(strNum.Trim(), "^\\d+").Value, out iIndex);
                             iIndex++;
                             strNum = iIndex.ToString();
                         }
@@ -1721,7 +1721,7 @@ namespace CalbeRo.ZenmerioInfo
         protected void ibFullAdd_Click(object sender, System.EventArgs e)
         {
             this.ViewState["strHandleType"] = "addfull"; hdHandle.Value = this.ViewState["strHandleType"].ToString().Trim();
-            this.ViewState["GID"] = getBSNO(); hdMASTERNO.Value = this.ViewState["GID"].ToString().Trim(); hdPARENTID.Value = this.ViewState["GID"].ToString().Trim(); hdLEVELS.Value = "0";
+            this.ViewState["GID"] = getBSNO(); hdMASTERNO.Value = this.ViewState["GID"].ToString().Trim(); hdPARENTID.Value = "0"; hdLEVELS.Value = "0";
             dvOrderNumVal.Value = this.ViewState["GID"].ToString().Trim(); hdGid.Value = this.ViewState["GID"].ToString().Trim();
             lbBSSTATUS.Text = "未锁定"; lbFEESTATUS.Text = "未锁定";
             hd_comboBLTYPE.Value = "整箱"; ddlBSTYPE.Text = "普通货";
@@ -1737,7 +1737,7 @@ namespace CalbeRo.ZenmerioInfo
         {
             #region  值初始化
             this.ViewState["strHandleType"] = "add"; hdHandle.Value = this.ViewState["strHandleType"].ToString().Trim();
-            this.ViewState["GID"] = getBSNO(); hdMASTERNO.Value = this.ViewState["GID"].ToString().Trim(); hdPARENTID.Value = this.ViewState["GID"].ToString().Trim(); hdLEVELS.Value = "0";
+            this.ViewState["GID"] = getBSNO(); hdMASTERNO.Value = this.ViewState["GID"].ToString().Trim(); hdPARENTID.Value = "0"; hdLEVELS.Value = "0";
             dvOrderNumVal.Value = this.ViewState["GID"].ToString().Trim(); hdGid.Value = this.ViewState["GID"].ToString().Trim();
             lbBSSTATUS.Text = "未锁定"; lbFEESTATUS.Text = "未锁定";
             hd_comboBLTYPE.Value = "整箱"; ddlBSTYPE.Text = "普通货";
@@ -2321,8 +2321,17 @@ namespace CalbeRo.ZenmerioInfo
                     return "上传文件超过最大限制！";
                 }
 
+                string strExt = System.IO.Path.GetExtension(filename.TrimEnd('.', ' ')).ToLowerInvariant();
+                if (Array.IndexOf(new string[] { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".config", ".cs", ".vb", ".cshtml", ".vbhtml", ".master", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".php", ".jsp", ".exe", ".dll", ".bat", ".cmd" }, strExt) > -1)
+                {
+                    return "不允许上传此类型文件！";
+                }
+
                 if (System.IO.File.Exists(filepath))
                 {
+                    filename = System.IO.Path.GetFileNameWithoutExtension(filename) + "_" + getBSNO("") + System.IO.Path.GetExtension(filename);
+                    filepath = rootpath + filename;
+                    FileUpload1.PostedFile.SaveAs(filepath);
                 }
                 else
                 {
