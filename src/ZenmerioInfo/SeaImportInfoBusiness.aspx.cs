@@ -209,7 +209,7 @@ namespace CalbeRo.ZenmerioInfo
                     userSettingEntity.Name = "SeaImportInfoBusinessGridSetting";
                     userSettingEntity.Description = "业务函电Grid设置";
                     userSettingEntity.UserID = strUserID;
-                    userSettingEntity.Type = 1;
+                    userSettingEntity.Type = 3;
                     string strFullUrl = Request.Url.ToString();
                     string strPath = strFullUrl.Substring(0, strFullUrl.LastIndexOf("/"));
                     string strFileName = strFullUrl.Substring(strFullUrl.LastIndexOf("/") + 1, strFullUrl.Length - strFullUrl.LastIndexOf("/") - 1);
