@@ -271,7 +271,7 @@ namespace CalbeRo.ZenmerioInfo
                     tempTopCount = "top " + tempShowPage;
                     if (this.ViewState["strBSNO"] != null && this.ViewState["strBSNO"].ToString().Trim() != "")
                     {
-                        tempSql = string.Format("SELECT LE_ID,LETTERNAME,INPUTBY,INPUTTIME,UpdateTime FROM (SELECT {1} * FROM op_letter WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_letter where BSNO='" + this.ViewState["strBSNO"].ToString().Trim().Replace("'", "''") + "' " + strRange + " ORDER BY INPUTTIME DESC ) ORDER BY INPUTTIME DESC) AS A  where BSNO='" + this.ViewState["strBSNO"].ToString().Trim().Replace("'", "''") + "' " + strRange, tempOrderByCount, tempTopCount);
+                        tempSql = string.Format("SELECT LE_ID,LETTERNAME,INPUTBY,INPUTTIME,UpdateTime FROM (SELECT {1} * FROM op_letter WHERE LE_ID NOT IN (SELECT {0} LE_ID FROM op_letter where BSNO='" + this.ViewState["strBSNO"].ToString().Trim().Replace("'", "''") + "' " + strRange + " ORDER BY INPUTTIME DESC ) and BSNO='" + this.ViewState["strBSNO"].ToString().Trim().Replace("'", "''") + "' " + strRange + " ORDER BY INPUTTIME DESC) AS A  where BSNO='" + this.ViewState["strBSNO"].ToString().Trim().Replace("'", "''") + "' " + strRange, tempOrderByCount, tempTopCount);
                     }
                 }
             }
