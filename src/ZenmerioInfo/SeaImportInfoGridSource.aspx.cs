@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
+using System.Text.RegularExpressions;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 
@@ -99,7 +100,7 @@ namespace CalbeRo.ZenmerioInfo
 
                     sReadString = GetCells(iShowCount, strReadXmlType);
                     Response.ContentType = "text/xml";
-                    sReadString = sReadString.Replace("&", "&amp;");
+                    sReadString = Regex.Replace(sReadString, "&(?!(amp|lt|gt|quot|apos);)", "&amp;");
                     Response.Write(sReadString);
                 }
             }
@@ -286,31 +287,31 @@ namespace CalbeRo.ZenmerioInfo
                                 strWriteXML.Append(GetCodeCtn(dt.Rows[j][k].ToString()));
                                 break;
                             case 2:
-                                strWriteXML.Append("<cell>" + dt.Rows[j][k].ToString() + "</cell>");
+                                strWriteXML.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[j][k].ToString()) + "</cell>");
                                 break;//CTNNUM 用来核对该柜量与已经下的货柜量相符。
                             case 3:
-                                strWriteXML.Append("<cell>" + dt.Rows[j][k].ToString() + "</cell>");
+                                strWriteXML.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[j][k].ToString()) + "</cell>");
                                 break;
                             case 4:
-                                strWriteXML.Append("<cell>" + dt.Rows[j][k].ToString() + "</cell>");
+                                strWriteXML.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[j][k].ToString()) + "</cell>");
                                 break;
                             case 5:
-                                strWriteXML.Append("<cell>" + dt.Rows[j][k].ToString() + "</cell>");
+                                strWriteXML.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[j][k].ToString()) + "</cell>");
                                 break;
                             case 6:
-                                strWriteXML.Append(GetKINDPKGS(dt.Rows[j][k].ToString()));
+                                strWriteXML.Append(GetKINDPKGS(System.Security.SecurityElement.Escape(dt.Rows[j][k].ToString())));
                                 break;
                             case 7:
-                                strWriteXML.Append("<cell>" + dt.Rows[j][k].ToString() + "</cell>");
+                                strWriteXML.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[j][k].ToString()) + "</cell>");
                                 break;
                             case 8:
-                                strWriteXML.Append("<cell>" + dt.Rows[j][k].ToString() + "</cell>");
+                                strWriteXML.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[j][k].ToString()) + "</cell>");
                                 break;
                             case 9:
-                                strWriteXML.Append("<cell>" + dt.Rows[j][k].ToString() + "</cell>");
+                                strWriteXML.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[j][k].ToString()) + "</cell>");
                                 break;
                             case 10:
-                                strWriteXML.Append("<cell>" + dt.Rows[j][k].ToString() + "</cell>");
+                                strWriteXML.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[j][k].ToString()) + "</cell>");
                                 break;
                         }
                     }
