@@ -64,6 +64,11 @@ namespace CalbeRo.ZenmerioInfo
                 strUserID = Session["USERID"].ToString().Trim();
                 h_uid.Value = strUserID;
             }
+            else
+            {
+                FormsAuthentication.RedirectToLoginPage();
+                return;
+            }
 
             RangeDA rangeda = new RangeDA();
 
