@@ -25,6 +25,7 @@ namespace CalbeRo.ZenmerioInfo
     {
         private string recvJSON;
         private string recvJSON_2;
+        private bool blNoOperate = false;
 
         #region //变量    
         public string strdate;
@@ -303,7 +304,7 @@ namespace CalbeRo.ZenmerioInfo
             recvJSON_2 = "";
             recvJSON_2 = recvContainer_2.Value.Trim();
 
-            if (!recvJSON.Trim().Equals(""))
+            if (!recvJSON.Trim().Equals("") && !blNoOperate)
             {
                 JsonWmsInGroupEntity2 groupEntity = GetPostEntity(recvJSON);
                 List<JsonWmsInEntity2> tempProupEntity = new List<JsonWmsInEntity2>();
@@ -312,7 +313,7 @@ namespace CalbeRo.ZenmerioInfo
                 this.SaveRecvWmsInfo(groupEntity);
                 recvJSON = "";
             }
-            if (!recvJSON_2.Trim().Equals(""))
+            if (!recvJSON_2.Trim().Equals("") && !blNoOperate)
             {
                 SaveRateAction();
                 recvJSON_2 = "";
@@ -360,6 +361,7 @@ namespace CalbeRo.ZenmerioInfo
         #region getEnabled_2()
         protected void getEnabled_2()
         {
+            blNoOperate = true;
             hdEnabled.Value = "false";
             divadd.Disabled = true;
             divsave.Disabled = true;
@@ -440,13 +442,13 @@ namespace CalbeRo.ZenmerioInfo
                     {
                         tempArraystring[i] = tempArraystring[i].ToString().Replace("{", "");
                         tempArraystring[i] = tempArraystring[i].ToString().Replace("}", "");
-                        string[] tempStringSingle = tempArraystring[i].Split(new Char[] { ',' });
+                        string[] tempStringSingle = System.Text.RegularExpressions.Regex.Split(tempArraystring[i], ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
                         if (tempStringSingle.Length > 0)
                         {
                             WmsRateEntity SingleEntity = new WmsRateEntity();
                             for (int j = 0; j < tempStringSingle.Length; j++)
                             {
-                                string[] tempStringSigleInside = tempStringSingle[j].Split(new Char[] { ':' });
+                                string[] tempStringSigleInside = tempStringSingle[j].Split(new Char[] { ':' }, 2);
                                 switch (tempStringSigleInside[0].Replace("\"", ""))
                                 {
                                     case "id":
@@ -684,6 +686,8 @@ namespace CalbeRo.ZenmerioInfo
                 }
                 else
                 {
+                    recvJSON = "";
+                    recvContainer.Value = "";
                     return;
                 }
                 UseExcuteDataTable = temp_WmsInDA.GetExcuteSql(sqlwms_in).Tables[0];
@@ -711,7 +715,7 @@ namespace CalbeRo.ZenmerioInfo
                             #endregion
                             #region 比较第二步：LINENUM
                             tempvalue = item.WmsIn2.ToString().Trim().ToLower().Equals("null") ? "" : item.WmsIn2.ToString().Trim();
-                            temp_entity.LINENUM = int.Parse(tempvalue);
+                            temp_entity.LINENUM = tempvalue == "" ? 0 : int.Parse(tempvalue);
                             if (!UseExcuteDataTable.Rows[i]["LINENUM"].ToString().Trim().Equals(tempvalue))
                             {
                                 tempstring = _Instance.GetLogContentTemplate(CalbeRo.Log.Logger.LogTypes.UPDATE);
@@ -747,8 +751,8 @@ namespace CalbeRo.ZenmerioInfo
                             #endregion
                             #region 比较第六步：GOODSPACK           
                             tempvalue = item.WmsIn6.ToString().Trim().Equals("null") ? "" : item.WmsIn6.ToString().Trim();
-                            temp_entity.GOODSPACK = decimal.Parse(tempvalue);
-                            temp_entity.GOODSPACKSTOCK = decimal.Parse(tempvalue);
+                            temp_entity.GOODSPACK = tempvalue == "" ? 0 : decimal.Parse(tempvalue);
+                            temp_entity.GOODSPACKSTOCK = tempvalue == "" ? 0 : decimal.Parse(tempvalue);
                             if (!UseExcuteDataTable.Rows[i]["GOODSPACK"].ToString().Trim().Equals(tempvalue))
                             {
                                 tempstring = _Instance.GetLogContentTemplate(CalbeRo.Log.Logger.LogTypes.UPDATE);
@@ -757,8 +761,8 @@ namespace CalbeRo.ZenmerioInfo
                             #endregion
                             #region 比较第七步：GOODSRKSL
                             tempvalue = item.WmsIn7.ToString().Trim().Equals("null") ? "" : item.WmsIn7.ToString().Trim();
-                            temp_entity.GOODSRKSL = decimal.Parse(tempvalue);
-                            temp_entity.GOODSSTOCK = decimal.Parse(tempvalue);
+                            temp_entity.GOODSRKSL = tempvalue == "" ? 0 : decimal.Parse(tempvalue);
+                            temp_entity.GOODSSTOCK = tempvalue == "" ? 0 : decimal.Parse(tempvalue);
                             if (!UseExcuteDataTable.Rows[i]["GOODSRKSL"].ToString().Trim().Equals(tempvalue))
                             {
                                 tempstring = _Instance.GetLogContentTemplate(CalbeRo.Log.Logger.LogTypes.UPDATE);
@@ -766,8 +770,8 @@ namespace CalbeRo.ZenmerioInfo
                             }
                             #endregion
                             #region 比较第八步：GOODSPACKACTUAL
-                            tempvalue = item.WmsIn7.ToString().Trim().Equals("null") ? "" : item.WmsIn8.ToString().Trim();
-                            temp_entity.GOODSPACKACTUAL = decimal.Parse(tempvalue);
+                            tempvalue = item.WmsIn8.ToString().Trim().Equals("null") ? "" : item.WmsIn8.ToString().Trim();
+                            temp_entity.GOODSPACKACTUAL = tempvalue == "" ? 0 : decimal.Parse(tempvalue);
                             if (!UseExcuteDataTable.Rows[i]["GOODSPACKACTUAL"].ToString().Trim().Equals(tempvalue))
                             {
                                 tempstring = _Instance.GetLogContentTemplate(CalbeRo.Log.Logger.LogTypes.UPDATE);
@@ -776,7 +780,7 @@ namespace CalbeRo.ZenmerioInfo
                             #endregion
                             #region 比较第九步：GOODSRKSLACTUAL
                             tempvalue = item.WmsIn9.ToString().Trim().Equals("null") ? "" : item.WmsIn9.ToString().Trim();
-                            temp_entity.GOODSRKSLACTUAL = decimal.Parse(tempvalue);
+                            temp_entity.GOODSRKSLACTUAL = tempvalue == "" ? 0 : decimal.Parse(tempvalue);
                             if (!UseExcuteDataTable.Rows[i]["GOODSRKSLACTUAL"].ToString().Trim().Equals(tempvalue))
                             {
                                 tempstring = _Instance.GetLogContentTemplate(CalbeRo.Log.Logger.LogTypes.UPDATE);
@@ -785,7 +789,7 @@ namespace CalbeRo.ZenmerioInfo
                             #endregion
                             #region 比较第十步：ARFEE
                             tempvalue = item.WmsIn10.ToString().Trim().Equals("null") ? "" : item.WmsIn10.ToString().Trim();
-                            temp_entity.ARFEE = decimal.Parse(tempvalue);
+                            temp_entity.ARFEE = tempvalue == "" ? 0 : decimal.Parse(tempvalue);
                             if (!UseExcuteDataTable.Rows[i]["ARFEE"].ToString().Trim().Equals(tempvalue))
                             {
                                 tempstring = _Instance.GetLogContentTemplate(CalbeRo.Log.Logger.LogTypes.UPDATE);
@@ -794,7 +798,7 @@ namespace CalbeRo.ZenmerioInfo
                             #endregion
                             #region 比较第11步：APFEE
                             tempvalue = item.WmsIn11.ToString().Trim().Equals("null") ? "" : item.WmsIn11.ToString().Trim();
-                            temp_entity.APFEE = decimal.Parse(tempvalue);
+                            temp_entity.APFEE = tempvalue == "" ? 0 : decimal.Parse(tempvalue);
                             if (!UseExcuteDataTable.Rows[i]["APFEE"].ToString().Trim().Equals(tempvalue))
                             {
                                 tempstring = _Instance.GetLogContentTemplate(CalbeRo.Log.Logger.LogTypes.UPDATE);
@@ -1056,7 +1060,7 @@ namespace CalbeRo.ZenmerioInfo
         #region GetPostEntity()
         public JsonWmsInGroupEntity2 GetPostEntity(string tempValue)
         {
-            JsonWmsInGroupEntity2 tempInEntity = (JsonWmsInGroupEntity2)JSON.Instance.ToObject(tempValue);
+            JsonWmsInGroupEntity2 tempInEntity = JsonConvert.DeserializeObject<JsonWmsInGroupEntity2>(tempValue, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.None });
             return tempInEntity;
         }
         #endregion
@@ -1264,7 +1268,7 @@ namespace CalbeRo.ZenmerioInfo
                 }
                 string tempString = "select top 1 * from op_zenmerio where 1=1 " + hdSelect.Value.Trim();
                 DataSet DataSet = T_ALL_DA.GetAllSQL(tempString);
-                if (DataSet != null)
+                if (DataSet != null && DataSet.Tables.Count > 0 && DataSet.Tables[0].Rows.Count > 0)
                 {
                     //帐户信息  
                     hd_comboCUSTOMERNAME.Value = DataSet.Tables[0].Rows[0]["CUSTOMERNAME"].ToString().Trim();
