@@ -23,12 +23,18 @@ namespace CalbeRo.ZenmerioInfo
         CalbeRo.EntityDA.T_ALL_DA T_ALL_DA = new CalbeRo.EntityDA.T_ALL_DA();
         private string recvJSON = "";
         private string recvJSON_2 = "";
+        private bool noOperate = false;
 
         public string strdate, strUserID, strCompanyID, strShowName, strDeptName;
 
         private static string SafeSql(string value)
         {
             return value == null ? "" : value.Replace("'", "''");
+        }
+
+        private static decimal ParseDec(string value)
+        {
+            return string.IsNullOrEmpty(value) ? 0 : decimal.Parse(value);
         }
 
         protected void Page_Load(object sender, EventArgs e)
@@ -247,7 +253,7 @@ namespace CalbeRo.ZenmerioInfo
             recvJSON_2 = this.recvContainer_2.Value.Trim();
 
 
-            if (!this.recvJSON.Trim().Equals(""))
+            if (!this.recvJSON.Trim().Equals("") && !noOperate)
             {
                 JsonWmsInGroupEntity4 tempGroupEntity = GetPostEntity(this.recvJSON);
                 List<JsonWmsInEntity4> tempWmsInListEntities = new List<JsonWmsInEntity4>();
@@ -256,7 +262,7 @@ namespace CalbeRo.ZenmerioInfo
                 this.recvJSON = "";
             }
 
-            if (!this.recvJSON_2.Trim().Equals(""))
+            if (!this.recvJSON_2.Trim().Equals("") && !noOperate)
             {
                 //处理梱单信息
                 SaveRateAction();
@@ -291,6 +297,7 @@ namespace CalbeRo.ZenmerioInfo
         protected void getEnabled_2()
         {
             hdEnabled.Value = "false";
+            noOperate = true;
             divadd.Disabled = true;
             divsave.Disabled = true;
             divdel.Disabled = true;
@@ -361,13 +368,13 @@ namespace CalbeRo.ZenmerioInfo
                     {
                         result[i] = result[i].ToString().Replace("{", "");
                         result[i] = result[i].ToString().Replace("}", "");
-                        string[] resultDetail = result[i].Split(',');
+                        string[] resultDetail = Regex.Split(result[i], ",(?=\"[^\"]*\":)");
                         if (resultDetail.Length > 0)
                         {
                             WmsRateEntity tempRateEntity = new WmsRateEntity();
                             for (int j = 0; j < resultDetail.Length; j++)
                             {
-                                string[] iresult = resultDetail[j].Split(':');
+                                string[] iresult = resultDetail[j].Split(new char[] { ':' }, 2);
                                 switch (iresult[0].Replace("\"", ""))
                                 {
                                     case "id":
@@ -438,7 +445,7 @@ namespace CalbeRo.ZenmerioInfo
                     string confirmwmsno = T_ALL_DA.GetStrSQL("WMSNO", "select WMSNO from wms where wmsno='" + SafeSql(tempEntity.WMSNO.ToString().Trim()) + "' and gid<>'" + SafeSql(hdGID.Value.Trim()) + "'");
                     if (confirmwmsno.Trim() != "")
                     {
-                        Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>alert('入库单" + confirmwmsno + "已经生成，不允许重复生成！');</script>");
+                        Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>alert('入库单" + HttpUtility.JavaScriptStringEncode(confirmwmsno) + "已经生成，不允许重复生成！');</script>");
                         return;
                     }
                     tempEntity.CUSTOMERNAME = hd_comboCUSTOMERNAME.Value.Trim();
@@ -523,7 +530,7 @@ namespace CalbeRo.ZenmerioInfo
                     string confirmwmsno = T_ALL_DA.GetStrSQL("WMSNO", "select WMSNO from wms where wmsno='" + SafeSql(tempEntity.WMSNO.ToString().Trim()) + "'");
                     if (confirmwmsno.Trim() != "")
                     {
-                        Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>alert('入库单" + confirmwmsno + "已经生成，不允许重复生成！');</script>");
+                        Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>alert('入库单" + HttpUtility.JavaScriptStringEncode(confirmwmsno) + "已经生成，不允许重复生成！');</script>");
                         return;
                     }
                     tempEntity.CUSTOMERNAME = hd_comboCUSTOMERNAME.Value.Trim();
@@ -655,32 +662,32 @@ namespace CalbeRo.ZenmerioInfo
                                 content_log += string.Format(logger.GetLogContentTemplate(Logger.LogTypes.UPDATE), "规格", WmsInTable.Rows[i]["GOODSSTANDARD"].ToString().Trim(), str_6);
                             }
 
-                            string str_7 = item.WmsIn8.ToString().Trim().Equals("null") ? "" : item.WmsIn8.ToString().Trim(); importInfo.GOODSTHICKNESS = decimal.Parse(str_7);importInfo.GOODSSTOCK = decimal.Parse(str_7);
+                            string str_7 = item.WmsIn8.ToString().Trim().Equals("null") ? "" : item.WmsIn8.ToString().Trim(); importInfo.GOODSTHICKNESS = ParseDec(str_7);importInfo.GOODSSTOCK = ParseDec(str_7);
                             if (!WmsInTable.Rows[i]["GOODSTHICKNESS"].ToString().Trim().Equals(str_7))
                             {
                                 content_log += string.Format(logger.GetLogContentTemplate(Logger.LogTypes.UPDATE), "厚度", WmsInTable.Rows[i]["GOODSTHICKNESS"].ToString().Trim(), str_7);
                             }
-                            string str_8 = item.WmsIn9.ToString().Trim().Equals("null") ? "" : item.WmsIn9.ToString().Trim(); importInfo.GOODSWIDTH = decimal.Parse(str_8);importInfo.GOODSSTOCK = decimal.Parse(str_8);
+                            string str_8 = item.WmsIn9.ToString().Trim().Equals("null") ? "" : item.WmsIn9.ToString().Trim(); importInfo.GOODSWIDTH = ParseDec(str_8);importInfo.GOODSSTOCK = ParseDec(str_8);
                             if (!WmsInTable.Rows[i]["GOODSWIDTH"].ToString().Trim().Equals(str_8))
                             {
                                 content_log += string.Format(logger.GetLogContentTemplate(Logger.LogTypes.UPDATE), "宽度", WmsInTable.Rows[i]["GOODSWIDTH"].ToString().Trim(), str_8);
                             }
-                            string str_9 = item.WmsIn10.ToString().Trim().Equals("null") ? "" : item.WmsIn10.ToString().Trim(); importInfo.GOODSLENGTH = decimal.Parse(str_9);importInfo.GOODSSTOCK = decimal.Parse(str_9);
+                            string str_9 = item.WmsIn10.ToString().Trim().Equals("null") ? "" : item.WmsIn10.ToString().Trim(); importInfo.GOODSLENGTH = ParseDec(str_9);importInfo.GOODSSTOCK = ParseDec(str_9);
                             if (!WmsInTable.Rows[i]["GOODSLENGTH"].ToString().Trim().Equals(str_9))
                             {
                                 content_log += string.Format(logger.GetLogContentTemplate(Logger.LogTypes.UPDATE), "长度", WmsInTable.Rows[i]["GOODSLENGTH"].ToString().Trim(), str_9);
                             }
-                            string str_10 = item.WmsIn11.ToString().Trim().Equals("null") ? "" : item.WmsIn11.ToString().Trim(); importInfo.GOODSSLICE = decimal.Parse(str_10);
+                            string str_10 = item.WmsIn11.ToString().Trim().Equals("null") ? "" : item.WmsIn11.ToString().Trim(); importInfo.GOODSSLICE = ParseDec(str_10);
                             if (!WmsInTable.Rows[i]["GOODSSLICE"].ToString().Trim().Equals(str_10))
                             {
                                 content_log += string.Format(logger.GetLogContentTemplate(Logger.LogTypes.UPDATE), "【片数/件】", WmsInTable.Rows[i]["GOODSSLICE"].ToString().Trim(), str_10);
                             }
-                            string str_11 = item.WmsIn12.ToString().Trim().Equals("null") ? "" : item.WmsIn12.ToString().Trim(); importInfo.GOODSPACK = decimal.Parse(str_11);importInfo.GOODSPACKACTUAL = decimal.Parse(str_11);importInfo.GOODSPACKSTOCK = decimal.Parse(str_11);
+                            string str_11 = item.WmsIn12.ToString().Trim().Equals("null") ? "" : item.WmsIn12.ToString().Trim(); importInfo.GOODSPACK = ParseDec(str_11);importInfo.GOODSPACKACTUAL = ParseDec(str_11);importInfo.GOODSPACKSTOCK = ParseDec(str_11);
                             if (!WmsInTable.Rows[i]["GOODSPACK"].ToString().Trim().Equals(str_11))
                             {
                                 content_log += string.Format(logger.GetLogContentTemplate(Logger.LogTypes.UPDATE), "件数", WmsInTable.Rows[i]["GOODSPACK"].ToString().Trim(), str_11);
                             }
-                            string str_12 = item.WmsIn13.ToString().Trim().Equals("null") ? "" : item.WmsIn13.ToString().Trim(); importInfo.GOODSRKSL = decimal.Parse(str_12);importInfo.GOODSRKSLACTUAL = decimal.Parse(str_12);importInfo.GOODSSTOCK = decimal.Parse(str_12);
+                            string str_12 = item.WmsIn13.ToString().Trim().Equals("null") ? "" : item.WmsIn13.ToString().Trim(); importInfo.GOODSRKSL = ParseDec(str_12);importInfo.GOODSRKSLACTUAL = ParseDec(str_12);importInfo.GOODSSTOCK = ParseDec(str_12);
                             if (!WmsInTable.Rows[i]["GOODSRKSL"].ToString().Trim().Equals(str_12))
                             {
                                 content_log += string.Format(logger.GetLogContentTemplate(Logger.LogTypes.UPDATE), "计费数量", WmsInTable.Rows[i]["GOODSRKSL"].ToString().Trim(), str_12);
@@ -688,12 +695,12 @@ namespace CalbeRo.ZenmerioInfo
 
 
 
-                            string str_13 = item.WmsIn14.ToString().Trim().Equals("null") ? "" : item.WmsIn14.ToString().Trim(); importInfo.ARFEE = decimal.Parse(str_13);
+                            string str_13 = item.WmsIn14.ToString().Trim().Equals("null") ? "" : item.WmsIn14.ToString().Trim(); importInfo.ARFEE = ParseDec(str_13);
                             if (!WmsInTable.Rows[i]["ARFEE"].ToString().Trim().Equals(str_13))
                             {
                                 content_log += string.Format(logger.GetLogContentTemplate(Logger.LogTypes.UPDATE), "应收账款", WmsInTable.Rows[i]["ARFEE"].ToString().Trim(), str_13);
                             }
-                            string str_14 = item.WmsIn15.ToString().Trim().Equals("null") ? "" : item.WmsIn15.ToString().Trim(); importInfo.APFEE = decimal.Parse(str_14);
+                            string str_14 = item.WmsIn15.ToString().Trim().Equals("null") ? "" : item.WmsIn15.ToString().Trim(); importInfo.APFEE = ParseDec(str_14);
                             if (!WmsInTable.Rows[i]["APFEE"].ToString().Trim().Equals(str_14))
                             {
                                 content_log += string.Format(logger.GetLogContentTemplate(Logger.LogTypes.UPDATE), "应付账款", WmsInTable.Rows[i]["APFEE"].ToString().Trim(), str_14);
@@ -930,7 +937,7 @@ namespace CalbeRo.ZenmerioInfo
                     IsRepeat += WmsInEntity.GID + ",";
                 }
             }
-            Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>reloadParent('" + hdGID.Value.Trim() + "','" + hdHandle.Value.Trim()  + "','" + hid_associatedno.Value + "');</script>");
+            Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(hdGID.Value.Trim()) + "','" + HttpUtility.JavaScriptStringEncode(hdHandle.Value.Trim())  + "','" + HttpUtility.JavaScriptStringEncode(hid_associatedno.Value) + "');</script>");
             
         }
         public JsonWmsInGroupEntity4 GetPostEntity(string tempValue)
