@@ -344,7 +344,7 @@ namespace CalbeRo.ZenmerioInfo
                     daprate = daprate * drksl;
                     if (daprate != 0)
                     {
-                        darrate = decimal.Parse(darrate.ToString("#.##"));
+                        daprate = decimal.Parse(daprate.ToString("#.##"));
                     }
                 }
             }
