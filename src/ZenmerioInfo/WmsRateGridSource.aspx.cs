@@ -148,7 +148,7 @@ namespace CalbeRo.ZenmerioInfo
                         returnStr.Append(entity.ENDBILLINGDATE + ",");
                         returnStr.Append(entity.REMARK + ",");
                         returnStr.Append(entity.CREATEUSER + ",");
-                        returnStr.Append(entity.CREATETIME);
+                        returnStr.Append(entity.CREATETIME + ",");
                         returnStr.Append(entity.BSNO);
                         resultString = returnStr.ToString();
                     }
@@ -223,7 +223,7 @@ namespace CalbeRo.ZenmerioInfo
 
                 DataTable tempTable = new DataTable();
                 string sql = "";
-                if (strParentGID.ToString().Trim() == "")
+                if (strParentGID == null || strParentGID.ToString().Trim() == "")
                 {
                     sql = " SELECT GID,FEEGRADE,FEETYPE,FEESCALE,FEEUNIT,FEEPRICE,ADDPRICE,CAPPRICE,convert(char(10),ENDBILLINGDATE,20) AS ENDBILLINGDATE,REMARK,MODIFIEDUSER,MODIFIEDTIME,BSNO FROM wms_rate WHERE 1<0";
                 }
@@ -247,56 +247,56 @@ namespace CalbeRo.ZenmerioInfo
                         switch (columns)
                         {
                             case 1:
-                                strRowAttr.Append("<cell>" + tempTable.Rows[rows][columns].ToString() + "</cell>");
+                                strRowAttr.Append("<cell>" + System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString()) + "</cell>");
                                 break;
                             case 2:
-                                string isApprove = GetFEETYPE(tempTable.Rows[rows][columns].ToString().Trim());
+                                string isApprove = GetFEETYPE(System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString().Trim()));
                                 if (isApprove != "")
                                 {
                                     strRowAttr.Append(isApprove);
                                 }
                                 else
                                 {
-                                    strRowAttr.Append("<cell>" + tempTable.Rows[rows][columns].ToString() + "</cell>");
+                                    strRowAttr.Append("<cell>" + System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString()) + "</cell>");
                                 }
                                 break;
                             case 3:
-                                strRowAttr.Append("<cell>" + tempTable.Rows[rows][columns].ToString() + "</cell>");
+                                strRowAttr.Append("<cell>" + System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString()) + "</cell>");
                                 break;
                             case 4:
-                                string isClose = GetFEEUNIT(tempTable.Rows[rows][columns].ToString().Trim());
+                                string isClose = GetFEEUNIT(System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString().Trim()));
                                 if (isClose != "")
                                 {
                                     strRowAttr.Append(isClose);
                                 }
                                 else
                                 {
-                                    strRowAttr.Append("<cell>" + tempTable.Rows[rows][columns].ToString() + "</cell>");
+                                    strRowAttr.Append("<cell>" + System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString()) + "</cell>");
                                 }
                                 break;
                             case 5:
-                                strRowAttr.Append("<cell>" + tempTable.Rows[rows][columns].ToString() + "</cell>");
+                                strRowAttr.Append("<cell>" + System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString()) + "</cell>");
                                 break;
                             case 6:
-                                strRowAttr.Append("<cell>" + tempTable.Rows[rows][columns].ToString() + "</cell>");
+                                strRowAttr.Append("<cell>" + System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString()) + "</cell>");
                                 break;
                             case 7:
-                                strRowAttr.Append("<cell>" + tempTable.Rows[rows][columns].ToString() + "</cell>");
+                                strRowAttr.Append("<cell>" + System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString()) + "</cell>");
                                 break;
                             case 8:
-                                strRowAttr.Append("<cell>" + tempTable.Rows[rows][columns].ToString() + "</cell>");
+                                strRowAttr.Append("<cell>" + System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString()) + "</cell>");
                                 break;
                             case 9:
-                                strRowAttr.Append("<cell>" + tempTable.Rows[rows][columns].ToString() + "</cell>");
+                                strRowAttr.Append("<cell>" + System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString()) + "</cell>");
                                 break;
                             case 10:
-                                strRowAttr.Append("<cell>" + tempTable.Rows[rows][columns].ToString() + "</cell>");
+                                strRowAttr.Append("<cell>" + System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString()) + "</cell>");
                                 break;
                             case 11:
-                                strRowAttr.Append("<cell>" + tempTable.Rows[rows][columns].ToString() + "</cell>");
+                                strRowAttr.Append("<cell>" + System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString()) + "</cell>");
                                 break;
                             case 12:
-                                strRowAttr.Append("<cell>" + tempTable.Rows[rows][columns].ToString() + "</cell>");
+                                strRowAttr.Append("<cell>" + System.Security.SecurityElement.Escape(tempTable.Rows[rows][columns].ToString()) + "</cell>");
                                 break;
                         }
                     }
