@@ -159,14 +159,20 @@ namespace CalbeRo.ZenmerioInfoLCL
                 }
                 else
                 {
-                    hdEnabled.Value = "true";
-                    getEnabledTrue();
+                    if (!IsPostBack)
+                    {
+                        hdEnabled.Value = "true";
+                        getEnabledTrue();
+                    }
                 }
             }
             else
             {
-                hdEnabled.Value = "true";
-                getEnabledTrue();
+                if (!IsPostBack)
+                {
+                    hdEnabled.Value = "true";
+                    getEnabledTrue();
+                }
             }
 
             if (!IsPostBack)
@@ -592,6 +598,30 @@ namespace CalbeRo.ZenmerioInfoLCL
             ddlUNITOFWEIGHT6.Enabled = true;
 
         }
+        //当前用户是否允许操作当前数据
+        private bool getOperateAllowed()
+        {
+            string strVISIBLE = RangeDA.GetVISIBLERANGE(hdUserID.Value.Trim(), "modSeaImportLCLList");
+            string strOPERATE = RangeDA.GetOPERATERANGE(hdUserID.Value.Trim(), "modSeaImportLCLList");
+            string strGID = this.ViewState["GID"].ToString().Trim();
+            if (strVISIBLE.Trim() == strOPERATE.Trim())
+            {
+                return true;
+            }
+            if (strOPERATE.Trim().Equals("1"))
+            {
+                return RangeDA.GetSeaImportLCLListCompany(hdUserID.Value.Trim(), strGID) != "";
+            }
+            if (strOPERATE.Trim().Equals("2"))
+            {
+                return RangeDA.GetSeaImportLCLListDEPT(hdUserID.Value.Trim(), strGID) != "";
+            }
+            if (strOPERATE.Trim().Equals("3"))
+            {
+                return RangeDA.GetSeaImportLCLListPerson(hdUserID.Value.Trim(), strGID) != "";
+            }
+            return !strOPERATE.Trim().Equals("4");
+        }
         //生成新BSNO
         protected string getBSNO()
         {
@@ -660,8 +690,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.BSKGS = decimal.Parse(decimal.Parse(tbBSKGS.Text.Trim()).ToString("#.####"));
-                decBSKGS = decimal.Parse(decimal.Parse(tbBSKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.BSKGS = decimal.Parse(decimal.Parse(tbBSKGS.Text.Trim()).ToString("0.####"));
+                decBSKGS = decimal.Parse(decimal.Parse(tbBSKGS.Text.Trim()).ToString("0.####"));
             }
 
             decimal decACTUALKGS = 0;
@@ -671,8 +701,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.ACTUALKGS = decimal.Parse(decimal.Parse(tbACTUALKGS.Text.Trim()).ToString("#.####"));
-                decACTUALKGS = decimal.Parse(decimal.Parse(tbACTUALKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.ACTUALKGS = decimal.Parse(decimal.Parse(tbACTUALKGS.Text.Trim()).ToString("0.####"));
+                decACTUALKGS = decimal.Parse(decimal.Parse(tbACTUALKGS.Text.Trim()).ToString("0.####"));
             }
             decimal decDRAFTKGS = 0;
             if (tbDRAFTKGS.Text.Trim() == "" || tbDRAFTKGS.Text.Trim() == "0" || tbDRAFTKGS.Text.Trim() == "0.0000")
@@ -681,8 +711,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.DRAFTKGS = decimal.Parse(decimal.Parse(tbDRAFTKGS.Text.Trim()).ToString("#.####"));
-                decDRAFTKGS = decimal.Parse(decimal.Parse(tbDRAFTKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.DRAFTKGS = decimal.Parse(decimal.Parse(tbDRAFTKGS.Text.Trim()).ToString("0.####"));
+                decDRAFTKGS = decimal.Parse(decimal.Parse(tbDRAFTKGS.Text.Trim()).ToString("0.####"));
             }
             decimal decWHARFSKGS = 0;
             if (tbWHARFSKGS.Text.Trim() == "" || tbWHARFSKGS.Text.Trim() == "0" || tbWHARFSKGS.Text.Trim() == "0.0000")
@@ -691,8 +721,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.WHARFSKGS = decimal.Parse(decimal.Parse(tbWHARFSKGS.Text.Trim()).ToString("#.####"));
-                decWHARFSKGS = decimal.Parse(decimal.Parse(tbWHARFSKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.WHARFSKGS = decimal.Parse(decimal.Parse(tbWHARFSKGS.Text.Trim()).ToString("0.####"));
+                decWHARFSKGS = decimal.Parse(decimal.Parse(tbWHARFSKGS.Text.Trim()).ToString("0.####"));
             }
             decimal decWMSINKGS = 0;
             if (tbWMSINKGS.Text.Trim() == "" || tbWMSINKGS.Text.Trim() == "0" || tbWMSINKGS.Text.Trim() == "0.0000")
@@ -701,8 +731,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.WMSINKGS = decimal.Parse(decimal.Parse(tbWMSINKGS.Text.Trim()).ToString("#.####"));
-                decWMSINKGS = decimal.Parse(decimal.Parse(tbWMSINKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.WMSINKGS = decimal.Parse(decimal.Parse(tbWMSINKGS.Text.Trim()).ToString("0.####"));
+                decWMSINKGS = decimal.Parse(decimal.Parse(tbWMSINKGS.Text.Trim()).ToString("0.####"));
             }
 
             decimal decWMSOUTKGS = 0;
@@ -712,8 +742,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.WMSOUTKGS = decimal.Parse(decimal.Parse(tbWMSOUTKGS.Text.Trim()).ToString("#.####"));
-                decWMSOUTKGS = decimal.Parse(decimal.Parse(tbWMSOUTKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.WMSOUTKGS = decimal.Parse(decimal.Parse(tbWMSOUTKGS.Text.Trim()).ToString("0.####"));
+                decWMSOUTKGS = decimal.Parse(decimal.Parse(tbWMSOUTKGS.Text.Trim()).ToString("0.####"));
             }
             decimal decDIFFERENCEKGS = 0;
             if (tbDIFFERENCEKGS.Text.Trim() == "" || tbDIFFERENCEKGS.Text.Trim() == "0" || tbDIFFERENCEKGS.Text.Trim() == "0.0000")
@@ -722,8 +752,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.DIFFERENCEKGS = decimal.Parse(decimal.Parse(tbDIFFERENCEKGS.Text.Trim()).ToString("#.####"));
-                decDIFFERENCEKGS = decimal.Parse(decimal.Parse(tbDIFFERENCEKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.DIFFERENCEKGS = decimal.Parse(decimal.Parse(tbDIFFERENCEKGS.Text.Trim()).ToString("0.####"));
+                decDIFFERENCEKGS = decimal.Parse(decimal.Parse(tbDIFFERENCEKGS.Text.Trim()).ToString("0.####"));
             }
 
 
@@ -803,6 +833,10 @@ namespace CalbeRo.ZenmerioInfoLCL
 
         protected bool getEdit()
         {
+            if (!getOperateAllowed())
+            {
+                return false;
+            }
 
 
             TopZenmerioEntity.BSNO = this.ViewState["GID"].ToString().Trim();
@@ -841,8 +875,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.BSKGS = decimal.Parse(decimal.Parse(tbBSKGS.Text.Trim()).ToString("#.####"));
-                decBSKGS = decimal.Parse(decimal.Parse(tbBSKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.BSKGS = decimal.Parse(decimal.Parse(tbBSKGS.Text.Trim()).ToString("0.####"));
+                decBSKGS = decimal.Parse(decimal.Parse(tbBSKGS.Text.Trim()).ToString("0.####"));
             }
 
             decimal decACTUALKGS = 0;
@@ -852,8 +886,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.ACTUALKGS = decimal.Parse(decimal.Parse(tbACTUALKGS.Text.Trim()).ToString("#.####"));
-                decACTUALKGS = decimal.Parse(decimal.Parse(tbACTUALKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.ACTUALKGS = decimal.Parse(decimal.Parse(tbACTUALKGS.Text.Trim()).ToString("0.####"));
+                decACTUALKGS = decimal.Parse(decimal.Parse(tbACTUALKGS.Text.Trim()).ToString("0.####"));
             }
             decimal decDRAFTKGS = 0;
             if (tbDRAFTKGS.Text.Trim() == "" || tbDRAFTKGS.Text.Trim() == "0" || tbDRAFTKGS.Text.Trim() == "0.0000")
@@ -862,8 +896,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.DRAFTKGS = decimal.Parse(decimal.Parse(tbDRAFTKGS.Text.Trim()).ToString("#.####"));
-                decDRAFTKGS = decimal.Parse(decimal.Parse(tbDRAFTKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.DRAFTKGS = decimal.Parse(decimal.Parse(tbDRAFTKGS.Text.Trim()).ToString("0.####"));
+                decDRAFTKGS = decimal.Parse(decimal.Parse(tbDRAFTKGS.Text.Trim()).ToString("0.####"));
             }
             decimal decWHARFSKGS = 0;
             if (tbWHARFSKGS.Text.Trim() == "" || tbWHARFSKGS.Text.Trim() == "0" || tbWHARFSKGS.Text.Trim() == "0.0000")
@@ -872,8 +906,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.WHARFSKGS = decimal.Parse(decimal.Parse(tbWHARFSKGS.Text.Trim()).ToString("#.####"));
-                decWHARFSKGS = decimal.Parse(decimal.Parse(tbWHARFSKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.WHARFSKGS = decimal.Parse(decimal.Parse(tbWHARFSKGS.Text.Trim()).ToString("0.####"));
+                decWHARFSKGS = decimal.Parse(decimal.Parse(tbWHARFSKGS.Text.Trim()).ToString("0.####"));
             }
             decimal decWMSINKGS = 0;
             if (tbWMSINKGS.Text.Trim() == "" || tbWMSINKGS.Text.Trim() == "0" || tbWMSINKGS.Text.Trim() == "0.0000")
@@ -882,8 +916,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.WMSINKGS = decimal.Parse(decimal.Parse(tbWMSINKGS.Text.Trim()).ToString("#.####"));
-                decWMSINKGS = decimal.Parse(decimal.Parse(tbWMSINKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.WMSINKGS = decimal.Parse(decimal.Parse(tbWMSINKGS.Text.Trim()).ToString("0.####"));
+                decWMSINKGS = decimal.Parse(decimal.Parse(tbWMSINKGS.Text.Trim()).ToString("0.####"));
             }
 
             decimal decWMSOUTKGS = 0;
@@ -893,8 +927,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.WMSOUTKGS = decimal.Parse(decimal.Parse(tbWMSOUTKGS.Text.Trim()).ToString("#.####"));
-                decWMSOUTKGS = decimal.Parse(decimal.Parse(tbWMSOUTKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.WMSOUTKGS = decimal.Parse(decimal.Parse(tbWMSOUTKGS.Text.Trim()).ToString("0.####"));
+                decWMSOUTKGS = decimal.Parse(decimal.Parse(tbWMSOUTKGS.Text.Trim()).ToString("0.####"));
             }
             decimal decDIFFERENCEKGS = 0;
             if (tbDIFFERENCEKGS.Text.Trim() == "" || tbDIFFERENCEKGS.Text.Trim() == "0" || tbDIFFERENCEKGS.Text.Trim() == "0.0000")
@@ -903,8 +937,8 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                TopZenmerioEntity.DIFFERENCEKGS = decimal.Parse(decimal.Parse(tbDIFFERENCEKGS.Text.Trim()).ToString("#.####"));
-                decDIFFERENCEKGS = decimal.Parse(decimal.Parse(tbDIFFERENCEKGS.Text.Trim()).ToString("#.####"));
+                TopZenmerioEntity.DIFFERENCEKGS = decimal.Parse(decimal.Parse(tbDIFFERENCEKGS.Text.Trim()).ToString("0.####"));
+                decDIFFERENCEKGS = decimal.Parse(decimal.Parse(tbDIFFERENCEKGS.Text.Trim()).ToString("0.####"));
             }
 
 
@@ -1064,6 +1098,10 @@ namespace CalbeRo.ZenmerioInfoLCL
         }
         protected void ibFullAdd_Click(object sender, EventArgs e)
         {
+            if (ibFullAdd.Enabled)
+            {
+                getEnabledTrue();
+            }
             this.ViewState["strHandleType"] = "addfull";
             hdHandle.Value = this.ViewState["strHandleType"].ToString().Trim();
             
@@ -1080,6 +1118,10 @@ namespace CalbeRo.ZenmerioInfoLCL
 
         protected void ibAdd_Click(object sender, EventArgs e)
         {
+            if (ibAdd.Enabled)
+            {
+                getEnabledTrue();
+            }
             this.ViewState["strHandleType"] = "add";
             hdHandle.Value = this.ViewState["strHandleType"].ToString().Trim();
             this.ViewState["GID"] = "";
@@ -1140,6 +1182,10 @@ namespace CalbeRo.ZenmerioInfoLCL
 
         protected void ibDel_Click(object sender, EventArgs e)
         {
+            if (!getOperateAllowed())
+            {
+                return;
+            }
             bool b = false;
             if (lbBSSTATUS.Text.Trim() == "未锁定")
             {
