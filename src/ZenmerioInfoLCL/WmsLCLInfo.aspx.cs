@@ -755,7 +755,7 @@ namespace CalbeRo.ZenmerioInfoLCL
                 }
             }
 
-            Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>reloadParent('" + hdGID.Value.Trim() + "','" + hdHandle.Value.Trim() + "','" + hid_associatedno.Value + "');</script>");
+            Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(hdGID.Value.Trim()) + "','" + HttpUtility.JavaScriptStringEncode(hdHandle.Value.Trim()) + "','" + HttpUtility.JavaScriptStringEncode(hid_associatedno.Value) + "');</script>");
         }
 
         public CalbeRo.Models.JsonWmsInGroupEntity3 GetPostEntity(string tempValue)
