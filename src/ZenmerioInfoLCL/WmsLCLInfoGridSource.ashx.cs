@@ -396,25 +396,25 @@ namespace CalbeRo.ZenmerioInfoLCL
                             switch (iXmlRec2)
                             {
                                 case 1:
-                                    sb.Append("<cell>" + dt.Rows[iXml][iXmlRec2].ToString() + "</cell>");
+                                    sb.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[iXml][iXmlRec2].ToString()) + "</cell>");
                                     break;
                                 case 2:
-                                    sb.Append("<cell>" + dt.Rows[iXml][iXmlRec2].ToString() + "</cell>");
+                                    sb.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[iXml][iXmlRec2].ToString()) + "</cell>");
                                     break;
                                 case 3:
-                                    sb.Append("<cell>" + dt.Rows[iXml][iXmlRec2].ToString() + "</cell>");
+                                    sb.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[iXml][iXmlRec2].ToString()) + "</cell>");
                                     break;
                                 case 4:
-                                    sb.Append("<cell>" + dt.Rows[iXml][iXmlRec2].ToString() + "</cell>");
+                                    sb.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[iXml][iXmlRec2].ToString()) + "</cell>");
                                     break;
                                 case 5:
-                                    sb.Append("<cell>" + dt.Rows[iXml][iXmlRec2].ToString() + "</cell>");
+                                    sb.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[iXml][iXmlRec2].ToString()) + "</cell>");
                                     break;
                                 case 6:
-                                    sb.Append("<cell>" + dt.Rows[iXml][iXmlRec2].ToString() + "</cell>");
+                                    sb.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[iXml][iXmlRec2].ToString()) + "</cell>");
                                     break;
                                 case 7:
-                                    sb.Append("<cell>" + dt.Rows[iXml][iXmlRec2].ToString() + "</cell>");
+                                    sb.Append("<cell>" + System.Security.SecurityElement.Escape(dt.Rows[iXml][iXmlRec2].ToString()) + "</cell>");
                                     break;
 
                             }
