@@ -55,11 +55,8 @@ namespace CalbeRo.ZenmerioInfoLCL
                 }
             }
             ViewState["hid_sel"] = " and associatedno like 'topseailcl%' ";
-            if (Request.QueryString["associatedno"] != null)
             {
-                if (Request.QueryString["associatedno"].ToString().Trim() != "")
                 {
-                    string strassno = Request.QueryString["associatedno"].ToString().Trim();
                     RangeDA cmCommon = new RangeDA();
                     strRange = cmCommon.GetVISIBLERANGE(strUserID.Trim(), "modSeaImportLCLList");            //可视范围
                     if (strRange.Trim().Equals("0"))
@@ -89,7 +86,15 @@ namespace CalbeRo.ZenmerioInfoLCL
                                     else
                                     {strRange = " and 1<0";
                                     }
-                    ViewState["hid_sel"] = ViewState["hid_sel"].ToString() + " and associatedno like '%" + strassno.Replace("'", "''") + "%'";
+                    ViewState["hid_sel"] = ViewState["hid_sel"].ToString() + strRange;
+                    if (Request.QueryString["associatedno"] != null)
+                    {
+                        if (Request.QueryString["associatedno"].ToString().Trim() != "")
+                        {
+                            string strassno = Request.QueryString["associatedno"].ToString().Trim();
+                            ViewState["hid_sel"] = ViewState["hid_sel"].ToString() + " and associatedno like '%" + strassno.Replace("'", "''") + "%'";
+                        }
+                    }
                 }}
             if (Request.QueryString["wmsno"] != null)
             {
@@ -215,7 +220,7 @@ namespace CalbeRo.ZenmerioInfoLCL
                             "top " + tempShowPage);
 
             }
-            DataTable tableDataIndex = GetSqlDataIndex(cda.GetExcuteSql(strsql).Tables[0]);
+            DataTable tableDataIndex = cda.GetExcuteSql(strsql).Tables[0];
             string msg = tableDataIndex.Rows[0][0].ToString().Trim() + "," +
                 tableDataIndex.Rows[0][1].ToString().Trim() + "," +
                 tableDataIndex.Rows[0][2].ToString().Trim() + "," +
@@ -228,7 +233,7 @@ namespace CalbeRo.ZenmerioInfoLCL
             LogDA cda = new LogDA();
             string strsql = "select isnull(sum(ARFEE),0) as ARFEE,isnull(sum(APFEE),0) as APFEE,isnull(sum(GOODSPACK),0) as GOODSPACK,isnull(sum(GOODSRKSL),0) as GOODSRKSL " +
                 "from (SELECT * FROM wms WHERE 1=1 and ISDELETE=0 " + ViewState["hid_sel"].ToString().Trim() + ") as z ";
-            DataTable tableDataIndex = GetSqlDataIndex(cda.GetExcuteSql(strsql).Tables[0]);
+            DataTable tableDataIndex = cda.GetExcuteSql(strsql).Tables[0];
             string msg = tableDataIndex.Rows[0][0].ToString().Trim() + "," +
                 tableDataIndex.Rows[0][1].ToString().Trim() + "," +
                 tableDataIndex.Rows[0][2].ToString().Trim() + "," +
@@ -320,6 +325,7 @@ namespace CalbeRo.ZenmerioInfoLCL
                         else
                         {
                             strout = "false";
+                            break;
                         }
                     }}}
             return strout.Trim();
@@ -565,6 +571,7 @@ namespace CalbeRo.ZenmerioInfoLCL
                 for (int j = 1; j < tableDataIndex.Columns.Count; j++)
                 {
                     string strsd = tableDataIndex.Rows[i][j].ToString();
+                    strsd = strsd.Replace("\\", "\\\\").Replace("\"", "\\\"");
                     strsd = strsd.Replace("\r\n", "  ");
                     strsd = strsd.Replace("\n", "  ");
 
