@@ -117,13 +117,13 @@ namespace CalbeRo.ZenmerioInfoLCL
                     {
                         jsonSetChild[i] = jsonSetChild[i].ToString().Replace("{", "");
                         jsonSetChild[i] = jsonSetChild[i].ToString().Replace("}", "");
-                        string[] jsonSetArray = jsonSetChild[i].Split(',');
+                        string[] jsonSetArray = System.Text.RegularExpressions.Regex.Split(jsonSetChild[i], @",(?=(?:[^""]*""[^""]*"")*[^""]*$)");
                         if (jsonSetArray.Length > 0)
                         {
                             WmsRateEntity newWmsRateEntity = new WmsRateEntity();
                             for (int j = 0; j < jsonSetArray.Length; j++)
                             {
-                                string[] jsonSetJ = jsonSetArray[j].Split(':');
+                                string[] jsonSetJ = jsonSetArray[j].Split(new char[] { ':' }, 2);
                                 switch (jsonSetJ[0].Replace("\"", ""))
                                 {
                                     case "id":
@@ -133,13 +133,19 @@ namespace CalbeRo.ZenmerioInfoLCL
                                         newWmsRateEntity.CUSTOMERNAME = UnicodeToGB(jsonSetJ[1].ToString().Replace("\"", ""));
                                         break;
                                     case "fgrade":
-                                        newWmsRateEntity.FEEGRADE = int.Parse(jsonSetJ[1].ToString().Replace("\"", ""));
+                                        int fgradeValue;
+                                        if (int.TryParse(jsonSetJ[1].ToString().Replace("\"", ""), out fgradeValue))
+                                            newWmsRateEntity.FEEGRADE = fgradeValue;
                                         break;
                                     case "fscale":
-                                        newWmsRateEntity.FEESCALE = int.Parse(jsonSetJ[1].ToString().Replace("\"", ""));
+                                        int fscaleValue;
+                                        if (int.TryParse(jsonSetJ[1].ToString().Replace("\"", ""), out fscaleValue))
+                                            newWmsRateEntity.FEESCALE = fscaleValue;
                                         break;
                                     case "fprice":
-                                        newWmsRateEntity.FEEPRICE = decimal.Parse(jsonSetJ[1].ToString().Replace("\"", ""));
+                                        decimal fpriceValue;
+                                        if (decimal.TryParse(jsonSetJ[1].ToString().Replace("\"", ""), out fpriceValue))
+                                            newWmsRateEntity.FEEPRICE = fpriceValue;
                                         break;
                                     case "funit":
                                         newWmsRateEntity.FEEUNIT = "吨天";
