@@ -375,9 +375,9 @@ namespace CalbeRo.ZenmerioInfoLCL
         {
             string wherein = SqlEscape(strgids).Replace(",", "','");
             T_ALL_DA da = new T_ALL_DA();
-            string sqlchkcust = "select isnull(count(*),0) as lsnum from wms_out where CUSTOMERNAME is not null and CUSTOMERNAME<>'' and gid in ('" + wherein + "')";
+            string sqlchkcust = "select isnull(count(*),0) as lsnum from wms_out where (CUSTOMERNAME is null or CUSTOMERNAME='') and gid in ('" + wherein + "')";
             string lrcust = da.GetStrSQL("lsnum", sqlchkcust);
-            if (lrcust.Trim() == "0")
+            if (lrcust.Trim() != "0")
             {
                 return "应收客户有为空数据，不允许操作!";
             }
@@ -1813,7 +1813,7 @@ namespace CalbeRo.ZenmerioInfoLCL
             }
             else
             {
-                SQL = string.Format(" SELECT {0} a.GID,(case a.ISLOCK when 1 then '是' else '否' end) as ISLOCK,(case a.ISCHANGE when 1 then '货权转移' else '' end) as ISCHANGE, blno=(select top 1 mblno from op_zenmerio where bsno=a.ASSOCIATEDNO),a.BSNO,a.CUSTOMERNAME,a.CLIENTNAMEOLD,a.TRUCKNAME,convert(char(10),a.DODATE,20) as DODATE,convert(char(10),a.OLDCUSTFEEDATE,20) as OLDCUSTFEEDATE,a.GOODSNAME,a.GOODSMODEL,a.GOODSPFSL,a.GOODSPACKPFSL,a.GOODSOUTFEE,CREATEUSER=(select SHOWNAME from [user] where gid=a.CREATEUSER),convert(char(19),a.CREATETIME,120),a.ASSOCIATEDNO,a.TRUCKNO  from wms_out a  ORDER BY a.GOODSNAME DESC ", atr, conWhere);
+                SQL = string.Format(" SELECT {0} a.GID,(case a.ISLOCK when 1 then '是' else '否' end) as ISLOCK,(case a.ISCHANGE when 1 then '货权转移' else '' end) as ISCHANGE, blno=(select top 1 mblno from op_zenmerio where bsno=a.ASSOCIATEDNO),a.BSNO,a.CUSTOMERNAME,a.CLIENTNAMEOLD,a.TRUCKNAME,convert(char(10),a.DODATE,20) as DODATE,convert(char(10),a.OLDCUSTFEEDATE,20) as OLDCUSTFEEDATE,a.GOODSNAME,a.GOODSMODEL,a.GOODSPFSL,a.GOODSPACKPFSL,a.GOODSOUTFEE,CREATEUSER=(select SHOWNAME from [user] where gid=a.CREATEUSER),convert(char(19),a.CREATETIME,120),a.ASSOCIATEDNO,a.TRUCKNO  from wms_out a  where 1=1 {1} ORDER BY a.GOODSNAME DESC ", atr, conWhere);
             }
 
             dt = da.GetExcuteSql(SQL).Tables[0];
