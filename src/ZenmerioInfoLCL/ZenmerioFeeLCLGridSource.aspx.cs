@@ -57,7 +57,6 @@ namespace CalbeRo.ZenmerioInfoLCL
                 string strCells = "";
                 strCells = GetCells(iShowCount, iType, strReadXmlType);
                 Response.ContentType = "text/xml";
-                strCells = strCells.Replace("&", "&amp;");
                 Response.Write(strCells);
             }
             else
@@ -138,29 +137,29 @@ namespace CalbeRo.ZenmerioInfoLCL
                 {
                     var cel = dtValue.Columns.Count; //列数-用于返回grid列信息
                     //加入行属性
-                    sbXmlHead.Append("<row id=\"" + dtValue.Rows[i]["GID"].ToString() + "\">");
+                    sbXmlHead.Append("<row id=\"" + XmlText(dtValue.Rows[i]["GID"].ToString()) + "\">");
                     sbXmlHead.Append("<cell>0</cell>");
                     for (int j = 1; j < cel; j++)
                     {
                         switch (j)
                         {
                             case 2:
-                                sbXmlHead.Append(GetFeeCodeCells(dtValue.Rows[i][j].ToString().Trim()));
+                                sbXmlHead.Append(GetFeeCodeCells(XmlText(dtValue.Rows[i][j].ToString().Trim())));
                                 break;
                             case 3:
-                                sbXmlHead.Append(GetCRMClientCells(dtValue.Rows[i][j].ToString().Trim()));
+                                sbXmlHead.Append(GetCRMClientCells(XmlText(dtValue.Rows[i][j].ToString().Trim())));
                                 break;
                             case 4:
-                                sbXmlHead.Append(GetUnitCells(dtValue.Rows[i][j].ToString().Trim()));
+                                sbXmlHead.Append(GetUnitCells(XmlText(dtValue.Rows[i][j].ToString().Trim())));
                                 break;
                             case 9:
-                                sbXmlHead.Append(GetCurrencyCells(dtValue.Rows[i][j].ToString().Trim()));
+                                sbXmlHead.Append(GetCurrencyCells(XmlText(dtValue.Rows[i][j].ToString().Trim())));
                                 break;
                             case 10:
-                                sbXmlHead.Append("<cell>" + dtValue.Rows[i][j].ToString() + "</cell>");
+                                sbXmlHead.Append("<cell>" + XmlText(dtValue.Rows[i][j].ToString()) + "</cell>");
                                 break;
                             case 11:
-                                sbXmlHead.Append(GetFRTCells(dtValue.Rows[i][j].ToString()));
+                                sbXmlHead.Append(GetFRTCells(XmlText(dtValue.Rows[i][j].ToString())));
                                 break;
                             case 13:
                                 string str = dtValue.Rows[i][j].ToString().Trim().ToLower();
@@ -170,7 +169,7 @@ namespace CalbeRo.ZenmerioInfoLCL
                                     sbXmlHead.Append("<cell>0</cell>");
                                 break;
                             default:
-                                sbXmlHead.Append("<cell>" + dtValue.Rows[i][j].ToString() + "</cell>");
+                                sbXmlHead.Append("<cell>" + XmlText(dtValue.Rows[i][j].ToString()) + "</cell>");
                                 break;
 
                         }
@@ -217,6 +216,11 @@ namespace CalbeRo.ZenmerioInfoLCL
             {
                 return "-3";
             }
+        }
+
+        private static string XmlText(string value)
+        {
+            return System.Security.SecurityElement.Escape(value);
         }
 
         public string GetCRMClientCells(string strClientValue)
