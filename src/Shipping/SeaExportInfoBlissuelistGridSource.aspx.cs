@@ -314,7 +314,7 @@ namespace CalbeRo.Shipping
                 {
                     strNotIn = "top " + tempShowPage * (tempCurPage - 1);
                     strTemp = "top " + tempShowPage;
-                    strSQL = string.Format("SELECT BSNO as BSNOID,BSNO,VESSEL+VOYNO as [VESSEL_VOYNO],OPNAME,OPTIME FROM (SELECT {1} BSNO as BSNOID,BSNO,VESSEL+VOYNO as [VESSEL_VOYNO],OPNAME,OPTIME FROM op_blissuelist WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_blissuelist where DElFLAG=0 " + strRange + " ORDER BY [VESSEL_VOYNO] DESC ) and DElFLAG=0 " + strRange + " ORDER BY [VESSEL_VOYNO] DESC) AS A", strNotIn, strTemp);
+                    strSQL = string.Format("SELECT BSNOID,BSNO,[VESSEL_VOYNO],OPNAME,OPTIME FROM (SELECT {1} BSNO as BSNOID,BSNO,VESSEL+VOYNO as [VESSEL_VOYNO],OPNAME,OPTIME FROM op_blissuelist WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_blissuelist where DElFLAG=0 " + strRange + " ORDER BY VESSEL+VOYNO DESC ) and DElFLAG=0 " + strRange + " ORDER BY [VESSEL_VOYNO] DESC) AS A ORDER BY [VESSEL_VOYNO] DESC", strNotIn, strTemp);
                 }
             }
             else
