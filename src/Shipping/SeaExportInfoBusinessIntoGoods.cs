@@ -149,7 +149,7 @@ namespace CalbeRo.Shipping
 
 
 
-                            topLetterDs = T_ALL_DA.GetTopLetterYard(Request.QueryString["leid"].ToString().Trim());
+                            topLetterDs = T_ALL_DA.GetTopLetterYard(Session["leid"].ToString().Trim());
 
                             if (topLetterDs != null)
                             {

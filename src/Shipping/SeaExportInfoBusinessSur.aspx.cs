@@ -66,7 +66,7 @@ namespace CalbeRo.Shipping
                             tbATTN.Text = ds.Tables[0].Rows[0]["HEAD_ATTN"].ToString().Trim();
                             tbFM.Text = ds.Tables[0].Rows[0]["INPUTBY"].ToString().Trim();
 
-                            ds = T_ALL_DA.GetTopLetterSur(Request.QueryString["leid"].ToString().Trim());
+                            ds = T_ALL_DA.GetTopLetterSur(Session["leid"].ToString().Trim());
                             if (ds != null)
                             {
                                 tbMBLNO.Text = ds.Tables[0].Rows[0]["MBLNO"].ToString().Trim();
