@@ -144,6 +144,13 @@ namespace CalbeRo.Shipping
                     }
                     this.imgPrint.Disabled = true;
                 }
+                this.ViewState["handle"] = Session["handle"];
+                this.ViewState["leid"] = Session["leid"];
+            }
+            else
+            {
+                Session["handle"] = this.ViewState["handle"];
+                Session["leid"] = this.ViewState["leid"];
             }
         }
 
@@ -192,6 +199,8 @@ namespace CalbeRo.Shipping
                     {
                         this.imgPrint.Disabled = true;
                         Session["handle"] = "edit";
+                        this.ViewState["handle"] = "edit";
+                        this.ViewState["leid"] = Session["leid"];
                         Page.ClientScript.RegisterStartupScript(this.GetType(), "key", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(this.ViewState["GID"].ToString().Trim()) + "','" + HttpUtility.JavaScriptStringEncode(Session["leid"].ToString().Trim()) + "');</script>");
                     }
                     else

@@ -169,6 +169,13 @@ namespace CalbeRo.Shipping
                     }
                     imgPrint.Disabled = true;
                 }
+                ViewState["handle"] = Session["handle"];
+                ViewState["leid"] = Session["leid"];
+            }
+            else
+            {
+                Session["handle"] = ViewState["handle"];
+                Session["leid"] = ViewState["leid"];
             }
 
             if (hdEnter.Value == "1" && ViewState["READONLY"] == null)
@@ -256,6 +263,8 @@ namespace CalbeRo.Shipping
                     }
                     imgPrint.Disabled = false;
                     Session["handle"] = "edit";
+                    ViewState["handle"] = "edit";
+                    ViewState["leid"] = Session["leid"];
                     Page.ClientScript.RegisterStartupScript(this.GetType(), "key1", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(ViewState["GID"].ToString().Trim()) + "','" + HttpUtility.JavaScriptStringEncode(Session["leid"].ToString().Trim()) + "');</script>");
                    
                 }
