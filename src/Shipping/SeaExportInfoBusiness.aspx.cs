@@ -152,6 +152,10 @@ namespace CalbeRo.Shipping
         /// <param name="e"></param>
         protected void btDel_Click(object sender, EventArgs e)
         {
+            if (imgDel.Disabled)
+            {
+                return;
+            }
             string strResult = "";
             if (hid_id.Value.Trim() != "")
             {
