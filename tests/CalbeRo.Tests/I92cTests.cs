@@ -30,12 +30,16 @@ namespace CalbeRo.Tests
                 + "\",\"TopCtn5\":\"\",\"TopCtn6\":10,\"TopCtn7\":\"" + kind + "\",\"TopCtn8\":1000,\"TopCtn9\":0,\"TopCtn10\":0,\"TopCtn11\":\"\",\"TopCtn12\":\"" + bsno + "\"}";
             web.PostBack("Shipping/SeaExportInfo.aspx?handle=add", page, "", new Dictionary<string, string> { { "hdEnter", "1" }, { "hd_comboCUSTOMERNAME", "测试客户" },
                 { "tbMBLNO", WebSession.Unique("M") }, { "recvContainer", "{\"$type\":\"CalbeRo.Models.JsonTopCtnGroupEntity, CalbeRo\",\"JsonTopCtnEntities\":[" + ctn(a, "CARTONS") + "," + ctn(b, "PALLETS") + "]}" } });
+            WebSession.Execute("UPDATE op_ctn SET REMARK = 'A<B & C' WHERE CTN_ID = @p0", b);
             // the container grid's load (loadCtn): a 500 while code_package is empty
             string view = web.Data("Shipping/SeaExportInfoGridSource.aspx?read=view&BSNO=" + bsno);
             Assert.Contains("<row id=\"" + a + "\"><cell xmlcontent=\"1\">20GP", view);
             Assert.Contains("<row id=\"" + b + "\">", view);
             Assert.Contains("<cell xmlcontent=\"1\">PALLETS<option value=", view);
             Assert.Contains("<option value=\"CARTONS\">CARTONS</option>", view);
+            var xml = new System.Xml.XmlDocument();
+            xml.LoadXml(view);
+            Assert.Equal("A<B & C", xml.SelectSingleNode("//row[@id='" + b + "']/cell[10]").InnerText);
         }
 
         [Fact]
