@@ -230,10 +230,12 @@ namespace CalbeRo.Shipping
             if (tmpClasses != null && !tmpClasses.Equals(""))
             {
                 // Keeps the text before the first dot of the icon name as the CSS class, e.g.
-                // "folder.png" gives "folder". The icon name must contain a dot, because IndexOf
-                // returns -1 otherwise and Substring then throws.
+                // "folder.png" gives "folder". A name with no dot is used whole.
                 int _n = tmpClasses.IndexOf('.');
-                tmpClasses = tmpClasses.Substring(0, _n);
+                if (_n >= 0)
+                {
+                    tmpClasses = tmpClasses.Substring(0, _n);
+                }
 
                 // A class name is only written when it is longer than one character; otherwise the
                 // "classes" key is left out.

@@ -61,7 +61,10 @@ namespace CalbeRo.Shipping
                 // Keeps only the part before the first dot, so "folder.gif" becomes the class
                 // "folder". A result of one character or less is left out.
                 int index = setClasses.IndexOf('.');
-                setClasses = setClasses.Substring(0, index);
+                if (index >= 0)
+                {
+                    setClasses = setClasses.Substring(0, index);
+                }
                 if (setClasses.Length > 1)
                 {
                     builder.Append("\"classes\":\"" + setClasses + "\"");
