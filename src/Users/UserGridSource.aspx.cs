@@ -166,18 +166,18 @@ namespace CalbeRo.Users
             sbXML.Append("rows:[");
             for (int i = 0; i < userList.Rows.Count; i++)
             {
-                sbXML.Append("{id:\"" + userList.Rows[i][0].ToString() + "\",");
+                sbXML.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(userList.Rows[i][0].ToString()) + "\",");
                 sbXML.Append("data:[");
                 sbXML.Append("\"0\",");
                 for (int k = 1; k < userList.Columns.Count; k++)
                 {
                     if (k == userList.Columns.Count - 1)
                     {
-                        sbXML.Append("\"" + userList.Rows[i][k].ToString() + "\"");
+                        sbXML.Append("\"" + HttpUtility.JavaScriptStringEncode(userList.Rows[i][k].ToString()) + "\"");
                     }
                     else
                     {
-                        sbXML.Append("\"" + userList.Rows[i][k].ToString() + "\",");
+                        sbXML.Append("\"" + HttpUtility.JavaScriptStringEncode(userList.Rows[i][k].ToString()) + "\",");
                     }
                 }
                 if (i == userList.Rows.Count - 1)
