@@ -60,7 +60,7 @@ namespace CalbeRo.Users
             s.AppendFormat("<tr><td>ID：</td><td>{0}</td></tr>", row["GID"]);
             s.AppendFormat("<tr><td>报价单号：</td><td>{0}</td></tr>", HttpUtility.HtmlEncode(row["USERNAME"].ToString()));
             s.AppendFormat("<tr><td>客户名称：</td><td>{0}</td></tr>", HttpUtility.HtmlEncode(row["CODENAME"].ToString()));
-            s.AppendFormat("<tr><td>录入人：</td><td>{0}</td></tr>", row["PASSWORD"]);
+            s.AppendFormat("<tr><td>录入人：</td><td>{0}</td></tr>", HttpUtility.HtmlEncode(row["CREATEUSER"].ToString()));
             s.Append("</table>");
             Response.Write(s.ToString());
         }
