@@ -122,6 +122,7 @@ namespace CalbeRo.WMS
                             for (int i = 0; i < json.Length; i++)
                             {
                                 string[] att = json[i].Split(':');//字段
+                                if (att.Length < 2) continue;
                                 att[1] = att[1].Replace("'", "''");
                                 if (!att[1].Replace("\"", "").Trim().Equals(""))
                                 {
@@ -317,6 +318,7 @@ namespace CalbeRo.WMS
                     for (int i = 0; i < json.Length; i++)
                     {
                         string[] att = json[i].Split(':');//字段
+                        if (att.Length < 2) continue;
                         att[1] = att[1].Replace("'", "''");
                         if (!att[1].Replace("\"", "").Trim().Equals(""))
                         {
@@ -373,6 +375,7 @@ namespace CalbeRo.WMS
                     for (int i = 0; i < json.Length; i++)
                     {
                         string[] att = json[i].Split(':');//字段
+                        if (att.Length < 2) continue;
                         att[1] = att[1].Replace("'", "''");
                         if (!att[1].Replace("\"", "").Trim().Equals(""))
                         {
