@@ -121,7 +121,7 @@ namespace CalbeRo.WMS
                     entity.Name = "VwWmsStocktakeListGridSetting";
                     entity.Description = "库存盘点Grid设置";
                     entity.UserID = strUserID;
-                    entity.Type = 1;
+                    entity.Type = 51;
                     string strUrl = Request.Url.ToString();
                     string strUrlValue = strUrl.Substring(0, strUrl.LastIndexOf("/"));
                     string strPageValue = strUrl.Substring(strUrl.LastIndexOf("/") + 1, strUrl.Length - strUrl.LastIndexOf("/") - 1);
