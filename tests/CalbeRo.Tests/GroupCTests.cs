@@ -56,8 +56,10 @@ namespace CalbeRo.Tests
 
             page = web.Get("WorkFlow/Edit.aspx?handle=edit&flowid=" + gid);
             Assert.Contains("value=\"" + name + "\"", page);
-            Assert.Contains("保存成功", web.PostBack("WorkFlow/Edit.aspx?handle=edit&flowid=" + gid, page, "btn_enter", Fields("txt_wfname", name, "txt_wfdescription", name + " changed", "sel_workflowtype", type)));
+            // the company chosen on the company tree is the one saved
+            Assert.Contains("保存成功", web.PostBack("WorkFlow/Edit.aspx?handle=edit&flowid=" + gid, page, "btn_enter", Fields("txt_wfname", name, "txt_wfdescription", name + " changed", "sel_workflowtype", type, "h_compid", "C0000000-0000-0000-0308-000000000001")));
             Assert.Equal(name + " changed", WebSession.Scalar("SELECT DESCRIPTION FROM workflow WHERE GID = @p0", gid));
+            Assert.Equal("C0000000-0000-0000-0308-000000000001", WebSession.Scalar("SELECT COMPANYID FROM workflow WHERE GID = @p0", gid));
 
             Assert.Equal("1", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=delete&flowid=" + gid));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow WHERE GID = @p0", gid)));
@@ -73,14 +75,14 @@ namespace CalbeRo.Tests
 
             string page = web.Get("WorkFlow/StepEdit.aspx?flowid=" + flow);
             Assert.Contains("handle=steplist", page);
-            string cache = "[{\"id\":\"" + step + "\",\"no\":\"1\",\"name\":\"" + name + "\",\"desp\":\"" + name + "d\",\"must\":\"1\",\"last\":\"1\",\"parallel\":\"0\",\"dept\":\"0\",\"remark\":\"r\"}]";
+            string cache = "[{\"id\":\"" + step + "\",\"no\":\"1\",\"name\":\"" + name + "\",\"desp\":\"" + name + "d, a: b\",\"must\":\"1\",\"last\":\"1\",\"parallel\":\"0\",\"dept\":\"0\",\"remark\":\"r\"}]";
             web.PostBack("WorkFlow/StepEdit.aspx?flowid=" + flow, page, "", Fields("h_cache", cache, "h_post", "1"));
             Assert.Equal(flow, WebSession.Scalar("SELECT WORKFLOWID FROM workflow_step WHERE GID = @p0 AND NAME = @p1 AND STEPNO = 1 AND ISLAST = 1", step, name));
 
             string user = NewUser(WebSession.Unique("审核"));
             Assert.Contains("h_step", web.Get("WorkFlow/UserTree.aspx?stepid=" + step));
             Assert.Equal("1", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=updateauditor&auditor=" + user + "&stepid=" + step + "&flowid=" + flow));
-            Assert.Contains("{id:\"" + step + "\",data:[\"0\",\"1\",\"" + name + "\",\"" + name + "d\"", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=steplist&flowid=" + flow));
+            Assert.Contains("{id:\"" + step + "\",data:[\"0\",\"1\",\"" + name + "\",\"" + name + "d, a: b\"", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=steplist&flowid=" + flow));
             Assert.Contains("handle=steplist", web.Get("WorkFlow/WorkFlowStepList.aspx?flowid=" + flow));
             Assert.Contains("sel_auditor", web.Get("WorkFlow/UserTree.aspx?stepid=" + step));
 

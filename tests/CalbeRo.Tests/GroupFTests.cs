@@ -170,6 +170,11 @@ namespace CalbeRo.Tests
             string early = "&hid_sel=" + Uri.EscapeDataString("{\"etime2\":\"2026-06-10\",\"cus\":\"" + client + "\"}");
             Assert.Contains("\"2.0000\",\"4.0000\",\"吨\"]}", web.Data(Grid + "&handle=list" + early));
             Assert.Contains("AND CUSTOMERNAME LIKE '%" + client + "%'", web.Data(Grid + "&handle=excel" + june));
+            // a second goods of the client's: one line a page, page 2 shows the other
+            OutLine(Lot(client, "", "钢板", 10, 5, 0, 0, "2026-06-01"), client, "钢板", 1, 1, 0, 0, "2026-06-07");
+            string one = web.Data("WMS/VwWmsOutTotalListGridSource.aspx?cur_page=1&show_page=1&handle=list" + june), two = web.Data("WMS/VwWmsOutTotalListGridSource.aspx?cur_page=2&show_page=1&handle=list" + june);
+            Assert.StartsWith("{rows:[{id:\"" + client, two);
+            Assert.NotEqual(one, two);
         }
 
         private static string Rates(string cus, params string[] rows)

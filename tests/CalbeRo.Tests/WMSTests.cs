@@ -28,6 +28,10 @@ namespace CalbeRo.Tests
             Assert.Contains("\"10.0000\",\"0.0000\",\"\",\"4.0000\"", rows);
             Assert.DoesNotContain(other, rows);
             Assert.Equal("1", web.Data("WMS/VwWmsDetailListGridSource.aspx?handle=page&show_page=30&hid_sel=" + search));
+            // a comma typed in a search box keeps the search to what comes before it
+            string comma = Uri.EscapeDataString("{\"no\":\"" + blno + ",\",\"storagename\":\"一号仓\"}");
+            Assert.StartsWith("{rows:[{id:\"" + nid + "\",", web.Data("WMS/VwWmsDetailListGridSource.aspx?handle=list&cur_page=1&show_page=30&hid_sel=" + comma));
+            Assert.Equal("1", web.Data("WMS/VwWmsDetailListGridSource.aspx?handle=page&show_page=30&hid_sel=" + comma));
             Assert.Equal("{rows:[]}", web.Data("WMS/VwWmsDetailListGridSource.aspx?handle=list&cur_page=1&show_page=30&hid_sel=" + Uri.EscapeDataString("{\"no\":\"" + blno + "\",\"storagename\":\"二号仓\"}")));
         }
     }
