@@ -429,12 +429,14 @@ namespace CalbeRo.WMS
             recinfoTemp.Append("rows:[");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                recinfoTemp.Append("{id:\"" + dt.Rows[i][0].ToString() + "\",");
+                recinfoTemp.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][0].ToString()) + "\",");
                 recinfoTemp.Append("data:[");
                 recinfoTemp.Append("\"0\",");
                 for (int j = 1; j < dt.Columns.Count; j++)
                 {
                     string strTemp = dt.Rows[i][j].ToString();
+                    strTemp = strTemp.Replace("\\", "\\\\");
+                    strTemp = strTemp.Replace("\"", "\\\"");
                     strTemp = strTemp.Replace(" ", "，");
                     strTemp = strTemp.Replace("\r\n", "。");
                     if (j == dt.Columns.Count - 1)
