@@ -154,17 +154,17 @@ values(@GID,@BSNO,@CUSTOMERNAME,@DODATE,@STORAGENAME,@GOODSNAME,@GOODSMODEL,@GOO
                             // differ slightly from the sum of the stored line fees.
                             GOODSOUTFEE += decFee;
 
-                            // intFeedays and intFeedaysAP are declared outside the loop and keep
-                            // growing from line to line. The value written to each line is the
-                            // running total up to that line.
-                            intFeedays += int.Parse((str1[1]).ToString());
+                            // intFeedays and intFeedaysAP are declared outside the loop but are
+                            // set afresh for each line. The value written to each line is that
+                            // line's own day count.
+                            intFeedays = int.Parse((str1[1]).ToString());
 
                             //计算协议仓租
                             strtmp = mWmsOutDetailDA.getWmsRate(trans, model.STARTBILLINGDATEAP.ToString().Trim(), mWmsOutModel.OLDCUSTFEEDATE.ToString().Trim(), model.INBSNO.ToString().Trim(), mWmsOutModel.CUSTOMERNAME.ToString().Trim(), goodsNo, model.GID.ToString(), 2, strUserID, strShowName, txt_outbsno.Value.Trim(), ck_jsfee.Checked, false);
                             string[] str2 = strtmp.Trim().Split(new string[] { "，" }, StringSplitOptions.RemoveEmptyEntries);
                             decFeeAP = decimal.Parse((str2[0]).ToString());
                             GOODSOUTFEEAP += decFeeAP;
-                            intFeedaysAP += int.Parse((str2[1]).ToString());
+                            intFeedaysAP = int.Parse((str2[1]).ToString());
                              
                             //数值修饰
                             decimal outfeeRound1 = Round(decFee, 2, "");
@@ -629,7 +629,7 @@ values(@GID,@BSNO,@CUSTOMERNAME,@DODATE,@STORAGENAME,@GOODSNAME,@GOODSMODEL,@GOO
                         string[] strFEE = strBSNOJSSF.Trim().Split(new string[] { "，" }, StringSplitOptions.RemoveEmptyEntries);
                         countfee = Decimal.Parse(strFEE[0].ToString());//计费值
                         counttotalfee += countfee;
-                        serialno += int.Parse(strFEE[1].ToString());//计费天数 
+                        serialno = int.Parse(strFEE[1].ToString());//计费天数 
 
                         wde.GOODSOUTFEE = (countfee == 0 ? new Decimal(0) : Decimal.Parse(Round(countfee, 2, "").ToString()));//本次计费按照四舍五入保留两位小数
                         wde.GOODSOUTFEEAP = new Decimal(0);

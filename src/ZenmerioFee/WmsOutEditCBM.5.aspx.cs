@@ -77,7 +77,7 @@ namespace CalbeRo.ZenmerioFee
                     string[] strret = strfee.Split(new String[] { "，" }, StringSplitOptions.RemoveEmptyEntries);
                     fee = decimal.Parse(strret[0].ToString());
                     feefull += fee;
-                    iFeeDay += int.Parse(strret[1].ToString());
+                    iFeeDay = int.Parse(strret[1].ToString());
 
                     #region 明细
                     db.DODATE = wo.DODATE;
