@@ -1381,6 +1381,7 @@ values(@GID,@BSNO,@CUSTOMERNAME,@DODATE,@STORAGENAME,@GOODSNAME,@GOODSMODEL,@GOO
                     {
                         WmsOutDetailEntity wde = item;
                         intno++;
+                        wmsinde = new WmsInEntity();
 
                         #region new
                         //1.查询入库明细----新数据

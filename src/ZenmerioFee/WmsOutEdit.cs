@@ -778,9 +778,9 @@ namespace CalbeRo.ZenmerioFee
                     foreach (WmsOutDetailEntity wmsOutDetailEntity in lstWmsOutDetailEntity)
                     {
                         iRowCount++;
+                        wmsInEntity = new WmsInEntity();
                         // This reads the first live inbound row of each line's original stock
-                        // record. wmsInEntity is shared across lines, so when no row is found the
-                        // values from the previous line remain.
+                        // record into a fresh wmsInEntity, so no value of the previous line remains.
                         sSQL = "select top 1 GID,ASSOCIATEDNO,BLNO,CONTRACTNO,CNTRNO,SEALNO,BSNO,CLIENTCODE,CLIENTNAME,DODATE,STORAGECODE,STORAGENAME,AREACODE,AREANAME,GOODSCODE,GOODSNAME,GOODSTYPE,GOODSMODEL,GOODSSTANDARD,GOODSPACK,CHARGEUNIT,GOODSRKSL,GOODSSTOCK,ISLOCK,LOCKTIME,LOCKUSER,ISDELETE,DELETETIME,DELETEUSER,CREATEUSER,CREATETIME,MODIFIEDUSER,MODIFIEDTIME,REMARK,FREESTORAGEPERIOD,GOODSPACKSTOCK,GOODSKGS,CLIENTCODEOLD,CLIENTNAMEOLD,KINDPKGS,ARFEE,APFEE,CORPID,MARKETVALUE,BANKVALUE,LINENUM from wms_in where ASSOCIATEDNO in (select gid from wms where gid=@INBSNO) and ISDELETE=0";
                         SqlDataReader dr;
                         dr = SqlHelper.ExecuteQueryReader(tran, CommandType.Text, sSQL, new SqlParameter[] { CreateTextParameter("@INBSNO", wmsOutDetailEntity.INBSNO.ToString().Trim()) });
