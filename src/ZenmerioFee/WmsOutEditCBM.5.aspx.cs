@@ -723,7 +723,7 @@ namespace CalbeRo.ZenmerioFee
 
                strSql = "delete from wms_in where ASSOCIATEDNO = @p0 ";
                intResult = SqlHelper.ExecuteNonQuery(conn, CommandType.Text, strSql, BuildParams(wms.GID.ToString().Trim()));
-               if (intResult != 1)
+               if (intResult < 1)
                {
                    conn.Rollback();
                    transVale = -9;
