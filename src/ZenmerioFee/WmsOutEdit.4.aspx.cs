@@ -643,9 +643,9 @@ namespace CalbeRo.ZenmerioFee
                             par_USERID.Value = strUserID;
                             strsql = "select CODENAME from [company] where GID=(select top 1  COMPANYID from user_company where USERID=@USERID)";
                             DataSet dsCompany = SqlHelper.ExecuteQueryDataset(trans, CommandType.Text, strsql, par_USERID);
-                            // Rows[0] throws if the user has no company row. A DB null gives ""
-                            // through ToString.
-                            strCompany = dsCompany.Tables[0].Rows[0]["CODENAME"].Equals(null) ? "" : dsCompany.Tables[0].Rows[0]["CODENAME"].ToString();
+                            // A user with no company row gets "". A DB null gives "" through
+                            // ToString.
+                            strCompany = dsCompany.Tables[0].Rows.Count == 0 || dsCompany.Tables[0].Rows[0]["CODENAME"].Equals(null) ? "" : dsCompany.Tables[0].Rows[0]["CODENAME"].ToString();
                         }
                         //部门编码
                         if (ds.Tables[0].Rows[0]["ISDEPT"].ToString().Trim().Equals("True"))
@@ -654,7 +654,7 @@ namespace CalbeRo.ZenmerioFee
                             par_USERID.Value = strUserID;
                             strsql = "select DEPTNO from [sys_dept] where LINKID=(select top 1  COMPANYID from user_company where USERID=@USERID)";
                             DataSet dsDept = SqlHelper.ExecuteQueryDataset(trans, CommandType.Text, strsql, par_USERID);
-                            strDept = dsDept.Tables[0].Rows[0]["DEPTNO"].Equals(null) ? "" : dsDept.Tables[0].Rows[0]["DEPTNO"].ToString();
+                            strDept = dsDept.Tables[0].Rows.Count == 0 || dsDept.Tables[0].Rows[0]["DEPTNO"].Equals(null) ? "" : dsDept.Tables[0].Rows[0]["DEPTNO"].ToString();
                         }
 
                         strddd = ds.Tables[0].Rows[0]["RULECONTENT"].ToString().Trim();
