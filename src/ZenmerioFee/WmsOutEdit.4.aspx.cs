@@ -494,7 +494,7 @@ namespace CalbeRo.ZenmerioFee
                         string ttt = T_ALL_DA.GetStrSQL("BANKSHEAD", "SELECT TOP 1 BANKSHEAD FROM company WHERE GID='" + strCompanyID.Trim().Replace("'", "''") + "'");
                         strsql = ttt + strsql;
 
-                        strMAXNO = T_ALL_DA.GetStrSQL(strfield, "select top 1 " + strfield + " from [wms_out] where " + strfield + " like '" + strsql.Trim().Replace("'", "''") + "%' and isnull(ISDELETE,0)=0 order by " + strfield + " DESC");
+                        strMAXNO = T_ALL_DA.GetStrSQL(strfield, "select top 1 " + strfield + " from [wms_out] where " + strfield + " like '" + strsql.Trim().Replace("'", "''") + "%' and isnull(ISDELETE,0)=0 order by len(" + strfield + ") DESC, " + strfield + " DESC");
                         if (strMAXNO == "")
                         {
                             strMAXNO = "1";
@@ -678,7 +678,7 @@ namespace CalbeRo.ZenmerioFee
                         par_BSNO.Value = strsql.Trim();
                         // Max is taken from wms_in rows where ISDELETE=0, so rows whose ISDELETE
                         // is NULL are skipped here as well.
-                        string strBSNOSql = "select top 1 BSNO from [wms_in] where BSNO like @BSNO + '%' and ISDELETE=0 order by BSNO DESC";
+                        string strBSNOSql = "select top 1 BSNO from [wms_in] where BSNO like @BSNO + '%' and ISDELETE=0 order by len(BSNO) DESC, BSNO DESC";
                         ds = SqlHelper.ExecuteQueryDataset(trans, CommandType.Text, strBSNOSql, par_BSNO);
                         if (!ds.Equals(null) && !ds.Tables[0].Equals(null) && ds.Tables[0].Rows.Count > 0)
                         {

@@ -248,9 +248,9 @@ namespace CalbeRo.ZenmerioFee
 
                         // Finds the highest existing number that starts with the prefix. The
                         // column name in strfield is placed straight into the SQL text, and the
-                        // ordering is by string, so the sequence parts must all have the same
-                        // padded width to sort in numeric order.
-                        string tempfind = T_ALL_DA.GetStrSQL(strfield, "select top 1 " + strfield + " from [wms_out_detail] where " + strfield + " like '" + str1.Trim().Replace("'", "''") + "%' order by " + strfield + " DESC");
+                        // ordering is by length, then by string, so longer numbers rank above
+                        // shorter ones.
+                        string tempfind = T_ALL_DA.GetStrSQL(strfield, "select top 1 " + strfield + " from [wms_out_detail] where " + strfield + " like '" + str1.Trim().Replace("'", "''") + "%' order by len(" + strfield + ") DESC, " + strfield + " DESC");
                         if (tempfind == "")
                         {
                             // No earlier number carries this prefix, so the sequence starts at 1.
@@ -382,7 +382,7 @@ namespace CalbeRo.ZenmerioFee
                         str1 = COMPANY_bsno + str1;
 
                         // isnull treats a NULL ISDELETE as not deleted.
-                        string tempfind = T_ALL_DA.GetStrSQL(strfield, "select top 1 " + strfield + " from [wms_out] where " + strfield + " like '" + str1.Trim().Replace("'", "''") + "%' and isnull(ISDELETE,0)=0 order by " + strfield + " DESC");
+                        string tempfind = T_ALL_DA.GetStrSQL(strfield, "select top 1 " + strfield + " from [wms_out] where " + strfield + " like '" + str1.Trim().Replace("'", "''") + "%' and isnull(ISDELETE,0)=0 order by len(" + strfield + ") DESC, " + strfield + " DESC");
                         if (tempfind == "")
                         {
                             tempfind = "1";
@@ -557,7 +557,7 @@ namespace CalbeRo.ZenmerioFee
 
                         // Only rows with ISDELETE = 0 count. Unlike the wms_out query, a NULL
                         // ISDELETE is left out here.
-                        tempsql1 = "select top 1 BSNO from [wms_in] where BSNO like @BSNO + '%' and ISDELETE=0 order by BSNO DESC";
+                        tempsql1 = "select top 1 BSNO from [wms_in] where BSNO like @BSNO + '%' and ISDELETE=0 order by len(BSNO) DESC, BSNO DESC";
                         ds = SqlHelper.ExecuteQueryDataset(trans, CommandType.Text, tempsql1, new SqlParameter[]{paraBSNO});
                         if (ds != null && ds.Tables[0] != null && ds.Tables[0].Rows.Count > 0)
                         {
