@@ -214,14 +214,14 @@ namespace CalbeRo.ZenmerioFee
                         temp[i] = temp[i].ToString().Replace("{", "");   //旧值替换称新值
                         temp[i] = temp[i].ToString().Replace("}", "");   //旧值替换称新值
                         string content = temp[i];     //去掉{}号的结果集
-                        string[] tempArr = content.Split(new char[] { ',' });
+                        string[] tempArr = Regex.Split(content, ",(?=\"[^\"]*\":)");
                         if (tempArr.Length > 0)
                         {
                             WmsOutDetailEntity tempWoDetailEntity = new WmsOutDetailEntity();
                             for (int j = 0; j < tempArr.Length; j++)   //tempArr：    ["cinvcode":"AGAG"]
                             {
                                 string strObjAttr = tempArr[j];
-                                string[] tempObjAttr = strObjAttr.Split(new char[] { ':' });
+                                string[] tempObjAttr = strObjAttr.Split(new char[] { ':' }, 2);
                                 switch (tempObjAttr[0].Replace("\"", ""))
                                 {
                                     case "cust":

@@ -24,9 +24,9 @@ namespace CalbeRo.ZenmerioFee
 
         /// <summary>
         /// Hand-split parser for the browser's rate rows, not a JSON reader. It keeps only the text
-        /// between the first '[' and the first ']', splits rows on "},{" and fields on ',' then
-        /// at the first ':'. Any value holding a comma, brace or bracket is cut apart. Parsed rows
-        /// are appended to the list passed in, which is also returned.
+        /// between the first '[' and the first ']', splits rows on "},{" and fields on the ','
+        /// before the next key, then at the first ':'. Any value holding a brace or bracket is cut
+        /// apart. Parsed rows are appended to the list passed in, which is also returned.
         /// </summary>
         private IList<WmsRateDetailEntity> ResolverecvJSON_2(string tempJSON, IList<WmsRateDetailEntity> tempRateEntities)
         {
@@ -45,7 +45,7 @@ namespace CalbeRo.ZenmerioFee
                         // trailing '}', so both are removed from every row.
                         rows[i] = rows[i].ToString().Replace("{", "");
                         rows[i] = rows[i].ToString().Replace("}", "");
-                        string[] fields = rows[i].Split(',');
+                        string[] fields = Regex.Split(rows[i], ",(?=\"[^\"]*\":)");
                         if (fields.Length > 0)
                         {
                             WmsRateDetailEntity tempWmsRateDetailEntity = new WmsRateDetailEntity();

@@ -1825,7 +1825,7 @@ GOODSTHICKNESS,GOODSWIDTH,GOODSLENGTH,GOODSSLICE,GOODSGRADE,STACKLOCATION,CORPID
                         ContainerStr[Index] = ContainerStr[Index].ToString().Replace("{", "");
                         ContainerStr[Index] = ContainerStr[Index].ToString().Replace("}", "");
                         string tempStr = ContainerStr[Index];
-                        string[] temp = tempStr.Split(',');
+                        string[] temp = System.Text.RegularExpressions.Regex.Split(tempStr, ",(?=\"[^\"]*\":)");
 
                         if (temp.Length > 0)
                         {
@@ -1833,7 +1833,7 @@ GOODSTHICKNESS,GOODSWIDTH,GOODSLENGTH,GOODSSLICE,GOODSGRADE,STACKLOCATION,CORPID
                             for (int i = 0; i < temp.Length; i++)
                             {
                                 string temps = temp[i];
-                                string[] STR = temps.Split(':');
+                                string[] STR = temps.Split(new char[] { ':' }, 2);
                                 switch (STR[0].Replace("\"", ""))
                                 {
                                     case "id":

@@ -121,8 +121,8 @@ namespace CalbeRo.ZenmerioFee
             WmsOutEntity WmsEntity = new WmsOutEntity();
 
             // Only the text between the first "[" and the first "]" is read. Each object is split
-            // on "},{", each pair on ",", and each key from its value on ":". A comma inside a
-            // value starts a new pair, and text after a second colon is dropped.
+            // on "},{", each pair on the "," before the next key, and each key from its value on
+            // the first ":".
             if (tempJSON.IndexOf("[") >= 0 && tempJSON.IndexOf("]") > 0)
             {
                 tempContainer = tempJSON.Substring(tempJSON.IndexOf("[") + 1, tempJSON.IndexOf("]") - tempJSON.IndexOf("[") - 1);
@@ -137,14 +137,14 @@ namespace CalbeRo.ZenmerioFee
 
                         string tempStr = ContainerStr[Index];
 
-                        string[] temp = tempStr.Split(',');
+                        string[] temp = System.Text.RegularExpressions.Regex.Split(tempStr, ",(?=\"[^\"]*\":)");
 
                         if (temp.Length > 0)
                         {
                             for (int i = 0; i < temp.Length; i++)
                             {
                                 string temps = temp[i];
-                                string[] STR = temps.Split(':');
+                                string[] STR = temps.Split(new char[] { ':' }, 2);
                                 // Keys are matched with their quotes removed and are
                                 // case-sensitive. Unknown keys are ignored.
                                 switch (STR[0].Replace("\"", ""))
@@ -506,7 +506,7 @@ namespace CalbeRo.ZenmerioFee
                         // 鍘诲敖鍥犱负欙謦妗嗘灦姣忕殑瀛楁
                         string tempStr = ContainerStr[Index];
                         // 鍘诲敖…浜,
-                        string[] temp = tempStr.Split(',');
+                        string[] temp = System.Text.RegularExpressions.Regex.Split(tempStr, ",(?=\"[^\"]*\":)");
 
                         // 鍒ゆ柇鏁扮粍瀛楁鏁伴噺锛屼笉涓0鍒欐墽琛
                         if (temp.Length > 0)
@@ -516,7 +516,7 @@ namespace CalbeRo.ZenmerioFee
                             for (int i = 0; i < temp.Length; i++)
                             {
                                 string temps = temp[i];
-                                string[] STR = temps.Split(':');
+                                string[] STR = temps.Split(new char[] { ':' }, 2);
                                 switch (STR[0].Replace("\"", ""))
                                 {
                                     case "cust": //瀹㈡埛
@@ -645,7 +645,7 @@ namespace CalbeRo.ZenmerioFee
                         // 鍘诲敖鍥犱负欙謦妗嗘灦姣忕殑瀛楁
                         string tempStr = ContainerStr[Index];
                         // 鍘诲敖…浜,
-                        string[] temp = tempStr.Split(',');
+                        string[] temp = System.Text.RegularExpressions.Regex.Split(tempStr, ",(?=\"[^\"]*\":)");
 
                         // 鍒ゆ柇鏁扮粍瀛楁鏁伴噺锛屼笉涓0鍒欐墽琛
                         if (temp.Length > 0)
@@ -655,7 +655,7 @@ namespace CalbeRo.ZenmerioFee
                             for (int i = 0; i < temp.Length; i++)
                             {
                                 string temps = temp[i];
-                                string[] STR = temps.Split(':');
+                                string[] STR = temps.Split(new char[] { ':' }, 2);
                                 switch (STR[0].Replace("\"", ""))
                                 {
                                     case "id":  //鏈
