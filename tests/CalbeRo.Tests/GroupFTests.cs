@@ -381,6 +381,7 @@ namespace CalbeRo.Tests
             // ten days in the warehouse: five free, five at 0.5 a ton a day on the 10 tons in stock
             Assert.Contains("\"2026-08-01\",\"2026-08-10\",\"一号仓\",\"钢板\",\"M1\",\"10.0000\",\"4.0000\",\"10\",\"5\",\"25.0000\",", rows);
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_wmsrate_test WHERE CUSTOMERNAME = @p0 AND GID IS NOT NULL", client)));
+            Assert.StartsWith("{rows:[", web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=WmsFeeQuery&cur_page=2&show_page=1&search=" + search));
         }
 
         /// <summary>An outbound bill taken from a locked lot (a row of WMS_OUT with its line), the lot's stock already reduced.</summary>
@@ -825,6 +826,14 @@ namespace CalbeRo.Tests
         public void ImportFeesAreListedByKindAndDeletedOnlyWhileBeingEntered()
         {
             ImportFeeScreens("ZenmerioFee/ZenmerioFeeGridSource.aspx", "ZenmerioFee/ZenmerioFeeService.aspx");
+
+            // a fee's remark with quotes and markup is listed as text; a request with no one signed in deletes nothing
+            string bsno = WebSession.Unique("ZF"), recv = Guid.NewGuid().ToString(), pay = Guid.NewGuid().ToString();
+            ImportFees(bsno, recv, pay, 1);
+            WebSession.Execute("UPDATE ch_fee SET REMARK = N'说 \"好\" <b>' WHERE GID = @p0", recv);
+            Assert.Contains("\"说 &quot;好&quot; &lt;b&gt;\"", WebSession.Admin().Data("ZenmerioFee/ZenmerioFeeService.aspx?handle=getfee&cur_page=1&show_page=30&feetype=1&bsno=" + bsno));
+            new WebSession().Data("ZenmerioFee/ZenmerioFeeService.aspx?handle=delete&gid=" + recv);
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GID = @p0", recv)));
         }
 
         [Fact]
@@ -1164,6 +1173,12 @@ namespace CalbeRo.Tests
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_OUT_Detail WHERE OUTBSNO = @p0 AND GOODSPFSL = 5 AND TRUCKNO = N'鲁A2'", bsno)));
             Assert.Equal(5m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
             Assert.Equal(2m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPACKSTOCK FROM WMS WHERE GID = @p0", lot)));
+
+            // a remark with a comma and a colon is kept whole
+            page = web.Get(edit);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "h_post_2", "2" }, { "txt_outbsno", bsno },
+                { "WoContainer", OutBillJson(client, "", "2026-03-12", "5", "2", "改, 见: 附件") }, { "WoDetailContainer", OutLines(web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlistedit&bsno=&wmsoutbsno=" + bsno), "2", "5", "20", "鲁A2", "") } });
+            Assert.Equal("改, 见: 附件", WebSession.Scalar("SELECT REMARK FROM WMS_OUT WHERE GID = @p0", gid));
         }
 
         [Fact]
