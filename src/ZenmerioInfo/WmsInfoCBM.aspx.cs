@@ -609,6 +609,8 @@ namespace CalbeRo.ZenmerioInfo
                 }
                 else
                 {
+                    recvJSON = "";
+                    recvContainer.Value = "";
                     return;
                 }
                 WmsInTable = wmsInDA.GetExcuteSql(sql).Tables[0];
