@@ -562,6 +562,8 @@ namespace CalbeRo.ZenmerioInfo
                     tempEntity.Index = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[index].ChildNodes[2].InnerText.Trim());
                     //Width
                     tempEntity.Width = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[index].ChildNodes[3].InnerText.Trim());
+                    if (doc.ChildNodes[0].ChildNodes[3].ChildNodes[index].ChildNodes.Count > 4)
+                        tempEntity.VisibleState = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[index].ChildNodes[4].InnerText.Trim());
 
                     list.Add(tempEntity);
                 }
