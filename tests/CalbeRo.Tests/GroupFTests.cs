@@ -610,10 +610,13 @@ namespace CalbeRo.Tests
             page = web.Get(edit);
             Assert.Contains("value=\"" + wmsno + "\"", page);
             web.PostBack(edit, page, "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + rate + "\",\"fgrade\":\"1\",\"feetype\":\"1\",\"fscale\":\"30\",\"funit\":\"吨天\","
-                + "\"fprice\":\"0.5\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-12-31\",\"remark\":\"首期\",\"cus\":\"" + client + "\"}]" } });
+                + "\"fprice\":\"0.5\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-12-31\",\"remark\":\"首期\",\"cus\":\"" + client + "\"},"
+                + "{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"2\",\"feetype\":\"1\",\"fscale\":\"60\",\"funit\":\"吨天\",\"fprice\":\"0.8\",\"addprice\":\"0\",\"capprice\":\"0\","
+                + "\"endbillingdate\":\"2027-06-30\",\"remark\":\"次期,含税:A&B\",\"cus\":\"" + client + "\"}]" } });
             string rates = web.Data("ZenmerioInfo/WmsRateGridSource.aspx?read=list&showcount=30&id=" + gid);
             Assert.Contains("<row id=\"" + rate + "\"><cell>0</cell><cell>1</cell>", rates);
             Assert.Contains("<cell>0.5000</cell><cell>0.0000</cell><cell>0.0000</cell><cell>2026-12-31</cell><cell>首期</cell>", rates);
+            Assert.Contains("<cell>0.8000</cell><cell>0.0000</cell><cell>0.0000</cell><cell>2027-06-30</cell><cell>次期,含税:A&amp;B</cell>", rates);
 
             fields = header(wmsno);
             fields["recvContainer"] = ImportLines(Guid.NewGuid() + "|" + BoxNo() + "|1|1");
@@ -916,6 +919,10 @@ namespace CalbeRo.Tests
 
             Assert.Equal("1", web.Data("ZenmerioInfo/WmsInfoCBMGridSource.aspx?read=delete&gid=" + line));
             Assert.DoesNotContain(line, web.Data(grid));
+
+            string goods = WebSession.Unique("只付货");
+            WebSession.Execute("INSERT INTO code_goods (GID, GOODCODE, GOODNAME, ARRATE, APRATE) VALUES (@p0, @p1, @p1, 0, 1.5)", Guid.NewGuid().ToString(), goods);
+            Assert.StartsWith("0.00,3.00", web.Data("ZenmerioInfo/WmsInfoCBMGridSource.aspx?read=goodsrksl&goodsrksl=2&goodname=" + Uri.EscapeDataString(goods)));
         }
 
         [Fact]
