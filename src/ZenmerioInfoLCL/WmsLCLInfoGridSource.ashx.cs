@@ -238,12 +238,12 @@ namespace CalbeRo.ZenmerioInfoLCL
                     aw = aw * knum;
                     if (aw != 0)
                     {
-                        aw =  decimal.Parse(aw.ToString("#.##"));
+                        aw =  decimal.Parse(aw.ToString("0.##"));
                     }
                     ap = ap * knum;
                     if (ap != 0)
                     {
-                        ap = decimal.Parse(ap.ToString("#.##"));
+                        ap = decimal.Parse(ap.ToString("0.##"));
                     }
                 }
             }
