@@ -294,14 +294,14 @@ namespace CalbeRo.ZenmerioInfoLCL
                         rowJSON[i] = rowJSON[i].ToString().Replace("}", "");
 
                         string tempJSONItem = rowJSON[i];
-                        string[] fireFoxArr = tempJSONItem.Split(new char[] { ',' });
+                        string[] fireFoxArr = System.Text.RegularExpressions.Regex.Split(tempJSONItem, @",(?=(?:[^""]*""[^""]*"")*[^""]*$)");
                         if (fireFoxArr.Length > 0)
                         {
                             CalbeRo.Models.WmsRateEntity tempRateEntity = new CalbeRo.Models.WmsRateEntity();
                             for (int j = 0; j < fireFoxArr.Length; j++)
                             {
                                 string tempJSONCoup = fireFoxArr[j];
-                                string[] temp2 = tempJSONCoup.Split(new char[] { ':' });
+                                string[] temp2 = tempJSONCoup.Split(new char[] { ':' }, 2);
                                 switch (temp2[0].Replace("\"", ""))
                                 {
                                     case "id":
