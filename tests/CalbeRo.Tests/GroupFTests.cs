@@ -631,15 +631,19 @@ namespace CalbeRo.Tests
         public void LclRateScreenAddsListsAndDeletesABusinessRates()
         {
             var web = WebSession.Admin();
-            string bsno = WebSession.Unique("LRATE"), cus = WebSession.Unique("拼箱客户"), gid = Guid.NewGuid().ToString();
+            string bsno = WebSession.Unique("LRATE"), cus = WebSession.Unique("拼箱客户"), gid = Guid.NewGuid().ToString(), open = Guid.NewGuid().ToString();
             string path = "ZenmerioInfoLCL/WmsRateLCLEdit.aspx?id=" + bsno + "&cust=" + Uri.EscapeDataString(cus);
             string page = web.Get(path);
             Assert.Contains("WmsRateLCLGridSource.aspx", page);
-            web.PostBack(path, page, "", new Dictionary<string, string> { { "RateContainer", Rates(cus, gid + "|1|10|1.5|拼箱") }, { "h_post", "1" } });
+            // a second line with its price left empty and a remark holding a comma and a colon
+            web.PostBack(path, page, "", new Dictionary<string, string> { { "RateContainer", Rates(cus, gid + "|1|10|1.5|拼箱", open + "|2|20||散货,整箱:A") }, { "h_post", "1" } });
 
             const string Grid = "ZenmerioInfoLCL/WmsRateLCLGridSource.aspx";
-            Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"1\",\"10\",\"1.5000\",\"吨天\",\"拼箱\",", web.Data(Grid + "?handle=getrate&bsno=" + bsno + "&cus=" + Uri.EscapeDataString(cus)));
+            string rates = web.Data(Grid + "?handle=getrate&bsno=" + bsno + "&cus=" + Uri.EscapeDataString(cus));
+            Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"1\",\"10\",\"1.5000\",\"吨天\",\"拼箱\",", rates);
+            Assert.Contains("{id:\"" + open + "\",data:[\"0\",\"2\",\"20\",\"0.0000\",\"吨天\",\"散货,整箱:A\",", rates);
             Assert.Equal("True", web.Data(Grid + "?handle=deleterate&gid=" + gid));
+            Assert.Equal("True", web.Data(Grid + "?handle=deleterate&gid=" + open));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_rate WHERE BSNO = @p0", bsno)));
         }
 
@@ -672,6 +676,12 @@ namespace CalbeRo.Tests
             string search = "&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}");
             Assert.Contains("{id:\"" + gid + "\",", web.Data(Grid + "wmsoutlist&cur_page=1&show_page=30" + search));
 
+            // chosen with a bill that has no customer, it is not locked
+            string blank = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO WMS_OUT (GID, BSNO, CUSTOMERNAME, ISLOCK, ISCHANGE, ISDELETE) VALUES (@p0, @p1, '', 0, 0, 0)", blank, WebSession.Unique("CK"));
+            Assert.Equal("应收客户有为空数据，不允许操作!", web.Data(Grid + "islock&gids=" + gid + "," + blank));
+            Assert.Equal("0", web.Data(Grid + "getislock&gids=" + gid));
+            WebSession.Execute("DELETE FROM WMS_OUT WHERE GID = @p0", blank);
             Assert.Equal("", web.Data(Grid + "islock&gids=" + gid));
             Assert.Equal("1", web.Data(Grid + "getislock&gids=" + gid));
             Assert.Equal("", web.Data(Grid + "notlock&gids=" + gid));
@@ -1591,6 +1601,8 @@ namespace CalbeRo.Tests
             Assert.Contains(mblno, page);
             Assert.Contains("reloadParent('" + bsno + "','edit')", web.PostBack(edit, page, "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno }, { "tbBSKGS", "900" }, { "hd_comboVESSEL", vessel } }));
             Assert.Equal(900m, Convert.ToDecimal(WebSession.Scalar("SELECT BSKGS FROM op_zenmerio WHERE BSNO = @p0", bsno)));
+            Assert.Contains("reloadParent('" + bsno + "','edit')", web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno }, { "tbBSKGS", "0.00" }, { "hd_comboVESSEL", vessel } }));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT BSKGS FROM op_zenmerio WHERE BSNO = @p0", bsno)));
 
             // a second LCL bill on the same vessel is refused
             Assert.Contains("船名不允许重复", web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", "X" + mblno }, { "hd_comboVESSEL", vessel } }));
