@@ -1499,7 +1499,7 @@ namespace CalbeRo.Temp
                             {
                                 for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                 {
-                                    if (dsJF_P.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
+                                    if (dsJF_P.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
                                     {
                                         MsCwVouitemsGlModel.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                         strSource = strSource + "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -1631,7 +1631,7 @@ namespace CalbeRo.Temp
                             {
                                 for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                 {
-                                    if (dsDF_J.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
+                                    if (dsDF_J.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
                                     {
                                         MsCwVouitemsGlModel.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                         strSource = strSource + "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -1764,7 +1764,7 @@ namespace CalbeRo.Temp
                             {
                                 for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                 {
-                                    if (dsDF_P.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
+                                    if (dsDF_P.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
                                     {
                                         MsCwVouitemsGlModel.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                         strSource = strSource + "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -1906,7 +1906,7 @@ namespace CalbeRo.Temp
                                 {
                                     for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                     {
-                                        if (dsMBI_J.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
+                                        if (dsMBI_J.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
                                         {
                                             MsCwVouitemsGlModel.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                             strSource = strSource + "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -2036,7 +2036,7 @@ namespace CalbeRo.Temp
                                 {
                                     for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                     {
-                                        if (dsMBI_P.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
+                                        if (dsMBI_P.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
                                         {
                                             MsCwVouitemsGlModel.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                             strSource = strSource + "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -2166,7 +2166,7 @@ namespace CalbeRo.Temp
                                 {
                                     for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                     {
-                                        if (dsMFCI_J.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
+                                        if (dsMFCI_J.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
                                         {
                                             MsCwVouitemsGlModel.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                             strSource = strSource + "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -2296,7 +2296,7 @@ namespace CalbeRo.Temp
                                 {
                                     for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                     {
-                                        if (dsMFCI_P.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
+                                        if (dsMFCI_P.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
                                         {
                                             MsCwVouitemsGlModel.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                             strSource = strSource + "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -2432,7 +2432,7 @@ namespace CalbeRo.Temp
                                     {
                                         for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                         {
-                                            if (dsTMI_J.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
+                                            if (dsTMI_J.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
                                             {
                                                 MsCwVouitemsGlModel.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                                 strSource = strSource + "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -2558,7 +2558,7 @@ namespace CalbeRo.Temp
                                     {
                                         for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                         {
-                                            if (dsTMI_J.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
+                                            if (dsTMI_J.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
                                             {
                                                 MsCwVouitemsGlModel.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                                 strSource = strSource + "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -2691,7 +2691,7 @@ namespace CalbeRo.Temp
                                     {
                                         for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                         {
-                                            if (dsTMI_P.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
+                                            if (dsTMI_P.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
                                             {
                                                 MsCwVouitemsGlModel.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                                 strSource = strSource + "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
@@ -2818,7 +2818,7 @@ namespace CalbeRo.Temp
                                     {
                                         for (int k = 0; k < dsCwDesignItem.Tables[0].Rows.Count; k++)
                                         {
-                                            if (dsTMI_P.Tables[0].Rows[0]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
+                                            if (dsTMI_P.Tables[0].Rows[i]["OPLBNAME"].ToString().Trim() == dsCwDesignItem.Tables[0].Rows[k]["OPTYPE"].ToString().Trim())
                                             {
                                                 MsCwVouitemsGlModel.ITEMGID = dsCwDesignItem.Tables[0].Rows[k]["ITEMGID"].ToString().Trim();
                                                 strSource = strSource + "▁" + dsCwDesignItem.Tables[0].Rows[k]["ITEMNAME"].ToString().Trim();
