@@ -141,7 +141,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsAR.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsAR.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -187,7 +187,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsAR.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsAR.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -216,7 +216,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsARFC.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsARFC.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -247,7 +247,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsAP.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsAP.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -294,7 +294,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsAP.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsAP.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -322,7 +322,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsAPFC.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsAPFC.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -352,7 +352,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -397,7 +397,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -427,7 +427,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsTMFCI.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsTMFCI.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -458,7 +458,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsMBSPENDING.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsMBSPENDING.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -503,7 +503,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsMBSPENDING.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsMBSPENDING.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -531,7 +531,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsTMSFC.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsTMSFC.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -562,7 +562,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -620,7 +620,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -655,7 +655,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsTMFCI.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsTMFCI.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -708,7 +708,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsAR.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsAR.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -758,7 +758,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsAR.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsAR.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -786,7 +786,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsARFC.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsARFC.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -816,7 +816,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsAP.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsAP.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -863,7 +863,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsAP.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsAP.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -891,7 +891,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsAPFC.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsAPFC.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -921,7 +921,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -967,7 +967,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -995,7 +995,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsTMFCI.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsTMFCI.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -1025,7 +1025,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsMBSPENDING.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsMBSPENDING.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -1070,7 +1070,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsMBSPENDING.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsMBSPENDING.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -1098,7 +1098,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsTMSFC.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsTMSFC.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -1128,7 +1128,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -1186,7 +1186,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsMBINCOME.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
@@ -1221,7 +1221,7 @@ namespace CalbeRo.Temp
                     }
                     if (dsTMFCI.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim() == "True")
                     {
-                        strGROUP_ACC += ",DEPTGID";
+                        strGROUP_ACC += ",DEPTGID,DEPTNAME";
                     }
                     if (dsTMFCI.Tables[0].Rows[0]["ISITEMACC"].ToString().Trim() == "True")
                     {
