@@ -128,9 +128,9 @@ namespace CalbeRo.ZenmerioFee
 
         /// <summary>
         /// This is a hand-rolled parser, not a full JSON reader. It takes the text between the
-        /// first "[" and the first "]", splits rows on "},{", and splits fields on "," and then
-        /// ":". Any value that contains a comma, colon or brace is cut short. Example: a remark of
-        /// "a,b" is stored as "a".
+        /// first "[" and the first "]", splits rows on "},{", splits fields on the commas outside
+        /// quotes and each field at its first ":". A value that contains a brace is cut short; a
+        /// blank grade, scale or price is left 0.
         /// </summary>
         private IList<WmsRateEntity> ResolveRateJSON(string tempJSON, IList<WmsRateEntity> tempRateEntities)
         {
@@ -154,7 +154,7 @@ namespace CalbeRo.ZenmerioFee
                         tempItemArray[i] = tempItemArray[i].ToString().Replace("}", "");
 
 
-                        string[] tempEntityArray = tempItemArray[i].Split(new char[] { ',' });
+                        string[] tempEntityArray = System.Text.RegularExpressions.Regex.Split(tempItemArray[i], @",(?=(?:[^""]*""[^""]*"")*[^""]*$)");
                         if (tempEntityArray.Length > 0)
                         {
                             //费率设置
@@ -162,7 +162,7 @@ namespace CalbeRo.ZenmerioFee
 
                             for (int k = 0; k < tempEntityArray.Length; k++)
                             {
-                                string[] tempArray1 = tempEntityArray[k].Split(new char[] { ':' });
+                                string[] tempArray1 = tempEntityArray[k].Split(new char[] { ':' }, 2);
                                 // Quotes are stripped from keys, so "id" and id match the same
                                 // case, and keys that are not listed here are ignored.
                                 switch (tempArray1[0].Replace("\"", ""))
@@ -182,22 +182,24 @@ namespace CalbeRo.ZenmerioFee
                                     /*计费等级*/
                                     case "fgrade":
                                         {
-                                            // The grade and scale must be whole numbers and the
-                                            // price must be decimal text. A blank or malformed
-                                            // value throws, and that aborts the whole save before
-                                            // any row is written.
-                                            tempRateEntity.FEEGRADE = int.Parse(tempArray1[1].ToString().Replace("\"", ""));
+                                            int fgradeValue;
+                                            if (int.TryParse(tempArray1[1].ToString().Replace("\"", ""), out fgradeValue))
+                                                tempRateEntity.FEEGRADE = fgradeValue;
                                             break;
                                         }
                                     case "fscale":
                                         {
-                                            tempRateEntity.FEESCALE = int.Parse(tempArray1[1].ToString().Replace("\"", ""));
+                                            int fscaleValue;
+                                            if (int.TryParse(tempArray1[1].ToString().Replace("\"", ""), out fscaleValue))
+                                                tempRateEntity.FEESCALE = fscaleValue;
                                             
                                             break;
                                         }
                                     case "fprice":
                                         {
-                                            tempRateEntity.FEEPRICE = decimal.Parse(tempArray1[1].ToString().Replace("\"", ""));
+                                            decimal fpriceValue;
+                                            if (decimal.TryParse(tempArray1[1].ToString().Replace("\"", ""), out fpriceValue))
+                                                tempRateEntity.FEEPRICE = fpriceValue;
                                             break;
                                         }
                                     case "funit":
