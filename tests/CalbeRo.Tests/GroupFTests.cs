@@ -967,6 +967,10 @@ namespace CalbeRo.Tests
             const string Grid = "ZenmerioInfo/SeaImportInfoBusinessGridSource.aspx?cur_page=1&show_page=30&strBSNO=";
             Assert.StartsWith("{rows:[{id:\"" + letter + "\",data:[\"电放保函\",\"管理员\",", web.Data(Grid + bsno + "&handle=list"));
             Assert.Equal("1", web.Data(Grid + bsno + "&handle=page"));
+            // an older letter, one letter a page: the second page shows it
+            string older = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_letter (LE_ID, BSNO, LETTERNAME, INPUTBY, INPUTTIME) VALUES (@p0, @p1, N'提货单', N'管理员', '2026-10-01')", older, bsno);
+            Assert.StartsWith("{rows:[{id:\"" + older + "\",data:[\"提货单\"", web.Data("ZenmerioInfo/SeaImportInfoBusinessGridSource.aspx?cur_page=2&show_page=1&strBSNO=" + bsno + "&handle=list"));
 
             web.PostBack(path, page, "btDel", new Dictionary<string, string> { { "hid_id", letter }, { "hid_LETTERNAME", "电放保函" } });
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter WHERE LE_ID = @p0", letter)));

@@ -30,6 +30,11 @@ namespace CalbeRo.Tests
             Assert.StartsWith(id + ",正本提单,RN1,已寄,", web.Data(Grid + "?read=recover&gid=" + id));
             Assert.Equal("EMS", WebSession.Scalar("SELECT trancer FROM Import_Receipt WHERE id = @p0", int.Parse(id)));
 
+            // its send date cleared and a remark with angle brackets: the date is emptied and the remark listed as text
+            web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "recvContainer", Receipts(id, "已寄", "EMS").Replace("2026-01-05", "").Replace("加急", "<急>") } });
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_Receipt WHERE id = @p0 AND Send_date IS NULL AND remark = N'<急>'", int.Parse(id))));
+            Assert.Contains("<cell></cell><cell>2026/1/8</cell><cell>EMS</cell><cell>SF100</cell><cell>&lt;急&gt;</cell>", web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno));
+
             Assert.Equal("1", web.Data(Grid + "?read=delete&gid=" + id));
             Assert.Equal("-3", web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno));
         }
