@@ -36,7 +36,11 @@
             Grid.loadRows("grid", "ImportReceiptListGridSource.aspx?read=list&showcount=100&BSNO=" + v("dvOrderNumVal"), "", function () {
                 var body = document.getElementById("grid").tBodies[0];
                 for (var r = 0; r < body.rows.length; r++)
-                    for (var c = 0; c < names.length; c++) body.rows[r].cells[c].innerHTML = "<input type=\"text\" title=\"" + names[c] + "\" value=\"" + body.rows[r].cells[c].textContent + "\" />";
+                    for (var c = 0; c < names.length; c++) {
+                        var cell = body.rows[r].cells[c], input = document.createElement("input");
+                        input.type = "text"; input.title = names[c]; input.value = cell.textContent;
+                        cell.innerHTML = ""; cell.appendChild(input);
+                    }
             });
         }
         function add() { Grid.addRow("grid", names); }
