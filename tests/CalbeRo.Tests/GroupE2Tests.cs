@@ -242,6 +242,10 @@ namespace CalbeRo.Tests
             web.PostBack(edit, full, "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", copy } });
             Assert.Equal(1200m, Convert.ToDecimal(WebSession.Scalar("SELECT KGS FROM op_zenmerio WHERE MBLNO = @p0", copy)));
             Assert.NotEqual(bsno, WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", copy));
+            // the copy is no house bill of its own, so it can be deleted
+            string copyEdit = "ZenmerioInfo/SeaImportInfo.aspx?handle=edit&id=" + WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", copy);
+            web.PostBack(copyEdit, web.Get(copyEdit), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } });
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_zenmerio WHERE MBLNO = @p0", copy)));
             string blank = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibAdd.x", "1" }, { "ibAdd.y", "1" } });
             Assert.Contains("value=\"add\"", blank);
             Assert.DoesNotContain("value=\"" + mblno + "\"", blank);
