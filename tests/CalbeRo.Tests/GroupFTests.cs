@@ -192,16 +192,17 @@ namespace CalbeRo.Tests
         public void RateScreenAddsChangesListsAndDeletesABusinessRates()
         {
             var web = WebSession.Admin();
-            string bsno = WebSession.Unique("RATE"), cus = WebSession.Unique("费率客户"), first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+            string bsno = WebSession.Unique("RATE"), cus = WebSession.Unique("费率客户"), first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString(), third = Guid.NewGuid().ToString();
             string path = "ZenmerioFee/WmsRateEdit.aspx?id=" + bsno + "&cust=" + Uri.EscapeDataString(cus);
             string page = web.Get(path);
             Assert.Contains("WmsRateGridSource.aspx", page);
-            web.PostBack(path, page, "", new Dictionary<string, string> { { "RateContainer", Rates(cus, first + "|1|30|0.5|首期", second + "|2|60|0.8|") }, { "h_post", "1" } });
+            web.PostBack(path, page, "", new Dictionary<string, string> { { "RateContainer", Rates(cus, first + "|1|30|0.5|首期", second + "|2|60|0.8|", third + "|3|90||散货,整箱:A") }, { "h_post", "1" } });
 
             const string Grid = "ZenmerioFee/WmsRateGridSource.aspx";
             string rows = web.Data(Grid + "?handle=getrate&bsno=" + bsno + "&cus=" + Uri.EscapeDataString(cus));
             Assert.StartsWith("{rows:[{id:\"" + first + "\",data:[\"0\",\"1\",\"30\",\"0.5000\",\"吨天\",\"首期\",\"管理员\",", rows);
             Assert.Contains("{id:\"" + second + "\",data:[\"0\",\"2\",\"60\",\"0.8000\",", rows);
+            Assert.Contains("{id:\"" + third + "\",data:[\"0\",\"3\",\"90\",\"0.0000\",\"吨天\",\"散货,整箱:A\",", rows);
 
             web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "RateContainer", Rates(cus, first + "|1|30|0.6|调价") }, { "h_post", "1" } });
             Assert.Equal(0.6m, Convert.ToDecimal(WebSession.Scalar("SELECT FEEPRICE FROM wms_rate WHERE GID = @p0", first)));
