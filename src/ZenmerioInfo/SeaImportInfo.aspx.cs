@@ -1126,8 +1126,8 @@ namespace CalbeRo.ZenmerioInfo
                 }
                 else
                 {
-                    TopZenmerioEntity.KGS = decimal.Parse(decimal.Parse(tbKGS.Text.Trim()).ToString("#.####"));
-                    KGS = decimal.Parse(decimal.Parse(tbKGS.Text.Trim()).ToString("#.####"));
+                    TopZenmerioEntity.KGS = decimal.Parse(decimal.Parse(tbKGS.Text.Trim()).ToString("0.####"));
+                    KGS = decimal.Parse(decimal.Parse(tbKGS.Text.Trim()).ToString("0.####"));
                 }
 
 
@@ -1173,8 +1173,8 @@ namespace CalbeRo.ZenmerioInfo
                 }
                 else
                 {
-                    TopZenmerioEntity.NETWEIGHT = decimal.Parse(decimal.Parse(tbNETWEIGHT.Text.Trim()).ToString("#.####"));
-                    NETWEIGHT = decimal.Parse(decimal.Parse(tbNETWEIGHT.Text.Trim()).ToString("#.####"));
+                    TopZenmerioEntity.NETWEIGHT = decimal.Parse(decimal.Parse(tbNETWEIGHT.Text.Trim()).ToString("0.####"));
+                    NETWEIGHT = decimal.Parse(decimal.Parse(tbNETWEIGHT.Text.Trim()).ToString("0.####"));
                 }
 
                 if (tbCUSTOMDATE.Text.Trim() != "")
@@ -1292,8 +1292,8 @@ namespace CalbeRo.ZenmerioInfo
                 }
                 else
                 {
-                    TopZenmerioEntity.KGS = decimal.Parse(decimal.Parse(tbKGS.Text.Trim()).ToString("#.####"));
-                    KGS = decimal.Parse(decimal.Parse(tbKGS.Text.Trim()).ToString("#.####"));
+                    TopZenmerioEntity.KGS = decimal.Parse(decimal.Parse(tbKGS.Text.Trim()).ToString("0.####"));
+                    KGS = decimal.Parse(decimal.Parse(tbKGS.Text.Trim()).ToString("0.####"));
                 }
                 TopZenmerioEntity.CNTRNO = "";
                 TopZenmerioEntity.CNTR1 = 0; TopZenmerioEntity.CNTR2 = 0; TopZenmerioEntity.CNTR3 = 0; TopZenmerioEntity.CNTR4 = 0; TopZenmerioEntity.CNTR5 = 0;
@@ -1327,8 +1327,8 @@ namespace CalbeRo.ZenmerioInfo
                 }
                 else
                 {
-                    TopZenmerioEntity.NETWEIGHT = decimal.Parse(decimal.Parse(tbNETWEIGHT.Text.Trim()).ToString("#.####"));
-                    NETWEIGHT = decimal.Parse(decimal.Parse(tbNETWEIGHT.Text.Trim()).ToString("#.####"));
+                    TopZenmerioEntity.NETWEIGHT = decimal.Parse(decimal.Parse(tbNETWEIGHT.Text.Trim()).ToString("0.####"));
+                    NETWEIGHT = decimal.Parse(decimal.Parse(tbNETWEIGHT.Text.Trim()).ToString("0.####"));
                 }
 
                 if (tbCUSTOMDATE.Text.Trim() != "")
