@@ -109,22 +109,24 @@ namespace CalbeRo.Tests
             string year = System.Text.RegularExpressions.Regex.Match(rates.Call("GetACCDATE"), "\"data\": \"(\\d{4})-").Groups[1].Value;
             string ar = WebSession.Unique("1122", 12), income = WebSession.Unique("6001", 12), ap = WebSession.Unique("2202", 12), cost = WebSession.Unique("6401", 12);
             foreach (var account in new[] { new[] { ar, "应收账款", "借", "ZC" }, new[] { income, "主营业务收入", "贷", "SY" }, new[] { ap, "应付账款", "贷", "FZ" }, new[] { cost, "主营业务成本", "借", "SY" } })
-                WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, PACCGID) VALUES (NEWID(), @p0, @p1, 1, @p2, @p3, '01', 1, 0, @p4)", account[0], account[1], account[2], year, account[3]);
+                WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, PACCGID, ISCORPACC) VALUES (NEWID(), @p0, @p1, 1, @p2, @p3, '01', 1, 0, @p4, @p5)", account[0], account[1], account[2], year, account[3], account[0] == income);
             string fee = Guid.NewGuid().ToString(), bsno = WebSession.Unique("BS"), ordno = Guid.NewGuid().ToString(), vouallno = WebSession.Unique("记");
             WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Currency, ExChangerate, VOUALLNO) VALUES (@p0, @p1, 1, N'海运费', N'青岛船代', 500, 'RMB', 1, @p2)", fee, bsno, vouallno);
             WebSession.Execute("INSERT INTO VW_FEE (GID, BSNO, FEETYPE, FEENAME, SETTLEMENTNAME, AMOUNT, CURRENCY, EXCHANGERATE, VOUALLNO) VALUES (@p0, @p1, N'收', N'海运费', N'青岛船代', 500, 'RMB', 1, @p2)", fee, bsno, vouallno);
             WebSession.Execute("INSERT INTO cw_vouchers_gl (ORDNO, VOUNO, VKNO, VOUALLNO, VOUDATE, ACCYEAR, ACCMONTH, PREPARED, ISCHECKED, ISDELETE) VALUES (@p0, '0001', N'记', @p1, @p2, @p3, '01', N'管理员', 0, 0)", ordno, vouallno, year + "-01-15", year);
             WebSession.Execute("INSERT INTO cw_vouitems_gl (GID, ORDNO, ITEMNO, ACCID, AMTDR, AMTCR, MODIFIEDTIME) VALUES (NEWID(), @p0, 1, '9999', 1, 0, @p1)", ordno, year + "-01-15");
-            WebSession.Execute("UPDATE cw_design_gl SET AR = @p0, ARFC = @p0, MBINCOME = @p1, TMFCI = @p1, AP = @p2, APFC = @p2, MBSPENDING = @p3, TMSFC = @p3, TVW = N'记', AMCODE = N'全额'", ar, income, ap, cost);
+            WebSession.Execute("UPDATE cw_design_gl SET AR = @p0, ARFC = @p0, MBINCOME = @p1, TMFCI = @p1, AP = @p2, APFC = @p2, MBSPENDING = @p3, TMSFC = @p3, TVW = N'记', AMCODE = N'全额', ISMBINCOME = 1, ISCLIENTNAME = 1", ar, income, ap, cost);
             try
             {
                 Assert.Contains("alert('操作完成！')", Press("Button5", "生成台账凭证"));
             }
             finally
             {
-                WebSession.Execute("UPDATE cw_design_gl SET AR = NULL, ARFC = NULL, MBINCOME = NULL, TMFCI = NULL, AP = NULL, APFC = NULL, MBSPENDING = NULL, TMSFC = NULL, TVW = NULL, AMCODE = NULL");
+                WebSession.Execute("UPDATE cw_design_gl SET AR = NULL, ARFC = NULL, MBINCOME = NULL, TMFCI = NULL, AP = NULL, APFC = NULL, MBSPENDING = NULL, TMSFC = NULL, TVW = NULL, AMCODE = NULL, ISMBINCOME = 0, ISCLIENTNAME = 0");
             }
             Assert.Equal(ar + ":500:0;" + income + ":0:500;", GroupHTests.VoucherLines(vouallno));
+            // the merged income line names its client, as its account asks
+            Assert.Equal("青岛船代", WebSession.Scalar("SELECT i.CUSTOMERNAME FROM cw_vouitems_gl i JOIN cw_vouchers_gl v ON v.ORDNO = i.ORDNO WHERE v.VOUALLNO = @p0 AND i.ACCID = @p1", vouallno, income));
             Assert.Equal(vouallno, WebSession.Scalar("SELECT VOUALLNO FROM cw_vouchers_gl WHERE ORDNO = @p0", ordno));
         }
     }
