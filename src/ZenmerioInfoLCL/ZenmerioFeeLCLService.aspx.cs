@@ -670,7 +670,7 @@ namespace CalbeRo.ZenmerioInfoLCL
                             " A.EXCHANGERATE,A.FEEFRT,A.REMARK,A.ISADVANCEDPAY,B.SHOWNAME,A.ENTERDATE " +
                             " FROM ch_fee as A " +
                             " LEFT JOIN [user] as B ON A.ENTEROPERATOR = B.GID " +
-                            " WHERE A.FEETYPE = 1 AND A.BSNO = '" + tempBSNO + "' " + strFeeWhere
+                            " WHERE A.FEETYPE = 1 AND A.BSNO = '" + tempBSNO + "' " + strFeeWhere + " ORDER BY A.ENTERDATE DESC "
                             , "top " + iShowPage.ToString());
 
                     }
@@ -687,7 +687,7 @@ namespace CalbeRo.ZenmerioInfoLCL
                             " A.EXCHANGERATE,A.FEEFRT,A.REMARK,A.ISADVANCEDPAY,B.SHOWNAME,A.ENTERDATE " +
                             " FROM ch_fee as A " +
                             " LEFT JOIN [user] as B ON A.ENTEROPERATOR = B.GID " +
-                            " WHERE A.FEETYPE = 2 AND A.BSNO = '" + tempBSNO + "' " + strFeeWhere
+                            " WHERE A.FEETYPE = 2 AND A.BSNO = '" + tempBSNO + "' " + strFeeWhere + " ORDER BY A.ENTERDATE DESC "
                             , "top " + iShowPage.ToString());
                     }
                 }
@@ -1005,11 +1005,11 @@ namespace CalbeRo.ZenmerioInfoLCL
                     strvalue = strvalue.Replace("]", "");
                     strvalue = EscapeSqlValue(strvalue);
 
-                    string[] tempArray = strvalue.Split(',');
+                    string[] tempArray = strvalue.Split(new string[] { "\",\"" }, StringSplitOptions.None);
                     for (int i = 0; i < tempArray.Length; i++)
                     {
                         string[] stemp = tempArray[i].Split(':');
-                        if (!stemp[1].Replace("\"", "").Trim().Equals(""))
+                        if (stemp.Length > 1 && !stemp[1].Replace("\"", "").Trim().Equals(""))
                         {
                             switch (stemp[0].Replace("\"", ""))
                             {
@@ -1074,11 +1074,11 @@ namespace CalbeRo.ZenmerioInfoLCL
                     strvalue = strvalue.Replace("]", "");
                     strvalue = EscapeSqlValue(strvalue);
 
-                    string[] tempArray = strvalue.Split(',');
+                    string[] tempArray = strvalue.Split(new string[] { "\",\"" }, StringSplitOptions.None);
                     for (int i = 0; i < tempArray.Length; i++)
                     {
                         string[] stemp = tempArray[i].Split(':');
-                        if (!stemp[1].Replace("\"", "").Trim().Equals(""))
+                        if (stemp.Length > 1 && !stemp[1].Replace("\"", "").Trim().Equals(""))
                         {
                             switch (stemp[0].Replace("\"", ""))
                             {
@@ -1207,6 +1207,19 @@ namespace CalbeRo.ZenmerioInfoLCL
                     {
                         for (int k = 0; k < tableOldCache.Rows.Count; k++)
                         {
+                            bool bExists = false;
+                            for (int m = 0; m < tableCache.Rows.Count; m++)
+                            {
+                                if (tableCache.Rows[m]["GID"].ToString().Trim().Equals(tableOldCache.Rows[k]["GID"].ToString().Trim()))
+                                {
+                                    bExists = true;
+                                    break;
+                                }
+                            }
+                            if (bExists)
+                            {
+                                continue;
+                            }
                             DataRow oRow = tableCache.NewRow();
                             oRow["GID"] = tableOldCache.Rows[k]["GID"].ToString();
                             oRow["FEENAME"] = tableOldCache.Rows[k]["FEENAME"].ToString();
