@@ -194,7 +194,7 @@ namespace CalbeRo.box {
                             if (column.Index == i) {
                                 sbInnerTemp = new StringBuilder();
                                 sbInnerTemp.Append("{\"name\":\"" + column.Name + "\",");
-                                sbInnerTemp.Append("\"description\":\"" + column.Description + "\",");
+                                sbInnerTemp.Append("\"description\":\"" + HttpUtility.JavaScriptStringEncode(column.Description) + "\",");
                                 sbInnerTemp.Append("\"index\":" + column.Index.ToString() + ",");
                                 sbInnerTemp.Append("\"width\":" + column.Width.ToString() + ",");
                                 sbInnerTemp.Append("\"visible\":" + column.VisibleState.ToString());
@@ -322,10 +322,10 @@ namespace CalbeRo.box {
 
                 for (int j = 1; j < tblData.Columns.Count; j++) {
                     if (j == tblData.Columns.Count - 1) {
-                        sbSql.Append("\"" + tblData.Rows[i][j].ToString() + "\"");
+                        sbSql.Append("\"" + HttpUtility.JavaScriptStringEncode(tblData.Rows[i][j].ToString()) + "\"");
                     }
                     else {
-                        sbSql.Append("\"" + tblData.Rows[i][j].ToString() + "\",");
+                        sbSql.Append("\"" + HttpUtility.JavaScriptStringEncode(tblData.Rows[i][j].ToString()) + "\",");
                     }
                 }
 
