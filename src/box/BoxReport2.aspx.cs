@@ -42,14 +42,14 @@ namespace CalbeRo.box
             }
             // A position with no matching port row comes back with null fields, giving an empty
             // port name.
-            System.Data.DataTable dt2=WebSqlHelper.BaseClass.db.GetSqlStrTable("select b.* from (select position from container_info group by position) a left join code_disport b on a.position=portid");
+            System.Data.DataTable dt2=WebSqlHelper.BaseClass.db.GetSqlStrTable("select a.position as boxposition, b.* from (select position from container_info group by position) a left join code_disport b on a.position=portid");
             foreach (System.Data.DataRow dr in dt2.Rows)
             {
                 System.Data.DataRow dr2 = dt.NewRow();
                 dr2["港口"]=dr["cname"].ToString();
                 foreach (System.Data.DataRow dr1 in dt1.Rows)
                 {
-                    dr2[dr1["ctn"].ToString()] = this.boxnum(dr["portid"].ToString(),dr1["ctn"].ToString());
+                    dr2[dr1["ctn"].ToString()] = this.boxnum(dr["boxposition"].ToString(),dr1["ctn"].ToString());
                 }
                 dt.Rows.Add(dr2);
             }
