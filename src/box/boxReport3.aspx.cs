@@ -35,7 +35,7 @@ namespace CalbeRo.box
             { }
             if (!string.IsNullOrEmpty(deadline1) && deadline1!="0")
             {
-                table = ((DbHelper)BaseClass.db).GetSqlStrTable("select cntrid,cntrno,(select shortname from info_client where codename=cntrowner)as cntrowner,cntype,cnsource,convert(varchar(10),buytime,120) as buytime,convert(varchar(10),rent_begintime,120) as rent_begintime,convert(varchar(10),rent_endtime,120) as rent_endtime,(case when status=1 then '可用' when status=2 then '已用' when status=3 then '维修' when status=4 then '停用' end) as status,(select cname from code_disport where portid=position) as positionname from container_info where datediff(dd,rent_endtime,'" + System.DateTime.Now.ToString() + "')<=" + deadline1);
+                table = ((DbHelper)BaseClass.db).GetSqlStrTable("select cntrid,cntrno,(select shortname from info_client where codename=cntrowner)as cntrowner,cntype,cnsource,convert(varchar(10),buytime,120) as buytime,convert(varchar(10),rent_begintime,120) as rent_begintime,convert(varchar(10),rent_endtime,120) as rent_endtime,(case when status=1 then '可用' when status=2 then '已用' when status=3 then '维修' when status=4 then '停用' end) as status,(select cname from code_disport where portid=position) as positionname from container_info where abs(datediff(dd,rent_endtime,'" + System.DateTime.Now.ToString() + "'))<=" + deadline1);
             }
             return table;
         }
