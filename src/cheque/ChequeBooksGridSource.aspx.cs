@@ -162,7 +162,20 @@ namespace CalbeRo.cheque
                     _items = _items.Replace("[", "");
                     _items = _items.Replace("]", "");
 
-                    foreach (string _item in _items.Split(','))
+                    List<string> _pieces = new List<string>();
+                    foreach (string _piece in _items.Split(','))
+                    {
+                        if (_piece.IndexOf(':') < 0 && _pieces.Count > 0)
+                        {
+                            _pieces[_pieces.Count - 1] += "," + _piece;
+                        }
+                        else
+                        {
+                            _pieces.Add(_piece);
+                        }
+                    }
+
+                    foreach (string _item in _pieces)
                     {
                         string[] mItem = _item.Split(':');
 
@@ -291,7 +304,7 @@ namespace CalbeRo.cheque
 
                 chequeItemsEntity.GID = Guid.NewGuid().ToString();
                 chequeItemsEntity.BookID = chequeBooksEntity.GID;
-                chequeItemsEntity.ChequeNum = _ChequeCommon + (tempStartValue + i).ToString();
+                chequeItemsEntity.ChequeNum = (tempStartValue + i).ToString().PadLeft(chequeBooksEntity.CHEQUENUMSTART.Length, '0');
 
                 chequeItemsEntity.IsLock = false;
                 chequeItemsEntity.IsDelete = false;
@@ -616,11 +629,11 @@ namespace CalbeRo.cheque
                 {
                     if (j == _dt.Columns.Count - 1)
                     {
-                        strJSONBuild.Append("\"" + _dt.Rows[i][j].ToString() + "\"");
+                        strJSONBuild.Append("\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(_dt.Rows[i][j].ToString())) + "\"");
                     }
                     else
                     {
-                        strJSONBuild.Append("\"" + _dt.Rows[i][j].ToString() + "\",");
+                        strJSONBuild.Append("\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(_dt.Rows[i][j].ToString())) + "\",");
                     }
                 }
                 if (i == _dt.Rows.Count - 1)
