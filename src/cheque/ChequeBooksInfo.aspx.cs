@@ -148,6 +148,17 @@ namespace CalbeRo.cheque
                             sel_company.Items.Add(new System.Web.UI.WebControls.ListItem(companyEntity.NAME, companyEntity.GID));
                         }
                         txt_total.Value = tempEntity.CHEQUETOTAL.ToString();
+                        DataSet currencyDataSet = new CurrencyDA().GetCurrencyList();
+                        if (currencyDataSet != null)
+                        {
+                            foreach (DataTable dt in currencyDataSet.Tables)
+                            {
+                                foreach (DataRow dr in dt.Rows)
+                                {
+                                    this.sel_CURRENCY.Items.Add(new System.Web.UI.WebControls.ListItem(dr["CODENAME"].ToString().Trim(), dr["CODENAME"].ToString().Trim()));
+                                }
+                            }
+                        }
                         // Only the checkbox Value is set to "1" or "0"; its Checked state is left
                         // unchanged.
                         ck_lock.Value = tempEntity.IsLock ? "1" : "0";
