@@ -102,7 +102,7 @@ namespace CalbeRo
 
                 e.Row.Attributes.Add("onmouseover", "currentcolor=this.style.backgroundColor;this.style.backgroundColor='#A7CDF0';");
                 e.Row.Attributes.Add("onmouseout", "this.style.backgroundColor=currentcolor,this.style.fontWeight='';");
-                e.Row.Attributes.Add("onclick ", "if(window.oldtr!=null){window.oldtr.runtimeStyle.cssText='';}this.runtimeStyle.cssText='background-color:#A7CDF0';window.oldtr=this;");
+                e.Row.Attributes.Add("onclick", "if(window.oldtr!=null){window.oldtr.runtimeStyle.cssText='';}this.runtimeStyle.cssText='background-color:#A7CDF0';window.oldtr=this;");
 
 
                 // Column 1 carries the row key and the last column carries the link. Both are read
@@ -116,7 +116,8 @@ namespace CalbeRo
 
                 ((CheckBox)e.Row.FindControl("chkSelected")).Attributes.Add("onclick", "checkboxClick(this);");
 
-                e.Row.Attributes.Add("onclick", "selectRow('" + rowKey + "')");
+                // selectRow goes first: runtimeStyle exists in IE only, and elsewhere the highlight throws.
+                e.Row.Attributes["onclick"] = "selectRow('" + rowKey + "');" + e.Row.Attributes["onclick"];
                 e.Row.Cells[e.Row.Cells.Count - 1].Visible = false;
                 e.Row.Cells[1].Visible = false;
  
