@@ -1049,6 +1049,19 @@ namespace CalbeRo.ZenmerioFee
                     {
                         for (int j = 0; j < hiddentable.Rows.Count; j++)
                         {
+                            int check = 0;
+                            for (int f = 0; f < cacheTable.Rows.Count; f++)
+                            {
+                                if (cacheTable.Rows[f]["GID"].ToString().Trim().Equals(hiddentable.Rows[j]["GID"].ToString().Trim()))
+                                {
+                                    check++;
+                                    break;
+                                }
+                            }
+                            if (check > 0)
+                            {
+                                continue;
+                            }
                             DataRow newRow = cacheTable.NewRow();
                             newRow["GID"] = hiddentable.Rows[j]["GID"].ToString();
                             newRow["FEENAME"] = hiddentable.Rows[j]["FEENAME"].ToString();
