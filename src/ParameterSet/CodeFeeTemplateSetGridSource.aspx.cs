@@ -1027,6 +1027,19 @@ namespace CalbeRo.ParameterSet
                     {
                         for (int i = 0; i < oldtableTemp.Rows.Count; i++)
                         {
+                            bool bOldEx = false;
+                            for (int k = 0; k < tableTemp.Rows.Count; k++)
+                            {
+                                if (tableTemp.Rows[k]["GID"].ToString().Trim().Equals(oldtableTemp.Rows[i]["GID"].ToString().Trim()))
+                                {
+                                    bOldEx = true;
+                                    break;
+                                }
+                            }
+                            if (bOldEx)
+                            {
+                                continue;
+                            }
                             DataRow dr = tableTemp.NewRow();
                             dr["GID"] = oldtableTemp.Rows[i]["GID"].ToString();
                             dr["FEENAME"] = oldtableTemp.Rows[i]["FEENAME"].ToString();
