@@ -834,6 +834,16 @@ namespace CalbeRo.Tests
             WebSession.Execute("UPDATE ch_fee SET FEESTATUS = 0 WHERE GID = @p0", pay);
             Assert.Equal("0", web.Data(service + "?handle=delete&gid=" + pay));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GID = @p0", pay)));
+            // fees ticked under an earlier list (oldcache) are kept once however often a bill is ticked: one untick clears them
+            string first = WebSession.Unique("ZF"), second = WebSession.Unique("ZF"), fee = Guid.NewGuid().ToString();
+            ImportFees(first, fee, Guid.NewGuid().ToString(), 1);
+            ImportFees(second, Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), 1);
+            string old = WebSession.Unique("oc"), cache = WebSession.Unique("nc"), tick = service + "?handle=checkopseae&feetype=1&cachename=";
+            Assert.Equal("1", web.Data(tick + old + "&op=check&bsno=" + first));
+            Assert.Equal("1", web.Data(tick + cache + "&op=check&bsno=" + second));
+            for (int i = 0; i < 2; i++) Assert.Equal("1", web.Data(tick + cache + "&oldcache=" + old + "&op=uncheck&bsno=" + second));
+            Assert.Equal("1", web.Data(service + "?handle=checkfee&op=uncheck&cachename=" + cache + "&gid=" + fee));
+            Assert.Equal("-1", web.Data(service + "?handle=importhistory&cachename=" + cache));
         }
 
         [Fact]
@@ -1376,6 +1386,13 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data(Service + april + "&handle=getopseaepage"));
             Assert.Contains("{id:\"" + bsno + "\"", web.Data(Service + Uri.EscapeDataString("{\"no\":\"HB" + bsno + "\"}") + "&handle=getopseae"));
             Assert.Equal("{rows:[]}", web.Data(Service + Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"etime\":\"2026-04-01\"}") + "&handle=getopseae"));
+
+            // a customer name with a comma finds its own bill, not every name that starts the same
+            string bsno2 = WebSession.Unique("LCL"), client2 = client + ",有限公司";
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, CUSTOMERNAME, ETD, OP, INPUTBY, CORPID) VALUES (@p0, @p1, '2026-04-06', N'管理员', N'管理员', @p2)", bsno2, client2, Corp);
+            string comma = Uri.EscapeDataString("{\"no\":\"\",\"cus\":\"" + client2 + "\",\"btime\":\"\"}");
+            Assert.StartsWith("{rows:[{id:\"" + bsno2 + "\"", web.Data(Service + comma + "&handle=getopseae"));
+            Assert.Equal("1", web.Data(Service + comma + "&handle=getopseaepage"));
         }
 
         [Fact]
