@@ -232,7 +232,7 @@ namespace CalbeRo.box
                             {
                                 System.Text.StringBuilder strColumn = new System.Text.StringBuilder();
                                 strColumn.Append("{\"name\":\"" + myGridColumnEntity.Name + "\",");
-                                strColumn.Append("\"description\":\"" + myGridColumnEntity.Description + "\",");
+                                strColumn.Append("\"description\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(myGridColumnEntity.Description) + "\",");
                                 strColumn.Append("\"index\":" + myGridColumnEntity.Index.ToString() + ",");
                                 strColumn.Append("\"width\":" + myGridColumnEntity.Width.ToString() + ",");
                                 strColumn.Append("\"visible\":" + myGridColumnEntity.VisibleState.ToString());
@@ -289,6 +289,8 @@ namespace CalbeRo.box
                     myGridColumnEntity.Description = myXmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();
                     myGridColumnEntity.Index = int.Parse(myXmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
                     myGridColumnEntity.Width = int.Parse(myXmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
+                    if (myXmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes.Count > 4)
+                        myGridColumnEntity.VisibleState = int.Parse(myXmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
                     myColumnList.Add(myGridColumnEntity);
                 }
                 myGridEntity.Columns = myColumnList;
@@ -362,11 +364,11 @@ namespace CalbeRo.box
                 {
                     if (myCell == (myDataTable.Columns.Count - 1))
                     {
-                        returnSqlString.Append("\"" + myDataTable.Rows[myRecord][myCell].ToString() + "\"");
+                        returnSqlString.Append("\"" + System.Web.HttpUtility.JavaScriptStringEncode(myDataTable.Rows[myRecord][myCell].ToString()) + "\"");
                     }
                     else
                     {
-                        returnSqlString.Append("\"" + myDataTable.Rows[myRecord][myCell].ToString() + "\",");
+                        returnSqlString.Append("\"" + System.Web.HttpUtility.JavaScriptStringEncode(myDataTable.Rows[myRecord][myCell].ToString()) + "\",");
                     }
                 }
 
