@@ -258,6 +258,30 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ContainerListsKeepAColumnsVisibilityWhenTheLayoutIsSavedWithoutIt()
+        {
+            const string admin = "U0000000-0000-0000-0000-000000000001";
+            string title = WebSession.Unique("H");
+            Func<int, int, string> layout = (width, visible) => "{\"$type\":\"CalbeRo.Models.JsonColumnGroupEntity, CalbeRo\",\"ShowCount\":30,\"JsonColumnEntities\":["
+                + "{\"$type\":\"CalbeRo.Models.JsonColumnEntity, CalbeRo\",\"col1\":\"1\",\"col2\":\"cntrno\",\"col3\":\"" + title + "\",\"col4\":1,\"col5\":" + width + ",\"col6\":" + visible + "}]}";
+            WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0 AND TYPE = 1", admin);
+            var web = WebSession.Admin();
+            try
+            {
+                web.PostBack("box/boxlist.aspx", web.Get("box/boxlist.aspx"), "", new Dictionary<string, string> { { "hid_setting", layout(100, 1) } });
+                // its visibility not posted (-1): the stored one kept, on the box list and on the box business list that share the layout
+                web.PostBack("box/boxlist.aspx", web.Get("box/boxlist.aspx"), "", new Dictionary<string, string> { { "hid_setting", layout(120, -1) } });
+                Assert.Contains("<description>" + title + "</description><index>1</index><width>120</width><visible>1</visible>", (string)WebSession.Scalar("SELECT XML FROM user_setting WHERE USERID = @p0 AND TYPE = 1", admin));
+                web.PostBack("box/BoxBusiness.aspx", web.Get("box/BoxBusiness.aspx"), "", new Dictionary<string, string> { { "hid_setting", layout(130, -1) } });
+                Assert.Contains("<description>" + title + "</description><index>1</index><width>130</width><visible>1</visible>", (string)WebSession.Scalar("SELECT XML FROM user_setting WHERE USERID = @p0 AND TYPE = 1", admin));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0 AND TYPE = 1", admin);
+            }
+        }
+
+        [Fact]
         public void ContainerScreenRefusesAMissingWrongOrRepeatedNumber()
         {
             var web = WebSession.Admin();
@@ -333,13 +357,16 @@ namespace CalbeRo.Tests
             Assert.Contains("保存成功", web.PostBack("box/boxtimeset.aspx", page, "", new Dictionary<string, string> { { "deadline1", "30" }, { "deadline2", "10" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } }));
             Assert.Contains("value=\"30\"", web.Get("box/boxtimeset.aspx"));
 
-            string ending = BoxNo(), ended = BoxNo(), idle = BoxNo();
-            SaveBox(web, "box/BoxEdit.aspx?handle=add", ending, "1", "", "", "2099-01-01");
+            string ending = BoxNo(), ended = BoxNo(), idle = BoxNo(), far = BoxNo();
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", ending, "1", "", "", DateTime.Today.AddDays(10).ToString("yyyy-MM-dd"));
             SaveBox(web, "box/BoxEdit.aspx?handle=add", ended, "1", "", "", "2000-01-01");
             SaveBox(web, "box/BoxEdit.aspx?handle=add", idle, "1", "", "", "2000-01-01");
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", far, "1", "", "", "2099-01-01");
             string rents = web.Get("box/boxReport3.aspx");
             Assert.Contains("<td>" + ending + "</td>", rents);
             Assert.DoesNotContain(ended, rents);
+            // a rent ending years away is not due within the 30 days set
+            Assert.DoesNotContain(far, rents);
 
             WebSession.Execute("INSERT INTO container_business (box_no, vessel, voyage, opertime, state) VALUES (@p0, 'V1', 'VY1', '2020-01-01', 0)", idle);
             string idles = web.Get("box/boxReport4.aspx");
