@@ -314,6 +314,10 @@ namespace CalbeRo.Cheque
             sb.Append("banks:[");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
+                if (i > 0)
+                {
+                    sb.Append(",");
+                }
                 sb.Append("{id:\"" + dt.Rows[i][0].ToString() + "\",");
                 sb.Append("\"bank\":\"" + dt.Rows[i][1].ToString() + "\",");
                 sb.Append("\"account\":\"" + dt.Rows[i][2].ToString() + "\",");
@@ -351,6 +355,10 @@ namespace CalbeRo.Cheque
         private int VoidCheque(string tempChequeGID)
         {
             int iResult = 0;
+            if (ValidateUserChCheckAuthority() != 1)
+            {
+                return -1;
+            }
             ChFeeChequeDA chequeDA = new ChFeeChequeDA();
             ChFeeChequeEntity cheque = new ChFeeChequeEntity();
             cheque = chequeDA.GetID(tempChequeGID);
@@ -434,7 +442,7 @@ namespace CalbeRo.Cheque
                                            " MODIFIEDUSER=(select SHOWNAME from [user] where GID=A.MODIFIEDUSER),A.MODIFIEDTIME," +
                                            " PRINTUSER=(select SHOWNAME from [user] where GID=A.PRINTUSER),A.PRINTTIME " +
                                            " FROM ch_fee_cheque as A WHERE A.GID NOT IN " +
-                                           " (SELECT {1} GID FROM ch_fee_cheque " +
+                                           " (SELECT {1} A.GID FROM ch_fee_cheque as A " +
                                            " WHERE 1=1 {2} {3} ORDER BY CHEQUENO DESC ) {2} {3} ORDER BY CHEQUENO DESC ", newID, oldRow, strNewID, strCondition);
                 }
             }
