@@ -26,6 +26,20 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ABookWithACommaInItsDescriptionIsCreatedAndAQuotedNameStillLists()
+        {
+            var web = WebSession.Admin();
+            string name = WebSession.Unique("chq"), code = WebSession.Unique("CQ");
+            int start = 100000 + Math.Abs(Guid.NewGuid().GetHashCode()) % 800000;   // cheque numbers are unique across books
+            string post = Uri.EscapeDataString("{\"name\":\"" + name + "\",\"desp\":\"现金, 支票\",\"type\":\"1\",\"code\":\"" + code + "\",\"start\":\"0" + start + "\",\"end\":\"0" + (start + 1) + "\","
+                + "\"comp\":\"C0000000-0000-0000-0000-000000000001\",\"creator\":\"U0000000-0000-0000-0000-000000000001\",\"CURRENCY\":\"RMB\"}");
+            Assert.Equal("{\"result\":[{\"result\":1}]}", web.Data(Grid + "?handle=createCheque&post=" + post));
+            Assert.Equal("现金, 支票", WebSession.Scalar("SELECT DESCRIPTION FROM ch_fee_chequebooks WHERE CHEQUECODE = @p0", code));
+            WebSession.Execute("UPDATE ch_fee_chequebooks SET NAME = @p1 WHERE CHEQUECODE = @p0", code, name + " \"A\\B\"");
+            Assert.Contains("\"" + name + " &quot;A\\\\B&quot;\",\"现金, 支票\",", web.Data(Grid + "?handle=booklist&cur_page=1&show_page=100"));
+        }
+
+        [Fact]
         public void ChequeNumberRangesAreChecked()
         {
             var web = WebSession.Admin();
