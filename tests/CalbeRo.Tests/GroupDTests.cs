@@ -268,6 +268,30 @@ namespace CalbeRo.Tests
             Assert.Equal(false, WebSession.Scalar("SELECT ISMAKEOUT FROM ch_fee_chequeitems WHERE CHEQUENUM = @p0", no));
             Assert.Equal("0", web.Data("cheque/ChCheckListGridSource.aspx?handle=voidcheque&Chequeid=" + Guid.NewGuid()));
         }
+
+        // a user without the cheque management right voids no cheque; a search's second page and two bank accounts in one currency come whole
+        [Fact]
+        public void ChequeListVoidsOnlyForItsRightAndListsASearchsSecondPageAndTwoBanks()
+        {
+            string no = WebSession.Unique("QP"), source = "cheque/ChCheckListGridSource.aspx?handle=", currency = WebSession.Unique("Q", 6).ToUpper();
+            var ids = new string[3];
+            for (int i = 0; i < 3; i++)
+            {
+                ids[i] = Guid.NewGuid().ToString();
+                WebSession.Execute("INSERT INTO ch_fee_cheque (GID, CHEQUENO, CHEQUEAMOUNT, CHEQUECURRENCY, CHEQUETYPE, ISPRINT, ISDELETE, MODIFIEDUSER) VALUES (@p0, @p1, 10, 'RMB', '2', 0, 0, @p2)", ids[i], no + i, Admin);
+            }
+            var clerk = GroupG2Tests.UserWithoutDepartment(WebSession.Unique("cq", 6));
+            Assert.Equal("-1", clerk.Data(source + "voidcheque&Chequeid=" + ids[0]));
+            Assert.Equal(false, WebSession.Scalar("SELECT ISDELETE FROM ch_fee_cheque WHERE GID = @p0", ids[0]));
+
+            var web = WebSession.Admin();
+            string page2 = web.Data(source + "chchecklist&cur_page=2&show_page=2" + Search("{\"no\":\"" + no + "\"}"));
+            Assert.Equal(1, Regex.Matches(page2, "\\{id:").Count);
+            Assert.Contains("{id:\"" + ids[0] + "\"", page2);
+            for (int i = 0; i < 2; i++)
+                WebSession.Execute("INSERT INTO sys_bank (GID, LINKID, BANKNAME, ACCOUNT, CURRENCY) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001', N'银行', @p1, @p2)", Guid.NewGuid().ToString(), "62" + i, currency);
+            Assert.Contains("\"currency\":\"" + currency + "\"},{id:", web.Data(source + "bankinfo&currency=" + currency));
+        }
     
         // CW/CwVouchersChFeeSettlementList.aspx with CW/CwVouchersChFeeSettlementListGridSource.aspx
         [Fact]
