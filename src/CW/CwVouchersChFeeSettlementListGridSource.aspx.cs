@@ -303,7 +303,7 @@ namespace CalbeRo.CW
                     strTopString = "top " + iShowPage.ToString();
                     strSql = String.Format(" SELECT {0} A.GID,A.VOUNO,CASE WHEN A.BILLTYPE = 1 THEN '收' ELSE '付' END as BILLTYPE,A.BILLNO,A.BILLSTATUS,A.SETTLEMODE,A.CUSTOMERNAME,A.SETTLETYPE,A.AMOUNTUSD,A.AMOUNTRMB,B.SHOWNAME,A.SETTLETIME,A.REMARK "
                         + " FROM ch_fee_settlement as A INNER JOIN [user] as B ON A.SETTLEUSER = B.GID WHERE 1=1 and (ISDELETE=0 or ISDELETE is null) and BILLSTATUS=1 "
-                        + "AND A.GID NOT IN  (SELECT {1} GID FROM ch_fee_settlement WHERE 1=1 and (ISDELETE=0 or ISDELETE is null) and BILLSTATUS=1 " + strAuthoritySql + strWhere + " AND ISNULL(ISDELETE,0) <> 1 "
+                        + "AND A.GID NOT IN  (SELECT {1} A.GID FROM ch_fee_settlement as A WHERE 1=1 and (ISDELETE=0 or ISDELETE is null) and BILLSTATUS=1 " + strAuthoritySql + strWhere + " AND ISNULL(ISDELETE,0) <> 1 "
                         + " ORDER BY SETTLETIME,BILLNO ) " + strAuthoritySql + strWhere + " AND ISNULL(ISDELETE,0) <> 1 "
                         + "ORDER BY SETTLETIME,BILLNO ", strTopString, strWhereNull);
                 }

@@ -310,6 +310,9 @@ namespace CalbeRo.Tests
             Assert.Equal("{rows:[]}", web.Data(grid + Search("{\"no\":\"" + billno + "\"}")));
             Assert.Contains("\"V-1\",\"付\",\"" + billno + "\"", web.Data(grid + Search("{\"no\":\"" + billno + "\",\"cbisv\":\"true\"}")));
             Assert.StartsWith("有已生成的凭证，不能重复生成！", web.Data("CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=isvouchers&gids=" + gid));
+            // a searched second page lists the rows after the first page of the same search
+            string second = AddSettlement(billno + "2", "待做凭证");
+            Assert.StartsWith("{rows:[{id:\"" + second + "\"", web.Data("CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=settlelist&cur_page=2&show_page=1" + Search("{\"no\":\"" + billno + "\",\"cbisv\":\"true\"}")));
         }
     
         // Invoice/InvoiceApplicationList.aspx with Invoice/InvoiceApplicationGridSource.aspx
