@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Settlement.2.aspx.cs" Inherits="CalbeRo.Settlements.CommonSettlement" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CommonSettlement.aspx.cs" Inherits="CalbeRo.Settlements.CommonSettlement" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
