@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SeaExportInfoBlissueSur.2.aspx.cs" Inherits="CalbeRo.Shipping.SeaExportInfoBlissueSurGridSource" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SeaExportInfoBlissueSurGridSource.aspx.cs" Inherits="CalbeRo.Shipping.SeaExportInfoBlissueSurGridSource" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
