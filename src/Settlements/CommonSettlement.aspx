@@ -3,7 +3,7 @@
 <html>
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
-    <title>Settlement.2</title>
+    <title>CommonSettlement</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>

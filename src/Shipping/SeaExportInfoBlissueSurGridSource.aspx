@@ -3,7 +3,7 @@
 <html>
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
-    <title>SeaExportInfoBlissueSur.2</title>
+    <title>SeaExportInfoBlissueSurGridSource</title>
 </head>
 <body>
     <form id="form1" runat="server">
