@@ -26,8 +26,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             {
                 sql = "select top 1 gid from cw_carry_accitems With(NOLOCK)";
                 string sTRGID = td_ALL_DA.GetStrSQL("gid", sql);
-                bool flag = sTRGID == "";
-                if (flag)
+                if (sTRGID == "")
                 {
                     sql = "INSERT INTO [cw_carry_accitems]([GID],[ExchangeGains],[ExchangeLoss],[CurrentYearProfits],[UndistributedProfit],[CORPID],[MODIFIEDUSER],[MODIFIEDTIME]) VALUES(newid(),@ExchangeGains,@ExchangeLoss,@CurrentYearProfits,@UndistributedProfit,@CORPID,@MODIFIEDUSER,GETDATE())";
                     SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, sTRGID));
@@ -64,8 +63,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             {
                 if (bodyList != null)
                 {
-                    bool flag2 = bodyList.Count > 0;
-                    if (flag2)
+                    if (bodyList.Count > 0)
                     {
                         int num = 1;
                         decimal d = 0m;
@@ -81,8 +79,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             DateTime nextDate = beginDate.AddMonths(1);
                             string text3 = nextDate.Year.ToString();
                             string text4 = nextDate.Month.ToString();
-                            bool flag3 = text4.Length == 1;
-                            if (flag3)
+                            if (text4.Length == 1)
                             {
                                 text4 = "0" + text4;
                             }
@@ -91,11 +88,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             td_ALL_DA.GetExecuteSqlCommand(cmdText);
                             cmdText = "select *,AMTDR4=(FCYDR3*" + current.FCYEXRATE2.ToString() + "-AMTDR3),AMTCR4=(FCYCR3*" + current.FCYEXRATE2.ToString() + "-AMTCR3),AMTDRCE=((FCYDR+FCYDR3)*" + current.FCYEXRATE2.ToString() + "-(AMTDR+AMTDR3)),AMTCRCE=((FCYCR+FCYCR3)*" + current.FCYEXRATE2.ToString() + "-(AMTCR+AMTCR3)),FCYDRCE=cast((((FCYDR+FCYDR3)*" + current.FCYEXRATE2.ToString() + "-(AMTDR+AMTDR3))/" + current.FCYEXRATE2.ToString() + ") as decimal(18,2)),FCYCRCE=cast((((FCYCR+FCYCR3)*" + current.FCYEXRATE2.ToString() + "-(AMTCR+AMTCR3))/" + current.FCYEXRATE2.ToString() + ") as decimal(18,2)) from ((select ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,(case when (sum(AMTDR)-sum(AMTCR))>0 THEN (sum(AMTDR)-sum(AMTCR)) else 0 END) as AMTDR,(case when (sum(AMTCR)-sum(AMTDR))>0 THEN (sum(AMTCR)-sum(AMTDR)) else 0 END) as AMTCR,(case when (sum(FCYDR)-sum(FCYCR))>0 THEN (sum(FCYDR)-sum(FCYCR)) else 0 END) as FCYDR,(case when (sum(FCYCR)-sum(FCYDR))>0 THEN (sum(FCYCR)-sum(FCYDR)) else 0 END) as FCYCR,FCYNO,(case when (sum(AMTDR2)-sum(AMTCR2))>0 THEN (sum(AMTDR2)-sum(AMTCR2)) else 0 END) as AMTDR2,(case when (sum(AMTCR2)-sum(AMTDR2))>0 THEN (sum(AMTCR2)-sum(AMTDR2)) else 0 END) as AMTCR2,DC2,AMTDR3=ISNULL((select top 1 QTYYEARDR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCID=a.ACCID)),0),AMTCR3=ISNULL((select top 1 QTYYEARCR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCID=a.ACCID)),0),FCYDR3=ISNULL((select top 1 FCYYEARDR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCID=a.ACCID)),0),FCYCR3=ISNULL((select top 1 FCYYEARCR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCID=a.ACCID)),0) from (select *,AMTDR2=(FCYDR*" + current.FCYEXRATE2.ToString() + "-AMTDR),AMTCR2=(FCYCR*" + current.FCYEXRATE2.ToString() + "-AMTCR),DC2=(select top 1 DC from cw_accitems_gl where ACCID=Cw_Vouitems_Gl.ACCID and [YEAR]=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,4)),ITEMNAME=ISNULL((select top 1 ITEMNAME from cw_item where GID=Cw_Vouitems_Gl.ITEMGID),''),DEPTNAME=ISNULL((select top 1 DEPTNAME from sys_dept where GID=Cw_Vouitems_Gl.DEPTGID),'') from Cw_Vouitems_Gl where 1=1 and ORDNO in(select ORDNO FROM Cw_Vouchers_Gl where SUBSTRING(convert(varchar,VOUDATE,23),1,7)=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and CarryOverType<>'期末调汇' and CarryOverType<>'结转损益') and FCYNO='" + current.FCYNO.ToString() + "' ) as a group BY ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,FCYNO,DC2) union (select AG.ACCID,AG.ACCNAME,AG.ACCNAME as ACCALL,G.CORPACC as CUSTOMERNAME,G.EMPLACC as SALE,G.ITEMACC as ITEMNAME,G.DEPTACC as DEPTNAME,0 as AMTDR,0 as AMTCR,0 as FCYDR,0 as FCYCR,G.CURRENCY as FCYNO,0 as AMTDR2,0 as AMTCR2,AG.DC as DC2,isnull(sum(G.QTYYEARDR),0) as AMTDR3,isnull(sum(G.QTYYEARCR),0) as AMTCR3,isnull(sum(G.FCYYEARDR),0) as FCYDR3,isnull(sum(G.FCYYEARCR),0) as FCYCR3 from cw_genleg_accitems as G INNER JOIN cw_accitems_gl as AG ON AG.GID = G.LINKGID where AG.[YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and AG.DETAILED=1 and AG.ISENABLE=1 and CURRENCY='" + current.FCYNO.ToString() + "'and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and (G.QTYYEARDR<>0 or G.QTYYEARCR<>0 or G.FCYYEARDR<>0 or G.FCYYEARCR<>0)and LINKGID not in (select LINKGID=(select GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCID=Cw_Vouitems_Gl.ACCID) from Cw_Vouitems_Gl where FCYNO='USD' and ORDNO in(select ORDNO FROM Cw_Vouchers_Gl where SUBSTRING(convert(varchar,VOUDATE,23),1,7)=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and CarryOverType<>'期末调汇' and CarryOverType<>'结转损益')) group BY AG.ACCID,AG.ACCNAME,G.CORPACC,G.EMPLACC,G.ITEMACC,G.DEPTACC,G.CURRENCY,AG.DC)) as b where ((AMTDR+AMTDR3)-(AMTCR+AMTCR3))<>0 order by ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,FCYNO";
                             DataSet allSQL = td_ALL_DA.GetAllSQL(cmdText);
-                            bool flag4 = allSQL != null;
-                            if (flag4)
+                            if (allSQL != null)
                             {
-                                bool flag5 = allSQL.Tables[0].Rows.Count > 0;
-                                if (flag5)
+                                if (allSQL.Tables[0].Rows.Count > 0)
                                 {
                                     for (int i = 0; i < allSQL.Tables[0].Rows.Count; i++)
                                     {
@@ -107,11 +102,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                         msCwVouitemsGl.PACCID = "";
                                         msCwVouitemsGl.PROPERTY = 0;
                                         msCwVouitemsGl.GRADE = 0;
-                                        bool flag6 = allSQL.Tables[0].Rows[i]["DC2"].ToString().Trim() == "借";
-                                        if (flag6)
+                                        if (allSQL.Tables[0].Rows[i]["DC2"].ToString().Trim() == "借")
                                         {
-                                            bool flag7 = decimal.Parse(allSQL.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m;
-                                            if (flag7)
+                                            if (decimal.Parse(allSQL.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m)
                                             {
                                                 msCwVouitemsGl.AMTDR = decimal.Parse(allSQL.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
                                                 msCwVouitemsGl.FCYDR = 0m;
@@ -121,8 +114,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                                 msCwVouitemsGl.AMTDR = -decimal.Parse(allSQL.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
                                                 msCwVouitemsGl.FCYDR = 0m;
                                             }
-                                            bool flag8 = msCwVouitemsGl.AMTDR > 0m;
-                                            if (flag8)
+                                            if (msCwVouitemsGl.AMTDR > 0m)
                                             {
                                                 d2 += msCwVouitemsGl.AMTDR;
                                                 msCwVouitemsGl.EXPLAN = "结转汇兑收益";
@@ -135,8 +127,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                                 msCwVouitemsGl.EXPLAN = "结转汇兑损失";
                                                 msCwVouitemsGl.cType = "损失";
                                                 num3++;
-                                                bool flag9 = headData.cType.ToString().Trim() == "1";
-                                                if (flag9)
+                                                if (headData.cType.ToString().Trim() == "1")
                                                 {
                                                     msCwVouitemsGl.ORDNO = gid2.Trim();
                                                 }
@@ -147,8 +138,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                         }
                                         else
                                         {
-                                            bool flag10 = decimal.Parse(allSQL.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m;
-                                            if (flag10)
+                                            if (decimal.Parse(allSQL.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m)
                                             {
                                                 msCwVouitemsGl.AMTCR = -decimal.Parse(allSQL.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
                                                 msCwVouitemsGl.FCYCR = -decimal.Parse(allSQL.Tables[0].Rows[i]["FCYDRCE"].ToString().Trim());
@@ -158,8 +148,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                                 msCwVouitemsGl.AMTCR = decimal.Parse(allSQL.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
                                                 msCwVouitemsGl.FCYCR = decimal.Parse(allSQL.Tables[0].Rows[i]["FCYCRCE"].ToString().Trim());
                                             }
-                                            bool flag11 = msCwVouitemsGl.AMTCR > 0m;
-                                            if (flag11)
+                                            if (msCwVouitemsGl.AMTCR > 0m)
                                             {
                                                 d += msCwVouitemsGl.AMTCR;
                                                 msCwVouitemsGl.EXPLAN = "结转汇兑损失";
@@ -193,23 +182,19 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                         msCwVouitemsGl.ISEMPLACC = false;
                                         msCwVouitemsGl.ISCORPACC = false;
                                         msCwVouitemsGl.ISITEMACC = false;
-                                        bool flag12 = allSQL.Tables[0].Rows[i]["DEPTNAME"].ToString().Trim() != "";
-                                        if (flag12)
+                                        if (allSQL.Tables[0].Rows[i]["DEPTNAME"].ToString().Trim() != "")
                                         {
                                             msCwVouitemsGl.ISDEPTACC = true;
                                         }
-                                        bool flag13 = allSQL.Tables[0].Rows[i]["SALE"].ToString().Trim() != "";
-                                        if (flag13)
+                                        if (allSQL.Tables[0].Rows[i]["SALE"].ToString().Trim() != "")
                                         {
                                             msCwVouitemsGl.ISEMPLACC = true;
                                         }
-                                        bool flag14 = allSQL.Tables[0].Rows[i]["CUSTOMERNAME"].ToString().Trim() != "";
-                                        if (flag14)
+                                        if (allSQL.Tables[0].Rows[i]["CUSTOMERNAME"].ToString().Trim() != "")
                                         {
                                             msCwVouitemsGl.ISCORPACC = true;
                                         }
-                                        bool flag15 = allSQL.Tables[0].Rows[i]["ITEMNAME"].ToString().Trim() != "";
-                                        if (flag15)
+                                        if (allSQL.Tables[0].Rows[i]["ITEMNAME"].ToString().Trim() != "")
                                         {
                                             msCwVouitemsGl.ISITEMACC = true;
                                         }
@@ -241,8 +226,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 }
                             }
                         }
-                        bool flag16 = d2 != 0m;
-                        if (flag16)
+                        if (d2 != 0m)
                         {
                             MsCwVouitemsGl msCwVouitemsGl2 = new MsCwVouitemsGl();
                             msCwVouitemsGl2.GID = Guid.NewGuid().ToString();
@@ -251,8 +235,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             num++;
                             sql = "select top 1 DC from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.ExchangeGains.ToString().Trim() + "'";
                             sql = td_ALL_DA.GetStrSQL("DC", sql);
-                            bool flag17 = sql == "借";
-                            if (flag17)
+                            if (sql == "借")
                             {
                                 msCwVouitemsGl2.AMTDR = -d2;
                                 msCwVouitemsGl2.FCYDR = 0m;
@@ -279,11 +262,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouitemsGl2.ACCNAME = headData.ExchangeGains.ToString().Trim();
                             sql = "select top 1 * from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + msCwVouitemsGl2.ACCNAME.ToString().Trim() + "'";
                             DataSet allSQL2 = td_ALL_DA.GetAllSQL(sql);
-                            bool flag18 = allSQL2 != null;
-                            if (flag18)
+                            if (allSQL2 != null)
                             {
-                                bool flag19 = allSQL2.Tables[0].Rows.Count > 0;
-                                if (flag19)
+                                if (allSQL2.Tables[0].Rows.Count > 0)
                                 {
                                     msCwVouitemsGl2.ACCID = allSQL2.Tables[0].Rows[0]["ACCID"].ToString();
                                     msCwVouitemsGl2.ACCALL = BasicDataRefDAL.setCAGA(allSQL2.Tables[0].Rows[0]["PACCGID"].ToString(), headData.ExchangeGains.ToString().Trim());
@@ -325,8 +306,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouitemsGl2.BLNO = "";
                             list2.Add(msCwVouitemsGl2);
                         }
-                        bool flag20 = d != 0m;
-                        if (flag20)
+                        if (d != 0m)
                         {
                             MsCwVouitemsGl msCwVouitemsGl3 = new MsCwVouitemsGl();
                             msCwVouitemsGl3.GID = Guid.NewGuid().ToString();
@@ -335,8 +315,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             num++;
                             sql = "select top 1 DC from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.ExchangeLoss.ToString().Trim() + "'";
                             sql = td_ALL_DA.GetStrSQL("DC", sql);
-                            bool flag21 = sql == "借";
-                            if (flag21)
+                            if (sql == "借")
                             {
                                 msCwVouitemsGl3.AMTDR = d;
                                 msCwVouitemsGl3.FCYDR = 0m;
@@ -363,11 +342,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouitemsGl3.ACCNAME = headData.ExchangeLoss.ToString().Trim();
                             sql = "select top 1 * from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + msCwVouitemsGl3.ACCNAME.ToString().Trim() + "'";
                             DataSet allSQL3 = td_ALL_DA.GetAllSQL(sql);
-                            bool flag22 = allSQL3 != null;
-                            if (flag22)
+                            if (allSQL3 != null)
                             {
-                                bool flag23 = allSQL3.Tables[0].Rows.Count > 0;
-                                if (flag23)
+                                if (allSQL3.Tables[0].Rows.Count > 0)
                                 {
                                     msCwVouitemsGl3.ACCID = allSQL3.Tables[0].Rows[0]["ACCID"].ToString();
                                     msCwVouitemsGl3.ACCALL = BasicDataRefDAL.setCAGA(allSQL3.Tables[0].Rows[0]["PACCGID"].ToString(), headData.ExchangeLoss.ToString().Trim());
@@ -381,8 +358,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouitemsGl3.EXPLAN = "结转汇兑损失";
                             msCwVouitemsGl3.cType = "损失";
                             num3++;
-                            bool flag24 = headData.cType.ToString().Trim() == "1";
-                            if (flag24)
+                            if (headData.cType.ToString().Trim() == "1")
                             {
                                 msCwVouitemsGl3.ORDNO = gid2.Trim();
                             }
@@ -414,8 +390,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouitemsGl3.BLNO = "";
                             list2.Add(msCwVouitemsGl3);
                         }
-                        bool flag25 = headData.cType.ToString().Trim() == "2";
-                        if (flag25)
+                        if (headData.cType.ToString().Trim() == "2")
                         {
                             MsCwVouchersGl msCwVouchersGl2 = new MsCwVouchersGl();
                             msCwVouchersGl2.ORDNO = gid.Trim();
@@ -423,8 +398,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouchersGl2.VOUDATE = dateTime.ToString().Trim();
                             msCwVouchersGl2.ACCYEAR = dateTime.Year.ToString().Trim();
                             string text6 = dateTime.Month.ToString().Trim();
-                            bool flag26 = text6.Length == 1;
-                            if (flag26)
+                            if (text6.Length == 1)
                             {
                                 text6 = "0" + text6;
                             }
@@ -455,8 +429,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         }
                         else
                         {
-                            bool flag27 = num2 > 0;
-                            if (flag27)
+                            if (num2 > 0)
                             {
                                 MsCwVouchersGl msCwVouchersGl3 = new MsCwVouchersGl();
                                 msCwVouchersGl3.ORDNO = gid.Trim();
@@ -464,8 +437,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 msCwVouchersGl3.VOUDATE = dateTime2.ToString().Trim();
                                 msCwVouchersGl3.ACCYEAR = dateTime2.Year.ToString().Trim();
                                 string text8 = dateTime2.Month.ToString().Trim();
-                                bool flag28 = text8.Length == 1;
-                                if (flag28)
+                                if (text8.Length == 1)
                                 {
                                     text8 = "0" + text8;
                                 }
@@ -493,8 +465,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 msCwVouchersGl3.DELETEUSER = "";
                                 msCwVouchersGl3.CarryOverType = "期末调汇";
                                 list.Add(msCwVouchersGl3);
-                                bool flag29 = num3 > 0;
-                                if (flag29)
+                                if (num3 > 0)
                                 {
                                     MsCwVouchersGl msCwVouchersGl4 = new MsCwVouchersGl();
                                     msCwVouchersGl4.ORDNO = gid2.Trim();
@@ -502,8 +473,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                     msCwVouchersGl4.VOUDATE = dateTime2.ToString().Trim();
                                     msCwVouchersGl4.ACCYEAR = dateTime2.Year.ToString().Trim();
                                     string text10 = dateTime2.Month.ToString().Trim();
-                                    bool flag30 = text10.Length == 1;
-                                    if (flag30)
+                                    if (text10.Length == 1)
                                     {
                                         text10 = "0" + text10;
                                     }
@@ -536,8 +506,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             }
                             else
                             {
-                                bool flag31 = num3 > 0;
-                                if (flag31)
+                                if (num3 > 0)
                                 {
                                     MsCwVouchersGl msCwVouchersGl5 = new MsCwVouchersGl();
                                     msCwVouchersGl5.ORDNO = gid2.Trim();
@@ -545,8 +514,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                     msCwVouchersGl5.VOUDATE = dateTime3.ToString();
                                     msCwVouchersGl5.ACCYEAR = dateTime3.Year.ToString().Trim();
                                     string text12 = dateTime3.Month.ToString().Trim();
-                                    bool flag32 = text12.Length == 1;
-                                    if (flag32)
+                                    if (text12.Length == 1)
                                     {
                                         text12 = "0" + text12;
                                     }
@@ -583,17 +551,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                 sqlTransaction = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction);
                 try
                 {
-                    bool flag33 = bodyList != null;
-                    if (flag33)
+                    if (bodyList != null)
                     {
-                        bool flag34 = bodyList.Count > 0;
-                        if (flag34)
+                        if (bodyList.Count > 0)
                         {
-                            bool flag35 = list2 != null;
-                            if (flag35)
+                            if (list2 != null)
                             {
-                                bool flag36 = list2.Count > 0;
-                                if (flag36)
+                                if (list2.Count > 0)
                                 {
                                     StringBuilder stringBuilder = new StringBuilder();
                                     stringBuilder.Append("insert into Cw_Vouitems_Gl(");
@@ -705,11 +669,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                         array[47].Value = msCwVouitemsGl4.ACCALL;
                                         SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, stringBuilder.ToString(), array);
                                     }
-                                    bool flag37 = list != null;
-                                    if (flag37)
+                                    if (list != null)
                                     {
-                                        bool flag38 = list.Count > 0;
-                                        if (flag38)
+                                        if (list.Count > 0)
                                         {
                                             StringBuilder stringBuilder2 = new StringBuilder();
                                             stringBuilder2.Append("insert into Cw_Vouchers_Gl(");
@@ -793,11 +755,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             decimal d5 = 0m;
             sql = "select *,AMTDRCE=(case when DC2='借' then ((AMTDR+AMTDR3)-(AMTCR+AMTCR3)) else 0 end),AMTCRCE=(case when DC2='贷' then ((AMTCR+AMTCR3)-(AMTDR+AMTDR3)) else 0 end) from ( select ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,sum(AMTDR) as AMTDR,sum(AMTCR) as AMTCR,DC,DC2,AMTDR3=ISNULL((select top 1 QTYYEARDR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + headData.VOUDATE + "',1,4) and ACCID=a.ACCID)),0),AMTCR3=ISNULL((select top 1 QTYYEARCR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + headData.VOUDATE + "',1,4) and ACCID=a.ACCID)),0) from ( select *,DC2=ISNULL((select top 1 DC from cw_accitems_gl where ACCID=Cw_Vouitems_Gl.ACCID and [YEAR]=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,4)),''),ITEMNAME=ISNULL((select top 1 ITEMNAME from cw_item where GID=Cw_Vouitems_Gl.ITEMGID),''),DEPTNAME=ISNULL((select top 1 DEPTNAME from sys_dept where GID=Cw_Vouitems_Gl.DEPTGID),'') from Cw_Vouitems_Gl where 1=1 and ACCID in (select ACCID from [cw_accitems_gl] where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCATTRIBUTE='损益')  and ORDNO in(select ORDNO FROM Cw_Vouchers_Gl where SUBSTRING(convert(varchar,VOUDATE,23),1,7)=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and CarryOverType<>'结转损益') and FCYNO='RMB') as a group BY ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,DC,DC2,FCYNO) as b order by ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME";
             DataSet allSQL4 = td_ALL_DA.GetAllSQL(sql);
-            bool flag39 = allSQL4 != null;
-            if (flag39)
+            if (allSQL4 != null)
             {
-                bool flag40 = allSQL4.Tables[0].Rows.Count > 0;
-                if (flag40)
+                if (allSQL4.Tables[0].Rows.Count > 0)
                 {
                     for (int i = 0; i < allSQL4.Tables[0].Rows.Count; i++)
                     {
@@ -809,11 +769,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         msCwVouitemsGl6.PACCID = "";
                         msCwVouitemsGl6.PROPERTY = 0;
                         msCwVouitemsGl6.GRADE = 0;
-                        bool flag41 = allSQL4.Tables[0].Rows[i]["DC2"].ToString().Trim() == "贷";
-                        if (flag41)
+                        if (allSQL4.Tables[0].Rows[i]["DC2"].ToString().Trim() == "贷")
                         {
-                            bool flag42 = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m;
-                            if (flag42)
+                            if (decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m)
                             {
                                 msCwVouitemsGl6.AMTDR = -decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
                             }
@@ -829,8 +787,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         }
                         else
                         {
-                            bool flag43 = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m;
-                            if (flag43)
+                            if (decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m)
                             {
                                 msCwVouitemsGl6.AMTCR = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
                             }
@@ -844,18 +801,15 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouitemsGl6.FCYCR = 0m;
                             msCwVouitemsGl6.DC = "C";
                         }
-                        bool flag44 = headData.cbJZFS.ToString().Trim() == "true";
-                        if (flag44)
+                        if (headData.cbJZFS.ToString().Trim() == "true")
                         {
-                            bool flag45 = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m;
-                            if (flag45)
+                            if (decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m)
                             {
                                 msCwVouitemsGl6.AMTDR = 0m;
                                 msCwVouitemsGl6.AMTCR = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
                                 d4 += msCwVouitemsGl6.AMTCR;
                                 msCwVouitemsGl6.DC = "C";
-                                bool flag46 = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim()) < 0m;
-                                if (flag46)
+                                if (decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim()) < 0m)
                                 {
                                     msCwVouitemsGl6.AMTDR = -decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
                                     msCwVouitemsGl6.AMTCR = 0m;
@@ -869,8 +823,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 msCwVouitemsGl6.AMTCR = 0m;
                                 d3 += msCwVouitemsGl6.AMTDR;
                                 msCwVouitemsGl6.DC = "D";
-                                bool flag47 = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) < 0m;
-                                if (flag47)
+                                if (decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) < 0m)
                                 {
                                     msCwVouitemsGl6.AMTDR = 0m;
                                     msCwVouitemsGl6.AMTCR = -decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
@@ -898,23 +851,19 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         msCwVouitemsGl6.ISCORPACC = false;
                         msCwVouitemsGl6.ISITEMACC = false;
                         msCwVouitemsGl6.EXPLAN = "结转本期损益";
-                        bool flag48 = allSQL4.Tables[0].Rows[i]["DEPTNAME"].ToString().Trim() != "";
-                        if (flag48)
+                        if (allSQL4.Tables[0].Rows[i]["DEPTNAME"].ToString().Trim() != "")
                         {
                             msCwVouitemsGl6.ISDEPTACC = true;
                         }
-                        bool flag49 = allSQL4.Tables[0].Rows[i]["SALE"].ToString().Trim() != "";
-                        if (flag49)
+                        if (allSQL4.Tables[0].Rows[i]["SALE"].ToString().Trim() != "")
                         {
                             msCwVouitemsGl6.ISEMPLACC = true;
                         }
-                        bool flag50 = allSQL4.Tables[0].Rows[i]["CUSTOMERNAME"].ToString().Trim() != "";
-                        if (flag50)
+                        if (allSQL4.Tables[0].Rows[i]["CUSTOMERNAME"].ToString().Trim() != "")
                         {
                             msCwVouitemsGl6.ISCORPACC = true;
                         }
-                        bool flag51 = allSQL4.Tables[0].Rows[i]["ITEMNAME"].ToString().Trim() != "";
-                        if (flag51)
+                        if (allSQL4.Tables[0].Rows[i]["ITEMNAME"].ToString().Trim() != "")
                         {
                             msCwVouitemsGl6.ISITEMACC = true;
                         }
@@ -945,16 +894,14 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                     }
                 }
             }
-            bool flag52 = d3 != d4;
-            if (flag52)
+            if (d3 != d4)
             {
                 MsCwVouitemsGl msCwVouitemsGl7 = new MsCwVouitemsGl();
                 msCwVouitemsGl7.GID = Guid.NewGuid().ToString();
                 msCwVouitemsGl7.ORDNO = gid3.Trim();
                 msCwVouitemsGl7.ITEMNO = num4;
                 num4++;
-                bool flag53 = d3 > d4;
-                if (flag53)
+                if (d3 > d4)
                 {
                     msCwVouitemsGl7.AMTDR = 0m;
                     msCwVouitemsGl7.FCYDR = 0m;
@@ -983,11 +930,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                 msCwVouitemsGl7.ACCNAME = headData.CurrentYearProfits.ToString().Trim();
                 sql = "select top 1 * from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + msCwVouitemsGl7.ACCNAME.ToString().Trim() + "'";
                 DataSet allSQL5 = td_ALL_DA.GetAllSQL(sql);
-                bool flag54 = allSQL5 != null;
-                if (flag54)
+                if (allSQL5 != null)
                 {
-                    bool flag55 = allSQL5.Tables[0].Rows.Count > 0;
-                    if (flag55)
+                    if (allSQL5.Tables[0].Rows.Count > 0)
                     {
                         msCwVouitemsGl7.ACCID = allSQL5.Tables[0].Rows[0]["ACCID"].ToString();
                         msCwVouitemsGl7.ACCALL = BasicDataRefDAL.setCAGA(allSQL5.Tables[0].Rows[0]["PACCGID"].ToString(), headData.CurrentYearProfits.ToString().Trim());
@@ -1033,8 +978,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             msCwVouchersGl6.VOUDATE = dateTime4.ToString();
             msCwVouchersGl6.ACCYEAR = dateTime4.Year.ToString();
             string text15 = dateTime4.Month.ToString();
-            bool flag56 = text15.Length == 1;
-            if (flag56)
+            if (text15.Length == 1)
             {
                 text15 = "0" + text15;
             }
@@ -1066,8 +1010,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             {
                 sql = "select top 1 gid from cw_carry_accitems With(NOLOCK)";
                 string sTRGID3 = td_ALL_DA.GetStrSQL("gid", sql);
-                bool flag57 = sTRGID3 == "";
-                if (flag57)
+                if (sTRGID3 == "")
                 {
                     sql = "INSERT INTO [cw_carry_accitems]([GID],[ExchangeGains],[ExchangeLoss],[CurrentYearProfits],[UndistributedProfit],[CORPID],[MODIFIEDUSER],[MODIFIEDTIME]) VALUES(newid(),@ExchangeGains,@ExchangeLoss,@CurrentYearProfits,@UndistributedProfit,@CORPID,@MODIFIEDUSER,GETDATE())";
                     SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, sTRGID3));
@@ -1077,11 +1020,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                     sql = "UPDATE [cw_carry_accitems] SET [ExchangeGains] = @ExchangeGains,[ExchangeLoss] = @ExchangeLoss,[CurrentYearProfits] = @CurrentYearProfits,[UndistributedProfit] = @UndistributedProfit,[CORPID] = @CORPID,[MODIFIEDUSER] = @MODIFIEDUSER,[MODIFIEDTIME] = GETDATE() WHERE [GID] = @GID";
                     SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, sTRGID3));
                 }
-                bool flag58 = list3 != null;
-                if (flag58)
+                if (list3 != null)
                 {
-                    bool flag59 = list3.Count > 0;
-                    if (flag59)
+                    if (list3.Count > 0)
                     {
                         StringBuilder stringBuilder3 = new StringBuilder();
                         stringBuilder3.Append("insert into Cw_Vouitems_Gl(");
@@ -1193,8 +1134,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             array3[47].Value = msCwVouitemsGl7.ACCALL;
                             SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, stringBuilder3.ToString(), array3);
                         }
-                        bool flag60 = msCwVouchersGl6 != null;
-                        if (flag60)
+                        if (msCwVouchersGl6 != null)
                         {
                             StringBuilder stringBuilder4 = new StringBuilder();
                             stringBuilder4.Append("insert into Cw_Vouchers_Gl(");
@@ -1267,16 +1207,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             int num5 = 1;
             string text18 = aCCDATE.Substring(5);
             text = (int.Parse(text) + 1).ToString().Trim();
-            bool flag61 = text18 == "12";
-            if (flag61)
+            if (text18 == "12")
             {
                 sql = "SELECT ACCID=ISNULL((SELECT TOP 1 ACCID from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),ACCNAME=ISNULL((SELECT TOP 1 ACCNAME from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),DC2=ISNULL((select top 1 DC from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),ITEMGID=ISNULL((select top 1 GID from cw_item WHERE ITEMNAME=[cw_genleg_accitems].ITEMACC),''),DEPTGID=ISNULL((select top 1 GID from sys_dept WHERE DEPTNAME=[cw_genleg_accitems].DEPTACC),''),BLC=(QTYLASTBLC+" + d5 + "),* FROM [cw_genleg_accitems] where ACCDATE='" + aCCDATE + "' and LINKGID=(select GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.CurrentYearProfits.ToString().Trim() + "')";
                 DataSet allSQL6 = td_ALL_DA.GetAllSQL(sql);
-                bool flag62 = allSQL6 != null;
-                if (flag62)
+                if (allSQL6 != null)
                 {
-                    bool flag63 = allSQL6.Tables[0].Rows.Count > 0;
-                    if (flag63)
+                    if (allSQL6.Tables[0].Rows.Count > 0)
                     {
                         MsCwVouitemsGl msCwVouitemsGl8 = new MsCwVouitemsGl();
                         MsCwVouitemsGl msCwVouitemsGl9 = new MsCwVouitemsGl();
@@ -1294,11 +1231,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         msCwVouitemsGl9.PACCID = "";
                         msCwVouitemsGl9.PROPERTY = 0;
                         msCwVouitemsGl9.GRADE = 0;
-                        bool flag64 = allSQL6.Tables[0].Rows[0]["DC2"].ToString().Trim() == "贷";
-                        if (flag64)
+                        if (allSQL6.Tables[0].Rows[0]["DC2"].ToString().Trim() == "贷")
                         {
-                            bool flag65 = decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim()) > 0m;
-                            if (flag65)
+                            if (decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim()) > 0m)
                             {
                                 msCwVouitemsGl8.AMTDR = decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
                                 msCwVouitemsGl9.AMTCR = decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
@@ -1307,8 +1242,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             }
                             else
                             {
-                                bool flag66 = decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim()) < 0m;
-                                if (flag66)
+                                if (decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim()) < 0m)
                                 {
                                     msCwVouitemsGl8.AMTCR = -decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
                                     msCwVouitemsGl9.AMTDR = -decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
@@ -1319,8 +1253,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         }
                         else
                         {
-                            bool flag67 = decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim()) > 0m;
-                            if (flag67)
+                            if (decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim()) > 0m)
                             {
                                 msCwVouitemsGl8.AMTCR = decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
                                 msCwVouitemsGl9.AMTDR = decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
@@ -1329,8 +1262,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             }
                             else
                             {
-                                bool flag68 = decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim()) < 0m;
-                                if (flag68)
+                                if (decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim()) < 0m)
                                 {
                                     msCwVouitemsGl8.AMTDR = -decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
                                     msCwVouitemsGl9.AMTCR = -decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
@@ -1358,23 +1290,19 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         msCwVouitemsGl8.ISCORPACC = false;
                         msCwVouitemsGl8.ISITEMACC = false;
                         msCwVouitemsGl8.EXPLAN = "结转本年利润";
-                        bool flag69 = allSQL6.Tables[0].Rows[0]["DEPTACC"].ToString().Trim() != "";
-                        if (flag69)
+                        if (allSQL6.Tables[0].Rows[0]["DEPTACC"].ToString().Trim() != "")
                         {
                             msCwVouitemsGl8.ISDEPTACC = true;
                         }
-                        bool flag70 = allSQL6.Tables[0].Rows[0]["EMPLACC"].ToString().Trim() != "";
-                        if (flag70)
+                        if (allSQL6.Tables[0].Rows[0]["EMPLACC"].ToString().Trim() != "")
                         {
                             msCwVouitemsGl8.ISEMPLACC = true;
                         }
-                        bool flag71 = allSQL6.Tables[0].Rows[0]["CORPACC"].ToString().Trim() != "";
-                        if (flag71)
+                        if (allSQL6.Tables[0].Rows[0]["CORPACC"].ToString().Trim() != "")
                         {
                             msCwVouitemsGl8.ISCORPACC = true;
                         }
-                        bool flag72 = allSQL6.Tables[0].Rows[0]["ITEMACC"].ToString().Trim() != "";
-                        if (flag72)
+                        if (allSQL6.Tables[0].Rows[0]["ITEMACC"].ToString().Trim() != "")
                         {
                             msCwVouitemsGl8.ISITEMACC = true;
                         }
@@ -1389,11 +1317,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         msCwVouitemsGl9.ACCNAME = headData.UndistributedProfit.ToString().Trim();
                         sql = "select top 1 * from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + msCwVouitemsGl9.ACCNAME.ToString().Trim() + "'";
                         DataSet allSQL7 = td_ALL_DA.GetAllSQL(sql);
-                        bool flag73 = allSQL7 != null;
-                        if (flag73)
+                        if (allSQL7 != null)
                         {
-                            bool flag74 = allSQL7.Tables[0].Rows.Count > 0;
-                            if (flag74)
+                            if (allSQL7.Tables[0].Rows.Count > 0)
                             {
                                 msCwVouitemsGl9.ACCID = allSQL7.Tables[0].Rows[0]["ACCID"].ToString();
                                 msCwVouitemsGl9.ACCALL = BasicDataRefDAL.setCAGA(allSQL7.Tables[0].Rows[0]["PACCGID"].ToString(), headData.UndistributedProfit.ToString().Trim());
@@ -1461,8 +1387,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                 msCwVouchersGl7.VOUDATE = dateTime5.ToString();
                 msCwVouchersGl7.ACCYEAR = dateTime5.Year.ToString();
                 string text19 = dateTime5.Month.ToString();
-                bool flag75 = text19.Length == 1;
-                if (flag75)
+                if (text19.Length == 1)
                 {
                     text19 = "0" + text19;
                 }
@@ -1494,8 +1419,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                 {
                     sql = "select top 1 gid from cw_carry_accitems With(NOLOCK)";
                     string sTRGID4 = td_ALL_DA.GetStrSQL("gid", sql);
-                    bool flag76 = sTRGID4 == "";
-                    if (flag76)
+                    if (sTRGID4 == "")
                     {
                         sql = "INSERT INTO [cw_carry_accitems]([GID],[ExchangeGains],[ExchangeLoss],[CurrentYearProfits],[UndistributedProfit],[CORPID],[MODIFIEDUSER],[MODIFIEDTIME]) VALUES(newid(),@ExchangeGains,@ExchangeLoss,@CurrentYearProfits,@UndistributedProfit,@CORPID,@MODIFIEDUSER,GETDATE())";
                         SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, sTRGID4));
@@ -1505,11 +1429,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         sql = "UPDATE [cw_carry_accitems] SET [ExchangeGains] = @ExchangeGains,[ExchangeLoss] = @ExchangeLoss,[CurrentYearProfits] = @CurrentYearProfits,[UndistributedProfit] = @UndistributedProfit,[CORPID] = @CORPID,[MODIFIEDUSER] = @MODIFIEDUSER,[MODIFIEDTIME] = GETDATE() WHERE [GID] = @GID";
                         SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, sTRGID4));
                     }
-                    bool flag77 = list4 != null;
-                    if (flag77)
+                    if (list4 != null)
                     {
-                        bool flag78 = list4.Count > 0;
-                        if (flag78)
+                        if (list4.Count > 0)
                         {
                             StringBuilder stringBuilder5 = new StringBuilder();
                             stringBuilder5.Append("insert into Cw_Vouitems_Gl(");
@@ -1621,8 +1543,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 array5[47].Value = msCwVouitemsGl9.ACCALL;
                                 SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, stringBuilder5.ToString(), array5);
                             }
-                            bool flag79 = msCwVouchersGl7 != null;
-                            if (flag79)
+                            if (msCwVouchersGl7 != null)
                             {
                                 StringBuilder stringBuilder6 = new StringBuilder();
                                 stringBuilder6.Append("insert into Cw_Vouchers_Gl(");
