@@ -18,7 +18,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
         public static DBResult AddEdit(MsCwVouchersGl2 headData, List<MsCwVouitemsGl2> bodyList, string strUserID, string strSHOWNAME, string companyid)
         {
             T_ALL_DA td_ALL_DA = new T_ALL_DA();
-            string text = headData.VOUNO.ToString().Trim();
+            string vouNo = headData.VOUNO.ToString().Trim();
             DBResult dBResult = new DBResult();
             SqlTransaction sqlTransaction = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction);
             string sql;
@@ -65,11 +65,11 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                 {
                     if (bodyList.Count > 0)
                     {
-                        int num = 1;
-                        decimal d = 0m;
-                        decimal d2 = 0m;
-                        int num2 = 0;
-                        int num3 = 0;
+                        int exchangeItemNo = 1;
+                        decimal lossTotal = 0m;
+                        decimal gainTotal = 0m;
+                        int gainLineCount = 0;
+                        int lossLineCount = 0;
                         foreach (MsCwVouitemsGl2 current in bodyList)
                         {
                             string sTRGID2 = td_ALL_DA.GetStrSQL("GID", "select top 1 GID from code_currency where CODENAME='" + current.FCYNO.ToString() + "'");
@@ -97,8 +97,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                         MsCwVouitemsGl msCwVouitemsGl = new MsCwVouitemsGl();
                                         msCwVouitemsGl.GID = Guid.NewGuid().ToString();
                                         msCwVouitemsGl.ORDNO = gid.Trim();
-                                        msCwVouitemsGl.ITEMNO = num;
-                                        num++;
+                                        msCwVouitemsGl.ITEMNO = exchangeItemNo;
+                                        exchangeItemNo++;
                                         msCwVouitemsGl.PACCID = "";
                                         msCwVouitemsGl.PROPERTY = 0;
                                         msCwVouitemsGl.GRADE = 0;
@@ -116,17 +116,17 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                             }
                                             if (msCwVouitemsGl.AMTDR > 0m)
                                             {
-                                                d2 += msCwVouitemsGl.AMTDR;
+                                                gainTotal += msCwVouitemsGl.AMTDR;
                                                 msCwVouitemsGl.EXPLAN = "结转汇兑收益";
                                                 msCwVouitemsGl.cType = "收益";
-                                                num2++;
+                                                gainLineCount++;
                                             }
                                             else
                                             {
-                                                d += -msCwVouitemsGl.AMTDR;
+                                                lossTotal += -msCwVouitemsGl.AMTDR;
                                                 msCwVouitemsGl.EXPLAN = "结转汇兑损失";
                                                 msCwVouitemsGl.cType = "损失";
-                                                num3++;
+                                                lossLineCount++;
                                                 if (headData.cType.ToString().Trim() == "1")
                                                 {
                                                     msCwVouitemsGl.ORDNO = gid2.Trim();
@@ -150,17 +150,17 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                             }
                                             if (msCwVouitemsGl.AMTCR > 0m)
                                             {
-                                                d += msCwVouitemsGl.AMTCR;
+                                                lossTotal += msCwVouitemsGl.AMTCR;
                                                 msCwVouitemsGl.EXPLAN = "结转汇兑损失";
                                                 msCwVouitemsGl.cType = "损失";
-                                                num3++;
+                                                lossLineCount++;
                                             }
                                             else
                                             {
-                                                d2 += -msCwVouitemsGl.AMTCR;
+                                                gainTotal += -msCwVouitemsGl.AMTCR;
                                                 msCwVouitemsGl.EXPLAN = "结转汇兑收益";
                                                 msCwVouitemsGl.cType = "收益";
-                                                num2++;
+                                                gainLineCount++;
                                             }
                                             msCwVouitemsGl.AMTDR = 0m;
                                             msCwVouitemsGl.FCYDR = 0m;
@@ -226,18 +226,18 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 }
                             }
                         }
-                        if (d2 != 0m)
+                        if (gainTotal != 0m)
                         {
                             MsCwVouitemsGl msCwVouitemsGl2 = new MsCwVouitemsGl();
                             msCwVouitemsGl2.GID = Guid.NewGuid().ToString();
                             msCwVouitemsGl2.ORDNO = gid.Trim();
-                            msCwVouitemsGl2.ITEMNO = num;
-                            num++;
+                            msCwVouitemsGl2.ITEMNO = exchangeItemNo;
+                            exchangeItemNo++;
                             sql = "select top 1 DC from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.ExchangeGains.ToString().Trim() + "'";
                             sql = td_ALL_DA.GetStrSQL("DC", sql);
                             if (sql == "借")
                             {
-                                msCwVouitemsGl2.AMTDR = -d2;
+                                msCwVouitemsGl2.AMTDR = -gainTotal;
                                 msCwVouitemsGl2.FCYDR = 0m;
                                 msCwVouitemsGl2.AMTCR = 0m;
                                 msCwVouitemsGl2.FCYCR = 0m;
@@ -247,7 +247,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             {
                                 msCwVouitemsGl2.AMTDR = 0m;
                                 msCwVouitemsGl2.FCYDR = 0m;
-                                msCwVouitemsGl2.AMTCR = d2;
+                                msCwVouitemsGl2.AMTCR = gainTotal;
                                 msCwVouitemsGl2.FCYCR = 0m;
                                 msCwVouitemsGl2.DC = "C";
                             }
@@ -277,7 +277,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouitemsGl2.ISITEMACC = false;
                             msCwVouitemsGl2.EXPLAN = "结转汇兑收益";
                             msCwVouitemsGl2.cType = "收益";
-                            num2++;
+                            gainLineCount++;
                             msCwVouitemsGl2.MODIFIEDUSER = strUserID;
                             msCwVouitemsGl2.PACCID = "";
                             msCwVouitemsGl2.PROPERTY = 0;
@@ -306,18 +306,18 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouitemsGl2.BLNO = "";
                             list2.Add(msCwVouitemsGl2);
                         }
-                        if (d != 0m)
+                        if (lossTotal != 0m)
                         {
                             MsCwVouitemsGl msCwVouitemsGl3 = new MsCwVouitemsGl();
                             msCwVouitemsGl3.GID = Guid.NewGuid().ToString();
                             msCwVouitemsGl3.ORDNO = gid.Trim();
-                            msCwVouitemsGl3.ITEMNO = num;
-                            num++;
+                            msCwVouitemsGl3.ITEMNO = exchangeItemNo;
+                            exchangeItemNo++;
                             sql = "select top 1 DC from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.ExchangeLoss.ToString().Trim() + "'";
                             sql = td_ALL_DA.GetStrSQL("DC", sql);
                             if (sql == "借")
                             {
-                                msCwVouitemsGl3.AMTDR = d;
+                                msCwVouitemsGl3.AMTDR = lossTotal;
                                 msCwVouitemsGl3.FCYDR = 0m;
                                 msCwVouitemsGl3.AMTCR = 0m;
                                 msCwVouitemsGl3.FCYCR = 0m;
@@ -327,7 +327,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             {
                                 msCwVouitemsGl3.AMTDR = 0m;
                                 msCwVouitemsGl3.FCYDR = 0m;
-                                msCwVouitemsGl3.AMTCR = -d;
+                                msCwVouitemsGl3.AMTCR = -lossTotal;
                                 msCwVouitemsGl3.FCYCR = 0m;
                                 msCwVouitemsGl3.DC = "C";
                             }
@@ -357,7 +357,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouitemsGl3.ISITEMACC = false;
                             msCwVouitemsGl3.EXPLAN = "结转汇兑损失";
                             msCwVouitemsGl3.cType = "损失";
-                            num3++;
+                            lossLineCount++;
                             if (headData.cType.ToString().Trim() == "1")
                             {
                                 msCwVouitemsGl3.ORDNO = gid2.Trim();
@@ -403,7 +403,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 text6 = "0" + text6;
                             }
                             msCwVouchersGl2.VKNO = headData.VKNO.ToString().Trim();
-                            msCwVouchersGl2.VOUNO = text;
+                            msCwVouchersGl2.VOUNO = vouNo;
                             msCwVouchersGl2.ACCMONTH = text6;
                             string text7 = msCwVouchersGl2.VOUNO.ToString();
                             for (int i = 0; i < 4 - msCwVouchersGl2.VOUNO.ToString().Length; i++)
@@ -429,7 +429,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         }
                         else
                         {
-                            if (num2 > 0)
+                            if (gainLineCount > 0)
                             {
                                 MsCwVouchersGl msCwVouchersGl3 = new MsCwVouchersGl();
                                 msCwVouchersGl3.ORDNO = gid.Trim();
@@ -442,7 +442,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                     text8 = "0" + text8;
                                 }
                                 msCwVouchersGl3.VKNO = headData.VKNO.ToString().Trim();
-                                msCwVouchersGl3.VOUNO = text;
+                                msCwVouchersGl3.VOUNO = vouNo;
                                 msCwVouchersGl3.ACCMONTH = text8;
                                 string text9 = msCwVouchersGl3.VOUNO.ToString();
                                 for (int i = 0; i < 4 - msCwVouchersGl3.VOUNO.ToString().Length; i++)
@@ -465,7 +465,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 msCwVouchersGl3.DELETEUSER = "";
                                 msCwVouchersGl3.CarryOverType = "期末调汇";
                                 list.Add(msCwVouchersGl3);
-                                if (num3 > 0)
+                                if (lossLineCount > 0)
                                 {
                                     MsCwVouchersGl msCwVouchersGl4 = new MsCwVouchersGl();
                                     msCwVouchersGl4.ORDNO = gid2.Trim();
@@ -478,8 +478,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                         text10 = "0" + text10;
                                     }
                                     msCwVouchersGl4.VKNO = headData.VKNO.ToString().Trim();
-                                    text = (int.Parse(text) + 1).ToString().Trim();
-                                    msCwVouchersGl4.VOUNO = text;
+                                    vouNo = (int.Parse(vouNo) + 1).ToString().Trim();
+                                    msCwVouchersGl4.VOUNO = vouNo;
                                     msCwVouchersGl4.ACCMONTH = text10;
                                     string text11 = msCwVouchersGl4.VOUNO.ToString();
                                     for (int i = 0; i < 4 - msCwVouchersGl4.VOUNO.ToString().Length; i++)
@@ -506,7 +506,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             }
                             else
                             {
-                                if (num3 > 0)
+                                if (lossLineCount > 0)
                                 {
                                     MsCwVouchersGl msCwVouchersGl5 = new MsCwVouchersGl();
                                     msCwVouchersGl5.ORDNO = gid2.Trim();
@@ -519,7 +519,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                         text12 = "0" + text12;
                                     }
                                     msCwVouchersGl5.VKNO = headData.VKNO.ToString().Trim();
-                                    msCwVouchersGl5.VOUNO = text;
+                                    msCwVouchersGl5.VOUNO = vouNo;
                                     msCwVouchersGl5.ACCMONTH = text12;
                                     string text13 = msCwVouchersGl5.VOUNO.ToString();
                                     for (int i = 0; i < 4 - msCwVouchersGl5.VOUNO.ToString().Length; i++)
@@ -727,7 +727,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                             }
                                         }
                                     }
-                                    text = (int.Parse(text) + 1).ToString().Trim();
+                                    vouNo = (int.Parse(vouNo) + 1).ToString().Trim();
                                 }
                             }
                         }
@@ -749,9 +749,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             }
             List<MsCwVouitemsGl> list3 = new List<MsCwVouitemsGl>();
             string gid3 = getGid();
-            int num4 = 1;
-            decimal d3 = 0m;
-            decimal d4 = 0m;
+            int profitItemNo = 1;
+            decimal debitTotal = 0m;
+            decimal creditTotal = 0m;
             decimal d5 = 0m;
             sql = "select *,AMTDRCE=(case when DC2='借' then ((AMTDR+AMTDR3)-(AMTCR+AMTCR3)) else 0 end),AMTCRCE=(case when DC2='贷' then ((AMTCR+AMTCR3)-(AMTDR+AMTDR3)) else 0 end) from ( select ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,sum(AMTDR) as AMTDR,sum(AMTCR) as AMTCR,DC,DC2,AMTDR3=ISNULL((select top 1 QTYYEARDR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + headData.VOUDATE + "',1,4) and ACCID=a.ACCID)),0),AMTCR3=ISNULL((select top 1 QTYYEARCR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + headData.VOUDATE + "',1,4) and ACCID=a.ACCID)),0) from ( select *,DC2=ISNULL((select top 1 DC from cw_accitems_gl where ACCID=Cw_Vouitems_Gl.ACCID and [YEAR]=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,4)),''),ITEMNAME=ISNULL((select top 1 ITEMNAME from cw_item where GID=Cw_Vouitems_Gl.ITEMGID),''),DEPTNAME=ISNULL((select top 1 DEPTNAME from sys_dept where GID=Cw_Vouitems_Gl.DEPTGID),'') from Cw_Vouitems_Gl where 1=1 and ACCID in (select ACCID from [cw_accitems_gl] where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCATTRIBUTE='损益')  and ORDNO in(select ORDNO FROM Cw_Vouchers_Gl where SUBSTRING(convert(varchar,VOUDATE,23),1,7)=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and CarryOverType<>'结转损益') and FCYNO='RMB') as a group BY ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,DC,DC2,FCYNO) as b order by ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME";
             DataSet allSQL4 = td_ALL_DA.GetAllSQL(sql);
@@ -764,8 +764,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         MsCwVouitemsGl msCwVouitemsGl6 = new MsCwVouitemsGl();
                         msCwVouitemsGl6.GID = Guid.NewGuid().ToString();
                         msCwVouitemsGl6.ORDNO = gid3.Trim();
-                        msCwVouitemsGl6.ITEMNO = num4;
-                        num4++;
+                        msCwVouitemsGl6.ITEMNO = profitItemNo;
+                        profitItemNo++;
                         msCwVouitemsGl6.PACCID = "";
                         msCwVouitemsGl6.PROPERTY = 0;
                         msCwVouitemsGl6.GRADE = 0;
@@ -779,7 +779,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             {
                                 msCwVouitemsGl6.AMTDR = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
                             }
-                            d3 += msCwVouitemsGl6.AMTDR;
+                            debitTotal += msCwVouitemsGl6.AMTDR;
                             msCwVouitemsGl6.AMTCR = 0m;
                             msCwVouitemsGl6.FCYDR = 0m;
                             msCwVouitemsGl6.FCYCR = 0m;
@@ -795,7 +795,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             {
                                 msCwVouitemsGl6.AMTCR = -decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
                             }
-                            d4 += msCwVouitemsGl6.AMTCR;
+                            creditTotal += msCwVouitemsGl6.AMTCR;
                             msCwVouitemsGl6.AMTDR = 0m;
                             msCwVouitemsGl6.FCYDR = 0m;
                             msCwVouitemsGl6.FCYCR = 0m;
@@ -807,13 +807,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             {
                                 msCwVouitemsGl6.AMTDR = 0m;
                                 msCwVouitemsGl6.AMTCR = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
-                                d4 += msCwVouitemsGl6.AMTCR;
+                                creditTotal += msCwVouitemsGl6.AMTCR;
                                 msCwVouitemsGl6.DC = "C";
                                 if (decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim()) < 0m)
                                 {
                                     msCwVouitemsGl6.AMTDR = -decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
                                     msCwVouitemsGl6.AMTCR = 0m;
-                                    d3 += msCwVouitemsGl6.AMTDR;
+                                    debitTotal += msCwVouitemsGl6.AMTDR;
                                     msCwVouitemsGl6.DC = "D";
                                 }
                             }
@@ -821,13 +821,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             {
                                 msCwVouitemsGl6.AMTDR = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
                                 msCwVouitemsGl6.AMTCR = 0m;
-                                d3 += msCwVouitemsGl6.AMTDR;
+                                debitTotal += msCwVouitemsGl6.AMTDR;
                                 msCwVouitemsGl6.DC = "D";
                                 if (decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) < 0m)
                                 {
                                     msCwVouitemsGl6.AMTDR = 0m;
                                     msCwVouitemsGl6.AMTCR = -decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
-                                    d4 += msCwVouitemsGl6.AMTCR;
+                                    creditTotal += msCwVouitemsGl6.AMTCR;
                                     msCwVouitemsGl6.DC = "C";
                                 }
                             }
@@ -894,30 +894,30 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                     }
                 }
             }
-            if (d3 != d4)
+            if (debitTotal != creditTotal)
             {
                 MsCwVouitemsGl msCwVouitemsGl7 = new MsCwVouitemsGl();
                 msCwVouitemsGl7.GID = Guid.NewGuid().ToString();
                 msCwVouitemsGl7.ORDNO = gid3.Trim();
-                msCwVouitemsGl7.ITEMNO = num4;
-                num4++;
-                if (d3 > d4)
+                msCwVouitemsGl7.ITEMNO = profitItemNo;
+                profitItemNo++;
+                if (debitTotal > creditTotal)
                 {
                     msCwVouitemsGl7.AMTDR = 0m;
                     msCwVouitemsGl7.FCYDR = 0m;
-                    msCwVouitemsGl7.AMTCR = d3 - d4;
+                    msCwVouitemsGl7.AMTCR = debitTotal - creditTotal;
                     msCwVouitemsGl7.FCYCR = 0m;
                     msCwVouitemsGl7.DC = "D";
-                    d5 = d3 - d4;
+                    d5 = debitTotal - creditTotal;
                 }
                 else
                 {
-                    msCwVouitemsGl7.AMTDR = d4 - d3;
+                    msCwVouitemsGl7.AMTDR = creditTotal - debitTotal;
                     msCwVouitemsGl7.FCYDR = 0m;
                     msCwVouitemsGl7.AMTCR = 0m;
                     msCwVouitemsGl7.FCYCR = 0m;
                     msCwVouitemsGl7.DC = "C";
-                    d5 = -(d4 - d3);
+                    d5 = -(creditTotal - debitTotal);
                 }
                 msCwVouitemsGl7.ISFCY = false;
                 msCwVouitemsGl7.FCYNO = "RMB";
@@ -983,7 +983,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                 text15 = "0" + text15;
             }
             msCwVouchersGl6.VKNO = headData.VKNO.ToString().Trim();
-            msCwVouchersGl6.VOUNO = text;
+            msCwVouchersGl6.VOUNO = vouNo;
             msCwVouchersGl6.ACCMONTH = text15;
             string text16 = msCwVouchersGl6.VOUNO.ToString();
             for (int i = 0; i < 4 - msCwVouchersGl6.VOUNO.ToString().Length; i++)
@@ -1204,9 +1204,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             }
             List<MsCwVouitemsGl> list4 = new List<MsCwVouitemsGl>();
             string gid4 = getGid();
-            int num5 = 1;
+            int yearEndItemNo = 1;
             string text18 = aCCDATE.Substring(5);
-            text = (int.Parse(text) + 1).ToString().Trim();
+            vouNo = (int.Parse(vouNo) + 1).ToString().Trim();
             if (text18 == "12")
             {
                 sql = "SELECT ACCID=ISNULL((SELECT TOP 1 ACCID from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),ACCNAME=ISNULL((SELECT TOP 1 ACCNAME from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),DC2=ISNULL((select top 1 DC from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),ITEMGID=ISNULL((select top 1 GID from cw_item WHERE ITEMNAME=[cw_genleg_accitems].ITEMACC),''),DEPTGID=ISNULL((select top 1 GID from sys_dept WHERE DEPTNAME=[cw_genleg_accitems].DEPTACC),''),BLC=(QTYLASTBLC+" + d5 + "),* FROM [cw_genleg_accitems] where ACCDATE='" + aCCDATE + "' and LINKGID=(select GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.CurrentYearProfits.ToString().Trim() + "')";
@@ -1219,15 +1219,15 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         MsCwVouitemsGl msCwVouitemsGl9 = new MsCwVouitemsGl();
                         msCwVouitemsGl8.GID = Guid.NewGuid().ToString();
                         msCwVouitemsGl8.ORDNO = gid4.Trim();
-                        msCwVouitemsGl8.ITEMNO = num5;
-                        num5++;
+                        msCwVouitemsGl8.ITEMNO = yearEndItemNo;
+                        yearEndItemNo++;
                         msCwVouitemsGl8.PACCID = "";
                         msCwVouitemsGl8.PROPERTY = 0;
                         msCwVouitemsGl8.GRADE = 0;
                         msCwVouitemsGl9.GID = Guid.NewGuid().ToString();
                         msCwVouitemsGl9.ORDNO = gid4.Trim();
-                        msCwVouitemsGl9.ITEMNO = num5;
-                        num5++;
+                        msCwVouitemsGl9.ITEMNO = yearEndItemNo;
+                        yearEndItemNo++;
                         msCwVouitemsGl9.PACCID = "";
                         msCwVouitemsGl9.PROPERTY = 0;
                         msCwVouitemsGl9.GRADE = 0;
@@ -1392,7 +1392,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                     text19 = "0" + text19;
                 }
                 msCwVouchersGl7.VKNO = headData.VKNO.ToString().Trim();
-                msCwVouchersGl7.VOUNO = text;
+                msCwVouchersGl7.VOUNO = vouNo;
                 msCwVouchersGl7.ACCMONTH = text19;
                 string text20 = msCwVouchersGl7.VOUNO.ToString();
                 for (int i = 0; i < 4 - msCwVouchersGl7.VOUNO.ToString().Length; i++)
