@@ -37,9 +37,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                     SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, sTRGID));
                 }
                 sql = "delete from Cw_Vouitems_Gl where ORDNO in (select ORDNO from Cw_Vouchers_Gl where (CarryOverType='期末调汇' or CarryOverType='结转损益' or CarryOverType='年末结转') and SUBSTRING(convert(varchar,VOUDATE,23),1,7)=SUBSTRING(convert(varchar,@VOUDATE,23),1,7))";
-                SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@VOUDATE", (object)headData.VOUDATE ?? "") });
+                SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@VOUDATE", headData.VOUDATE ?? "") });
                 sql = "delete from Cw_Vouchers_Gl where (CarryOverType='期末调汇' or CarryOverType='结转损益' or CarryOverType='年末结转') and SUBSTRING(convert(varchar,VOUDATE,23),1,7)=SUBSTRING(convert(varchar,@VOUDATE,23),1,7)";
-                SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@VOUDATE", (object)headData.VOUDATE ?? "") });
+                SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@VOUDATE", headData.VOUDATE ?? "") });
                 sqlTransaction.Commit();
             }
             catch (Exception)
@@ -1625,9 +1625,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                 new SqlParameter("@ExchangeLoss", headData.ExchangeLoss.ToString().Trim()),
                 new SqlParameter("@CurrentYearProfits", headData.CurrentYearProfits.ToString().Trim()),
                 new SqlParameter("@UndistributedProfit", headData.UndistributedProfit.ToString().Trim()),
-                new SqlParameter("@CORPID", (object)companyid ?? ""),
-                new SqlParameter("@MODIFIEDUSER", (object)strUserID ?? ""),
-                new SqlParameter("@GID", (object)gid ?? "")
+                new SqlParameter("@CORPID", companyid ?? ""),
+                new SqlParameter("@MODIFIEDUSER", strUserID ?? ""),
+                new SqlParameter("@GID", gid ?? "")
             };
             return parameters;
         }
