@@ -15,8 +15,7 @@ namespace CalbeRo.EntityDA
         #region 通用下拉列表数据链接数据库返回
         public bool GetExecuteSqlCommand(string strSQL)
         {
-            bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, strSQL);
-            return flag;
+            return SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, strSQL);
         }
         #endregion 通用下拉列表数据链接数据库返回
 
@@ -693,21 +692,21 @@ namespace CalbeRo.EntityDA
             }
             int i02 = 0;
             int i03 = 0;
-            string str02 = hdcomboCTNCODE.Trim();
-            string str01 = hdcomboCTNCODE.Trim();
+            string ctnSize = hdcomboCTNCODE.Trim();
+            string ctnType = hdcomboCTNCODE.Trim();
             try
             {
                 if (int.Parse(hdcomboCTNCODE.Trim().Substring(0, 2)) < 40)
                 {
                     i02 = inum;
-                    str02 = hdcomboCTNCODE.Trim().Substring(0, 2);
-                    str01 = hdcomboCTNCODE.Trim().Substring(2, 2);
+                    ctnSize = hdcomboCTNCODE.Trim().Substring(0, 2);
+                    ctnType = hdcomboCTNCODE.Trim().Substring(2, 2);
                 }
                 else
                 {
                     i02 = 2 * inum;
-                    str02 = hdcomboCTNCODE.Trim().Substring(0, 2);
-                    str01 = hdcomboCTNCODE.Trim().Substring(2, 2);
+                    ctnSize = hdcomboCTNCODE.Trim().Substring(0, 2);
+                    ctnType = hdcomboCTNCODE.Trim().Substring(2, 2);
                 }
                 if (int.Parse(hdcomboCTNCODEold.Trim().Substring(0, 2)) < 40)
                 {
@@ -773,7 +772,7 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    myArray = "update op_ctn set SIZE='" + str02.Trim() + "',CTN='" + str01.Trim() + "',CTNNUM=" + inum + ",TEU=" + i02 + ",CTNALL='" + hdcomboCTNCODE.Trim() + "',PKGS=" + inum + " where CTN_ID='" + strCTNID + "'";
+                    myArray = "update op_ctn set SIZE='" + ctnSize.Trim() + "',CTN='" + ctnType.Trim() + "',CTNNUM=" + inum + ",TEU=" + i02 + ",CTNALL='" + hdcomboCTNCODE.Trim() + "',PKGS=" + inum + " where CTN_ID='" + strCTNID + "'";
                     sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
                     if (!sqlResult)
                     {
@@ -871,21 +870,21 @@ namespace CalbeRo.EntityDA
         {
             string strError = "";
             int i03 = 0;
-            string str01 = hdcomboCTNCODE.Trim();
-            string str02 = hdcomboCTNCODE.Trim();
+            string ctnSize = hdcomboCTNCODE.Trim();
+            string ctnType = hdcomboCTNCODE.Trim();
             try
             {
                 if (int.Parse(hdcomboCTNCODE.Trim().Substring(0, 2)) < 40)
                 {
                     i03 = inum;
-                    str01 = hdcomboCTNCODE.Trim().Substring(0, 2);
-                    str02 = hdcomboCTNCODE.Trim().Substring(2, 2);
+                    ctnSize = hdcomboCTNCODE.Trim().Substring(0, 2);
+                    ctnType = hdcomboCTNCODE.Trim().Substring(2, 2);
                 }
                 else
                 {
                     i03 = 2 * inum;
-                    str01 = hdcomboCTNCODE.Trim().Substring(0, 2);
-                    str02 = hdcomboCTNCODE.Trim().Substring(2, 2);
+                    ctnSize = hdcomboCTNCODE.Trim().Substring(0, 2);
+                    ctnType = hdcomboCTNCODE.Trim().Substring(2, 2);
                 }
             }
             catch (Exception) { }
@@ -949,17 +948,17 @@ namespace CalbeRo.EntityDA
                 }
                 if (CTNDISPResult != null)
                 {
-                    myArray = "update op_ctn set BSNO='" + strBSNO + "',[SIZE]='" + str01 + "',CTN='" + str02 + "',CTNNUM=" + inum + ",TEU=" + i03 + ",CTNALL='" + hdcomboCTNCODE.Trim() + "',REMARK='" + strREMARK + "', CNTRNO='" + strCNTRNO + "', SEALNO='" + strSEALNO + "',PKGS=" + strPKGS + ", KGS='" + strKGS + "', CBM='" + strCBM + "' where CTN_ID='" + strCTNID + "'";
+                    myArray = "update op_ctn set BSNO='" + strBSNO + "',[SIZE]='" + ctnSize + "',CTN='" + ctnType + "',CTNNUM=" + inum + ",TEU=" + i03 + ",CTNALL='" + hdcomboCTNCODE.Trim() + "',REMARK='" + strREMARK + "', CNTRNO='" + strCNTRNO + "', SEALNO='" + strSEALNO + "',PKGS=" + strPKGS + ", KGS='" + strKGS + "', CBM='" + strCBM + "' where CTN_ID='" + strCTNID + "'";
                 }
                 else
                 {
                     if (strCTNID.Trim().Equals(""))
                     {
-                        myArray = "insert into op_ctn(BSNO,[SIZE],CTN,CTNNUM,TEU,CTNALL,REMARK,CNTRNO,SEALNO,PKGS,KGS,CBM) values('" + strBSNO + "','" + str01 + "','" + str02 + "'," + inum + "," + i03 + ",'" + hdcomboCTNCODE.Trim() + "','" + strREMARK + "','" + strCNTRNO + "','" + strSEALNO + "'," + strPKGS + "," + strKGS + ", " + strCBM + ")";
+                        myArray = "insert into op_ctn(BSNO,[SIZE],CTN,CTNNUM,TEU,CTNALL,REMARK,CNTRNO,SEALNO,PKGS,KGS,CBM) values('" + strBSNO + "','" + ctnSize + "','" + ctnType + "'," + inum + "," + i03 + ",'" + hdcomboCTNCODE.Trim() + "','" + strREMARK + "','" + strCNTRNO + "','" + strSEALNO + "'," + strPKGS + "," + strKGS + ", " + strCBM + ")";
                     }
                     else
                     {
-                        myArray = "insert into op_ctn(CTN_ID,BSNO,[SIZE],CTN,CTNNUM,TEU,CTNALL,REMARK,CNTRNO,SEALNO,PKGS,KGS,CBM) values('" + strCTNID + "','" + strBSNO + "','" + str01 + "','" + str02 + "'," + inum + "," + i03 + ",'" + hdcomboCTNCODE.Trim() + "','" + strREMARK + "','" + strCNTRNO + "','" + strSEALNO + "'," + strPKGS + "," + strKGS + ", " + strCBM + ")";
+                        myArray = "insert into op_ctn(CTN_ID,BSNO,[SIZE],CTN,CTNNUM,TEU,CTNALL,REMARK,CNTRNO,SEALNO,PKGS,KGS,CBM) values('" + strCTNID + "','" + strBSNO + "','" + ctnSize + "','" + ctnType + "'," + inum + "," + i03 + ",'" + hdcomboCTNCODE.Trim() + "','" + strREMARK + "','" + strCNTRNO + "','" + strSEALNO + "'," + strPKGS + "," + strKGS + ", " + strCBM + ")";
                     }
                 }
                 sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
@@ -1651,9 +1650,9 @@ namespace CalbeRo.EntityDA
         public string GetTopLetterYardInsert(string strLEID, string strBSNO, string tbTO, string tbATTN, string tbATTNTEL, string tbATTNFAX, string tbFM, string tbFMTEL, string tbFMFAX, string tbFMEMAIL, string hd_comboDOC, string tbMBLNO, string tbPORTDISCHARGE, string tbVESSELVOYNO, string tbETD, string tbPKC, string tbCNTR, string tbDESCRIPTION, string ddlYARD, string tbAddress, string tbCHIEF, string tbTel, string ddlYARD2, string tbAddress2, string tbCHIEF2, string tbTel2, string tbCLOSINGDATE, string tbCLOSEDOCDATE, string tbExportCustoms, string tbCustomsCode, string tbDeclarationCode, string tbREMARK, string tbDOCTEL, string tbDOCFAX, string tbDOCEMAIL, string strUserID)
         {
             string myArray = "insert into op_letter(LE_ID,BSNO,HEAD_TO,HEAD_ATTN,LETTERNAME,INPUTBY,INPUTTIME,HEAD_ATTNTEL,HEAD_ATTNFAX,HEAD_FMTEL,HEAD_FMFAX,HEAD_FMEMAIL) values('" + strLEID + "','" + strBSNO + "','" + tbTO + "','" + tbATTN + "','入货通知','" + tbFM + "',getdate(),'" + tbATTNTEL + "','" + tbATTNFAX + "','" + tbFMTEL + "','" + tbFMFAX + "','" + tbFMEMAIL + "')";
-            bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             string strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 strError = "业务函电信息添加op_letter操作出错！";
                 return strError;
@@ -1685,9 +1684,9 @@ namespace CalbeRo.EntityDA
                 tbCLOSEDOCDATE = "'" + tbCLOSEDOCDATE.Trim() + "'";
             }
             myArray = String.Format(myArray, tbETD, tbCLOSINGDATE, tbCLOSEDOCDATE);
-            flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 string sqlyY = "delete from op_letter where [LE_ID]='" + strLEID + "' and BSNO='" + strBSNO + "'";
                 bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlyY);
@@ -1706,9 +1705,9 @@ namespace CalbeRo.EntityDA
         public string GetTopLetterYardUpdate(string strLEID, string tbTO, string tbATTN, string tbATTNTEL, string tbATTNFAX, string tbFM, string tbFMTEL, string tbFMFAX, string tbFMEMAIL, string hd_comboDOC, string tbMBLNO, string tbPORTDISCHARGE, string tbVESSELVOYNO, string tbETD, string tbPKC, string tbCNTR, string tbDESCRIPTION, string ddlYARD, string tbAddress, string tbCHIEF, string tbTel, string ddlYARD2, string tbAddress2, string tbCHIEF2, string tbTel2, string tbCLOSINGDATE, string tbCLOSEDOCDATE, string tbExportCustoms, string tbCustomsCode, string tbDeclarationCode, string tbREMARK, string tbDOCTEL, string tbDOCFAX, string tbDOCEMAIL, string strUserID)
         {
             string myArray = "update op_letter set HEAD_TO='" + tbTO + "',HEAD_ATTN='" + tbATTN + "',UpdateTime=getdate(),HEAD_ATTNTEL='" + tbATTNTEL + "',HEAD_ATTNFAX='" + tbATTNFAX + "',HEAD_FMTEL='" + tbFMTEL + "',HEAD_FMFAX='" + tbFMFAX + "',HEAD_FMEMAIL='" + tbFMEMAIL + "' where LE_ID='" + strLEID + "'";
-            bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             string strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 strError = "业务函电信息更新op_letter操作出错！";
                 return strError;
@@ -1740,9 +1739,9 @@ namespace CalbeRo.EntityDA
                 tbCLOSEDOCDATE = "CLOSEDOCDATE='" + tbCLOSEDOCDATE.Trim() + "'";
             }
             myArray = String.Format(myArray, tbETD, tbCLOSINGDATE, tbCLOSEDOCDATE);
-            flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 strError = "业务函电入货通知信息更新op_letter_yard操作出错！";
                 return strError;
@@ -1781,9 +1780,9 @@ namespace CalbeRo.EntityDA
         public string GetTopLetterChangeInsert(string strLEID, string strBSNO, string tbTO, string tbATTN, string tbFM, string tbMBLNO, string tbPORTDISCHARGE, string tbVESSELVOYNO, string tbETD, string tbPKC, string tbCNTR, string tbProName, string tbProOld, string tbProNew, string tbREMARK, string strUserID)
         {
             string myArray = "insert into op_letter(LE_ID,BSNO,HEAD_TO,HEAD_ATTN,LETTERNAME,INPUTBY,INPUTTIME) values('" + strLEID + "','" + strBSNO + "','" + tbTO + "','" + tbATTN + "','更改通知','" + tbFM + "','" + System.DateTime.Today.Date + "')";
-            bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             string strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 strError = "业务函电信息添加op_letter操作出错！";
                 return strError;
@@ -1798,9 +1797,9 @@ namespace CalbeRo.EntityDA
                 tbETD = "'" + tbETD.Trim() + "'";
             }
             myArray = String.Format(myArray, tbETD);
-            flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 string sqlyY = "delete from op_letter where LE_ID='" + strLEID + "' and BSNO='" + strBSNO + "'";
                 bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlyY);
@@ -1818,9 +1817,9 @@ namespace CalbeRo.EntityDA
         public string GetTopLetterChangeUpdate(string strLEID, string tbTO, string tbATTN, string tbFM, string tbMBLNO, string tbPORTDISCHARGE, string tbVESSELVOYNO, string tbETD, string tbPKC, string tbCNTR, string tbProName, string tbProOld, string tbProNew, string tbREMARK, string strUserID)
         {
             string myArray = "update op_letter set HEAD_TO='" + tbTO + "',HEAD_ATTN='" + tbATTN + "',UpdateTime='" + System.DateTime.Now + "' where LE_ID='" + strLEID + "'";
-            bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             string strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 strError = "业务函电信息更新op_letter操作出错！";
                 return strError;
@@ -1836,9 +1835,9 @@ namespace CalbeRo.EntityDA
                 tbETD = "ETD='" + tbETD.Trim() + "'";
             }
             myArray = String.Format(myArray, tbETD);
-            flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 strError = "业务函电更改通知信息更新op_letter_change操作出错！";
                 return strError;
@@ -1877,17 +1876,17 @@ namespace CalbeRo.EntityDA
         public string GetTopLetterSurInsert(string strLEID, string strBSNO, string tbTO, string tbATTN, string tbFM, string tbMBLNO, string tbPORTLOAD, string tbPORTDISCHARGE, string tbVESSELVOYNO, string tbCONSIGNEE, string tbREMARK, string strUserID)
         {
             string myArray = "insert into op_letter(LE_ID,BSNO,HEAD_TO,HEAD_ATTN,LETTERNAME,INPUTBY,INPUTTIME) values('" + strLEID + "','" + strBSNO + "','" + tbTO + "','" + tbATTN + "','电放保函','" + tbFM + "','" + System.DateTime.Today.Date + "')";
-            bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             string strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 strError = "业务函电信息添加op_letter操作出错！";
                 return strError;
             }
             myArray = "insert into op_letter_Sur(LE_ID,MBLNO,PORTLOAD,PORTDISCHARGE,VESSELVOYNO,CONSIGNEE,REMARK) values('" + strLEID + "','" + tbMBLNO + "','" + tbPORTLOAD + "','" + tbPORTDISCHARGE + "','" + tbVESSELVOYNO + "','" + tbCONSIGNEE + "','" + tbREMARK + "')";
-            flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 string sqlyY = "delete from op_letter where [LE_ID]='" + strLEID + "' and BSNO='" + strBSNO + "'";
                 bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlyY);
@@ -1905,18 +1904,18 @@ namespace CalbeRo.EntityDA
         public string GetTopLetterSurUpdate(string strLEID, string tbTO, string tbATTN, string tbFM, string tbMBLNO, string tbPORTLOAD, string tbPORTDISCHARGE, string tbVESSELVOYNO, string tbCONSIGNEE, string tbREMARK, string strUserID)
         {
             string myArray = "update op_letter set HEAD_TO='" + tbTO + "',HEAD_ATTN='" + tbATTN + "',UpdateTime='" + System.DateTime.Now + "' where LE_ID='" + strLEID + "'";
-            bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             string strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 strError = "业务函电信息更新op_letter操作出错！";
                 return strError;
             }
 
             myArray = "update op_letter_Sur set MBLNO='" + tbMBLNO + "',PORTLOAD='" + tbPORTLOAD + "',PORTDISCHARGE='" + tbPORTDISCHARGE + "',VESSELVOYNO='" + tbVESSELVOYNO + "',CONSIGNEE='" + tbCONSIGNEE + "',REMARK='" + tbREMARK + "' where LE_ID='" + strLEID + "'";
-            flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 strError = "业务函电电放保函信息更新op_letter_Sur操作出错！";
                 return strError;
@@ -1955,9 +1954,9 @@ namespace CalbeRo.EntityDA
         public string GetTopLetterTruckInsert(string strLEID, string strBSNO, string tbTO, string tbATTN, string tbATTNFAX, string tbFM, string hd_comboTRUCK, string tbCTNS, string hd_comboYARD, string tbYARDATTN, string tbYARDTEL, string tbFACTRYATTN, string tbFACTRYTEL, string tbFACTRYADDR, string tbFACTRYTIME, string hd_comboRETURNYARD, string tbRETURNATTN, string tbRETURNTEL, string tbTRUCKFEE, string tbPAYTYPE, string tbREMARK, string tbCLOSINGDATE, string strUserID)
         {
             string myArray = "insert into op_letter(LE_ID,BSNO,HEAD_TO,HEAD_ATTN,HEAD_ATTNFAX,LETTERNAME,INPUTBY,INPUTTIME) values('" + strLEID + "','" + strBSNO + "','" + tbTO + "','" + tbATTN + "','" + tbATTNFAX + "','派车通知','" + tbFM + "','" + System.DateTime.Today.Date + "')";
-            bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             string strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 strError = "业务函电信息添加op_letter操作出错！";
                 return strError;
@@ -1983,9 +1982,9 @@ namespace CalbeRo.EntityDA
                 tbCLOSINGDATE = ",'" + tbCLOSINGDATE.Trim() + "'";
             }
             myArray = String.Format(myArray, tbTRUCKFEE, newADD, tbCLOSINGDATE);
-            flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 string sqlyY = "delete from op_letter where [LE_ID]='" + strLEID + "' and BSNO='" + strBSNO + "'";
                 bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlyY);
@@ -2003,9 +2002,9 @@ namespace CalbeRo.EntityDA
         public string GetTopLetterTruckUpdate(string strLEID, string tbTO, string tbATTN, string tbATTNFAX, string tbFM, string hd_comboTRUCK, string tbCTNS, string hd_comboYARD, string tbYARDATTN, string tbYARDTEL, string tbFACTRYATTN, string tbFACTRYTEL, string tbFACTRYADDR, string tbFACTRYTIME, string hd_comboRETURNYARD, string tbRETURNATTN, string tbRETURNTEL, string tbTRUCKFEE, string tbPAYTYPE, string tbREMARK, string tbCLOSINGDATE, string strUserID)
         {
             string myArray = "update op_letter set HEAD_TO='" + tbTO + "',HEAD_ATTN='" + tbATTN + "',HEAD_ATTNFAX='" + tbATTNFAX + "',UpdateTime='" + System.DateTime.Now + "' where LE_ID='" + strLEID + "'";
-            bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             string strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 strError = "业务函电信息更新op_letter操作出错！";
                 return strError;
@@ -2029,9 +2028,9 @@ namespace CalbeRo.EntityDA
                 tbCLOSINGDATE = ",CLOSINGDATE='" + tbCLOSINGDATE.Trim() + "'";
             }
             myArray = String.Format(myArray, tbTRUCKFEE, tbCLOSINGDATE);
-            flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             strError = "";
-            if (!flag)
+            if (!succeeded)
             {
                 strError = "业务函电派车通知信息更新op_letter_truck操作出错！";
                 return strError;
@@ -2145,46 +2144,46 @@ namespace CalbeRo.EntityDA
         public string GetOpSeaeBSNOSel(string strOPNAME, string strBSNO)
         {
             string sql = "";
-            string str01 = "";
-            int a01 = System.DateTime.Today.Month;
-            string aa = "";
+            string newBSNO = "";
+            int month = System.DateTime.Today.Month;
+            string monthText = "";
             try
             {
-                if (a01 < 10)
+                if (month < 10)
                 {
-                    sql = "select BSNO=max(BSNO) from op_blissuelist where BSNO like '" + System.DateTime.Today.Year + "0" + a01 + "%'";
-                    aa = "0" + a01.ToString();
+                    sql = "select BSNO=max(BSNO) from op_blissuelist where BSNO like '" + System.DateTime.Today.Year + "0" + month + "%'";
+                    monthText = "0" + month.ToString();
                 }
                 else
                 {
-                    sql = "select BSNO=max(BSNO) from op_blissuelist where BSNO like '" + System.DateTime.Today.Year + a01 + "%'";
-                    aa = a01.ToString();
+                    sql = "select BSNO=max(BSNO) from op_blissuelist where BSNO like '" + System.DateTime.Today.Year + month + "%'";
+                    monthText = month.ToString();
                 }
                 DataSet DataSetsql = SqlHelper.OpenSqlDataSet(SqlHelper.ConnectionStringLocalTransaction, sql);
                 if (DataSetsql.Tables[0].Rows.Count > 0 && DataSetsql.Tables[0].Rows[0]["BSNO"].ToString().Trim() != "")
                 {
-                    str01 = DataSetsql.Tables[0].Rows[0]["BSNO"].ToString().Trim();
-                    int a = int.Parse(str01.Trim().Substring(6)) + 1;
-                    if (a.ToString().Length == 1)
+                    newBSNO = DataSetsql.Tables[0].Rows[0]["BSNO"].ToString().Trim();
+                    int serial = int.Parse(newBSNO.Trim().Substring(6)) + 1;
+                    if (serial.ToString().Length == 1)
                     {
-                        str01 = str01.Trim().Substring(0, 9) + a.ToString();
+                        newBSNO = newBSNO.Trim().Substring(0, 9) + serial.ToString();
                     }
-                    else if (a.ToString().Length == 2)
+                    else if (serial.ToString().Length == 2)
                     {
-                        str01 = str01.Trim().Substring(0, 8) + a.ToString();
+                        newBSNO = newBSNO.Trim().Substring(0, 8) + serial.ToString();
                     }
-                    else if (a.ToString().Length == 3)
+                    else if (serial.ToString().Length == 3)
                     {
-                        str01 = str01.Trim().Substring(0, 7) + a.ToString();
+                        newBSNO = newBSNO.Trim().Substring(0, 7) + serial.ToString();
                     }
-                    else if (a.ToString().Length == 4)
+                    else if (serial.ToString().Length == 4)
                     {
-                        str01 = str01.Trim().Substring(0, 6) + a.ToString();
+                        newBSNO = newBSNO.Trim().Substring(0, 6) + serial.ToString();
                     }
                 }
                 else
                 {
-                    str01 = System.DateTime.Today.Year.ToString() + aa + "0001";
+                    newBSNO = System.DateTime.Today.Year.ToString() + monthText + "0001";
                 }
 
                 sql = "select * from op_seae where BSNO='" + strBSNO.Trim() + "'";
@@ -2193,22 +2192,22 @@ namespace CalbeRo.EntityDA
                 {
                     string strCORPID = strOPNAME;
                     strOPNAME = GetSHOWNAME(strOPNAME);
-                    sql = "insert into op_blissuelist(BSNO,OPNAME,VESSEL,VOYNO) values('" + str01.Trim() + "','" + strOPNAME.Trim() + "','" + DataSetsql.Tables[0].Rows[0]["VESSEL"].ToString().Trim() + "','" + DataSetsql.Tables[0].Rows[0]["VOYNO"].ToString().Trim() + "')";
+                    sql = "insert into op_blissuelist(BSNO,OPNAME,VESSEL,VOYNO) values('" + newBSNO.Trim() + "','" + strOPNAME.Trim() + "','" + DataSetsql.Tables[0].Rows[0]["VESSEL"].ToString().Trim() + "','" + DataSetsql.Tables[0].Rows[0]["VOYNO"].ToString().Trim() + "')";
                     bool blResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sql);
 
                     if (!blResult)
                     {
-                        str01 = "";
-                        return str01;
+                        newBSNO = "";
+                        return newBSNO;
                     }
                 }
             }
             catch
             {
-                str01 = "";
-                return str01;
+                newBSNO = "";
+                return newBSNO;
             }
-            return str01;
+            return newBSNO;
         }
         #endregion  生成占位子单号格
 
