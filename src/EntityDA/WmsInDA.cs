@@ -23,7 +23,7 @@ namespace CalbeRo.EntityDA
 
         public string GetGOODSPACK(string strAssociatedno, string strBlno, string strGid, string strGOODSPACK, string hd_comboCLIENTNAME)
         {
-            string str = "";
+            string message = "";
             SqlParameter[] commandParameters = new SqlParameter[] { new SqlParameter("@strAssociatedno", SqlDbType.VarChar, 100), new SqlParameter("@strBlno", SqlDbType.VarChar, 30), new SqlParameter("@strGid", SqlDbType.VarChar, 100), new SqlParameter("@clientname", SqlDbType.VarChar, 20), new SqlParameter("@strGOODSPACK", SqlDbType.Decimal) };
             commandParameters[0].Value = strAssociatedno;
             commandParameters[1].Value = strBlno;
@@ -32,27 +32,27 @@ namespace CalbeRo.EntityDA
             commandParameters[4].Value = strGOODSPACK;
             using (SqlConnection connection = new SqlConnection(SqlHelper.ConnectionStringLocalTransaction))
             {
-                string str2 = SqlHelper.ExecuteSqlStoredProcedureReturnString(connection, "proc_getgoodspack", commandParameters);
-                if (str2 == "error")
+                string procResult = SqlHelper.ExecuteSqlStoredProcedureReturnString(connection, "proc_getgoodspack", commandParameters);
+                if (procResult == "error")
                 {
-                    return (str = "");
+                    return (message = "");
                 }
-                if (str2 == "0")
+                if (procResult == "0")
                 {
-                    return (str = "");
+                    return (message = "");
                 }
-                str = "";
-                if (str2.Trim() != "")
+                message = "";
+                if (procResult.Trim() != "")
                 {
-                    str = "件数超出此票货物总件数：" + str2.Substring(1) + "，请重新录入！";
+                    message = "件数超出此票货物总件数：" + procResult.Substring(1) + "，请重新录入！";
                 }
             }
-            return str.Trim();
+            return message.Trim();
         }
 
         public string GetGOODSRKSL(string strAssociatedno, string strBlno, string strGid, string strGOODSRKSL, string hd_comboCLIENTNAME)
         {
-            string str = "";
+            string message = "";
             SqlParameter[] commandParameters = new SqlParameter[] { new SqlParameter("@strAssociatedno", SqlDbType.VarChar, 100), new SqlParameter("@strBlno", SqlDbType.VarChar, 30), new SqlParameter("@strGid", SqlDbType.VarChar, 100), new SqlParameter("@clientname", SqlDbType.VarChar, 20), new SqlParameter("@strGOODSRKSL", SqlDbType.Decimal) };
             commandParameters[0].Value = strAssociatedno;
             commandParameters[1].Value = strBlno;
@@ -61,22 +61,22 @@ namespace CalbeRo.EntityDA
             commandParameters[4].Value = strGOODSRKSL;
             using (SqlConnection connection = new SqlConnection(SqlHelper.ConnectionStringLocalTransaction))
             {
-                string str2 = SqlHelper.ExecuteSqlStoredProcedureReturnString(connection, "proc_getgoodsrksl", commandParameters);
-                if (str2 == "error")
+                string procResult = SqlHelper.ExecuteSqlStoredProcedureReturnString(connection, "proc_getgoodsrksl", commandParameters);
+                if (procResult == "error")
                 {
-                    return (str = "");
+                    return (message = "");
                 }
-                if (str2 == "0")
+                if (procResult == "0")
                 {
-                    return (str = "");
+                    return (message = "");
                 }
-                str = "";
-                if (str2.Trim() != "")
+                message = "";
+                if (procResult.Trim() != "")
                 {
-                    str = "重量超出此票货物总重：" + str2.Substring(1) + "，请重新录入！";
+                    message = "重量超出此票货物总重：" + procResult.Substring(1) + "，请重新录入！";
                 }
             }
-            return str.Trim();
+            return message.Trim();
         }
 
         public WmsInEntity GetID(string strGID)
@@ -982,46 +982,46 @@ namespace CalbeRo.EntityDA
                         {
                             continue;
                         }
-                        string strGOODSPACK = "SELECT CLIENTNAME FROM wms_in WHERE GID = '" + gidValue + "'";
-                        object obj2 = SqlHelper.ExecuteScalar(transaction, CommandType.Text, strGOODSPACK, null);
-                        if (obj2 == null)
+                        string clientName = "SELECT CLIENTNAME FROM wms_in WHERE GID = '" + gidValue + "'";
+                        object scalar = SqlHelper.ExecuteScalar(transaction, CommandType.Text, clientName, null);
+                        if (scalar == null)
                         {
-                            strGOODSPACK = "";
+                            clientName = "";
                         }
                         else
                         {
-                            strGOODSPACK = obj2.ToString().Trim();
+                            clientName = scalar.ToString().Trim();
                         }
-                        string str23 = "SELECT TRUCKNAME FROM wms_in WHERE GID = '" + gidValue + "'";
-                        obj2 = SqlHelper.ExecuteScalar(transaction, CommandType.Text, str23, null);
-                        if (obj2 == null)
+                        string truckName = "SELECT TRUCKNAME FROM wms_in WHERE GID = '" + gidValue + "'";
+                        scalar = SqlHelper.ExecuteScalar(transaction, CommandType.Text, truckName, null);
+                        if (scalar == null)
                         {
-                            str23 = "";
-                        }
-                        else
-                        {
-                            str23 = obj2.ToString().Trim();
-                        }
-                        string str24 = "SELECT ASSOCIATEDNO FROM wms_in WHERE GID = '" + gidValue + "'";
-                        obj2 = SqlHelper.ExecuteScalar(transaction, CommandType.Text, str24, null);
-                        if (obj2 == null)
-                        {
-                            str24 = "";
+                            truckName = "";
                         }
                         else
                         {
-                            str24 = obj2.ToString().Trim();
+                            truckName = scalar.ToString().Trim();
+                        }
+                        string associatedNo = "SELECT ASSOCIATEDNO FROM wms_in WHERE GID = '" + gidValue + "'";
+                        scalar = SqlHelper.ExecuteScalar(transaction, CommandType.Text, associatedNo, null);
+                        if (scalar == null)
+                        {
+                            associatedNo = "";
+                        }
+                        else
+                        {
+                            associatedNo = scalar.ToString().Trim();
                         }
                         int num3 = 0;
                         string str25 = "SELECT isnull(ARFEE,0) as hj FROM wms_in WHERE GID = '" + gidValue + "'";
-                        obj2 = SqlHelper.ExecuteScalar(transaction, CommandType.Text, str25, null);
-                        if (obj2 == null)
+                        scalar = SqlHelper.ExecuteScalar(transaction, CommandType.Text, str25, null);
+                        if (scalar == null)
                         {
                             str25 = "0";
                         }
                         else
                         {
-                            str25 = obj2.ToString().Trim();
+                            str25 = scalar.ToString().Trim();
                         }
                         if (decimal.Parse(str25) != 0.0M)
                         {
@@ -1030,7 +1030,7 @@ namespace CalbeRo.EntityDA
                             SqlParameter[] parameterArray = new SqlParameter[] { new SqlParameter(str4, SqlDbType.VarChar, 0x24), new SqlParameter(str7, SqlDbType.VarChar, 100), new SqlParameter(str17, SqlDbType.VarChar, 50), new SqlParameter(str14, SqlDbType.VarChar, 20), new SqlParameter(str15, SqlDbType.Decimal), new SqlParameter(str12, SqlDbType.Decimal), new SqlParameter(str16, SqlDbType.Decimal), new SqlParameter(str10, SqlDbType.Decimal), new SqlParameter(str11, SqlDbType.VarChar, 20), new SqlParameter(str18, SqlDbType.Decimal), new SqlParameter(str9, SqlDbType.VarChar, 20), new SqlParameter(str8, SqlDbType.VarChar), new SqlParameter(str19, SqlDbType.Bit), new SqlParameter(str6, SqlDbType.Int), new SqlParameter(str5, SqlDbType.VarChar, 100), new SqlParameter(str20, SqlDbType.VarChar, 50), new SqlParameter(str13, SqlDbType.Int), new SqlParameter(str21, SqlDbType.VarChar, 100) };
                             parameterArray[0].Value = System.Guid.NewGuid().ToString();
                             parameterArray[1].Value = "入库费";
-                            parameterArray[2].Value = strGOODSPACK.Trim();
+                            parameterArray[2].Value = clientName.Trim();
                             parameterArray[3].Value = "重量";
                             parameterArray[4].Value = decimal.Parse(str25);
                             parameterArray[5].Value = 1;
@@ -1050,14 +1050,14 @@ namespace CalbeRo.EntityDA
                             SqlHelper.ExecuteNonQuery(transaction, CommandType.Text, str26, parameterArray);
                         }
                         str25 = "SELECT isnull(APFEE,0) as hj FROM wms_in WHERE GID = '" + gidValue + "'";
-                        obj2 = SqlHelper.ExecuteScalar(transaction, CommandType.Text, str25, null);
-                        if (obj2 == null)
+                        scalar = SqlHelper.ExecuteScalar(transaction, CommandType.Text, str25, null);
+                        if (scalar == null)
                         {
                             str25 = "0";
                         }
                         else
                         {
-                            str25 = obj2.ToString().Trim();
+                            str25 = scalar.ToString().Trim();
                         }
                         if (decimal.Parse(str25) != 0.0M)
                         {
@@ -1066,7 +1066,7 @@ namespace CalbeRo.EntityDA
                             SqlParameter[] parameterArray2 = new SqlParameter[] { new SqlParameter(str4, SqlDbType.VarChar, 0x24), new SqlParameter(str7, SqlDbType.VarChar, 100), new SqlParameter(str17, SqlDbType.VarChar, 50), new SqlParameter(str14, SqlDbType.VarChar, 20), new SqlParameter(str15, SqlDbType.Decimal), new SqlParameter(str12, SqlDbType.Decimal), new SqlParameter(str16, SqlDbType.Decimal), new SqlParameter(str10, SqlDbType.Decimal), new SqlParameter(str11, SqlDbType.VarChar, 20), new SqlParameter(str18, SqlDbType.Decimal), new SqlParameter(str9, SqlDbType.VarChar, 20), new SqlParameter(str8, SqlDbType.VarChar), new SqlParameter(str19, SqlDbType.Bit), new SqlParameter(str6, SqlDbType.Int), new SqlParameter(str5, SqlDbType.VarChar, 100), new SqlParameter(str20, SqlDbType.VarChar, 50), new SqlParameter(str13, SqlDbType.Int), new SqlParameter(str21, SqlDbType.VarChar, 100) };
                             parameterArray2[0].Value = System.Guid.NewGuid().ToString();
                             parameterArray2[1].Value = "入库费";
-                            parameterArray2[2].Value = str23.Trim();
+                            parameterArray2[2].Value = truckName.Trim();
                             parameterArray2[3].Value = "重量";
                             parameterArray2[4].Value = decimal.Parse(str25);
                             parameterArray2[5].Value = 1;
@@ -1087,12 +1087,12 @@ namespace CalbeRo.EntityDA
                         }
                         if (num3 == 1)
                         {
-                            string str28 = "SELECT BSNO FROM fee_gain WHERE BSNO = '" + str24.Replace("'", "''") + "' ";
-                            obj2 = SqlHelper.ExecuteScalar(transaction, CommandType.Text, str28, null);
-                            if (obj2 == null)
+                            string str28 = "SELECT BSNO FROM fee_gain WHERE BSNO = '" + associatedNo.Replace("'", "''") + "' ";
+                            scalar = SqlHelper.ExecuteScalar(transaction, CommandType.Text, str28, null);
+                            if (scalar == null)
                             {
                                 SqlParameter[] parameterArray3 = new SqlParameter[] { new SqlParameter("@bsno", SqlDbType.VarChar, 100), new SqlParameter("@create_user", SqlDbType.VarChar, 0x24) };
-                                parameterArray3[0].Value = str24;
+                                parameterArray3[0].Value = associatedNo;
                                 parameterArray3[1].Value = strUserID;
                                 string str29 = " INSERT INTO fee_gain(BSNO,RMBDR,USDDR,OTDR,RMBCR,USDCR,OTCR,STLDRRMB,STLDRUSD,  STLDROT,STLCRRMB,STLCRUSD,STLCROT,STLDRTTL,STLCRTTL,RMBPROFIT,USDPROFIT,OTPROFIT,  DRTTL,CRTTL,TTLPROFIT,PROFITRATE,CREATEUSER,CREATETIME,MODIFIEDUSER,MODIFIEDTIME)  SELECT * FROM ( SELECT BSNO,SUM(RMBDR) AS RMBDR,SUM(USDDR) AS USDDR,0 AS OTDR,SUM(RMBCR) AS RMBCR,SUM(USDCR) AS USDCR,0 AS OTCR,  0 AS STLDRRMB,0 AS STLDRUSD,0 AS STLDROT,0 AS STLCRRMB,0 AS STLCRUSD,0 AS STLCROT,0 AS STLDRTTL,0 AS STLCRTTL,SUM(RMBDR) - SUM(RMBCR) AS RMBPROFIT,  SUM(USDDR) - SUM(USDCR) AS USDPROFIT,0 AS OTPROFIT FROM  (SELECT CURRENCY,BSNO,SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as RMBDR,  SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as RMBCR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as USDDR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as USDCR,FEETYPE  FROM ch_fee WHERE BSNO = @bsno and FEENAME in (select [name] from code_fee where FEETYPE='普通') GROUP BY CURRENCY,EXCHANGERATE,FEETYPE,BSNO ) AS D GROUP BY BSNO) AS B,  (SELECT SUM(RMBDR+USDTORMBDR) as DRTTL,SUM(RMBCR+USDTORMBCR) as CRTTL, SUM(RMBDR+USDTORMBDR)- SUM(RMBCR+USDTORMBCR) as TTLPROFIT, (CAST(CAST(CASE WHEN SUM(RMBCR+USDTORMBCR) = 0 THEN 100 ELSE (ROUND(((SUM(RMBDR+USDTORMBDR)- SUM(RMBCR+USDTORMBCR))/SUM(RMBCR+USDTORMBCR)),4))*100 END as decimal(18,2)) as varchar(20))+'%') AS PROFITRATE, @create_user as CREATEUSER,GETDATE() as CREATETIME,@create_user as MODIFIEDUSER,GETDATE() as MODIFIEDTIME   FROM (SELECT CURRENCY,SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as RMBDR, SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as RMBCR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as USDDR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as USDCR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 1 THEN AMOUNT*EXCHANGERATE ELSE 0 END) as USDTORMBDR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 2 THEN AMOUNT*EXCHANGERATE ELSE 0 END) as USDTORMBCR,FEETYPE  FROM ch_fee WHERE BSNO = @bsno and FEENAME in (select [name] from code_fee where FEETYPE='普通') GROUP BY CURRENCY,EXCHANGERATE,FEETYPE ) AS C) AS A ";
                                 SqlHelper.ExecuteNonQuery(transaction, CommandType.Text, str29, parameterArray3);
@@ -1100,7 +1100,7 @@ namespace CalbeRo.EntityDA
                             else
                             {
                                 SqlParameter[] parameterArray4 = new SqlParameter[] { new SqlParameter("@bsno", SqlDbType.VarChar, 100), new SqlParameter("@modified_user", SqlDbType.VarChar, 0x24) };
-                                parameterArray4[0].Value = str24;
+                                parameterArray4[0].Value = associatedNo;
                                 parameterArray4[1].Value = strUserID;
                                 string str30 = " UPDATE fee_gain SET RMBDR = B.RMBDR,RMBCR = B.RMBCR,USDDR = B.USDDR,USDCR = B.USDCR,RMBPROFIT = A.RMBPROFIT, USDPROFIT = A.USDPROFIT,TTLPROFIT = A.TTLPROFIT,DRTTL = A.DRTTL,CRTTL = A.CRTTL,MODIFIEDUSER = @modified_user,MODIFIEDTIME = GETDATE(),PROFITRATE = A.PROFITRATE  FROM (SELECT SUM(RMBDR) AS RMBDR,SUM(RMBCR) AS RMBCR,SUM(USDDR) AS USDDR,SUM(USDCR) AS USDCR  FROM (SELECT CURRENCY,SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as RMBDR, SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as RMBCR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as USDDR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as USDCR,  FEETYPE FROM ch_fee WHERE BSNO = @bsno and FEENAME in (select [name] from code_fee where FEETYPE='普通') GROUP BY CURRENCY,EXCHANGERATE,FEETYPE ) AS D) AS B,  (SELECT SUM(RMBDR) - SUM(RMBCR) AS RMBPROFIT,SUM(USDDR) - SUM(USDCR) AS USDPROFIT,SUM(RMBDR+USDTORMBDR) as DRTTL,  SUM(RMBCR+USDTORMBCR) as CRTTL,SUM(RMBDR+USDTORMBDR)- SUM(RMBCR+USDTORMBCR) as TTLPROFIT,  (CAST(CAST(CASE WHEN SUM(RMBCR+USDTORMBCR) = 0 THEN 100 ELSE (ROUND(((SUM(RMBDR+USDTORMBDR)- SUM(RMBCR+USDTORMBCR))/SUM(RMBCR+USDTORMBCR)),4))*100 END as decimal(18,2)) as varchar(20))+'%') AS PROFITRATE  FROM (SELECT CURRENCY,SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as RMBDR, SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as RMBCR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as USDDR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as USDCR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 1 THEN AMOUNT*EXCHANGERATE ELSE 0 END) as USDTORMBDR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 2 THEN AMOUNT*EXCHANGERATE ELSE 0 END) as USDTORMBCR,FEETYPE  FROM ch_fee WHERE BSNO = @bsno and FEENAME in (select [name] from code_fee where FEETYPE='普通') GROUP BY CURRENCY,EXCHANGERATE,FEETYPE ) AS C) AS A WHERE fee_gain.BSNO = @bsno ";
                                 SqlHelper.ExecuteNonQuery(transaction, CommandType.Text, str30, parameterArray4);
@@ -1144,23 +1144,23 @@ namespace CalbeRo.EntityDA
                     SqlHelper.ExecuteNonQuery(transaction, CommandType.Text, strSql, lockParms.ToArray());
                     for (int i = 0; i < gidList.Count; i++)
                     {
-                        string str2 = "SELECT ASSOCIATEDNO FROM wms_in WHERE GID = @GID";
+                        string associatedNo = "SELECT ASSOCIATEDNO FROM wms_in WHERE GID = @GID";
                         SqlParameter[] gidParms = new SqlParameter[] { new SqlParameter("@GID", SqlDbType.VarChar, 100) { Value = gidList[i] } };
-                        object obj2 = SqlHelper.ExecuteScalar(transaction, CommandType.Text, str2, gidParms);
-                        if (obj2 == null)
+                        object scalar = SqlHelper.ExecuteScalar(transaction, CommandType.Text, associatedNo, gidParms);
+                        if (scalar == null)
                         {
-                            str2 = "";
+                            associatedNo = "";
                         }
                         else
                         {
-                            str2 = obj2.ToString().Trim();
+                            associatedNo = scalar.ToString().Trim();
                         }
-                        string str3 = "SELECT BSNO FROM fee_gain WHERE BSNO = '" + str2.Replace("'", "''") + "' ";
-                        obj2 = SqlHelper.ExecuteScalar(transaction, CommandType.Text, str3, null);
-                        if (obj2 == null)
+                        string str3 = "SELECT BSNO FROM fee_gain WHERE BSNO = '" + associatedNo.Replace("'", "''") + "' ";
+                        scalar = SqlHelper.ExecuteScalar(transaction, CommandType.Text, str3, null);
+                        if (scalar == null)
                         {
                             SqlParameter[] parameterArray = new SqlParameter[] { new SqlParameter("@bsno", SqlDbType.VarChar, 100), new SqlParameter("@create_user", SqlDbType.VarChar, 0x24) };
-                            parameterArray[0].Value = str2;
+                            parameterArray[0].Value = associatedNo;
                             parameterArray[1].Value = strUserID;
                             string str4 = " INSERT INTO fee_gain(BSNO,RMBDR,USDDR,OTDR,RMBCR,USDCR,OTCR,STLDRRMB,STLDRUSD,  STLDROT,STLCRRMB,STLCRUSD,STLCROT,STLDRTTL,STLCRTTL,RMBPROFIT,USDPROFIT,OTPROFIT,  DRTTL,CRTTL,TTLPROFIT,PROFITRATE,CREATEUSER,CREATETIME,MODIFIEDUSER,MODIFIEDTIME)  SELECT * FROM ( SELECT BSNO,SUM(RMBDR) AS RMBDR,SUM(USDDR) AS USDDR,0 AS OTDR,SUM(RMBCR) AS RMBCR,SUM(USDCR) AS USDCR,0 AS OTCR,  0 AS STLDRRMB,0 AS STLDRUSD,0 AS STLDROT,0 AS STLCRRMB,0 AS STLCRUSD,0 AS STLCROT,0 AS STLDRTTL,0 AS STLCRTTL,SUM(RMBDR) - SUM(RMBCR) AS RMBPROFIT,  SUM(USDDR) - SUM(USDCR) AS USDPROFIT,0 AS OTPROFIT FROM  (SELECT CURRENCY,BSNO,SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as RMBDR,  SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as RMBCR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as USDDR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as USDCR,FEETYPE  FROM ch_fee WHERE BSNO = @bsno and FEENAME in (select [name] from code_fee where FEETYPE='普通') GROUP BY CURRENCY,EXCHANGERATE,FEETYPE,BSNO ) AS D GROUP BY BSNO) AS B,  (SELECT SUM(RMBDR+USDTORMBDR) as DRTTL,SUM(RMBCR+USDTORMBCR) as CRTTL, SUM(RMBDR+USDTORMBDR)- SUM(RMBCR+USDTORMBCR) as TTLPROFIT, (CAST(CAST(CASE WHEN SUM(RMBCR+USDTORMBCR) = 0 THEN 100 ELSE (ROUND(((SUM(RMBDR+USDTORMBDR)- SUM(RMBCR+USDTORMBCR))/SUM(RMBCR+USDTORMBCR)),4))*100 END as decimal(18,2)) as varchar(20))+'%') AS PROFITRATE, @create_user as CREATEUSER,GETDATE() as CREATETIME,@create_user as MODIFIEDUSER,GETDATE() as MODIFIEDTIME   FROM (SELECT CURRENCY,SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as RMBDR, SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as RMBCR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as USDDR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as USDCR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 1 THEN AMOUNT*EXCHANGERATE ELSE 0 END) as USDTORMBDR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 2 THEN AMOUNT*EXCHANGERATE ELSE 0 END) as USDTORMBCR,FEETYPE  FROM ch_fee WHERE BSNO = @bsno and FEENAME in (select [name] from code_fee where FEETYPE='普通') GROUP BY CURRENCY,EXCHANGERATE,FEETYPE ) AS C) AS A ";
                             SqlHelper.ExecuteNonQuery(transaction, CommandType.Text, str4, parameterArray);
@@ -1168,7 +1168,7 @@ namespace CalbeRo.EntityDA
                         else
                         {
                             SqlParameter[] parameterArray2 = new SqlParameter[] { new SqlParameter("@bsno", SqlDbType.VarChar, 100), new SqlParameter("@modified_user", SqlDbType.VarChar, 0x24) };
-                            parameterArray2[0].Value = str2;
+                            parameterArray2[0].Value = associatedNo;
                             parameterArray2[1].Value = strUserID;
                             string str5 = " UPDATE fee_gain SET RMBDR = B.RMBDR,RMBCR = B.RMBCR,USDDR = B.USDDR,USDCR = B.USDCR,RMBPROFIT = A.RMBPROFIT, USDPROFIT = A.USDPROFIT,TTLPROFIT = A.TTLPROFIT,DRTTL = A.DRTTL,CRTTL = A.CRTTL,MODIFIEDUSER = @modified_user,MODIFIEDTIME = GETDATE(),PROFITRATE = A.PROFITRATE  FROM (SELECT SUM(RMBDR) AS RMBDR,SUM(RMBCR) AS RMBCR,SUM(USDDR) AS USDDR,SUM(USDCR) AS USDCR  FROM (SELECT CURRENCY,SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as RMBDR, SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as RMBCR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as USDDR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as USDCR,  FEETYPE FROM ch_fee WHERE BSNO = @bsno and FEENAME in (select [name] from code_fee where FEETYPE='普通') GROUP BY CURRENCY,EXCHANGERATE,FEETYPE ) AS D) AS B,  (SELECT SUM(RMBDR) - SUM(RMBCR) AS RMBPROFIT,SUM(USDDR) - SUM(USDCR) AS USDPROFIT,SUM(RMBDR+USDTORMBDR) as DRTTL,  SUM(RMBCR+USDTORMBCR) as CRTTL,SUM(RMBDR+USDTORMBDR)- SUM(RMBCR+USDTORMBCR) as TTLPROFIT,  (CAST(CAST(CASE WHEN SUM(RMBCR+USDTORMBCR) = 0 THEN 100 ELSE (ROUND(((SUM(RMBDR+USDTORMBDR)- SUM(RMBCR+USDTORMBCR))/SUM(RMBCR+USDTORMBCR)),4))*100 END as decimal(18,2)) as varchar(20))+'%') AS PROFITRATE  FROM (SELECT CURRENCY,SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as RMBDR, SUM(CASE WHEN CURRENCY='RMB' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as RMBCR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 1 THEN AMOUNT ELSE 0 END) as USDDR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 2 THEN AMOUNT ELSE 0 END) as USDCR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 1 THEN AMOUNT*EXCHANGERATE ELSE 0 END) as USDTORMBDR,  SUM(CASE WHEN CURRENCY='USD' AND FEETYPE = 2 THEN AMOUNT*EXCHANGERATE ELSE 0 END) as USDTORMBCR,FEETYPE  FROM ch_fee WHERE BSNO = @bsno and FEENAME in (select [name] from code_fee where FEETYPE='普通') GROUP BY CURRENCY,EXCHANGERATE,FEETYPE ) AS C) AS A WHERE fee_gain.BSNO = @bsno ";
                             SqlHelper.ExecuteNonQuery(transaction, CommandType.Text, str5, parameterArray2);
