@@ -13,8 +13,8 @@ namespace CalbeRo.EntityDA
         public string GetCrmPriceCarrierDel(string strSel, string strUserID)
         {
             string strSql = "delete from crm_price_carrier where 1=0 " + strSel;
-            bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, strSql);
-            return flag ? "" : "运价信息表crm_price_carrier删除操作出错！";
+            bool deleted = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, strSql);
+            return deleted ? "" : "运价信息表crm_price_carrier删除操作出错！";
         }
     }
 }

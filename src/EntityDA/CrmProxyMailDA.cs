@@ -261,8 +261,8 @@ namespace CalbeRo.EntityDA
 		{
 			string strRlt = "";
 			string strSql = "update crm_proxy_mail set ISDELETE=1,DELETETIME=getdate(),DELETEUSER='" + (strUserID ?? "").Replace("'", "''") + "' where 1=0 " + strSel;
-			bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, strSql);
-			if (!flag)
+			bool deleted = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, strSql);
+			if (!deleted)
 			{
 				strRlt = "公告管理信息表crm_proxy_mail删除操作出错！";
 				return strRlt;

@@ -218,8 +218,8 @@ namespace CalbeRo.EntityDA
         public string GetOpSailingDateDel(string strSel, string strUserID)
         {
             string strSql = "update op_sailingdate set ISDELETE=1,DELETETIME=getdate(),DELETEUSER='" + (strUserID ?? "").Replace("'", "''") + "' where 1=0 " + strSel;
-            bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, strSql);
-            return flag ? "" : "船期公告信息表op_sailingdate删除操作出错！";
+            bool deleted = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, strSql);
+            return deleted ? "" : "船期公告信息表op_sailingdate删除操作出错！";
         }
     }
 }
