@@ -72,7 +72,7 @@ namespace CalbeRo.CRM
             #region 带范围的proc
             // The code maps the visibility level to an extra WHERE clause, which is added to both
             // the count and the list queries.
-            strRange = (string)RangeDA.GetVISIBLERANGE(strUserID.Trim(), "modCRMClientList");
+            strRange = RangeDA.GetVISIBLERANGE(strUserID.Trim(), "modCRMClientList");
             if (strRange.Trim().Equals("0"))
             {
                 // Level "0" adds no restriction.

@@ -243,8 +243,8 @@ namespace CalbeRo.EntityDA
                     iint = 1;
                     string sql = "update ch_fee_settlement set VOUNO=@NEWVOUNO where 1=1 and VOUNO=@OLDVOUNO";
                     SqlParameter[] parameters2 = {
-                        new SqlParameter("@NEWVOUNO", (object)model.VOUALLNO ?? ""),
-                        new SqlParameter("@OLDVOUNO", (object)oldVOUALLNO ?? "")
+                        new SqlParameter("@NEWVOUNO", model.VOUALLNO ?? ""),
+                        new SqlParameter("@OLDVOUNO", oldVOUALLNO ?? "")
                     };
 
                     iint = -4;
@@ -628,7 +628,7 @@ namespace CalbeRo.EntityDA
                         string sql = "update " + strTable + " set VOUCHERNO=@VOUALLNO where 1=1 " + strSel;
 
                         iint = -4;
-                        SqlHelper.ExecuteNonQuery(tx, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@VOUALLNO", (object)strVOUALLNO ?? "") });//修改后台发生表-交16费
+                        SqlHelper.ExecuteNonQuery(tx, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@VOUALLNO", strVOUALLNO ?? "") });//修改后台发生表-交16费
                     }
                     else if (iFeedo == 2)
                     {
@@ -636,7 +636,7 @@ namespace CalbeRo.EntityDA
                         string sql = "update " + strTable + " set VOUNO=@VOUALLNO where 1=1 " + strSel;
 
                         iint = -4;
-                        SqlHelper.ExecuteNonQuery(tx, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@VOUALLNO", (object)strVOUALLNO ?? "") });//修改后台发生表-交佣金
+                        SqlHelper.ExecuteNonQuery(tx, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@VOUALLNO", strVOUALLNO ?? "") });//修改后台发生表-交佣金
                     }
                     else if (iFeedo == 1)
                     {
@@ -644,7 +644,7 @@ namespace CalbeRo.EntityDA
                         string sql = "update " + strTable + " set ISVOU=1,VOUNO=@VOUALLNO where 1=1 " + strSel;
 
                         iint = -4;
-                        SqlHelper.ExecuteNonQuery(tx, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@VOUALLNO", (object)strVOUALLNO ?? "") });//修改后台发生表
+                        SqlHelper.ExecuteNonQuery(tx, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@VOUALLNO", strVOUALLNO ?? "") });//修改后台发生表
                     }
                     #endregion
 
@@ -652,8 +652,8 @@ namespace CalbeRo.EntityDA
                     //这的凭证都是自动生成 所以要把code_fill_serialno的凭证流水标识为删除状态
 	                string strSql = "update [code_fill_serialno] set ISDELETE=1,DELETEUSER=@DELETEUSER,DELETETIME=getdate() where SERIALNO=@SERIALNO";
                     SqlParameter[] parameters2 = {
-                        new SqlParameter("@DELETEUSER", (object)strUserID ?? ""),
-                        new SqlParameter("@SERIALNO", (object)strVOUALLNO ?? "")
+                        new SqlParameter("@DELETEUSER", strUserID ?? ""),
+                        new SqlParameter("@SERIALNO", strVOUALLNO ?? "")
                     };
                     iint = -5;
                     SqlHelper.ExecuteNonQuery(tx, CommandType.Text, strSql, parameters2);
@@ -739,7 +739,7 @@ namespace CalbeRo.EntityDA
                     sql = "INSERT INTO [code_fill_serialno]([GID],[TABLENAME],[SERIALNO],[CREATEUSER],[CREATETIME],[ISDELETE],[DELETEUSER],[DELETETIME]) select newid(),'cw_vouchers',VOUALLNO,@CREATEUSER,getdate(),0,'',getdate() from cw_vouchers where ORDNO in (" + strGIDS + ")";
 
                     iint = -8;
-                    SqlHelper.ExecuteNonQuery(tx, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@CREATEUSER", (object)strUserID ?? "") });
+                    SqlHelper.ExecuteNonQuery(tx, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@CREATEUSER", strUserID ?? "") });
                     #endregion
 
                     sql = "delete from cw_vouitems where ORDNO in (" + strGIDS + ")";

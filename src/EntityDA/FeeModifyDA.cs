@@ -756,19 +756,19 @@ namespace CalbeRo.EntityDA
                                             "FEESTATUS = @fee_status,UNITPRICE = @unit_price,QUANTITY = @quantity,AMOUNT = @amount, " +
                                             "CURRENCY = @currency,EXCHANGERATE = @exchange_rate,COMMISSIONRATE = @commission_rate,REMARK = @remark,FEEFRT = @frt WHERE GID = @fee_id";
                                 updateParms = new SqlParameter[] {
-                                    new SqlParameter(PARM_FEE_MODIFY_FEE_NAME, (object)(entity.FeeName ?? String.Empty)),
-                                    new SqlParameter(PARM_FEE_MODIFY_CUSTOMER_NAME, (object)(entity.CustomerName ?? String.Empty)),
-                                    new SqlParameter(PARM_FEE_MODIFY_UNIT, (object)(entity.Unit ?? String.Empty)),
+                                    new SqlParameter(PARM_FEE_MODIFY_FEE_NAME, entity.FeeName ?? String.Empty),
+                                    new SqlParameter(PARM_FEE_MODIFY_CUSTOMER_NAME, entity.CustomerName ?? String.Empty),
+                                    new SqlParameter(PARM_FEE_MODIFY_UNIT, entity.Unit ?? String.Empty),
                                     new SqlParameter(PARM_FEE_STATUS, (object)0),
-                                    new SqlParameter(PARM_FEE_MODIFY_UNIT_PRICE, (object)entity.UnitPrice),
-                                    new SqlParameter(PARM_FEE_MODIFY_QUANTITY, (object)entity.Quantity),
-                                    new SqlParameter(PARM_FEE_MODIFY_AMOUNT, (object)entity.Amount),
-                                    new SqlParameter(PARM_FEE_MODIFY_CURRENCY, (object)(entity.Currency ?? String.Empty)),
-                                    new SqlParameter(PARM_FEE_MODIFY_EXCHANGE_RATE, (object)entity.ExchangeRate),
-                                    new SqlParameter(PARM_FEE_MODIFY_COMMISSION_RATE, (object)entity.CommissionRate),
-                                    new SqlParameter(PARM_FEE_MODIFY_APPLY_REMARK, (object)(entity.Remark ?? String.Empty)),
-                                    new SqlParameter(PARM_FEE_MODIFY_FRT, (object)(entity.FRT ?? String.Empty)),
-                                    new SqlParameter(PARM_FEE_MODIFY_FEE_ID, (object)(tempFeeID ?? String.Empty))};
+                                    new SqlParameter(PARM_FEE_MODIFY_UNIT_PRICE, entity.UnitPrice),
+                                    new SqlParameter(PARM_FEE_MODIFY_QUANTITY, entity.Quantity),
+                                    new SqlParameter(PARM_FEE_MODIFY_AMOUNT, entity.Amount),
+                                    new SqlParameter(PARM_FEE_MODIFY_CURRENCY, entity.Currency ?? String.Empty),
+                                    new SqlParameter(PARM_FEE_MODIFY_EXCHANGE_RATE, entity.ExchangeRate),
+                                    new SqlParameter(PARM_FEE_MODIFY_COMMISSION_RATE, entity.CommissionRate),
+                                    new SqlParameter(PARM_FEE_MODIFY_APPLY_REMARK, entity.Remark ?? String.Empty),
+                                    new SqlParameter(PARM_FEE_MODIFY_FRT, entity.FRT ?? String.Empty),
+                                    new SqlParameter(PARM_FEE_MODIFY_FEE_ID, tempFeeID ?? String.Empty)};
                                 break;
                             }
                         }

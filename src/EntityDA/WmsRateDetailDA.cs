@@ -92,8 +92,8 @@ namespace CalbeRo.EntityDA
                     ret = 1;
                     string strNewSql = "insert into sys_log(NAME,LOGTYPE,LOGCONTENT,CREATEUSER) values('添加出库明细的费率明细信息','INSERT 插入操作',@LOGCONTENT,@CREATEUSER)";
                     SqlParameter[] logParameters = {
-                            new SqlParameter("@LOGCONTENT", (object)(strShowName + " 添加 费率明细信息 出库单号：" + txt_outbsno + " ")),
-                            new SqlParameter("@CREATEUSER", (object)model.MODIFIEDUSER.ToString())};
+                            new SqlParameter("@LOGCONTENT", strShowName + " 添加 费率明细信息 出库单号：" + txt_outbsno + " "),
+                            new SqlParameter("@CREATEUSER", model.MODIFIEDUSER.ToString())};
                     SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strNewSql, logParameters);
                 }
                 else
@@ -166,8 +166,8 @@ namespace CalbeRo.EntityDA
 
                     string strNewSql = "insert into sys_log(NAME,LOGTYPE,LOGCONTENT,CREATEUSER) values('更新出库明细的费率明细信息','UPDATE 更新操作',@LOGCONTENT,@CREATEUSER)";
                     SqlParameter[] logParameters = {
-                            new SqlParameter("@LOGCONTENT", (object)(strShowName + " 更新 费率明细信息 出库单号：" + txt_outbsno + " ")),
-                            new SqlParameter("@CREATEUSER", (object)model.MODIFIEDUSER.ToString())};
+                            new SqlParameter("@LOGCONTENT", strShowName + " 更新 费率明细信息 出库单号：" + txt_outbsno + " "),
+                            new SqlParameter("@CREATEUSER", model.MODIFIEDUSER.ToString())};
                     SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strNewSql, logParameters);
                 }
                 else
@@ -201,8 +201,8 @@ namespace CalbeRo.EntityDA
 
                     string strNewSql = "insert into sys_log(NAME,LOGTYPE,LOGCONTENT,CREATEUSER) values('删除出库明细的费率明细信息','DELETE 删除操作',@LOGCONTENT,@CREATEUSER)";
                     SqlParameter[] logParameters = {
-                            new SqlParameter("@LOGCONTENT", (object)(strShowName + " 删除 费率明细信息 出库单号：" + txt_outbsno + " ")),
-                            new SqlParameter("@CREATEUSER", (object)(strUserID ?? ""))};
+                            new SqlParameter("@LOGCONTENT", strShowName + " 删除 费率明细信息 出库单号：" + txt_outbsno + " "),
+                            new SqlParameter("@CREATEUSER", strUserID ?? "")};
                     SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strNewSql, logParameters);
 
                     _trans.Commit();
@@ -257,8 +257,8 @@ namespace CalbeRo.EntityDA
                 {
                     string strNewSql = "insert into sys_log(NAME,LOGTYPE,LOGCONTENT,CREATEUSER) values('删除出库明细的费率明细信息','DELETE 删除操作',@LOGCONTENT,@CREATEUSER)";
                     SqlParameter[] logParameters = {
-                            new SqlParameter("@LOGCONTENT", (object)(strShowName + " 删除 费率明细信息 出库单号：" + txt_outbsno + " ")),
-                            new SqlParameter("@CREATEUSER", (object)(strUserID ?? ""))};
+                            new SqlParameter("@LOGCONTENT", strShowName + " 删除 费率明细信息 出库单号：" + txt_outbsno + " "),
+                            new SqlParameter("@CREATEUSER", strUserID ?? "")};
                     SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strNewSql, logParameters);
                     return true;
                 }

@@ -128,7 +128,7 @@ namespace CalbeRo.ZenmerioFee
                 outString += "\t";
               }
 
-              if ((string)dr[i].ToString() == null || dr[i].ToString() == "")
+              if (dr[i].ToString() == null || dr[i].ToString() == "")
               {
                 outString = outString == null ? "" : outString;
                 if (outString.Trim() == "")

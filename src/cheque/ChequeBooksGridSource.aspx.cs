@@ -406,7 +406,7 @@ namespace CalbeRo.cheque
                 else
                 {
                     int totalCheque = 0;
-                    object configInfo = (object)ConfigManager.ConfigManager.Instance().GetConfigInfo(ConfigType.INVOICECONFIG);
+                    object configInfo = ConfigManager.ConfigManager.Instance().GetConfigInfo(ConfigType.INVOICECONFIG);
                     IList<InvoiceConfigEntity> invoiceConfigEntities = new List<InvoiceConfigEntity>();
                     invoiceConfigEntities = (IList<InvoiceConfigEntity>)configInfo;
                     if (invoiceConfigEntities.Count > 0)
