@@ -399,8 +399,8 @@ namespace CalbeRo.EntityDA
             // CRLF inside the text becomes LF plus a space. The space gives getEDISUB a break
             // point at the old line end.
             tempnps = tempnps.Replace("\r\n", "\n ");
-            string str1;
-            Int32 ss;
+            string piece;
+            Int32 cutAt;
             for (Int32 kk = 0; kk < 2; kk++)
             {
                 // Text under 71 characters fits in one element and empties the buffer. The later
@@ -414,11 +414,11 @@ namespace CalbeRo.EntityDA
                 {
                     // The piece is cut from the trimmed text, and the remainder is trimmed again
                     // on the next pass. This drops the leading break space.
-                    str1 = tempnps.Trim().Substring(0, 70);
-                    ss = getEDISUB(str1, 70);
-                    str1 = str1.Trim().Substring(0, ss);
-                    nps = nps + str1 + ":";
-                    tempnps = tempnps.Trim().Substring(ss);
+                    piece = tempnps.Trim().Substring(0, 70);
+                    cutAt = getEDISUB(piece, 70);
+                    piece = piece.Trim().Substring(0, cutAt);
+                    nps = nps + piece + ":";
+                    tempnps = tempnps.Trim().Substring(cutAt);
                 }
             }
             for (Int32 kk = 0; kk < 3; kk++)
@@ -431,11 +431,11 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    str1 = tempnps.Trim().Substring(0, 35);
-                    ss = getEDISUB(str1, 35);
-                    str1 = str1.Trim().Substring(0, ss);
-                    nps = nps + str1 + ":";
-                    tempnps = tempnps.Trim().Substring(ss);
+                    piece = tempnps.Trim().Substring(0, 35);
+                    cutAt = getEDISUB(piece, 35);
+                    piece = piece.Trim().Substring(0, cutAt);
+                    nps = nps + piece + ":";
+                    tempnps = tempnps.Trim().Substring(cutAt);
                 }
             }
             tempnps = "";
@@ -463,8 +463,8 @@ namespace CalbeRo.EntityDA
             nps = nps + "21:" + tempnps.Trim() + ":";
             tempnps = getEDIFormat(TopSeaeEntity.CONSIGNEE.ToString().Trim());
             tempnps = tempnps.Replace("\r\n", "\n ");
-            string str1;
-            Int32 ss;
+            string piece;
+            Int32 cutAt;
             for (Int32 kk = 0; kk < 2; kk++)
             {
                 if (tempnps.Length < 71)
@@ -474,11 +474,11 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    str1 = tempnps.Trim().Substring(0, 70);
-                    ss = getEDISUB(str1, 70);
-                    str1 = str1.Trim().Substring(0, ss);
-                    nps = nps + str1 + ":";
-                    tempnps = tempnps.Trim().Substring(ss);
+                    piece = tempnps.Trim().Substring(0, 70);
+                    cutAt = getEDISUB(piece, 70);
+                    piece = piece.Trim().Substring(0, cutAt);
+                    nps = nps + piece + ":";
+                    tempnps = tempnps.Trim().Substring(cutAt);
                 }
             }
             for (Int32 kk = 0; kk < 3; kk++)
@@ -490,11 +490,11 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    str1 = tempnps.Trim().Substring(0, 35);
-                    ss = getEDISUB(str1, 35);
-                    str1 = str1.Trim().Substring(0, ss);
-                    nps = nps + str1 + ":";
-                    tempnps = tempnps.Trim().Substring(ss);
+                    piece = tempnps.Trim().Substring(0, 35);
+                    cutAt = getEDISUB(piece, 35);
+                    piece = piece.Trim().Substring(0, cutAt);
+                    nps = nps + piece + ":";
+                    tempnps = tempnps.Trim().Substring(cutAt);
                 }
             }
             tempnps = "";
@@ -530,8 +530,8 @@ namespace CalbeRo.EntityDA
             nps = nps + "22:1:" + tempnps.Trim() + ":";
             tempnps = getEDIFormat(TopSeaeEntity.NOTIFYPARTY.ToString().Trim());
             tempnps = tempnps.Replace("\r\n", "\n ");
-            string str1;
-            Int32 ss;
+            string piece;
+            Int32 cutAt;
             for (Int32 kk = 0; kk < 2; kk++)
             {
                 if (tempnps.Length < 71)
@@ -541,11 +541,11 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    str1 = tempnps.Trim().Substring(0, 70);
-                    ss = getEDISUB(str1, 70);
-                    str1 = str1.Trim().Substring(0, ss);
-                    nps = nps + str1 + ":";
-                    tempnps = tempnps.Trim().Substring(ss);
+                    piece = tempnps.Trim().Substring(0, 70);
+                    cutAt = getEDISUB(piece, 70);
+                    piece = piece.Trim().Substring(0, cutAt);
+                    nps = nps + piece + ":";
+                    tempnps = tempnps.Trim().Substring(cutAt);
                 }
             }
             for (Int32 kk = 0; kk < 3; kk++)
@@ -557,11 +557,11 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    str1 = tempnps.Trim().Substring(0, 35);
-                    ss = getEDISUB(str1, 35);
-                    str1 = str1.Trim().Substring(0, ss);
-                    nps = nps + str1 + ":";
-                    tempnps = tempnps.Trim().Substring(ss);
+                    piece = tempnps.Trim().Substring(0, 35);
+                    cutAt = getEDISUB(piece, 35);
+                    piece = piece.Trim().Substring(0, cutAt);
+                    nps = nps + piece + ":";
+                    tempnps = tempnps.Trim().Substring(cutAt);
                 }
             }
             tempnps = "";
@@ -823,8 +823,8 @@ namespace CalbeRo.EntityDA
             for (Int32 ii=0;ii<5;ii++)
             {
                 nps = nps + "44:" + getEDINUM((ii + 1).ToString()) + ":";
-                string str1;
-                Int32 ss;
+                string piece;
+                Int32 cutAt;
                 for (Int32 kk = 0; kk < 5; kk++)
                 {
                     // Short text fills the element and empties the buffer, so the remaining
@@ -836,11 +836,11 @@ namespace CalbeRo.EntityDA
                     }
                     else
                     {
-                        str1 = tempnps.Trim().Substring(0, 35);
-                        ss = getEDISUB(str1, 35);
-                        str1 = str1.Trim().Substring(0, ss);
-                        nps = nps + str1 + ":";
-                        tempnps = tempnps.Trim().Substring(ss);
+                        piece = tempnps.Trim().Substring(0, 35);
+                        cutAt = getEDISUB(piece, 35);
+                        piece = piece.Trim().Substring(0, cutAt);
+                        nps = nps + piece + ":";
+                        tempnps = tempnps.Trim().Substring(cutAt);
                     }
                 }
                 // Removes the final ":" so the line does not end with an empty element. Trim acts
@@ -872,8 +872,8 @@ namespace CalbeRo.EntityDA
             for (Int32 ii = 0; ii < 5; ii++)
             {
                 nps = nps + "47:" + getEDINUM((ii + 1).ToString()) + ":";
-                string str1;
-                Int32 ss;
+                string piece;
+                Int32 cutAt;
                 for (Int32 kk = 0; kk < 5; kk++)
                 {
                     if (tempnps.Length < 36)
@@ -883,11 +883,11 @@ namespace CalbeRo.EntityDA
                     }
                     else
                     {
-                        str1 = tempnps.Trim().Substring(0, 35);
-                        ss = getEDISUB(str1, 35);
-                        str1 = str1.Trim().Substring(0, ss);
-                        nps = nps + str1 + ":";
-                        tempnps = tempnps.Trim().Substring(ss);
+                        piece = tempnps.Trim().Substring(0, 35);
+                        cutAt = getEDISUB(piece, 35);
+                        piece = piece.Trim().Substring(0, cutAt);
+                        nps = nps + piece + ":";
+                        tempnps = tempnps.Trim().Substring(cutAt);
                     }
                 }
                 nps = nps.Trim().Substring(0, nps.Trim().Length - 1);
@@ -1196,8 +1196,8 @@ namespace CalbeRo.EntityDA
             nps = nps + "20:" + tempnps.Trim() + ":";
             tempnps = getEDIFormat(TopSeaeBillmanageEntity.SHIPPER.ToString().Trim());
             tempnps = tempnps.Replace("\r\n", "\n ");
-            string str1;
-            Int32 ss;
+            string piece;
+            Int32 cutAt;
             for (Int32 kk = 0; kk < 2; kk++)
             {
                 if (tempnps.Length < 71)
@@ -1207,11 +1207,11 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    str1 = tempnps.Trim().Substring(0, 70);
-                    ss = getEDISUB(str1, 70);
-                    str1 = str1.Trim().Substring(0, ss);
-                    nps = nps + str1 + ":";
-                    tempnps = tempnps.Trim().Substring(ss);
+                    piece = tempnps.Trim().Substring(0, 70);
+                    cutAt = getEDISUB(piece, 70);
+                    piece = piece.Trim().Substring(0, cutAt);
+                    nps = nps + piece + ":";
+                    tempnps = tempnps.Trim().Substring(cutAt);
                 }
             }
             for (Int32 kk = 0; kk < 3; kk++)
@@ -1223,11 +1223,11 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    str1 = tempnps.Trim().Substring(0, 35);
-                    ss = getEDISUB(str1, 35);
-                    str1 = str1.Trim().Substring(0, ss);
-                    nps = nps + str1 + ":";
-                    tempnps = tempnps.Trim().Substring(ss);
+                    piece = tempnps.Trim().Substring(0, 35);
+                    cutAt = getEDISUB(piece, 35);
+                    piece = piece.Trim().Substring(0, cutAt);
+                    nps = nps + piece + ":";
+                    tempnps = tempnps.Trim().Substring(cutAt);
                 }
             }
             tempnps = "";
@@ -1254,8 +1254,8 @@ namespace CalbeRo.EntityDA
             nps = nps + "21:" + tempnps.Trim() + ":";
             tempnps = getEDIFormat(TopSeaeBillmanageEntity.CONSIGNEE.ToString().Trim());
             tempnps = tempnps.Replace("\r\n", "\n ");
-            string str1;
-            Int32 ss;
+            string piece;
+            Int32 cutAt;
             for (Int32 kk = 0; kk < 2; kk++)
             {
                 if (tempnps.Length < 71)
@@ -1265,11 +1265,11 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    str1 = tempnps.Trim().Substring(0, 70);
-                    ss = getEDISUB(str1, 70);
-                    str1 = str1.Trim().Substring(0, ss);
-                    nps = nps + str1 + ":";
-                    tempnps = tempnps.Trim().Substring(ss);
+                    piece = tempnps.Trim().Substring(0, 70);
+                    cutAt = getEDISUB(piece, 70);
+                    piece = piece.Trim().Substring(0, cutAt);
+                    nps = nps + piece + ":";
+                    tempnps = tempnps.Trim().Substring(cutAt);
                 }
             }
             for (Int32 kk = 0; kk < 3; kk++)
@@ -1281,11 +1281,11 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    str1 = tempnps.Trim().Substring(0, 35);
-                    ss = getEDISUB(str1, 35);
-                    str1 = str1.Trim().Substring(0, ss);
-                    nps = nps + str1 + ":";
-                    tempnps = tempnps.Trim().Substring(ss);
+                    piece = tempnps.Trim().Substring(0, 35);
+                    cutAt = getEDISUB(piece, 35);
+                    piece = piece.Trim().Substring(0, cutAt);
+                    nps = nps + piece + ":";
+                    tempnps = tempnps.Trim().Substring(cutAt);
                 }
             }
             tempnps = "";
@@ -1321,8 +1321,8 @@ namespace CalbeRo.EntityDA
             nps = nps + "22:1:" + tempnps.Trim() + ":";
             tempnps = getEDIFormat(TopSeaeBillmanageEntity.NOTIFYPARTY.ToString().Trim());
             tempnps = tempnps.Replace("\r\n", "\n ");
-            string str1;
-            Int32 ss;
+            string piece;
+            Int32 cutAt;
             for (Int32 kk = 0; kk < 2; kk++)
             {
                 if (tempnps.Length < 71)
@@ -1332,11 +1332,11 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    str1 = tempnps.Trim().Substring(0, 70);
-                    ss = getEDISUB(str1, 70);
-                    str1 = str1.Trim().Substring(0, ss);
-                    nps = nps + str1 + ":";
-                    tempnps = tempnps.Trim().Substring(ss);
+                    piece = tempnps.Trim().Substring(0, 70);
+                    cutAt = getEDISUB(piece, 70);
+                    piece = piece.Trim().Substring(0, cutAt);
+                    nps = nps + piece + ":";
+                    tempnps = tempnps.Trim().Substring(cutAt);
                 }
             }
             for (Int32 kk = 0; kk < 3; kk++)
@@ -1348,11 +1348,11 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    str1 = tempnps.Trim().Substring(0, 35);
-                    ss = getEDISUB(str1, 35);
-                    str1 = str1.Trim().Substring(0, ss);
-                    nps = nps + str1 + ":";
-                    tempnps = tempnps.Trim().Substring(ss);
+                    piece = tempnps.Trim().Substring(0, 35);
+                    cutAt = getEDISUB(piece, 35);
+                    piece = piece.Trim().Substring(0, cutAt);
+                    nps = nps + piece + ":";
+                    tempnps = tempnps.Trim().Substring(cutAt);
                 }
             }
             tempnps = "";
@@ -1478,8 +1478,8 @@ namespace CalbeRo.EntityDA
             for (Int32 ii = 0; ii < 5; ii++)
             {
                 nps = nps + "44:" + getEDINUM((ii + 1).ToString()) + ":";
-                string str1;
-                Int32 ss;
+                string piece;
+                Int32 cutAt;
                 for (Int32 kk = 0; kk < 5; kk++)
                 {
                     if (tempnps.Length < 36)
@@ -1489,11 +1489,11 @@ namespace CalbeRo.EntityDA
                     }
                     else
                     {
-                        str1 = tempnps.Trim().Substring(0, 35);
-                        ss = getEDISUB(str1, 35);
-                        str1 = str1.Trim().Substring(0, ss);
-                        nps = nps + str1 + ":";
-                        tempnps = tempnps.Trim().Substring(ss);
+                        piece = tempnps.Trim().Substring(0, 35);
+                        cutAt = getEDISUB(piece, 35);
+                        piece = piece.Trim().Substring(0, cutAt);
+                        nps = nps + piece + ":";
+                        tempnps = tempnps.Trim().Substring(cutAt);
                     }
                 }
                 nps = nps.Trim().Substring(0, nps.Trim().Length - 1);
@@ -1520,8 +1520,8 @@ namespace CalbeRo.EntityDA
             for (Int32 ii = 0; ii < 5; ii++)
             {
                 nps = nps + "47:" + getEDINUM((ii + 1).ToString()) + ":";
-                string str1;
-                Int32 ss;
+                string piece;
+                Int32 cutAt;
                 for (Int32 kk = 0; kk < 5; kk++)
                 {
                     if (tempnps.Length < 36)
@@ -1531,11 +1531,11 @@ namespace CalbeRo.EntityDA
                     }
                     else
                     {
-                        str1 = tempnps.Trim().Substring(0, 35);
-                        ss = getEDISUB(str1, 35);
-                        str1 = str1.Trim().Substring(0, ss);
-                        nps = nps + str1 + ":";
-                        tempnps = tempnps.Trim().Substring(ss);
+                        piece = tempnps.Trim().Substring(0, 35);
+                        cutAt = getEDISUB(piece, 35);
+                        piece = piece.Trim().Substring(0, cutAt);
+                        nps = nps + piece + ":";
+                        tempnps = tempnps.Trim().Substring(cutAt);
                     }
                 }
                 nps = nps.Trim().Substring(0, nps.Trim().Length - 1);
