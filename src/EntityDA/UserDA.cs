@@ -427,16 +427,16 @@ namespace CalbeRo.EntityDA
             baseparms[17].Value = tempBaseEntity.FINANCESOFTCODE;
             baseparms[18].Value = tempBaseEntity.IMAGEURL;
             baseparms[19].Value = tempBaseEntity.SIGNATUREURL;
-            string str1 = "";
-            string str2 = "";
+            string signatureValue = "";
+            string signatureColumn = "";
             if (tempBaseEntity.SIGNATURE != null && !tempBaseEntity.SIGNATURE.ToString().Trim().Equals(""))
             {
-                str1 = ",0x" + BitConverter.ToString(tempBaseEntity.SIGNATURE).Replace("-", "");
-                str2 = ",SIGNATURE";
+                signatureValue = ",0x" + BitConverter.ToString(tempBaseEntity.SIGNATURE).Replace("-", "");
+                signatureColumn = ",SIGNATURE";
 
             }
 
-            string sqlInsertBaseInfo = string.Format(SQL_INSERT_BASEINFO, str2, str1);
+            string sqlInsertBaseInfo = string.Format(SQL_INSERT_BASEINFO, signatureColumn, signatureValue);
             //USER START TRANSACTION
             using (SqlTransaction objTran = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction))
             {
@@ -553,13 +553,13 @@ namespace CalbeRo.EntityDA
             baseparmsU[18].Value = tempBaseEntity.IMAGEURL;
             baseparmsU[19].Value = tempBaseEntity.SIGNATUREURL;
 
-            string str1 = "";
+            string signatureSet = "";
             if (tempBaseEntity.SIGNATURE != null && !tempBaseEntity.SIGNATURE.ToString().Trim().Equals(""))
             {
-                str1 = ",SIGNATURE='" + tempBaseEntity.SIGNATURE.ToString() + "'";
+                signatureSet = ",SIGNATURE='" + tempBaseEntity.SIGNATURE.ToString() + "'";
             }
 
-            string sqlUpdateBaseInfo = string.Format(SQL_UPDATE_BASEINFO, str1);
+            string sqlUpdateBaseInfo = string.Format(SQL_UPDATE_BASEINFO, signatureSet);
 
             using (SqlTransaction objTran = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction))
             {
