@@ -883,12 +883,12 @@ namespace CalbeRo.CW
                                 }
                                 model.ACCID = str.Trim();
                                 strSQL = "select BANKNAME from sys_bank where gid='" + SqlQuote(feeds.Tables[0].Rows[ii]["ACCOUNTRMB"].ToString().Trim()) + "'";
-                                string str1 = T_ALL_DA.GetStrSQL("BANKNAME", strSQL);
-                                if (str1.Trim() == "")
+                                string bankName = T_ALL_DA.GetStrSQL("BANKNAME", strSQL);
+                                if (bankName.Trim() == "")
                                 {
-                                    str1 = "现金";
+                                    bankName = "现金";
                                 }
-                                model.ACCNAME = str1.Trim();
+                                model.ACCNAME = bankName.Trim();
 
                                 model.AMTDR = decimal.Parse(feeds.Tables[0].Rows[ii]["je"].ToString().Trim());
                                 model.AMTCR =0;
@@ -916,12 +916,12 @@ namespace CalbeRo.CW
                                 }
                                 model.ACCID = str.Trim();
                                 strSQL = "select BANKNAME from sys_bank where gid='" + SqlQuote(feeds.Tables[0].Rows[ii]["ACCOUNTUSD"].ToString().Trim()) + "'";
-                                string str1 = T_ALL_DA.GetStrSQL("BANKNAME", strSQL);
-                                if (str1.Trim() == "")
+                                string bankName = T_ALL_DA.GetStrSQL("BANKNAME", strSQL);
+                                if (bankName.Trim() == "")
                                 {
-                                    str1 = "现金";
+                                    bankName = "现金";
                                 }
-                                model.ACCNAME = str1.Trim();
+                                model.ACCNAME = bankName.Trim();
                                 model.AMTDR =decimal.Parse(feeds.Tables[0].Rows[ii]["hj"].ToString().Trim());
                                 model.AMTCR =0;
                                 sumcr = sumcr + decimal.Parse(feeds.Tables[0].Rows[ii]["hj"].ToString().Trim());
@@ -953,12 +953,12 @@ namespace CalbeRo.CW
                                 }
                                 model.ACCID = str.Trim();
                                 strSQL = "select BANKNAME from sys_bank where gid='" + SqlQuote(feeds.Tables[0].Rows[ii]["ACCOUNTRMB"].ToString().Trim()) + "'";
-                                string str1 = T_ALL_DA.GetStrSQL("BANKNAME", strSQL);
-                                if (str1.Trim() == "")
+                                string bankName = T_ALL_DA.GetStrSQL("BANKNAME", strSQL);
+                                if (bankName.Trim() == "")
                                 {
-                                    str1 = "现金";
+                                    bankName = "现金";
                                 }
-                                model.ACCNAME = str1.Trim();
+                                model.ACCNAME = bankName.Trim();
                                 model.AMTDR = 0;
                                 model.AMTCR = decimal.Parse(feeds.Tables[0].Rows[ii]["je"].ToString().Trim());
 
@@ -985,12 +985,12 @@ namespace CalbeRo.CW
                                 }
                                 model.ACCID = str.Trim();
                                 strSQL = "select BANKNAME from sys_bank where gid='" + SqlQuote(feeds.Tables[0].Rows[ii]["ACCOUNTUSD"].ToString().Trim()) + "'";
-                                string str1 = T_ALL_DA.GetStrSQL("BANKNAME", strSQL);
-                                if (str1.Trim() == "")
+                                string bankName = T_ALL_DA.GetStrSQL("BANKNAME", strSQL);
+                                if (bankName.Trim() == "")
                                 {
-                                    str1 = "现金";
+                                    bankName = "现金";
                                 }
-                                model.ACCNAME = str1.Trim();
+                                model.ACCNAME = bankName.Trim();
                                 model.AMTDR = 0;
                                 model.AMTCR = decimal.Parse(feeds.Tables[0].Rows[ii]["hj"].ToString().Trim());
                                 sumdr = sumdr + decimal.Parse(feeds.Tables[0].Rows[ii]["hj"].ToString().Trim());
