@@ -197,7 +197,7 @@ namespace CalbeRo.Shipping
                 ScriptManager.RegisterStartupScript(UpdatePanel3, this.GetType(), "unReport30", "alert('客户简称不允许为空！');", true);
                 return;
             }
-            bool flag = false;
+            bool saved = false;
             DataSet dsCheck = new DataSet();
             strHandleType = this.ViewState["strHandleType"].ToString().Trim();
             if (strHandleType.Equals("add"))
@@ -222,7 +222,7 @@ namespace CalbeRo.Shipping
                     }
                 }
 
-                flag = getAdd();
+                saved = getAdd();
             }
             else if (strHandleType.Equals("edit"))
             {
@@ -245,9 +245,9 @@ namespace CalbeRo.Shipping
                         return;
                     }
                 }
-                flag = getEdit();
+                saved = getEdit();
             }
-            if (flag)
+            if (saved)
             {
                 Panel1.Visible = false;
                 ibAdd.Enabled = true;
@@ -306,10 +306,10 @@ namespace CalbeRo.Shipping
             if (e.CommandName == "ibDel")
             {
                 string shipperID = dlInfoShipper.DataKeys[e.Item.ItemIndex].ToString().Trim();
-                string flag = T_ALL_DA.GetInfoShipperDel(shipperID, strUserID.Trim());
-                if (flag != "")
+                string strError = T_ALL_DA.GetInfoShipperDel(shipperID, strUserID.Trim());
+                if (strError != "")
                 {
-                    ScriptManager.RegisterStartupScript(UpdatePanel3, this.GetType(), "unReport50", "alert('" + flag + "');", true);
+                    ScriptManager.RegisterStartupScript(UpdatePanel3, this.GetType(), "unReport50", "alert('" + strError + "');", true);
                     return;
                 }
                 this.getDLInfoShipper();
