@@ -197,12 +197,11 @@ namespace CalbeRo.ParameterSet
                     this.strHandle = base.Request.QueryString["read"];
                     if ((this.strCodeStlmodeSetGid == null) || (this.strHandle == null))
                     {
-                        base.Response.Write(-99);
+                        base.Response.Write(iResult);
                     }
                     else
                     {
-                        string str2 = this.DoExcute(this.strCodeStlmodeSetGid, this.strHandle);
-                        base.Response.Write(str2);
+                        base.Response.Write(this.DoExcute(this.strCodeStlmodeSetGid, this.strHandle));
                     }
                 }
             }
