@@ -247,8 +247,7 @@ namespace CalbeRo.CRM
             string ids = strgids.Replace(",", "','");
             T_ALL_DA da = new T_ALL_DA();
             string sql = "update crm_info_faq set ISTYPE=1 where GID in('" + ids + "') or PROBLEMGID in('" + ids + "')";
-            bool rs = da.GetExecuteSqlCommand(sql);
-            return rs.ToString().Trim();
+            return da.GetExecuteSqlCommand(sql).ToString().Trim();
         }
         //删除检查
         protected string getisdel()

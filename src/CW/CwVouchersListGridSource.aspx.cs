@@ -108,8 +108,7 @@ namespace CalbeRo.CW
                     }
                     else
                     {
-                        string s = DoExcute(strCwVouitemsGid, strHandle);
-                        Response.Write(s);
+                        Response.Write(DoExcute(strCwVouitemsGid, strHandle));
                     }
                 }
                 else if (strReadXmlType.Trim().Equals("delete2"))

@@ -698,8 +698,7 @@ namespace CalbeRo.Message
     }
    }
 
-   int re = int.Parse(SysAnnounceSetDA.GetExcuteSql(strSQL).Tables[0].Rows[0][0].ToString());
-   return re;
+   return int.Parse(SysAnnounceSetDA.GetExcuteSql(strSQL).Tables[0].Rows[0][0].ToString());
   }
   private string GetMessageList()
   {

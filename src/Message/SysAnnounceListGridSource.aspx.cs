@@ -338,8 +338,7 @@ namespace CalbeRo.Message
             StringBuilder builder = new StringBuilder();
 
             String strSQL = String.Format("SELECT COUNT(*) FROM sys_announce where ISDELETE=0 " + this.strRange + this.ViewState["hid_sel"].ToString().Trim());
-            int tempg = logDA.GetPageTotal(strSQL);
-            return tempg;
+            return logDA.GetPageTotal(strSQL);
         }
 
         /// <summary>

@@ -128,8 +128,7 @@ namespace CalbeRo.ZenmerioInfo
         protected string getCTNNUM()
         {
             T_ALL_DA T_ALL_DA = new T_ALL_DA();
-            string str = T_ALL_DA.GetStrSQL("CNTRTOTAL", "select CNTRTOTAL from op_zenmerio where BSNO='" + strBSNO.Trim().Replace("'", "''") + "'");
-            return str;
+            return T_ALL_DA.GetStrSQL("CNTRTOTAL", "select CNTRTOTAL from op_zenmerio where BSNO='" + strBSNO.Trim().Replace("'", "''") + "'");
 
         }
         /// <summary>

@@ -119,8 +119,7 @@ namespace CalbeRo.ZenmerioInfoLCL
                     }
                     else
                     {
-                        string res = DoExcute(strPriteVikInfoGid, strHandle);
-                        Response.Write(res);
+                        Response.Write(DoExcute(strPriteVikInfoGid, strHandle));
                     }
                 }
                 else if (strReadXmlType.Equals("goodsrksl"))

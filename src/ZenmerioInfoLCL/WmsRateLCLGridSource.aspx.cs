@@ -330,8 +330,7 @@ namespace CalbeRo.ZenmerioInfoLCL
             string wherenoin = "'" + SqlEscape(strgids).Replace(",", "','") + "'";
             T_ALL_DA daa = new T_ALL_DA();
             string sqllsiswmsin = "select count(gid) nums from (SELECT o.GID,o.REMARK,o.bsno FROM wms AS i INNER JOIN wms_out AS o ON i.ASSOCIATEDNO = o.ASSOCIATEDNO AND o.GOODSPFSL = i.GOODSRKSL AND o.GOODSPACKPFSL = i.GOODSPACK AND o.ISCHANGE = 1 and o.ASSOCIATEDNO like 'topseailcl%') as a where gid in (" + wherenoin + ") or bsno in (" + wherenoin + ") ";
-            string lrnum = daa.GetStrSQL("nums", sqllsiswmsin);
-            return lrnum;
+            return daa.GetStrSQL("nums", sqllsiswmsin);
         }
         private string getislock()
         {
