@@ -764,63 +764,63 @@ namespace CalbeRo.CRM
                 txtFax3.Text = "0";
             }
 
-            bool flag = false;
+            bool saved = false;
             strHandleType = this.ViewState["strHandleType"].ToString();
 
             if (strHandleType.Equals("add"))
             {
-                string str = setFileUpload1();
+                string imageError = setFileUpload1();
 
-                if (str.Trim() == "")
+                if (imageError.Trim() == "")
                 {
                     if (!FileUpload1.HasFile)
                         this.hdIMAGEURL.Value = "images/noImage.gif";
                 }
                 else
                 {
-                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key1", "<script>alert('" + str + "');</script>");
+                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key1", "<script>alert('" + imageError + "');</script>");
                     return;
                 }
 
-                string str2 = setFileUpload2();
+                string image2Error = setFileUpload2();
 
-                if (str2.Trim() == "")
+                if (image2Error.Trim() == "")
                 {
                     if (!FileUpload2.HasFile)
                         this.hdIMAGEURL2.Value = "images/noImage.gif";
                 }
                 else
                 {
-                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key2", "<script>alert('" + str2 + "');</script>");
+                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key2", "<script>alert('" + image2Error + "');</script>");
                     return;
                 }
 
-                flag = getAdd();
+                saved = getAdd();
             }
             else if (strHandleType.Equals("edit"))
             {
-                string str = setFileUpload1();
+                string imageError = setFileUpload1();
 
-                if (str.Trim() != "")
+                if (imageError.Trim() != "")
                 {
-                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>alert('" + str + "');</script>");
+                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>alert('" + imageError + "');</script>");
                     return;
                 }
 
-                string str1 = setFileUpload2();
+                string image2Error = setFileUpload2();
 
-                if (str1.Trim() != "")
+                if (image2Error.Trim() != "")
                 {
-                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key4", "<script>alert('" + str1 + "');</script>");
+                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key4", "<script>alert('" + image2Error + "');</script>");
                     return;
                 }
 
-                flag = getEdit();
+                saved = getEdit();
 
             }
             this.imgDel.Disabled = false;
             this.ibAdd.Enabled = true;
-            if (flag)
+            if (saved)
             {
                 this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key5", "<script>reloadParent('" + this.ViewState["GID"].ToString().Trim() + "');</script>");
             }
