@@ -31,28 +31,28 @@ namespace CalbeRo.ParameterSet
         {
             LogDA ada = new LogDA();
             StringBuilder builder = new StringBuilder();
-            string str = "";
-            string str2 = "";
-            string str3 = "";
+            string sql = "";
+            string pageTop = "";
+            string skipTop = "";
             if ((tempShowPage <= 0) || (tempCurPage <= 0))
             {
-                str = "SELECT SOURCEID,SOURCENAME,CORPID FROM  code_source where 1>2";
+                sql = "SELECT SOURCEID,SOURCENAME,CORPID FROM  code_source where 1>2";
             }
             else if (tempCurPage == 1)
             {
-                str = string.Format("SELECT {0} SOURCEID,SOURCENAME,CORPID FROM code_source where 1=1 " + this.ViewState["strSel"].ToString().Trim() + this.strRange + "  ORDER BY SOURCENAME", "top " + tempShowPage);
+                sql = string.Format("SELECT {0} SOURCEID,SOURCENAME,CORPID FROM code_source where 1=1 " + this.ViewState["strSel"].ToString().Trim() + this.strRange + "  ORDER BY SOURCENAME", "top " + tempShowPage);
             }
             else
             {
-                str3 = "top " + (tempShowPage * (tempCurPage - 1));
-                str2 = "top " + tempShowPage;
-                str = string.Format("SELECT SOURCEID,SOURCENAME,CORPID FROM (SELECT {1} * FROM code_source WHERE SOURCEID NOT IN (SELECT {0} SOURCEID FROM code_source where 1=1 " + this.ViewState["strSel"].ToString().Trim() + this.strRange + "  ORDER BY SOURCENAME )" + this.ViewState["strSel"].ToString().Trim() + this.strRange + "  ORDER BY SOURCENAME) AS A", str3, str2);
+                skipTop = "top " + (tempShowPage * (tempCurPage - 1));
+                pageTop = "top " + tempShowPage;
+                sql = string.Format("SELECT SOURCEID,SOURCENAME,CORPID FROM (SELECT {1} * FROM code_source WHERE SOURCEID NOT IN (SELECT {0} SOURCEID FROM code_source where 1=1 " + this.ViewState["strSel"].ToString().Trim() + this.strRange + "  ORDER BY SOURCENAME )" + this.ViewState["strSel"].ToString().Trim() + this.strRange + "  ORDER BY SOURCENAME) AS A", skipTop, pageTop);
             }
-            if (str.Trim() == "")
+            if (sql.Trim() == "")
             {
-                str = "SELECT SOURCEID,SOURCENAME,CORPID FROM  code_source where 1>2";
+                sql = "SELECT SOURCEID,SOURCENAME,CORPID FROM  code_source where 1>2";
             }
-            DataTable sqlDataIndex = this.GetSqlDataIndex(ada.GetExcuteSql(str).Tables[0]);
+            DataTable sqlDataIndex = this.GetSqlDataIndex(ada.GetExcuteSql(sql).Tables[0]);
             builder.Append("{");
             builder.Append("rows:[");
             for (int i = 0; i < sqlDataIndex.Rows.Count; i++)

@@ -375,8 +375,8 @@ namespace CalbeRo.PriceCarrier
             StringBuilder sb = new StringBuilder();
 
             string strSQL = "";
-            string str1 = "";
-            string str2 = "";
+            string skipTop = "";
+            string pageTop = "";
             if (tempShowPage > 0 && tempCurPage > 0)
             {
                 if (tempCurPage == 1)
@@ -386,10 +386,10 @@ namespace CalbeRo.PriceCarrier
                 else
                 {
                     //进行分页用
-                    str1 = "top " + (tempShowPage * (tempCurPage - 1)) + "";
-                    str2 = "top " + tempShowPage + "";
+                    skipTop = "top " + (tempShowPage * (tempCurPage - 1)) + "";
+                    pageTop = "top " + tempShowPage + "";
 
-                    strSQL = string.Format(@"SELECT GID,LOCKFLAG=(case LOCKFLAG when 'True' then '是' when 'False' then '否' end),ISISSUE=(case ISISSUE when 'True' then '是' when 'False' then '否' end),LANE,DESTINATION,CARRIER,LCLCOST,LCLPRICE,ETD,TT,VIA,EFFECTIVEDATE,CISF,REMARK,REMARK2,CORPID=(select [name] from [company] where gid=crm_price_carrier.CORPID) FROM (SELECT {1} * FROM crm_price_carrier WHERE GID NOT IN (SELECT {0} GID FROM crm_price_carrier where TYPE='LCL' " + strRange + this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY ETD DESC ) and TYPE='LCL'" + strRange + this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY ETD DESC) AS A ", str1, str2);
+                    strSQL = string.Format(@"SELECT GID,LOCKFLAG=(case LOCKFLAG when 'True' then '是' when 'False' then '否' end),ISISSUE=(case ISISSUE when 'True' then '是' when 'False' then '否' end),LANE,DESTINATION,CARRIER,LCLCOST,LCLPRICE,ETD,TT,VIA,EFFECTIVEDATE,CISF,REMARK,REMARK2,CORPID=(select [name] from [company] where gid=crm_price_carrier.CORPID) FROM (SELECT {1} * FROM crm_price_carrier WHERE GID NOT IN (SELECT {0} GID FROM crm_price_carrier where TYPE='LCL' " + strRange + this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY ETD DESC ) and TYPE='LCL'" + strRange + this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY ETD DESC) AS A ", skipTop, pageTop);
                 }
             }
             else

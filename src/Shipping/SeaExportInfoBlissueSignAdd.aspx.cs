@@ -230,9 +230,9 @@ namespace CalbeRo.Shipping
         {
             LogDA eda = new LogDA();
             StringBuilder builder = new StringBuilder();
-            string str3 = "";
-            string str = "";
-            string str2 = "";
+            string sql = "";
+            string pageTop = "";
+            string skipTop = "";
             if ((tempShowPage > 0) && (tempCurPage > 0))
             {
                 if (tempCurPage == 1)
@@ -241,12 +241,12 @@ namespace CalbeRo.Shipping
                     {
                         if (this.ViewState["strSel"].ToString().Trim() == "all")
 						{
-							str3 = string.Format("SELECT {0} BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE"+
+							sql = string.Format("SELECT {0} BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE"+
 								" FROM op_seae where 1=1 and BSNO in (select BSNO from op_blissue where BLSTATUS='申请提单' and BSNO not in(select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0)) ORDER BY CUSTOMERNAME DESC", "top " + tempShowPage);
                         }
                         else
 						{
-							str3 = string.Format("SELECT {0} BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE"+
+							sql = string.Format("SELECT {0} BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE"+
 								" FROM op_seae where 1=1 " + this.ViewState["strSel"].ToString().Trim() + 
 								" and BSNO in (select BSNO from op_blissue where BLSTATUS='申请提单' and BSNO not in(select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0)) ORDER BY CUSTOMERNAME DESC", "top " + tempShowPage);
                         }
@@ -254,32 +254,32 @@ namespace CalbeRo.Shipping
                 }
                 else
                 {
-                    str2 = "top " + (tempShowPage * (tempCurPage - 1)).ToString();
-                    str = "top " + tempShowPage.ToString();
+                    skipTop = "top " + (tempShowPage * (tempCurPage - 1)).ToString();
+                    pageTop = "top " + tempShowPage.ToString();
                     if ((this.ViewState["strSel"] != null) && !this.ViewState["strSel"].ToString().Trim().Equals(""))
                     {
                         if (this.ViewState["strSel"].ToString().Trim() == "all")
 						{
-							str3 = string.Format("SELECT BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE FROM (SELECT {1} *"+ 
-								" FROM op_seae WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_seae where 1=1 and BSNO in (select BSNO from op_blissue where BLSTATUS='申请提单' and BSNO not in(select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0)) ORDER BY CUSTOMERNAME DESC ) ORDER BY CUSTOMERNAME DESC) AS A  where 1=1 and BSNO in (select BSNO from op_blissue where BLSTATUS='申请提单' and BSNO not in(select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0))", str2, str);
+							sql = string.Format("SELECT BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE FROM (SELECT {1} *"+ 
+								" FROM op_seae WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_seae where 1=1 and BSNO in (select BSNO from op_blissue where BLSTATUS='申请提单' and BSNO not in(select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0)) ORDER BY CUSTOMERNAME DESC ) ORDER BY CUSTOMERNAME DESC) AS A  where 1=1 and BSNO in (select BSNO from op_blissue where BLSTATUS='申请提单' and BSNO not in(select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0))", skipTop, pageTop);
                         }
                         else
 						{
-							str3 = string.Format("SELECT BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE FROM (SELECT {1} * FROM op_seae"+
+							sql = string.Format("SELECT BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE FROM (SELECT {1} * FROM op_seae"+
 							" WHERE BSNO NOT IN (SELECT {0} BSNO FROM op_seae  where 1=1 " + this.ViewState["strSel"].ToString().Trim() + 
 							" and BSNO in (select BSNO from op_blissue where BLSTATUS='申请提单' and BSNO not in(select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0)) ORDER BY CUSTOMERNAME DESC ) ORDER BY CUSTOMERNAME DESC) AS A  where 1=1 "
-								+ this.ViewState["strSel"].ToString().Trim()+" and BSNO in (select BSNO from op_blissue where BLSTATUS='申请提单' and BSNO not in(select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0))", str2, str);
+								+ this.ViewState["strSel"].ToString().Trim()+" and BSNO in (select BSNO from op_blissue where BLSTATUS='申请提单' and BSNO not in(select BSNO from op_blissue where BLSTATUS='提单签收' and DElFLAG=0))", skipTop, pageTop);
                         }
                     }
                 }
             }
             else
             {
-                str3 = "SELECT BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE FROM op_seae WHERE 1>2";
+                sql = "SELECT BSNO,MBLNO,VESSEL,VOYNO,ETD,CUSTOMERNAME,STLNAME,PORTDISCHARGE,CARRIER,ISSUETYPE FROM op_seae WHERE 1>2";
             }
-            if (!str3.Trim().Equals(""))
+            if (!sql.Trim().Equals(""))
             {
-                DataTable sqlDataIndex = this.GetSqlDataIndex(eda.GetExcuteSql(str3).Tables[0]);
+                DataTable sqlDataIndex = this.GetSqlDataIndex(eda.GetExcuteSql(sql).Tables[0]);
                 builder.Append("{");
                 builder.Append("rows:[");
                 for (int i = 0; i < sqlDataIndex.Rows.Count; i++)
