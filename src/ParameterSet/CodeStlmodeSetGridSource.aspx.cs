@@ -26,11 +26,11 @@ namespace CalbeRo.ParameterSet
         private DataTable getStatusNameTable(DataTable tempTable)
         {
             DataTable table = tempTable;
-            DataTable table2 = new DataTable();
-            int num = 0;
+            DataTable newTable = new DataTable();
+            int columnsCopied = 0;
             for (int i = 0; i < table.Rows.Count; i++)
             {
-                if (num == 0)
+                if (columnsCopied == 0)
                 {
                     for (int k = 0; k < table.Columns.Count; k++)
                     {
@@ -39,18 +39,18 @@ namespace CalbeRo.ParameterSet
                             ColumnName = table.Columns[k].ColumnName,
                             DataType = table.Columns[k].DataType
                         };
-                        table2.Columns.Add(column);
+                        newTable.Columns.Add(column);
                     }
-                    num = 1;
+                    columnsCopied = 1;
                 }
-                DataRow row = table2.NewRow();
+                DataRow row = newTable.NewRow();
                 for (int j = 0; j < table.Columns.Count; j++)
                 {
                     row[table.Columns[j].ColumnName] = table.Rows[i][j];
                 }
-                table2.Rows.Add(row);
+                newTable.Rows.Add(row);
             }
-            return table2;
+            return newTable;
         }
 
         private string DoExcute(string tempGid, string tempHandle)
@@ -118,9 +118,9 @@ namespace CalbeRo.ParameterSet
                 int count = table.Rows.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    int num3 = table.Columns.Count;
+                    int columnCount = table.Columns.Count;
                     builder.Append("<row id=\"" + table.Rows[i]["GID"].ToString() + "\">");
-                    for (int j = 1; j < num3; j++)
+                    for (int j = 1; j < columnCount; j++)
                     {
                         switch (j)
                         {

@@ -534,11 +534,11 @@ namespace CalbeRo.Settlements
         private DataTable getStatusNameTable(DataTable tempTable)
         {
             DataTable table = tempTable;
-            DataTable table2 = new DataTable();
-            int num = 0;
+            DataTable newTable = new DataTable();
+            int columnsCopied = 0;
             for (int i = 0; i < table.Rows.Count; i++)
             {
-                if (num == 0)
+                if (columnsCopied == 0)
                 {
                     for (int m = 0; m < table.Columns.Count; m++)
                     {
@@ -548,19 +548,19 @@ namespace CalbeRo.Settlements
                             column = new DataColumn();
                             column.ColumnName = table.Columns[m].ColumnName;
                             column.DataType = Type.GetType("System.String");
-                            table2.Columns.Add(column);
+                            newTable.Columns.Add(column);
                         }
                         else
                         {
                             column = new DataColumn();
                             column.ColumnName = table.Columns[m].ColumnName;
                             column.DataType = table.Columns[m].DataType;
-                            table2.Columns.Add(column);
+                            newTable.Columns.Add(column);
                         }
                     }
-                    num = 1;
+                    columnsCopied = 1;
                 }
-                DataRow row = table2.NewRow();
+                DataRow row = newTable.NewRow();
                 for (int n = 0; n < table.Columns.Count; n++)
                 {
                     if (table.Columns[n].ColumnName.Equals("FEETYPE"))
@@ -587,9 +587,9 @@ namespace CalbeRo.Settlements
                         row[table.Columns[n].ColumnName] = table.Rows[i][n];
                     }
                 }
-                table2.Rows.Add(row);
+                newTable.Rows.Add(row);
             }
-            return table2;
+            return newTable;
         }
     }
 }
