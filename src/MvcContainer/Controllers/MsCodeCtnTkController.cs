@@ -110,11 +110,11 @@ namespace CalbeRo.MvcContainer.Controllers
             List<CodeCtnTkInsurance> InsuranceList = JsonConvert.Deserialize<List<CodeCtnTkInsurance>>(Insurancebody);
 
             string msg = "";
-            bool flag = true;
+            bool ctnNoUnique = true;
             int tcount = MsCodeCtnTkDAL.GetRdCount("GID<>'" + (md.GID ?? "").Replace("'", "''") + "' AND CTNNO='" + (md.CTNNO ?? "").Replace("'", "''") + "' and CTNNO<>''");
             if (tcount != 0)
             {
-                flag = false;
+                ctnNoUnique = false;
                 msg = "罐号重复！";
             }
 
@@ -137,7 +137,7 @@ namespace CalbeRo.MvcContainer.Controllers
             if (md.MADEDATE == "") md.MADEDATE = null;//MADEDATE 改成日期格式报错处理
 
             string PID = md.GID;
-            if (flag)
+            if (ctnNoUnique)
             {
                 HcUtility.Core.ModelObjectDB cob = new HcUtility.Core.ModelObjectDB();
                 HcUtility.Comm.DBResult result = cob.Save(md, "");

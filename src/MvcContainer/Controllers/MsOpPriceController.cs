@@ -54,9 +54,9 @@ namespace CalbeRo.MvcContainer.Controllers
 
         public ContentResult PiliangFee(string bill, string fee)
         {
-            List<OpPrice> list = bill.Deserialize<List<OpPrice>>();
-            List<OpPriceItems> list2 = fee.Deserialize<List<OpPriceItems>>();
-            DBResult result = MsOpPriceDAL.SavePiliangUpdateFee(list, list2);
+            List<OpPrice> billList = bill.Deserialize<List<OpPrice>>();
+            List<OpPriceItems> bodyList = fee.Deserialize<List<OpPriceItems>>();
+            DBResult result = MsOpPriceDAL.SavePiliangUpdateFee(billList, bodyList);
             JsonResponse response = new JsonResponse
             {
                 Success = result.Success,
