@@ -9,7 +9,7 @@ using Xunit;
 
 namespace CalbeRo.Tests
 {
-    /// <summary>The Excel uploads that read their workbook through OLEDB (issue 38, stubs/OleDb):
+    /// <summary>The Excel uploads that read their workbook through OLEDB (stubs/OleDb):
     /// each test makes a small workbook, uploads it as the screen does and checks the rows that land.</summary>
     public class OleDbUploadTests
     {

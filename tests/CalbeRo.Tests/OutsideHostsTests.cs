@@ -10,7 +10,7 @@ using Xunit;
 namespace CalbeRo.Tests
 {
     /// <summary>
-    /// Issue 13: the jobs that talk to outside hosts, run from their screens against the local
+    /// The jobs that talk to outside hosts, run from their screens against the local
     /// servers that run.sh starts (README "Local servers"): the mail is found in the SMTP server's
     /// maildir (MAIL_DIR), the EDI file in the FTP server's folder (FTP_DIR, on FTP_PORT).
     /// </summary>

@@ -5,7 +5,7 @@ using Xunit;
 namespace CalbeRo.Tests
 {
     /// <summary>
-    /// Issue 39: the sea export bill's lookups of the port's, the data centre's and the cargo
+    /// The sea export bill's lookups of the port's, the data centre's and the cargo
     /// tracking sites, answered by stubs/OutsideWeb from its records (portsite.json, qdcdc.json,
     /// cargotrack.json), and a bill copied into a branch company's own database.
     /// </summary>

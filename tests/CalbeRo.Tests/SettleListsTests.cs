@@ -5,7 +5,7 @@ using Xunit;
 
 namespace CalbeRo.Tests
 {
-    /// <summary>Groups D and E as a user reaches them: settlements on the lists of their kind, US dollar fees at
+    /// <summary>The settlement, invoice and CRM screens as a user reaches them: settlements on the lists of their kind, US dollar fees at
     /// the rate entered, an invoice book from the menu, the CRM client frame's tabs.</summary>
     public class SettleListsTests
     {

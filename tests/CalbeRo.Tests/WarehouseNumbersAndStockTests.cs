@@ -4,7 +4,7 @@ using Xunit;
 
 namespace CalbeRo.Tests
 {
-    /// <summary>Group F's warehouse mends: the seeded number rules give each out bill its own number and
+    /// <summary>The warehouse mends: the seeded number rules give each out bill its own number and
     /// lines; the stock views read a handling lot's lines and a lot's owner as the forms write them.</summary>
     public class WarehouseNumbersAndStockTests
     {
@@ -15,7 +15,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string client = WebSession.Unique("两张出库单客户");
-            string lot = GroupFTests.StockLot(client);
+            string lot = ImportAndWarehouseScreensTests.StockLot(client);
             const string Form = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=0";
             string[] bsno = new string[2];
             for (int i = 0; i < 2; i++)
@@ -24,7 +24,7 @@ namespace CalbeRo.Tests
                 string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
                 string packs = (i + 2).ToString(), tons = (i + 1).ToString();
                 web.PostBack(Form, page, "", new Dictionary<string, string> { { "h_post_2", "2" },
-                    { "WoContainer", GroupFTests.OutBillJson(client, "", "2026-03-1" + i, tons, packs, "出库") }, { "WoDetailContainer", GroupFTests.OutLines(rows, packs, tons, "0", "鲁A" + i, "") } });
+                    { "WoContainer", ImportAndWarehouseScreensTests.OutBillJson(client, "", "2026-03-1" + i, tons, packs, "出库") }, { "WoDetailContainer", ImportAndWarehouseScreensTests.OutLines(rows, packs, tons, "0", "鲁A" + i, "") } });
                 bsno[i] = (string)WebSession.Scalar("SELECT BSNO FROM WMS_OUT WHERE CUSTOMERNAME = @p0 AND DODATE = @p1", client, new DateTime(2026, 3, 10 + i));
                 Assert.StartsWith("CK" + DateTime.Now.Year, bsno[i]);
                 Assert.Equal(i + 1m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPFSL FROM WMS_OUT WHERE BSNO = @p0", bsno[i])));
@@ -52,7 +52,7 @@ namespace CalbeRo.Tests
                     gid, lot, client, decimal.Parse(line[0]), decimal.Parse(line[1]), decimal.Parse(line[1]) * 10, Corp);
             }
             // what goes out of a handling lot is taken from one of its lines (WMS_OUT_Detail.INBSNO, the line's GID)
-            GroupFTests.OutLine(first, client, "木箱", 2, 3, 0, 0, "2026-03-05");
+            ImportAndWarehouseScreensTests.OutLine(first, client, "木箱", 2, 3, 0, 0, "2026-03-05");
 
             string rows = web.Data("PRITEVIK/vw_wms_stocktake_gridsource.aspx?cur_page=1&show_page=30&handle=list&sel=" + Uri.EscapeDataString(" AND CLIENTNAME = '" + client + "'"));
             Assert.Contains("{id:\"" + first + "\",data:[\"" + client + "\",\"木箱\",\"X1\",\"4.0000\",\"2.0000\",\"2.0000\",\"6.0000\",\"3.0000\",\"3.0000\"]}", rows);
@@ -68,7 +68,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string customer = WebSession.Unique("无备注货主");
-            GroupFTests.Lot(customer, "", "线材", 9, 3, 0, 0, "2026-02-01");
+            ImportAndWarehouseScreensTests.Lot(customer, "", "线材", 9, 3, 0, 0, "2026-02-01");
             string rows = web.Data("WMS/VwWmsStocktakeList2GridSource.aspx?cur_page=1&show_page=30&handle=list&sel=" + Uri.EscapeDataString(" AND REMARK LIKE '%" + customer + "%'"));
             Assert.Contains("data:[\"" + customer + "\",\"线材\",", rows);
             Assert.Contains("\"9.0000\",\"9.0000\",\"0\",\"9.0000\",\"吨\"]", rows);

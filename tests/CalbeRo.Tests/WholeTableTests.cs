@@ -105,7 +105,7 @@ namespace CalbeRo.Tests
         public void LedgerVouchersAreMadeAgainFromTheirFees()
         {
             var rates = new MvcJob("MvcShipping/MsCwCurrencyRate");
-            GroupHTests.FinanceSet(rates);
+            FinanceScreensTests.FinanceSet(rates);
             string year = System.Text.RegularExpressions.Regex.Match(rates.Call("GetACCDATE"), "\"data\": \"(\\d{4})-").Groups[1].Value;
             string ar = WebSession.Unique("1122", 12), income = WebSession.Unique("6001", 12), ap = WebSession.Unique("2202", 12), cost = WebSession.Unique("6401", 12);
             foreach (var account in new[] { new[] { ar, "应收账款", "借", "ZC" }, new[] { income, "主营业务收入", "贷", "SY" }, new[] { ap, "应付账款", "贷", "FZ" }, new[] { cost, "主营业务成本", "借", "SY" } })
@@ -124,7 +124,7 @@ namespace CalbeRo.Tests
             {
                 WebSession.Execute("UPDATE cw_design_gl SET AR = NULL, ARFC = NULL, MBINCOME = NULL, TMFCI = NULL, AP = NULL, APFC = NULL, MBSPENDING = NULL, TMSFC = NULL, TVW = NULL, AMCODE = NULL, ISMBINCOME = 0, ISCLIENTNAME = 0");
             }
-            Assert.Equal(ar + ":500:0;" + income + ":0:500;", GroupHTests.VoucherLines(vouallno));
+            Assert.Equal(ar + ":500:0;" + income + ":0:500;", FinanceScreensTests.VoucherLines(vouallno));
             // the merged income line names its client, as its account asks
             Assert.Equal("青岛船代", WebSession.Scalar("SELECT i.CUSTOMERNAME FROM cw_vouitems_gl i JOIN cw_vouchers_gl v ON v.ORDNO = i.ORDNO WHERE v.VOUALLNO = @p0 AND i.ACCID = @p1", vouallno, income));
             Assert.Equal(vouallno, WebSession.Scalar("SELECT VOUALLNO FROM cw_vouchers_gl WHERE ORDNO = @p0", ordno));
