@@ -5319,7 +5319,7 @@ CREATE TABLE [dbo].[VW_FEE] (
 GO
 
 -- VW_WMS_DETAIL (the warehouse's lots and their issues) is a view over WMS and WMS_OUT_Detail,
--- made in 295_K.sql: 250_F changes WMS.FREESTORAGEPERIOD's type, which a view on it would forbid.
+-- made in 295_import_and_container_views.sql: 250_warehouse_views changes WMS.FREESTORAGEPERIOD's type, which a view on it would forbid.
 
 CREATE TABLE [dbo].[WMS] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,

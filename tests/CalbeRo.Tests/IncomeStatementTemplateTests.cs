@@ -38,7 +38,7 @@ namespace CalbeRo.Tests
             AuditedVoucher(job, "2024-05-06", cost, income, 600);
             AuditedVoucher(job, "2024-05-07", cost, income, 200);
 
-            // the month takes the template's lines (db/330_h47b.sql's 2024-01); each line gets its account on Edit
+            // the month takes the template's lines (db/330_ledger_statement_templates.sql's 2024-01); each line gets its account on Edit
             var pl = new MvcJob("MvcShipping/RptCwPL");
             Assert.Contains("操作成功", pl.Call("GetRecount", "TEMPLATE", "利润表", "ACCDATE", "2024-05"));
             foreach (var link in new[] { new[] { "1", incomeGid }, new[] { "2", costGid } })

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace CalbeRo.Tests
 {
-    /// <summary>An invoice issued on Account/Chfee_invoice: the goods lines' unit (ch_fee_invoicedetail, db/120_account.sql) and the amount p_update_invoice nets (db/230_D.sql).</summary>
+    /// <summary>An invoice issued on Account/Chfee_invoice: the goods lines' unit (ch_fee_invoicedetail, db/120_account.sql) and the amount p_update_invoice nets (db/230_bill_totals.sql).</summary>
     public class InvTests
     {
         [Fact]

@@ -427,7 +427,7 @@ namespace CalbeRo.Tests
             return "[" + string.Join(",", items) + "]";
         }
 
-        // The procedures that total a bill after its lines changed (db/230_D.sql), as the MVC
+        // The procedures that total a bill after its lines changed (db/230_bill_totals.sql), as the MVC
         // Account settlement screen calls them: p_update_settlement after lines are added and
         // p_del_stlfeedo for each line taken off
         [Fact]
@@ -1058,7 +1058,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             Assert.Contains("SettlementGridSourceApp.aspx?do=recvsettleapp", Open(web, "Settlements/CommonRecvSettleApplication.aspx"));
             string customer = WebSession.Unique("收费客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 1, 300), cache = WebSession.Unique("recvapp");
-            // the admin's range here is its own bills (db/230_D.sql, modRecvSettleAppSearch): the admin operates this one
+            // the admin's range here is its own bills (db/230_bill_totals.sql, modRecvSettleAppSearch): the admin operates this one
             WebSession.Execute("UPDATE op_seae SET OP = N'管理员' WHERE BSNO = @p0", bsno);
             ChooseBills(web, "Settlements/SettlementGridSourceApp.aspx?do=recvsettleapp&bstype=0", customer, cache, "postpaysettle");
 

@@ -1,5 +1,5 @@
 -- Group E's screens on the main menu: the carrier rate lists beside the full-container one
--- (023_menu_webforms2.sql), each granted to the seeded user (the shape of 029_menu_r3.sql).
+-- (023_menu_documents_and_fees.sql), each granted to the seeded user (the shape of 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('E0000000-0000-0000-0034-000000000001', 'modCrmPriceCarrierLCLList', N'拼箱运价', '~/PriceCarrier/CrmPriceCarrierLCLList.aspx', 21, 0, 'M0000000-0000-0000-0023-000000000000', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('E0000000-0000-0000-0034-000000000002', 'modCrmPriceCarrierLCList', N'本地费用', '~/PriceCarrier/CrmPriceCarrierLCList.aspx', 22, 0, 'M0000000-0000-0000-0023-000000000000', 0)
@@ -48,7 +48,7 @@ INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) SELECT REPLACE(GID, 'E1000000', 'E1A00000'), NAME, DESCRIPTION, GID FROM sys_module WHERE GID LIKE 'E1000000-0000-0000-0034-00000000012_' AND REPLACE(GID, 'E1000000', 'E1A00000') NOT IN (SELECT GID FROM [action])
 INSERT INTO user_action (ACTIONID, USERID) SELECT GID, 'U0000000-0000-0000-0000-000000000001' FROM [action] WHERE GID LIKE 'E1A00000-0000-0000-0034-00000000012_' AND GID NOT IN (SELECT ACTIONID FROM user_action)
 GO
--- The client frame's modules (TYPE 2, as 030_menu_A.sql's frames): CRM/CRMClientEdit keeps only the
+-- The client frame's modules (TYPE 2, as 030_menu_shipping.sql's frames): CRM/CRMClientEdit keeps only the
 -- root module of its fixed GID and shows its children as its left tree, each opening in a tab for the
 -- client being edited (?handle=edit&id=...). Not on the main menu (TYPE 0 only).
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('e6fc61b1-13c1-4995-921b-7bad0aa0133c', 'modCRMClientFrame', N'客户资料', '#', 5, 0, '0', 2)

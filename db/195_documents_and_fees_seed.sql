@@ -1,4 +1,4 @@
--- What the WebForms screens of 023_menu_webforms2.sql read before anything is entered: the seeded
+-- What the WebForms screens of 023_menu_documents_and_fees.sql read before anything is entered: the seeded
 -- user's authority over the sea import and carrier rate lists (VW_User_Authority: visible and
 -- operate range 0 = all), and the accounting design that the voucher screen reads its receivable
 -- and payable accounts from, with those accounts.

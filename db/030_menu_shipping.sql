@@ -1,6 +1,6 @@
 -- Group A's WebForms screens (sea export and shipping) on the main menu: one parent module
 -- (海运出口管理) with the entry screens of Shipping/, each with the action that grants it to the
--- seeded user (the shape of 029_menu_r3.sql). Forms, pickers and grid sources open from these.
+-- seeded user (the shape of 029_menu_import_trade.sql). Forms, pickers and grid sources open from these.
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0030-000000000001', 'ShippingA', N'海运出口管理', '', 30, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0030-000000000002', 'modSeaeOrderList', N'订舱委托', '~/Shipping/SeaeOrderList.aspx', 1, 0, 'A0000000-0000-0000-0030-000000000001', 0)

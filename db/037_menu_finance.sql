@@ -1,6 +1,6 @@
 -- The finance screens of group H (bank, vouchers, ledgers, statements) on the main menu: one
 -- parent module (财务管理) with each screen's Index, each with the action that grants it to the
--- seeded user (the shape of 029_menu_r3.sql).
+-- seeded user (the shape of 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('H0000000-0000-0000-0037-000000000000', 'FinanceH', N'财务管理', '', 10, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('H0000000-0000-0000-0037-000000000001', 'CtDesignStartusing', N'出纳账套启用', '~/MvcShipping/MsCtDesignStartusing/Index', 1, 0, 'H0000000-0000-0000-0037-000000000000', 0)

@@ -1,6 +1,6 @@
 -- Group I (issue 22): the MvcShipping codes, reports, customer quotations and system screens on the
 -- main menu: three parent modules, each with its screens, granted to the seeded admin (the shape of
--- 029_menu_r3.sql).
+-- 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('I0000000-0000-0000-0038-000000000001', 'CodesI', N'代码设置', '', 22, 0, '0', 0)
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('IA000000-0000-0000-0038-000000000001', 'CodesI', N'代码设置', 'I0000000-0000-0000-0038-000000000001')

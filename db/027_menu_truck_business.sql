@@ -1,6 +1,6 @@
 -- The truck business bills (TruckMng/ValreRelBs, whose edit form holds the bill's dispatches of
 -- TruckMng/ValreRelPc) on the main menu: one parent module with the list, each with the action
--- that grants it to the seeded user (the shape of 022_menu_mvc2.sql).
+-- that grants it to the seeded user (the shape of 022_menu_business.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('R1000000-0000-0000-0027-000000000000', 'TruckBsR1', N'车队业务', '', 7, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('R1000000-0000-0000-0027-000000000001', 'modTruckBs', N'业务托单', '~/TruckMng/ValreRelBs/Index', 1, 0, 'R1000000-0000-0000-0027-000000000000', 0)

@@ -2,12 +2,12 @@
 -- the delivery notices (Import/ImportDelivery) and the import reports read. A contract's fees are
 -- the ch_fee rows whose BSNO is its contract number (FEETYPE 1 receivable, 2 payable); its cargo
 -- the Import_cargo rows of the contract. The contract cargo functions (f_str, f_FactoryNo, f_price...)
--- and sMsCwStart that these screens call are 295_K.sql's.
+-- and sMsCwStart that these screens call are 295_import_and_container_views.sql's.
 
 -- A contract's gross profit (码料/毛利, GetML): receivable, payable and their difference in RMB
 -- and in USD, and the whole in RMB at the fees' rates, of the fees in force (the statuses the
 -- contract's profit counts); beside them the parts from the foreign-exchange payment (付汇), cold
--- storage (冷藏) and agency (代理) profit groups, as vxxhprofitsum (295_K.sql) gives them.
+-- storage (冷藏) and agency (代理) profit groups, as vxxhprofitsum (295_import_and_container_views.sql) gives them.
 CREATE PROCEDURE [dbo].[sMsGetML] @ContractNo nvarchar(200)
 AS
 BEGIN

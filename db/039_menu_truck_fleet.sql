@@ -1,7 +1,7 @@
 -- The truck fleet screens of group J (TruckMng: the stores, repairs, tyres, fuel, drivers, the
 -- bulk and short-haul bills, the LTL lines, the port work and the reports) on the main menu: one
 -- parent module (车队管理) with each screen's list, each with the action that grants it to the
--- seeded user (the shape of 029_menu_r3.sql). The trucks (021) and the business bills (027) are
+-- seeded user (the shape of 029_menu_import_trade.sql). The trucks (021) and the business bills (027) are
 -- on the menu already; the dispatches (ValreRelPc) open from a business bill.
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('J0000000-0000-0000-0039-000000000000', 'TruckMngJ', N'车队管理', '', 10, 0, '0', 0)

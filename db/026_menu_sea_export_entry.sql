@@ -1,6 +1,6 @@
 -- WebForms screens of the jobs5 round on the main menu: one parent module (海运出口业务) with the sea
 -- export entry page, whose fee grid is Shipping/FeeGridSource.ashx, each with the action that grants
--- it to the seeded user (the shape of 023_menu_webforms2.sql). The carrier rate edit form opens from
+-- it to the seeded user (the shape of 023_menu_documents_and_fees.sql). The carrier rate edit form opens from
 -- the carrier rate list that 023 already puts on the menu.
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('J5000000-0000-0000-0026-000000000000', 'SeaExportJobs5', N'海运出口业务', '', 6, 0, '0', 0)

@@ -1,6 +1,6 @@
 -- Account and OA screens of the r2 round on the main menu: one parent module with the pay
 -- application list and the loan list, each with the action that grants it to the seeded user
--- (the shape of 022_menu_mvc2.sql).
+-- (the shape of 022_menu_business.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('R2000000-0000-0000-0028-000000000000', 'AccountR2', N'付费与借款', '', 8, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('R2000000-0000-0000-0028-000000000001', 'modChfeePayapplication', N'付费申请', '~/Account/Chfee_payapplication/Index', 1, 0, 'R2000000-0000-0000-0028-000000000000', 0)

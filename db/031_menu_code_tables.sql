@@ -1,6 +1,6 @@
 -- The code-table screens of group B (ParameterSet) on the main menu: one parent module (代码设置)
 -- with the list and settings screens under it, each with the action that grants it to the seeded
--- user (the shape of 029_menu_r3.sql).
+-- user (the shape of 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('B0000000-0000-0000-0031-000000000001', 'CodeSetB', N'代码设置', '', 10, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('B0000000-0000-0000-0031-000000000002', 'modATCodeStlmodeSet', N'结算方式财务代码', '~/ParameterSet/ATCodeStlmodeSet.aspx', 1, 0, 'B0000000-0000-0000-0031-000000000001', 0)

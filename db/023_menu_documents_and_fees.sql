@@ -2,7 +2,7 @@
 -- book, cheque book, voucher, sea import, warehouse fee, warehouse detail, fee settlement and
 -- carrier rate screens stand, each with the action that grants it to the seeded user (the shape of
 -- 020_menu_webforms.sql). The data these screens read before anything is entered is in
--- 195_webforms2_jobs.sql.
+-- 195_documents_and_fees_seed.sql.
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000000', 'FinanceBills', N'单证与费用', '', 2, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000001', 'modInvoiceBook', N'发票簿', '~/Invoice/InvoiceBookEdit.aspx?handle=add', 1, 0, 'M0000000-0000-0000-0023-000000000000', 0)

@@ -1,5 +1,5 @@
 -- Group K's import sales, warehouse and report screens (helper K2) on the main menu, under the
--- import parent module of 040_menu_K.sql, each granted to the seeded user (the shape of 029_menu_r3.sql).
+-- import parent module of 040_menu_containers_and_import.sql, each granted to the seeded user (the shape of 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('K2000000-0000-0000-0041-000000000001', 'ImportGARTADOR', N'进口合同台账', '~/Import/GARTADOR/Index', 21, 0, 'K0000000-0000-0000-0041-000000000000', 0)
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('K2A00000-0000-0000-0041-000000000001', 'ImportGARTADOR', N'进口合同台账', 'K2000000-0000-0000-0041-000000000001')
@@ -25,7 +25,7 @@ INSERT INTO user_action (ACTIONID, USERID) SELECT GID, 'U0000000-0000-0000-0000-
 GO
 
 -- The container screens' other entry screens (their controllers' other list views), under the container
--- parent module of 040_menu_K.sql, granted to the seeded user.
+-- parent module of 040_menu_containers_and_import.sql, granted to the seeded user.
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('K4000000-0000-0000-0040-000000000001', 'MsOpCtnApplyGoods', N'适货审核', '~/MvcContainer/MsOpCtnApply/GoodsAudit', 11, 0, 'K0000000-0000-0000-0040-000000000000', 0)
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('K4A00000-0000-0000-0040-000000000001', 'MsOpCtnApplyGoods', N'适货审核', 'K4000000-0000-0000-0040-000000000001')

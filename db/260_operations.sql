@@ -42,7 +42,7 @@ CREATE VIEW [dbo].[v_op_bs] AS
 GO
 
 -- The seeded user's visible and operate ranges (0: all) of the group's screens, which their lists
--- read from VW_User_Authority by the authority's name (the shape of 180_mvc_jobs.sql).
+-- read from VW_User_Authority by the authority's name (the shape of 180_data_ranges.sql).
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000201', 'modOpAiriList', N'空运进口', '~/MvcShipping/MsOpAiri/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000202', 'modOpOtherList', N'其他业务', '~/MvcShipping/MsOpOther/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000203', 'modOpBulkOpwt', N'散货业务', '~/MvcShipping/MsOpBulk/Index', 0)

@@ -1,5 +1,5 @@
 -- The ledger's chart of accounts (cw_accitems_gl) for 2024, the year of the seeded statements' templates
--- (db/330_h47b.sql): the accounts of the seeded cw_accitems (db/195), with cash, bank, income and cost,
+-- (db/330_ledger_statement_templates.sql): the accounts of the seeded cw_accitems (db/195), with cash, bank, income and cost,
 -- each detailed and enabled under its kind (ZC assets, FZ liabilities, SY profit and loss). The start of
 -- the books (MsCwDesignStartusing) moves the chart into the year it starts in, and MsCwAccitemsGlDAL
 -- carries a year's chart into the next; the ledger vouchers (MsCwVouchersGl), the bank screens (MsCtBank*)

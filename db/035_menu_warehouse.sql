@@ -2,7 +2,7 @@
 -- handling stock and handling settlement lists, the container and container business lists, the
 -- storage fee trial, the outbound bills, the handling and import in-bills, the bulk business and
 -- truck letter lists, the LCL import bills and the handling outbound bills, each with the action
--- that grants it to the seeded user (the shape of 029_menu_r3.sql).
+-- that grants it to the seeded user (the shape of 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('F0000000-0000-0000-0035-000000000001', 'WarehouseF', N'仓储与其他业务', '', 10, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('F0000000-0000-0000-0035-000000000002', 'modVwWmsStocktakeList', N'库存汇总', '~/WMS/VwWmsStocktakeList.aspx', 1, 0, 'F0000000-0000-0000-0035-000000000001', 0)

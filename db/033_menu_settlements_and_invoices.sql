@@ -1,6 +1,6 @@
 -- Group D's WebForms screens on the main menu: one parent module (结算与发票) with the settlement,
 -- application, invoice, invoice write-off, cheque, voucher and account lists, each with the action that grants it to
--- the seeded user (the shape of 029_menu_r3.sql).
+-- the seeded user (the shape of 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('D0000000-0000-0000-0033-000000000001', 'SettleInvoiceD', N'结算与发票', '', 10, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('D0000000-0000-0000-0033-000000000002', 'modPaySettlementList', N'付费结算', '~/Settlements/PaySettlement.aspx', 1, 0, 'D0000000-0000-0000-0033-000000000001', 0)

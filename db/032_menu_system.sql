@@ -1,6 +1,6 @@
 -- Group C's entry screens on the main menu: one parent module (系统设置) with the user, module,
 -- authority, workflow, log, announcement, settings, search and chart screens, each with the action
--- that grants it to the seeded user (the shape of 029_menu_r3.sql).
+-- that grants it to the seeded user (the shape of 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('C0000000-0000-0000-0032-000000000001', 'SysSettingC', N'系统设置', '', 10, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('C0000000-0000-0000-0032-000000000002', 'UserListC', N'用户列表', '~/Users/UserList.aspx', 1, 0, 'C0000000-0000-0000-0032-000000000001', 0)

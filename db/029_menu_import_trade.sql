@@ -1,6 +1,6 @@
 -- The import trade contract screen (Import/ImportTrade) on the main menu: one parent module
 -- (进口贸易) with the contract list, each with the action that grants it to the seeded user (the
--- shape of 022_menu_mvc2.sql).
+-- shape of 022_menu_business.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('R3000000-0000-0000-0029-000000000000', 'ImportTradeR3', N'进口贸易', '', 9, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('R3000000-0000-0000-0029-000000000001', 'ImportTrade', N'贸易合同', '~/Import/ImportTrade/Index', 1, 0, 'R3000000-0000-0000-0029-000000000000', 0)

@@ -1,5 +1,5 @@
 -- Group E (reports): the views that the print sources of Reports/ReportService.aspx read, over the
--- warehouse and payment tables; loaded after 250_F, whose column types they read (PostgreSQL keeps a
+-- warehouse and payment tables; loaded after 250_warehouse_views, whose column types they read (PostgreSQL keeps a
 -- view's columns from being altered under it).
 
 -- VW_WMS_IN: the lines of a warehouse-in bill (WMS_IN, whose ASSOCIATEDNO is the bill's GID in WMS),

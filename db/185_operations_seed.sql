@@ -1,5 +1,5 @@
 -- The business screens' seed: the seeded user's data ranges on the operation lists
--- (VW_User_Authority of 180_mvc_jobs.sql: 0 all), and the numbering of the sea export bills
+-- (VW_User_Authority of 180_data_ranges.sql: 0 all), and the numbering of the sea export bills
 -- (company DEMO's rule for 海运出口 → bill type 0101: SE + yyyyMM of the accounting period + 4 digits).
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('H0000000-0000-0000-0002-000000000001', 'modOrderManagement', N'海运出口', '~/MvcShipping/MsOpSeae/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('H0000000-0000-0000-0002-000000000002', 'modOpAireList', N'空运出口', '~/MvcShipping/MsOpAire/Index', 0)

@@ -1,6 +1,6 @@
 -- Group L's screens on the main menu (MVC Account, OA, RptMng): one parent module a folder, each
 -- entry screen under it, each with the action that grants it to the seeded user (the shape of
--- 029_menu_r3.sql).
+-- 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('L0000000-0000-0000-0049-000000000001', 'AccountL', N'财务结算', '', 12, 0, '0', 0)
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('LA000000-0000-0000-0049-000000000001', 'AccountL', N'财务结算', 'L0000000-0000-0000-0049-000000000001')

@@ -1,5 +1,5 @@
 -- A fee's change request (Account/Chfee_Audit's ShenModify, ShenDelete, AuditShen, AuditBackShen,
--- CancelShen; flow type FeeModifyAudit, the seeded FEEMODIFYAUDIT of 220_C): one default flow of
+-- CancelShen; flow type FeeModifyAudit, the seeded FEEMODIFYAUDIT of 220_workflow_functions): one default flow of
 -- one step, audited by the seeded admin, the last, under DEMO's company (Shipping/FeeModify looks the
 -- flow up by the user's company); and the fee statuses that a request gives a fee
 -- (enum 99024: 3 申请修改 from ShenModify, 4 申请删除 from ShenDelete), which the fee lists name.

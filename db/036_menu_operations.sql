@@ -1,6 +1,6 @@
 -- The screens of group G (MvcShipping: bills, operations, fees and warehouse) on the main menu: one
 -- parent module (业务操作) with an entry per list screen, each with the action that grants it to the
--- seeded user (the shape of 029_menu_r3.sql).
+-- seeded user (the shape of 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('G0000000-0000-0000-0036-000000000000', 'OperationsG', N'业务操作', '', 10, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('G0000000-0000-0000-0036-000000000001', 'OpAiri', N'空运进口', '~/MvcShipping/MsOpAiri/Index', 1, 0, 'G0000000-0000-0000-0036-000000000000', 0)
