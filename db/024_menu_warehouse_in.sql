@@ -1,4 +1,4 @@
--- The jobs3 screens not yet in the menu (the shape of 022_menu_business.sql): WMS inbound under
+-- The warehouse inbound screen on the menu (the shape of 022_menu_business.sql): WMS inbound under
 -- 'MvcBusiness', with the action that grants it to the seeded user.
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('MJ300000-0000-0000-0000-000000000001', 'WmsIn', N'仓储入库', '~/MvcShipping/WMS/Index', 31, 0, 'M0000000-0000-0000-0002-000000000000', 0)
 GO

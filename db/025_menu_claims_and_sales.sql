@@ -1,4 +1,4 @@
--- The jobs4 screens in the menu (the shape of 022_menu_business.sql): one module for each
+-- OA's expense claims and Import's sales orders in the menu (the shape of 022_menu_business.sql): one module for each
 -- controller's Index under a group of their own, with the actions that grant them to the
 -- seeded user.
 

@@ -1,4 +1,4 @@
--- WebForms screens of the jobs5 round on the main menu: one parent module (海运出口业务) with the sea
+-- The WebForms sea export entry screen on the main menu: one parent module (海运出口业务) with the sea
 -- export entry page, whose fee grid is Shipping/FeeGridSource.ashx, each with the action that grants
 -- it to the seeded user (the shape of 023_menu_documents_and_fees.sql). The carrier rate edit form opens from
 -- the carrier rate list that 023 already puts on the menu.

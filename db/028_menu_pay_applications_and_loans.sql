@@ -1,4 +1,4 @@
--- Account and OA screens of the r2 round on the main menu: one parent module with the pay
+-- Account's and OA's screens of pay applications and loans on the main menu: one parent module with the pay
 -- application list and the loan list, each with the action that grants it to the seeded user
 -- (the shape of 022_menu_business.sql).
 

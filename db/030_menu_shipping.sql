@@ -1,4 +1,4 @@
--- Group A's WebForms screens (sea export and shipping) on the main menu: one parent module
+-- The WebForms sea export and shipping screens on the main menu: one parent module
 -- (海运出口管理) with the entry screens of Shipping/, each with the action that grants it to the
 -- seeded user (the shape of 029_menu_import_trade.sql). Forms, pickers and grid sources open from these.
 

@@ -1,4 +1,4 @@
--- The code-table screens of group B (ParameterSet) on the main menu: one parent module (代码设置)
+-- The code-table screens (ParameterSet) on the main menu: one parent module (代码设置)
 -- with the list and settings screens under it, each with the action that grants it to the seeded
 -- user (the shape of 029_menu_import_trade.sql).
 

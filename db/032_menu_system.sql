@@ -1,4 +1,4 @@
--- Group C's entry screens on the main menu: one parent module (系统设置) with the user, module,
+-- The system screens on the main menu: one parent module (系统设置) with the user, module,
 -- authority, workflow, log, announcement, settings, search and chart screens, each with the action
 -- that grants it to the seeded user (the shape of 029_menu_import_trade.sql).
 

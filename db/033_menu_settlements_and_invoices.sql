@@ -1,4 +1,4 @@
--- Group D's WebForms screens on the main menu: one parent module (结算与发票) with the settlement,
+-- The WebForms settlement and invoice screens on the main menu: one parent module (结算与发票) with the settlement,
 -- application, invoice, invoice write-off, cheque, voucher and account lists, each with the action that grants it to
 -- the seeded user (the shape of 029_menu_import_trade.sql).
 

@@ -1,4 +1,4 @@
--- Group E's screens on the main menu: the carrier rate lists beside the full-container one
+-- The carrier rate, CRM and report screens on the main menu: the carrier rate lists beside the full-container one
 -- (023_menu_documents_and_fees.sql), each granted to the seeded user (the shape of 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('E0000000-0000-0000-0034-000000000001', 'modCrmPriceCarrierLCLList', N'拼箱运价', '~/PriceCarrier/CrmPriceCarrierLCLList.aspx', 21, 0, 'M0000000-0000-0000-0023-000000000000', 0)
@@ -17,7 +17,7 @@ INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('EA000000-0000-0000-0034-000000000007', 'modCRMClientVisitNotList', N'久未拜访客户', 'E0000000-0000-0000-0034-000000000007')
 INSERT INTO user_action (ACTIONID, USERID) VALUES ('EA000000-0000-0000-0034-000000000007', 'U0000000-0000-0000-0000-000000000001')
 GO
--- The rest of group E's entry screens under one parent of their own (客户关系), each granted to the seeded user.
+-- The CRM and report entry screens under one parent of their own (客户关系), each granted to the seeded user.
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('E1000000-0000-0000-0034-000000000101', 'CRMGroupE', N'客户关系', '', 34, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('E1000000-0000-0000-0034-000000000102', 'modCRMClientQuotationList', N'客户报价', '~/CRM/CRMClientQuotationList.aspx', 1, 0, 'E1000000-0000-0000-0034-000000000101', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('E1000000-0000-0000-0034-000000000103', 'modCRMClientAssignList', N'客户分配', '~/CRM/CRMClientAssignList.aspx', 2, 0, 'E1000000-0000-0000-0034-000000000101', 0)

@@ -1,4 +1,4 @@
--- Group F's warehouse screens on the main menu: one parent module (仓储与其他业务) with the stock,
+-- The WebForms warehouse screens on the main menu: one parent module (仓储与其他业务) with the stock,
 -- handling stock and handling settlement lists, the container and container business lists, the
 -- storage fee trial, the outbound bills, the handling and import in-bills, the bulk business and
 -- truck letter lists, the LCL import bills and the handling outbound bills, each with the action

@@ -1,4 +1,4 @@
--- The screens of group G (MvcShipping: bills, operations, fees and warehouse) on the main menu: one
+-- The MvcShipping screens of bills, operations, fees and warehouse on the main menu: one
 -- parent module (业务操作) with an entry per list screen, each with the action that grants it to the
 -- seeded user (the shape of 029_menu_import_trade.sql).
 

@@ -1,4 +1,4 @@
--- The finance screens of group H (bank, vouchers, ledgers, statements) on the main menu: one
+-- The finance screens (bank, vouchers, ledgers, statements) on the main menu: one
 -- parent module (财务管理) with each screen's Index, each with the action that grants it to the
 -- seeded user (the shape of 029_menu_import_trade.sql).
 

@@ -1,4 +1,4 @@
--- Group I (issue 22): the MvcShipping codes, reports, customer quotations and system screens on the
+-- The MvcShipping codes, reports, customer quotations and system screens on the
 -- main menu: three parent modules, each with its screens, granted to the seeded admin (the shape of
 -- 029_menu_import_trade.sql).
 

@@ -1,4 +1,4 @@
--- The truck fleet screens of group J (TruckMng: the stores, repairs, tyres, fuel, drivers, the
+-- The truck fleet screens (TruckMng: the stores, repairs, tyres, fuel, drivers, the
 -- bulk and short-haul bills, the LTL lines, the port work and the reports) on the main menu: one
 -- parent module (车队管理) with each screen's list, each with the action that grants it to the
 -- seeded user (the shape of 029_menu_import_trade.sql). The trucks (021) and the business bills (027) are

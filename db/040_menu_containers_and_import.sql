@@ -1,4 +1,4 @@
--- Group K's screens on the main menu: the container price list (MvcContainer/MsOpPrice) under the
+-- The container and import screens on the main menu: the container price list (MvcContainer/MsOpPrice) under the
 -- container parent module, granted to the seeded user (the shape of 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('K0000000-0000-0000-0040-000000000000', 'ContainerK', N'集装箱', '', 10, 0, '0', 0)

@@ -1,4 +1,4 @@
--- Group K's import sales, warehouse and report screens (helper K2) on the main menu, under the
+-- The import contract ledger, sales, warehouse and report screens on the main menu, under the
 -- import parent module of 040_menu_containers_and_import.sql, each granted to the seeded user (the shape of 029_menu_import_trade.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('K2000000-0000-0000-0041-000000000001', 'ImportGARTADOR', N'进口合同台账', '~/Import/GARTADOR/Index', 21, 0, 'K0000000-0000-0000-0041-000000000000', 0)

@@ -1,4 +1,4 @@
--- Issue 13 (the jobs that talk to outside hosts): the mail screens on the main menu, under 系统管理:
+-- The jobs that talk to outside hosts: the mail screens on the main menu, under 系统管理:
 -- the company's mail settings (the server, sender and texts that the mail jobs send with) and the
 -- audit of customers' registrations (which mails the customer), granted to the seeded admin (the
 -- shape of 038_menu_codes_reports_and_system.sql).

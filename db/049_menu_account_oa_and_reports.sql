@@ -1,4 +1,4 @@
--- Group L's screens on the main menu (MVC Account, OA, RptMng): one parent module a folder, each
+-- The MVC Account, OA and RptMng screens on the main menu: one parent module a folder, each
 -- entry screen under it, each with the action that grants it to the seeded user (the shape of
 -- 029_menu_import_trade.sql).
 

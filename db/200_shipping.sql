@@ -1,4 +1,4 @@
--- Group A (WebForms sea export and shipping): the seeded user's data ranges on its screens, and the
+-- The WebForms sea export and shipping screens: the seeded user's data ranges on its screens, and the
 -- views that its reports and lists read (fees: FeeType 1 receivable/DR, 2 payable/CR; Amount in the
 -- fee's Currency, ExChangerate to RMB, Settlement the settled part, Invoice the invoiced part).
 

@@ -1,4 +1,4 @@
--- Group B (ParameterSet code tables and FeeCodes lookups): the views that their screens read, the
+-- The ParameterSet code tables and FeeCodes lookups: the views that their screens read, the
 -- reference rows that their settings screens start from, and the columns those screens write.
 
 -- Every table's and view's columns by name (CodeOwefeeModuleSet lists VW_OP_SEA_ALL's columns).

@@ -1,4 +1,4 @@
--- Group C: the workflow functions that the workflow DAL (Areas/CommMng/DAL/WorkFlowDAL.cs) and the
+-- The workflow functions that the workflow DAL (Areas/CommMng/DAL/WorkFlowDAL.cs) and the
 -- audit lists of the Account, OA and shipping areas call in SQL, worked out from their callers:
 -- a flow (workflow) belongs to a type (workflow_type, named by the code: JieKuanAudit ...); a user
 -- goes through his own path for the type (workflow_userPath) or else the type's default flow; its

@@ -1,4 +1,4 @@
--- Group D (settlements, invoices, accounts, vouchers and cheques): the functions and the
+-- Settlements, invoices, accounts, vouchers and cheques: the functions and the
 -- procedures that change a bill's totals after its fees changed (the WebForms lists and the MVC
 -- Account screens call the same ones).
 --

@@ -1,4 +1,4 @@
--- Group E (WebForms carrier rates, CRM and reports): the data its screens start from.
+-- The WebForms carrier rates, CRM and reports: the data their screens start from.
 
 -- The seeded user sees every carrier sales rate (the sales lists read their range by this name).
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('E0000000-0000-0000-0240-000000000001', 'modCrmPriceCarrierSellList', N'销售运价', '~/PriceCarrier/CrmPriceCarrierSellList.aspx', 0)

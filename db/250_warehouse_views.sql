@@ -1,4 +1,4 @@
--- Group F (WebForms import, warehouse and the other businesses): the warehouse views that the
+-- The WebForms import, warehouse and other business screens: the warehouse views that the
 -- stock, out-total, settlement and rate lists read. A lot taken into the warehouse is a row of
 -- WMS (its GID is what the outbound lines of WMS_OUT_Detail name in INBSNO); an outbound bill is a
 -- row of WMS_OUT (its BSNO is what its lines name in OUTBSNO); a month's storage fee of a client

@@ -1,5 +1,5 @@
--- Group G (MvcShipping: bills, operations, fees and warehouse): the views, functions and
--- procedures that its screens read and that no other file of db/ makes, worked out from their callers.
+-- MvcShipping's bills, operations, fees and warehouse: the views, functions and
+-- procedures that their screens read and that no other file of db/ makes, worked out from their callers.
 
 -- V_OP_RAILWAY: the railway bills as the railway list shows them: the columns of op_railway that it reads, with
 -- the lock states' names and the bill's last operation status (what GetDataListStr reads from the
@@ -41,7 +41,7 @@ CREATE VIEW [dbo].[v_op_bs] AS
     FROM Import_main
 GO
 
--- The seeded user's visible and operate ranges (0: all) of the group's screens, which their lists
+-- The seeded user's visible and operate ranges (0: all) of these screens, which their lists
 -- read from VW_User_Authority by the authority's name (the shape of 180_data_ranges.sql).
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000201', 'modOpAiriList', N'空运进口', '~/MvcShipping/MsOpAiri/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000202', 'modOpOtherList', N'其他业务', '~/MvcShipping/MsOpOther/Index', 0)

@@ -1,4 +1,4 @@
--- Group G, round 2 (MvcShipping's bill screens): the objects that their remaining actions read and
+-- MvcShipping's bill screens: the objects that their remaining actions read and
 -- that no other file of db/ makes, worked out from their callers.
 
 -- V_ORDER_CTNSTATUS: a branch booking's containers with their booking, as the container status screen

@@ -1,4 +1,4 @@
--- Group H (MvcShipping finance: bank, vouchers, ledgers, statements): the procedures and views
+-- MvcShipping's finance (bank, vouchers, ledgers, statements): the procedures and views
 -- that its screens call and that the tables of 100_mvcshipping.sql do not make.
 
 -- The exchange rates of a currency for a year (MsCwCurrencyRate): the list calls it when the

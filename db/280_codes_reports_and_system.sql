@@ -1,7 +1,7 @@
--- Group I (issue 22): what the codes, reports, customer quotation and system screens of MvcShipping
+-- What the codes, reports, customer quotation and system screens of MvcShipping
 -- read that db/ did not make.
 
--- The seeded user's data ranges on the group's screens (VW_User_Authority of 180_data_ranges.sql: 0 all).
+-- The seeded user's data ranges on these screens (VW_User_Authority of 180_data_ranges.sql: 0 all).
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000002', 'modCompanys', N'分公司管理', '~/MvcShipping/MsCompanys/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000003', 'modFeeModifyreportRange', N'运费调整', '~/MvcShipping/MsRptFeeModify/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000004', 'modFeeStatusreportRange', N'费用状态', '~/MvcShipping/MsRptFeeStatus/Index', 0)

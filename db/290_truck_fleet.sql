@@ -1,4 +1,4 @@
--- The truck fleet screens of group J (TruckMng): the data ranges their lists keep to (the
+-- The truck fleet screens (TruckMng): the data ranges their lists keep to (the
 -- VW_User_Authority names their DALs read: spare parts and tyres modTruckPj, repairs modTruckWx,
 -- bulk cargo modTruckBulk, short-haul cards modTruckDjCard, fuel modTruckYl, the fee audit
 -- modTruckAudit, the fleet check modTruck_dui, LTL dispatch modValreRel_LKPC), all granted to the
@@ -15,7 +15,7 @@ INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERAT
   SELECT NEWID(), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'J0000000-0000-0000-0290-%'
 GO
 
--- The numbering of the bills that the screens of group J make (sSysGetBillNo_new over
+-- The numbering of the bills that the truck fleet screens make (sSysGetBillNo_new over
 -- tSysBillType): stock out 0103 and in 0102 (ValreRelCk, ValreRelRk), parts purchase 0105 (KfCg),
 -- parts stock-in 0106 (MsKfJh) and issue 0107 (MsKfLy), bulk cargo bills 0113 (ValreRelBulk),
 -- short-haul bills 0117 (ValreRelDj), fuel tickets 0118 (ValreRelBulkPc), port work 0120

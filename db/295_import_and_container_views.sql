@@ -1,4 +1,4 @@
--- Group K (MVC Import, MvcContainer, CommMng, SysMng): the views that its screens read.
+-- MVC Import, MvcContainer, CommMng, SysMng: the views that their screens read.
 
 -- A tank's latest inspection and latest insurance (MsCodeCtnTkDAL joins them on LINKGID).
 CREATE VIEW [dbo].[v_top_Code_CtnTkInspect] AS

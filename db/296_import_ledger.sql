@@ -1,4 +1,4 @@
--- Group K, part 2 (helper K2): what the import contract ledger (Import/GARTADOR, GARTADOR_single),
+-- What the import contract ledger (Import/GARTADOR, GARTADOR_single),
 -- the delivery notices (Import/ImportDelivery) and the import reports read. A contract's fees are
 -- the ch_fee rows whose BSNO is its contract number (FEETYPE 1 receivable, 2 payable); its cargo
 -- the Import_cargo rows of the contract. The contract cargo functions (f_str, f_FactoryNo, f_price...)

@@ -1,4 +1,4 @@
--- Group E (reports): the views that the print sources of Reports/ReportService.aspx read, over the
+-- The reports: the views that the print sources of Reports/ReportService.aspx read, over the
 -- warehouse and payment tables; loaded after 250_warehouse_views, whose column types they read (PostgreSQL keeps a
 -- view's columns from being altered under it).
 

@@ -1,4 +1,4 @@
--- Group L (MVC Account, OA, RptMng): the data ranges, views, functions and procedures that its
+-- MVC Account, OA, RptMng: the data ranges, views, functions and procedures that their
 -- screens read and that db/ does not make otherwise.
 
 -- The seeded user's data range (0: all) over the fuel and repair reports (modTruckYl), the

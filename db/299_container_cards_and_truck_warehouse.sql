@@ -1,4 +1,4 @@
--- Group K (MvcContainer, CommMng): the views and the procedure that the container business card and
+-- MvcContainer, CommMng: the views and the procedure that the container business card and
 -- the truck warehouse's booking read.
 
 -- v_opctn_gain_sum: a container business card's fees summed (op_ctnbscard's GID is its fees' BSNO, as

@@ -1,4 +1,4 @@
--- Issue 39: a branch company whose bills live in a database of its own. MsOpSeae's SubCompSave
+-- A branch company whose bills live in a database of its own. MsOpSeae's SubCompSave
 -- copies a bill into the database that the company's DBNAME names: Web.config's connection
 -- string SHIPPINGBRANCH (database shippingbranch, which run.sh loads from db/ beside shippingweb).
 DELETE FROM [company] WHERE GID = 'C0000000-0000-0000-0308-000000000001'

@@ -1,4 +1,4 @@
--- Group E (CRM): the salesman role that the CRM screens' salesman pickers, the client assignment and
+-- CRM: the salesman role that the CRM screens' salesman pickers, the client assignment and
 -- the client delete check read (user_attribute issaleman, true for a salesman of the user's company),
 -- and one salesman of the company DEMO to choose (no screen of the program sets a user's attributes).
 INSERT INTO user_attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE) VALUES ('A0000000-0000-0000-0316-000000000001', 'issaleman', N'是否销售', 'false')

@@ -1,4 +1,4 @@
--- h47b (issue 47, group H): the statements' templates that RptCwPL and RptCwSofp work out. Nothing in the
+-- The statements' templates that RptCwPL and RptCwSofp work out. Nothing in the
 -- program makes a template's lines: GetRecount copies a month's lines (and their accounts) from the
 -- template's last month of the same year, and MsCwDesignStartusing's start of the books moves them with
 -- the chart into the books' year. These are the lines of 2024-01, whose numbers the statements' sums read:

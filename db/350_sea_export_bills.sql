@@ -1,4 +1,4 @@
--- Sea export bills for MsOpSeae's screens (issue 60): client 测试客户's two masters, sold and handled by
+-- Sea export bills for MsOpSeae's screens: client 测试客户's two masters, sold and handled by
 -- the admin (SALE and OP 管理员, as SaleIndex and the range read them): S60-M1 now, with two containers, one
 -- holding goods (op_ctn_detail), and S60-M0 earlier, with a house bill (分票) and a receivable fee, which
 -- the history views (HistryBillIndex, HistryFeeIndex, HistryFenIndex) offer to copy.

@@ -1,4 +1,4 @@
--- Issue 62 (h62): MsSeaeOrder's web bookings, as the web booking site keeps them (BookingCargoSpace, its containers and
+-- MsSeaeOrder's web bookings, as the web booking site keeps them (BookingCargoSpace, its containers and
 -- its status names), so that WebAudit lists two to accept or refuse. The statuses are those that MsSeaeOrderDAL sets:
 -- CI20150711000002 submitted, ...05 refused, ...06 accepted; CI_BLC_Send/Rec/Refuse a customer's bill sent, taken, refused.
 INSERT INTO InfoClass (classID, className, parentID) VALUES
