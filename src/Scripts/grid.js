@@ -171,7 +171,7 @@ var Combo = {
     }
 };
 
-// --- group E ---
+// --- a grid source's text answer; combos that keep a name ---
 // Sends url (a grid source's handle) and answers its text ahead of the page's own markup, trimmed:
 // the code's message, or "" where it has none. if (Grid.text("XGridSource.aspx?handle=isdel&gids=" + id)) ...
 Grid.text = function (url) {
@@ -211,7 +211,7 @@ Combo.plain = function (name, hiddenId) {
     input.oninput = function () { hidden.value = input.value; };
 };
 
-// --- group BC ---
+// --- edited grids' rollback and choices; selects filled from adapters ---
 // An edited grid's rollback: each selected row's cells get back what the grid source reads from the
 // database for it (?read=recover&gid=id answers "id,value1,value2,..." in the table's column order).
 Grid.recover = function (tableId, url, read) {
@@ -320,7 +320,7 @@ Combo.feeSearch = function (cus, bno) {
         fty: v("sel_feetype"), cur: v("sel_currency"), op: v("ddlOP") });
 };
 
-// --- group D ---
+// --- settlements, applications and invoices ---
 // The prepayments a settlement uses (its btAccess): the customer's prepayments from the settlement
 // pages' DoPayApplicationSettlementGridSource.aspx (read=init; its rows end with the balance), each
 // with a text box added for the amount this settlement uses of it; and those rows as the JSON that
@@ -420,7 +420,7 @@ function printList(handle) {
         + "&search=" + encodeURIComponent(document.getElementById("h_searchJson").value));
 }
 
-// --- group F ---
+// --- grid sources whose cells list their choices ---
 // Grid.loadRows is Grid.load for the grid sources whose cells list their choices after their value
 // (<cell>20GP<option>...</option></cell>): a cell shows its first text, its value.
 Grid.loadRows = function (tableId, url, hiddenId, done) {
@@ -438,7 +438,7 @@ Grid.loadRows = function (tableId, url, hiddenId, done) {
     });
 };
 
-// --- group A ---
+// --- combos in place of a form's selects ---
 // Combo.at: a combo (Combo.init) put where the page's empty select ddlX stands for its field (the
 // select and its label give way to the combo's labelled text box). Combo.name: the same, for a
 // field that keeps the chosen option's name, the text after the adapter's "CODE | " (or the whole

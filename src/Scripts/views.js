@@ -134,7 +134,7 @@ var View = {
     escape: function (s) { return s.replace(/&/g, "&amp;").replace(/</g, "&lt;").replace(/>/g, "&gt;"); }
 };
 
-// --- gJKL ---
+// --- chosen rows, pickers and editable tables ---
 // The rows that an action works on are the chosen rows of the table last clicked (the list, a sub-list
 // or an action's answer); an action's argument is its labelled input, else that column of the chosen row.
 View.last = "";
@@ -263,7 +263,7 @@ View.upload = function (url, box) {
     req.send(data);
 };
 
-// --- gGHI ---
+// --- an answer's rows and records; row forms ---
 // The rows of an answer, whatever member holds them ("data", "root", "rows", "results", "Root", "list", "records"...): its first array member;
 // else its data (a record, GetData's: one row) or the answer itself, as an array; a refusal ({"success":false}) holds none.
 View.found = function (answer) {
@@ -346,7 +346,7 @@ View.same = function (record, sent, key, names) {
     return true;
 };
 
-// --- i47b (H, I) ---
+// --- ledger months; sub-lists saved as a whole ---
 // The ledger reports' months: a month typed as yyyy-MM goes as the code's fragment " and ACCDATE='yyyy-MM'";
 // empty month boxes start with the books' month (MsCwCurrencyRate's GetACCDATE), then done() runs the first query.
 View.months = function (f, names) {
@@ -374,7 +374,7 @@ View.subList = function (boxId, id, names, keep) {
     View.rowForm(id, "r_" + id, names);
 };
 
-// --- gK (issue 48) ---
+// --- keys chosen from another record's list ---
 // A form field that holds another record's key, chosen from that record's list: a select beside the
 // field's box, filled from the action's rows (key column as the value, text column shown), writes its choice into the box.
 View.choice = function (field, url, fields, key, text) {
@@ -402,7 +402,7 @@ View.delSaved = function (tableId, url, done) {
     if (saved.length) View.post(url, { data: JSON.stringify(saved) }, function (r) { if (done && (r.Success || r.success)) done(r.Message || r.message); });
 };
 
-// --- r2l ---
+// --- chosen keys, serial rows and an application's bills ---
 // The chosen row's key as a condition (name = the row's col): with none chosen, a key on "" (no rows),
 // or, with all, no condition (every row). Account's lists send it for their chosen application or customer.
 View.chosenKey = function (tableId, name, col, all) {
@@ -427,7 +427,7 @@ View.addBills = function (url, fields, done) {
     View.post(url, fields, function (r) { var d = r.Data || r.data; if (d instanceof Array) { View.table("result", d); View.editable("result"); } else if (r.Success || r.success) done(); });
 };
 
-// --- r2g (issue 47, G) ---
+// --- letters' forms ---
 // A letter's form (MsOpLetter's TruckEdit, YardEdit, SurEdit, ChangeEdit): its head (#fields, GetData) and its own part
 // (#body, the letter's Get...Data), both by LE_ID, saved together by the letter's Save... (opstatus, data, body).
 View.letter = function (urls, names) {
@@ -448,7 +448,7 @@ View.letter = function (urls, names) {
     };
 };
 
-// --- j48a (J, issue 48) ---
+// --- dates sent whole; a record's rows of one kind ---
 // Rows for a save whose code cuts a date to its first 10 characters (Substring(0, 10)): the dates that the
 // lists show as the site's culture writes them (2026-1-5 8:00:00) sent as yyyy-MM-dd HH:mm:ss.
 View.isoDates = function (rows) {
@@ -479,7 +479,7 @@ View.kindRows = function (urls, name, gid) {
     };
 };
 
-// --- j48b (J, issue 48) ---
+// --- a dispatch's own fees ---
 // A dispatch's own fees (ch_fee under its GId, as TruckMng/MsChFee's GetDataList lists them) in the box boxId: typed into,
 // a new receivable (FeeType 1) or payable (2) row keyed as the fee model's save wants one (its own GId; BsNo "*", which the
 // save replaces by the dispatch's GId; FeeStatus 1, entered, as MsChFee's own views start one), its fee, customer and currency chosen from their lists, chosen rows taken out;
@@ -503,7 +503,7 @@ View.addFee = function (id, type) {
 View.fees = function (id) {
     return { chfeebody: JSON.stringify(View.isoDates(View.rowsOf(id))), chfeedelbody: JSON.stringify(View.isoDates(document.getElementById(id).deleted || [])) };
 };
-// --- x48e (issue 48) ---
+// --- records of amounts ---
 // A record of amounts that an action reads as JSON (Chfee_Foreignsettlement's PAYRMB: Amount, SXF, DHF) from the labelled
 // inputs of boxId, with the members of keep: an empty amount "0", and "" where all are empty (the action then gets none).
 View.amounts = function (boxId, keep) {
@@ -512,7 +512,7 @@ View.amounts = function (boxId, keep) {
     for (var m in keep || {}) d[m] = keep[m];
     return any ? JSON.stringify(d) : "";
 };
-// --- fm (G, L: a bill's fee amendments, issue 47) ---
+// --- a bill's fee amendments ---
 // A bill's amendments (op_amend through MvcShipping/MsChFee, the bills' FeeAmendEdit): its list (GetAmendList by the bill),
 // a new one's period, reason and remarks with its fees (FeeType 1 receivable, 2 payable; a new GId each), which SaveAmend
 // saves under the bill as its two bodies (chdrfeebody, chcrfeebody); a chosen one deleted (DeleteAmend). user: the enterer.
@@ -545,7 +545,7 @@ View.amends = function (boxId, bill, user) {
     };
     list();
 };
-// --- kf (G, I, K; issue 48: the bills' forms) ---
+// --- the bills' forms: pickers for their boxes ---
 // A bill form's boxes that hold another record's name or key, each given a button that lists that record's choices
 // (View.picker into the table "result"; a double click writes the choice's columns: { box: column }); a box the form lacks gets none.
 // The parties (SHIPPERID...) are the clients' shippers of their kind (SHIPPERTYPE 1 收货人, 2 发货人, 3 通知人, 4 代理人), their text into SHIPPER...
@@ -575,7 +575,7 @@ View.billPicks = function (fieldsId, skip) {
     })(f, picks[f]);
 };
 
-// --- a bill's fee screens (issues 60-62) ---
+// --- a bill's fee screens ---
 // A bill's fees (ch_fee through MvcShipping/MsChFee's GetDataList; optype the bill's kind: op_railway, op_Bulk...): receivable
 // (FeeType 1) into the table id + "1", payable (2) into id + "2", both made in boxId; done(receivable, payable).
 View.billFeeTables = function (boxId, id, bsno, optype, done) {
