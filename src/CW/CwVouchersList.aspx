@@ -27,8 +27,8 @@
         <div id="dvSaveState" runat="server"></div>
     </form>
     <script type="text/javascript">
-        // The vouchers (CwVouchersListGridSource.2.aspx, by ORDNO) and the lines of the first chosen one
-        // (CwVouchersListGridSource.aspx); the chosen vouchers' ORDNOs in hdGid, which the export reads.
+        // The vouchers (CwVouchersListGridSource.aspx, by ORDNO) and the lines of the first chosen one
+        // (CwVouchersListGridSource_2.aspx); the chosen vouchers' ORDNOs in hdGid, which the export reads.
         function value(id) { return document.getElementById(id).value; }
         function get(url) {
             var req = new XMLHttpRequest();
@@ -38,12 +38,12 @@
         }
         function search() {
             document.getElementById("hdGid").value = "";
-            Grid.load("vouchers", "CwVouchersListGridSource.2.aspx?handle=list&cur_page=1&show_page=100&strSel=all", "hdGid", loadLines);
+            Grid.load("vouchers", "CwVouchersListGridSource.aspx?handle=list&cur_page=1&show_page=100&strSel=all", "hdGid", loadLines);
         }
         function ordno() { return value("hdGid").split(",")[0]; }
         function loadLines() {
             document.getElementById("hid_line").value = "";
-            Grid.load("lines", "CwVouchersListGridSource.aspx?read=list&showcount=100&ordno=" + encodeURIComponent(ordno()), "hid_line");
+            Grid.load("lines", "CwVouchersListGridSource_2.aspx?read=list&showcount=100&ordno=" + encodeURIComponent(ordno()), "hid_line");
         }
         document.getElementById("vouchers").onclick = function () { setTimeout(loadLines, 0); };
         function openVoucher() {
@@ -52,13 +52,13 @@
         }
         function deleteVouchers() {
             if (value("hdGid") === "" || !confirm("删除所选凭证？")) return;
-            var text = get("CwVouchersListGridSource.2.aspx?handle=delete&gids=" + encodeURIComponent(value("hdGid")));
+            var text = get("CwVouchersListGridSource.aspx?handle=delete&gids=" + encodeURIComponent(value("hdGid")));
             if (text !== "") alert(text);
             search();
         }
         function canExport() {
             if (value("hdGid") === "") { alert("请选择凭证！"); return false; }
-            var text = get("CwVouchersListGridSource.2.aspx?handle=isexport&gids=" + encodeURIComponent(value("hdGid")));
+            var text = get("CwVouchersListGridSource.aspx?handle=isexport&gids=" + encodeURIComponent(value("hdGid")));
             if (text !== "") { alert(text); return false; }
             return true;
         }
@@ -71,7 +71,7 @@
         function deleteLine() {
             var line = value("hid_line").split(",")[0];
             if (line === "" || !confirm("删除所选分录？")) return;
-            if (get("CwVouchersListGridSource.aspx?read=delete&gid=" + line) !== "1") alert("操作出错！");
+            if (get("CwVouchersListGridSource_2.aspx?read=delete&gid=" + line) !== "1") alert("操作出错！");
             loadLines();
         }
         search();

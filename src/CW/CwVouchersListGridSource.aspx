@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CwVouchersListGridSource.aspx.cs" Inherits="CalbeRo.CW.CwVouchersListGridSource_2" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CwVouchersListGridSource.aspx.cs" Inherits="CalbeRo.CW.CwVouchersListGridSource" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">

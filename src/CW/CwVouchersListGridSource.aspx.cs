@@ -1,547 +1,678 @@
 using System;
-using System.Data;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using CalbeRo.Models;
+using System.Xml;
+using System.Data;
 using CalbeRo.EntityDA;
-using System.Web;
-using System.Web.Security;
-using System.Web.UI;
-using System.Web.UI.HtmlControls;
-using System.Web.UI.WebControls;
-using System.Web.UI.WebControls.WebParts;
-using System.Text.RegularExpressions;
+using CalbeRo.Models;
+using System.Data.SqlClient;
 
+/// <summary>
+/// 单据查看的数据
+/// </summary>
 namespace CalbeRo.CW
 {
-    public class CwVouchersListGridSource_2 : System.Web.UI.Page
+    public class CwVouchersListGridSource : System.Web.UI.Page
     {
-        #region 页面变量定义
-        //分页设置起始
-        private const int iResult = -99;
-        private int iShowCount = 0;
-        private string strReadXmlType = "";
-        //分页设置结束
-        private string strCwVouitemsGid;
+        private int iCurrentPage;
+        private int iShowPage;
         private string strHandle;
-
-        //页面操作员 
+        private string strOldHeader;
+        private string strNewHeader;
         public string strUserID;
+        public string strGids;
 
-        private string strORDNO;
+        //设置单据类型
+        private string strType = "48";
 
-        private string strGID;
-        private string strGids;
-        private string strAccid;
-        private string strCustomername;
-        private string strFarapType;
+        public string strRange = string.Empty;
+        public string strSel = string.Empty;
+        private RangeDA RangeDA = new RangeDA();
 
-        CalbeRo.EntityDA.T_ALL_DA T_ALL_DA = new CalbeRo.EntityDA.T_ALL_DA();
-        private string strRange = string.Empty;
-        RangeDA RangeDA = new CalbeRo.EntityDA.RangeDA();
-        #endregion
-
-
-        #region 页面加载绑定
         protected void Page_Load(object sender, EventArgs e)
         {
-            // 当前操作员
+            //用户编号
             if (Session["USERID"] != null)
             {
                 strUserID = Session["USERID"].ToString().Trim();
             }
-
-            if (Request.QueryString["read"] != null)
+            strRange = "";
+            if (Request.QueryString["handle"] != null)
             {
-                strReadXmlType = Request.QueryString["read"].ToString().Trim();
+                strHandle = Request.QueryString["handle"].ToString().Trim().ToLower();
             }
-
-            //获取显示记录数
-            if (Request.QueryString["showcount"] != null)
+            if (Request.QueryString["cur_page"] != null)
             {
-                iShowCount = int.Parse(Request.QueryString["showcount"].ToString());
+                iCurrentPage = int.Parse(Request.QueryString["cur_page"].ToString().Trim());
             }
-
-            //获取关键字
-            if (Request.QueryString["ordno"] != null)
+            if (Request.QueryString["show_page"] != null)
             {
-                strORDNO = Request.QueryString["ordno"].ToString().Trim();
+                iShowPage = int.Parse(Request.QueryString["show_page"].ToString().Trim());
             }
-
-            //获取关键字
-            if (Request.QueryString["gid"] != null)
-            {
-                strGID = Request.QueryString["gid"].ToString().Trim();
-            }
-
             if (Request.QueryString["gids"] != null)
             {
                 strGids = Request.QueryString["gids"].ToString().Trim();
             }
-
-            if (Request.QueryString["accid"] != null)
+            UnicodeEncoding converter = new UnicodeEncoding();
+            if (Request.QueryString["strSel"] != null)
             {
-                strAccid = Request.QueryString["accid"].ToString().Trim();
+                converter = new UnicodeEncoding();
+                strSel = converter.GetString(converter.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["strSel"].ToString().Trim())));
             }
 
-            if (Request.QueryString["customername"] != null)
+            string strResult = "";
+            if (strHandle != null)
             {
-                UnicodeEncoding encoding = new UnicodeEncoding();
-                strCustomername = encoding.GetString(encoding.GetBytes(Request.QueryString["customername"].ToString().Trim()));
-            }
-
-            if (Request.QueryString["faraptype"] != null)
-            {
-                //用于区分往来单位编码是 FAPCODE 还是 FAPCODE2
-                strFarapType = Request.QueryString["faraptype"].ToString().Trim();
-            }
-            //是否是读取XML
-            if (!strReadXmlType.Equals(""))
-            {
-                if (strReadXmlType.Equals("delete") || strReadXmlType.Equals("recover"))
+                if (strHandle.Equals("list"))//等于list
                 {
-                    strCwVouitemsGid = Request.QueryString["gid"];
-                    strHandle = Request.QueryString["read"];
-                    if (strCwVouitemsGid == null || strHandle == null)
+                    if (iCurrentPage <= 0 && iShowPage < 0)
                     {
-                        Response.Write(iResult);
-                    }
-                    else
-                    {
-                        Response.Write(DoExcute(strCwVouitemsGid, strHandle));
+                        strResult = "-2";
                     }
                 }
-                else if (strReadXmlType.Trim().Equals("delete2"))
+
+                if (strHandle.Trim().ToLower().Equals("setting"))//用户设置
+                {
+                    Response.Write(GetUserSettingJson());
+                }
+                if (strHandle.Trim().ToLower().Equals("page"))//页面内容
+                {
+                    Response.Write(GetPageInfo().ToString());
+                }
+                if (strHandle.Trim().ToLower().Equals("list"))//页面内容
+                {
+                    Response.Write(GetLogContent(iShowPage, iCurrentPage));
+                }
+                if (strHandle.Trim().ToLower().Equals("delete"))//删除
                 {
                     Response.Write(GetDel());
                 }
-                else if (strReadXmlType.Equals("additemno"))
-                {
-                    //获取行号
-                    Response.Write(GetITEMNO());
-                }
-                else if (strReadXmlType.Equals("isedit"))
-                {
-                    //是否允许修改
-                    string strAD = T_ALL_DA.GetStrSQL("ISSYS", "SELECT ISSYS FROM cw_vouitems WHERE GID='" + SqlValue(strGID.Trim()) + "'" + strRange);
-                    Response.Write(strAD);
-                }
-                else if (strReadXmlType.Equals("accid"))
-                {
-                    //科目名称
-                    string strAD = T_ALL_DA.GetStrSQL("ACCNAME", "SELECT ACCNAME FROM cw_accitems WHERE accid='" + SqlValue(strAccid.Trim()) + "'" + strRange);
-                    Response.Write(strAD);
-                }
-                else if (strReadXmlType.Equals("customername"))
-                {
-                    //往来单位的编码
-                    string strAD = T_ALL_DA.GetStrSQL("FAPCODE", "SELECT FAPCODE FROM info_client WHERE SHORTNAME='" + SqlValue(strCustomername.Trim()) + "'" + strRange);
-                    Response.Write(strAD);
-                }
-                else if (strReadXmlType.Equals("setitemno"))
-                {
-                    //调整行号
-                    Response.Write(SetItemno());
-                }
-                else if (strReadXmlType.Equals("getfarapcode"))
-                {
-                    //往来单位的编码
-                    Response.Write(GetFarapCode());
-                }
-                else
-                {
-                    string result = "";
-                    result = GetCells(iShowCount, strReadXmlType);
-                    Response.ContentType = "text/xml";
 
-                    //处理在XML里的特殊符号
-                    result = result.Replace("&", "&amp;");
-
-                    Response.Write(result);
+                if (strHandle.Trim().ToLower().Equals("rename"))//列名称
+                {
+                    if (Request.QueryString["old_header"] != null && Request.QueryString["new_header"] != null)
+                    {
+                        converter = new UnicodeEncoding();
+                        strOldHeader = converter.GetString(converter.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["old_header"].ToString())));
+                        strNewHeader = converter.GetString(converter.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["new_header"].ToString())));
+                        Response.Write(UpdateColumnHeader(strOldHeader, strNewHeader));
+                    }
+                    else
+                    {
+                        Response.Write("-1");
+                    }
+                }
+                if (strHandle.Trim().ToLower().Equals("isexport"))//是否可以导出
+                {
+                    Response.Write(GetIsExport());
                 }
             }
             else
             {
-                Response.ContentType = "text/xml";
-                Response.Write("-2");
+                strResult = "-1";
             }
-
-
         }
-        #endregion
 
-        #region 私有方法
-        //Gets往来单位编码
         /// <summary>
-        /// Gets往来单位编码
+        /// 检验所选凭证是否可以导出，返回不能导出的原因
         /// </summary>
         /// <returns></returns>
-        private string GetFarapCode()
+        protected string GetIsExport()
         {
-            if (strFarapType == null || !Regex.IsMatch(strFarapType, "^[A-Za-z0-9_]+$"))
+            T_ALL_DA t_ALL_DA = new T_ALL_DA();
+            string tempSql = "", tempErrText = "";
+            string strGid = "'" + strGids.Trim().Replace("'", "''").Replace(",", "','") + "'";
+            #region 检验不通过项
+            /*凭证借方和贷方不平衡*/
+            tempSql = "select VOUALLNO,cha from "
+                    + "(select amtdr-amtcr as cha,VOUALLNO from cw_vouchers where ORDNO in (" + strGid + ")) as a where cha<>'0.00' group by VOUALLNO,cha order by cha desc";
+            DataSet ds = t_ALL_DA.GetAllSQL(tempSql);
+            if (ds != null)
             {
-                return "";
+                for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+                {
+                    tempErrText += "凭证 " + ds.Tables[0].Rows[i]["VOUALLNO"].ToString().Trim() + " 借贷不平衡，不能导出凭证！\r\n";
+                }
             }
-            CalbeRo.EntityDA.T_ALL_DA B = new EntityDA.T_ALL_DA();
-            string result = B.GetStrSQL(strFarapType, "SELECT top 1 " + strFarapType + " FROM info_client WHERE SHORTNAME='" + SqlValue(strCustomername.Trim()) + "'");
 
-            return result.Trim();
+            /*凭证的借贷方同为0*/
+            tempSql = "select VOUALLNO from "
+                      + "(select (case amtdr when '0.00' then amtcr else amtdr end) as amt,VOUALLNO=(select VOUALLNO from cw_vouchers where ORDNO=cw_vouitems.ORDNO) "
+                      + "from cw_vouitems where ORDNO in (" + strGid + ")) as a where amt='0.00' group by VOUALLNO order by VOUALLNO";
+            ds = t_ALL_DA.GetAllSQL(tempSql);
+            if (ds != null)
+            {
+                for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+                {
+                    tempErrText += "凭证 " + ds.Tables[0].Rows[i]["VOUALLNO"].ToString().Trim() + " 有借贷双方同为“0”的数据，不能导出凭证！\r\n";
+                }
+            }
+
+            /*凭证的外币科目中有汇率为0或者1的*/
+            tempSql = "";
+            tempSql += " select VOUALLNO from ( ";
+            tempSql += " select (case fcydr when '0.00' then fcycr else fcydr end) as fcy, ";
+            tempSql += " FCYEXRATE, (select VOUALLNO from cw_vouchers where ORDNO=cw_vouitems.ORDNO) VOUALLNO  ";
+            tempSql += " from cw_vouitems  ";
+            tempSql += " where ORDNO in (" + strGid + ") ";
+            tempSql += " and ((FCYEXRATE=0) or (FCYEXRATE=1 and fcyno<>'RMB')) ";
+            tempSql += " ) as a where fcy<>'0.00' and ";
+            tempSql += " (FCYEXRATE='1.00' or FCYEXRATE='0.00') ";
+            tempSql += " group by VOUALLNO order by VOUALLNO  ";
+
+            ds = t_ALL_DA.GetAllSQL(tempSql);
+            if (ds != null)
+            {
+                for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+                {
+                    tempErrText += "凭证 " + ds.Tables[0].Rows[i]["VOUALLNO"].ToString().Trim() + " 有外币科目的汇率为“0”或“1”的数据，不能导出凭证！\r\n";
+                }
+            }
+
+            /*财务科目不能为空*/
+            tempSql = "";
+            tempSql = "select VOUALLNO from (select VOUALLNO=(select VOUALLNO from cw_vouchers where ORDNO=cw_vouitems.ORDNO) from cw_vouitems where (accid is null or accid='') and ORDNO in (" + strGid + ")) as a group by VOUALLNO order by VOUALLNO";
+            ds = t_ALL_DA.GetAllSQL(tempSql);
+            if (ds != null)
+            {
+                for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+                {
+                    tempErrText += "凭证 " + ds.Tables[0].Rows[i]["VOUALLNO"].ToString().Trim() + " 有财务科目代码为空的数据，不能导出凭证！\r\n";
+                }
+            }
+
+            /*有客户的时候必须有财务代码*/
+            tempSql = "";
+            tempSql = "select VOUALLNO from (select VOUALLNO=(select VOUALLNO from cw_vouchers where ORDNO=cw_vouitems.ORDNO) from cw_vouitems where (CUSTOMERNAME is not null and CUSTOMERNAME<>'' and (CORPID is null or CORPID='') and (FIELD3 is null or FIELD3='')) and ORDNO in (" + strGid + ")) as a group by VOUALLNO order by VOUALLNO";
+            ds = t_ALL_DA.GetAllSQL(tempSql);
+            if (ds != null)
+            {
+                for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+                {
+                    tempErrText += "凭证 " + ds.Tables[0].Rows[i]["VOUALLNO"].ToString().Trim() + " 有客户财务代码为空的数据，不能导出凭证！\r\n";
+                }
+            }
+            #endregion
+            return tempErrText;
         }
-
         /// <summary>
-        /// SQL字符串值中的单引号转义
+        /// 删除凭证
         /// </summary>
-        /// <param name="value"></param>
         /// <returns></returns>
-        private static string SqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
-        //直接
         protected string GetDel()
         {
-
-            int intResult = 0;
-            string retString = "";
-
+            int ir = 0;
+            string strResult = "";
             if (strGids.Trim() != "")
             {
-                CalbeRo.EntityDA.CwVouitemsDA entityDA = new CalbeRo.EntityDA.CwVouitemsDA();
-                strGids = "'" + strGids.Trim().Replace("'", "''").Replace(",", "','") + "'";
-                intResult = entityDA.DeleteAll(strGids);
+                CwVouchersDA cwVouchersDA = new CwVouchersDA();
+                ir = cwVouchersDA.DeleteAll(strGids, strUserID);
             }
-
-            if (intResult < 0)
+            if (ir < 0)
             {
-                retString = "操作出错！";
+                strResult = "操作出错！";
             }
-
-            return retString;
+            return strResult;
         }
         /// <summary>
-        /// 删除或恢复明细
+        /// 列名称修改
         /// </summary>
-        /// <param name="tempGid"></param>
-        /// <param name="tempHandle"></param>
+        /// <param name="tempOldHeader"></param>
+        /// <param name="tempNewHeader"></param>
         /// <returns></returns>
-        private string DoExcute(string tempGid, string tempHandle)
+        private int UpdateColumnHeader(string tempOldHeader, string tempNewHeader)
         {
-            string retString = "";
-            CalbeRo.EntityDA.CwVouitemsDA entityDA = new CalbeRo.EntityDA.CwVouitemsDA();
-
-            if (tempHandle == "delete")
+            int ir = 0;
+            UserSettingDA userSettingDA = new UserSettingDA();
+            UserSettingEntity userSettingEntity = userSettingDA.GetUserSettingByUserIDType(strUserID, strType);
+            GridEntity gridEntity = null;
+            if (userSettingEntity != null)
             {
-                int intResult = 0;
-                if (!tempGid.Trim().Equals(""))
+                if (userSettingEntity.GID != null)
                 {
-                    CalbeRo.Models.CwVouitemsEntity entity = new CwVouitemsEntity();
-                    entity = entityDA.GetModel(tempGid);
-                    if (entity.GID != null)
+                    gridEntity = GetSettingXml(userSettingEntity.Xml);
+                    foreach (GridColumnEntity tempGridColumnEntity in gridEntity.Columns)
                     {
-                        intResult = entityDA.Delete(entity.GID);
+                        if (tempGridColumnEntity.Description.Equals(tempOldHeader))
+                        {
+                            tempGridColumnEntity.Description = tempNewHeader;
+                            break;
+                        }
                     }
-                    else
-                    {
-                        intResult = -3;
-                    }
-                }
-                retString = intResult.ToString();
-            }
-
-            //删除的恢复
-            if (tempHandle == "recover")
-            {
-                if (!tempGid.Trim().Equals(""))
-                {
-                    CalbeRo.Models.CwVouitemsEntity entity = new CwVouitemsEntity();
-                    entity = entityDA.GetModel(tempGid);
-                    if (entity != null)
-                    {
-                        StringBuilder strSql = new StringBuilder();
-                        strSql.Append(entity.GID + ",");
-                        strSql.Append(entity.ITEMNO + ",");
-                        strSql.Append(entity.EXPLAN + ",");
-
-                        strSql.Append(entity.ACCID + ",");
-                        strSql.Append(entity.ACCNAME + ",");
-                        strSql.Append(entity.AMTDR + ",");
-                        strSql.Append(entity.AMTCR + ",");
-
-                        strSql.Append(entity.FCYDR + ",");
-                        strSql.Append(entity.FCYCR + ",");
-                        strSql.Append(entity.FCYEXRATE + ",");
-
-                        strSql.Append(entity.CUSTOMERNAME + ",");
-                        strSql.Append(entity.CORPID + ",");
-                        strSql.Append(entity.SALE + ",");
-                        strSql.Append(entity.BLNO);
-
-                        retString = strSql.ToString();
-                    }
-                    else
-                    {
-                        retString = "-3";
-                    }
+                    userSettingEntity.Xml = GetUserSettingXml(gridEntity).OuterXml;
+                    ir = userSettingDA.UpdateUserSetting(userSettingEntity);
                 }
                 else
                 {
-                    retString = "-3";
+                    ir = -3;
                 }
-
-            }
-
-            return retString;
-        }
-        #endregion
-        private string SetItemno()
-        {
-            bool blResult = false;
-            //修改 SELECT ITEMNO FROM cw_VOUITEMS WHERE(ORDNO = '" + strORDNO + "') 的值。
-            T_ALL_DA T_ALL_DA = new T_ALL_DA();
-            DataSet ds = T_ALL_DA.GetAllSQL("select * from cw_vouitems WHERE (ORDNO = '" + SqlValue(strORDNO) + "') order by ITEMNO");
-            if (ds != null)
-            {
-                for (int intI = 0; intI < ds.Tables[0].Rows.Count; intI++)
-                {
-                    blResult = T_ALL_DA.GetExecuteSqlCommand("update cw_vouitems set ITEMNO=" + intI + " WHERE (ORDNO = '" + SqlValue(strORDNO) + "') and gid='" + ds.Tables[0].Rows[intI]["gid"].ToString().Trim() + "'");
-                }
-            }
-
-            return blResult.ToString().Trim();
-        }
-        private string GetITEMNO()
-        {
-            #region 
-            CalbeRo.EntityDA.CwVouitemsDA T_ALL_DA = new CalbeRo.EntityDA.CwVouitemsDA();
-            string strITEMNO = T_ALL_DA.GetStrSQL("hh", "select isnull(max(ITEMNO),0)+1 as hh from Cw_Vouitems where ORDNO='" + SqlValue(strORDNO) + "'");
-            return strITEMNO;
-            #endregion
-        }
-        /// <summary>
-        /// 获取数据记录集，然后转换为XML
-        /// </summary>
-        /// <returns></returns>
-        private string GetCells(int iShowCount, string readXmlType)
-        {
-            #region 页面数据展示
-            CalbeRo.Models.CwVouitemsEntity _model = new CwVouitemsEntity();
-            CalbeRo.EntityDA.CwVouitemsDA _entityDA = new CalbeRo.EntityDA.CwVouitemsDA();
-
-            if (!strReadXmlType.Equals("exist") && !strReadXmlType.Equals("add"))
-            {
-                DataTable dt = new DataTable();
-                string strSQL = " SELECT GID,ITEMNO,EXPLAN,ACCID,ACCNAME,AMTDR,AMTCR,FCYDR,FCYCR,FCYEXRATE,CUSTOMERNAME,CORPID,SALE,BLNO FROM cw_vouitems WHERE 1=1 and ORDNO='" + SqlValue(this.strORDNO.ToString().Trim()) + "'" + strRange + " ORDER BY ITEMNO";
-
-                dt = getStatusNameTable(_entityDA.GetExcuteSql(strSQL).Tables[0]);
-
-                StringBuilder strXML = new StringBuilder();
-                strXML.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
-
-                strXML.Append("<rows>");
-
-                for (int i = 0; i < dt.Rows.Count; i++)
-                {
-                    int ColCount = dt.Columns.Count;
-
-                    strXML.Append("<row id=\"" + dt.Rows[i]["GID"].ToString() + "\">");
-                    strXML.Append("<cell>0</cell>");
-
-                    for (int j = 1; j < ColCount; j++)
-                    {
-                        switch (j)
-                        {
-                            case 1:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                            case 2:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                            case 3:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                            case 4:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                            case 5:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                            case 6:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                            case 7:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                            case 8:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                            case 9:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                            case 10:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                            case 11:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                            case 12:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                            case 13:
-                                strXML.Append("<cell>" + dt.Rows[i][j].ToString() + "</cell>");
-                                break;
-                        }
-
-                    }
-                    strXML.Append("</row>");
-                }
-
-                strXML.Append("</rows>");
-
-                return strXML.ToString();
-
-
-
-            }
-            else if (strReadXmlType.Equals("exist"))
-            {
-                //判断记录重复
-                return "1";
-            }
-            else if (strReadXmlType.Equals("add"))
-            {
-                StringBuilder strXML = new StringBuilder();
-                strXML.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
-
-                strXML.Append("<rows>");
-                strXML.Append("<row id=\"" + Guid.NewGuid().ToString() + "\">");
-                strXML.Append("<cell>0</cell>");
-                strXML.Append("<cell>" + GetITEMNO() + "</cell>");
-                strXML.Append("<cell></cell>");
-                strXML.Append("<cell></cell>");
-                strXML.Append("<cell></cell>");
-                strXML.Append("<cell>0</cell>");
-                strXML.Append("<cell>0</cell>");
-                strXML.Append("<cell>0</cell>");
-                strXML.Append("<cell>0</cell>");
-                strXML.Append("<cell>0</cell>");
-                strXML.Append("<cell></cell>");
-                strXML.Append("<cell></cell>");
-                strXML.Append("<cell></cell>");
-                strXML.Append("<cell></cell>");
-                strXML.Append("</row>");
-                strXML.Append("</rows>");
-                return strXML.ToString();
 
             }
             else
             {
-                return "-3";
+                ir = -3;
             }
-            #endregion
-        }
-        //科目ID
-        public string GetACCID(string strACCID)
-        {
-            T_ALL_DA T_ALL_DA = new EntityDA.T_ALL_DA();
-            DataSet TBSOURCE = T_ALL_DA.GetAllSQL("select * from cw_accitems order by ACCID");
-            StringBuilder strXMLCELL = new StringBuilder();
-            strXMLCELL.Append("<cell xmlcontent=\"1\" editable=\"1\">" + strACCID);
-            //输出当前表的所有行数据
-            if (TBSOURCE != null)
-            {
-                //输出当前表的所有行数据
-                for (int intI = 0; intI < TBSOURCE.Tables[0].Rows.Count; intI++)
-                {
-                    if (!(TBSOURCE.Tables[0].Rows[intI]["ACCID"].ToString().Trim().Equals("")))
-                    {
-                        strXMLCELL.Append("<option value=\"" + TBSOURCE.Tables[0].Rows[intI]["ACCID"].ToString() + "\">" + TBSOURCE.Tables[0].Rows[intI]["ACCID"].ToString() + " | " + TBSOURCE.Tables[0].Rows[intI]["ACCNAME"].ToString() + "</option>");
-                    }
-                }
-            }
-            strXMLCELL.Append("</cell>");
-            return strXMLCELL.ToString();
-        }
-        //客户名称
-        public string GetCRMClientCells(string strClientValue)
-        {
-            CalbeRo.EntityDA.CRMClientDA entityDA = new CalbeRo.EntityDA.CRMClientDA();
-            DataTable clientTable = entityDA.GetCRMClientList().Tables[0];
-
-            StringBuilder strXMLCELL = new StringBuilder();
-            strXMLCELL.Append("<cell xmlcontent=\"1\" editable=\"1\">" + strClientValue);
-            for (int intI = 0; intI < clientTable.Rows.Count; intI++)
-            {
-                if (!(clientTable.Rows[intI]["SHORTNAME"].ToString().Trim().Equals("")))
-                {
-                    strXMLCELL.Append("<option value=\"" + clientTable.Rows[intI]["CODENAME"].ToString() + "\">" + clientTable.Rows[intI]["CODENAME"].ToString().ToUpper() + " | " + clientTable.Rows[intI]["SHORTNAME"].ToString() + "</option>");
-                }
-            }
-            strXMLCELL.Append("</cell>");
-            return strXMLCELL.ToString();
-
-        }
-        //业务员名称
-        public string GetSALE(string strClientValue)
-        {
-
-            StringBuilder strXMLCELL = new StringBuilder();
-            strXMLCELL.Append("<cell xmlcontent=\"1\" editable=\"1\">" + strClientValue);
-            CalbeRo.EntityDA.T_ALL_DA T_ALL_DA = new CalbeRo.EntityDA.T_ALL_DA();
-            DataSet ds = T_ALL_DA.GetOP(this.strUserID, "isSaleMan");
-            //输出当前表的所有行数据
-            if (ds != null)
-            {
-                //输出当前表的所有行数据
-                for (int intI = 0; intI < ds.Tables[0].Rows.Count; intI++)
-                {
-                    if (!(ds.Tables[0].Rows[intI]["CODENAME"].ToString().Trim().Equals("")))
-                    {
-                        strXMLCELL.Append("<option value=\"" + ds.Tables[0].Rows[intI]["CODENAME"].ToString() + "\">" + ds.Tables[0].Rows[intI]["CODENAME"].ToString().ToUpper() + " | " + ds.Tables[0].Rows[intI]["SHOWNAME"].ToString() + "</option>");
-                    }
-                }
-            }
-            strXMLCELL.Append("</cell>");
-            return strXMLCELL.ToString();
+            return ir;
         }
         /// <summary>
-        /// 复制DataTable的列和数据
+        /// 用户设置：单据列表 的json格式返回
+        /// </summary>
+        /// <returns></returns>
+        private string GetUserSettingJson()
+        {
+            UserSettingDA userSettingDA = new UserSettingDA();
+            UserSettingEntity userSettingEntity = userSettingDA.GetUserSettingByUserIDType(strUserID, strType);
+            GridEntity gridEntity = null;
+            StringBuilder strResult = new StringBuilder();
+            if (userSettingEntity != null)
+            {
+                if (userSettingEntity.GID != null)
+                {
+                    gridEntity = GetSettingXml(userSettingEntity.Xml);
+                    strResult.Append("{");
+                    strResult.Append("\"show\":" + gridEntity.PagePreCount + ",");
+                    strResult.Append("\"columns\":");
+                    int i = 0;
+                    StringBuilder tempColumns = new StringBuilder();
+                    while (gridEntity.Columns.Count > i)
+                    {
+                        foreach (GridColumnEntity tempGridColumnEntity in gridEntity.Columns)
+                        {
+                            if (tempGridColumnEntity.Index == i)
+                            {
+                                StringBuilder strTempColumn = new StringBuilder();
+                                strTempColumn.Append("{\"name\":\"" + tempGridColumnEntity.Name + "\",");
+                                strTempColumn.Append("\"description\":\"" + tempGridColumnEntity.Description + "\",");
+                                strTempColumn.Append("\"index\":" + tempGridColumnEntity.Index.ToString() + ",");
+                                strTempColumn.Append("\"width\":" + tempGridColumnEntity.Width.ToString() + ",");
+                                strTempColumn.Append("\"visible\":" + tempGridColumnEntity.VisibleState.ToString());
+                                tempColumns.Append(strTempColumn.ToString() + "},");
+                                break;
+                            }
+                        }
+                        i++;
+                    }
+                    string strColumns = tempColumns.ToString().Trim();
+                    if (strColumns.EndsWith(","))
+                    {
+                        strColumns = strColumns.Substring(0, strColumns.Length - 1);
+                    }
+                    strColumns = "[" + strColumns + "]";
+                    strResult.Append(strColumns);
+                    strResult.Append("}");
+                }
+                else
+                {
+                    strResult.Append("-3");
+                }
+            }
+            else
+            {
+                strResult.Append("-3");
+            }
+            return strResult.ToString();
+        }
+        /// <summary>
+        /// 解析设置的XML配置文件
+        /// </summary>
+        /// <param name="strXml"></param>
+        /// <returns></returns>
+        private GridEntity GetSettingXml(string strXml)
+        {
+            XmlDocument doc = new XmlDocument(); //创建XML文档
+
+            GridEntity gridEntity = new GridEntity();
+            try
+            {
+                doc.LoadXml(strXml);
+                gridEntity.GID = doc.ChildNodes[0].ChildNodes[0].InnerText.Trim();
+                gridEntity.UserID = doc.ChildNodes[0].ChildNodes[1].InnerText.Trim();
+                gridEntity.CreateTime = DateTime.Parse(doc.ChildNodes[0].ChildNodes[2].InnerText.Trim());
+
+                IList<GridColumnEntity> tempColumns = new List<GridColumnEntity>();
+                for (int i = 0, count = doc.ChildNodes[0].ChildNodes[3].ChildNodes.Count; i < count; i++)
+                {
+                    GridColumnEntity gridColumnEntity = new GridColumnEntity();
+                    gridColumnEntity.Name = doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[0].InnerText.Trim();
+                    gridColumnEntity.Description = doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
+                    gridColumnEntity.Index = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
+                    gridColumnEntity.Width = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    tempColumns.Add(gridColumnEntity);
+                }
+                gridEntity.Columns = tempColumns;
+                gridEntity.GroupBy = doc.ChildNodes[0].ChildNodes[4].InnerText.Trim();
+                gridEntity.DefaultPrePageCount = int.Parse(doc.ChildNodes[0].ChildNodes[5].ChildNodes[0].InnerText.Trim());
+                gridEntity.PagePreCount = int.Parse(doc.ChildNodes[0].ChildNodes[5].ChildNodes[1].InnerText.Trim());
+            }
+            catch (Exception exp)
+            {
+                throw exp;
+            }
+            return gridEntity;
+        }
+        /// <summary>
+        /// 获取对应的页数，计算前台页码列表信息
+        /// </summary>
+        /// <returns></returns>
+        private int GetPageInfo()
+        {
+            LogDA logDA = new LogDA();
+            StringBuilder result = new StringBuilder();
+            string tempSql = "";
+            if (strSel != null && strSel.ToString().Trim() != "")
+            {
+                if (strSel.ToString().Trim() == "all")
+                {
+                    tempSql = String.Format("SELECT COUNT(*) FROM VW_cw_vouchers where 1=1 " + strRange);
+                }
+                else
+                {
+                    tempSql = String.Format("SELECT COUNT(*) FROM VW_cw_vouchers where 1=1 " + strSel.Trim() + strRange);
+                }
+            }
+            int ir = 0;
+            if (tempSql.Trim() != "")
+            {
+                //执行,获取总数
+                ir = logDA.GetPageTotal(tempSql);
+            }
+            return ir;
+        }
+
+        /// <summary>
+        /// 列表显示的凭证信息内容
+        /// </summary>
+        /// <returns></returns>
+        private string GetLogContent(int tempShowPage, int tempCurPage)
+        {
+            LogDA logDA = new LogDA();
+            StringBuilder result = new StringBuilder();
+            string tempSql = "";
+            string tempTopCount = "";
+            string tempExceptCount = "";
+            if (tempShowPage > 0 && tempCurPage > 0)
+            {
+                if (tempCurPage == 1)
+                {
+                    if (strSel != null && strSel.ToString().Trim() != "")
+                    {
+                        if (strSel.ToString().Trim() == "all")
+                        {
+                            tempSql = String.Format("SELECT {0} ORDNO,(case ISEXPORT when 0 then '' else '是' end) as ISEXPORT,VOUALLNO,convert(char(10),VOUDATE,20) AS VOUDATE,ACCYEAR,ACCMONTH,VOUNO,PREPARED,VKNO,AMTDR,AMTCR,FCYDR,FCYCR,AMTFCYDR,AMTFCYCR "
+                                                    + "FROM VW_cw_vouchers where 1=1 " + strRange + " ORDER BY VOUDATE DESC,VOUALLNO DESC", ("top " + tempShowPage));
+                        }
+                        else
+                        {
+                            tempSql = String.Format("SELECT {0} ORDNO,(case ISEXPORT when 0 then '' else '是' end) as ISEXPORT,VOUALLNO,convert(char(10),VOUDATE,20) AS VOUDATE,ACCYEAR,ACCMONTH,VOUNO,PREPARED,VKNO,AMTDR,AMTCR,FCYDR,FCYCR,AMTFCYDR,AMTFCYCR FROM VW_cw_vouchers where 1=1 " + strSel.Trim() + strRange + " ORDER BY VOUDATE DESC,VOUALLNO DESC", ("top " + tempShowPage));
+                        }
+                    }
+                }
+                else
+                {
+                    tempTopCount = "top " + (tempShowPage * (tempCurPage - 1));
+                    tempExceptCount = "top " + tempShowPage;
+                    if (strSel != null && strSel.ToString().Trim() != "")
+                    {
+                        if (strSel.ToString().Trim() == "all")
+                        {
+                            tempSql = String.Format("SELECT ORDNO,(case ISEXPORT when 0 then '' else '是' end) as ISEXPORT,VOUALLNO,convert(char(10),VOUDATE,20) AS VOUDATE,ACCYEAR,ACCMONTH,VOUNO,PREPARED,VKNO,AMTDR,AMTCR,FCYDR,FCYCR,AMTFCYDR,AMTFCYCR FROM "
+                                                      + "(SELECT {1} * FROM VW_cw_vouchers WHERE ORDNO NOT IN (SELECT {0} ORDNO FROM VW_cw_vouchers where 1=1 " + strRange + " ORDER BY VOUDATE DESC,VOUALLNO DESC ) " + strRange + " "
+                                                      + "ORDER BY VOUDATE DESC,VOUALLNO DESC) AS A", tempTopCount, tempExceptCount);
+                        }
+                        else
+                        {
+                            tempSql = String.Format("SELECT ORDNO,(case ISEXPORT when 0 then '' else '是' end) as ISEXPORT,VOUALLNO,convert(char(10),VOUDATE,20) AS VOUDATE,ACCYEAR,ACCMONTH,VOUNO,PREPARED,VKNO,AMTDR,AMTCR,FCYDR,FCYCR,AMTFCYDR,AMTFCYCR FROM "
+                                                      + "(SELECT {1} * FROM VW_cw_vouchers WHERE ORDNO NOT IN (SELECT {0} ORDNO FROM VW_cw_vouchers where 1=1 " + strSel.Trim() + strRange + " ORDER BY VOUDATE DESC,VOUALLNO DESC )" + strSel.Trim() + strRange + " "
+                                                      + "ORDER BY VOUDATE DESC,VOUALLNO DESC) AS A", tempTopCount, tempExceptCount);
+                        }
+                    }
+                }
+            }
+            else
+            {
+                tempSql = "SELECT ORDNO,(case ISEXPORT when 0 then '' else '是' end) as ISEXPORT,VOUALLNO,convert(char(10),VOUDATE,20) AS VOUDATE,ACCYEAR,ACCMONTH,VOUNO,PREPARED,VKNO,AMTDR,AMTCR,FCYDR,FCYCR,AMTFCYDR,AMTFCYCR "
+                                           + "FROM  VW_cw_vouchers where 1>2";
+            }
+            if (tempSql.Trim() == "")
+            {
+                tempSql = "SELECT ORDNO,(case ISEXPORT when 0 then '' else '是' end) as ISEXPORT,VOUALLNO,convert(char(10),VOUDATE,20) AS VOUDATE,ACCYEAR,ACCMONTH,VOUNO,PREPARED,VKNO,AMTDR,AMTCR,FCYDR,FCYCR,AMTFCYDR,AMTFCYCR "
+                                           + "FROM  VW_cw_vouchers where 1>2";
+            }
+            DataTable dataTable = GetSqlDataIndex(logDA.GetExcuteSql(tempSql).Tables[0]);
+            result.Append("{");
+            result.Append("rows:[");
+            for (int i = 0; i < dataTable.Rows.Count; i++)
+            {
+                result.Append("{id:\"" + dataTable.Rows[i][0].ToString() + "\",");
+                result.Append("data:[");
+                result.Append("\"0\",");
+                for (int j = 1; j < dataTable.Columns.Count; j++)
+                {
+                    if (j == dataTable.Columns.Count - 1)
+                    {
+                        result.Append("\"" + dataTable.Rows[i][j].ToString() + "\"");
+                    }
+                    else
+                    {
+                        result.Append("\"" + dataTable.Rows[i][j].ToString() + "\",");
+                    }
+                }
+                if (i == dataTable.Rows.Count - 1)
+                {
+                    result.Append("]}");
+                }
+                else
+                {
+                    result.Append("]},");
+                }
+            }
+            result.Append("]");
+            result.Append("}");
+            return result.ToString();
+        }
+        /// <summary>
+        /// 根据网站查询业务统计 查看 返回EXTGRID格式
+        /// </summary>
+        /// <returns></returns>
+        private string GetSeaExportInfoBusinessGridSource()
+        {
+            LogDA logDA = new LogDA();
+            StringBuilder result = new StringBuilder();
+            StringBuilder strUserData = new StringBuilder();
+            StringBuilder strData = new StringBuilder();
+            string tempSql = "";
+            if (strSel != null && strSel.ToString().Trim() != "")
+            {
+                if (strSel.ToString().Trim() == "all")
+                {
+                    tempSql = String.Format("SELECT COUNT(*) FROM VW_cw_vouchers where 1=1" + strRange);
+                }
+                else
+                {
+                    tempSql = String.Format("SELECT COUNT(*) FROM VW_cw_vouchers where 1=1 " + strSel.Trim() + strRange);
+                }
+            }
+            if (tempSql.Trim() == "")
+            {
+                tempSql = String.Format("SELECT COUNT(*) FROM VW_cw_vouchers where 1<0");
+            }
+            DataTable dataTable = logDA.GetExcuteSql(tempSql).Tables[0];
+            result.Append("{");
+            result.Append("rows:[");
+            for (int i = 0; i < dataTable.Rows.Count; i++)
+            {
+                result.Append("{id:\"" + dataTable.Rows[i][0].ToString() + "\",");
+                strUserData.Append("userdata:{");
+                strData.Append("data:[");
+                for (int j = 1; j < dataTable.Columns.Count; j++)
+                {
+                    if (j == dataTable.Columns.Count - 1)
+                    {
+                        strUserData.Append("\"" + dataTable.Columns[j].ColumnName + "\":\"" + dataTable.Rows[i][j].ToString() + "\"");
+                        strData.Append("\"" + dataTable.Rows[i][j].ToString() + "\"");
+                    }
+                    else
+                    {
+                        strUserData.Append("\"" + dataTable.Columns[j].ColumnName + "\":\"" + dataTable.Rows[i][j].ToString() + "\",");
+                        strData.Append("\"" + dataTable.Rows[i][j].ToString() + "\",");
+                    }
+                }
+                strUserData.Append("}");
+                strData.Append("]");
+
+                result.Append(strUserData.ToString() + ",");
+                result.Append(strData);
+                if (i == dataTable.Rows.Count - 1)
+                {
+                    result.Append("}");
+                }
+                else
+                {
+                    result.Append("},");
+                }
+            }
+            result.Append("]");
+            result.Append("}");
+            return result.ToString();
+        }
+        /// <summary>
+        /// 表内容顺序更新
         /// </summary>
         /// <param name="tempTable"></param>
         /// <returns></returns>
-        private DataTable getStatusNameTable(DataTable tempTable)
+        private DataTable GetSqlDataIndex(DataTable tempTable)
         {
-            DataTable newTable = tempTable;
-            DataTable resultTable = new DataTable();
-
-            int okTable = 0;
-
-            for (int i = 0; i < newTable.Rows.Count; i++)
+            UserSettingDA userSettingDA = new UserSettingDA();
+            UserSettingEntity userSettingEntity = userSettingDA.GetUserSettingByUserIDType(strUserID, strType);
+            GridEntity gridEntity = null;
+            StringBuilder result = new StringBuilder();
+            DataTable tableResult = new DataTable();
+            if (userSettingEntity != null)
             {
-                if (okTable == 0)
+                if (userSettingEntity.GID != null)
                 {
-                    for (int j = 0; j < newTable.Columns.Count; j++)
+                    gridEntity = GetSettingXml(userSettingEntity.Xml);
+                    int i = 0;
+                    StringBuilder tempColumns = new StringBuilder();
+                    tableResult.Columns.Add(tempTable.Columns[0].ColumnName, tempTable.Columns[0].DataType);
+                    for (int j = 0; j < tempTable.Rows.Count; j++)
                     {
-                        DataColumn newDc = new DataColumn();
-                        newDc.ColumnName = newTable.Columns[j].ColumnName;
-                        newDc.DataType = newTable.Columns[j].DataType;
-                        resultTable.Columns.Add(newDc);
+                        DataRow tempDataRow = tableResult.NewRow();
+                        tempDataRow[tempTable.Columns[0].ColumnName] = tempTable.Rows[j][tempTable.Columns[0].ColumnName].ToString();
+                        tableResult.Rows.Add(tempDataRow);
                     }
-                    okTable = 1;
+                    while (gridEntity.Columns.Count > i)
+                    {
+                        foreach (GridColumnEntity tempGridColumnEntity in gridEntity.Columns)
+                        {
+                            if (tempGridColumnEntity.Index == i)
+                            {
+                                for (int k = 1; k < tempTable.Columns.Count; k++)
+                                {
+                                    if (tempTable.Columns[k].ColumnName.Equals(tempGridColumnEntity.Name))
+                                    {
+                                        tableResult.Columns.Add(tempTable.Columns[k].ColumnName, tempTable.Columns[k].DataType);
+                                        for (int j = 0; j < tempTable.Rows.Count; j++)
+                                        {
+                                            if (tempTable.Columns[k].DataType.ToString().Trim().Equals("System.DateTime"))
+                                            {
+                                                if (tempTable.Rows[j][tempTable.Columns[k].ColumnName].ToString().Trim().Equals(""))
+                                                {
+                                                    continue;
+                                                }
+                                            }
+                                            tableResult.Rows[j][tempTable.Columns[k].ColumnName] = tempTable.Rows[j][tempTable.Columns[k].ColumnName].ToString();
+                                        }
+                                        break;
+                                    }
+                                }
+                                break;
+                            }
+                        }
+                        i++;
+                    }
                 }
-
-                DataRow newRow = resultTable.NewRow();
-                for (int j = 0; j < newTable.Columns.Count; j++)
+                else
                 {
-                    newRow[newTable.Columns[j].ColumnName] = newTable.Rows[i][j];
+                    return tempTable;
                 }
-                resultTable.Rows.Add(newRow);
             }
-            return resultTable;
+            else
+            {
+                return tempTable;
+            }
+            return tableResult;
         }
 
+        /// <summary>
+        /// 得到用户设置
+        /// </summary>
+        /// <param name="gridEntity"></param>
+        /// <returns></returns>
 
+        private XmlDocument GetUserSettingXml(GridEntity gridEntity)
+        {
+            XmlDocument doc = new XmlDocument();
+            XmlElement root = doc.CreateElement("user-settings");
 
+            XmlElement xeGID = doc.CreateElement("gid");
+            xeGID.InnerText = gridEntity.GID;
+            root.AppendChild(xeGID);
+
+            XmlElement xeUserID = doc.CreateElement("userid");
+            xeUserID.InnerText = gridEntity.UserID;
+            root.AppendChild(xeUserID);
+
+            XmlElement xeCreateTime = doc.CreateElement("create-time");
+            xeCreateTime.InnerText = gridEntity.CreateTime.ToString();
+            root.AppendChild(xeCreateTime);
+
+            XmlElement xeColumns = doc.CreateElement("columns");
+            foreach (GridColumnEntity gridColumnEntity in gridEntity.Columns)
+            {
+                XmlElement xeColumn = doc.CreateElement("column");
+                XmlElement xeName = doc.CreateElement("name");
+                xeName.InnerText = gridColumnEntity.Name;
+                xeColumn.AppendChild(xeName);
+
+                XmlElement xeDescription = doc.CreateElement("description");
+                xeDescription.InnerText = gridColumnEntity.Description;
+                xeColumn.AppendChild(xeDescription);
+
+                XmlElement xeIndex = doc.CreateElement("index");
+                xeIndex.InnerText = gridColumnEntity.Index.ToString();
+                xeColumn.AppendChild(xeIndex);
+
+                XmlElement xeWidth = doc.CreateElement("width");
+                xeWidth.InnerText = gridColumnEntity.Width.ToString();
+                xeColumn.AppendChild(xeWidth);
+
+                XmlElement xeVisible = doc.CreateElement("visible");
+                xeVisible.InnerText = gridColumnEntity.VisibleState.ToString();
+                xeColumn.AppendChild(xeVisible);
+
+                xeColumns.AppendChild(xeColumn);
+            }
+            root.AppendChild(xeColumns);
+
+            XmlElement xeGroupBy = doc.CreateElement("group-by");
+            xeGroupBy.InnerText = gridEntity.GroupBy;
+            root.AppendChild(xeGroupBy);
+
+            XmlElement xePage = doc.CreateElement("page");
+            XmlElement xePageDefault = doc.CreateElement("page-default");
+            xePageDefault.InnerText = gridEntity.DefaultPrePageCount.ToString();
+            xePage.AppendChild(xePageDefault);
+            XmlElement xePagePre = doc.CreateElement("page-pre");
+            xePagePre.InnerText = gridEntity.PagePreCount.ToString();
+            xePage.AppendChild(xePagePre);
+            root.AppendChild(xePage);
+
+            doc.AppendChild(root);
+
+            return doc;
+        }
 
     }
 }

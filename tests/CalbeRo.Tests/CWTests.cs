@@ -6,7 +6,7 @@ namespace CalbeRo.Tests
 {
     public class CWTests
     {
-        private const string Grid = "CW/CwVouchersListGridSource.aspx";
+        private const string Grid = "CW/CwVouchersListGridSource_2.aspx";
 
         [Fact]
         public void VoucherScreenAddsEditsListsAndDeletesAVoucherLine()

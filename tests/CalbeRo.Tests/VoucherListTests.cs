@@ -6,14 +6,14 @@ namespace CalbeRo.Tests
     /// <summary>The voucher list (CW/CwVouchersList): what the page's own script calls and no other test does.</summary>
     public class VoucherListTests
     {
-        // CW/CwVouchersList.aspx lists the vouchers from CW/CwVouchersListGridSource.2.aspx (the page of its
+        // CW/CwVouchersList.aspx lists the vouchers from CW/CwVouchersListGridSource.aspx (the page of its
         // code-behind class), which says why an unbalanced voucher can't be exported and deletes the chosen ones
         [Fact]
         public void TheVoucherListListsChecksAndDeletesVouchers()
         {
             var web = WebSession.Admin();
-            Assert.Contains("CwVouchersListGridSource.2.aspx?handle=list", web.Get("CW/CwVouchersList.aspx"));
-            string ordno = WebSession.Unique("VOU"), vouallno = WebSession.Unique("V"), source = "CW/CwVouchersListGridSource.2.aspx?handle=";
+            Assert.Contains("CwVouchersListGridSource.aspx?handle=list", web.Get("CW/CwVouchersList.aspx"));
+            string ordno = WebSession.Unique("VOU"), vouallno = WebSession.Unique("V"), source = "CW/CwVouchersListGridSource.aspx?handle=";
             WebSession.Execute("INSERT INTO cw_vouchers (ORDNO, VOUNO, VOUDATE, ACCYEAR, ACCMONTH, AMTDR, AMTCR, VOUALLNO, ISEXPORT, ISDELETE, PREPARED) "
                 + "VALUES (@p0, '1', '2099-01-01', '2099', '01', 100, 90, @p1, 0, 0, N'管理员')", ordno, vouallno);
 
