@@ -166,7 +166,7 @@ namespace CalbeRo.MvcShipping.Controllers
             string message = "";
             bool useCustNo = false;
             bool useCustNoEnd = false;
-            SysBillNoSet billNoSet = MsSysBillNoSetDAL.GetData("OPLBNAME='空运出口'", (string)Convert.ToString(Session["COMPANYID"]), "");
+            SysBillNoSet billNoSet = MsSysBillNoSetDAL.GetData("OPLBNAME='空运出口'", Convert.ToString(Session["COMPANYID"]), "");
             if (billNoSet.BILLTYPE != "") useCustNo = true;
             if (jsonData.CUSTNO == "")
             {
@@ -186,7 +186,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             else
             {//改
-                int count = MsOpAireDAL.GetRdCount("BSNO<>'" + SqlQuote(jsonData.BSNO) + "' AND CUSTNO='" + SqlQuote(jsonData.CUSTNO) + "' and CORPID='" + SqlQuote((string)Convert.ToString(Session["COMPANYID"])) + "'");
+                int count = MsOpAireDAL.GetRdCount("BSNO<>'" + SqlQuote(jsonData.BSNO) + "' AND CUSTNO='" + SqlQuote(jsonData.CUSTNO) + "' and CORPID='" + SqlQuote(Convert.ToString(Session["COMPANYID"])) + "'");
                 if (count != 0)
                 {
                     success = false;
@@ -199,7 +199,7 @@ namespace CalbeRo.MvcShipping.Controllers
             //如果主单号不为空且是分票则排除分票主单号对比
             if (jsonData.MBLNO != "" && jsonData.MBLNO != null&&jsonData.BLTYPE!= "拼箱分票")
             {
-                int count = MsOpAireDAL.GetRdCount("MASTERNO<>'" + SqlQuote(jsonData.BSNO) + "' AND MBLNO='" + SqlQuote(jsonData.MBLNO) + "' and CORPID='" + SqlQuote((string)Convert.ToString(Session["COMPANYID"])) + "'");
+                int count = MsOpAireDAL.GetRdCount("MASTERNO<>'" + SqlQuote(jsonData.BSNO) + "' AND MBLNO='" + SqlQuote(jsonData.MBLNO) + "' and CORPID='" + SqlQuote(Convert.ToString(Session["COMPANYID"])) + "'");
                 if (count != 0)
                 {
                     success = false;
@@ -208,7 +208,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             if (jsonData.HBLNO != "" && jsonData.HBLNO != null)
             {
-                int count = MsOpAireDAL.GetRdCount("BSNO<>'" + SqlQuote(jsonData.BSNO) + "' AND HBLNO='" + SqlQuote(jsonData.HBLNO) + "' and CORPID='" + SqlQuote((string)Convert.ToString(Session["COMPANYID"])) + "'");
+                int count = MsOpAireDAL.GetRdCount("BSNO<>'" + SqlQuote(jsonData.BSNO) + "' AND HBLNO='" + SqlQuote(jsonData.HBLNO) + "' and CORPID='" + SqlQuote(Convert.ToString(Session["COMPANYID"])) + "'");
                 if (count != 0)
                 {
                     success = false;
@@ -217,7 +217,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             if (jsonData.ORDERNO != "" && jsonData.ORDERNO != null)
             {
-                int count = MsOpAireDAL.GetRdCount("BSNO<>'" + SqlQuote(jsonData.BSNO) + "' AND ORDERNO='" + SqlQuote(jsonData.ORDERNO) + "' and CORPID='" + SqlQuote((string)Convert.ToString(Session["COMPANYID"])) + "'");
+                int count = MsOpAireDAL.GetRdCount("BSNO<>'" + SqlQuote(jsonData.BSNO) + "' AND ORDERNO='" + SqlQuote(jsonData.ORDERNO) + "' and CORPID='" + SqlQuote(Convert.ToString(Session["COMPANYID"])) + "'");
                 if (count != 0)
                 {
                     success = false;

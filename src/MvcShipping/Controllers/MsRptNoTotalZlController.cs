@@ -21,12 +21,12 @@ namespace CalbeRo.MvcShipping.Controllers
   {
     public ActionResult Index()
     {
-      return (ActionResult) this.View();
+      return this.View();
     }
 
     public ActionResult ZlSet()
     {
-      return (ActionResult) this.View();
+      return this.View();
     }
 
     public ContentResult SaleListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string strdate)
@@ -40,9 +40,9 @@ namespace CalbeRo.MvcShipping.Controllers
           condition = showname;
       }
       SyszlSet syszlSet = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"]));
-      if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || (int) syszlSet.ZL1DAY == 0)
+      if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || syszlSet.ZL1DAY == 0)
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
-      int num1 = (int) syszlSet.ZL1DAY;
+      int num1 = syszlSet.ZL1DAY;
       if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
       StringBuilder stringBuilder1 = new StringBuilder();
@@ -73,7 +73,7 @@ namespace CalbeRo.MvcShipping.Controllers
         object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
         string str6 = string.Concat(objArray6);
         stringBuilder7.Append(str6);
-        num1 = (int) syszlSet.ZL2DAY;
+        num1 = syszlSet.ZL2DAY;
         if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
         {
           StringBuilder stringBuilder8 = stringBuilder1;
@@ -88,7 +88,7 @@ namespace CalbeRo.MvcShipping.Controllers
           object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL3TTL " };
           string str9 = string.Concat(objArray9);
           stringBuilder10.Append(str9);
-          num1 = (int) syszlSet.ZL3DAY;
+          num1 = syszlSet.ZL3DAY;
           if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
           {
             StringBuilder stringBuilder11 = stringBuilder1;
@@ -103,7 +103,7 @@ namespace CalbeRo.MvcShipping.Controllers
             object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
             string str12 = string.Concat(objArray12);
             stringBuilder13.Append(str12);
-            num1 = (int) syszlSet.ZL4DAY;
+            num1 = syszlSet.ZL4DAY;
             if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
             {
               StringBuilder stringBuilder14 = stringBuilder1;
@@ -118,7 +118,7 @@ namespace CalbeRo.MvcShipping.Controllers
               object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
               string str15 = string.Concat(objArray15);
               stringBuilder16.Append(str15);
-              num1 = (int) syszlSet.ZL5DAY;
+              num1 = syszlSet.ZL5DAY;
               if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
               {
                 StringBuilder stringBuilder17 = stringBuilder1;
@@ -133,7 +133,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " };
                 string str18 = string.Concat(objArray18);
                 stringBuilder19.Append(str18);
-                num1 = (int) syszlSet.ZL6DAY;
+                num1 = syszlSet.ZL6DAY;
                 if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
                 {
                   StringBuilder stringBuilder20 = stringBuilder1;
@@ -148,7 +148,7 @@ namespace CalbeRo.MvcShipping.Controllers
                   object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
                   string str21 = string.Concat(objArray21);
                   stringBuilder22.Append(str21);
-                  num1 = (int) syszlSet.ZL7DAY;
+                  num1 = syszlSet.ZL7DAY;
                 }
               }
             }
@@ -219,7 +219,7 @@ namespace CalbeRo.MvcShipping.Controllers
       customDbParamter.ParameterName = "@sSQL";
       customDbParamter.DbType = DbType.String;
       customDbParamter.Direction = ParameterDirection.Input;
-      customDbParamter.Value = (object) stringBuilder1.ToString();
+      customDbParamter.Value = stringBuilder1.ToString();
       paramterList.Add(customDbParamter);
       DBDataSetResult msSqlPrcDataSet = PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", paramterList, "Result_Set");
       string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, (DatasetSort) null, "");
@@ -237,9 +237,9 @@ namespace CalbeRo.MvcShipping.Controllers
           condition = showname;
       }
       SyszlSet syszlSet = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"]));
-      if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || (int) syszlSet.ZL1DAY == 0)
+      if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || syszlSet.ZL1DAY == 0)
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
-      int num1 = (int) syszlSet.ZL1DAY;
+      int num1 = syszlSet.ZL1DAY;
       if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
       StringBuilder stringBuilder1 = new StringBuilder();
@@ -270,7 +270,7 @@ namespace CalbeRo.MvcShipping.Controllers
         object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
         string str6 = string.Concat(objArray6);
         stringBuilder7.Append(str6);
-        num1 = (int) syszlSet.ZL2DAY;
+        num1 = syszlSet.ZL2DAY;
         if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
         {
           StringBuilder stringBuilder8 = stringBuilder1;
@@ -285,7 +285,7 @@ namespace CalbeRo.MvcShipping.Controllers
           object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL3TTL " };
           string str9 = string.Concat(objArray9);
           stringBuilder10.Append(str9);
-          num1 = (int) syszlSet.ZL3DAY;
+          num1 = syszlSet.ZL3DAY;
           if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
           {
             StringBuilder stringBuilder11 = stringBuilder1;
@@ -300,7 +300,7 @@ namespace CalbeRo.MvcShipping.Controllers
             object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
             string str12 = string.Concat(objArray12);
             stringBuilder13.Append(str12);
-            num1 = (int) syszlSet.ZL4DAY;
+            num1 = syszlSet.ZL4DAY;
             if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
             {
               StringBuilder stringBuilder14 = stringBuilder1;
@@ -315,7 +315,7 @@ namespace CalbeRo.MvcShipping.Controllers
               object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
               string str15 = string.Concat(objArray15);
               stringBuilder16.Append(str15);
-              num1 = (int) syszlSet.ZL5DAY;
+              num1 = syszlSet.ZL5DAY;
               if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
               {
                 StringBuilder stringBuilder17 = stringBuilder1;
@@ -330,7 +330,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " };
                 string str18 = string.Concat(objArray18);
                 stringBuilder19.Append(str18);
-                num1 = (int) syszlSet.ZL6DAY;
+                num1 = syszlSet.ZL6DAY;
                 if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
                 {
                   StringBuilder stringBuilder20 = stringBuilder1;
@@ -345,7 +345,7 @@ namespace CalbeRo.MvcShipping.Controllers
                   object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
                   string str21 = string.Concat(objArray21);
                   stringBuilder22.Append(str21);
-                  num1 = (int) syszlSet.ZL7DAY;
+                  num1 = syszlSet.ZL7DAY;
                 }
               }
             }
@@ -416,7 +416,7 @@ namespace CalbeRo.MvcShipping.Controllers
       customDbParamter.ParameterName = "@sSQL";
       customDbParamter.DbType = DbType.String;
       customDbParamter.Direction = ParameterDirection.Input;
-      customDbParamter.Value = (object) stringBuilder1.ToString();
+      customDbParamter.Value = stringBuilder1.ToString();
       paramterList.Add(customDbParamter);
       DBDataSetResult msSqlPrcDataSet = PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", paramterList, "Result_Set");
       string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, (DatasetSort) null, "");
@@ -434,9 +434,9 @@ namespace CalbeRo.MvcShipping.Controllers
           condition = showname;
       }
       SyszlSet syszlSet = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"]));
-      if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || (int) syszlSet.ZL1DAY == 0)
+      if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || syszlSet.ZL1DAY == 0)
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
-      int num1 = (int) syszlSet.ZL1DAY;
+      int num1 = syszlSet.ZL1DAY;
       if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
       StringBuilder stringBuilder1 = new StringBuilder();
@@ -467,7 +467,7 @@ namespace CalbeRo.MvcShipping.Controllers
         object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
         string str6 = string.Concat(objArray6);
         stringBuilder7.Append(str6);
-        num1 = (int) syszlSet.ZL2DAY;
+        num1 = syszlSet.ZL2DAY;
         if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
         {
           StringBuilder stringBuilder8 = stringBuilder1;
@@ -482,7 +482,7 @@ namespace CalbeRo.MvcShipping.Controllers
           object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL3TTL " };
           string str9 = string.Concat(objArray9);
           stringBuilder10.Append(str9);
-          num1 = (int) syszlSet.ZL3DAY;
+          num1 = syszlSet.ZL3DAY;
           if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
           {
             StringBuilder stringBuilder11 = stringBuilder1;
@@ -497,7 +497,7 @@ namespace CalbeRo.MvcShipping.Controllers
             object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
             string str12 = string.Concat(objArray12);
             stringBuilder13.Append(str12);
-            num1 = (int) syszlSet.ZL4DAY;
+            num1 = syszlSet.ZL4DAY;
             if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
             {
               StringBuilder stringBuilder14 = stringBuilder1;
@@ -512,7 +512,7 @@ namespace CalbeRo.MvcShipping.Controllers
               object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
               string str15 = string.Concat(objArray15);
               stringBuilder16.Append(str15);
-              num1 = (int) syszlSet.ZL5DAY;
+              num1 = syszlSet.ZL5DAY;
               if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
               {
                 StringBuilder stringBuilder17 = stringBuilder1;
@@ -527,7 +527,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL6TTL " };
                 string str18 = string.Concat(objArray18);
                 stringBuilder19.Append(str18);
-                num1 = (int) syszlSet.ZL6DAY;
+                num1 = syszlSet.ZL6DAY;
                 if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
                 {
                   StringBuilder stringBuilder20 = stringBuilder1;
@@ -542,7 +542,7 @@ namespace CalbeRo.MvcShipping.Controllers
                   object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
                   string str21 = string.Concat(objArray21);
                   stringBuilder22.Append(str21);
-                  num1 = (int) syszlSet.ZL7DAY;
+                  num1 = syszlSet.ZL7DAY;
                 }
               }
             }
@@ -613,7 +613,7 @@ namespace CalbeRo.MvcShipping.Controllers
       customDbParamter.ParameterName = "@sSQL";
       customDbParamter.DbType = DbType.String;
       customDbParamter.Direction = ParameterDirection.Input;
-      customDbParamter.Value = (object) stringBuilder1.ToString();
+      customDbParamter.Value = stringBuilder1.ToString();
       paramterList.Add(customDbParamter);
       DBDataSetResult msSqlPrcDataSet = PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", paramterList, "Result_Set");
       string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, (DatasetSort) null, "");
@@ -712,9 +712,9 @@ namespace CalbeRo.MvcShipping.Controllers
       stringBuilder.AppendLine("ORDER BY ENTERDATE ASC  ");
       Database database = DatabaseFactory.CreateDatabase();
       DbCommand dbCommand = database.GetSqlStringCommand(stringBuilder.ToString());
-      database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, (object) Convert.ToString(this.Session["COMPANYID"]));
-      database.AddInParameter(dbCommand, "@FEETYPE", DbType.String, (object) (feeType ?? string.Empty));
-      database.AddInParameter(dbCommand, "@SALE", DbType.String, (object) (saler ?? string.Empty));
+      database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, Convert.ToString(this.Session["COMPANYID"]));
+      database.AddInParameter(dbCommand, "@FEETYPE", DbType.String, feeType ?? string.Empty);
+      database.AddInParameter(dbCommand, "@SALE", DbType.String, saler ?? string.Empty);
       string str3 = "[";
       using (IDataReader dataReader = database.ExecuteReader(dbCommand))
       {
@@ -849,9 +849,9 @@ namespace CalbeRo.MvcShipping.Controllers
       stringBuilder.AppendLine("ORDER BY ENTERDATE ASC  ");
       Database database = DatabaseFactory.CreateDatabase();
       DbCommand dbCommand = database.GetSqlStringCommand(stringBuilder.ToString());
-      database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, (object) Convert.ToString(this.Session["COMPANYID"]));
-      database.AddInParameter(dbCommand, "@FEETYPE", DbType.String, (object) (feeType ?? string.Empty));
-      database.AddInParameter(dbCommand, "@CUSTOMER", DbType.String, (object) (customer ?? string.Empty));
+      database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, Convert.ToString(this.Session["COMPANYID"]));
+      database.AddInParameter(dbCommand, "@FEETYPE", DbType.String, feeType ?? string.Empty);
+      database.AddInParameter(dbCommand, "@CUSTOMER", DbType.String, customer ?? string.Empty);
       string str3 = "[";
       using (IDataReader dataReader = database.ExecuteReader(dbCommand))
       {
@@ -986,10 +986,10 @@ namespace CalbeRo.MvcShipping.Controllers
       stringBuilder.AppendLine("ORDER BY ENTERDATE ASC  ");
       Database database = DatabaseFactory.CreateDatabase();
       DbCommand dbCommand = database.GetSqlStringCommand(stringBuilder.ToString());
-      database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, (object) Convert.ToString(this.Session["COMPANYID"]));
-      database.AddInParameter(dbCommand, "@FEETYPE", DbType.String, (object) (feeType ?? string.Empty));
-      database.AddInParameter(dbCommand, "@CUSTOMER", DbType.String, (object) (customer ?? string.Empty));
-      database.AddInParameter(dbCommand, "@SALE", DbType.String, (object) (sale ?? string.Empty));
+      database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, Convert.ToString(this.Session["COMPANYID"]));
+      database.AddInParameter(dbCommand, "@FEETYPE", DbType.String, feeType ?? string.Empty);
+      database.AddInParameter(dbCommand, "@CUSTOMER", DbType.String, customer ?? string.Empty);
+      database.AddInParameter(dbCommand, "@SALE", DbType.String, sale ?? string.Empty);
       string str3 = "[";
       using (IDataReader dataReader = database.ExecuteReader(dbCommand))
       {
@@ -1145,9 +1145,9 @@ namespace CalbeRo.MvcShipping.Controllers
           condition = showname;
       }
       SyszlSet syszlSet = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"]));
-      if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || (int) syszlSet.ZL1DAY == 0)
+      if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || syszlSet.ZL1DAY == 0)
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
-      int num1 = (int) syszlSet.ZL1DAY;
+      int num1 = syszlSet.ZL1DAY;
       if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
       StringBuilder stringBuilder1 = new StringBuilder();
@@ -1178,7 +1178,7 @@ namespace CalbeRo.MvcShipping.Controllers
         object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
         string str6 = string.Concat(objArray6);
         stringBuilder7.Append(str6);
-        num1 = (int) syszlSet.ZL2DAY;
+        num1 = syszlSet.ZL2DAY;
         if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
         {
           StringBuilder stringBuilder8 = stringBuilder1;
@@ -1193,7 +1193,7 @@ namespace CalbeRo.MvcShipping.Controllers
           object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL3TTL " };
           string str9 = string.Concat(objArray9);
           stringBuilder10.Append(str9);
-          num1 = (int) syszlSet.ZL3DAY;
+          num1 = syszlSet.ZL3DAY;
           if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
           {
             StringBuilder stringBuilder11 = stringBuilder1;
@@ -1208,7 +1208,7 @@ namespace CalbeRo.MvcShipping.Controllers
             object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
             string str12 = string.Concat(objArray12);
             stringBuilder13.Append(str12);
-            num1 = (int) syszlSet.ZL4DAY;
+            num1 = syszlSet.ZL4DAY;
             if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
             {
               StringBuilder stringBuilder14 = stringBuilder1;
@@ -1223,7 +1223,7 @@ namespace CalbeRo.MvcShipping.Controllers
               object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
               string str15 = string.Concat(objArray15);
               stringBuilder16.Append(str15);
-              num1 = (int) syszlSet.ZL5DAY;
+              num1 = syszlSet.ZL5DAY;
               if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
               {
                 StringBuilder stringBuilder17 = stringBuilder1;
@@ -1238,7 +1238,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " };
                 string str18 = string.Concat(objArray18);
                 stringBuilder19.Append(str18);
-                num1 = (int) syszlSet.ZL6DAY;
+                num1 = syszlSet.ZL6DAY;
                 if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
                 {
                   StringBuilder stringBuilder20 = stringBuilder1;
@@ -1253,7 +1253,7 @@ namespace CalbeRo.MvcShipping.Controllers
                   object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
                   string str21 = string.Concat(objArray21);
                   stringBuilder22.Append(str21);
-                  num1 = (int) syszlSet.ZL7DAY;
+                  num1 = syszlSet.ZL7DAY;
                 }
               }
             }
@@ -1302,7 +1302,7 @@ namespace CalbeRo.MvcShipping.Controllers
       customDbParamter.ParameterName = "@sSQL";
       customDbParamter.DbType = DbType.String;
       customDbParamter.Direction = ParameterDirection.Input;
-      customDbParamter.Value = (object) stringBuilder1.ToString();
+      customDbParamter.Value = stringBuilder1.ToString();
       paramterList.Add(customDbParamter);
       DBDataSetResult msSqlPrcDataSet = PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", paramterList, "Result_Set");
       string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, (DatasetSort) null, "");
@@ -1321,7 +1321,7 @@ namespace CalbeRo.MvcShipping.Controllers
       string str3 = "4";
       Database database = DatabaseFactory.CreateDatabase();
       DbCommand authorityCommand = database.GetSqlStringCommand(stringBuilder1.ToString());
-      database.AddInParameter(authorityCommand, "@USERID", DbType.String, (object) (userid ?? string.Empty));
+      database.AddInParameter(authorityCommand, "@USERID", DbType.String, userid ?? string.Empty);
       IDataReader dataReader = database.ExecuteReader(authorityCommand);
       try
       {
@@ -1364,8 +1364,8 @@ namespace CalbeRo.MvcShipping.Controllers
             stringBuilder2.Append(" select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID=@COMPANYID) and GID in (select userid from user_baseinfo where DEPTNAME=@DEPTNAME)");
             Database db = DatabaseFactory.CreateDatabase();
             DbCommand deptCommand = db.GetSqlStringCommand(stringBuilder2.ToString());
-            db.AddInParameter(deptCommand, "@COMPANYID", DbType.String, (object) (companyid ?? string.Empty));
-            db.AddInParameter(deptCommand, "@DEPTNAME", DbType.String, (object) (deptname ?? string.Empty));
+            db.AddInParameter(deptCommand, "@COMPANYID", DbType.String, companyid ?? string.Empty);
+            db.AddInParameter(deptCommand, "@DEPTNAME", DbType.String, deptname ?? string.Empty);
             IDataReader idataReader = db.ExecuteReader(deptCommand);
             try
             {
@@ -1424,7 +1424,7 @@ namespace CalbeRo.MvcShipping.Controllers
       stringBuilder.Append(" Where COMPANYID=@COMPANYID");
       Database database = DatabaseFactory.CreateDatabase();
       DbCommand dbCommand = database.GetSqlStringCommand(stringBuilder.ToString());
-      database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, (object) (companyid ?? string.Empty));
+      database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, companyid ?? string.Empty);
       List<SyszlSet> syszlSetList = new List<SyszlSet>();
       using (IDataReader dataReader = database.ExecuteReader(dbCommand))
       {
@@ -1434,28 +1434,28 @@ namespace CalbeRo.MvcShipping.Controllers
           syszlSet.GID = Convert.ToString(dataReader["GID"]);
           syszlSet.ZL1NAME = Convert.ToString(dataReader["ZL1NAME"]);
           if (dataReader["ZL1DAY"] != DBNull.Value)
-            syszlSet.ZL1DAY = (short) Convert.ToInt16(dataReader["ZL1DAY"]);
+            syszlSet.ZL1DAY = Convert.ToInt16(dataReader["ZL1DAY"]);
           syszlSet.ZL2NAME = Convert.ToString(dataReader["ZL2NAME"]);
           if (dataReader["ZL2DAY"] != DBNull.Value)
-            syszlSet.ZL2DAY = (short) Convert.ToInt16(dataReader["ZL2DAY"]);
+            syszlSet.ZL2DAY = Convert.ToInt16(dataReader["ZL2DAY"]);
           syszlSet.ZL3NAME = Convert.ToString(dataReader["ZL3NAME"]);
           if (dataReader["ZL3DAY"] != DBNull.Value)
-            syszlSet.ZL3DAY = (short) Convert.ToInt16(dataReader["ZL3DAY"]);
+            syszlSet.ZL3DAY = Convert.ToInt16(dataReader["ZL3DAY"]);
           syszlSet.ZL4NAME = Convert.ToString(dataReader["ZL4NAME"]);
           if (dataReader["ZL4DAY"] != DBNull.Value)
-            syszlSet.ZL4DAY = (short) Convert.ToInt16(dataReader["ZL4DAY"]);
+            syszlSet.ZL4DAY = Convert.ToInt16(dataReader["ZL4DAY"]);
           syszlSet.ZL5NAME = Convert.ToString(dataReader["ZL5NAME"]);
           if (dataReader["ZL5DAY"] != DBNull.Value)
-            syszlSet.ZL5DAY = (short) Convert.ToInt16(dataReader["ZL5DAY"]);
+            syszlSet.ZL5DAY = Convert.ToInt16(dataReader["ZL5DAY"]);
           syszlSet.ZL6NAME = Convert.ToString(dataReader["ZL6NAME"]);
           if (dataReader["ZL6DAY"] != DBNull.Value)
-            syszlSet.ZL6DAY = (short) Convert.ToInt16(dataReader["ZL6DAY"]);
+            syszlSet.ZL6DAY = Convert.ToInt16(dataReader["ZL6DAY"]);
           syszlSet.ZL7NAME = Convert.ToString(dataReader["ZL7NAME"]);
           if (dataReader["ZL7DAY"] != DBNull.Value)
-            syszlSet.ZL7DAY = (short) Convert.ToInt16(dataReader["ZL7DAY"]);
+            syszlSet.ZL7DAY = Convert.ToInt16(dataReader["ZL7DAY"]);
           syszlSet.ZL8NAME = Convert.ToString(dataReader["ZL8NAME"]);
           if (dataReader["ZL8DAY"] != DBNull.Value)
-            syszlSet.ZL8DAY = (short) Convert.ToInt16(dataReader["ZL8DAY"]);
+            syszlSet.ZL8DAY = Convert.ToInt16(dataReader["ZL8DAY"]);
           syszlSetList.Add(syszlSet);
         }
         dataReader.Close();
@@ -1484,28 +1484,28 @@ namespace CalbeRo.MvcShipping.Controllers
           {
             DbCommand dbCommand1 = database.GetSqlStringCommand("delete from sys_zlset where COMPANYID=@COMPANYID ");
             dbCommand1.Parameters.Clear();
-            database.AddInParameter(dbCommand1, "@COMPANYID", DbType.String, (object) Convert.ToString(this.Session["COMPANYID"]));
+            database.AddInParameter(dbCommand1, "@COMPANYID", DbType.String, Convert.ToString(this.Session["COMPANYID"]));
             database.ExecuteNonQuery(dbCommand1, transaction);
             DbCommand dbCommand2 = database.GetSqlStringCommand("insert into sys_zlset (GID,COMPANYID ,ZL1NAME,ZL1DAY,ZL2NAME,ZL2DAY,ZL3NAME,ZL3DAY,ZL4NAME,ZL4DAY,ZL5NAME,ZL5DAY,ZL6NAME,ZL6DAY,ZL7NAME,ZL7DAY,ZL8NAME,ZL8DAY) \r\n                                   values (@GID,@COMPANYID ,@ZL1NAME,@ZL1DAY,@ZL2NAME,@ZL2DAY,@ZL3NAME,@ZL3DAY,@ZL4NAME,@ZL4DAY,@ZL5NAME,@ZL5DAY,@ZL6NAME,@ZL6DAY,@ZL7NAME,@ZL7DAY,@ZL8NAME,@ZL8DAY) ");
             dbCommand2.Parameters.Clear();
-            database.AddInParameter(dbCommand2, "@GID", DbType.String, (object) model.GID);
-            database.AddInParameter(dbCommand2, "@COMPANYID", DbType.String, (object) model.COMPANYID);
-            database.AddInParameter(dbCommand2, "@ZL1NAME", DbType.String, (object) model.ZL1NAME);
-            database.AddInParameter(dbCommand2, "@ZL1DAY", DbType.Int16, (object) model.ZL1DAY);
-            database.AddInParameter(dbCommand2, "@ZL2NAME", DbType.String, (object) model.ZL2NAME);
-            database.AddInParameter(dbCommand2, "@ZL2DAY", DbType.Int16, (object) model.ZL2DAY);
-            database.AddInParameter(dbCommand2, "@ZL3NAME", DbType.String, (object) model.ZL3NAME);
-            database.AddInParameter(dbCommand2, "@ZL3DAY", DbType.Int16, (object) model.ZL3DAY);
-            database.AddInParameter(dbCommand2, "@ZL4NAME", DbType.String, (object) model.ZL4NAME);
-            database.AddInParameter(dbCommand2, "@ZL4DAY", DbType.Int16, (object) model.ZL4DAY);
-            database.AddInParameter(dbCommand2, "@ZL5NAME", DbType.String, (object) model.ZL5NAME);
-            database.AddInParameter(dbCommand2, "@ZL5DAY", DbType.Int16, (object) model.ZL5DAY);
-            database.AddInParameter(dbCommand2, "@ZL6NAME", DbType.String, (object) model.ZL6NAME);
-            database.AddInParameter(dbCommand2, "@ZL6DAY", DbType.Int16, (object) model.ZL6DAY);
-            database.AddInParameter(dbCommand2, "@ZL7NAME", DbType.String, (object) model.ZL7NAME);
-            database.AddInParameter(dbCommand2, "@ZL7DAY", DbType.Int16, (object) model.ZL7DAY);
-            database.AddInParameter(dbCommand2, "@ZL8NAME", DbType.String, (object) model.ZL8NAME);
-            database.AddInParameter(dbCommand2, "@ZL8DAY", DbType.Int16, (object) model.ZL8DAY);
+            database.AddInParameter(dbCommand2, "@GID", DbType.String, model.GID);
+            database.AddInParameter(dbCommand2, "@COMPANYID", DbType.String, model.COMPANYID);
+            database.AddInParameter(dbCommand2, "@ZL1NAME", DbType.String, model.ZL1NAME);
+            database.AddInParameter(dbCommand2, "@ZL1DAY", DbType.Int16, model.ZL1DAY);
+            database.AddInParameter(dbCommand2, "@ZL2NAME", DbType.String, model.ZL2NAME);
+            database.AddInParameter(dbCommand2, "@ZL2DAY", DbType.Int16, model.ZL2DAY);
+            database.AddInParameter(dbCommand2, "@ZL3NAME", DbType.String, model.ZL3NAME);
+            database.AddInParameter(dbCommand2, "@ZL3DAY", DbType.Int16, model.ZL3DAY);
+            database.AddInParameter(dbCommand2, "@ZL4NAME", DbType.String, model.ZL4NAME);
+            database.AddInParameter(dbCommand2, "@ZL4DAY", DbType.Int16, model.ZL4DAY);
+            database.AddInParameter(dbCommand2, "@ZL5NAME", DbType.String, model.ZL5NAME);
+            database.AddInParameter(dbCommand2, "@ZL5DAY", DbType.Int16, model.ZL5DAY);
+            database.AddInParameter(dbCommand2, "@ZL6NAME", DbType.String, model.ZL6NAME);
+            database.AddInParameter(dbCommand2, "@ZL6DAY", DbType.Int16, model.ZL6DAY);
+            database.AddInParameter(dbCommand2, "@ZL7NAME", DbType.String, model.ZL7NAME);
+            database.AddInParameter(dbCommand2, "@ZL7DAY", DbType.Int16, model.ZL7DAY);
+            database.AddInParameter(dbCommand2, "@ZL8NAME", DbType.String, model.ZL8NAME);
+            database.AddInParameter(dbCommand2, "@ZL8DAY", DbType.Int16, model.ZL8DAY);
             database.ExecuteNonQuery(dbCommand2, transaction);
             transaction.Commit();
             dbResult.Success = true;
