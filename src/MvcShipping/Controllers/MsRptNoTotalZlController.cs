@@ -42,7 +42,7 @@ namespace CalbeRo.MvcShipping.Controllers
       SyszlSet syszlSet = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"]));
       if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || syszlSet.ZL1DAY == 0)
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
-      int num1 = syszlSet.ZL1DAY;
+      int lastBandDays = syszlSet.ZL1DAY;
       if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
       StringBuilder stringBuilder1 = new StringBuilder();
@@ -73,7 +73,7 @@ namespace CalbeRo.MvcShipping.Controllers
         object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
         string str6 = string.Concat(objArray6);
         stringBuilder7.Append(str6);
-        num1 = syszlSet.ZL2DAY;
+        lastBandDays = syszlSet.ZL2DAY;
         if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
         {
           StringBuilder stringBuilder8 = stringBuilder1;
@@ -88,7 +88,7 @@ namespace CalbeRo.MvcShipping.Controllers
           object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL3TTL " };
           string str9 = string.Concat(objArray9);
           stringBuilder10.Append(str9);
-          num1 = syszlSet.ZL3DAY;
+          lastBandDays = syszlSet.ZL3DAY;
           if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
           {
             StringBuilder stringBuilder11 = stringBuilder1;
@@ -103,7 +103,7 @@ namespace CalbeRo.MvcShipping.Controllers
             object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
             string str12 = string.Concat(objArray12);
             stringBuilder13.Append(str12);
-            num1 = syszlSet.ZL4DAY;
+            lastBandDays = syszlSet.ZL4DAY;
             if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
             {
               StringBuilder stringBuilder14 = stringBuilder1;
@@ -118,7 +118,7 @@ namespace CalbeRo.MvcShipping.Controllers
               object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
               string str15 = string.Concat(objArray15);
               stringBuilder16.Append(str15);
-              num1 = syszlSet.ZL5DAY;
+              lastBandDays = syszlSet.ZL5DAY;
               if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
               {
                 StringBuilder stringBuilder17 = stringBuilder1;
@@ -133,7 +133,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " };
                 string str18 = string.Concat(objArray18);
                 stringBuilder19.Append(str18);
-                num1 = syszlSet.ZL6DAY;
+                lastBandDays = syszlSet.ZL6DAY;
                 if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
                 {
                   StringBuilder stringBuilder20 = stringBuilder1;
@@ -148,7 +148,7 @@ namespace CalbeRo.MvcShipping.Controllers
                   object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
                   string str21 = string.Concat(objArray21);
                   stringBuilder22.Append(str21);
-                  num1 = syszlSet.ZL7DAY;
+                  lastBandDays = syszlSet.ZL7DAY;
                 }
               }
             }
@@ -162,7 +162,7 @@ namespace CalbeRo.MvcShipping.Controllers
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
-        strArray[3] = num1.ToString();
+        strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8USD ";
         string str22 = string.Concat(strArray);
         stringBuilder5.Append(str22);
@@ -171,7 +171,7 @@ namespace CalbeRo.MvcShipping.Controllers
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
-        strArray[3] = num1.ToString();
+        strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8RMB ";
         string str23 = string.Concat(strArray);
         stringBuilder6.Append(str23);
@@ -180,7 +180,7 @@ namespace CalbeRo.MvcShipping.Controllers
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
-        strArray[3] = num1.ToString();
+        strArray[3] = lastBandDays.ToString();
         strArray[4] = " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL8TTL ";
         string str24 = string.Concat(strArray);
         stringBuilder7.Append(str24);
@@ -239,7 +239,7 @@ namespace CalbeRo.MvcShipping.Controllers
       SyszlSet syszlSet = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"]));
       if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || syszlSet.ZL1DAY == 0)
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
-      int num1 = syszlSet.ZL1DAY;
+      int lastBandDays = syszlSet.ZL1DAY;
       if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
       StringBuilder stringBuilder1 = new StringBuilder();
@@ -270,7 +270,7 @@ namespace CalbeRo.MvcShipping.Controllers
         object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
         string str6 = string.Concat(objArray6);
         stringBuilder7.Append(str6);
-        num1 = syszlSet.ZL2DAY;
+        lastBandDays = syszlSet.ZL2DAY;
         if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
         {
           StringBuilder stringBuilder8 = stringBuilder1;
@@ -285,7 +285,7 @@ namespace CalbeRo.MvcShipping.Controllers
           object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL3TTL " };
           string str9 = string.Concat(objArray9);
           stringBuilder10.Append(str9);
-          num1 = syszlSet.ZL3DAY;
+          lastBandDays = syszlSet.ZL3DAY;
           if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
           {
             StringBuilder stringBuilder11 = stringBuilder1;
@@ -300,7 +300,7 @@ namespace CalbeRo.MvcShipping.Controllers
             object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
             string str12 = string.Concat(objArray12);
             stringBuilder13.Append(str12);
-            num1 = syszlSet.ZL4DAY;
+            lastBandDays = syszlSet.ZL4DAY;
             if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
             {
               StringBuilder stringBuilder14 = stringBuilder1;
@@ -315,7 +315,7 @@ namespace CalbeRo.MvcShipping.Controllers
               object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
               string str15 = string.Concat(objArray15);
               stringBuilder16.Append(str15);
-              num1 = syszlSet.ZL5DAY;
+              lastBandDays = syszlSet.ZL5DAY;
               if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
               {
                 StringBuilder stringBuilder17 = stringBuilder1;
@@ -330,7 +330,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " };
                 string str18 = string.Concat(objArray18);
                 stringBuilder19.Append(str18);
-                num1 = syszlSet.ZL6DAY;
+                lastBandDays = syszlSet.ZL6DAY;
                 if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
                 {
                   StringBuilder stringBuilder20 = stringBuilder1;
@@ -345,7 +345,7 @@ namespace CalbeRo.MvcShipping.Controllers
                   object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
                   string str21 = string.Concat(objArray21);
                   stringBuilder22.Append(str21);
-                  num1 = syszlSet.ZL7DAY;
+                  lastBandDays = syszlSet.ZL7DAY;
                 }
               }
             }
@@ -359,7 +359,7 @@ namespace CalbeRo.MvcShipping.Controllers
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
-        strArray[3] = num1.ToString();
+        strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8USD ";
         string str22 = string.Concat(strArray);
         stringBuilder5.Append(str22);
@@ -368,7 +368,7 @@ namespace CalbeRo.MvcShipping.Controllers
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
-        strArray[3] = num1.ToString();
+        strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8RMB ";
         string str23 = string.Concat(strArray);
         stringBuilder6.Append(str23);
@@ -377,7 +377,7 @@ namespace CalbeRo.MvcShipping.Controllers
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
-        strArray[3] = num1.ToString();
+        strArray[3] = lastBandDays.ToString();
         strArray[4] = " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL8TTL ";
         string str24 = string.Concat(strArray);
         stringBuilder7.Append(str24);
@@ -436,7 +436,7 @@ namespace CalbeRo.MvcShipping.Controllers
       SyszlSet syszlSet = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"]));
       if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || syszlSet.ZL1DAY == 0)
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
-      int num1 = syszlSet.ZL1DAY;
+      int lastBandDays = syszlSet.ZL1DAY;
       if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
       StringBuilder stringBuilder1 = new StringBuilder();
@@ -467,7 +467,7 @@ namespace CalbeRo.MvcShipping.Controllers
         object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
         string str6 = string.Concat(objArray6);
         stringBuilder7.Append(str6);
-        num1 = syszlSet.ZL2DAY;
+        lastBandDays = syszlSet.ZL2DAY;
         if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
         {
           StringBuilder stringBuilder8 = stringBuilder1;
@@ -482,7 +482,7 @@ namespace CalbeRo.MvcShipping.Controllers
           object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL3TTL " };
           string str9 = string.Concat(objArray9);
           stringBuilder10.Append(str9);
-          num1 = syszlSet.ZL3DAY;
+          lastBandDays = syszlSet.ZL3DAY;
           if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
           {
             StringBuilder stringBuilder11 = stringBuilder1;
@@ -497,7 +497,7 @@ namespace CalbeRo.MvcShipping.Controllers
             object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
             string str12 = string.Concat(objArray12);
             stringBuilder13.Append(str12);
-            num1 = syszlSet.ZL4DAY;
+            lastBandDays = syszlSet.ZL4DAY;
             if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
             {
               StringBuilder stringBuilder14 = stringBuilder1;
@@ -512,7 +512,7 @@ namespace CalbeRo.MvcShipping.Controllers
               object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
               string str15 = string.Concat(objArray15);
               stringBuilder16.Append(str15);
-              num1 = syszlSet.ZL5DAY;
+              lastBandDays = syszlSet.ZL5DAY;
               if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
               {
                 StringBuilder stringBuilder17 = stringBuilder1;
@@ -527,7 +527,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL6TTL " };
                 string str18 = string.Concat(objArray18);
                 stringBuilder19.Append(str18);
-                num1 = syszlSet.ZL6DAY;
+                lastBandDays = syszlSet.ZL6DAY;
                 if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
                 {
                   StringBuilder stringBuilder20 = stringBuilder1;
@@ -542,7 +542,7 @@ namespace CalbeRo.MvcShipping.Controllers
                   object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
                   string str21 = string.Concat(objArray21);
                   stringBuilder22.Append(str21);
-                  num1 = syszlSet.ZL7DAY;
+                  lastBandDays = syszlSet.ZL7DAY;
                 }
               }
             }
@@ -556,7 +556,7 @@ namespace CalbeRo.MvcShipping.Controllers
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
-        strArray[3] = num1.ToString();
+        strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8USD ";
         string str22 = string.Concat(strArray);
         stringBuilder5.Append(str22);
@@ -565,7 +565,7 @@ namespace CalbeRo.MvcShipping.Controllers
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
-        strArray[3] = num1.ToString();
+        strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8RMB ";
         string str23 = string.Concat(strArray);
         stringBuilder6.Append(str23);
@@ -574,7 +574,7 @@ namespace CalbeRo.MvcShipping.Controllers
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
-        strArray[3] = num1.ToString();
+        strArray[3] = lastBandDays.ToString();
         strArray[4] = " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL8TTL ";
         string str24 = string.Concat(strArray);
         stringBuilder7.Append(str24);
@@ -1147,7 +1147,7 @@ namespace CalbeRo.MvcShipping.Controllers
       SyszlSet syszlSet = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"]));
       if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || syszlSet.ZL1DAY == 0)
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
-      int num1 = syszlSet.ZL1DAY;
+      int lastBandDays = syszlSet.ZL1DAY;
       if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
       StringBuilder stringBuilder1 = new StringBuilder();
@@ -1178,7 +1178,7 @@ namespace CalbeRo.MvcShipping.Controllers
         object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
         string str6 = string.Concat(objArray6);
         stringBuilder7.Append(str6);
-        num1 = syszlSet.ZL2DAY;
+        lastBandDays = syszlSet.ZL2DAY;
         if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
         {
           StringBuilder stringBuilder8 = stringBuilder1;
@@ -1193,7 +1193,7 @@ namespace CalbeRo.MvcShipping.Controllers
           object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL3TTL " };
           string str9 = string.Concat(objArray9);
           stringBuilder10.Append(str9);
-          num1 = syszlSet.ZL3DAY;
+          lastBandDays = syszlSet.ZL3DAY;
           if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
           {
             StringBuilder stringBuilder11 = stringBuilder1;
@@ -1208,7 +1208,7 @@ namespace CalbeRo.MvcShipping.Controllers
             object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
             string str12 = string.Concat(objArray12);
             stringBuilder13.Append(str12);
-            num1 = syszlSet.ZL4DAY;
+            lastBandDays = syszlSet.ZL4DAY;
             if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
             {
               StringBuilder stringBuilder14 = stringBuilder1;
@@ -1223,7 +1223,7 @@ namespace CalbeRo.MvcShipping.Controllers
               object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
               string str15 = string.Concat(objArray15);
               stringBuilder16.Append(str15);
-              num1 = syszlSet.ZL5DAY;
+              lastBandDays = syszlSet.ZL5DAY;
               if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
               {
                 StringBuilder stringBuilder17 = stringBuilder1;
@@ -1238,7 +1238,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " };
                 string str18 = string.Concat(objArray18);
                 stringBuilder19.Append(str18);
-                num1 = syszlSet.ZL6DAY;
+                lastBandDays = syszlSet.ZL6DAY;
                 if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
                 {
                   StringBuilder stringBuilder20 = stringBuilder1;
@@ -1253,7 +1253,7 @@ namespace CalbeRo.MvcShipping.Controllers
                   object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
                   string str21 = string.Concat(objArray21);
                   stringBuilder22.Append(str21);
-                  num1 = syszlSet.ZL7DAY;
+                  lastBandDays = syszlSet.ZL7DAY;
                 }
               }
             }
@@ -1267,7 +1267,7 @@ namespace CalbeRo.MvcShipping.Controllers
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
-        strArray[3] = num1.ToString();
+        strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8USD ";
         string str22 = string.Concat(strArray);
         stringBuilder5.Append(str22);
@@ -1276,7 +1276,7 @@ namespace CalbeRo.MvcShipping.Controllers
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
-        strArray[3] = num1.ToString();
+        strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8RMB ";
         string str23 = string.Concat(strArray);
         stringBuilder6.Append(str23);
@@ -1285,7 +1285,7 @@ namespace CalbeRo.MvcShipping.Controllers
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
-        strArray[3] = num1.ToString();
+        strArray[3] = lastBandDays.ToString();
         strArray[4] = " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL8TTL ";
         string str24 = string.Concat(strArray);
         stringBuilder7.Append(str24);
@@ -1311,14 +1311,14 @@ namespace CalbeRo.MvcShipping.Controllers
 
     public static string GetRangDAStr(string tb, string userid, string usercode, string companyid)
     {
-      string str1 = "";
+      string rangeCondition = "";
       StringBuilder stringBuilder1 = new StringBuilder();
       stringBuilder1.Append("SELECT ");
       stringBuilder1.Append(" VISIBLERANGE,OPERATERANGE ");
       stringBuilder1.Append("  from VW_User_Authority ");
       stringBuilder1.Append("  where [NAME]='modNoTotalZlRange' and USERID=@USERID and ISDELETE=0");
-      string str2 = "4";
-      string str3 = "4";
+      string visibleRange = "4";
+      string operateRange = "4";
       Database database = DatabaseFactory.CreateDatabase();
       DbCommand authorityCommand = database.GetSqlStringCommand(stringBuilder1.ToString());
       database.AddInParameter(authorityCommand, "@USERID", DbType.String, userid ?? string.Empty);
@@ -1327,8 +1327,8 @@ namespace CalbeRo.MvcShipping.Controllers
       {
         while (dataReader.Read())
         {
-          str2 = Convert.ToString(dataReader["VISIBLERANGE"]);
-          str3 = Convert.ToString(dataReader["OPERATERANGE"]);
+          visibleRange = Convert.ToString(dataReader["VISIBLERANGE"]);
+          operateRange = Convert.ToString(dataReader["OPERATERANGE"]);
           break;
         }
         dataReader.Close();
@@ -1337,14 +1337,14 @@ namespace CalbeRo.MvcShipping.Controllers
       {
         dataReader?.Dispose();
       }
-      if (str2 == "4")
+      if (visibleRange == "4")
       {
-        str1 = "1=2";
+        rangeCondition = "1=2";
       }
       else
       {
         string[] strArray;
-        if (str2 == "3")
+        if (visibleRange == "3")
         {
           strArray = new string[5];
           strArray[0] = " (B.OP='";
@@ -1352,9 +1352,9 @@ namespace CalbeRo.MvcShipping.Controllers
           strArray[2] = "' OR B.SALE='";
           strArray[3] = usercode?.Replace("'", "''");
           strArray[4] = "')";
-          str1 = string.Concat(strArray);
+          rangeCondition = string.Concat(strArray);
         }
-        else if (str2 == "2")
+        else if (visibleRange == "2")
         {
           if (tb == "index")
           {
@@ -1369,10 +1369,10 @@ namespace CalbeRo.MvcShipping.Controllers
             IDataReader idataReader = db.ExecuteReader(deptCommand);
             try
             {
-              str1 = "";
+              rangeCondition = "";
               while (idataReader.Read())
               {
-                if (str1 == "")
+                if (rangeCondition == "")
                 {
                   strArray = new string[5];
                   strArray[0] = " (B.OP='";
@@ -1380,21 +1380,21 @@ namespace CalbeRo.MvcShipping.Controllers
                   strArray[2] = "' OR B.SALE='";
                   strArray[3] = Convert.ToString(idataReader["SHOWNAME"]).Replace("'", "''");
                   strArray[4] = "'";
-                  str1 = string.Concat(strArray);
+                  rangeCondition = string.Concat(strArray);
                 }
                 else
                 {
                   strArray = new string[6];
-                  strArray[0] = str1;
+                  strArray[0] = rangeCondition;
                   strArray[1] = " or B.OP='";
                   strArray[2] = Convert.ToString(idataReader["SHOWNAME"]).Replace("'", "''");
                   strArray[3] = "' OR B.SALE='";
                   strArray[4] = Convert.ToString(idataReader["SHOWNAME"]).Replace("'", "''");
                   strArray[5] = "'";
-                  str1 = string.Concat(strArray);
+                  rangeCondition = string.Concat(strArray);
                 }
               }
-              str1 = str1 == "" ? "1=2" : str1 + ")";
+              rangeCondition = rangeCondition == "" ? "1=2" : rangeCondition + ")";
               idataReader.Close();
             }
             finally
@@ -1403,12 +1403,12 @@ namespace CalbeRo.MvcShipping.Controllers
             }
           }
           else
-            str1 = " UPPER(B.Corpid)='" + companyid?.Replace("'", "''") + "'";
+            rangeCondition = " UPPER(B.Corpid)='" + companyid?.Replace("'", "''") + "'";
         }
-        else if (str2 == "1")
-          str1 = " UPPER(B.Corpid)='" + companyid?.Replace("'", "''") + "'";
+        else if (visibleRange == "1")
+          rangeCondition = " UPPER(B.Corpid)='" + companyid?.Replace("'", "''") + "'";
       }
-      return str1;
+      return rangeCondition;
     }
 
     public ContentResult GetZlSet()
