@@ -628,21 +628,21 @@ namespace CalbeRo.Areas.Import.Controllers
 
             List<CalbeRo.Areas.Import.Models.Comm.MsChFee> list = new List<CalbeRo.Areas.Import.Models.Comm.MsChFee>();
              
-            object obj ;
-            obj = db.ExecuteScalar(CommandType.Text, "select sum(amount) from ch_fee where BSNO='" + SqlText(ContractNo) + "' and feetype=2 and (feename='关税' or (feename='补税' and remark like '%关税%') ) ");
-            if (string.IsNullOrEmpty(obj.ToString()))
+            object dutyCharged ;
+            dutyCharged = db.ExecuteScalar(CommandType.Text, "select sum(amount) from ch_fee where BSNO='" + SqlText(ContractNo) + "' and feetype=2 and (feename='关税' or (feename='补税' and remark like '%关税%') ) ");
+            if (string.IsNullOrEmpty(dutyCharged.ToString()))
             {
-                obj = "0";
+                dutyCharged = "0";
             }
-            decimal amount =  Convert.ToDecimal(obj);
+            decimal amount =  Convert.ToDecimal(dutyCharged);
 
-            object obj2;
-            obj2 = db.ExecuteScalar(CommandType.Text, "select sum(amount) from ch_fee where BSNO='" + SqlText(ContractNo) + "' and feetype=1 and feename='退税' and remark like '%关税%'");
-            if (string.IsNullOrEmpty(obj2.ToString()))
+            object dutyRefunded;
+            dutyRefunded = db.ExecuteScalar(CommandType.Text, "select sum(amount) from ch_fee where BSNO='" + SqlText(ContractNo) + "' and feetype=1 and feename='退税' and remark like '%关税%'");
+            if (string.IsNullOrEmpty(dutyRefunded.ToString()))
             {
-                obj2 = "0";
+                dutyRefunded = "0";
             }
-            amount = amount - Convert.ToDecimal(obj2);
+            amount = amount - Convert.ToDecimal(dutyRefunded);
 
             if (Convert.ToDecimal(tax) > amount)
             {

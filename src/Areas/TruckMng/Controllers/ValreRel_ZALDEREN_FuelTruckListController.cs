@@ -489,26 +489,26 @@ namespace CalbeRo.Areas.TruckMng.Controllers
                         string sqltext = "select gid from tmswl_fueldateinput where CH = @CH and JYTIME=@JYTIME";
 
                         ////车号和加油时间能确定数据是否是相同的一行
-                        object obj2 = WebSqlHelper.SqlHelper.ExecuteScalar(db.ConnectionString, CommandType.Text, sqltext, new SqlParameter[] { new SqlParameter("@CH", hmb.CH), new SqlParameter("@JYTIME", hmb.JYTIME) });
-                        if (obj2 == null)
+                        object existingGid = WebSqlHelper.SqlHelper.ExecuteScalar(db.ConnectionString, CommandType.Text, sqltext, new SqlParameter[] { new SqlParameter("@CH", hmb.CH), new SqlParameter("@JYTIME", hmb.JYTIME) });
+                        if (existingGid == null)
                         {
                             ///如果系统中没有，则需要新增
                         }
-                        else if (obj2 != null)
+                        else if (existingGid != null)
                         {
                             ///如果系统中有，则该值修改为系统业务表（隐含更新）
-                            hmb.GID = obj2.ToString();
+                            hmb.GID = existingGid.ToString();
 
                             hmb.inserted = "0";
                         }
 
                         headList.Add(hmb);
-                        if (obj2 == null)
+                        if (existingGid == null)
                         {
                             InsertCount = InsertCount + 1;
                             trans.Commit();
                         }
-                        else if (obj2 != null)
+                        else if (existingGid != null)
                         {
                             UpdateCount = UpdateCount + 1;
                             trans.Commit();

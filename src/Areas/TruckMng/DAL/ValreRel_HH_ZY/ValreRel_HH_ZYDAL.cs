@@ -311,8 +311,8 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_HH_ZY
                         RowState state = RowState.Insert;
 
                         string strContract = "select * from tValreRel_HH_ZY where ContractNo = @ContractNo";
-                        object obj3 = SqlHelper.ExecuteScalar(db.ConnectionString, CommandType.Text, strContract, new SqlParameter("@ContractNo", ContractNo));
-                        if (obj3 == null)
+                        object existingContract = SqlHelper.ExecuteScalar(db.ConnectionString, CommandType.Text, strContract, new SqlParameter("@ContractNo", ContractNo));
+                        if (existingContract == null)
                         {
                             state = RowState.Insert;
                         }
