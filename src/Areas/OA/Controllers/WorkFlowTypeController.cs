@@ -35,9 +35,7 @@ namespace CalbeRo.Areas.OA.Controllers
         /// <returns></returns>
         public int AddType(string GID)
         {
-            int flag = 0;
-            flag = WorkFlowDAL.AddType(GID);
-            return flag;
+            return WorkFlowDAL.AddType(GID);
         }
         #endregion
     }

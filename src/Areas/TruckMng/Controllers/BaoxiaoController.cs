@@ -60,8 +60,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             //根据user 查询用户是否存在并获取用户的姓名
                 string sqlExists = @" select USERNAME from [user] where gid= @gid ";
 
-                object obj = SqlHelper.ExecuteScalar(DB.ConnectionString, CommandType.Text, sqlExists, new SqlParameter[] { new SqlParameter("@gid", userid ?? "") });
-                string prepared = Convert.ToString(obj);
+                string prepared = Convert.ToString(SqlHelper.ExecuteScalar(DB.ConnectionString, CommandType.Text, sqlExists, new SqlParameter[] { new SqlParameter("@gid", userid ?? "") }));
 
             List<CalbeRo.Areas.Import.Models.CwVouitems.CwVouitems> CwVouitemsList = new List<Areas.Import.Models.CwVouitems.CwVouitems>();
             //生成的凭证GID

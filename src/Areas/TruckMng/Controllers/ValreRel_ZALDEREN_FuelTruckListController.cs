@@ -463,8 +463,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
                         //检查车辆是否存在
                         DbCommand truckCmd = db.GetSqlStringCommand("select TruckNo from tValreRelTruck where TruckNo=@TruckNo");
                         db.AddInParameter(truckCmd, "@TruckNo", DbType.String, TruckNo);
-                        object obj = db.ExecuteScalar(truckCmd);
-                        string tt = Convert.ToString(obj);
+                        string tt = Convert.ToString(db.ExecuteScalar(truckCmd));
                         if (string.IsNullOrEmpty(tt))
                         {
                             ///根据工作编号查找不到车辆代码，该车辆从未登记到系统中。

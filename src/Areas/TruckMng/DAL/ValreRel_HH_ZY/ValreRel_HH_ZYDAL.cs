@@ -271,8 +271,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_HH_ZY
                         }
                         DbCommand cmdTruck = db.GetSqlStringCommand("select TruckNo from tValreRelTruck where TruckNo=@TruckNo");
                         db.AddInParameter(cmdTruck, "TruckNo", DbType.String, TruckNo);
-                        object obj = db.ExecuteScalar(cmdTruck);
-                        string myNo = Convert.ToString(obj);
+                        string myNo = Convert.ToString(db.ExecuteScalar(cmdTruck));
                         if (string.IsNullOrEmpty(myNo))
                         {
                             if (UnKnowenTruckNo == "")
@@ -286,8 +285,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_HH_ZY
                         string Destination = Convert.ToString(dr["客户名称"]);
                         DbCommand cmdCity = db.GetSqlStringCommand("select Name from City_Distance where Name=@Name");
                         db.AddInParameter(cmdCity, "Name", DbType.String, Destination);
-                        object obj2 = db.ExecuteScalar(cmdCity);
-                        string myCity = Convert.ToString(obj2);
+                        string myCity = Convert.ToString(db.ExecuteScalar(cmdCity));
                         if (string.IsNullOrEmpty(myCity))
                         {
                             if (UnKnowenTruckNo == "")

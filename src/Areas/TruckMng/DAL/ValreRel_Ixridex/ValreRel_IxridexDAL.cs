@@ -72,8 +72,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_Ixridex
                         {
                             DbCommand truckCmd = dbOleDb.GetSqlStringCommand("select TruckNo from tValreRelTruck where TruckNo=@TruckNo");
                             dbOleDb.AddInParameter(truckCmd, "TruckNo", DbType.String, TruckNo);
-                            object Obj = dbOleDb.ExecuteScalar(truckCmd);
-                            string Value = Convert.ToString(Obj);
+                            string Value = Convert.ToString(dbOleDb.ExecuteScalar(truckCmd));
                             if (string.IsNullOrEmpty(Value))
                             {
                                 if (UnKnowenTruckNo == "")
@@ -244,8 +243,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_Ixridex
                         {
                             DbCommand truckCmd = dbOleDb.GetSqlStringCommand("select TruckNo from tValreRelTruck where TruckNo=@TruckNo");
                             dbOleDb.AddInParameter(truckCmd, "TruckNo", DbType.String, TruckNo);
-                            object Obj = dbOleDb.ExecuteScalar(truckCmd);
-                            string Value = Convert.ToString(Obj);
+                            string Value = Convert.ToString(dbOleDb.ExecuteScalar(truckCmd));
                             if (string.IsNullOrEmpty(Value))
                             {
                                 if (UnKnowenTruckNo == "")

@@ -660,8 +660,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_Port
                             if (strWorkNo.Trim() == "")
                             { continue; }
                             //如果车辆不存在则继续
-                            object o = db.ExecuteScalar(CommandType.Text, "select TruckNo from tValreRelTruck where WORKNO='" + EscapeSql(strWorkNo) + "'");
-                            string TruckNo = Convert.ToString(o);
+                            string TruckNo = Convert.ToString(db.ExecuteScalar(CommandType.Text, "select TruckNo from tValreRelTruck where WORKNO='" + EscapeSql(strWorkNo) + "'"));
                             if (string.IsNullOrEmpty(TruckNo))
                             {
                                 if (UnKnowenTruckNo == "")
