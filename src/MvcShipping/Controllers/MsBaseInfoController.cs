@@ -284,11 +284,11 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetRuleEdit(string rulename, string ruletype)
         {
 
-            bool flag = MsBaseInfoDAL.GetRuleEdit(rulename, ruletype);
+            bool allowEdit = MsBaseInfoDAL.GetRuleEdit(rulename, ruletype);
             string returnJson = "";
             string json = Helper.JsonConvert.Serialize(new
             {
-                Success = flag,
+                Success = allowEdit,
                 Message = "查询成功",
                 Data = returnJson
             });

@@ -664,7 +664,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAirnDAL
 
         public static bool ImportExcelData(HttpRequestBase request, DataTable table,out string msg, out int InsertCount,out int UpdateCount,string PLAN_GID,string AIRLINES,out string UnKnowenTruckNo, out List<MsOpAirn_Freight_Detailmb> headList)
         {
-            bool flag = false;
+            bool imported = false;
             msg = "";
             headList = new List<MsOpAirn_Freight_Detailmb>();
             if (table == null)
@@ -842,16 +842,16 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAirnDAL
                     }
                     #endregion
                     //如果程序执行到此，代表数据导入成功
-                    flag = true;
+                    imported = true;
                 }
                 catch (Exception e)
                 {
-                    flag = false;
+                    imported = false;
                     msg = e.Message;
                 }
             }
             UnKnowenTruckNo += "  " + UnKnowenPortNo;
-            return flag;
+            return imported;
         }
         #endregion
     }

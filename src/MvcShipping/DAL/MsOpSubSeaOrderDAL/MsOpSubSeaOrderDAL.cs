@@ -2284,15 +2284,15 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSubSeaOrderDAL
             System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, System.Text.Encoding.Default);
             int liCount = 0;
             string testflag = "9";
-            bool flag = true;
+            bool isFirstBill = true;
             foreach (MsOpSubSeaOrder bh in headData)
             {
-                if (flag)
+                if (isFirstBill)
                 {
                     sw.WriteLine("00:PENSUM:MANIFEST:" + testflag + ":" + ftpset.SENDCODE + ":" + ftpset.RECEIVECODE + ":" + DateTime.Now.ToString("yyyyMMddHHmm") + ":" + bh.PORTLOADID + "::2.0'");
                     liCount++;
                     sw.WriteLine("10:" + GetVesselEdi(bh.VESSEL) + ":" + bh.VESSEL + "::" + bh.VOYNO + "::::" + GetDateStr(bh.ETD, "yyyyMMddHHmmss") + ":" + bh.PORTLOADID + ":" + bh.PORTLOAD + ":::1'");
-                    flag = false;
+                    isFirstBill = false;
                     sw.WriteLine("11:" + ftpset.SENDCODE + ":" + ftpset.SENDNAME + ":::" + GetDateStr(bh.ETD, "yyyyMMddHHmmss") + "::'");
                     liCount += 2;
                 }
@@ -2416,14 +2416,14 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSubSeaOrderDAL
             System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, System.Text.Encoding.Default);
             int liCount = 1;
             sw.WriteLine("00:CN1101::9:" + ftpset.SENDCODE + ":" + ftpset.RECEIVECODE + ":" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ":1.0'");
-            bool flag = true;
+            bool isFirstBill = true;
             foreach (MsOpSubSeaOrder bh in headData)
             {
-                if (flag)
+                if (isFirstBill)
                 {
                     sw.WriteLine("10:" + GetVesselEdi(bh.VESSEL) + ":" + bh.VESSEL + "::" + bh.VOYNO + "::::" + GetDateStr(bh.ETD, "yyyyMMddHHmm") + "086:" + bh.PORTLOADID + ":" + bh.PORTLOAD + "::::1'");
                     sw.WriteLine("11:SOF::" + ftpset.SENDCODE + "::" + bh.PORTDISCHARGEID + ":" + GetDateStr(bh.ETA, "yyyyMMddHHmm") + "086'");
-                    flag = false;
+                    isFirstBill = false;
                 }
                 string strFrt = "";
                 string strService = "";

@@ -34,31 +34,31 @@ namespace CalbeRo.Areas.Account.DAL.AccountAuditDAL
                 int oldStatus = GetStoredStatus(db, chfee.Feeid);
                 // Stays true for any newStatus not listed below, so such a status passes every
                 // check.
-                bool flag = true;
+                bool statusAllowed = true;
                 string feeid = chfee.Feeid;
                 //检查状态的合法性
                 if (newStatus == 2)
                 {
                     //只有录入状态或驳回提交才能提交审核
-                    flag = (oldStatus == 1 || oldStatus == 6);
+                    statusAllowed = (oldStatus == 1 || oldStatus == 6);
                 }
                 else if (newStatus == 0)
                 {
                     //只有显示[提交审核]的状态才能最终审核通过
-                    flag = (oldStatus == 2);
+                    statusAllowed = (oldStatus == 2);
                 }
                 else if (newStatus == 6)
                 {
                     //只有显示[审核通过]或[提交审核]的状态才能点击驳回
-                    flag = (oldStatus == 0 || oldStatus == 2);
+                    statusAllowed = (oldStatus == 0 || oldStatus == 2);
                 }
                 else if (newStatus == 8 || newStatus == 9)
                 {
                     //只有显示[审核通过]的状态才能点击审核完毕或者失败完毕
-                    flag = (oldStatus == 0);
+                    statusAllowed = (oldStatus == 0);
                 }
                 // One record in a wrong state stops the whole batch before anything is written.
-                if (!flag)
+                if (!statusAllowed)
                 {
                     result.Success = false;
                     // Each message names the states from which this step is allowed.

@@ -421,7 +421,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Cheque
         //判断是支票是否可以删除
         public static bool GetMakeOutCount(string BSNO)
         {
-            bool flag = false;
+            bool hasMadeOutCheque = false;
             StringBuilder strSql = new StringBuilder();
             strSql.Append("Select count(*) as count ");
             strSql.Append(" from ch_fee_chequeitems ");
@@ -436,13 +436,13 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Cheque
                     int count= Convert.ToInt32(reader["count"]);
                     if (count > 0)
                     {
-                        flag = true;
+                        hasMadeOutCheque = true;
                     }
                     
                 }
                 reader.Close();
             }
-            return flag;
+            return hasMadeOutCheque;
         }
         //获取支票号
        public static List<ChInvoiceNo> GetChequeNo(string strCondition)

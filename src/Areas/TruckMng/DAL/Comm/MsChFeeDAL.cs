@@ -104,25 +104,25 @@ namespace CalbeRo.Areas.TruckMng.DAL.Comm
             DBResult result = new DBResult();
             foreach (MsChFee chfee in chfeeList)
             {
-                decimal index = chfee.FeeStatus;
-                bool flag = true;
+                decimal oldStatus = chfee.FeeStatus;
+                bool statusAllowed = true;
                 if (newStatus == 2)
                 {
-                    flag = index == (decimal)1 || index == (decimal)6;
+                    statusAllowed = oldStatus == (decimal)1 || oldStatus == (decimal)6;
                 }
                 else if (newStatus == 0)
                 {
-                    flag = index == (decimal)2;
+                    statusAllowed = oldStatus == (decimal)2;
                 }
                 else if (newStatus == 6)
                 {
-                    flag = index == (decimal)0 || index == (decimal)2;
+                    statusAllowed = oldStatus == (decimal)0 || oldStatus == (decimal)2;
                 }
                 else if (newStatus == 8 || newStatus == 9)
                 {
-                    flag = index == (decimal)0;
+                    statusAllowed = oldStatus == (decimal)0;
                 }
-                if (!flag)
+                if (!statusAllowed)
                 {
                     result.Success = false;
                     if (newStatus == 2)
@@ -145,10 +145,10 @@ namespace CalbeRo.Areas.TruckMng.DAL.Comm
             List<string> gidBSList = new List<string>();
             foreach (MsChFee chfee in chfeeList)
             {
-                string goldFee = chfee.BsNo;
-                if (!gidBSList.Contains(goldFee))
+                string bsNo = chfee.BsNo;
+                if (!gidBSList.Contains(bsNo))
                 {
-                    gidBSList.Add(goldFee);
+                    gidBSList.Add(bsNo);
                 }
             }
             Database db = DatabaseFactory.CreateDatabase();

@@ -78,7 +78,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRelBs
         }
         public static bool ImportExcelData(HttpRequestBase request, System.Data.DataTable table, out string msg, out List<ValreRelBsHead> headList)
         {
-            Boolean flag = false;
+            Boolean imported = false;
             msg = "";
             headList = new List<ValreRelBsHead>();
             if (table == null) throw new ArgumentNullException("table");
@@ -169,16 +169,16 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRelBs
                         ValreRelBsHead model = GetHeadDataByBillNo(BillNo, "", CookieConfig.GetCookie_UserCode(request), CookieConfig.GetCookie_OrgCode(request));
                         headList.Add(model);
                     }
-                    flag = true;
+                    imported = true;
                 }
                 catch (Exception err)
                 {
                     trans.Rollback();
-                    flag = false;
+                    imported = false;
                     msg = err.Message;
                 }
             }
-            return flag;
+            return imported;
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRelBs
         /// <returns></returns>
         public static bool ImportExcelUpdateData(HttpRequestBase request, System.Data.DataTable table, out string msg, out List<ValreRelBsHead> headList)
         {
-            Boolean flag = false;
+            Boolean imported = false;
             msg = "";
             headList = new List<ValreRelBsHead>();
             if (table == null) throw new ArgumentNullException("table");
@@ -226,16 +226,16 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRelBs
                         ddatabase.ExecuteNonQuery(dcmd, trans);
                     }
                     trans.Commit();
-                    flag = true;
+                    imported = true;
                 }
                 catch (Exception err)
                 {
                     trans.Rollback();
-                    flag = false;
+                    imported = false;
                     msg = err.Message;
                 }
             }
-            return flag;
+            return imported;
         }
         #endregion
         #region 订舱委托表头
