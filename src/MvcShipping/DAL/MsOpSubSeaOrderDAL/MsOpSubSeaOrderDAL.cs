@@ -2019,9 +2019,9 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSubSeaOrderDAL
             str = str.Replace("\n", @"\");
             str = str.Replace("\r", " ");
             String[] DescList = str.Split('\\');
-            string str2 = "";
-            string str3 = "";
-            string str4 = "";//切词中转
+            string currentLine = "";
+            string longLine = "";
+            string word = "";//切词中转
             char[] endstr = new char[] { ' ', ';', ',', '.', ':', '/', '(', ')', '?', '+', '-' };
             List<string> ret = new List<string>();
             for (int i = 0; i <= DescList.Length - 1; i++)
@@ -2032,34 +2032,34 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSubSeaOrderDAL
                 }
                 else
                 {
-                    str3 = DescList[i];
-                    for (int j = 0; j < str3.Length; j++)
+                    longLine = DescList[i];
+                    for (int j = 0; j < longLine.Length; j++)
                     {
-                        str4 += str3[j];
-                        if (str3[j] == ' ' || str3[j] == ':' || str3[j] == ',' || str3[j] == '.' || str3[j] == ':' || str3[j] == '/' || str3[j] == '?' || str3[j] == ')' || str3[j] == '}' || str3[j] == '+' || str3[j] == '-')
+                        word += longLine[j];
+                        if (longLine[j] == ' ' || longLine[j] == ':' || longLine[j] == ',' || longLine[j] == '.' || longLine[j] == ':' || longLine[j] == '/' || longLine[j] == '?' || longLine[j] == ')' || longLine[j] == '}' || longLine[j] == '+' || longLine[j] == '-')
                         {
-                            if (str2.Length + str4.Length <= length)
+                            if (currentLine.Length + word.Length <= length)
                             {
-                                str2 = str2 + str4;
+                                currentLine = currentLine + word;
                             }
                             else
                             {
-                                ret.Add(str2);
-                                str2 = str4;
+                                ret.Add(currentLine);
+                                currentLine = word;
                             }
-                            str4 = "";
+                            word = "";
                         }
                     }
-                    if (str2.Length + str4.Length > length)
+                    if (currentLine.Length + word.Length > length)
                     {
-                        ret.Add(str2);
-                        str2 = "";
+                        ret.Add(currentLine);
+                        currentLine = "";
                     }
-                    str2 = str2 + str4;
-                    if (str2 != "")
-                        ret.Add(str2);
-                    str2 = "";
-                    str4 = "";
+                    currentLine = currentLine + word;
+                    if (currentLine != "")
+                        ret.Add(currentLine);
+                    currentLine = "";
+                    word = "";
                 }
             }
             return ret;

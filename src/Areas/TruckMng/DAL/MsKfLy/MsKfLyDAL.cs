@@ -12,17 +12,17 @@ public class MsKfLyDAL
 {
      public static List<MsKfLyHead> GetDataList(string strCondition,string userid,string usercode,string orgcode,string sort=null)
     {
-        string str2 = GetRangDAStr("index",userid,usercode,orgcode);
+        string rangeCondition = GetRangDAStr("index",userid,usercode,orgcode);
 
-        if (!string.IsNullOrEmpty(str2))
+        if (!string.IsNullOrEmpty(rangeCondition))
         {
             if (!string.IsNullOrEmpty(strCondition))
             {
-                strCondition = strCondition + " and " + str2;
+                strCondition = strCondition + " and " + rangeCondition;
             }
             else
             {
-                strCondition = str2;
+                strCondition = rangeCondition;
             }
         }
         StringBuilder strSql=new StringBuilder();
@@ -171,15 +171,15 @@ public class MsKfLyDAL
 
       internal static List<MsKfLyHeadRefValreRelTruck> GetTruckNoList(string userid,string usercode,string orgcode)
       {
-          string str2 = GetRangDAStr("",userid,usercode,orgcode);
+          string rangeCondition = GetRangDAStr("",userid,usercode,orgcode);
 
           StringBuilder strSql=new StringBuilder();
           strSql.Append("SELECT ");
           strSql.Append("       TruckNo,TruckSpec");
           strSql.Append("  from tValreRelTruck");
-          if(!string.IsNullOrEmpty(str2))
+          if(!string.IsNullOrEmpty(rangeCondition))
           {
-              strSql.Append(" where "+str2);
+              strSql.Append(" where "+rangeCondition);
           }
           List<MsKfLyHeadRefValreRelTruck> list=new List<MsKfLyHeadRefValreRelTruck>();
           Database database=DatabaseFactory.CreateDatabase();
@@ -265,7 +265,7 @@ public class MsKfLyDAL
 
        public static string GetRangDAStr(string tb,string userid,string usercode,string orgcode)
        {
-            string str2 = "";
+            string rangeCondition = "";
             StringBuilder sb = new StringBuilder();
             sb.Append("SELECT ");
             sb.Append(" VISIBLERANGE,OPERATERANGE ");
@@ -288,18 +288,18 @@ public class MsKfLyDAL
             }
             if(visble=="4")
             {//个人
-                str2=" UserCode='"+SqlText(usercode)+"'";
+                rangeCondition=" UserCode='"+SqlText(usercode)+"'";
             }
             else if(visble=="3")
             {//部门
 
                 if(tb=="index")
                 {
-                    str2=" UserCode='"+SqlText(usercode)+"'";
+                    rangeCondition=" UserCode='"+SqlText(usercode)+"'";
                 }
                 else
                 {
-                    str2=" UPPER(OrgCode)='"+SqlText(orgcode)+"'";
+                    rangeCondition=" UPPER(OrgCode)='"+SqlText(orgcode)+"'";
                 }
             }
             else if(visble=="2")
@@ -309,19 +309,19 @@ public class MsKfLyDAL
                     CalbeRo.EntityDA.RangeDA ee=new CalbeRo.EntityDA.RangeDA();
                     string corpid=ee.GetCORPID(userid);
                     string deptname=ee.GetDEPTNAME(userid);
-                    str2=" UserCode in (select codename from [user] where GID in (select USERID from user_company where COMPANYID='"+SqlText(corpid)+"') and GID in (select userid from user_baseinfo where DEPTNAME='"+SqlText(deptname)+"'))";
+                    rangeCondition=" UserCode in (select codename from [user] where GID in (select USERID from user_company where COMPANYID='"+SqlText(corpid)+"') and GID in (select userid from user_baseinfo where DEPTNAME='"+SqlText(deptname)+"'))";
                 }
                 else
                 {
-                    str2=" UPPER(OrgCode)='"+SqlText(orgcode)+"'";
+                    rangeCondition=" UPPER(OrgCode)='"+SqlText(orgcode)+"'";
                 }
             }
             else if(visble=="1")
             {//集团
-                str2=" UPPER(OrgCode)='"+SqlText(orgcode)+"'";
+                rangeCondition=" UPPER(OrgCode)='"+SqlText(orgcode)+"'";
             }
 
-            return str2;
+            return rangeCondition;
        }
 
        private static string SqlText(string value)
