@@ -51,8 +51,8 @@ namespace CalbeRo.MvcShipping.Controllers
         {
             List<MsOpBill> data = MsOpBillDAL.GetDataList(condition, Convert.ToString(System.Web.HttpContext.Current.Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
             var mydata = data.Skip(start).Take(limit);
-            string i = JsonConvert.Serialize(new { success = true, msg = "查询成功", num = data.Count, data = mydata.ToList() });
-            return new ContentResult { Content = i };
+            string json = JsonConvert.Serialize(new { success = true, msg = "查询成功", num = data.Count, data = mydata.ToList() });
+            return new ContentResult { Content = json };
         }
 
         /// <summary>
@@ -61,8 +61,8 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetBLData(string condition)
         {
             MsOpBill data = MsOpBillDAL.GetData(condition);
-            string i = JsonConvert.Serialize(new { success = true, msg = "查询成功", data = data });
-            return new ContentResult { Content = i };
+            string json = JsonConvert.Serialize(new { success = true, msg = "查询成功", data = data });
+            return new ContentResult { Content = json };
         }
 
         /// <summary>
@@ -71,8 +71,8 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetFeeDoList(string condition, string dotype)
         {
             List<Chfee_do> data = MsOpBillDAL.GetFeeDoList(condition, dotype);
-            string i = JsonConvert.Serialize(new { success = true, msg = "查询成功", num = data.Count, data = data.ToList() });
-            return new ContentResult { Content = i };
+            string json = JsonConvert.Serialize(new { success = true, msg = "查询成功", num = data.Count, data = data.ToList() });
+            return new ContentResult { Content = json };
         }
 
         /// <summary>
@@ -81,8 +81,8 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetInvHXFeeDoList(string condition)
         {
             List<Chfee_do> data = MsOpBillDAL.GetInvHXFeeDoList(condition);
-            string i = JsonConvert.Serialize(new { success = true, msg = "查询成功", num = data.Count, data = data.ToList() });
-            return new ContentResult { Content = i };
+            string json = JsonConvert.Serialize(new { success = true, msg = "查询成功", num = data.Count, data = data.ToList() });
+            return new ContentResult { Content = json };
         }
 
         #endregion

@@ -756,8 +756,8 @@ namespace CalbeRo.MvcShipping.DAL.MsOpRailwayDAL
             { 
                 while (reader.Read())
                 {
-                    int s = Convert.ToInt32(reader["count"]);    
-                    if (s > 0)
+                    int feeCount = Convert.ToInt32(reader["count"]);    
+                    if (feeCount > 0)
                     {
                       returns=true;
                     }
@@ -1726,7 +1726,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpRailwayDAL
         /// <returns></returns>
         public static bool ImportFrPortData(HttpRequestBase request, DataTable table, out string msg, out List<RailWayFrPortModel> headList)
         {
-            bool r = false;
+            bool imported = false;
             msg = "";
             headList = new List<RailWayFrPortModel>();
             if (table == null)
@@ -1801,16 +1801,16 @@ namespace CalbeRo.MvcShipping.DAL.MsOpRailwayDAL
                         //插入主表------------------------------------
                     }
                     dt.Commit();
-                    r = true;
+                    imported = true;
                 }
                 catch (Exception ex)
                 {
                     dt.Rollback();
-                    r = false;
+                    imported = false;
                     msg = ex.Message;
                 }
             }
-            return r;
+            return imported;
         }
         #endregion
 
