@@ -80,8 +80,7 @@ namespace CalbeRo.ParameterSet
         {
             if (hid_id.Value.Trim() != "")
             {
-                bool flag = T_ALL_DA.GetExecuteSqlCommand("delete from code_service where GID='" + hid_id.Value.Trim().Replace("'", "''") + "'");
-                if (flag)
+                if (T_ALL_DA.GetExecuteSqlCommand("delete from code_service where GID='" + hid_id.Value.Trim().Replace("'", "''") + "'"))
                 {
                     //删除数据成功
                     return;

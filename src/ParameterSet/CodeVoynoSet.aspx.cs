@@ -265,8 +265,7 @@ namespace CalbeRo.ParameterSet
             }
             sSQL+=",'"+SqlText(strCompanyID.Trim())+"','"+SqlText(hd_comboYARD.Value.Trim())+"')";
 
-            bool flag = T_ALL_DA.GetExecuteSqlCommand(sSQL);
-            if (flag)
+            if (T_ALL_DA.GetExecuteSqlCommand(sSQL))
             {
                 //添加数据成功
                 return true;
@@ -308,8 +307,7 @@ namespace CalbeRo.ParameterSet
             }
             sSQL += " where VOID='" + SqlText(hdGid.Value.ToString().Trim()) + "'";
 
-            bool flag = T_ALL_DA.GetExecuteSqlCommand(sSQL);
-            if (flag)
+            if (T_ALL_DA.GetExecuteSqlCommand(sSQL))
             {
                 //修改数据成功
                 hdHandleType.Value = "edit";
@@ -387,8 +385,7 @@ namespace CalbeRo.ParameterSet
         protected void ibDel_Click(object sender, EventArgs e)
         {
             //删除数据
-            bool flag = T_ALL_DA.GetExecuteSqlCommand("delete from code_voyno where VOID='" + SqlText(hdGid.Value.ToString().Trim()) + "'");
-            if (flag)
+            if (T_ALL_DA.GetExecuteSqlCommand("delete from code_voyno where VOID='" + SqlText(hdGid.Value.ToString().Trim()) + "'"))
             {
                 hdHandleType.Value = "edit";
                 this.getDataSet("select top 1  *,VESSEL=(select VESSEL from code_vessel where VSID='" + SqlText(hdVSID.Value) + "') from code_voyno where VSID='" + SqlText(hdVSID.Value.Trim()) + "' order by VOYNO");

@@ -282,8 +282,7 @@ namespace CalbeRo.Areas.Account.Controllers
             DBResult dbresult = mor.Save(main, ModelObjectConvert<SysChildmb>.ToModelObjectList(childData), ModelObjectConvert<SysChildmb>.ToModelObjectList(childDeleteData));
             if (dbresult.Success && prepaychange=="true") //预付费用修改  设置已付/审核 
             {
-                bool flag = ChsettlementDAL.updatePayment(main, Convert.ToString(Session["USERID"]), Convert.ToString(Session["COMPANYID"]));
-                if (!flag)
+                if (!ChsettlementDAL.updatePayment(main, Convert.ToString(Session["USERID"]), Convert.ToString(Session["COMPANYID"])))
                 {
                     dbresult.Message = "已保存成功,但预收付更新时发生错误,请检查预收付单据是否已生成凭证或有其他错误！";
                 }
