@@ -673,8 +673,8 @@ namespace CalbeRo.EntityDA
         public string GetCTNCODEUp(string strBSNO, string strUserID, string strCTNID, string hdcomboCTNCODE, int inum, string hdcomboCTNCODEold, string snumold)
         {
             string strError = "";
-            string myArray = "";
-            string myArray_s = "";
+            string sqlText = "";
+            string billSqlText = "";
             int i01 = int.Parse(snumold);
             string strCORPID = GetCORPID(strUserID);
             string sql = "select * from code_ctn_disp";
@@ -720,8 +720,8 @@ namespace CalbeRo.EntityDA
             catch (Exception) { }
             if (CTNDISPResult == null)
             {
-                myArray = "update op_seae set OTCNTR=OTCNTR-" + i01 + ",TEU=TEU-" + i03 + " where BSNO='" + strBSNO + "'";
-                myArray_s = "update op_seae set OTCNTR=OTCNTR+" + inum + ",TEU=TEU+" + i02 + " where BSNO='" + strBSNO + "'";
+                sqlText = "update op_seae set OTCNTR=OTCNTR-" + i01 + ",TEU=TEU-" + i03 + " where BSNO='" + strBSNO + "'";
+                billSqlText = "update op_seae set OTCNTR=OTCNTR+" + inum + ",TEU=TEU+" + i02 + " where BSNO='" + strBSNO + "'";
             }
             else
             {
@@ -730,7 +730,7 @@ namespace CalbeRo.EntityDA
                 {
                     if (CTNDISPResult.Tables[0].Rows[0][i].ToString().Trim().Equals(hdcomboCTNCODEold.Trim()))
                     {
-                        myArray = "update op_seae set CNTR" + i + "=CNTR" + i + "-" + i01 + ",TEU=TEU-" + i03 + " where BSNO='" + strBSNO + "'";
+                        sqlText = "update op_seae set CNTR" + i + "=CNTR" + i + "-" + i01 + ",TEU=TEU-" + i03 + " where BSNO='" + strBSNO + "'";
                         a = i;
                         break;
                     }
@@ -740,22 +740,22 @@ namespace CalbeRo.EntityDA
                 {
                     if (CTNDISPResult.Tables[0].Rows[0][i].ToString().Trim().Equals(hdcomboCTNCODE.Trim()))
                     {
-                        myArray_s = "update op_seae set CNTR" + i + "=CNTR" + i + "+" + inum + ",TEU=TEU+" + i02 + " where BSNO='" + strBSNO + "'";
+                        billSqlText = "update op_seae set CNTR" + i + "=CNTR" + i + "+" + inum + ",TEU=TEU+" + i02 + " where BSNO='" + strBSNO + "'";
                         j = i;
                         break;
                     }
                 }
                 if (a == 0)
                 {
-                    myArray = "update op_seae set OTCNTR=OTCNTR-" + i01 + ",TEU=TEU-" + i03 + " where BSNO='" + strBSNO + "'";
+                    sqlText = "update op_seae set OTCNTR=OTCNTR-" + i01 + ",TEU=TEU-" + i03 + " where BSNO='" + strBSNO + "'";
                 }
                 if (j == 0)
                 {
-                    myArray_s = "update op_seae set OTCNTR=OTCNTR+" + inum + ",TEU=TEU+" + i02 + " where BSNO='" + strBSNO + "'";
+                    billSqlText = "update op_seae set OTCNTR=OTCNTR+" + inum + ",TEU=TEU+" + i02 + " where BSNO='" + strBSNO + "'";
                 }
             }
 
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "集装箱信息更新减op_seae操作出错！";
@@ -764,7 +764,7 @@ namespace CalbeRo.EntityDA
             else
             {
 
-                sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray_s);
+                sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, billSqlText);
                 if (!sqlResult)
                 {
                     strError = "集装箱信息更新增op_seae操作出错！";
@@ -772,8 +772,8 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    myArray = "update op_ctn set SIZE='" + ctnSize.Trim() + "',CTN='" + ctnType.Trim() + "',CTNNUM=" + inum + ",TEU=" + i02 + ",CTNALL='" + hdcomboCTNCODE.Trim() + "',PKGS=" + inum + " where CTN_ID='" + strCTNID + "'";
-                    sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+                    sqlText = "update op_ctn set SIZE='" + ctnSize.Trim() + "',CTN='" + ctnType.Trim() + "',CTNNUM=" + inum + ",TEU=" + i02 + ",CTNALL='" + hdcomboCTNCODE.Trim() + "',PKGS=" + inum + " where CTN_ID='" + strCTNID + "'";
+                    sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
                     if (!sqlResult)
                     {
                         strError = "集装箱信息更新op_ctn操作出错！";
@@ -794,7 +794,7 @@ namespace CalbeRo.EntityDA
         {
             string strError = "";
             string strCORPID = GetCORPID(strUserID);
-            string myArray = "";
+            string sqlText = "";
             string sql = "select * from code_ctn_disp";
             DataSet CTNDISPResult = SqlHelper.OpenSqlDataSet(SqlHelper.ConnectionStringLocalTransaction, sql);
             try
@@ -823,7 +823,7 @@ namespace CalbeRo.EntityDA
             catch (Exception) { }
             if (CTNDISPResult == null)
             {
-                myArray = "update op_seae set OTCNTR=OTCNTR-" + inum + ",TEU=TEU-" + i03 + " where BSNO='" + strBSNO + "'";
+                sqlText = "update op_seae set OTCNTR=OTCNTR-" + inum + ",TEU=TEU-" + i03 + " where BSNO='" + strBSNO + "'";
             }
             else
             {
@@ -832,17 +832,17 @@ namespace CalbeRo.EntityDA
                 {
                     if (CTNDISPResult.Tables[0].Rows[0][i].ToString().Trim().Equals(hdcomboCTNCODE.Trim()))
                     {
-                        myArray = "update op_seae set CNTR" + i + "=CNTR" + i + "-" + inum + ",TEU=TEU-" + i03 + " where BSNO='" + strBSNO + "'";
+                        sqlText = "update op_seae set CNTR" + i + "=CNTR" + i + "-" + inum + ",TEU=TEU-" + i03 + " where BSNO='" + strBSNO + "'";
                         a = i;
                         break;
                     }
                 }
                 if (a == 0)
                 {
-                    myArray = "update op_seae set OTCNTR=OTCNTR-" + inum + ",TEU=TEU-" + i03 + " where BSNO='" + strBSNO + "'";
+                    sqlText = "update op_seae set OTCNTR=OTCNTR-" + inum + ",TEU=TEU-" + i03 + " where BSNO='" + strBSNO + "'";
                 }
             }
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "集装箱信息删除op_seae操作出错！";
@@ -850,8 +850,8 @@ namespace CalbeRo.EntityDA
             }
             else
             {
-                myArray = "delete from op_ctn where CTN_ID='" + strCTNID + "'";
-                sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+                sqlText = "delete from op_ctn where CTN_ID='" + strCTNID + "'";
+                sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
                 if (!sqlResult)
                 {
                     strError = "集装箱信息删除op_ctn操作出错！";
@@ -890,7 +890,7 @@ namespace CalbeRo.EntityDA
             catch (Exception) { }
 
             string strCORPID = GetCORPID(strUserID);
-            string myArray = "";
+            string sqlText = "";
             string sql = "select * from code_ctn_disp";
             DataSet CTNDISPResult = SqlHelper.OpenSqlDataSet(SqlHelper.ConnectionStringLocalTransaction, sql);
             try
@@ -906,7 +906,7 @@ namespace CalbeRo.EntityDA
             }
             if (CTNDISPResult == null)
             {
-                myArray = "update " + bstype + " set OTCNTR=OTCNTR+" + inum + ",TEU=TEU+" + i03 + " where BSNO='" + strBSNO + "'";
+                sqlText = "update " + bstype + " set OTCNTR=OTCNTR+" + inum + ",TEU=TEU+" + i03 + " where BSNO='" + strBSNO + "'";
             }
             else
             {
@@ -915,17 +915,17 @@ namespace CalbeRo.EntityDA
                 {
                     if (CTNDISPResult.Tables[0].Rows[0][i].ToString().Trim().Equals(hdcomboCTNCODE.Trim()))
                     {
-                        myArray = "update " + bstype + " set CNTR" + i + "=CNTR" + i + "+" + inum + ",TEU=TEU+" + i03 + " where BSNO='" + strBSNO + "'";
+                        sqlText = "update " + bstype + " set CNTR" + i + "=CNTR" + i + "+" + inum + ",TEU=TEU+" + i03 + " where BSNO='" + strBSNO + "'";
                         a = i;
                         break;
                     }
                 }
                 if (a == 0)
                 {
-                    myArray = "update " + bstype + " set OTCNTR=OTCNTR+" + inum + ",TEU=TEU+" + i03 + " where BSNO='" + strBSNO + "'";
+                    sqlText = "update " + bstype + " set OTCNTR=OTCNTR+" + inum + ",TEU=TEU+" + i03 + " where BSNO='" + strBSNO + "'";
                 }
             }
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "集装箱信息更新op_seae操作出错！";
@@ -948,20 +948,20 @@ namespace CalbeRo.EntityDA
                 }
                 if (CTNDISPResult != null)
                 {
-                    myArray = "update op_ctn set BSNO='" + strBSNO + "',[SIZE]='" + ctnSize + "',CTN='" + ctnType + "',CTNNUM=" + inum + ",TEU=" + i03 + ",CTNALL='" + hdcomboCTNCODE.Trim() + "',REMARK='" + strREMARK + "', CNTRNO='" + strCNTRNO + "', SEALNO='" + strSEALNO + "',PKGS=" + strPKGS + ", KGS='" + strKGS + "', CBM='" + strCBM + "' where CTN_ID='" + strCTNID + "'";
+                    sqlText = "update op_ctn set BSNO='" + strBSNO + "',[SIZE]='" + ctnSize + "',CTN='" + ctnType + "',CTNNUM=" + inum + ",TEU=" + i03 + ",CTNALL='" + hdcomboCTNCODE.Trim() + "',REMARK='" + strREMARK + "', CNTRNO='" + strCNTRNO + "', SEALNO='" + strSEALNO + "',PKGS=" + strPKGS + ", KGS='" + strKGS + "', CBM='" + strCBM + "' where CTN_ID='" + strCTNID + "'";
                 }
                 else
                 {
                     if (strCTNID.Trim().Equals(""))
                     {
-                        myArray = "insert into op_ctn(BSNO,[SIZE],CTN,CTNNUM,TEU,CTNALL,REMARK,CNTRNO,SEALNO,PKGS,KGS,CBM) values('" + strBSNO + "','" + ctnSize + "','" + ctnType + "'," + inum + "," + i03 + ",'" + hdcomboCTNCODE.Trim() + "','" + strREMARK + "','" + strCNTRNO + "','" + strSEALNO + "'," + strPKGS + "," + strKGS + ", " + strCBM + ")";
+                        sqlText = "insert into op_ctn(BSNO,[SIZE],CTN,CTNNUM,TEU,CTNALL,REMARK,CNTRNO,SEALNO,PKGS,KGS,CBM) values('" + strBSNO + "','" + ctnSize + "','" + ctnType + "'," + inum + "," + i03 + ",'" + hdcomboCTNCODE.Trim() + "','" + strREMARK + "','" + strCNTRNO + "','" + strSEALNO + "'," + strPKGS + "," + strKGS + ", " + strCBM + ")";
                     }
                     else
                     {
-                        myArray = "insert into op_ctn(CTN_ID,BSNO,[SIZE],CTN,CTNNUM,TEU,CTNALL,REMARK,CNTRNO,SEALNO,PKGS,KGS,CBM) values('" + strCTNID + "','" + strBSNO + "','" + ctnSize + "','" + ctnType + "'," + inum + "," + i03 + ",'" + hdcomboCTNCODE.Trim() + "','" + strREMARK + "','" + strCNTRNO + "','" + strSEALNO + "'," + strPKGS + "," + strKGS + ", " + strCBM + ")";
+                        sqlText = "insert into op_ctn(CTN_ID,BSNO,[SIZE],CTN,CTNNUM,TEU,CTNALL,REMARK,CNTRNO,SEALNO,PKGS,KGS,CBM) values('" + strCTNID + "','" + strBSNO + "','" + ctnSize + "','" + ctnType + "'," + inum + "," + i03 + ",'" + hdcomboCTNCODE.Trim() + "','" + strREMARK + "','" + strCNTRNO + "','" + strSEALNO + "'," + strPKGS + "," + strKGS + ", " + strCBM + ")";
                     }
                 }
-                sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+                sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
                 if (!sqlResult)
                 {
                     strError = "集装箱信息插入op_ctn操作出错！";
@@ -994,7 +994,7 @@ namespace CalbeRo.EntityDA
             catch (Exception) { }
 
             string strCORPID = GetCORPID(strUserID);
-            string myArray = "";
+            string sqlText = "";
             string sql = "select * from code_ctn_disp";
             DataSet CTNDISPResult = SqlHelper.OpenSqlDataSet(SqlHelper.ConnectionStringLocalTransaction, sql);
             try
@@ -1010,7 +1010,7 @@ namespace CalbeRo.EntityDA
             }
             if (CTNDISPResult == null)
             {
-                myArray = "update op_seae set OTCNTR=OTCNTR+" + inum + ",TEU=TEU+" + i03 + " where BSNO='" + strBSNO + "'";
+                sqlText = "update op_seae set OTCNTR=OTCNTR+" + inum + ",TEU=TEU+" + i03 + " where BSNO='" + strBSNO + "'";
             }
             else
             {
@@ -1019,17 +1019,17 @@ namespace CalbeRo.EntityDA
                 {
                     if (CTNDISPResult.Tables[0].Rows[0][i].ToString().Trim().Equals(hdcomboCTNCODE.Trim()))
                     {
-                        myArray = "update op_seae set CNTR" + i + "=CNTR" + i + "+" + inum + ",TEU=TEU+" + i03 + " where BSNO='" + strBSNO + "'";
+                        sqlText = "update op_seae set CNTR" + i + "=CNTR" + i + "+" + inum + ",TEU=TEU+" + i03 + " where BSNO='" + strBSNO + "'";
                         a = i;
                         break;
                     }
                 }
                 if (a == 0)
                 {
-                    myArray = "update op_seae set OTCNTR=OTCNTR+" + inum + ",TEU=TEU+" + i03 + " where BSNO='" + strBSNO + "'";
+                    sqlText = "update op_seae set OTCNTR=OTCNTR+" + inum + ",TEU=TEU+" + i03 + " where BSNO='" + strBSNO + "'";
                 }
             }
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "集装箱信息更新op_seae操作出错！";
@@ -1649,8 +1649,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetTopLetterYardInsert(string strLEID, string strBSNO, string tbTO, string tbATTN, string tbATTNTEL, string tbATTNFAX, string tbFM, string tbFMTEL, string tbFMFAX, string tbFMEMAIL, string hd_comboDOC, string tbMBLNO, string tbPORTDISCHARGE, string tbVESSELVOYNO, string tbETD, string tbPKC, string tbCNTR, string tbDESCRIPTION, string ddlYARD, string tbAddress, string tbCHIEF, string tbTel, string ddlYARD2, string tbAddress2, string tbCHIEF2, string tbTel2, string tbCLOSINGDATE, string tbCLOSEDOCDATE, string tbExportCustoms, string tbCustomsCode, string tbDeclarationCode, string tbREMARK, string tbDOCTEL, string tbDOCFAX, string tbDOCEMAIL, string strUserID)
         {
-            string myArray = "insert into op_letter(LE_ID,BSNO,HEAD_TO,HEAD_ATTN,LETTERNAME,INPUTBY,INPUTTIME,HEAD_ATTNTEL,HEAD_ATTNFAX,HEAD_FMTEL,HEAD_FMFAX,HEAD_FMEMAIL) values('" + strLEID + "','" + strBSNO + "','" + tbTO + "','" + tbATTN + "','入货通知','" + tbFM + "',getdate(),'" + tbATTNTEL + "','" + tbATTNFAX + "','" + tbFMTEL + "','" + tbFMFAX + "','" + tbFMEMAIL + "')";
-            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "insert into op_letter(LE_ID,BSNO,HEAD_TO,HEAD_ATTN,LETTERNAME,INPUTBY,INPUTTIME,HEAD_ATTNTEL,HEAD_ATTNFAX,HEAD_FMTEL,HEAD_FMFAX,HEAD_FMEMAIL) values('" + strLEID + "','" + strBSNO + "','" + tbTO + "','" + tbATTN + "','入货通知','" + tbFM + "',getdate(),'" + tbATTNTEL + "','" + tbATTNFAX + "','" + tbFMTEL + "','" + tbFMFAX + "','" + tbFMEMAIL + "')";
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!succeeded)
             {
@@ -1658,7 +1658,7 @@ namespace CalbeRo.EntityDA
                 return strError;
             }
 
-            myArray = "insert into op_letter_yard(LE_ID,MBLNO,PORTDISCHARGE,VESSELVOYNO,ETD,PKC,CNTR,DESCRIPTION,YARD,Address,CHIEF,Tel,YARD2,Address2,CHIEF2,Tel2,CLOSINGDATE,CLOSEDOCDATE,ExportCustoms,CustomsCode,DeclarationCode,REMARK,DOC,DOCTEL,DOCFAX,DOCEMAIL) values('" + strLEID + "','" + tbMBLNO + "','" + tbPORTDISCHARGE + "','" + tbVESSELVOYNO + "',{0},'" + tbPKC + "','" + tbCNTR + "','" + tbDESCRIPTION + "','" + ddlYARD + "','" + tbAddress + "','" + tbCHIEF + "','" + tbTel + "','" + ddlYARD2 + "','" + tbAddress2 + "','" + tbCHIEF2 + "','" + tbTel2 + "',{1},{2},'" + tbExportCustoms + "','" + tbCustomsCode + "','" + tbDeclarationCode + "','" + tbREMARK + "','" + hd_comboDOC + "','" + tbDOCTEL + "','" + tbDOCFAX + "','" + tbDOCEMAIL + "')";
+            sqlText = "insert into op_letter_yard(LE_ID,MBLNO,PORTDISCHARGE,VESSELVOYNO,ETD,PKC,CNTR,DESCRIPTION,YARD,Address,CHIEF,Tel,YARD2,Address2,CHIEF2,Tel2,CLOSINGDATE,CLOSEDOCDATE,ExportCustoms,CustomsCode,DeclarationCode,REMARK,DOC,DOCTEL,DOCFAX,DOCEMAIL) values('" + strLEID + "','" + tbMBLNO + "','" + tbPORTDISCHARGE + "','" + tbVESSELVOYNO + "',{0},'" + tbPKC + "','" + tbCNTR + "','" + tbDESCRIPTION + "','" + ddlYARD + "','" + tbAddress + "','" + tbCHIEF + "','" + tbTel + "','" + ddlYARD2 + "','" + tbAddress2 + "','" + tbCHIEF2 + "','" + tbTel2 + "',{1},{2},'" + tbExportCustoms + "','" + tbCustomsCode + "','" + tbDeclarationCode + "','" + tbREMARK + "','" + hd_comboDOC + "','" + tbDOCTEL + "','" + tbDOCFAX + "','" + tbDOCEMAIL + "')";
             if (tbETD.Trim().IndexOf("0001") > -1 || tbETD.Trim() == "")
             {
                 tbETD = "NULL";
@@ -1683,8 +1683,8 @@ namespace CalbeRo.EntityDA
             {
                 tbCLOSEDOCDATE = "'" + tbCLOSEDOCDATE.Trim() + "'";
             }
-            myArray = String.Format(myArray, tbETD, tbCLOSINGDATE, tbCLOSEDOCDATE);
-            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            sqlText = String.Format(sqlText, tbETD, tbCLOSINGDATE, tbCLOSEDOCDATE);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             strError = "";
             if (!succeeded)
             {
@@ -1704,8 +1704,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetTopLetterYardUpdate(string strLEID, string tbTO, string tbATTN, string tbATTNTEL, string tbATTNFAX, string tbFM, string tbFMTEL, string tbFMFAX, string tbFMEMAIL, string hd_comboDOC, string tbMBLNO, string tbPORTDISCHARGE, string tbVESSELVOYNO, string tbETD, string tbPKC, string tbCNTR, string tbDESCRIPTION, string ddlYARD, string tbAddress, string tbCHIEF, string tbTel, string ddlYARD2, string tbAddress2, string tbCHIEF2, string tbTel2, string tbCLOSINGDATE, string tbCLOSEDOCDATE, string tbExportCustoms, string tbCustomsCode, string tbDeclarationCode, string tbREMARK, string tbDOCTEL, string tbDOCFAX, string tbDOCEMAIL, string strUserID)
         {
-            string myArray = "update op_letter set HEAD_TO='" + tbTO + "',HEAD_ATTN='" + tbATTN + "',UpdateTime=getdate(),HEAD_ATTNTEL='" + tbATTNTEL + "',HEAD_ATTNFAX='" + tbATTNFAX + "',HEAD_FMTEL='" + tbFMTEL + "',HEAD_FMFAX='" + tbFMFAX + "',HEAD_FMEMAIL='" + tbFMEMAIL + "' where LE_ID='" + strLEID + "'";
-            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "update op_letter set HEAD_TO='" + tbTO + "',HEAD_ATTN='" + tbATTN + "',UpdateTime=getdate(),HEAD_ATTNTEL='" + tbATTNTEL + "',HEAD_ATTNFAX='" + tbATTNFAX + "',HEAD_FMTEL='" + tbFMTEL + "',HEAD_FMFAX='" + tbFMFAX + "',HEAD_FMEMAIL='" + tbFMEMAIL + "' where LE_ID='" + strLEID + "'";
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!succeeded)
             {
@@ -1713,7 +1713,7 @@ namespace CalbeRo.EntityDA
                 return strError;
             }
 
-            myArray = "update op_letter_yard set MBLNO='" + tbMBLNO + "',PORTDISCHARGE='" + tbPORTDISCHARGE + "',VESSELVOYNO='" + tbVESSELVOYNO + "',{0},PKC='" + tbPKC + "',CNTR='" + tbCNTR + "',DESCRIPTION='" + tbDESCRIPTION + "',YARD='" + ddlYARD + "',Address='" + tbAddress + "',CHIEF='" + tbCHIEF + "',Tel='" + tbTel + "',YARD2='" + ddlYARD2 + "',Address2='" + tbAddress2 + "',CHIEF2='" + tbCHIEF2 + "',Tel2='" + tbTel2 + "',{1},{2},ExportCustoms='" + tbExportCustoms + "',CustomsCode='" + tbCustomsCode + "',DeclarationCode='" + tbDeclarationCode + "',REMARK='" + tbREMARK + "',[DOC]='" + hd_comboDOC + "',DOCTEL='" + tbDOCTEL + "',DOCFAX='" + tbDOCFAX + "',DOCEMAIL='" + tbDOCEMAIL + "' where LE_ID='" + strLEID + "'";
+            sqlText = "update op_letter_yard set MBLNO='" + tbMBLNO + "',PORTDISCHARGE='" + tbPORTDISCHARGE + "',VESSELVOYNO='" + tbVESSELVOYNO + "',{0},PKC='" + tbPKC + "',CNTR='" + tbCNTR + "',DESCRIPTION='" + tbDESCRIPTION + "',YARD='" + ddlYARD + "',Address='" + tbAddress + "',CHIEF='" + tbCHIEF + "',Tel='" + tbTel + "',YARD2='" + ddlYARD2 + "',Address2='" + tbAddress2 + "',CHIEF2='" + tbCHIEF2 + "',Tel2='" + tbTel2 + "',{1},{2},ExportCustoms='" + tbExportCustoms + "',CustomsCode='" + tbCustomsCode + "',DeclarationCode='" + tbDeclarationCode + "',REMARK='" + tbREMARK + "',[DOC]='" + hd_comboDOC + "',DOCTEL='" + tbDOCTEL + "',DOCFAX='" + tbDOCFAX + "',DOCEMAIL='" + tbDOCEMAIL + "' where LE_ID='" + strLEID + "'";
             if (tbETD.Trim().IndexOf("0001") > -1 || tbETD.Trim() == "")
             {
                 tbETD = "ETD=NULL";
@@ -1738,8 +1738,8 @@ namespace CalbeRo.EntityDA
             {
                 tbCLOSEDOCDATE = "CLOSEDOCDATE='" + tbCLOSEDOCDATE.Trim() + "'";
             }
-            myArray = String.Format(myArray, tbETD, tbCLOSINGDATE, tbCLOSEDOCDATE);
-            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            sqlText = String.Format(sqlText, tbETD, tbCLOSINGDATE, tbCLOSEDOCDATE);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             strError = "";
             if (!succeeded)
             {
@@ -1779,15 +1779,15 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetTopLetterChangeInsert(string strLEID, string strBSNO, string tbTO, string tbATTN, string tbFM, string tbMBLNO, string tbPORTDISCHARGE, string tbVESSELVOYNO, string tbETD, string tbPKC, string tbCNTR, string tbProName, string tbProOld, string tbProNew, string tbREMARK, string strUserID)
         {
-            string myArray = "insert into op_letter(LE_ID,BSNO,HEAD_TO,HEAD_ATTN,LETTERNAME,INPUTBY,INPUTTIME) values('" + strLEID + "','" + strBSNO + "','" + tbTO + "','" + tbATTN + "','更改通知','" + tbFM + "','" + System.DateTime.Today.Date + "')";
-            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "insert into op_letter(LE_ID,BSNO,HEAD_TO,HEAD_ATTN,LETTERNAME,INPUTBY,INPUTTIME) values('" + strLEID + "','" + strBSNO + "','" + tbTO + "','" + tbATTN + "','更改通知','" + tbFM + "','" + System.DateTime.Today.Date + "')";
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!succeeded)
             {
                 strError = "业务函电信息添加op_letter操作出错！";
                 return strError;
             }
-            myArray = "insert into op_letter_change(LE_ID,MBLNO,PORTDISCHARGE,VESSELVOYNO,ETD,PKC,CNTR,ProName,ProOld,ProNew,REMARK) values('" + strLEID + "','" + tbMBLNO + "','" + tbPORTDISCHARGE + "','" + tbVESSELVOYNO + "',{0},'" + tbPKC + "','" + tbCNTR + "','" + tbProName + "','" + tbProOld + "','" + tbProNew + "','" + tbREMARK + "')";
+            sqlText = "insert into op_letter_change(LE_ID,MBLNO,PORTDISCHARGE,VESSELVOYNO,ETD,PKC,CNTR,ProName,ProOld,ProNew,REMARK) values('" + strLEID + "','" + tbMBLNO + "','" + tbPORTDISCHARGE + "','" + tbVESSELVOYNO + "',{0},'" + tbPKC + "','" + tbCNTR + "','" + tbProName + "','" + tbProOld + "','" + tbProNew + "','" + tbREMARK + "')";
             if (tbETD.Trim().IndexOf("0001") > -1 || tbETD.Trim() == "")
             {
                 tbETD = "NULL";
@@ -1796,8 +1796,8 @@ namespace CalbeRo.EntityDA
             {
                 tbETD = "'" + tbETD.Trim() + "'";
             }
-            myArray = String.Format(myArray, tbETD);
-            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            sqlText = String.Format(sqlText, tbETD);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             strError = "";
             if (!succeeded)
             {
@@ -1816,8 +1816,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetTopLetterChangeUpdate(string strLEID, string tbTO, string tbATTN, string tbFM, string tbMBLNO, string tbPORTDISCHARGE, string tbVESSELVOYNO, string tbETD, string tbPKC, string tbCNTR, string tbProName, string tbProOld, string tbProNew, string tbREMARK, string strUserID)
         {
-            string myArray = "update op_letter set HEAD_TO='" + tbTO + "',HEAD_ATTN='" + tbATTN + "',UpdateTime='" + System.DateTime.Now + "' where LE_ID='" + strLEID + "'";
-            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "update op_letter set HEAD_TO='" + tbTO + "',HEAD_ATTN='" + tbATTN + "',UpdateTime='" + System.DateTime.Now + "' where LE_ID='" + strLEID + "'";
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!succeeded)
             {
@@ -1825,7 +1825,7 @@ namespace CalbeRo.EntityDA
                 return strError;
             }
 
-            myArray = "update op_letter_change set MBLNO='" + tbMBLNO + "',PORTDISCHARGE='" + tbPORTDISCHARGE + "',VESSELVOYNO='" + tbVESSELVOYNO + "',{0},PKC='" + tbPKC + "',CNTR='" + tbCNTR + "',ProName='" + tbProName + "',ProOld='" + tbProOld + "',ProNew='" + tbProNew + "',REMARK='" + tbREMARK + "' where LE_ID='" + strLEID + "'";
+            sqlText = "update op_letter_change set MBLNO='" + tbMBLNO + "',PORTDISCHARGE='" + tbPORTDISCHARGE + "',VESSELVOYNO='" + tbVESSELVOYNO + "',{0},PKC='" + tbPKC + "',CNTR='" + tbCNTR + "',ProName='" + tbProName + "',ProOld='" + tbProOld + "',ProNew='" + tbProNew + "',REMARK='" + tbREMARK + "' where LE_ID='" + strLEID + "'";
             if (tbETD.Trim().IndexOf("0001") > -1 || tbETD.Trim() == "")
             {
                 tbETD = "ETD=NULL";
@@ -1834,8 +1834,8 @@ namespace CalbeRo.EntityDA
             {
                 tbETD = "ETD='" + tbETD.Trim() + "'";
             }
-            myArray = String.Format(myArray, tbETD);
-            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            sqlText = String.Format(sqlText, tbETD);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             strError = "";
             if (!succeeded)
             {
@@ -1875,16 +1875,16 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetTopLetterSurInsert(string strLEID, string strBSNO, string tbTO, string tbATTN, string tbFM, string tbMBLNO, string tbPORTLOAD, string tbPORTDISCHARGE, string tbVESSELVOYNO, string tbCONSIGNEE, string tbREMARK, string strUserID)
         {
-            string myArray = "insert into op_letter(LE_ID,BSNO,HEAD_TO,HEAD_ATTN,LETTERNAME,INPUTBY,INPUTTIME) values('" + strLEID + "','" + strBSNO + "','" + tbTO + "','" + tbATTN + "','电放保函','" + tbFM + "','" + System.DateTime.Today.Date + "')";
-            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "insert into op_letter(LE_ID,BSNO,HEAD_TO,HEAD_ATTN,LETTERNAME,INPUTBY,INPUTTIME) values('" + strLEID + "','" + strBSNO + "','" + tbTO + "','" + tbATTN + "','电放保函','" + tbFM + "','" + System.DateTime.Today.Date + "')";
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!succeeded)
             {
                 strError = "业务函电信息添加op_letter操作出错！";
                 return strError;
             }
-            myArray = "insert into op_letter_Sur(LE_ID,MBLNO,PORTLOAD,PORTDISCHARGE,VESSELVOYNO,CONSIGNEE,REMARK) values('" + strLEID + "','" + tbMBLNO + "','" + tbPORTLOAD + "','" + tbPORTDISCHARGE + "','" + tbVESSELVOYNO + "','" + tbCONSIGNEE + "','" + tbREMARK + "')";
-            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            sqlText = "insert into op_letter_Sur(LE_ID,MBLNO,PORTLOAD,PORTDISCHARGE,VESSELVOYNO,CONSIGNEE,REMARK) values('" + strLEID + "','" + tbMBLNO + "','" + tbPORTLOAD + "','" + tbPORTDISCHARGE + "','" + tbVESSELVOYNO + "','" + tbCONSIGNEE + "','" + tbREMARK + "')";
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             strError = "";
             if (!succeeded)
             {
@@ -1903,8 +1903,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetTopLetterSurUpdate(string strLEID, string tbTO, string tbATTN, string tbFM, string tbMBLNO, string tbPORTLOAD, string tbPORTDISCHARGE, string tbVESSELVOYNO, string tbCONSIGNEE, string tbREMARK, string strUserID)
         {
-            string myArray = "update op_letter set HEAD_TO='" + tbTO + "',HEAD_ATTN='" + tbATTN + "',UpdateTime='" + System.DateTime.Now + "' where LE_ID='" + strLEID + "'";
-            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "update op_letter set HEAD_TO='" + tbTO + "',HEAD_ATTN='" + tbATTN + "',UpdateTime='" + System.DateTime.Now + "' where LE_ID='" + strLEID + "'";
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!succeeded)
             {
@@ -1912,8 +1912,8 @@ namespace CalbeRo.EntityDA
                 return strError;
             }
 
-            myArray = "update op_letter_Sur set MBLNO='" + tbMBLNO + "',PORTLOAD='" + tbPORTLOAD + "',PORTDISCHARGE='" + tbPORTDISCHARGE + "',VESSELVOYNO='" + tbVESSELVOYNO + "',CONSIGNEE='" + tbCONSIGNEE + "',REMARK='" + tbREMARK + "' where LE_ID='" + strLEID + "'";
-            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            sqlText = "update op_letter_Sur set MBLNO='" + tbMBLNO + "',PORTLOAD='" + tbPORTLOAD + "',PORTDISCHARGE='" + tbPORTDISCHARGE + "',VESSELVOYNO='" + tbVESSELVOYNO + "',CONSIGNEE='" + tbCONSIGNEE + "',REMARK='" + tbREMARK + "' where LE_ID='" + strLEID + "'";
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             strError = "";
             if (!succeeded)
             {
@@ -1953,15 +1953,15 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetTopLetterTruckInsert(string strLEID, string strBSNO, string tbTO, string tbATTN, string tbATTNFAX, string tbFM, string hd_comboTRUCK, string tbCTNS, string hd_comboYARD, string tbYARDATTN, string tbYARDTEL, string tbFACTRYATTN, string tbFACTRYTEL, string tbFACTRYADDR, string tbFACTRYTIME, string hd_comboRETURNYARD, string tbRETURNATTN, string tbRETURNTEL, string tbTRUCKFEE, string tbPAYTYPE, string tbREMARK, string tbCLOSINGDATE, string strUserID)
         {
-            string myArray = "insert into op_letter(LE_ID,BSNO,HEAD_TO,HEAD_ATTN,HEAD_ATTNFAX,LETTERNAME,INPUTBY,INPUTTIME) values('" + strLEID + "','" + strBSNO + "','" + tbTO + "','" + tbATTN + "','" + tbATTNFAX + "','派车通知','" + tbFM + "','" + System.DateTime.Today.Date + "')";
-            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "insert into op_letter(LE_ID,BSNO,HEAD_TO,HEAD_ATTN,HEAD_ATTNFAX,LETTERNAME,INPUTBY,INPUTTIME) values('" + strLEID + "','" + strBSNO + "','" + tbTO + "','" + tbATTN + "','" + tbATTNFAX + "','派车通知','" + tbFM + "','" + System.DateTime.Today.Date + "')";
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!succeeded)
             {
                 strError = "业务函电信息添加op_letter操作出错！";
                 return strError;
             }
-            myArray = "insert into op_letter_truck(LE_ID,TRUCK, CTNS, YARD, YARDATTN, YARDTEL, FACTRYATTN, FACTRYTEL, FACTRYADDR,FACTRYTIME, RETURNYARD, RETURNATTN, RETURNTEL, TRUCKFEE, PAYTYPE, REMARK{1}) values('" + strLEID + "','" + hd_comboTRUCK + "','" + tbCTNS + "','" + hd_comboYARD + "','" + tbYARDATTN + "','" + tbYARDTEL + "','" + tbFACTRYATTN + "','" + tbFACTRYTEL + "','" + tbFACTRYADDR + "','" + tbFACTRYTIME + "','" + hd_comboRETURNYARD + "','" + tbRETURNATTN + "','" + tbRETURNTEL + "',{0},'" + tbPAYTYPE + "','" + tbREMARK + "'{2})";
+            sqlText = "insert into op_letter_truck(LE_ID,TRUCK, CTNS, YARD, YARDATTN, YARDTEL, FACTRYATTN, FACTRYTEL, FACTRYADDR,FACTRYTIME, RETURNYARD, RETURNATTN, RETURNTEL, TRUCKFEE, PAYTYPE, REMARK{1}) values('" + strLEID + "','" + hd_comboTRUCK + "','" + tbCTNS + "','" + hd_comboYARD + "','" + tbYARDATTN + "','" + tbYARDTEL + "','" + tbFACTRYATTN + "','" + tbFACTRYTEL + "','" + tbFACTRYADDR + "','" + tbFACTRYTIME + "','" + hd_comboRETURNYARD + "','" + tbRETURNATTN + "','" + tbRETURNTEL + "',{0},'" + tbPAYTYPE + "','" + tbREMARK + "'{2})";
             if (tbTRUCKFEE.Trim() == "")
             {
                 tbTRUCKFEE = "0";
@@ -1981,8 +1981,8 @@ namespace CalbeRo.EntityDA
                 newADD = ",CLOSINGDATE";
                 tbCLOSINGDATE = ",'" + tbCLOSINGDATE.Trim() + "'";
             }
-            myArray = String.Format(myArray, tbTRUCKFEE, newADD, tbCLOSINGDATE);
-            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            sqlText = String.Format(sqlText, tbTRUCKFEE, newADD, tbCLOSINGDATE);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             strError = "";
             if (!succeeded)
             {
@@ -2001,8 +2001,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetTopLetterTruckUpdate(string strLEID, string tbTO, string tbATTN, string tbATTNFAX, string tbFM, string hd_comboTRUCK, string tbCTNS, string hd_comboYARD, string tbYARDATTN, string tbYARDTEL, string tbFACTRYATTN, string tbFACTRYTEL, string tbFACTRYADDR, string tbFACTRYTIME, string hd_comboRETURNYARD, string tbRETURNATTN, string tbRETURNTEL, string tbTRUCKFEE, string tbPAYTYPE, string tbREMARK, string tbCLOSINGDATE, string strUserID)
         {
-            string myArray = "update op_letter set HEAD_TO='" + tbTO + "',HEAD_ATTN='" + tbATTN + "',HEAD_ATTNFAX='" + tbATTNFAX + "',UpdateTime='" + System.DateTime.Now + "' where LE_ID='" + strLEID + "'";
-            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "update op_letter set HEAD_TO='" + tbTO + "',HEAD_ATTN='" + tbATTN + "',HEAD_ATTNFAX='" + tbATTNFAX + "',UpdateTime='" + System.DateTime.Now + "' where LE_ID='" + strLEID + "'";
+            bool succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!succeeded)
             {
@@ -2010,7 +2010,7 @@ namespace CalbeRo.EntityDA
                 return strError;
             }
 
-            myArray = "update op_letter_truck set TRUCK='" + hd_comboTRUCK + "',CTNS='" + tbCTNS + "',YARD='" + hd_comboYARD + "',YARDATTN='" + tbYARDATTN + "',YARDTEL='" + tbYARDTEL + "',FACTRYATTN='" + tbFACTRYATTN + "',FACTRYTEL='" + tbFACTRYTEL + "',FACTRYADDR='" + tbFACTRYADDR + "',FACTRYTIME='" + tbFACTRYTIME + "',RETURNYARD='" + hd_comboRETURNYARD + "',RETURNATTN='" + tbRETURNATTN + "',RETURNTEL='" + tbRETURNTEL + "'{0},PAYTYPE='" + tbPAYTYPE + "',REMARK='" + tbREMARK + "'{1} where LE_ID='" + strLEID + "'";
+            sqlText = "update op_letter_truck set TRUCK='" + hd_comboTRUCK + "',CTNS='" + tbCTNS + "',YARD='" + hd_comboYARD + "',YARDATTN='" + tbYARDATTN + "',YARDTEL='" + tbYARDTEL + "',FACTRYATTN='" + tbFACTRYATTN + "',FACTRYTEL='" + tbFACTRYTEL + "',FACTRYADDR='" + tbFACTRYADDR + "',FACTRYTIME='" + tbFACTRYTIME + "',RETURNYARD='" + hd_comboRETURNYARD + "',RETURNATTN='" + tbRETURNATTN + "',RETURNTEL='" + tbRETURNTEL + "'{0},PAYTYPE='" + tbPAYTYPE + "',REMARK='" + tbREMARK + "'{1} where LE_ID='" + strLEID + "'";
             if (tbTRUCKFEE.Trim() == "")
             {
                 tbTRUCKFEE = ",TRUCKFEE=0";
@@ -2027,8 +2027,8 @@ namespace CalbeRo.EntityDA
             {
                 tbCLOSINGDATE = ",CLOSINGDATE='" + tbCLOSINGDATE.Trim() + "'";
             }
-            myArray = String.Format(myArray, tbTRUCKFEE, tbCLOSINGDATE);
-            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            sqlText = String.Format(sqlText, tbTRUCKFEE, tbCLOSINGDATE);
+            succeeded = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             strError = "";
             if (!succeeded)
             {
@@ -2502,8 +2502,8 @@ namespace CalbeRo.EntityDA
             string strError = "";
             string strCORPID = GetCORPID(strUserID.Trim());
             string strSHOWNAME = GetSHOWNAME(strUserID.Trim());
-            string myArray = "insert into info_client(ISSTOP,SALE,OP,DOC,CODENAME,SHORTNAME,DESCRIPTION,NAME,EnFullName,TEL,FAX,ADDR,EMAIL,WEB,CustomAttributes1,CustomAttributes2,ISCARRIER,ISCONTROLLER,ISYARD,ISCUSTOM,ISSHIPPER,ISCONSIGNEE,ISBOOKING,ISAIRLINES,ISWAREHOUSE,ISEXPRESS,ISAGENTCN,ISAGENT,ISTRUCK,ISWHARF,ISSHIPPINGAGENT,ISINSURE,ISLEASING,REMARK,CORPID,OPNAME,BillRises1,BillRises2,RMBBillRises,USDBillRises,[LEVEL],LOGINNAME,LOGINPASSWORD,QQ,MSN,REGISTRATIONNO,ORDERNO,UNITPRICE,ISTRADINGAGENCY,ISENTERP,ISOTHER,OTHERS,CHIEF,EDICODE) values('" + cbISSTOP + "','" + hdcomboSALE + "','" + hdcomboOP + "','" + hdcomboDOC + "','" + tbCODENAME + "','" + tbSHORTNAME + "','" + tbDESCRIPTION + "','" + tbNAME + "','" + tbEnFullName + "','" + tbTEL.Replace("--", "") + "','" + tbFAX.Replace("--", "") + "','" + tbADDR + "','" + tbEMAIL + "','" + tbWEB + "','" + ddlCustomAttributes1 + "','" + ddlCustomAttributes2 + "','" + cbISCARRIER + "','" + cbISCONTROLLER + "','" + cbISYARD + "','" + cbISCUSTOM + "','" + cbISSHIPPER + "','" + cbISCONSIGNEE + "','" + cbISBOOKING + "','" + cbISAIRLINES + "','" + cbISWAREHOUSE + "','" + cbISEXPRESS + "','" + cbISAGENTCN + "','" + cbISAGENT + "','" + cbISTRUCK + "','" + cbISWHARF + "','" + cbISSHIPPINGAGENT + "','" + cbISINSURE + "','" + cbISLEASING + "','" + tbREMARK + "','" + strCORPID + "','" + strSHOWNAME + "','" + tbDESCRIPTION + "','" + tbDESCRIPTION + "','" + tbDESCRIPTION + "','" + tbDESCRIPTION + "','" + strLEVEL + "','" + tbLOGINNAME + "','" + tbLOGINPASSWORD + "','" + tbQQ + "','" + tbMSN + "','" + tbREGISTRATIONNO + "','" + tbORDERNO + "','" + tbUNITPRICE + "','" + cbISTRADINGAGENCY + "','" + cbISENTERP + "','" + cbISOTHER + "','" + tbOTHERS + "','" + tbCHIEF + "','" + tbEDICODE + "')";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "insert into info_client(ISSTOP,SALE,OP,DOC,CODENAME,SHORTNAME,DESCRIPTION,NAME,EnFullName,TEL,FAX,ADDR,EMAIL,WEB,CustomAttributes1,CustomAttributes2,ISCARRIER,ISCONTROLLER,ISYARD,ISCUSTOM,ISSHIPPER,ISCONSIGNEE,ISBOOKING,ISAIRLINES,ISWAREHOUSE,ISEXPRESS,ISAGENTCN,ISAGENT,ISTRUCK,ISWHARF,ISSHIPPINGAGENT,ISINSURE,ISLEASING,REMARK,CORPID,OPNAME,BillRises1,BillRises2,RMBBillRises,USDBillRises,[LEVEL],LOGINNAME,LOGINPASSWORD,QQ,MSN,REGISTRATIONNO,ORDERNO,UNITPRICE,ISTRADINGAGENCY,ISENTERP,ISOTHER,OTHERS,CHIEF,EDICODE) values('" + cbISSTOP + "','" + hdcomboSALE + "','" + hdcomboOP + "','" + hdcomboDOC + "','" + tbCODENAME + "','" + tbSHORTNAME + "','" + tbDESCRIPTION + "','" + tbNAME + "','" + tbEnFullName + "','" + tbTEL.Replace("--", "") + "','" + tbFAX.Replace("--", "") + "','" + tbADDR + "','" + tbEMAIL + "','" + tbWEB + "','" + ddlCustomAttributes1 + "','" + ddlCustomAttributes2 + "','" + cbISCARRIER + "','" + cbISCONTROLLER + "','" + cbISYARD + "','" + cbISCUSTOM + "','" + cbISSHIPPER + "','" + cbISCONSIGNEE + "','" + cbISBOOKING + "','" + cbISAIRLINES + "','" + cbISWAREHOUSE + "','" + cbISEXPRESS + "','" + cbISAGENTCN + "','" + cbISAGENT + "','" + cbISTRUCK + "','" + cbISWHARF + "','" + cbISSHIPPINGAGENT + "','" + cbISINSURE + "','" + cbISLEASING + "','" + tbREMARK + "','" + strCORPID + "','" + strSHOWNAME + "','" + tbDESCRIPTION + "','" + tbDESCRIPTION + "','" + tbDESCRIPTION + "','" + tbDESCRIPTION + "','" + strLEVEL + "','" + tbLOGINNAME + "','" + tbLOGINPASSWORD + "','" + tbQQ + "','" + tbMSN + "','" + tbREGISTRATIONNO + "','" + tbORDERNO + "','" + tbUNITPRICE + "','" + cbISTRADINGAGENCY + "','" + cbISENTERP + "','" + cbISOTHER + "','" + tbOTHERS + "','" + tbCHIEF + "','" + tbEDICODE + "')";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "往来单位管理信息表info_client插入操作出错！";
@@ -2520,12 +2520,12 @@ namespace CalbeRo.EntityDA
         public string GetInfoClientUpdate(string strGid, bool cbISSTOP, string hdcomboSALE, string hdcomboOP, string hdcomboDOC, string tbCODENAME, string tbSHORTNAME, string tbDESCRIPTION, string tbNAME, string tbEnFullName, string tbTEL, string tbFAX, string tbADDR, string tbEMAIL, string tbWEB, string ddlCustomAttributes1, string ddlCustomAttributes2, bool cbISCARRIER, bool cbISCONTROLLER, bool cbISYARD, bool cbISCUSTOM, bool cbISSHIPPER, bool cbISCONSIGNEE, bool cbISBOOKING, bool cbISAIRLINES, bool cbISWAREHOUSE, bool cbISEXPRESS, bool cbISAGENTCN, bool cbISAGENT, bool cbISTRUCK, bool cbISWHARF, bool cbISSHIPPINGAGENT, bool cbISINSURE, bool cbISLEASING, string tbREMARK, string strUserID, string hdRises, string strLEVEL, string tbLOGINNAME, string tbLOGINPASSWORD, string tbQQ, string tbMSN, string tbREGISTRATIONNO, string tbORDERNO, string tbUNITPRICE, bool cbISTRADINGAGENCY, bool cbISENTERP, bool cbISOTHER, string tbOTHERS, string tbCHIEF, string tbEDICODE)
         {
             string strError = "";
-            string myArray = "update info_client set ISSTOP='" + cbISSTOP + "',SALE='" + hdcomboSALE + "',OP='" + hdcomboOP + "',DOC='" + hdcomboDOC + "',CODENAME='" + tbCODENAME + "',SHORTNAME='" + tbSHORTNAME + "',DESCRIPTION='" + tbDESCRIPTION + "',NAME='" + tbNAME + "',EnFullName='" + tbEnFullName + "',TEL='" + tbTEL.Replace("--", "") + "',FAX='" + tbFAX.Replace("--", "") + "',ADDR='" + tbADDR + "',EMAIL='" + tbEMAIL + "',WEB='" + tbWEB + "',CustomAttributes1='" + ddlCustomAttributes1 + "',CustomAttributes2='" + ddlCustomAttributes2 + "',ISCARRIER='" + cbISCARRIER + "',ISCONTROLLER='" + cbISCONTROLLER + "',ISYARD='" + cbISYARD + "',ISCUSTOM='" + cbISCUSTOM + "',ISSHIPPER='" + cbISSHIPPER + "',ISCONSIGNEE='" + cbISCONSIGNEE + "',ISBOOKING='" + cbISBOOKING + "',ISAIRLINES='" + cbISAIRLINES + "',ISWAREHOUSE='" + cbISWAREHOUSE + "',ISEXPRESS='" + cbISEXPRESS + "',ISAGENTCN='" + cbISAGENTCN + "',ISAGENT='" + cbISAGENT + "',ISTRUCK='" + cbISTRUCK + "',ISWHARF='" + cbISWHARF + "',ISSHIPPINGAGENT='" + cbISSHIPPINGAGENT + "',ISINSURE='" + cbISINSURE + "',ISLEASING='" + cbISLEASING + "',REMARK='" + tbREMARK + "',[LEVEL]='" + strLEVEL + "',LOGINNAME='" + tbLOGINNAME + "',LOGINPASSWORD='" + tbLOGINPASSWORD + "',QQ='" + tbQQ + "',MSN='" + tbMSN + "',REGISTRATIONNO='" + tbREGISTRATIONNO + "',ORDERNO='" + tbORDERNO + "',UNITPRICE='" + tbUNITPRICE + "',MODIFIEDUSER='" + strUserID + "',ISTRADINGAGENCY='" + cbISTRADINGAGENCY + "',ISENTERP='" + cbISENTERP + "',ISOTHER='" + cbISOTHER + "',OTHERS='" + tbOTHERS + "',CHIEF='" + tbCHIEF + "',MODIFIEDTIME=getdate(),EDICODE='" + tbEDICODE + "' where Gid='" + strGid + "'";
+            string sqlText = "update info_client set ISSTOP='" + cbISSTOP + "',SALE='" + hdcomboSALE + "',OP='" + hdcomboOP + "',DOC='" + hdcomboDOC + "',CODENAME='" + tbCODENAME + "',SHORTNAME='" + tbSHORTNAME + "',DESCRIPTION='" + tbDESCRIPTION + "',NAME='" + tbNAME + "',EnFullName='" + tbEnFullName + "',TEL='" + tbTEL.Replace("--", "") + "',FAX='" + tbFAX.Replace("--", "") + "',ADDR='" + tbADDR + "',EMAIL='" + tbEMAIL + "',WEB='" + tbWEB + "',CustomAttributes1='" + ddlCustomAttributes1 + "',CustomAttributes2='" + ddlCustomAttributes2 + "',ISCARRIER='" + cbISCARRIER + "',ISCONTROLLER='" + cbISCONTROLLER + "',ISYARD='" + cbISYARD + "',ISCUSTOM='" + cbISCUSTOM + "',ISSHIPPER='" + cbISSHIPPER + "',ISCONSIGNEE='" + cbISCONSIGNEE + "',ISBOOKING='" + cbISBOOKING + "',ISAIRLINES='" + cbISAIRLINES + "',ISWAREHOUSE='" + cbISWAREHOUSE + "',ISEXPRESS='" + cbISEXPRESS + "',ISAGENTCN='" + cbISAGENTCN + "',ISAGENT='" + cbISAGENT + "',ISTRUCK='" + cbISTRUCK + "',ISWHARF='" + cbISWHARF + "',ISSHIPPINGAGENT='" + cbISSHIPPINGAGENT + "',ISINSURE='" + cbISINSURE + "',ISLEASING='" + cbISLEASING + "',REMARK='" + tbREMARK + "',[LEVEL]='" + strLEVEL + "',LOGINNAME='" + tbLOGINNAME + "',LOGINPASSWORD='" + tbLOGINPASSWORD + "',QQ='" + tbQQ + "',MSN='" + tbMSN + "',REGISTRATIONNO='" + tbREGISTRATIONNO + "',ORDERNO='" + tbORDERNO + "',UNITPRICE='" + tbUNITPRICE + "',MODIFIEDUSER='" + strUserID + "',ISTRADINGAGENCY='" + cbISTRADINGAGENCY + "',ISENTERP='" + cbISENTERP + "',ISOTHER='" + cbISOTHER + "',OTHERS='" + tbOTHERS + "',CHIEF='" + tbCHIEF + "',MODIFIEDTIME=getdate(),EDICODE='" + tbEDICODE + "' where Gid='" + strGid + "'";
             if (hdRises.Trim().Equals("1"))
             {
-                myArray = "update info_client set ISSTOP='" + cbISSTOP + "',SALE='" + hdcomboSALE + "',OP='" + hdcomboOP + "',DOC='" + hdcomboDOC + "',CODENAME='" + tbCODENAME + "',SHORTNAME='" + tbSHORTNAME + "',DESCRIPTION='" + tbDESCRIPTION + "',NAME='" + tbNAME + "',EnFullName='" + tbEnFullName + "',TEL='" + tbTEL.Replace("--", "") + "',FAX='" + tbFAX.Replace("--", "") + "',ADDR='" + tbADDR + "',EMAIL='" + tbEMAIL + "',WEB='" + tbWEB + "',CustomAttributes1='" + ddlCustomAttributes1 + "',CustomAttributes2='" + ddlCustomAttributes2 + "',ISCARRIER='" + cbISCARRIER + "',ISCONTROLLER='" + cbISCONTROLLER + "',ISYARD='" + cbISYARD + "',ISCUSTOM='" + cbISCUSTOM + "',ISSHIPPER='" + cbISSHIPPER + "',ISCONSIGNEE='" + cbISCONSIGNEE + "',ISBOOKING='" + cbISBOOKING + "',ISAIRLINES='" + cbISAIRLINES + "',ISWAREHOUSE='" + cbISWAREHOUSE + "',ISEXPRESS='" + cbISEXPRESS + "',ISAGENTCN='" + cbISAGENTCN + "',ISAGENT='" + cbISAGENT + "',ISTRUCK='" + cbISTRUCK + "',ISWHARF='" + cbISWHARF + "',ISSHIPPINGAGENT='" + cbISSHIPPINGAGENT + "',REMARK='" + tbREMARK + "',BillRises1='" + tbDESCRIPTION + "',BillRises2='" + tbDESCRIPTION + "',RMBBillRises='" + tbDESCRIPTION + "',USDBillRises='" + tbDESCRIPTION + "',[LEVEL]='" + strLEVEL + "',LOGINNAME='" + tbLOGINNAME + "',LOGINPASSWORD='" + tbLOGINPASSWORD + "',QQ='" + tbQQ + "',MSN='" + tbMSN + "',REGISTRATIONNO='" + tbREGISTRATIONNO + "',ORDERNO='" + tbORDERNO + "',UNITPRICE='" + tbUNITPRICE + "',MODIFIEDUSER='" + strUserID + "',ISTRADINGAGENCY='" + cbISTRADINGAGENCY + "',ISENTERP='" + cbISENTERP + "',ISOTHER='" + cbISOTHER + "',OTHERS='" + tbOTHERS + "',CHIEF='" + tbCHIEF + "',MODIFIEDTIME=getdate(),EDICODE='" + tbEDICODE + "' where Gid='" + strGid + "'";
+                sqlText = "update info_client set ISSTOP='" + cbISSTOP + "',SALE='" + hdcomboSALE + "',OP='" + hdcomboOP + "',DOC='" + hdcomboDOC + "',CODENAME='" + tbCODENAME + "',SHORTNAME='" + tbSHORTNAME + "',DESCRIPTION='" + tbDESCRIPTION + "',NAME='" + tbNAME + "',EnFullName='" + tbEnFullName + "',TEL='" + tbTEL.Replace("--", "") + "',FAX='" + tbFAX.Replace("--", "") + "',ADDR='" + tbADDR + "',EMAIL='" + tbEMAIL + "',WEB='" + tbWEB + "',CustomAttributes1='" + ddlCustomAttributes1 + "',CustomAttributes2='" + ddlCustomAttributes2 + "',ISCARRIER='" + cbISCARRIER + "',ISCONTROLLER='" + cbISCONTROLLER + "',ISYARD='" + cbISYARD + "',ISCUSTOM='" + cbISCUSTOM + "',ISSHIPPER='" + cbISSHIPPER + "',ISCONSIGNEE='" + cbISCONSIGNEE + "',ISBOOKING='" + cbISBOOKING + "',ISAIRLINES='" + cbISAIRLINES + "',ISWAREHOUSE='" + cbISWAREHOUSE + "',ISEXPRESS='" + cbISEXPRESS + "',ISAGENTCN='" + cbISAGENTCN + "',ISAGENT='" + cbISAGENT + "',ISTRUCK='" + cbISTRUCK + "',ISWHARF='" + cbISWHARF + "',ISSHIPPINGAGENT='" + cbISSHIPPINGAGENT + "',REMARK='" + tbREMARK + "',BillRises1='" + tbDESCRIPTION + "',BillRises2='" + tbDESCRIPTION + "',RMBBillRises='" + tbDESCRIPTION + "',USDBillRises='" + tbDESCRIPTION + "',[LEVEL]='" + strLEVEL + "',LOGINNAME='" + tbLOGINNAME + "',LOGINPASSWORD='" + tbLOGINPASSWORD + "',QQ='" + tbQQ + "',MSN='" + tbMSN + "',REGISTRATIONNO='" + tbREGISTRATIONNO + "',ORDERNO='" + tbORDERNO + "',UNITPRICE='" + tbUNITPRICE + "',MODIFIEDUSER='" + strUserID + "',ISTRADINGAGENCY='" + cbISTRADINGAGENCY + "',ISENTERP='" + cbISENTERP + "',ISOTHER='" + cbISOTHER + "',OTHERS='" + tbOTHERS + "',CHIEF='" + tbCHIEF + "',MODIFIEDTIME=getdate(),EDICODE='" + tbEDICODE + "' where Gid='" + strGid + "'";
             }
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "往来单位管理表信息表info_client更新操作出错！";
@@ -2542,8 +2542,8 @@ namespace CalbeRo.EntityDA
         public string GetInfoClientDel(string strGid, string strUserID)
         {
             string strError = "";
-            string myArray = "delete from info_client where 1=1 " + strGid;
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "delete from info_client where 1=1 " + strGid;
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "往来单位管理表信息表info_client删除操作出错！";
@@ -2560,8 +2560,8 @@ namespace CalbeRo.EntityDA
         public string GetInfoClientFinancialUpdate(string strGid, string tbBillRises1, string tbBillRises2, string tbRMBBank, string tbRMBOnlineNO, string tbRMBAccount, string tbUSDBank, string tbUSDOnlineNO, string tbUSDAccount, string tbRMBBillRises, string tbUSDBillRises, string tbFARCODE, string tbFAPCODE, string tbRMBMaxAmountCredit, string tbUSDMaxAmountCredit, string tbMaxAmountCredit, string ddlSTLNAME, string tbUSDExchangeRate, string tbSTLDATE, string tbSTLFIRSTHALFDATE, string tbSTLMIDDLEDATE, string tbSTLDATEPJ, string strUserID)
         {
             string strError = "";
-            string myArray = "update info_client set BillRises1='" + tbBillRises1 + "',TAXNO='" + tbBillRises2 + "',RMBBank='" + tbRMBBank + "',RMBOnlineNO='" + tbRMBOnlineNO + "',RMBAccount='" + tbRMBAccount + "',USDBank='" + tbUSDBank + "',USDOnlineNO='" + tbUSDOnlineNO + "',USDAccount='" + tbUSDAccount + "',RMBBillRises='" + tbRMBBillRises + "',USDBillRises='" + tbUSDBillRises + "',FARCODE='" + tbFARCODE + "',FAPCODE='" + tbFAPCODE + "',RMBMaxAmountCredit='" + tbRMBMaxAmountCredit + "',USDMaxAmountCredit='" + tbUSDMaxAmountCredit + "',MaxAmountCredit='" + tbMaxAmountCredit + "',STLNAME='" + ddlSTLNAME + "',USDExchangeRate='" + tbUSDExchangeRate + "',STLDATE='" + tbSTLDATE + "',STLFIRSTHALFDATE='" + tbSTLFIRSTHALFDATE + "',STLMIDDLEDATE='" + tbSTLMIDDLEDATE + "',STLDATEPJ='" + tbSTLDATEPJ + "' where Gid='" + strGid + "'";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "update info_client set BillRises1='" + tbBillRises1 + "',TAXNO='" + tbBillRises2 + "',RMBBank='" + tbRMBBank + "',RMBOnlineNO='" + tbRMBOnlineNO + "',RMBAccount='" + tbRMBAccount + "',USDBank='" + tbUSDBank + "',USDOnlineNO='" + tbUSDOnlineNO + "',USDAccount='" + tbUSDAccount + "',RMBBillRises='" + tbRMBBillRises + "',USDBillRises='" + tbUSDBillRises + "',FARCODE='" + tbFARCODE + "',FAPCODE='" + tbFAPCODE + "',RMBMaxAmountCredit='" + tbRMBMaxAmountCredit + "',USDMaxAmountCredit='" + tbUSDMaxAmountCredit + "',MaxAmountCredit='" + tbMaxAmountCredit + "',STLNAME='" + ddlSTLNAME + "',USDExchangeRate='" + tbUSDExchangeRate + "',STLDATE='" + tbSTLDATE + "',STLFIRSTHALFDATE='" + tbSTLFIRSTHALFDATE + "',STLMIDDLEDATE='" + tbSTLMIDDLEDATE + "',STLDATEPJ='" + tbSTLDATEPJ + "' where Gid='" + strGid + "'";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "往来单位管理表信息表info_client财务更新操作出错！";
@@ -2621,8 +2621,8 @@ namespace CalbeRo.EntityDA
         public string GetInfoShipperInsert(string strcodename, string tbshipperID, string tbSHORTNAME, int RadioButtonList1, string tbshipperdetail, string strUserID, string loadaddress, string deliveraddress, bool cbISPUBLIC)
         {
             string strError = "";
-            string myArray = "insert into info_shipper(codename,shipperID,SHORTNAME,shippertype,shipperdetail,LOADADDRESS,DELIVERADDRESS,ISPUBLIC) values('" + strcodename + "','" + tbshipperID + "','" + tbSHORTNAME + "'," + RadioButtonList1 + ",'" + tbshipperdetail + "','" + loadaddress + "','" + deliveraddress + "','" + cbISPUBLIC + "')";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "insert into info_shipper(codename,shipperID,SHORTNAME,shippertype,shipperdetail,LOADADDRESS,DELIVERADDRESS,ISPUBLIC) values('" + strcodename + "','" + tbshipperID + "','" + tbSHORTNAME + "'," + RadioButtonList1 + ",'" + tbshipperdetail + "','" + loadaddress + "','" + deliveraddress + "','" + cbISPUBLIC + "')";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "收发货人信息维护表info_shipper插入操作出错！";
@@ -2639,8 +2639,8 @@ namespace CalbeRo.EntityDA
         public string GetInfoShipperUpdate(string strcodename, string tbshipperID, string tbSHORTNAME, int RadioButtonList1, string tbshipperdetail, string tbshipperID2, string strUserID, string loadaddress, string deliveraddress, bool cbISPUBLIC)
         {
             string strError = "";
-            string myArray = "update info_shipper set shipperID='" + tbshipperID + "',SHORTNAME='" + tbSHORTNAME + "',shippertype='" + RadioButtonList1 + "',shipperdetail='" + tbshipperdetail + "',LOADADDRESS='" + loadaddress + "',DELIVERADDRESS='" + deliveraddress + "',ISPUBLIC='" + cbISPUBLIC + "' where codename='" + strcodename + "' and shipperID='" + tbshipperID2 + "'";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "update info_shipper set shipperID='" + tbshipperID + "',SHORTNAME='" + tbSHORTNAME + "',shippertype='" + RadioButtonList1 + "',shipperdetail='" + tbshipperdetail + "',LOADADDRESS='" + loadaddress + "',DELIVERADDRESS='" + deliveraddress + "',ISPUBLIC='" + cbISPUBLIC + "' where codename='" + strcodename + "' and shipperID='" + tbshipperID2 + "'";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "收发货人信息维护表info_shipper更新操作出错！";
@@ -2657,8 +2657,8 @@ namespace CalbeRo.EntityDA
         public string GetInfoShipperDel(string strshipperID, string strUserID)
         {
             string strError = "";
-            string myArray = "delete from info_shipper where shipperID='" + strshipperID + "'";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "delete from info_shipper where shipperID='" + strshipperID + "'";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "收发货人信息维护表info_shipper删除操作出错！";
@@ -2739,8 +2739,8 @@ namespace CalbeRo.EntityDA
         public string GetInfoClientContactDel(string strGid, string strUserID)
         {
             string strError = "";
-            string myArray = "update info_client_contact set ISDELETED=1 where Gid='" + strGid + "'";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "update info_client_contact set ISDELETED=1 where Gid='" + strGid + "'";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "客户联系人信息从表info_client_contact删除操作出错！";
@@ -2760,35 +2760,35 @@ namespace CalbeRo.EntityDA
         public string GetInfoClientInsertContact(string strGID, string LINKID, bool cbISSTOP, bool cbISFINANCIALSTAFF, bool cbISOPERATOR, bool cbISSALEMAN, bool cbISOTHER, string tbCODENAME, string tbSHOWNAME, string tbTEL, string tbFAX, string tbMOBILE, string tbADDR, string tbEMAIL, string tbREMARK, string strUserID, string tbBIRTHDAY, string tbANNIVERSARY1, string tbAREMARK1, string tbANNIVERSARY2, string tbAREMARK2, bool cbBIRTHDAY, bool cbANNIVERSARY1, bool cbANNIVERSARY2, int iBIRTHDAYDAY, int iANNIVERSARYDAY1, int iANNIVERSARYDAY2, string tbJOB, string rblSEX, string tbAGE, string ddlMARRY, string tbCHILDREN, string tbHOBBIES)
         {
             string strError = "";
-            string myArray = "insert into info_client_contact(GID,LINKID,ISSTOP,ISFINANCIALSTAFF,ISOPERATOR,ISSALEMAN,ISOTHER,CODENAME,SHOWNAME,TEL,FAX,MOBILE,ADDR,EMAIL,REMARK,MODIFIEDUSER,CREATEUSER,BIRTHDAY,ANNIVERSARY1,AREMARK1,ANNIVERSARY2,AREMARK2,ISBIRTHDAY,ISANNIVERSARY1,ISANNIVERSARY2,BIRTHDAYDAY,ANNIVERSARYDAY1,ANNIVERSARYDAY2,JOB, SEX, AGE, MARRY, CHILDREN, HOBBIES) values('" + strGID + "','" + LINKID + "','" + cbISSTOP + "','" + cbISFINANCIALSTAFF + "','" + cbISOPERATOR + "','" + cbISSALEMAN + "','" + cbISOTHER + "','" + tbCODENAME + "','" + tbSHOWNAME + "','" + tbTEL + "','" + tbFAX + "','" + tbMOBILE + "','" + tbADDR + "','" + tbEMAIL + "','" + tbREMARK + "','" + strUserID + "','" + strUserID + "'";
+            string sqlText = "insert into info_client_contact(GID,LINKID,ISSTOP,ISFINANCIALSTAFF,ISOPERATOR,ISSALEMAN,ISOTHER,CODENAME,SHOWNAME,TEL,FAX,MOBILE,ADDR,EMAIL,REMARK,MODIFIEDUSER,CREATEUSER,BIRTHDAY,ANNIVERSARY1,AREMARK1,ANNIVERSARY2,AREMARK2,ISBIRTHDAY,ISANNIVERSARY1,ISANNIVERSARY2,BIRTHDAYDAY,ANNIVERSARYDAY1,ANNIVERSARYDAY2,JOB, SEX, AGE, MARRY, CHILDREN, HOBBIES) values('" + strGID + "','" + LINKID + "','" + cbISSTOP + "','" + cbISFINANCIALSTAFF + "','" + cbISOPERATOR + "','" + cbISSALEMAN + "','" + cbISOTHER + "','" + tbCODENAME + "','" + tbSHOWNAME + "','" + tbTEL + "','" + tbFAX + "','" + tbMOBILE + "','" + tbADDR + "','" + tbEMAIL + "','" + tbREMARK + "','" + strUserID + "','" + strUserID + "'";
             if (tbBIRTHDAY.Trim() == "")
             {
-                myArray = myArray + ",null";
+                sqlText = sqlText + ",null";
             }
             else
             {
-                myArray = myArray + ",'" + tbBIRTHDAY + "'";
+                sqlText = sqlText + ",'" + tbBIRTHDAY + "'";
             }
             if (tbANNIVERSARY1.Trim() == "")
             {
-                myArray = myArray + ",null";
+                sqlText = sqlText + ",null";
             }
             else
             {
-                myArray = myArray + ",'" + tbANNIVERSARY1 + "'";
+                sqlText = sqlText + ",'" + tbANNIVERSARY1 + "'";
             }
-            myArray = myArray + ",'" + tbAREMARK1 + "'";
+            sqlText = sqlText + ",'" + tbAREMARK1 + "'";
             if (tbANNIVERSARY2.Trim() == "")
             {
-                myArray = myArray + ",null";
+                sqlText = sqlText + ",null";
             }
             else
             {
-                myArray = myArray + ",'" + tbANNIVERSARY2 + "'";
+                sqlText = sqlText + ",'" + tbANNIVERSARY2 + "'";
             }
-            myArray = myArray + ",'" + tbAREMARK2 + "','" + cbBIRTHDAY + "','" + cbANNIVERSARY1 + "','" + cbANNIVERSARY2 + "'," + iBIRTHDAYDAY + "," + iANNIVERSARYDAY1 + "," + iANNIVERSARYDAY2 + ",'" + tbJOB + "','" + rblSEX + "','" + tbAGE + "','" + ddlMARRY + "','" + tbCHILDREN + "','" + tbHOBBIES + "')";
+            sqlText = sqlText + ",'" + tbAREMARK2 + "','" + cbBIRTHDAY + "','" + cbANNIVERSARY1 + "','" + cbANNIVERSARY2 + "'," + iBIRTHDAYDAY + "," + iANNIVERSARYDAY1 + "," + iANNIVERSARYDAY2 + ",'" + tbJOB + "','" + rblSEX + "','" + tbAGE + "','" + ddlMARRY + "','" + tbCHILDREN + "','" + tbHOBBIES + "')";
 
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "客户联系人信息从表info_client_contact插入操作出错！";
@@ -2805,30 +2805,30 @@ namespace CalbeRo.EntityDA
         public string GetInfoClientUpdateContact(string LINKID, string strGid, bool cbISSTOP, bool cbISFINANCIALSTAFF, bool cbISOPERATOR, bool cbISSALEMAN, bool cbISOTHER, string tbCODENAME, string tbSHOWNAME, string tbTEL, string tbFAX, string tbMOBILE, string tbADDR, string tbEMAIL, string tbREMARK, string strUserID, string tbBIRTHDAY, string tbANNIVERSARY1, string tbAREMARK1, string tbANNIVERSARY2, string tbAREMARK2, bool cbBIRTHDAY, bool cbANNIVERSARY1, bool cbANNIVERSARY2, int iBIRTHDAYDAY, int iANNIVERSARYDAY1, int iANNIVERSARYDAY2, string tbJOB, string rblSEX, string tbAGE, string ddlMARRY, string tbCHILDREN, string tbHOBBIES)
         {
             string strError = "";
-            string myArray = "update info_client_contact set ISSTOP='" + cbISSTOP + "',ISFINANCIALSTAFF='" + cbISFINANCIALSTAFF + "',ISOPERATOR='" + cbISOPERATOR + "',ISSALEMAN='" + cbISSALEMAN + "',ISOTHER='" + cbISOTHER + "',CODENAME='" + tbCODENAME + "',SHOWNAME='" + tbSHOWNAME + "',TEL='" + tbTEL + "',FAX='" + tbFAX + "',MOBILE='" + tbMOBILE + "',ADDR='" + tbADDR + "',EMAIL='" + tbEMAIL + "',MODIFIEDTIME=getdate(),REMARK='" + tbREMARK + "',MODIFIEDUSER='" + strUserID + "'";
+            string sqlText = "update info_client_contact set ISSTOP='" + cbISSTOP + "',ISFINANCIALSTAFF='" + cbISFINANCIALSTAFF + "',ISOPERATOR='" + cbISOPERATOR + "',ISSALEMAN='" + cbISSALEMAN + "',ISOTHER='" + cbISOTHER + "',CODENAME='" + tbCODENAME + "',SHOWNAME='" + tbSHOWNAME + "',TEL='" + tbTEL + "',FAX='" + tbFAX + "',MOBILE='" + tbMOBILE + "',ADDR='" + tbADDR + "',EMAIL='" + tbEMAIL + "',MODIFIEDTIME=getdate(),REMARK='" + tbREMARK + "',MODIFIEDUSER='" + strUserID + "'";
             if (tbBIRTHDAY.Trim() != "")
             {
-                myArray = myArray + ",BIRTHDAY='" + tbBIRTHDAY + "'";
+                sqlText = sqlText + ",BIRTHDAY='" + tbBIRTHDAY + "'";
             }
             if (tbANNIVERSARY1.Trim() != "")
             {
-                myArray = myArray + ",ANNIVERSARY1='" + tbANNIVERSARY1 + "'";
+                sqlText = sqlText + ",ANNIVERSARY1='" + tbANNIVERSARY1 + "'";
             }
             if (tbAREMARK1.Trim() != "")
             {
-                myArray = myArray + ",AREMARK1='" + tbAREMARK1 + "'";
+                sqlText = sqlText + ",AREMARK1='" + tbAREMARK1 + "'";
             }
             if (tbANNIVERSARY2.Trim() != "")
             {
-                myArray = myArray + ",ANNIVERSARY2='" + tbANNIVERSARY2 + "'";
+                sqlText = sqlText + ",ANNIVERSARY2='" + tbANNIVERSARY2 + "'";
             }
             if (tbAREMARK2.Trim() != "")
             {
-                myArray = myArray + ",AREMARK2='" + tbAREMARK2 + "'";
+                sqlText = sqlText + ",AREMARK2='" + tbAREMARK2 + "'";
             }
-            myArray = myArray + ",ISBIRTHDAY='" + cbBIRTHDAY + "',ISANNIVERSARY1='" + cbANNIVERSARY1 + "',ISANNIVERSARY2='" + cbANNIVERSARY2 + "',BIRTHDAYDAY=" + iBIRTHDAYDAY + ",ANNIVERSARYDAY1=" + iANNIVERSARYDAY1 + ",ANNIVERSARYDAY2=" + iANNIVERSARYDAY2 + ",JOB='" + tbJOB + "', SEX='" + rblSEX + "', AGE='" + tbAGE + "', MARRY='" + ddlMARRY + "', CHILDREN='" + tbCHILDREN + "', HOBBIES='" + tbHOBBIES + "'";
-            myArray = myArray + " where Gid='" + strGid + "' and LINKID='" + LINKID + "'";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            sqlText = sqlText + ",ISBIRTHDAY='" + cbBIRTHDAY + "',ISANNIVERSARY1='" + cbANNIVERSARY1 + "',ISANNIVERSARY2='" + cbANNIVERSARY2 + "',BIRTHDAYDAY=" + iBIRTHDAYDAY + ",ANNIVERSARYDAY1=" + iANNIVERSARYDAY1 + ",ANNIVERSARYDAY2=" + iANNIVERSARYDAY2 + ",JOB='" + tbJOB + "', SEX='" + rblSEX + "', AGE='" + tbAGE + "', MARRY='" + ddlMARRY + "', CHILDREN='" + tbCHILDREN + "', HOBBIES='" + tbHOBBIES + "'";
+            sqlText = sqlText + " where Gid='" + strGid + "' and LINKID='" + LINKID + "'";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "客户联系人信息从表info_client_contact更新操作出错！";
@@ -2847,8 +2847,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetCodeRuleInsert(string ddlRULENAME, string tbRULECONTENT, string ddlRULEDATE, string ddlRULEYEAR, string tbRULENOLENGTH, bool cbISSTARTUSING, bool cbISALLOWEDITS, bool cbISCLEAREDINEARLY, bool cbISCOMPANY, bool cbISDEPT, string strUserID, int iRULETYPE, string tbRULENOSTART)
         {
-            string myArray = "insert into code_rule(RULENAME,RULECONTENT,RULEDATE,RULEYEAR,RULENOLENGTH,ISSTARTUSING,ISALLOWEDITS,ISCLEAREDINEARLY,ISCOMPANY,ISDEPT,CREATEUSER,MODIFIEDUSER,RULETYPE,RULENOSTART,CREATETIME,MODIFIEDTIME) values('" + ddlRULENAME + "','" + tbRULECONTENT + "','" + ddlRULEDATE + "','" + ddlRULEYEAR + "','" + tbRULENOLENGTH + "','" + cbISSTARTUSING + "','" + cbISALLOWEDITS + "','" + cbISCLEAREDINEARLY + "','" + cbISCOMPANY + "','" + cbISDEPT + "','" + strUserID + "','" + strUserID + "'," + iRULETYPE + ",'" + tbRULENOSTART + "',getdate(),getdate())";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "insert into code_rule(RULENAME,RULECONTENT,RULEDATE,RULEYEAR,RULENOLENGTH,ISSTARTUSING,ISALLOWEDITS,ISCLEAREDINEARLY,ISCOMPANY,ISDEPT,CREATEUSER,MODIFIEDUSER,RULETYPE,RULENOSTART,CREATETIME,MODIFIEDTIME) values('" + ddlRULENAME + "','" + tbRULECONTENT + "','" + ddlRULEDATE + "','" + ddlRULEYEAR + "','" + tbRULENOLENGTH + "','" + cbISSTARTUSING + "','" + cbISALLOWEDITS + "','" + cbISCLEAREDINEARLY + "','" + cbISCOMPANY + "','" + cbISDEPT + "','" + strUserID + "','" + strUserID + "'," + iRULETYPE + ",'" + tbRULENOSTART + "',getdate(),getdate())";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!sqlResult)
             {
@@ -2866,8 +2866,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetCodeRuleUpdate(string hdGID, string ddlRULENAME, string tbRULECONTENT, string ddlRULEDATE, string ddlRULEYEAR, string tbRULENOLENGTH, bool cbISSTARTUSING, bool cbISALLOWEDITS, bool cbISCLEAREDINEARLY, bool cbISCOMPANY, bool cbISDEPT, string strUserID, int iRULETYPE, string tbRULENOSTART)
         {
-            string myArray = "update code_rule set RULENAME='" + ddlRULENAME + "',RULECONTENT='" + tbRULECONTENT + "',RULEDATE='" + ddlRULEDATE + "',RULEYEAR='" + ddlRULEYEAR + "',RULENOLENGTH='" + tbRULENOLENGTH + "',ISSTARTUSING='" + cbISSTARTUSING + "',ISALLOWEDITS='" + cbISALLOWEDITS + "',ISCLEAREDINEARLY='" + cbISCLEAREDINEARLY + "',ISCOMPANY='" + cbISCOMPANY + "',ISDEPT='" + cbISDEPT + "',MODIFIEDUSER='" + strUserID + "',MODIFIEDTIME=getdate(),RULETYPE=" + iRULETYPE + ",RULENOSTART='" + tbRULENOSTART + "' where GID='" + hdGID + "'";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "update code_rule set RULENAME='" + ddlRULENAME + "',RULECONTENT='" + tbRULECONTENT + "',RULEDATE='" + ddlRULEDATE + "',RULEYEAR='" + ddlRULEYEAR + "',RULENOLENGTH='" + tbRULENOLENGTH + "',ISSTARTUSING='" + cbISSTARTUSING + "',ISALLOWEDITS='" + cbISALLOWEDITS + "',ISCLEAREDINEARLY='" + cbISCLEAREDINEARLY + "',ISCOMPANY='" + cbISCOMPANY + "',ISDEPT='" + cbISDEPT + "',MODIFIEDUSER='" + strUserID + "',MODIFIEDTIME=getdate(),RULETYPE=" + iRULETYPE + ",RULENOSTART='" + tbRULENOSTART + "' where GID='" + hdGID + "'";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!sqlResult)
             {
@@ -2887,8 +2887,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetSubcompSeaeDefInsert(string hd_comboSubCompanyID, string hd_comboPORTLOADID, string hd_comboPORTLOAD, string hd_comboBLFRT, string hd_comboSERVICE, string strUserID, string kgs, bool ISCGOL, bool ISADVANCE)
         {
-            string myArray = "insert into subcomp_seae_def(CORPID,PORTLOADID,PORTLOAD,BLFRT,SERVICE,KGS,ISCGOL,ISADVANCE) values('" + hd_comboSubCompanyID + "','" + hd_comboPORTLOADID + "','" + hd_comboPORTLOAD + "','" + hd_comboBLFRT + "','" + hd_comboSERVICE + "','" + kgs.Trim() + "','" + ISCGOL + "','" + ISADVANCE + "')";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "insert into subcomp_seae_def(CORPID,PORTLOADID,PORTLOAD,BLFRT,SERVICE,KGS,ISCGOL,ISADVANCE) values('" + hd_comboSubCompanyID + "','" + hd_comboPORTLOADID + "','" + hd_comboPORTLOAD + "','" + hd_comboBLFRT + "','" + hd_comboSERVICE + "','" + kgs.Trim() + "','" + ISCGOL + "','" + ISADVANCE + "')";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!sqlResult)
             {
@@ -2906,8 +2906,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetSubcompSeaeDefUpdate(string strGID, string hd_comboSubCompanyID, string hd_comboPORTLOADID, string hd_comboPORTLOAD, string hd_comboBLFRT, string hd_comboSERVICE, string strUserID, string kgs, bool ISCGOL, bool ISADVANCE)
         {
-            string myArray = "update subcomp_seae_def set PORTLOADID='" + hd_comboPORTLOADID + "',PORTLOAD='" + hd_comboPORTLOAD + "',BLFRT='" + hd_comboBLFRT + "',SERVICE='" + hd_comboSERVICE + "',KGS='" + kgs.Trim() + "',ISCGOL='" + ISCGOL + "',ISADVANCE='" + ISADVANCE + "' where GID='" + strGID + "' and CORPID='" + hd_comboSubCompanyID + "'";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "update subcomp_seae_def set PORTLOADID='" + hd_comboPORTLOADID + "',PORTLOAD='" + hd_comboPORTLOAD + "',BLFRT='" + hd_comboBLFRT + "',SERVICE='" + hd_comboSERVICE + "',KGS='" + kgs.Trim() + "',ISCGOL='" + ISCGOL + "',ISADVANCE='" + ISADVANCE + "' where GID='" + strGID + "' and CORPID='" + hd_comboSubCompanyID + "'";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!sqlResult)
             {
@@ -2927,8 +2927,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetUserAuthorityRangeInsert(string USERID, string AUTHORITYID, string VISIBLERANGE, string OPERATERANGE, string strUserID)
         {
-            string myArray = "insert into user_authority_range(USERID,AUTHORITYID,VISIBLERANGE,OPERATERANGE,CREATEUSER,MODIFIEDUSER) values('" + USERID + "','" + AUTHORITYID + "','" + VISIBLERANGE + "','" + OPERATERANGE + "','" + strUserID + "','" + strUserID + "')";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "insert into user_authority_range(USERID,AUTHORITYID,VISIBLERANGE,OPERATERANGE,CREATEUSER,MODIFIEDUSER) values('" + USERID + "','" + AUTHORITYID + "','" + VISIBLERANGE + "','" + OPERATERANGE + "','" + strUserID + "','" + strUserID + "')";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!sqlResult)
             {
@@ -2945,8 +2945,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetUserAuthorityRangeUpdate(string USERID, string AUTHORITYID, string VISIBLERANGE, string OPERATERANGE, string strUserID)
         {
-            string myArray = "update user_authority_range set VISIBLERANGE='" + VISIBLERANGE + "',OPERATERANGE='" + OPERATERANGE + "',MODIFIEDUSER='" + strUserID + "',MODIFIEDTIME=getdate() where USERID='" + USERID + "' and AUTHORITYID='" + AUTHORITYID + "'";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "update user_authority_range set VISIBLERANGE='" + VISIBLERANGE + "',OPERATERANGE='" + OPERATERANGE + "',MODIFIEDUSER='" + strUserID + "',MODIFIEDTIME=getdate() where USERID='" + USERID + "' and AUTHORITYID='" + AUTHORITYID + "'";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!sqlResult)
             {
@@ -2966,11 +2966,11 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetOpMsgBgInsert(string BSNO, string MBLNO, string VESSEL, string VOYNO, string CUSTOMNO, Int32 RELEASEPKGS, System.DateTime RELEASEDATE, decimal NET, decimal KGS, System.DateTime IMPORTTIME, string SEAETYPE, string DISPORTTYPE, string strUserID)
         {
-            string myArray = "delete from op_msg_bg where BSNO='" + BSNO + "'";
-            bool booleanResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "delete from op_msg_bg where BSNO='" + BSNO + "'";
+            bool booleanResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
 
-            myArray = "insert into op_msg_bg(BSNO,MBLNO,VESSEL,VOYNO,CUSTOMNO,RELEASEPKGS,RELEASEDATE,NET,KGS,IMPORTTIME,SEAETYPE,DISPORTTYPE,CREATEUSER) values('" + BSNO + "','" + MBLNO + "','" + VESSEL + "','" + VOYNO + "','" + CUSTOMNO + "','" + RELEASEPKGS + "','" + RELEASEDATE + "','" + NET + "','" + KGS + "','" + IMPORTTIME + "','" + SEAETYPE + "','" + DISPORTTYPE + "','" + strUserID + "')";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            sqlText = "insert into op_msg_bg(BSNO,MBLNO,VESSEL,VOYNO,CUSTOMNO,RELEASEPKGS,RELEASEDATE,NET,KGS,IMPORTTIME,SEAETYPE,DISPORTTYPE,CREATEUSER) values('" + BSNO + "','" + MBLNO + "','" + VESSEL + "','" + VOYNO + "','" + CUSTOMNO + "','" + RELEASEPKGS + "','" + RELEASEDATE + "','" + NET + "','" + KGS + "','" + IMPORTTIME + "','" + SEAETYPE + "','" + DISPORTTYPE + "','" + strUserID + "')";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!sqlResult)
             {
@@ -2987,11 +2987,11 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public string GetOpMsgYdbgInsert(string BSNO, string MBLNO, string HBLNO, string VESSEL, string VOYNO, string CNTNO, System.DateTime DATEOFENTRY, System.DateTime SENDDATE, System.DateTime RECEIPTDATE, string RECEIPTTYPE, string RECEIPTINFO, string DISPORTTYPE, string strUserID)
         {
-            string myArray = "delete from op_msg_ydbg where BSNO='" + BSNO + "'";
-            bool booleanResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "delete from op_msg_ydbg where BSNO='" + BSNO + "'";
+            bool booleanResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
 
-            myArray = "insert into op_msg_ydbg(BSNO,MBLNO,HBLNO,VESSEL,VOYNO,CNTNO,DATEOFENTRY,SENDDATE,RECEIPTDATE,RECEIPTTYPE,RECEIPTINFO,DISPORTTYPE,CREATEUSER) values('" + BSNO + "','" + MBLNO + "','" + HBLNO + "','" + VESSEL + "','" + VOYNO + "','" + CNTNO + "','" + DATEOFENTRY + "','" + SENDDATE + "','" + RECEIPTDATE + "','" + RECEIPTTYPE + "','" + RECEIPTINFO + "','" + DISPORTTYPE + "','" + strUserID + "')";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            sqlText = "insert into op_msg_ydbg(BSNO,MBLNO,HBLNO,VESSEL,VOYNO,CNTNO,DATEOFENTRY,SENDDATE,RECEIPTDATE,RECEIPTTYPE,RECEIPTINFO,DISPORTTYPE,CREATEUSER) values('" + BSNO + "','" + MBLNO + "','" + HBLNO + "','" + VESSEL + "','" + VOYNO + "','" + CNTNO + "','" + DATEOFENTRY + "','" + SENDDATE + "','" + RECEIPTDATE + "','" + RECEIPTTYPE + "','" + RECEIPTINFO + "','" + DISPORTTYPE + "','" + strUserID + "')";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             string strError = "";
             if (!sqlResult)
             {
@@ -3011,8 +3011,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public bool GetEBPricequeryListLOG(string strSel, string strUserID, string strCORPID)
         {
-            string myArray = "insert into [crm_price_carrier_log](PODLOAD,PORTDISCHARGE,CARRIER,LANE,DESTINATION,TYPE,CREATEUSER,LOGTIME,CORPID) values(" + strSel + " ,'" + strUserID + "',getdate(),'" + strCORPID.Trim() + "')";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "insert into [crm_price_carrier_log](PODLOAD,PORTDISCHARGE,CARRIER,LANE,DESTINATION,TYPE,CREATEUSER,LOGTIME,CORPID) values(" + strSel + " ,'" + strUserID + "',getdate(),'" + strCORPID.Trim() + "')";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             return sqlResult;
         }
         #endregion
@@ -3042,8 +3042,8 @@ namespace CalbeRo.EntityDA
                     return strError;
                 }
             }
-            string myArray = "insert into eb_custreg(CLIENTGID,LOGINNAME,LOGINPASSWORD,DESCRIPTION,EMAIL,TEL,ADDR,MSN,QQ,SALE,AUDITOPERATOR,CREATEUSER,MODIFIEDUSER) values('','" + tbLOGINNAME + "','" + tbLOGINPASSWORD + "','" + tbDESCRIPTION + "','" + tbEMAIL + "','" + tbTEL + "','" + tbADDR + "','" + tbMSN + "','" + tbQQ + "','" + tbSALE + "','','" + tbLOGINNAME + "','" + tbLOGINNAME + "')";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "insert into eb_custreg(CLIENTGID,LOGINNAME,LOGINPASSWORD,DESCRIPTION,EMAIL,TEL,ADDR,MSN,QQ,SALE,AUDITOPERATOR,CREATEUSER,MODIFIEDUSER) values('','" + tbLOGINNAME + "','" + tbLOGINPASSWORD + "','" + tbDESCRIPTION + "','" + tbEMAIL + "','" + tbTEL + "','" + tbADDR + "','" + tbMSN + "','" + tbQQ + "','" + tbSALE + "','','" + tbLOGINNAME + "','" + tbLOGINNAME + "')";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "注册登记出错！";
@@ -3069,8 +3069,8 @@ namespace CalbeRo.EntityDA
             tbMSN = tbMSN.Replace("'", "''");
             tbQQ = tbQQ.Replace("'", "''");
             tbSALE = tbSALE.Replace("'", "''");
-            string myArray = "update eb_custreg set LOGINNAME='" + tbLOGINNAME + "',LOGINPASSWORD='" + tbLOGINPASSWORD + "',DESCRIPTION='" + tbDESCRIPTION + "',EMAIL='" + tbEMAIL + "',TEL='" + tbTEL + "',ADDR='" + tbADDR + "',MSN='" + tbMSN + "',QQ='" + tbQQ + "',SALE='" + tbSALE + "',MODIFIEDUSER='" + tbLOGINNAME + "',MODIFIEDTIME=getdate() where Gid='" + strGid + "' and CLIENTGID='" + hdCLIENTGID + "'";
-            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
+            string sqlText = "update eb_custreg set LOGINNAME='" + tbLOGINNAME + "',LOGINPASSWORD='" + tbLOGINPASSWORD + "',DESCRIPTION='" + tbDESCRIPTION + "',EMAIL='" + tbEMAIL + "',TEL='" + tbTEL + "',ADDR='" + tbADDR + "',MSN='" + tbMSN + "',QQ='" + tbQQ + "',SALE='" + tbSALE + "',MODIFIEDUSER='" + tbLOGINNAME + "',MODIFIEDTIME=getdate() where Gid='" + strGid + "' and CLIENTGID='" + hdCLIENTGID + "'";
+            bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, sqlText);
             if (!sqlResult)
             {
                 strError = "往来单位运价查看注册登记更新操作出错！";
@@ -3772,7 +3772,7 @@ namespace CalbeRo.EntityDA
         public int GetEditSeaeAdjustETD(string strGid, string tbAdjustETD)
         {
             int ich = 0;
-            string myArray = "";
+            string sqlText = "";
             string strSTLDATE = "";
             string strSTLFIRSTHALFDATE = "";
             string strSTLMIDDLEDATE = "";
@@ -3795,8 +3795,8 @@ namespace CalbeRo.EntityDA
                     {
                         ich = -3;
                         //业务托单信息资料
-                        myArray = "update op_seae set etd='" + tbAdjustETD.Trim() + "',ISSUEDATE='" + tbAdjustETD.Trim() + "',STLDATE='" + strSTLDATE.Trim() + "',STLNAME='" + strSTLNAME.Trim() + "' where BSNO='" + strGid.Trim() + "'";
-                        SqlHelper.ExecuteNonQuery(Sqltrans, CommandType.Text, myArray);
+                        sqlText = "update op_seae set etd='" + tbAdjustETD.Trim() + "',ISSUEDATE='" + tbAdjustETD.Trim() + "',STLDATE='" + strSTLDATE.Trim() + "',STLNAME='" + strSTLNAME.Trim() + "' where BSNO='" + strGid.Trim() + "'";
+                        SqlHelper.ExecuteNonQuery(Sqltrans, CommandType.Text, sqlText);
 
                         Sqltrans.Commit();
                         ich = 1;
