@@ -45,109 +45,46 @@ namespace CalbeRo.MvcShipping.Controllers
       int lastBandDays = syszlSet.ZL1DAY;
       if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
-      StringBuilder stringBuilder1 = new StringBuilder();
-      stringBuilder1.Append("SELECT B.SALE");
-      StringBuilder stringBuilder2 = stringBuilder1;
-      object[] objArray1 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1USD " };
-      string str1 = string.Concat(objArray1);
-      stringBuilder2.Append(str1);
-      StringBuilder stringBuilder3 = stringBuilder1;
-      object[] objArray2 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1RMB " };
-      string str2 = string.Concat(objArray2);
-      stringBuilder3.Append(str2);
-      StringBuilder stringBuilder4 = stringBuilder1;
-      object[] objArray3 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) end) as ZL1TTL " };
-      string str3 = string.Concat(objArray3);
-      stringBuilder4.Append(str3);
-      if (syszlSet.ZL2NAME != "" && syszlSet.ZL2NAME != string.Empty && (syszlSet.ZL2DAY != (short) 0 && syszlSet.ZL2DAY != (short) 0))
+      StringBuilder strSql = new StringBuilder();
+      strSql.Append("SELECT B.SALE");
+      strSql.Append(string.Concat(new object[5]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1USD " }));
+      strSql.Append(string.Concat(new object[5]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1RMB " }));
+      strSql.Append(string.Concat(new object[5]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL1DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) end) as ZL1TTL " }));
+      if (syszlSet.ZL2NAME != "" && syszlSet.ZL2NAME != string.Empty && (syszlSet.ZL2DAY != 0 && syszlSet.ZL2DAY != 0))
       {
-        StringBuilder stringBuilder5 = stringBuilder1;
-        object[] objArray4 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2USD " };
-        string str4 = string.Concat(objArray4);
-        stringBuilder5.Append(str4);
-        StringBuilder stringBuilder6 = stringBuilder1;
-        object[] objArray5 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2RMB " };
-        string str5 = string.Concat(objArray5);
-        stringBuilder6.Append(str5);
-        StringBuilder stringBuilder7 = stringBuilder1;
-        object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
-        string str6 = string.Concat(objArray6);
-        stringBuilder7.Append(str6);
+        strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL2DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2USD " }));
+        strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL2DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2RMB " }));
+        strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL2DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL1DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " }));
         lastBandDays = syszlSet.ZL2DAY;
-        if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
+        if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != 0 && syszlSet.ZL3DAY != 0))
         {
-          StringBuilder stringBuilder8 = stringBuilder1;
-          object[] objArray7 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3USD " };
-          string str7 = string.Concat(objArray7);
-          stringBuilder8.Append(str7);
-          StringBuilder stringBuilder9 = stringBuilder1;
-          object[] objArray8 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3RMB " };
-          string str8 = string.Concat(objArray8);
-          stringBuilder9.Append(str8);
-          StringBuilder stringBuilder10 = stringBuilder1;
-          object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL3TTL " };
-          string str9 = string.Concat(objArray9);
-          stringBuilder10.Append(str9);
+          strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL3DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL2DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3USD " }));
+          strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL3DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL2DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3RMB " }));
+          strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL3DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL2DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL3TTL " }));
           lastBandDays = syszlSet.ZL3DAY;
-          if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
+          if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != 0 && syszlSet.ZL4DAY != 0))
           {
-            StringBuilder stringBuilder11 = stringBuilder1;
-            object[] objArray10 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4USD " };
-            string str10 = string.Concat(objArray10);
-            stringBuilder11.Append(str10);
-            StringBuilder stringBuilder12 = stringBuilder1;
-            object[] objArray11 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4RMB " };
-            string str11 = string.Concat(objArray11);
-            stringBuilder12.Append(str11);
-            StringBuilder stringBuilder13 = stringBuilder1;
-            object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
-            string str12 = string.Concat(objArray12);
-            stringBuilder13.Append(str12);
+            strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL4DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL3DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4USD " }));
+            strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL4DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL3DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4RMB " }));
+            strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL4DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL3DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " }));
             lastBandDays = syszlSet.ZL4DAY;
-            if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
+            if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != 0 && syszlSet.ZL5DAY != 0))
             {
-              StringBuilder stringBuilder14 = stringBuilder1;
-              object[] objArray13 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5USD " };
-              string str13 = string.Concat(objArray13);
-              stringBuilder14.Append(str13);
-              StringBuilder stringBuilder15 = stringBuilder1;
-              object[] objArray14 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5RMB " };
-              string str14 = string.Concat(objArray14);
-              stringBuilder15.Append(str14);
-              StringBuilder stringBuilder16 = stringBuilder1;
-              object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
-              string str15 = string.Concat(objArray15);
-              stringBuilder16.Append(str15);
+              strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL5DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL4DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5USD " }));
+              strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL5DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL4DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5RMB " }));
+              strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL5DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL4DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " }));
               lastBandDays = syszlSet.ZL5DAY;
-              if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
+              if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != 0 && syszlSet.ZL6DAY != 0))
               {
-                StringBuilder stringBuilder17 = stringBuilder1;
-                object[] objArray16 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6USD " };
-                string str16 = string.Concat(objArray16);
-                stringBuilder17.Append(str16);
-                StringBuilder stringBuilder18 = stringBuilder1;
-                object[] objArray17 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6RMB " };
-                string str17 = string.Concat(objArray17);
-                stringBuilder18.Append(str17);
-                StringBuilder stringBuilder19 = stringBuilder1;
-                object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " };
-                string str18 = string.Concat(objArray18);
-                stringBuilder19.Append(str18);
+                strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL6DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL5DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6USD " }));
+                strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL6DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL5DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6RMB " }));
+                strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL6DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL5DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " }));
                 lastBandDays = syszlSet.ZL6DAY;
-                if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
+                if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != 0 && syszlSet.ZL7DAY != 0))
                 {
-                  StringBuilder stringBuilder20 = stringBuilder1;
-                  object[] objArray19 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7USD " };
-                  string str19 = string.Concat(objArray19);
-                  stringBuilder20.Append(str19);
-                  StringBuilder stringBuilder21 = stringBuilder1;
-                  object[] objArray20 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7RMB " };
-                  string str20 = string.Concat(objArray20);
-                  stringBuilder21.Append(str20);
-                  StringBuilder stringBuilder22 = stringBuilder1;
-                  object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
-                  string str21 = string.Concat(objArray21);
-                  stringBuilder22.Append(str21);
+                  strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL7DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL6DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7USD " }));
+                  strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL7DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL6DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7RMB " }));
+                  strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL7DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL6DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " }));
                   lastBandDays = syszlSet.ZL7DAY;
                 }
               }
@@ -157,72 +94,66 @@ namespace CalbeRo.MvcShipping.Controllers
       }
       if (syszlSet.ZL8NAME != "" && syszlSet.ZL8NAME != string.Empty)
       {
-        StringBuilder stringBuilder5 = stringBuilder1;
         string[] strArray = new string[5];
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
         strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8USD ";
-        string str22 = string.Concat(strArray);
-        stringBuilder5.Append(str22);
-        StringBuilder stringBuilder6 = stringBuilder1;
+        strSql.Append(string.Concat(strArray));
         strArray = new string[5];
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
         strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8RMB ";
-        string str23 = string.Concat(strArray);
-        stringBuilder6.Append(str23);
-        StringBuilder stringBuilder7 = stringBuilder1;
+        strSql.Append(string.Concat(strArray));
         strArray = new string[5];
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
         strArray[3] = lastBandDays.ToString();
         strArray[4] = " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL8TTL ";
-        string str24 = string.Concat(strArray);
-        stringBuilder7.Append(str24);
+        strSql.Append(string.Concat(strArray));
       }
-      stringBuilder1.Append(",sum(case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLUSD ");
-      stringBuilder1.Append(",sum(case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLRMB ");
-      stringBuilder1.Append(",sum(cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2))) as ZLTTLTTL ");
-      stringBuilder1.Append(" FROM CH_FEE F ");
-      stringBuilder1.Append("INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
+      strSql.Append(",sum(case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLUSD ");
+      strSql.Append(",sum(case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLRMB ");
+      strSql.Append(",sum(cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2))) as ZLTTLTTL ");
+      strSql.Append(" FROM CH_FEE F ");
+      strSql.Append("INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
       if (!string.IsNullOrEmpty(condition))
-        stringBuilder1.Append(" Where " + condition);
-      stringBuilder1.Append(" Group by B.SALE ");
+        strSql.Append(" Where " + condition);
+      strSql.Append(" Group by B.SALE ");
       if (!string.IsNullOrEmpty(printstr) && printstr == "true")
       {
         if (!string.IsNullOrEmpty(sortstr))
-          stringBuilder1.Append(" order by " + sortstr);
+          strSql.Append(" order by " + sortstr);
         else
-          stringBuilder1.Append(" order by B.SALE");
+          strSql.Append(" order by B.SALE");
         return new ContentResult()
         {
           Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse()
           {
             Success = true,
             Message = "完成",
-            Data = stringBuilder1.ToString()
+            Data = strSql.ToString()
           })
         };
       }
       string sString = DatasetSort.Getsortstring(sort);
       if (!string.IsNullOrEmpty(sString))
-        stringBuilder1.Append(" order by " + sString);
+        strSql.Append(" order by " + sString);
       else
-        stringBuilder1.Append(" order by B.SALE");
+        strSql.Append(" order by B.SALE");
       List<CustomDbParamter> paramterList = new List<CustomDbParamter>();
       CustomDbParamter customDbParamter = new CustomDbParamter();
       customDbParamter.ParameterName = "@sSQL";
       customDbParamter.DbType = DbType.String;
       customDbParamter.Direction = ParameterDirection.Input;
-      customDbParamter.Value = stringBuilder1.ToString();
+      customDbParamter.Value = strSql.ToString();
       paramterList.Add(customDbParamter);
       DBDataSetResult msSqlPrcDataSet = PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", paramterList, "Result_Set");
-      string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, (DatasetSort) null, "");
+      string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, null, "");
       return new ContentResult() { Content = jsonResult };
     }
 
@@ -242,109 +173,46 @@ namespace CalbeRo.MvcShipping.Controllers
       int lastBandDays = syszlSet.ZL1DAY;
       if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
-      StringBuilder stringBuilder1 = new StringBuilder();
-      stringBuilder1.Append("SELECT F.CUSTOMERNAME AS CUSTNAME ");
-      StringBuilder stringBuilder2 = stringBuilder1;
-      object[] objArray1 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1USD " };
-      string str1 = string.Concat(objArray1);
-      stringBuilder2.Append(str1);
-      StringBuilder stringBuilder3 = stringBuilder1;
-      object[] objArray2 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1RMB " };
-      string str2 = string.Concat(objArray2);
-      stringBuilder3.Append(str2);
-      StringBuilder stringBuilder4 = stringBuilder1;
-      object[] objArray3 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) end) as ZL1TTL " };
-      string str3 = string.Concat(objArray3);
-      stringBuilder4.Append(str3);
-      if (syszlSet.ZL2NAME != "" && syszlSet.ZL2NAME != string.Empty && (syszlSet.ZL2DAY != (short) 0 && syszlSet.ZL2DAY != (short) 0))
+      StringBuilder strSql = new StringBuilder();
+      strSql.Append("SELECT F.CUSTOMERNAME AS CUSTNAME ");
+      strSql.Append(string.Concat(new object[5]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1USD " }));
+      strSql.Append(string.Concat(new object[5]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1RMB " }));
+      strSql.Append(string.Concat(new object[5]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL1DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) end) as ZL1TTL " }));
+      if (syszlSet.ZL2NAME != "" && syszlSet.ZL2NAME != string.Empty && (syszlSet.ZL2DAY != 0 && syszlSet.ZL2DAY != 0))
       {
-        StringBuilder stringBuilder5 = stringBuilder1;
-        object[] objArray4 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2USD " };
-        string str4 = string.Concat(objArray4);
-        stringBuilder5.Append(str4);
-        StringBuilder stringBuilder6 = stringBuilder1;
-        object[] objArray5 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2RMB " };
-        string str5 = string.Concat(objArray5);
-        stringBuilder6.Append(str5);
-        StringBuilder stringBuilder7 = stringBuilder1;
-        object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
-        string str6 = string.Concat(objArray6);
-        stringBuilder7.Append(str6);
+        strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL2DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2USD " }));
+        strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL2DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2RMB " }));
+        strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL2DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL1DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " }));
         lastBandDays = syszlSet.ZL2DAY;
-        if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
+        if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != 0 && syszlSet.ZL3DAY != 0))
         {
-          StringBuilder stringBuilder8 = stringBuilder1;
-          object[] objArray7 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3USD " };
-          string str7 = string.Concat(objArray7);
-          stringBuilder8.Append(str7);
-          StringBuilder stringBuilder9 = stringBuilder1;
-          object[] objArray8 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3RMB " };
-          string str8 = string.Concat(objArray8);
-          stringBuilder9.Append(str8);
-          StringBuilder stringBuilder10 = stringBuilder1;
-          object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL3TTL " };
-          string str9 = string.Concat(objArray9);
-          stringBuilder10.Append(str9);
+          strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL3DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL2DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3USD " }));
+          strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL3DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL2DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3RMB " }));
+          strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL3DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL2DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL3TTL " }));
           lastBandDays = syszlSet.ZL3DAY;
-          if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
+          if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != 0 && syszlSet.ZL4DAY != 0))
           {
-            StringBuilder stringBuilder11 = stringBuilder1;
-            object[] objArray10 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4USD " };
-            string str10 = string.Concat(objArray10);
-            stringBuilder11.Append(str10);
-            StringBuilder stringBuilder12 = stringBuilder1;
-            object[] objArray11 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4RMB " };
-            string str11 = string.Concat(objArray11);
-            stringBuilder12.Append(str11);
-            StringBuilder stringBuilder13 = stringBuilder1;
-            object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
-            string str12 = string.Concat(objArray12);
-            stringBuilder13.Append(str12);
+            strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL4DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL3DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4USD " }));
+            strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL4DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL3DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4RMB " }));
+            strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL4DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL3DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " }));
             lastBandDays = syszlSet.ZL4DAY;
-            if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
+            if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != 0 && syszlSet.ZL5DAY != 0))
             {
-              StringBuilder stringBuilder14 = stringBuilder1;
-              object[] objArray13 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5USD " };
-              string str13 = string.Concat(objArray13);
-              stringBuilder14.Append(str13);
-              StringBuilder stringBuilder15 = stringBuilder1;
-              object[] objArray14 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5RMB " };
-              string str14 = string.Concat(objArray14);
-              stringBuilder15.Append(str14);
-              StringBuilder stringBuilder16 = stringBuilder1;
-              object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
-              string str15 = string.Concat(objArray15);
-              stringBuilder16.Append(str15);
+              strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL5DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL4DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5USD " }));
+              strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL5DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL4DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5RMB " }));
+              strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL5DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL4DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " }));
               lastBandDays = syszlSet.ZL5DAY;
-              if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
+              if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != 0 && syszlSet.ZL6DAY != 0))
               {
-                StringBuilder stringBuilder17 = stringBuilder1;
-                object[] objArray16 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6USD " };
-                string str16 = string.Concat(objArray16);
-                stringBuilder17.Append(str16);
-                StringBuilder stringBuilder18 = stringBuilder1;
-                object[] objArray17 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6RMB " };
-                string str17 = string.Concat(objArray17);
-                stringBuilder18.Append(str17);
-                StringBuilder stringBuilder19 = stringBuilder1;
-                object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " };
-                string str18 = string.Concat(objArray18);
-                stringBuilder19.Append(str18);
+                strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL6DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL5DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6USD " }));
+                strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL6DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL5DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6RMB " }));
+                strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL6DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL5DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " }));
                 lastBandDays = syszlSet.ZL6DAY;
-                if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
+                if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != 0 && syszlSet.ZL7DAY != 0))
                 {
-                  StringBuilder stringBuilder20 = stringBuilder1;
-                  object[] objArray19 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7USD " };
-                  string str19 = string.Concat(objArray19);
-                  stringBuilder20.Append(str19);
-                  StringBuilder stringBuilder21 = stringBuilder1;
-                  object[] objArray20 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7RMB " };
-                  string str20 = string.Concat(objArray20);
-                  stringBuilder21.Append(str20);
-                  StringBuilder stringBuilder22 = stringBuilder1;
-                  object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
-                  string str21 = string.Concat(objArray21);
-                  stringBuilder22.Append(str21);
+                  strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL7DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL6DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7USD " }));
+                  strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL7DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL6DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7RMB " }));
+                  strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL7DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL6DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " }));
                   lastBandDays = syszlSet.ZL7DAY;
                 }
               }
@@ -354,72 +222,66 @@ namespace CalbeRo.MvcShipping.Controllers
       }
       if (syszlSet.ZL8NAME != "" && syszlSet.ZL8NAME != string.Empty)
       {
-        StringBuilder stringBuilder5 = stringBuilder1;
         string[] strArray = new string[5];
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
         strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8USD ";
-        string str22 = string.Concat(strArray);
-        stringBuilder5.Append(str22);
-        StringBuilder stringBuilder6 = stringBuilder1;
+        strSql.Append(string.Concat(strArray));
         strArray = new string[5];
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
         strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8RMB ";
-        string str23 = string.Concat(strArray);
-        stringBuilder6.Append(str23);
-        StringBuilder stringBuilder7 = stringBuilder1;
+        strSql.Append(string.Concat(strArray));
         strArray = new string[5];
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
         strArray[3] = lastBandDays.ToString();
         strArray[4] = " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL8TTL ";
-        string str24 = string.Concat(strArray);
-        stringBuilder7.Append(str24);
+        strSql.Append(string.Concat(strArray));
       }
-      stringBuilder1.Append(",sum(case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLUSD ");
-      stringBuilder1.Append(",sum(case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLRMB ");
-      stringBuilder1.Append(",sum(cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2))) as ZLTTLTTL ");
-      stringBuilder1.Append(" FROM CH_FEE F ");
-      stringBuilder1.Append("INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
+      strSql.Append(",sum(case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLUSD ");
+      strSql.Append(",sum(case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLRMB ");
+      strSql.Append(",sum(cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2))) as ZLTTLTTL ");
+      strSql.Append(" FROM CH_FEE F ");
+      strSql.Append("INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
       if (!string.IsNullOrEmpty(condition))
-        stringBuilder1.Append(" Where " + condition);
-      stringBuilder1.Append(" Group by F.CUSTOMERNAME ");
+        strSql.Append(" Where " + condition);
+      strSql.Append(" Group by F.CUSTOMERNAME ");
       if (!string.IsNullOrEmpty(printstr) && printstr == "true")
       {
         if (!string.IsNullOrEmpty(sortstr))
-          stringBuilder1.Append(" order by " + sortstr);
+          strSql.Append(" order by " + sortstr);
         else
-          stringBuilder1.Append(" order by F.CUSTOMERNAME");
+          strSql.Append(" order by F.CUSTOMERNAME");
         return new ContentResult()
         {
           Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse()
           {
             Success = true,
             Message = "完成",
-            Data = stringBuilder1.ToString()
+            Data = strSql.ToString()
           })
         };
       }
       string sString = DatasetSort.Getsortstring(sort);
       if (!string.IsNullOrEmpty(sString))
-        stringBuilder1.Append(" order by " + sString);
+        strSql.Append(" order by " + sString);
       else
-        stringBuilder1.Append(" order by F.CUSTOMERNAME");
+        strSql.Append(" order by F.CUSTOMERNAME");
       List<CustomDbParamter> paramterList = new List<CustomDbParamter>();
       CustomDbParamter customDbParamter = new CustomDbParamter();
       customDbParamter.ParameterName = "@sSQL";
       customDbParamter.DbType = DbType.String;
       customDbParamter.Direction = ParameterDirection.Input;
-      customDbParamter.Value = stringBuilder1.ToString();
+      customDbParamter.Value = strSql.ToString();
       paramterList.Add(customDbParamter);
       DBDataSetResult msSqlPrcDataSet = PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", paramterList, "Result_Set");
-      string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, (DatasetSort) null, "");
+      string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, null, "");
       return new ContentResult() { Content = jsonResult };
     }
 
@@ -439,109 +301,46 @@ namespace CalbeRo.MvcShipping.Controllers
       int lastBandDays = syszlSet.ZL1DAY;
       if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
-      StringBuilder stringBuilder1 = new StringBuilder();
-      stringBuilder1.Append("SELECT B.SALE,F.CUSTOMERNAME AS CUSTNAME ");
-      StringBuilder stringBuilder2 = stringBuilder1;
-      object[] objArray1 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1USD " };
-      string str1 = string.Concat(objArray1);
-      stringBuilder2.Append(str1);
-      StringBuilder stringBuilder3 = stringBuilder1;
-      object[] objArray2 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1RMB " };
-      string str2 = string.Concat(objArray2);
-      stringBuilder3.Append(str2);
-      StringBuilder stringBuilder4 = stringBuilder1;
-      object[] objArray3 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) end) as ZL1TTL " };
-      string str3 = string.Concat(objArray3);
-      stringBuilder4.Append(str3);
-      if (syszlSet.ZL2NAME != "" && syszlSet.ZL2NAME != string.Empty && (syszlSet.ZL2DAY != (short) 0 && syszlSet.ZL2DAY != (short) 0))
+      StringBuilder strSql = new StringBuilder();
+      strSql.Append("SELECT B.SALE,F.CUSTOMERNAME AS CUSTNAME ");
+      strSql.Append(string.Concat(new object[5]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1USD " }));
+      strSql.Append(string.Concat(new object[5]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1RMB " }));
+      strSql.Append(string.Concat(new object[5]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL1DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) end) as ZL1TTL " }));
+      if (syszlSet.ZL2NAME != "" && syszlSet.ZL2NAME != string.Empty && (syszlSet.ZL2DAY != 0 && syszlSet.ZL2DAY != 0))
       {
-        StringBuilder stringBuilder5 = stringBuilder1;
-        object[] objArray4 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2USD " };
-        string str4 = string.Concat(objArray4);
-        stringBuilder5.Append(str4);
-        StringBuilder stringBuilder6 = stringBuilder1;
-        object[] objArray5 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2RMB " };
-        string str5 = string.Concat(objArray5);
-        stringBuilder6.Append(str5);
-        StringBuilder stringBuilder7 = stringBuilder1;
-        object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
-        string str6 = string.Concat(objArray6);
-        stringBuilder7.Append(str6);
+        strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL2DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2USD " }));
+        strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL2DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2RMB " }));
+        strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL2DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL1DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " }));
         lastBandDays = syszlSet.ZL2DAY;
-        if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
+        if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != 0 && syszlSet.ZL3DAY != 0))
         {
-          StringBuilder stringBuilder8 = stringBuilder1;
-          object[] objArray7 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3USD " };
-          string str7 = string.Concat(objArray7);
-          stringBuilder8.Append(str7);
-          StringBuilder stringBuilder9 = stringBuilder1;
-          object[] objArray8 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3RMB " };
-          string str8 = string.Concat(objArray8);
-          stringBuilder9.Append(str8);
-          StringBuilder stringBuilder10 = stringBuilder1;
-          object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL3TTL " };
-          string str9 = string.Concat(objArray9);
-          stringBuilder10.Append(str9);
+          strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL3DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL2DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3USD " }));
+          strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL3DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL2DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3RMB " }));
+          strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL3DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL2DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL3TTL " }));
           lastBandDays = syszlSet.ZL3DAY;
-          if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
+          if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != 0 && syszlSet.ZL4DAY != 0))
           {
-            StringBuilder stringBuilder11 = stringBuilder1;
-            object[] objArray10 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4USD " };
-            string str10 = string.Concat(objArray10);
-            stringBuilder11.Append(str10);
-            StringBuilder stringBuilder12 = stringBuilder1;
-            object[] objArray11 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4RMB " };
-            string str11 = string.Concat(objArray11);
-            stringBuilder12.Append(str11);
-            StringBuilder stringBuilder13 = stringBuilder1;
-            object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
-            string str12 = string.Concat(objArray12);
-            stringBuilder13.Append(str12);
+            strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL4DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL3DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4USD " }));
+            strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL4DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL3DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4RMB " }));
+            strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL4DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL3DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " }));
             lastBandDays = syszlSet.ZL4DAY;
-            if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
+            if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != 0 && syszlSet.ZL5DAY != 0))
             {
-              StringBuilder stringBuilder14 = stringBuilder1;
-              object[] objArray13 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5USD " };
-              string str13 = string.Concat(objArray13);
-              stringBuilder14.Append(str13);
-              StringBuilder stringBuilder15 = stringBuilder1;
-              object[] objArray14 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5RMB " };
-              string str14 = string.Concat(objArray14);
-              stringBuilder15.Append(str14);
-              StringBuilder stringBuilder16 = stringBuilder1;
-              object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
-              string str15 = string.Concat(objArray15);
-              stringBuilder16.Append(str15);
+              strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL5DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL4DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5USD " }));
+              strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL5DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL4DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5RMB " }));
+              strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL5DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL4DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " }));
               lastBandDays = syszlSet.ZL5DAY;
-              if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
+              if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != 0 && syszlSet.ZL6DAY != 0))
               {
-                StringBuilder stringBuilder17 = stringBuilder1;
-                object[] objArray16 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6USD " };
-                string str16 = string.Concat(objArray16);
-                stringBuilder17.Append(str16);
-                StringBuilder stringBuilder18 = stringBuilder1;
-                object[] objArray17 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6RMB " };
-                string str17 = string.Concat(objArray17);
-                stringBuilder18.Append(str17);
-                StringBuilder stringBuilder19 = stringBuilder1;
-                object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL6TTL " };
-                string str18 = string.Concat(objArray18);
-                stringBuilder19.Append(str18);
+                strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL6DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL5DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6USD " }));
+                strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL6DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL5DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6RMB " }));
+                strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL6DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL5DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL6TTL " }));
                 lastBandDays = syszlSet.ZL6DAY;
-                if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
+                if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != 0 && syszlSet.ZL7DAY != 0))
                 {
-                  StringBuilder stringBuilder20 = stringBuilder1;
-                  object[] objArray19 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7USD " };
-                  string str19 = string.Concat(objArray19);
-                  stringBuilder20.Append(str19);
-                  StringBuilder stringBuilder21 = stringBuilder1;
-                  object[] objArray20 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7RMB " };
-                  string str20 = string.Concat(objArray20);
-                  stringBuilder21.Append(str20);
-                  StringBuilder stringBuilder22 = stringBuilder1;
-                  object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
-                  string str21 = string.Concat(objArray21);
-                  stringBuilder22.Append(str21);
+                  strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL7DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL6DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7USD " }));
+                  strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL7DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL6DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7RMB " }));
+                  strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL7DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL6DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " }));
                   lastBandDays = syszlSet.ZL7DAY;
                 }
               }
@@ -551,72 +350,66 @@ namespace CalbeRo.MvcShipping.Controllers
       }
       if (syszlSet.ZL8NAME != "" && syszlSet.ZL8NAME != string.Empty)
       {
-        StringBuilder stringBuilder5 = stringBuilder1;
         string[] strArray = new string[5];
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
         strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8USD ";
-        string str22 = string.Concat(strArray);
-        stringBuilder5.Append(str22);
-        StringBuilder stringBuilder6 = stringBuilder1;
+        strSql.Append(string.Concat(strArray));
         strArray = new string[5];
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
         strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8RMB ";
-        string str23 = string.Concat(strArray);
-        stringBuilder6.Append(str23);
-        StringBuilder stringBuilder7 = stringBuilder1;
+        strSql.Append(string.Concat(strArray));
         strArray = new string[5];
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
         strArray[3] = lastBandDays.ToString();
         strArray[4] = " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL8TTL ";
-        string str24 = string.Concat(strArray);
-        stringBuilder7.Append(str24);
+        strSql.Append(string.Concat(strArray));
       }
-      stringBuilder1.Append(",sum(case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLUSD ");
-      stringBuilder1.Append(",sum(case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLRMB ");
-      stringBuilder1.Append(",sum(cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2))) as ZLTTLTTL ");
-      stringBuilder1.Append(" FROM CH_FEE F ");
-      stringBuilder1.Append("INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
+      strSql.Append(",sum(case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLUSD ");
+      strSql.Append(",sum(case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLRMB ");
+      strSql.Append(",sum(cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2))) as ZLTTLTTL ");
+      strSql.Append(" FROM CH_FEE F ");
+      strSql.Append("INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
       if (!string.IsNullOrEmpty(condition))
-        stringBuilder1.Append(" Where " + condition);
-      stringBuilder1.Append(" Group by B.SALE,F.CUSTOMERNAME ");
+        strSql.Append(" Where " + condition);
+      strSql.Append(" Group by B.SALE,F.CUSTOMERNAME ");
       if (!string.IsNullOrEmpty(printstr) && printstr == "true")
       {
         if (!string.IsNullOrEmpty(sortstr))
-          stringBuilder1.Append(" order by " + sortstr);
+          strSql.Append(" order by " + sortstr);
         else
-          stringBuilder1.Append(" order by B.SALE,F.CUSTOMERNAME");
+          strSql.Append(" order by B.SALE,F.CUSTOMERNAME");
         return new ContentResult()
         {
           Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse()
           {
             Success = true,
             Message = "完成",
-            Data = stringBuilder1.ToString()
+            Data = strSql.ToString()
           })
         };
       }
       string sString = DatasetSort.Getsortstring(sort);
       if (!string.IsNullOrEmpty(sString))
-        stringBuilder1.Append(" order by " + sString);
+        strSql.Append(" order by " + sString);
       else
-        stringBuilder1.Append(" order by B.SALE,F.CUSTOMERNAME");
+        strSql.Append(" order by B.SALE,F.CUSTOMERNAME");
       List<CustomDbParamter> paramterList = new List<CustomDbParamter>();
       CustomDbParamter customDbParamter = new CustomDbParamter();
       customDbParamter.ParameterName = "@sSQL";
       customDbParamter.DbType = DbType.String;
       customDbParamter.Direction = ParameterDirection.Input;
-      customDbParamter.Value = stringBuilder1.ToString();
+      customDbParamter.Value = strSql.ToString();
       paramterList.Add(customDbParamter);
       DBDataSetResult msSqlPrcDataSet = PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", paramterList, "Result_Set");
-      string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, (DatasetSort) null, "");
+      string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, null, "");
       return new ContentResult() { Content = jsonResult };
     }
 
@@ -715,46 +508,46 @@ namespace CalbeRo.MvcShipping.Controllers
       database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, Convert.ToString(this.Session["COMPANYID"]));
       database.AddInParameter(dbCommand, "@FEETYPE", DbType.String, feeType ?? string.Empty);
       database.AddInParameter(dbCommand, "@SALE", DbType.String, saler ?? string.Empty);
-      string str3 = "[";
+      string json = "[";
       using (IDataReader dataReader = database.ExecuteReader(dbCommand))
       {
         while (dataReader.Read())
         {
-          string str4 = str3 + "{";
-          str3 = str4 + "SALE:\"" + Convert.ToString(dataReader["SALE"]) + "\",";
-          str3 = str3 + "BSSOURCE:\"" + Convert.ToString(dataReader["BSSOURCE"]) + "\",";
-          str3 = str3 + "OPLBNAME:\"" + Convert.ToString(dataReader["OPLBNAME"]) + "\",";
-          str3 = str3 + "BSTYPE:\"" + Convert.ToString(dataReader["BSTYPE"]) + "\",";
-          str3 = str3 + "PORTDISCHARGE:\"" + Convert.ToString(dataReader["PORTDISCHARGE"]) + "\",";
-          str3 = str3 + "OPDATE:\"" + Convert.ToString(dataReader["OPDATE"]) + "\",";
-          str3 = str3 + "CUSTOMDATE:\"" + Convert.ToString(dataReader["CUSTOMDATE"]) + "\",";
-          str3 = str3 + "ACTUALDAY:\"" + Convert.ToString(dataReader["ACTUALDAY"]) + "\",";
-          str3 = str3 + "NODAY:\"" + Convert.ToString(dataReader["NODAY"]) + "\",";
-          str3 = str3 + "CUSTNAME:\"" + Convert.ToString(dataReader["CUSTNAME"]) + "\",";
-          str3 = str3 + "MBLNO:\"" + Convert.ToString(dataReader["MBLNO"]) + "\",";
-          str3 = str3 + "HBLNO:\"" + Convert.ToString(dataReader["HBLNO"]) + "\",";
-          str3 = str3 + "TEU:\"" + Convert.ToString(dataReader["TEU"]) + "\",";
-          str3 = str3 + "KGS:\"" + Convert.ToString(dataReader["KGS"]) + "\",";
-          str3 = str3 + "GOODSNAME:\"" + Convert.ToString(dataReader["GOODSNAME"]) + "\",";
-          str3 = str3 + "RMBDR:\"" + Convert.ToString(dataReader["RMBDR"]) + "\",";
-          str3 = str3 + "STLRMBDR:\"" + Convert.ToString(dataReader["STLRMBDR"]) + "\",";
-          str3 = str3 + "BALRMBDR:\"" + Convert.ToString(dataReader["BALRMBDR"]) + "\",";
-          str3 = str3 + "USDDR:\"" + Convert.ToString(dataReader["USDDR"]) + "\",";
-          str3 = str3 + "STLUSDDR:\"" + Convert.ToString(dataReader["STLUSDDR"]) + "\",";
-          str3 = str3 + "BALUSDDR:\"" + Convert.ToString(dataReader["BALUSDDR"]) + "\",";
-          str3 = str3 + "OTDR:\"" + Convert.ToString(dataReader["OTDR"]) + "\",";
-          str3 = str3 + "STLOTDR:\"" + Convert.ToString(dataReader["STLOTDR"]) + "\",";
-          str3 = str3 + "BALOTDR:\"" + Convert.ToString(dataReader["BALOTDR"]) + "\",";
-          str3 = str3 + "TTLDR:\"" + Convert.ToString(dataReader["TTLDR"]) + "\",";
-          str3 = str3 + "STLTTLDR:\"" + Convert.ToString(dataReader["STLTTLDR"]) + "\",";
-          str3 = str3 + "BALTTLDR:\"" + Convert.ToString(dataReader["BALTTLDR"]) + "\",";
-          str3 = str3 + "OP:\"" + Convert.ToString(dataReader["OP"]) + "\"";
-          str3 += "},";
+          string jsonRowOpened = json + "{";
+          json = jsonRowOpened + "SALE:\"" + Convert.ToString(dataReader["SALE"]) + "\",";
+          json = json + "BSSOURCE:\"" + Convert.ToString(dataReader["BSSOURCE"]) + "\",";
+          json = json + "OPLBNAME:\"" + Convert.ToString(dataReader["OPLBNAME"]) + "\",";
+          json = json + "BSTYPE:\"" + Convert.ToString(dataReader["BSTYPE"]) + "\",";
+          json = json + "PORTDISCHARGE:\"" + Convert.ToString(dataReader["PORTDISCHARGE"]) + "\",";
+          json = json + "OPDATE:\"" + Convert.ToString(dataReader["OPDATE"]) + "\",";
+          json = json + "CUSTOMDATE:\"" + Convert.ToString(dataReader["CUSTOMDATE"]) + "\",";
+          json = json + "ACTUALDAY:\"" + Convert.ToString(dataReader["ACTUALDAY"]) + "\",";
+          json = json + "NODAY:\"" + Convert.ToString(dataReader["NODAY"]) + "\",";
+          json = json + "CUSTNAME:\"" + Convert.ToString(dataReader["CUSTNAME"]) + "\",";
+          json = json + "MBLNO:\"" + Convert.ToString(dataReader["MBLNO"]) + "\",";
+          json = json + "HBLNO:\"" + Convert.ToString(dataReader["HBLNO"]) + "\",";
+          json = json + "TEU:\"" + Convert.ToString(dataReader["TEU"]) + "\",";
+          json = json + "KGS:\"" + Convert.ToString(dataReader["KGS"]) + "\",";
+          json = json + "GOODSNAME:\"" + Convert.ToString(dataReader["GOODSNAME"]) + "\",";
+          json = json + "RMBDR:\"" + Convert.ToString(dataReader["RMBDR"]) + "\",";
+          json = json + "STLRMBDR:\"" + Convert.ToString(dataReader["STLRMBDR"]) + "\",";
+          json = json + "BALRMBDR:\"" + Convert.ToString(dataReader["BALRMBDR"]) + "\",";
+          json = json + "USDDR:\"" + Convert.ToString(dataReader["USDDR"]) + "\",";
+          json = json + "STLUSDDR:\"" + Convert.ToString(dataReader["STLUSDDR"]) + "\",";
+          json = json + "BALUSDDR:\"" + Convert.ToString(dataReader["BALUSDDR"]) + "\",";
+          json = json + "OTDR:\"" + Convert.ToString(dataReader["OTDR"]) + "\",";
+          json = json + "STLOTDR:\"" + Convert.ToString(dataReader["STLOTDR"]) + "\",";
+          json = json + "BALOTDR:\"" + Convert.ToString(dataReader["BALOTDR"]) + "\",";
+          json = json + "TTLDR:\"" + Convert.ToString(dataReader["TTLDR"]) + "\",";
+          json = json + "STLTTLDR:\"" + Convert.ToString(dataReader["STLTTLDR"]) + "\",";
+          json = json + "BALTTLDR:\"" + Convert.ToString(dataReader["BALTTLDR"]) + "\",";
+          json = json + "OP:\"" + Convert.ToString(dataReader["OP"]) + "\"";
+          json += "},";
         }
         dataReader.Close();
       }
-      string str5 = str3.EndsWith(",") ? str3.Substring(0, str3.Length - 1) : str3;
-      return str5 + "]";
+      string trimmedJson = json.EndsWith(",") ? json.Substring(0, json.Length - 1) : json;
+      return trimmedJson + "]";
     }
 
     public string GetPopCustDetailInfo(string feeType, string param, string customer)
@@ -852,45 +645,45 @@ namespace CalbeRo.MvcShipping.Controllers
       database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, Convert.ToString(this.Session["COMPANYID"]));
       database.AddInParameter(dbCommand, "@FEETYPE", DbType.String, feeType ?? string.Empty);
       database.AddInParameter(dbCommand, "@CUSTOMER", DbType.String, customer ?? string.Empty);
-      string str3 = "[";
+      string json = "[";
       using (IDataReader dataReader = database.ExecuteReader(dbCommand))
       {
         while (dataReader.Read())
         {
-          string str4 = str3 + "{";
-          str3 = str4 + "CUSTNAME:\"" + Convert.ToString(dataReader["CUSTNAME"]) + "\",";
-          str3 = str3 + "BSSOURCE:\"" + Convert.ToString(dataReader["BSSOURCE"]) + "\",";
-          str3 = str3 + "OPLBNAME:\"" + Convert.ToString(dataReader["OPLBNAME"]) + "\",";
-          str3 = str3 + "BSTYPE:\"" + Convert.ToString(dataReader["BSTYPE"]) + "\",";
-          str3 = str3 + "PORTDISCHARGE:\"" + Convert.ToString(dataReader["PORTDISCHARGE"]) + "\",";
-          str3 = str3 + "OPDATE:\"" + Convert.ToString(dataReader["OPDATE"]) + "\",";
-          str3 = str3 + "CUSTOMDATE:\"" + Convert.ToString(dataReader["CUSTOMDATE"]) + "\",";
-          str3 = str3 + "ACTUALDAY:\"" + Convert.ToString(dataReader["ACTUALDAY"]) + "\",";
-          str3 = str3 + "NODAY:\"" + Convert.ToString(dataReader["NODAY"]) + "\",";
-          str3 = str3 + "MBLNO:\"" + Convert.ToString(dataReader["MBLNO"]) + "\",";
-          str3 = str3 + "HBLNO:\"" + Convert.ToString(dataReader["HBLNO"]) + "\",";
-          str3 = str3 + "TEU:\"" + Convert.ToString(dataReader["TEU"]) + "\",";
-          str3 = str3 + "KGS:\"" + Convert.ToString(dataReader["KGS"]) + "\",";
-          str3 = str3 + "GOODSNAME:\"" + Convert.ToString(dataReader["GOODSNAME"]) + "\",";
-          str3 = str3 + "RMBDR:\"" + Convert.ToString(dataReader["RMBDR"]) + "\",";
-          str3 = str3 + "STLRMBDR:\"" + Convert.ToString(dataReader["STLRMBDR"]) + "\",";
-          str3 = str3 + "BALRMBDR:\"" + Convert.ToString(dataReader["BALRMBDR"]) + "\",";
-          str3 = str3 + "USDDR:\"" + Convert.ToString(dataReader["USDDR"]) + "\",";
-          str3 = str3 + "STLUSDDR:\"" + Convert.ToString(dataReader["STLUSDDR"]) + "\",";
-          str3 = str3 + "BALUSDDR:\"" + Convert.ToString(dataReader["BALUSDDR"]) + "\",";
-          str3 = str3 + "OTDR:\"" + Convert.ToString(dataReader["OTDR"]) + "\",";
-          str3 = str3 + "STLOTDR:\"" + Convert.ToString(dataReader["STLOTDR"]) + "\",";
-          str3 = str3 + "BALOTDR:\"" + Convert.ToString(dataReader["BALOTDR"]) + "\",";
-          str3 = str3 + "TTLDR:\"" + Convert.ToString(dataReader["TTLDR"]) + "\",";
-          str3 = str3 + "STLTTLDR:\"" + Convert.ToString(dataReader["STLTTLDR"]) + "\",";
-          str3 = str3 + "BALTTLDR:\"" + Convert.ToString(dataReader["BALTTLDR"]) + "\",";
-          str3 = str3 + "OP:\"" + Convert.ToString(dataReader["OP"]) + "\"";
-          str3 += "},";
+          string jsonRowOpened = json + "{";
+          json = jsonRowOpened + "CUSTNAME:\"" + Convert.ToString(dataReader["CUSTNAME"]) + "\",";
+          json = json + "BSSOURCE:\"" + Convert.ToString(dataReader["BSSOURCE"]) + "\",";
+          json = json + "OPLBNAME:\"" + Convert.ToString(dataReader["OPLBNAME"]) + "\",";
+          json = json + "BSTYPE:\"" + Convert.ToString(dataReader["BSTYPE"]) + "\",";
+          json = json + "PORTDISCHARGE:\"" + Convert.ToString(dataReader["PORTDISCHARGE"]) + "\",";
+          json = json + "OPDATE:\"" + Convert.ToString(dataReader["OPDATE"]) + "\",";
+          json = json + "CUSTOMDATE:\"" + Convert.ToString(dataReader["CUSTOMDATE"]) + "\",";
+          json = json + "ACTUALDAY:\"" + Convert.ToString(dataReader["ACTUALDAY"]) + "\",";
+          json = json + "NODAY:\"" + Convert.ToString(dataReader["NODAY"]) + "\",";
+          json = json + "MBLNO:\"" + Convert.ToString(dataReader["MBLNO"]) + "\",";
+          json = json + "HBLNO:\"" + Convert.ToString(dataReader["HBLNO"]) + "\",";
+          json = json + "TEU:\"" + Convert.ToString(dataReader["TEU"]) + "\",";
+          json = json + "KGS:\"" + Convert.ToString(dataReader["KGS"]) + "\",";
+          json = json + "GOODSNAME:\"" + Convert.ToString(dataReader["GOODSNAME"]) + "\",";
+          json = json + "RMBDR:\"" + Convert.ToString(dataReader["RMBDR"]) + "\",";
+          json = json + "STLRMBDR:\"" + Convert.ToString(dataReader["STLRMBDR"]) + "\",";
+          json = json + "BALRMBDR:\"" + Convert.ToString(dataReader["BALRMBDR"]) + "\",";
+          json = json + "USDDR:\"" + Convert.ToString(dataReader["USDDR"]) + "\",";
+          json = json + "STLUSDDR:\"" + Convert.ToString(dataReader["STLUSDDR"]) + "\",";
+          json = json + "BALUSDDR:\"" + Convert.ToString(dataReader["BALUSDDR"]) + "\",";
+          json = json + "OTDR:\"" + Convert.ToString(dataReader["OTDR"]) + "\",";
+          json = json + "STLOTDR:\"" + Convert.ToString(dataReader["STLOTDR"]) + "\",";
+          json = json + "BALOTDR:\"" + Convert.ToString(dataReader["BALOTDR"]) + "\",";
+          json = json + "TTLDR:\"" + Convert.ToString(dataReader["TTLDR"]) + "\",";
+          json = json + "STLTTLDR:\"" + Convert.ToString(dataReader["STLTTLDR"]) + "\",";
+          json = json + "BALTTLDR:\"" + Convert.ToString(dataReader["BALTTLDR"]) + "\",";
+          json = json + "OP:\"" + Convert.ToString(dataReader["OP"]) + "\"";
+          json += "},";
         }
         dataReader.Close();
       }
-      string str5 = str3.EndsWith(",") ? str3.Substring(0, str3.Length - 1) : str3;
-      return str5 + "]";
+      string trimmedJson = json.EndsWith(",") ? json.Substring(0, json.Length - 1) : json;
+      return trimmedJson + "]";
     }
 
     public string GetPopSaleCustDetailInfo(string feeType, string param, string sale, string customer)
@@ -990,47 +783,47 @@ namespace CalbeRo.MvcShipping.Controllers
       database.AddInParameter(dbCommand, "@FEETYPE", DbType.String, feeType ?? string.Empty);
       database.AddInParameter(dbCommand, "@CUSTOMER", DbType.String, customer ?? string.Empty);
       database.AddInParameter(dbCommand, "@SALE", DbType.String, sale ?? string.Empty);
-      string str3 = "[";
+      string json = "[";
       using (IDataReader dataReader = database.ExecuteReader(dbCommand))
       {
         while (dataReader.Read())
         {
-          string str4 = str3 + "{";
-          str3 = str4 + "SALE:\"" + Convert.ToString(dataReader["SALE"]) + "\",";
-          str3 = str3 + "CUSTNAME:\"" + Convert.ToString(dataReader["CUSTNAME"]) + "\",";
-          str3 = str3 + "BSSOURCE:\"" + Convert.ToString(dataReader["BSSOURCE"]) + "\",";
-          str3 = str3 + "OPLBNAME:\"" + Convert.ToString(dataReader["OPLBNAME"]) + "\",";
-          str3 = str3 + "BSTYPE:\"" + Convert.ToString(dataReader["BSTYPE"]) + "\",";
-          str3 = str3 + "PORTDISCHARGE:\"" + Convert.ToString(dataReader["PORTDISCHARGE"]) + "\",";
-          str3 = str3 + "OPDATE:\"" + Convert.ToString(dataReader["OPDATE"]) + "\",";
-          str3 = str3 + "CUSTOMDATE:\"" + Convert.ToString(dataReader["CUSTOMDATE"]) + "\",";
-          str3 = str3 + "ACTUALDAY:\"" + Convert.ToString(dataReader["ACTUALDAY"]) + "\",";
-          str3 = str3 + "NODAY:\"" + Convert.ToString(dataReader["NODAY"]) + "\",";
-          str3 = str3 + "CUSTNAME:\"" + Convert.ToString(dataReader["CUSTNAME"]) + "\",";
-          str3 = str3 + "MBLNO:\"" + Convert.ToString(dataReader["MBLNO"]) + "\",";
-          str3 = str3 + "HBLNO:\"" + Convert.ToString(dataReader["HBLNO"]) + "\",";
-          str3 = str3 + "TEU:\"" + Convert.ToString(dataReader["TEU"]) + "\",";
-          str3 = str3 + "KGS:\"" + Convert.ToString(dataReader["KGS"]) + "\",";
-          str3 = str3 + "GOODSNAME:\"" + Convert.ToString(dataReader["GOODSNAME"]) + "\",";
-          str3 = str3 + "RMBDR:\"" + Convert.ToString(dataReader["RMBDR"]) + "\",";
-          str3 = str3 + "STLRMBDR:\"" + Convert.ToString(dataReader["STLRMBDR"]) + "\",";
-          str3 = str3 + "BALRMBDR:\"" + Convert.ToString(dataReader["BALRMBDR"]) + "\",";
-          str3 = str3 + "USDDR:\"" + Convert.ToString(dataReader["USDDR"]) + "\",";
-          str3 = str3 + "STLUSDDR:\"" + Convert.ToString(dataReader["STLUSDDR"]) + "\",";
-          str3 = str3 + "BALUSDDR:\"" + Convert.ToString(dataReader["BALUSDDR"]) + "\",";
-          str3 = str3 + "OTDR:\"" + Convert.ToString(dataReader["OTDR"]) + "\",";
-          str3 = str3 + "STLOTDR:\"" + Convert.ToString(dataReader["STLOTDR"]) + "\",";
-          str3 = str3 + "BALOTDR:\"" + Convert.ToString(dataReader["BALOTDR"]) + "\",";
-          str3 = str3 + "TTLDR:\"" + Convert.ToString(dataReader["TTLDR"]) + "\",";
-          str3 = str3 + "STLTTLDR:\"" + Convert.ToString(dataReader["STLTTLDR"]) + "\",";
-          str3 = str3 + "BALTTLDR:\"" + Convert.ToString(dataReader["BALTTLDR"]) + "\",";
-          str3 = str3 + "OP:\"" + Convert.ToString(dataReader["OP"]) + "\"";
-          str3 += "},";
+          string jsonRowOpened = json + "{";
+          json = jsonRowOpened + "SALE:\"" + Convert.ToString(dataReader["SALE"]) + "\",";
+          json = json + "CUSTNAME:\"" + Convert.ToString(dataReader["CUSTNAME"]) + "\",";
+          json = json + "BSSOURCE:\"" + Convert.ToString(dataReader["BSSOURCE"]) + "\",";
+          json = json + "OPLBNAME:\"" + Convert.ToString(dataReader["OPLBNAME"]) + "\",";
+          json = json + "BSTYPE:\"" + Convert.ToString(dataReader["BSTYPE"]) + "\",";
+          json = json + "PORTDISCHARGE:\"" + Convert.ToString(dataReader["PORTDISCHARGE"]) + "\",";
+          json = json + "OPDATE:\"" + Convert.ToString(dataReader["OPDATE"]) + "\",";
+          json = json + "CUSTOMDATE:\"" + Convert.ToString(dataReader["CUSTOMDATE"]) + "\",";
+          json = json + "ACTUALDAY:\"" + Convert.ToString(dataReader["ACTUALDAY"]) + "\",";
+          json = json + "NODAY:\"" + Convert.ToString(dataReader["NODAY"]) + "\",";
+          json = json + "CUSTNAME:\"" + Convert.ToString(dataReader["CUSTNAME"]) + "\",";
+          json = json + "MBLNO:\"" + Convert.ToString(dataReader["MBLNO"]) + "\",";
+          json = json + "HBLNO:\"" + Convert.ToString(dataReader["HBLNO"]) + "\",";
+          json = json + "TEU:\"" + Convert.ToString(dataReader["TEU"]) + "\",";
+          json = json + "KGS:\"" + Convert.ToString(dataReader["KGS"]) + "\",";
+          json = json + "GOODSNAME:\"" + Convert.ToString(dataReader["GOODSNAME"]) + "\",";
+          json = json + "RMBDR:\"" + Convert.ToString(dataReader["RMBDR"]) + "\",";
+          json = json + "STLRMBDR:\"" + Convert.ToString(dataReader["STLRMBDR"]) + "\",";
+          json = json + "BALRMBDR:\"" + Convert.ToString(dataReader["BALRMBDR"]) + "\",";
+          json = json + "USDDR:\"" + Convert.ToString(dataReader["USDDR"]) + "\",";
+          json = json + "STLUSDDR:\"" + Convert.ToString(dataReader["STLUSDDR"]) + "\",";
+          json = json + "BALUSDDR:\"" + Convert.ToString(dataReader["BALUSDDR"]) + "\",";
+          json = json + "OTDR:\"" + Convert.ToString(dataReader["OTDR"]) + "\",";
+          json = json + "STLOTDR:\"" + Convert.ToString(dataReader["STLOTDR"]) + "\",";
+          json = json + "BALOTDR:\"" + Convert.ToString(dataReader["BALOTDR"]) + "\",";
+          json = json + "TTLDR:\"" + Convert.ToString(dataReader["TTLDR"]) + "\",";
+          json = json + "STLTTLDR:\"" + Convert.ToString(dataReader["STLTTLDR"]) + "\",";
+          json = json + "BALTTLDR:\"" + Convert.ToString(dataReader["BALTTLDR"]) + "\",";
+          json = json + "OP:\"" + Convert.ToString(dataReader["OP"]) + "\"";
+          json += "},";
         }
         dataReader.Close();
       }
-      string str5 = str3.EndsWith(",") ? str3.Substring(0, str3.Length - 1) : str3;
-      return str5 + "]";
+      string trimmedJson = json.EndsWith(",") ? json.Substring(0, json.Length - 1) : json;
+      return trimmedJson + "]";
     }
 
     public string GetPopCustDetailInfo33(string feeType, string param, string customer)
@@ -1124,8 +917,8 @@ namespace CalbeRo.MvcShipping.Controllers
       stringBuilder.AppendLine("AND B.CUSTOMERNAME='" + customer + "'  ");
       stringBuilder.AppendLine("ORDER BY ENTERDATE ASC  ");
       Database database = DatabaseFactory.CreateDatabase();
-      string str3 = "[";
-      return str3;
+      string json = "[";
+      return json;
     }
 
     public string GetPopSaleCustDetailInfo22(string feeType, string param, string sale, string customer)
@@ -1150,109 +943,46 @@ namespace CalbeRo.MvcShipping.Controllers
       int lastBandDays = syszlSet.ZL1DAY;
       if (string.IsNullOrEmpty(strdate) || !Regex.IsMatch(strdate, "^[A-Za-z_][A-Za-z0-9_]*$"))
         return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "日期参数不正确,不能统计数据", Data = "" }) };
-      StringBuilder stringBuilder1 = new StringBuilder();
-      stringBuilder1.Append("SELECT ");
-      StringBuilder stringBuilder2 = stringBuilder1;
-      object[] objArray1 = new object[5]{ (object) " sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1USD " };
-      string str1 = string.Concat(objArray1);
-      stringBuilder2.Append(str1);
-      StringBuilder stringBuilder3 = stringBuilder1;
-      object[] objArray2 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1RMB " };
-      string str2 = string.Concat(objArray2);
-      stringBuilder3.Append(str2);
-      StringBuilder stringBuilder4 = stringBuilder1;
-      object[] objArray3 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) end) as ZL1TTL " };
-      string str3 = string.Concat(objArray3);
-      stringBuilder4.Append(str3);
-      if (syszlSet.ZL2NAME != "" && syszlSet.ZL2NAME != string.Empty && (syszlSet.ZL2DAY != (short) 0 && syszlSet.ZL2DAY != (short) 0))
+      StringBuilder strSql = new StringBuilder();
+      strSql.Append("SELECT ");
+      strSql.Append(string.Concat(new object[5]{ " sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1USD " }));
+      strSql.Append(string.Concat(new object[5]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1RMB " }));
+      strSql.Append(string.Concat(new object[5]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL1DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) end) as ZL1TTL " }));
+      if (syszlSet.ZL2NAME != "" && syszlSet.ZL2NAME != string.Empty && (syszlSet.ZL2DAY != 0 && syszlSet.ZL2DAY != 0))
       {
-        StringBuilder stringBuilder5 = stringBuilder1;
-        object[] objArray4 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2USD " };
-        string str4 = string.Concat(objArray4);
-        stringBuilder5.Append(str4);
-        StringBuilder stringBuilder6 = stringBuilder1;
-        object[] objArray5 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2RMB " };
-        string str5 = string.Concat(objArray5);
-        stringBuilder6.Append(str5);
-        StringBuilder stringBuilder7 = stringBuilder1;
-        object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
-        string str6 = string.Concat(objArray6);
-        stringBuilder7.Append(str6);
+        strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL2DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2USD " }));
+        strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL2DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL1DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2RMB " }));
+        strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL2DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL1DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " }));
         lastBandDays = syszlSet.ZL2DAY;
-        if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
+        if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != 0 && syszlSet.ZL3DAY != 0))
         {
-          StringBuilder stringBuilder8 = stringBuilder1;
-          object[] objArray7 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3USD " };
-          string str7 = string.Concat(objArray7);
-          stringBuilder8.Append(str7);
-          StringBuilder stringBuilder9 = stringBuilder1;
-          object[] objArray8 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3RMB " };
-          string str8 = string.Concat(objArray8);
-          stringBuilder9.Append(str8);
-          StringBuilder stringBuilder10 = stringBuilder1;
-          object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL3TTL " };
-          string str9 = string.Concat(objArray9);
-          stringBuilder10.Append(str9);
+          strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL3DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL2DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3USD " }));
+          strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL3DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL2DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3RMB " }));
+          strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL3DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL2DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL3TTL " }));
           lastBandDays = syszlSet.ZL3DAY;
-          if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
+          if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != 0 && syszlSet.ZL4DAY != 0))
           {
-            StringBuilder stringBuilder11 = stringBuilder1;
-            object[] objArray10 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4USD " };
-            string str10 = string.Concat(objArray10);
-            stringBuilder11.Append(str10);
-            StringBuilder stringBuilder12 = stringBuilder1;
-            object[] objArray11 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4RMB " };
-            string str11 = string.Concat(objArray11);
-            stringBuilder12.Append(str11);
-            StringBuilder stringBuilder13 = stringBuilder1;
-            object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
-            string str12 = string.Concat(objArray12);
-            stringBuilder13.Append(str12);
+            strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL4DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL3DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4USD " }));
+            strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL4DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL3DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4RMB " }));
+            strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL4DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL3DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " }));
             lastBandDays = syszlSet.ZL4DAY;
-            if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
+            if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != 0 && syszlSet.ZL5DAY != 0))
             {
-              StringBuilder stringBuilder14 = stringBuilder1;
-              object[] objArray13 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5USD " };
-              string str13 = string.Concat(objArray13);
-              stringBuilder14.Append(str13);
-              StringBuilder stringBuilder15 = stringBuilder1;
-              object[] objArray14 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5RMB " };
-              string str14 = string.Concat(objArray14);
-              stringBuilder15.Append(str14);
-              StringBuilder stringBuilder16 = stringBuilder1;
-              object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
-              string str15 = string.Concat(objArray15);
-              stringBuilder16.Append(str15);
+              strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL5DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL4DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5USD " }));
+              strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL5DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL4DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5RMB " }));
+              strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL5DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL4DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " }));
               lastBandDays = syszlSet.ZL5DAY;
-              if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
+              if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != 0 && syszlSet.ZL6DAY != 0))
               {
-                StringBuilder stringBuilder17 = stringBuilder1;
-                object[] objArray16 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6USD " };
-                string str16 = string.Concat(objArray16);
-                stringBuilder17.Append(str16);
-                StringBuilder stringBuilder18 = stringBuilder1;
-                object[] objArray17 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6RMB " };
-                string str17 = string.Concat(objArray17);
-                stringBuilder18.Append(str17);
-                StringBuilder stringBuilder19 = stringBuilder1;
-                object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " };
-                string str18 = string.Concat(objArray18);
-                stringBuilder19.Append(str18);
+                strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL6DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL5DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6USD " }));
+                strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL6DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL5DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6RMB " }));
+                strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL6DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL5DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " }));
                 lastBandDays = syszlSet.ZL6DAY;
-                if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
+                if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != 0 && syszlSet.ZL7DAY != 0))
                 {
-                  StringBuilder stringBuilder20 = stringBuilder1;
-                  object[] objArray19 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7USD " };
-                  string str19 = string.Concat(objArray19);
-                  stringBuilder20.Append(str19);
-                  StringBuilder stringBuilder21 = stringBuilder1;
-                  object[] objArray20 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7RMB " };
-                  string str20 = string.Concat(objArray20);
-                  stringBuilder21.Append(str20);
-                  StringBuilder stringBuilder22 = stringBuilder1;
-                  object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
-                  string str21 = string.Concat(objArray21);
-                  stringBuilder22.Append(str21);
+                  strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL7DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL6DAY, " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7USD " }));
+                  strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL7DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL6DAY, " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7RMB " }));
+                  strSql.Append(string.Concat(new object[9]{ ",sum(case when datediff(day,B.", strdate, ",getdate())<=", syszlSet.ZL7DAY, " and datediff(day,B.", strdate, ",getdate())>", syszlSet.ZL6DAY, " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " }));
                   lastBandDays = syszlSet.ZL7DAY;
                 }
               }
@@ -1262,65 +992,59 @@ namespace CalbeRo.MvcShipping.Controllers
       }
       if (syszlSet.ZL8NAME != "" && syszlSet.ZL8NAME != string.Empty)
       {
-        StringBuilder stringBuilder5 = stringBuilder1;
         string[] strArray = new string[5];
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
         strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8USD ";
-        string str22 = string.Concat(strArray);
-        stringBuilder5.Append(str22);
-        StringBuilder stringBuilder6 = stringBuilder1;
+        strSql.Append(string.Concat(strArray));
         strArray = new string[5];
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
         strArray[3] = lastBandDays.ToString();
         strArray[4] = " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8RMB ";
-        string str23 = string.Concat(strArray);
-        stringBuilder6.Append(str23);
-        StringBuilder stringBuilder7 = stringBuilder1;
+        strSql.Append(string.Concat(strArray));
         strArray = new string[5];
         strArray[0] = ",sum(case when datediff(day,B.";
         strArray[1] = strdate;
         strArray[2] = ",getdate())>";
         strArray[3] = lastBandDays.ToString();
         strArray[4] = " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL8TTL ";
-        string str24 = string.Concat(strArray);
-        stringBuilder7.Append(str24);
+        strSql.Append(string.Concat(strArray));
       }
-      stringBuilder1.Append(",sum(case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLUSD ");
-      stringBuilder1.Append(",sum(case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLRMB ");
-      stringBuilder1.Append(",sum(cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2))) as ZLTTLTTL ");
-      stringBuilder1.Append(" FROM CH_FEE F ");
-      stringBuilder1.Append("INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
+      strSql.Append(",sum(case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLUSD ");
+      strSql.Append(",sum(case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLRMB ");
+      strSql.Append(",sum(cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2))) as ZLTTLTTL ");
+      strSql.Append(" FROM CH_FEE F ");
+      strSql.Append("INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
       if (!string.IsNullOrEmpty(condition))
-        stringBuilder1.Append(" Where " + condition);
+        strSql.Append(" Where " + condition);
       List<CustomDbParamter> paramterList = new List<CustomDbParamter>();
       CustomDbParamter customDbParamter = new CustomDbParamter();
       customDbParamter.ParameterName = "@sSQL";
       customDbParamter.DbType = DbType.String;
       customDbParamter.Direction = ParameterDirection.Input;
-      customDbParamter.Value = stringBuilder1.ToString();
+      customDbParamter.Value = strSql.ToString();
       paramterList.Add(customDbParamter);
       DBDataSetResult msSqlPrcDataSet = PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", paramterList, "Result_Set");
-      string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, (DatasetSort) null, "");
+      string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, null, "");
       return new ContentResult() { Content = jsonResult };
     }
 
     public static string GetRangDAStr(string tb, string userid, string usercode, string companyid)
     {
       string rangeCondition = "";
-      StringBuilder stringBuilder1 = new StringBuilder();
-      stringBuilder1.Append("SELECT ");
-      stringBuilder1.Append(" VISIBLERANGE,OPERATERANGE ");
-      stringBuilder1.Append("  from VW_User_Authority ");
-      stringBuilder1.Append("  where [NAME]='modNoTotalZlRange' and USERID=@USERID and ISDELETE=0");
+      StringBuilder authoritySql = new StringBuilder();
+      authoritySql.Append("SELECT ");
+      authoritySql.Append(" VISIBLERANGE,OPERATERANGE ");
+      authoritySql.Append("  from VW_User_Authority ");
+      authoritySql.Append("  where [NAME]='modNoTotalZlRange' and USERID=@USERID and ISDELETE=0");
       string visibleRange = "4";
       string operateRange = "4";
       Database database = DatabaseFactory.CreateDatabase();
-      DbCommand authorityCommand = database.GetSqlStringCommand(stringBuilder1.ToString());
+      DbCommand authorityCommand = database.GetSqlStringCommand(authoritySql.ToString());
       database.AddInParameter(authorityCommand, "@USERID", DbType.String, userid ?? string.Empty);
       IDataReader dataReader = database.ExecuteReader(authorityCommand);
       try
@@ -1360,10 +1084,10 @@ namespace CalbeRo.MvcShipping.Controllers
           {
             RangeDA rangeDa = new RangeDA();
             string deptname = rangeDa.GetDEPTNAME(userid);
-            StringBuilder stringBuilder2 = new StringBuilder();
-            stringBuilder2.Append(" select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID=@COMPANYID) and GID in (select userid from user_baseinfo where DEPTNAME=@DEPTNAME)");
+            StringBuilder deptUsersSql = new StringBuilder();
+            deptUsersSql.Append(" select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID=@COMPANYID) and GID in (select userid from user_baseinfo where DEPTNAME=@DEPTNAME)");
             Database db = DatabaseFactory.CreateDatabase();
-            DbCommand deptCommand = db.GetSqlStringCommand(stringBuilder2.ToString());
+            DbCommand deptCommand = db.GetSqlStringCommand(deptUsersSql.ToString());
             db.AddInParameter(deptCommand, "@COMPANYID", DbType.String, companyid ?? string.Empty);
             db.AddInParameter(deptCommand, "@DEPTNAME", DbType.String, deptname ?? string.Empty);
             IDataReader idataReader = db.ExecuteReader(deptCommand);
@@ -1482,31 +1206,31 @@ namespace CalbeRo.MvcShipping.Controllers
           DbTransaction transaction = connection.BeginTransaction();
           try
           {
-            DbCommand dbCommand1 = database.GetSqlStringCommand("delete from sys_zlset where COMPANYID=@COMPANYID ");
-            dbCommand1.Parameters.Clear();
-            database.AddInParameter(dbCommand1, "@COMPANYID", DbType.String, Convert.ToString(this.Session["COMPANYID"]));
-            database.ExecuteNonQuery(dbCommand1, transaction);
-            DbCommand dbCommand2 = database.GetSqlStringCommand("insert into sys_zlset (GID,COMPANYID ,ZL1NAME,ZL1DAY,ZL2NAME,ZL2DAY,ZL3NAME,ZL3DAY,ZL4NAME,ZL4DAY,ZL5NAME,ZL5DAY,ZL6NAME,ZL6DAY,ZL7NAME,ZL7DAY,ZL8NAME,ZL8DAY) \r\n                                   values (@GID,@COMPANYID ,@ZL1NAME,@ZL1DAY,@ZL2NAME,@ZL2DAY,@ZL3NAME,@ZL3DAY,@ZL4NAME,@ZL4DAY,@ZL5NAME,@ZL5DAY,@ZL6NAME,@ZL6DAY,@ZL7NAME,@ZL7DAY,@ZL8NAME,@ZL8DAY) ");
-            dbCommand2.Parameters.Clear();
-            database.AddInParameter(dbCommand2, "@GID", DbType.String, model.GID);
-            database.AddInParameter(dbCommand2, "@COMPANYID", DbType.String, model.COMPANYID);
-            database.AddInParameter(dbCommand2, "@ZL1NAME", DbType.String, model.ZL1NAME);
-            database.AddInParameter(dbCommand2, "@ZL1DAY", DbType.Int16, model.ZL1DAY);
-            database.AddInParameter(dbCommand2, "@ZL2NAME", DbType.String, model.ZL2NAME);
-            database.AddInParameter(dbCommand2, "@ZL2DAY", DbType.Int16, model.ZL2DAY);
-            database.AddInParameter(dbCommand2, "@ZL3NAME", DbType.String, model.ZL3NAME);
-            database.AddInParameter(dbCommand2, "@ZL3DAY", DbType.Int16, model.ZL3DAY);
-            database.AddInParameter(dbCommand2, "@ZL4NAME", DbType.String, model.ZL4NAME);
-            database.AddInParameter(dbCommand2, "@ZL4DAY", DbType.Int16, model.ZL4DAY);
-            database.AddInParameter(dbCommand2, "@ZL5NAME", DbType.String, model.ZL5NAME);
-            database.AddInParameter(dbCommand2, "@ZL5DAY", DbType.Int16, model.ZL5DAY);
-            database.AddInParameter(dbCommand2, "@ZL6NAME", DbType.String, model.ZL6NAME);
-            database.AddInParameter(dbCommand2, "@ZL6DAY", DbType.Int16, model.ZL6DAY);
-            database.AddInParameter(dbCommand2, "@ZL7NAME", DbType.String, model.ZL7NAME);
-            database.AddInParameter(dbCommand2, "@ZL7DAY", DbType.Int16, model.ZL7DAY);
-            database.AddInParameter(dbCommand2, "@ZL8NAME", DbType.String, model.ZL8NAME);
-            database.AddInParameter(dbCommand2, "@ZL8DAY", DbType.Int16, model.ZL8DAY);
-            database.ExecuteNonQuery(dbCommand2, transaction);
+            DbCommand deleteCommand = database.GetSqlStringCommand("delete from sys_zlset where COMPANYID=@COMPANYID ");
+            deleteCommand.Parameters.Clear();
+            database.AddInParameter(deleteCommand, "@COMPANYID", DbType.String, Convert.ToString(this.Session["COMPANYID"]));
+            database.ExecuteNonQuery(deleteCommand, transaction);
+            DbCommand insertCommand = database.GetSqlStringCommand("insert into sys_zlset (GID,COMPANYID ,ZL1NAME,ZL1DAY,ZL2NAME,ZL2DAY,ZL3NAME,ZL3DAY,ZL4NAME,ZL4DAY,ZL5NAME,ZL5DAY,ZL6NAME,ZL6DAY,ZL7NAME,ZL7DAY,ZL8NAME,ZL8DAY) \r\n                                   values (@GID,@COMPANYID ,@ZL1NAME,@ZL1DAY,@ZL2NAME,@ZL2DAY,@ZL3NAME,@ZL3DAY,@ZL4NAME,@ZL4DAY,@ZL5NAME,@ZL5DAY,@ZL6NAME,@ZL6DAY,@ZL7NAME,@ZL7DAY,@ZL8NAME,@ZL8DAY) ");
+            insertCommand.Parameters.Clear();
+            database.AddInParameter(insertCommand, "@GID", DbType.String, model.GID);
+            database.AddInParameter(insertCommand, "@COMPANYID", DbType.String, model.COMPANYID);
+            database.AddInParameter(insertCommand, "@ZL1NAME", DbType.String, model.ZL1NAME);
+            database.AddInParameter(insertCommand, "@ZL1DAY", DbType.Int16, model.ZL1DAY);
+            database.AddInParameter(insertCommand, "@ZL2NAME", DbType.String, model.ZL2NAME);
+            database.AddInParameter(insertCommand, "@ZL2DAY", DbType.Int16, model.ZL2DAY);
+            database.AddInParameter(insertCommand, "@ZL3NAME", DbType.String, model.ZL3NAME);
+            database.AddInParameter(insertCommand, "@ZL3DAY", DbType.Int16, model.ZL3DAY);
+            database.AddInParameter(insertCommand, "@ZL4NAME", DbType.String, model.ZL4NAME);
+            database.AddInParameter(insertCommand, "@ZL4DAY", DbType.Int16, model.ZL4DAY);
+            database.AddInParameter(insertCommand, "@ZL5NAME", DbType.String, model.ZL5NAME);
+            database.AddInParameter(insertCommand, "@ZL5DAY", DbType.Int16, model.ZL5DAY);
+            database.AddInParameter(insertCommand, "@ZL6NAME", DbType.String, model.ZL6NAME);
+            database.AddInParameter(insertCommand, "@ZL6DAY", DbType.Int16, model.ZL6DAY);
+            database.AddInParameter(insertCommand, "@ZL7NAME", DbType.String, model.ZL7NAME);
+            database.AddInParameter(insertCommand, "@ZL7DAY", DbType.Int16, model.ZL7DAY);
+            database.AddInParameter(insertCommand, "@ZL8NAME", DbType.String, model.ZL8NAME);
+            database.AddInParameter(insertCommand, "@ZL8DAY", DbType.Int16, model.ZL8DAY);
+            database.ExecuteNonQuery(insertCommand, transaction);
             transaction.Commit();
             dbResult.Success = true;
             dbResult.Message = "保存成功！";
