@@ -25,16 +25,16 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             try
             {
                 sql = "select top 1 gid from cw_carry_accitems With(NOLOCK)";
-                string sTRGID = td_ALL_DA.GetStrSQL("gid", sql);
-                if (sTRGID == "")
+                string carryAccitemsGid = td_ALL_DA.GetStrSQL("gid", sql);
+                if (carryAccitemsGid == "")
                 {
                     sql = "INSERT INTO [cw_carry_accitems]([GID],[ExchangeGains],[ExchangeLoss],[CurrentYearProfits],[UndistributedProfit],[CORPID],[MODIFIEDUSER],[MODIFIEDTIME]) VALUES(newid(),@ExchangeGains,@ExchangeLoss,@CurrentYearProfits,@UndistributedProfit,@CORPID,@MODIFIEDUSER,GETDATE())";
-                    SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, sTRGID));
+                    SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, carryAccitemsGid));
                 }
                 else
                 {
                     sql = "UPDATE [cw_carry_accitems] SET [ExchangeGains] = @ExchangeGains,[ExchangeLoss] = @ExchangeLoss,[CurrentYearProfits] = @CurrentYearProfits,[UndistributedProfit] = @UndistributedProfit,[CORPID] = @CORPID,[MODIFIEDUSER] = @MODIFIEDUSER,[MODIFIEDTIME] = GETDATE() WHERE [GID] = @GID";
-                    SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, sTRGID));
+                    SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, carryAccitemsGid));
                 }
                 sql = "delete from Cw_Vouitems_Gl where ORDNO in (select ORDNO from Cw_Vouchers_Gl where (CarryOverType='期末调汇' or CarryOverType='结转损益' or CarryOverType='年末结转') and SUBSTRING(convert(varchar,VOUDATE,23),1,7)=SUBSTRING(convert(varchar,@VOUDATE,23),1,7))";
                 SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, new SqlParameter[] { new SqlParameter("@VOUDATE", headData.VOUDATE ?? "") });
@@ -55,10 +55,10 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                 sqlTransaction.Dispose();
             }
             string aCCDATE = BasicDataRefDAL.GetACCDATE();
-            string gid = getGid();
-            string gid2 = getGid();
-            List<MsCwVouchersGl> list = new List<MsCwVouchersGl>();
-            List<MsCwVouitemsGl> list2 = new List<MsCwVouitemsGl>();
+            string exchangeOrdNo = getGid();
+            string lossOrdNo = getGid();
+            List<MsCwVouchersGl> exchangeVouchers = new List<MsCwVouchersGl>();
+            List<MsCwVouitemsGl> exchangeItems = new List<MsCwVouitemsGl>();
             if (headData.cbHLTZB.ToString().Trim() == "true")
             {
                 if (bodyList != null)
@@ -72,19 +72,19 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         int lossLineCount = 0;
                         foreach (MsCwVouitemsGl2 current in bodyList)
                         {
-                            string sTRGID2 = td_ALL_DA.GetStrSQL("GID", "select top 1 GID from code_currency where CODENAME='" + current.FCYNO.ToString() + "'");
-                            string cmdText = "update cw_currency_rate set ENDRATE=" + current.FCYEXRATE2.ToString() + ",MODIFIEDUSER='" + strUserID + "',MODIFIEDTIME=getdate() where (ISDELETE=0 or ISDELETE is null) and CORPID='" + companyid + "' and ACCDATE='" + aCCDATE + "' and LINKGID='" + sTRGID2 + "'";
+                            string currencyGid = td_ALL_DA.GetStrSQL("GID", "select top 1 GID from code_currency where CODENAME='" + current.FCYNO.ToString() + "'");
+                            string cmdText = "update cw_currency_rate set ENDRATE=" + current.FCYEXRATE2.ToString() + ",MODIFIEDUSER='" + strUserID + "',MODIFIEDTIME=getdate() where (ISDELETE=0 or ISDELETE is null) and CORPID='" + companyid + "' and ACCDATE='" + aCCDATE + "' and LINKGID='" + currencyGid + "'";
                             td_ALL_DA.GetExecuteSqlCommand(cmdText);
                             DateTime beginDate = DateTime.Parse(aCCDATE + "-01");
                             DateTime nextDate = beginDate.AddMonths(1);
-                            string text3 = nextDate.Year.ToString();
-                            string text4 = nextDate.Month.ToString();
-                            if (text4.Length == 1)
+                            string nextYear = nextDate.Year.ToString();
+                            string nextMonth = nextDate.Month.ToString();
+                            if (nextMonth.Length == 1)
                             {
-                                text4 = "0" + text4;
+                                nextMonth = "0" + nextMonth;
                             }
-                            string text5 = text3 + "-" + text4;
-                            cmdText = "update cw_currency_rate set BEGRATE=" + current.FCYEXRATE2.ToString() + ",MODIFIEDUSER='" + strUserID + "',MODIFIEDTIME=getdate() where (ISDELETE=0 or ISDELETE is null) and CORPID='" + companyid + "' and ACCDATE='" + text5 + "' and LINKGID='" + sTRGID2 + "' and (BEGRATE=0 or BEGRATE=1)";
+                            string nextAccDate = nextYear + "-" + nextMonth;
+                            cmdText = "update cw_currency_rate set BEGRATE=" + current.FCYEXRATE2.ToString() + ",MODIFIEDUSER='" + strUserID + "',MODIFIEDTIME=getdate() where (ISDELETE=0 or ISDELETE is null) and CORPID='" + companyid + "' and ACCDATE='" + nextAccDate + "' and LINKGID='" + currencyGid + "' and (BEGRATE=0 or BEGRATE=1)";
                             td_ALL_DA.GetExecuteSqlCommand(cmdText);
                             cmdText = "select *,AMTDR4=(FCYDR3*" + current.FCYEXRATE2.ToString() + "-AMTDR3),AMTCR4=(FCYCR3*" + current.FCYEXRATE2.ToString() + "-AMTCR3),AMTDRCE=((FCYDR+FCYDR3)*" + current.FCYEXRATE2.ToString() + "-(AMTDR+AMTDR3)),AMTCRCE=((FCYCR+FCYCR3)*" + current.FCYEXRATE2.ToString() + "-(AMTCR+AMTCR3)),FCYDRCE=cast((((FCYDR+FCYDR3)*" + current.FCYEXRATE2.ToString() + "-(AMTDR+AMTDR3))/" + current.FCYEXRATE2.ToString() + ") as decimal(18,2)),FCYCRCE=cast((((FCYCR+FCYCR3)*" + current.FCYEXRATE2.ToString() + "-(AMTCR+AMTCR3))/" + current.FCYEXRATE2.ToString() + ") as decimal(18,2)) from ((select ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,(case when (sum(AMTDR)-sum(AMTCR))>0 THEN (sum(AMTDR)-sum(AMTCR)) else 0 END) as AMTDR,(case when (sum(AMTCR)-sum(AMTDR))>0 THEN (sum(AMTCR)-sum(AMTDR)) else 0 END) as AMTCR,(case when (sum(FCYDR)-sum(FCYCR))>0 THEN (sum(FCYDR)-sum(FCYCR)) else 0 END) as FCYDR,(case when (sum(FCYCR)-sum(FCYDR))>0 THEN (sum(FCYCR)-sum(FCYDR)) else 0 END) as FCYCR,FCYNO,(case when (sum(AMTDR2)-sum(AMTCR2))>0 THEN (sum(AMTDR2)-sum(AMTCR2)) else 0 END) as AMTDR2,(case when (sum(AMTCR2)-sum(AMTDR2))>0 THEN (sum(AMTCR2)-sum(AMTDR2)) else 0 END) as AMTCR2,DC2,AMTDR3=ISNULL((select top 1 QTYYEARDR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCID=a.ACCID)),0),AMTCR3=ISNULL((select top 1 QTYYEARCR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCID=a.ACCID)),0),FCYDR3=ISNULL((select top 1 FCYYEARDR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCID=a.ACCID)),0),FCYCR3=ISNULL((select top 1 FCYYEARCR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCID=a.ACCID)),0) from (select *,AMTDR2=(FCYDR*" + current.FCYEXRATE2.ToString() + "-AMTDR),AMTCR2=(FCYCR*" + current.FCYEXRATE2.ToString() + "-AMTCR),DC2=(select top 1 DC from cw_accitems_gl where ACCID=Cw_Vouitems_Gl.ACCID and [YEAR]=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,4)),ITEMNAME=ISNULL((select top 1 ITEMNAME from cw_item where GID=Cw_Vouitems_Gl.ITEMGID),''),DEPTNAME=ISNULL((select top 1 DEPTNAME from sys_dept where GID=Cw_Vouitems_Gl.DEPTGID),'') from Cw_Vouitems_Gl where 1=1 and ORDNO in(select ORDNO FROM Cw_Vouchers_Gl where SUBSTRING(convert(varchar,VOUDATE,23),1,7)=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and CarryOverType<>'期末调汇' and CarryOverType<>'结转损益') and FCYNO='" + current.FCYNO.ToString() + "' ) as a group BY ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,FCYNO,DC2) union (select AG.ACCID,AG.ACCNAME,AG.ACCNAME as ACCALL,G.CORPACC as CUSTOMERNAME,G.EMPLACC as SALE,G.ITEMACC as ITEMNAME,G.DEPTACC as DEPTNAME,0 as AMTDR,0 as AMTCR,0 as FCYDR,0 as FCYCR,G.CURRENCY as FCYNO,0 as AMTDR2,0 as AMTCR2,AG.DC as DC2,isnull(sum(G.QTYYEARDR),0) as AMTDR3,isnull(sum(G.QTYYEARCR),0) as AMTCR3,isnull(sum(G.FCYYEARDR),0) as FCYDR3,isnull(sum(G.FCYYEARCR),0) as FCYCR3 from cw_genleg_accitems as G INNER JOIN cw_accitems_gl as AG ON AG.GID = G.LINKGID where AG.[YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and AG.DETAILED=1 and AG.ISENABLE=1 and CURRENCY='" + current.FCYNO.ToString() + "'and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and (G.QTYYEARDR<>0 or G.QTYYEARCR<>0 or G.FCYYEARDR<>0 or G.FCYYEARCR<>0)and LINKGID not in (select LINKGID=(select GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCID=Cw_Vouitems_Gl.ACCID) from Cw_Vouitems_Gl where FCYNO='USD' and ORDNO in(select ORDNO FROM Cw_Vouchers_Gl where SUBSTRING(convert(varchar,VOUDATE,23),1,7)=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and CarryOverType<>'期末调汇' and CarryOverType<>'结转损益')) group BY AG.ACCID,AG.ACCNAME,G.CORPACC,G.EMPLACC,G.ITEMACC,G.DEPTACC,G.CURRENCY,AG.DC)) as b where ((AMTDR+AMTDR3)-(AMTCR+AMTCR3))<>0 order by ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,FCYNO";
                             DataSet allSQL = td_ALL_DA.GetAllSQL(cmdText);
@@ -96,7 +96,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                     {
                                         MsCwVouitemsGl msCwVouitemsGl = new MsCwVouitemsGl();
                                         msCwVouitemsGl.GID = Guid.NewGuid().ToString();
-                                        msCwVouitemsGl.ORDNO = gid.Trim();
+                                        msCwVouitemsGl.ORDNO = exchangeOrdNo.Trim();
                                         msCwVouitemsGl.ITEMNO = exchangeItemNo;
                                         exchangeItemNo++;
                                         msCwVouitemsGl.PACCID = "";
@@ -129,7 +129,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                                 lossLineCount++;
                                                 if (headData.cType.ToString().Trim() == "1")
                                                 {
-                                                    msCwVouitemsGl.ORDNO = gid2.Trim();
+                                                    msCwVouitemsGl.ORDNO = lossOrdNo.Trim();
                                                 }
                                             }
                                             msCwVouitemsGl.AMTCR = 0m;
@@ -221,7 +221,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                         msCwVouitemsGl.FSETTLCODE = "";
                                         msCwVouitemsGl.FSETTLENO = "";
                                         msCwVouitemsGl.BLNO = "";
-                                        list2.Add(msCwVouitemsGl);
+                                        exchangeItems.Add(msCwVouitemsGl);
                                     }
                                 }
                             }
@@ -230,7 +230,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         {
                             MsCwVouitemsGl msCwVouitemsGl2 = new MsCwVouitemsGl();
                             msCwVouitemsGl2.GID = Guid.NewGuid().ToString();
-                            msCwVouitemsGl2.ORDNO = gid.Trim();
+                            msCwVouitemsGl2.ORDNO = exchangeOrdNo.Trim();
                             msCwVouitemsGl2.ITEMNO = exchangeItemNo;
                             exchangeItemNo++;
                             sql = "select top 1 DC from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.ExchangeGains.ToString().Trim() + "'";
@@ -304,13 +304,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouitemsGl2.FSETTLCODE = "";
                             msCwVouitemsGl2.FSETTLENO = "";
                             msCwVouitemsGl2.BLNO = "";
-                            list2.Add(msCwVouitemsGl2);
+                            exchangeItems.Add(msCwVouitemsGl2);
                         }
                         if (lossTotal != 0m)
                         {
                             MsCwVouitemsGl msCwVouitemsGl3 = new MsCwVouitemsGl();
                             msCwVouitemsGl3.GID = Guid.NewGuid().ToString();
-                            msCwVouitemsGl3.ORDNO = gid.Trim();
+                            msCwVouitemsGl3.ORDNO = exchangeOrdNo.Trim();
                             msCwVouitemsGl3.ITEMNO = exchangeItemNo;
                             exchangeItemNo++;
                             sql = "select top 1 DC from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.ExchangeLoss.ToString().Trim() + "'";
@@ -360,7 +360,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             lossLineCount++;
                             if (headData.cType.ToString().Trim() == "1")
                             {
-                                msCwVouitemsGl3.ORDNO = gid2.Trim();
+                                msCwVouitemsGl3.ORDNO = lossOrdNo.Trim();
                             }
                             msCwVouitemsGl3.MODIFIEDUSER = strUserID;
                             msCwVouitemsGl3.PACCID = "";
@@ -388,30 +388,30 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouitemsGl3.FSETTLCODE = "";
                             msCwVouitemsGl3.FSETTLENO = "";
                             msCwVouitemsGl3.BLNO = "";
-                            list2.Add(msCwVouitemsGl3);
+                            exchangeItems.Add(msCwVouitemsGl3);
                         }
                         if (headData.cType.ToString().Trim() == "2")
                         {
                             MsCwVouchersGl msCwVouchersGl2 = new MsCwVouchersGl();
-                            msCwVouchersGl2.ORDNO = gid.Trim();
+                            msCwVouchersGl2.ORDNO = exchangeOrdNo.Trim();
                             DateTime dateTime = DateTime.Parse(headData.VOUDATE.ToString().Trim());
                             msCwVouchersGl2.VOUDATE = dateTime.ToString().Trim();
                             msCwVouchersGl2.ACCYEAR = dateTime.Year.ToString().Trim();
-                            string text6 = dateTime.Month.ToString().Trim();
-                            if (text6.Length == 1)
+                            string exchangeMonth = dateTime.Month.ToString().Trim();
+                            if (exchangeMonth.Length == 1)
                             {
-                                text6 = "0" + text6;
+                                exchangeMonth = "0" + exchangeMonth;
                             }
                             msCwVouchersGl2.VKNO = headData.VKNO.ToString().Trim();
                             msCwVouchersGl2.VOUNO = vouNo;
-                            msCwVouchersGl2.ACCMONTH = text6;
-                            string text7 = msCwVouchersGl2.VOUNO.ToString();
+                            msCwVouchersGl2.ACCMONTH = exchangeMonth;
+                            string exchangeVouAllNo = msCwVouchersGl2.VOUNO.ToString();
                             for (int i = 0; i < 4 - msCwVouchersGl2.VOUNO.ToString().Length; i++)
                             {
-                                text7 = "0" + text7;
+                                exchangeVouAllNo = "0" + exchangeVouAllNo;
                             }
-                            text7 = msCwVouchersGl2.VKNO + msCwVouchersGl2.ACCYEAR + text6 + text7;
-                            msCwVouchersGl2.VOUALLNO = text7;
+                            exchangeVouAllNo = msCwVouchersGl2.VKNO + msCwVouchersGl2.ACCYEAR + exchangeMonth + exchangeVouAllNo;
+                            msCwVouchersGl2.VOUALLNO = exchangeVouAllNo;
                             msCwVouchersGl2.ATTACHS = 0;
                             msCwVouchersGl2.AMTDR = 0m;
                             msCwVouchersGl2.AMTCR = 0m;
@@ -425,32 +425,32 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             msCwVouchersGl2.ISDELETE = false;
                             msCwVouchersGl2.DELETEUSER = "";
                             msCwVouchersGl2.CarryOverType = "期末调汇";
-                            list.Add(msCwVouchersGl2);
+                            exchangeVouchers.Add(msCwVouchersGl2);
                         }
                         else
                         {
                             if (gainLineCount > 0)
                             {
                                 MsCwVouchersGl msCwVouchersGl3 = new MsCwVouchersGl();
-                                msCwVouchersGl3.ORDNO = gid.Trim();
+                                msCwVouchersGl3.ORDNO = exchangeOrdNo.Trim();
                                 DateTime dateTime2 = DateTime.Parse(headData.VOUDATE.ToString().Trim());
                                 msCwVouchersGl3.VOUDATE = dateTime2.ToString().Trim();
                                 msCwVouchersGl3.ACCYEAR = dateTime2.Year.ToString().Trim();
-                                string text8 = dateTime2.Month.ToString().Trim();
-                                if (text8.Length == 1)
+                                string gainMonth = dateTime2.Month.ToString().Trim();
+                                if (gainMonth.Length == 1)
                                 {
-                                    text8 = "0" + text8;
+                                    gainMonth = "0" + gainMonth;
                                 }
                                 msCwVouchersGl3.VKNO = headData.VKNO.ToString().Trim();
                                 msCwVouchersGl3.VOUNO = vouNo;
-                                msCwVouchersGl3.ACCMONTH = text8;
-                                string text9 = msCwVouchersGl3.VOUNO.ToString();
+                                msCwVouchersGl3.ACCMONTH = gainMonth;
+                                string gainVouAllNo = msCwVouchersGl3.VOUNO.ToString();
                                 for (int i = 0; i < 4 - msCwVouchersGl3.VOUNO.ToString().Length; i++)
                                 {
-                                    text9 = "0" + text9;
+                                    gainVouAllNo = "0" + gainVouAllNo;
                                 }
-                                text9 = msCwVouchersGl3.VKNO + msCwVouchersGl3.ACCYEAR + text8 + text9;
-                                msCwVouchersGl3.VOUALLNO = text9;
+                                gainVouAllNo = msCwVouchersGl3.VKNO + msCwVouchersGl3.ACCYEAR + gainMonth + gainVouAllNo;
+                                msCwVouchersGl3.VOUALLNO = gainVouAllNo;
                                 msCwVouchersGl3.ATTACHS = 0;
                                 msCwVouchersGl3.AMTDR = 0m;
                                 msCwVouchersGl3.AMTCR = 0m;
@@ -464,30 +464,30 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 msCwVouchersGl3.ISDELETE = false;
                                 msCwVouchersGl3.DELETEUSER = "";
                                 msCwVouchersGl3.CarryOverType = "期末调汇";
-                                list.Add(msCwVouchersGl3);
+                                exchangeVouchers.Add(msCwVouchersGl3);
                                 if (lossLineCount > 0)
                                 {
                                     MsCwVouchersGl msCwVouchersGl4 = new MsCwVouchersGl();
-                                    msCwVouchersGl4.ORDNO = gid2.Trim();
+                                    msCwVouchersGl4.ORDNO = lossOrdNo.Trim();
                                     dateTime2 = DateTime.Parse(headData.VOUDATE.ToString().Trim());
                                     msCwVouchersGl4.VOUDATE = dateTime2.ToString().Trim();
                                     msCwVouchersGl4.ACCYEAR = dateTime2.Year.ToString().Trim();
-                                    string text10 = dateTime2.Month.ToString().Trim();
-                                    if (text10.Length == 1)
+                                    string lossMonth = dateTime2.Month.ToString().Trim();
+                                    if (lossMonth.Length == 1)
                                     {
-                                        text10 = "0" + text10;
+                                        lossMonth = "0" + lossMonth;
                                     }
                                     msCwVouchersGl4.VKNO = headData.VKNO.ToString().Trim();
                                     vouNo = (int.Parse(vouNo) + 1).ToString().Trim();
                                     msCwVouchersGl4.VOUNO = vouNo;
-                                    msCwVouchersGl4.ACCMONTH = text10;
-                                    string text11 = msCwVouchersGl4.VOUNO.ToString();
+                                    msCwVouchersGl4.ACCMONTH = lossMonth;
+                                    string lossVouAllNo = msCwVouchersGl4.VOUNO.ToString();
                                     for (int i = 0; i < 4 - msCwVouchersGl4.VOUNO.ToString().Length; i++)
                                     {
-                                        text11 = "0" + text11;
+                                        lossVouAllNo = "0" + lossVouAllNo;
                                     }
-                                    text11 = msCwVouchersGl4.VKNO + msCwVouchersGl4.ACCYEAR + text10 + text11;
-                                    msCwVouchersGl4.VOUALLNO = text11;
+                                    lossVouAllNo = msCwVouchersGl4.VKNO + msCwVouchersGl4.ACCYEAR + lossMonth + lossVouAllNo;
+                                    msCwVouchersGl4.VOUALLNO = lossVouAllNo;
                                     msCwVouchersGl4.ATTACHS = 0;
                                     msCwVouchersGl4.AMTDR = 0m;
                                     msCwVouchersGl4.AMTCR = 0m;
@@ -501,7 +501,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                     msCwVouchersGl4.ISDELETE = false;
                                     msCwVouchersGl4.DELETEUSER = "";
                                     msCwVouchersGl4.CarryOverType = "期末调汇";
-                                    list.Add(msCwVouchersGl4);
+                                    exchangeVouchers.Add(msCwVouchersGl4);
                                 }
                             }
                             else
@@ -509,25 +509,25 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 if (lossLineCount > 0)
                                 {
                                     MsCwVouchersGl msCwVouchersGl5 = new MsCwVouchersGl();
-                                    msCwVouchersGl5.ORDNO = gid2.Trim();
+                                    msCwVouchersGl5.ORDNO = lossOrdNo.Trim();
                                     DateTime dateTime3 = DateTime.Parse(headData.VOUDATE.ToString().Trim());
                                     msCwVouchersGl5.VOUDATE = dateTime3.ToString();
                                     msCwVouchersGl5.ACCYEAR = dateTime3.Year.ToString().Trim();
-                                    string text12 = dateTime3.Month.ToString().Trim();
-                                    if (text12.Length == 1)
+                                    string lossMonth = dateTime3.Month.ToString().Trim();
+                                    if (lossMonth.Length == 1)
                                     {
-                                        text12 = "0" + text12;
+                                        lossMonth = "0" + lossMonth;
                                     }
                                     msCwVouchersGl5.VKNO = headData.VKNO.ToString().Trim();
                                     msCwVouchersGl5.VOUNO = vouNo;
-                                    msCwVouchersGl5.ACCMONTH = text12;
-                                    string text13 = msCwVouchersGl5.VOUNO.ToString();
+                                    msCwVouchersGl5.ACCMONTH = lossMonth;
+                                    string lossVouAllNo = msCwVouchersGl5.VOUNO.ToString();
                                     for (int i = 0; i < 4 - msCwVouchersGl5.VOUNO.ToString().Length; i++)
                                     {
-                                        text13 = "0" + text13;
+                                        lossVouAllNo = "0" + lossVouAllNo;
                                     }
-                                    text13 = msCwVouchersGl5.VKNO + msCwVouchersGl5.ACCYEAR + msCwVouchersGl5.ACCMONTH + text13;
-                                    msCwVouchersGl5.VOUALLNO = text13;
+                                    lossVouAllNo = msCwVouchersGl5.VKNO + msCwVouchersGl5.ACCYEAR + msCwVouchersGl5.ACCMONTH + lossVouAllNo;
+                                    msCwVouchersGl5.VOUALLNO = lossVouAllNo;
                                     msCwVouchersGl5.ATTACHS = 0;
                                     msCwVouchersGl5.AMTDR = 0m;
                                     msCwVouchersGl5.AMTCR = 0m;
@@ -541,7 +541,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                     msCwVouchersGl5.ISDELETE = false;
                                     msCwVouchersGl5.DELETEUSER = "";
                                     msCwVouchersGl5.CarryOverType = "期末调汇";
-                                    list.Add(msCwVouchersGl5);
+                                    exchangeVouchers.Add(msCwVouchersGl5);
                                 }
                             }
                         }
@@ -555,9 +555,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                     {
                         if (bodyList.Count > 0)
                         {
-                            if (list2 != null)
+                            if (exchangeItems != null)
                             {
-                                if (list2.Count > 0)
+                                if (exchangeItems.Count > 0)
                                 {
                                     StringBuilder stringBuilder = new StringBuilder();
                                     stringBuilder.Append("insert into Cw_Vouitems_Gl(");
@@ -616,7 +616,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                         new SqlParameter("@DEPTGID", SqlDbType.VarChar, 100),
                                         new SqlParameter("@ACCALL", SqlDbType.VarChar, 500)
                                     };
-                                    foreach (MsCwVouitemsGl current2 in list2)
+                                    foreach (MsCwVouitemsGl current2 in exchangeItems)
                                     {
                                         MsCwVouitemsGl msCwVouitemsGl4 = current2;
                                         array[0].Value = msCwVouitemsGl4.AMTDR;
@@ -669,9 +669,9 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                         array[47].Value = msCwVouitemsGl4.ACCALL;
                                         SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, stringBuilder.ToString(), array);
                                     }
-                                    if (list != null)
+                                    if (exchangeVouchers != null)
                                     {
-                                        if (list.Count > 0)
+                                        if (exchangeVouchers.Count > 0)
                                         {
                                             StringBuilder stringBuilder2 = new StringBuilder();
                                             stringBuilder2.Append("insert into Cw_Vouchers_Gl(");
@@ -700,7 +700,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                                 new SqlParameter("@VOUALLNO", SqlDbType.VarChar, 16),
                                                 new SqlParameter("@CarryOverType", SqlDbType.VarChar, 50)
                                             };
-                                            foreach (MsCwVouchersGl current3 in list)
+                                            foreach (MsCwVouchersGl current3 in exchangeVouchers)
                                             {
                                                 array2[0].Value = current3.ORDNO;
                                                 array2[1].Value = current3.FCY;
@@ -721,8 +721,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                                 array2[16].Value = current3.VOUALLNO;
                                                 array2[17].Value = current3.CarryOverType;
                                                 string value = (current3.VOUDATE.ToString().IndexOf("0001") > -1) ? "" : ("'" + current3.VOUDATE.ToString() + "',");
-                                                string text14 = value.Equals("") ? "" : "VOUDATE,";
-                                                string sql2 = string.Format(stringBuilder2.ToString(), text14, value);
+                                                string vouDateColumn = value.Equals("") ? "" : "VOUDATE,";
+                                                string sql2 = string.Format(stringBuilder2.ToString(), vouDateColumn, value);
                                                 SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql2, array2);
                                             }
                                         }
@@ -747,12 +747,12 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                     sqlTransaction.Dispose();
                 }
             }
-            List<MsCwVouitemsGl> list3 = new List<MsCwVouitemsGl>();
-            string gid3 = getGid();
+            List<MsCwVouitemsGl> profitItems = new List<MsCwVouitemsGl>();
+            string profitOrdNo = getGid();
             int profitItemNo = 1;
             decimal debitTotal = 0m;
             decimal creditTotal = 0m;
-            decimal d5 = 0m;
+            decimal netBalance = 0m;
             sql = "select *,AMTDRCE=(case when DC2='借' then ((AMTDR+AMTDR3)-(AMTCR+AMTCR3)) else 0 end),AMTCRCE=(case when DC2='贷' then ((AMTCR+AMTCR3)-(AMTDR+AMTDR3)) else 0 end) from ( select ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,sum(AMTDR) as AMTDR,sum(AMTCR) as AMTCR,DC,DC2,AMTDR3=ISNULL((select top 1 QTYYEARDR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + headData.VOUDATE + "',1,4) and ACCID=a.ACCID)),0),AMTCR3=ISNULL((select top 1 QTYYEARCR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + headData.VOUDATE + "',1,4) and ACCID=a.ACCID)),0) from ( select *,DC2=ISNULL((select top 1 DC from cw_accitems_gl where ACCID=Cw_Vouitems_Gl.ACCID and [YEAR]=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,4)),''),ITEMNAME=ISNULL((select top 1 ITEMNAME from cw_item where GID=Cw_Vouitems_Gl.ITEMGID),''),DEPTNAME=ISNULL((select top 1 DEPTNAME from sys_dept where GID=Cw_Vouitems_Gl.DEPTGID),'') from Cw_Vouitems_Gl where 1=1 and ACCID in (select ACCID from [cw_accitems_gl] where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCATTRIBUTE='损益')  and ORDNO in(select ORDNO FROM Cw_Vouchers_Gl where SUBSTRING(convert(varchar,VOUDATE,23),1,7)=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and CarryOverType<>'结转损益') and FCYNO='RMB') as a group BY ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,DC,DC2,FCYNO) as b order by ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME";
             DataSet allSQL4 = td_ALL_DA.GetAllSQL(sql);
             if (allSQL4 != null)
@@ -763,7 +763,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                     {
                         MsCwVouitemsGl msCwVouitemsGl6 = new MsCwVouitemsGl();
                         msCwVouitemsGl6.GID = Guid.NewGuid().ToString();
-                        msCwVouitemsGl6.ORDNO = gid3.Trim();
+                        msCwVouitemsGl6.ORDNO = profitOrdNo.Trim();
                         msCwVouitemsGl6.ITEMNO = profitItemNo;
                         profitItemNo++;
                         msCwVouitemsGl6.PACCID = "";
@@ -890,7 +890,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         msCwVouitemsGl6.FSETTLCODE = "";
                         msCwVouitemsGl6.FSETTLENO = "";
                         msCwVouitemsGl6.BLNO = "";
-                        list3.Add(msCwVouitemsGl6);
+                        profitItems.Add(msCwVouitemsGl6);
                     }
                 }
             }
@@ -898,7 +898,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             {
                 MsCwVouitemsGl msCwVouitemsGl7 = new MsCwVouitemsGl();
                 msCwVouitemsGl7.GID = Guid.NewGuid().ToString();
-                msCwVouitemsGl7.ORDNO = gid3.Trim();
+                msCwVouitemsGl7.ORDNO = profitOrdNo.Trim();
                 msCwVouitemsGl7.ITEMNO = profitItemNo;
                 profitItemNo++;
                 if (debitTotal > creditTotal)
@@ -908,7 +908,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                     msCwVouitemsGl7.AMTCR = debitTotal - creditTotal;
                     msCwVouitemsGl7.FCYCR = 0m;
                     msCwVouitemsGl7.DC = "D";
-                    d5 = debitTotal - creditTotal;
+                    netBalance = debitTotal - creditTotal;
                 }
                 else
                 {
@@ -917,7 +917,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                     msCwVouitemsGl7.AMTCR = 0m;
                     msCwVouitemsGl7.FCYCR = 0m;
                     msCwVouitemsGl7.DC = "C";
-                    d5 = -(creditTotal - debitTotal);
+                    netBalance = -(creditTotal - debitTotal);
                 }
                 msCwVouitemsGl7.ISFCY = false;
                 msCwVouitemsGl7.FCYNO = "RMB";
@@ -970,28 +970,28 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                 msCwVouitemsGl7.FSETTLCODE = "";
                 msCwVouitemsGl7.FSETTLENO = "";
                 msCwVouitemsGl7.BLNO = "";
-                list3.Add(msCwVouitemsGl7);
+                profitItems.Add(msCwVouitemsGl7);
             }
             MsCwVouchersGl msCwVouchersGl6 = new MsCwVouchersGl();
-            msCwVouchersGl6.ORDNO = gid3.Trim();
+            msCwVouchersGl6.ORDNO = profitOrdNo.Trim();
             DateTime dateTime4 = DateTime.Parse(headData.VOUDATE.ToString().Trim());
             msCwVouchersGl6.VOUDATE = dateTime4.ToString();
             msCwVouchersGl6.ACCYEAR = dateTime4.Year.ToString();
-            string text15 = dateTime4.Month.ToString();
-            if (text15.Length == 1)
+            string profitMonth = dateTime4.Month.ToString();
+            if (profitMonth.Length == 1)
             {
-                text15 = "0" + text15;
+                profitMonth = "0" + profitMonth;
             }
             msCwVouchersGl6.VKNO = headData.VKNO.ToString().Trim();
             msCwVouchersGl6.VOUNO = vouNo;
-            msCwVouchersGl6.ACCMONTH = text15;
-            string text16 = msCwVouchersGl6.VOUNO.ToString();
+            msCwVouchersGl6.ACCMONTH = profitMonth;
+            string profitVouAllNo = msCwVouchersGl6.VOUNO.ToString();
             for (int i = 0; i < 4 - msCwVouchersGl6.VOUNO.ToString().Length; i++)
             {
-                text16 = "0" + text16;
+                profitVouAllNo = "0" + profitVouAllNo;
             }
-            text16 = msCwVouchersGl6.VKNO + msCwVouchersGl6.ACCYEAR + text15 + text16;
-            msCwVouchersGl6.VOUALLNO = text16;
+            profitVouAllNo = msCwVouchersGl6.VKNO + msCwVouchersGl6.ACCYEAR + profitMonth + profitVouAllNo;
+            msCwVouchersGl6.VOUALLNO = profitVouAllNo;
             msCwVouchersGl6.ATTACHS = 0;
             msCwVouchersGl6.AMTDR = 0m;
             msCwVouchersGl6.AMTCR = 0m;
@@ -1009,20 +1009,20 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             try
             {
                 sql = "select top 1 gid from cw_carry_accitems With(NOLOCK)";
-                string sTRGID3 = td_ALL_DA.GetStrSQL("gid", sql);
-                if (sTRGID3 == "")
+                string carryAccitemsGid = td_ALL_DA.GetStrSQL("gid", sql);
+                if (carryAccitemsGid == "")
                 {
                     sql = "INSERT INTO [cw_carry_accitems]([GID],[ExchangeGains],[ExchangeLoss],[CurrentYearProfits],[UndistributedProfit],[CORPID],[MODIFIEDUSER],[MODIFIEDTIME]) VALUES(newid(),@ExchangeGains,@ExchangeLoss,@CurrentYearProfits,@UndistributedProfit,@CORPID,@MODIFIEDUSER,GETDATE())";
-                    SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, sTRGID3));
+                    SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, carryAccitemsGid));
                 }
                 else
                 {
                     sql = "UPDATE [cw_carry_accitems] SET [ExchangeGains] = @ExchangeGains,[ExchangeLoss] = @ExchangeLoss,[CurrentYearProfits] = @CurrentYearProfits,[UndistributedProfit] = @UndistributedProfit,[CORPID] = @CORPID,[MODIFIEDUSER] = @MODIFIEDUSER,[MODIFIEDTIME] = GETDATE() WHERE [GID] = @GID";
-                    SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, sTRGID3));
+                    SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, carryAccitemsGid));
                 }
-                if (list3 != null)
+                if (profitItems != null)
                 {
-                    if (list3.Count > 0)
+                    if (profitItems.Count > 0)
                     {
                         StringBuilder stringBuilder3 = new StringBuilder();
                         stringBuilder3.Append("insert into Cw_Vouitems_Gl(");
@@ -1081,7 +1081,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             new SqlParameter("@DEPTGID", SqlDbType.VarChar, 100),
                             new SqlParameter("@ACCALL", SqlDbType.VarChar, 500)
                         };
-                        foreach (MsCwVouitemsGl current4 in list3)
+                        foreach (MsCwVouitemsGl current4 in profitItems)
                         {
                             MsCwVouitemsGl msCwVouitemsGl7 = current4;
                             array3[0].Value = msCwVouitemsGl7.AMTDR;
@@ -1182,8 +1182,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             array4[16].Value = msCwVouchersGl6.VOUALLNO;
                             array4[17].Value = msCwVouchersGl6.CarryOverType;
                             string value2 = (msCwVouchersGl6.VOUDATE.ToString().IndexOf("0001") > -1) ? "" : ("'" + msCwVouchersGl6.VOUDATE.ToString() + "',");
-                            string text17 = value2.Equals("") ? "" : "VOUDATE,";
-                            string sql3 = string.Format(stringBuilder4.ToString(), text17, value2);
+                            string vouDateColumn = value2.Equals("") ? "" : "VOUDATE,";
+                            string sql3 = string.Format(stringBuilder4.ToString(), vouDateColumn, value2);
                             SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql3, array4);
                         }
                     }
@@ -1202,14 +1202,14 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                 SqlHelper.CloseConnection();
                 sqlTransaction.Dispose();
             }
-            List<MsCwVouitemsGl> list4 = new List<MsCwVouitemsGl>();
-            string gid4 = getGid();
+            List<MsCwVouitemsGl> yearEndItems = new List<MsCwVouitemsGl>();
+            string yearEndOrdNo = getGid();
             int yearEndItemNo = 1;
-            string text18 = aCCDATE.Substring(5);
+            string accMonth = aCCDATE.Substring(5);
             vouNo = (int.Parse(vouNo) + 1).ToString().Trim();
-            if (text18 == "12")
+            if (accMonth == "12")
             {
-                sql = "SELECT ACCID=ISNULL((SELECT TOP 1 ACCID from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),ACCNAME=ISNULL((SELECT TOP 1 ACCNAME from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),DC2=ISNULL((select top 1 DC from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),ITEMGID=ISNULL((select top 1 GID from cw_item WHERE ITEMNAME=[cw_genleg_accitems].ITEMACC),''),DEPTGID=ISNULL((select top 1 GID from sys_dept WHERE DEPTNAME=[cw_genleg_accitems].DEPTACC),''),BLC=(QTYLASTBLC+" + d5 + "),* FROM [cw_genleg_accitems] where ACCDATE='" + aCCDATE + "' and LINKGID=(select GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.CurrentYearProfits.ToString().Trim() + "')";
+                sql = "SELECT ACCID=ISNULL((SELECT TOP 1 ACCID from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),ACCNAME=ISNULL((SELECT TOP 1 ACCNAME from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),DC2=ISNULL((select top 1 DC from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),ITEMGID=ISNULL((select top 1 GID from cw_item WHERE ITEMNAME=[cw_genleg_accitems].ITEMACC),''),DEPTGID=ISNULL((select top 1 GID from sys_dept WHERE DEPTNAME=[cw_genleg_accitems].DEPTACC),''),BLC=(QTYLASTBLC+" + netBalance + "),* FROM [cw_genleg_accitems] where ACCDATE='" + aCCDATE + "' and LINKGID=(select GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.CurrentYearProfits.ToString().Trim() + "')";
                 DataSet allSQL6 = td_ALL_DA.GetAllSQL(sql);
                 if (allSQL6 != null)
                 {
@@ -1218,14 +1218,14 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         MsCwVouitemsGl msCwVouitemsGl8 = new MsCwVouitemsGl();
                         MsCwVouitemsGl msCwVouitemsGl9 = new MsCwVouitemsGl();
                         msCwVouitemsGl8.GID = Guid.NewGuid().ToString();
-                        msCwVouitemsGl8.ORDNO = gid4.Trim();
+                        msCwVouitemsGl8.ORDNO = yearEndOrdNo.Trim();
                         msCwVouitemsGl8.ITEMNO = yearEndItemNo;
                         yearEndItemNo++;
                         msCwVouitemsGl8.PACCID = "";
                         msCwVouitemsGl8.PROPERTY = 0;
                         msCwVouitemsGl8.GRADE = 0;
                         msCwVouitemsGl9.GID = Guid.NewGuid().ToString();
-                        msCwVouitemsGl9.ORDNO = gid4.Trim();
+                        msCwVouitemsGl9.ORDNO = yearEndOrdNo.Trim();
                         msCwVouitemsGl9.ITEMNO = yearEndItemNo;
                         yearEndItemNo++;
                         msCwVouitemsGl9.PACCID = "";
@@ -1377,30 +1377,30 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         msCwVouitemsGl9.FSETTLCODE = "";
                         msCwVouitemsGl9.FSETTLENO = "";
                         msCwVouitemsGl9.BLNO = "";
-                        list4.Add(msCwVouitemsGl8);
-                        list4.Add(msCwVouitemsGl9);
+                        yearEndItems.Add(msCwVouitemsGl8);
+                        yearEndItems.Add(msCwVouitemsGl9);
                     }
                 }
                 MsCwVouchersGl msCwVouchersGl7 = new MsCwVouchersGl();
-                msCwVouchersGl7.ORDNO = gid4.Trim();
+                msCwVouchersGl7.ORDNO = yearEndOrdNo.Trim();
                 DateTime dateTime5 = DateTime.Parse(headData.VOUDATE.ToString().Trim());
                 msCwVouchersGl7.VOUDATE = dateTime5.ToString();
                 msCwVouchersGl7.ACCYEAR = dateTime5.Year.ToString();
-                string text19 = dateTime5.Month.ToString();
-                if (text19.Length == 1)
+                string yearEndMonth = dateTime5.Month.ToString();
+                if (yearEndMonth.Length == 1)
                 {
-                    text19 = "0" + text19;
+                    yearEndMonth = "0" + yearEndMonth;
                 }
                 msCwVouchersGl7.VKNO = headData.VKNO.ToString().Trim();
                 msCwVouchersGl7.VOUNO = vouNo;
-                msCwVouchersGl7.ACCMONTH = text19;
-                string text20 = msCwVouchersGl7.VOUNO.ToString();
+                msCwVouchersGl7.ACCMONTH = yearEndMonth;
+                string yearEndVouAllNo = msCwVouchersGl7.VOUNO.ToString();
                 for (int i = 0; i < 4 - msCwVouchersGl7.VOUNO.ToString().Length; i++)
                 {
-                    text20 = "0" + text20;
+                    yearEndVouAllNo = "0" + yearEndVouAllNo;
                 }
-                text20 = msCwVouchersGl7.VKNO + msCwVouchersGl7.ACCYEAR + text19 + text20;
-                msCwVouchersGl7.VOUALLNO = text20;
+                yearEndVouAllNo = msCwVouchersGl7.VKNO + msCwVouchersGl7.ACCYEAR + yearEndMonth + yearEndVouAllNo;
+                msCwVouchersGl7.VOUALLNO = yearEndVouAllNo;
                 msCwVouchersGl7.ATTACHS = 0;
                 msCwVouchersGl7.AMTDR = 0m;
                 msCwVouchersGl7.AMTCR = 0m;
@@ -1418,20 +1418,20 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                 try
                 {
                     sql = "select top 1 gid from cw_carry_accitems With(NOLOCK)";
-                    string sTRGID4 = td_ALL_DA.GetStrSQL("gid", sql);
-                    if (sTRGID4 == "")
+                    string carryAccitemsGid = td_ALL_DA.GetStrSQL("gid", sql);
+                    if (carryAccitemsGid == "")
                     {
                         sql = "INSERT INTO [cw_carry_accitems]([GID],[ExchangeGains],[ExchangeLoss],[CurrentYearProfits],[UndistributedProfit],[CORPID],[MODIFIEDUSER],[MODIFIEDTIME]) VALUES(newid(),@ExchangeGains,@ExchangeLoss,@CurrentYearProfits,@UndistributedProfit,@CORPID,@MODIFIEDUSER,GETDATE())";
-                        SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, sTRGID4));
+                        SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, carryAccitemsGid));
                     }
                     else
                     {
                         sql = "UPDATE [cw_carry_accitems] SET [ExchangeGains] = @ExchangeGains,[ExchangeLoss] = @ExchangeLoss,[CurrentYearProfits] = @CurrentYearProfits,[UndistributedProfit] = @UndistributedProfit,[CORPID] = @CORPID,[MODIFIEDUSER] = @MODIFIEDUSER,[MODIFIEDTIME] = GETDATE() WHERE [GID] = @GID";
-                        SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, sTRGID4));
+                        SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql, GetCarryParameters(headData, companyid, strUserID, carryAccitemsGid));
                     }
-                    if (list4 != null)
+                    if (yearEndItems != null)
                     {
-                        if (list4.Count > 0)
+                        if (yearEndItems.Count > 0)
                         {
                             StringBuilder stringBuilder5 = new StringBuilder();
                             stringBuilder5.Append("insert into Cw_Vouitems_Gl(");
@@ -1490,7 +1490,7 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 new SqlParameter("@DEPTGID", SqlDbType.VarChar, 100),
                                 new SqlParameter("@ACCALL", SqlDbType.VarChar, 500)
                             };
-                            foreach (MsCwVouitemsGl current5 in list4)
+                            foreach (MsCwVouitemsGl current5 in yearEndItems)
                             {
                                 MsCwVouitemsGl msCwVouitemsGl9 = current5;
                                 array5[0].Value = msCwVouitemsGl9.AMTDR;
@@ -1591,8 +1591,8 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 array6[16].Value = msCwVouchersGl7.VOUALLNO;
                                 array6[17].Value = msCwVouchersGl7.CarryOverType;
                                 string value3 = (msCwVouchersGl7.VOUDATE.ToString().IndexOf("0001") > -1) ? "" : ("'" + msCwVouchersGl7.VOUDATE.ToString() + "',");
-                                string text21 = value3.Equals("") ? "" : "VOUDATE,";
-                                string sql4 = string.Format(stringBuilder6.ToString(), text21, value3);
+                                string vouDateColumn = value3.Equals("") ? "" : "VOUDATE,";
+                                string sql4 = string.Format(stringBuilder6.ToString(), vouDateColumn, value3);
                                 SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql4, array6);
                             }
                         }
