@@ -228,320 +228,320 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                         }
                         if (gainTotal != 0m)
                         {
-                            MsCwVouitemsGl msCwVouitemsGl2 = new MsCwVouitemsGl();
-                            msCwVouitemsGl2.GID = Guid.NewGuid().ToString();
-                            msCwVouitemsGl2.ORDNO = exchangeOrdNo.Trim();
-                            msCwVouitemsGl2.ITEMNO = exchangeItemNo;
+                            MsCwVouitemsGl gainItem = new MsCwVouitemsGl();
+                            gainItem.GID = Guid.NewGuid().ToString();
+                            gainItem.ORDNO = exchangeOrdNo.Trim();
+                            gainItem.ITEMNO = exchangeItemNo;
                             exchangeItemNo++;
                             sql = "select top 1 DC from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.ExchangeGains.ToString().Trim() + "'";
                             sql = td_ALL_DA.GetStrSQL("DC", sql);
                             if (sql == "借")
                             {
-                                msCwVouitemsGl2.AMTDR = -gainTotal;
-                                msCwVouitemsGl2.FCYDR = 0m;
-                                msCwVouitemsGl2.AMTCR = 0m;
-                                msCwVouitemsGl2.FCYCR = 0m;
-                                msCwVouitemsGl2.DC = "D";
+                                gainItem.AMTDR = -gainTotal;
+                                gainItem.FCYDR = 0m;
+                                gainItem.AMTCR = 0m;
+                                gainItem.FCYCR = 0m;
+                                gainItem.DC = "D";
                             }
                             else
                             {
-                                msCwVouitemsGl2.AMTDR = 0m;
-                                msCwVouitemsGl2.FCYDR = 0m;
-                                msCwVouitemsGl2.AMTCR = gainTotal;
-                                msCwVouitemsGl2.FCYCR = 0m;
-                                msCwVouitemsGl2.DC = "C";
+                                gainItem.AMTDR = 0m;
+                                gainItem.FCYDR = 0m;
+                                gainItem.AMTCR = gainTotal;
+                                gainItem.FCYCR = 0m;
+                                gainItem.DC = "C";
                             }
-                            msCwVouitemsGl2.ISFCY = false;
-                            msCwVouitemsGl2.FCYNO = "RMB";
-                            msCwVouitemsGl2.SALE = "";
-                            msCwVouitemsGl2.CUSTOMERNAME = "";
-                            msCwVouitemsGl2.ITEMGID = "";
-                            msCwVouitemsGl2.DEPTGID = "";
-                            msCwVouitemsGl2.ACCID = "";
-                            msCwVouitemsGl2.ACCALL = "";
-                            msCwVouitemsGl2.ACCNAME = headData.ExchangeGains.ToString().Trim();
-                            sql = "select top 1 * from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + msCwVouitemsGl2.ACCNAME.ToString().Trim() + "'";
-                            DataSet allSQL2 = td_ALL_DA.GetAllSQL(sql);
-                            if (allSQL2 != null)
+                            gainItem.ISFCY = false;
+                            gainItem.FCYNO = "RMB";
+                            gainItem.SALE = "";
+                            gainItem.CUSTOMERNAME = "";
+                            gainItem.ITEMGID = "";
+                            gainItem.DEPTGID = "";
+                            gainItem.ACCID = "";
+                            gainItem.ACCALL = "";
+                            gainItem.ACCNAME = headData.ExchangeGains.ToString().Trim();
+                            sql = "select top 1 * from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + gainItem.ACCNAME.ToString().Trim() + "'";
+                            DataSet gainAccount = td_ALL_DA.GetAllSQL(sql);
+                            if (gainAccount != null)
                             {
-                                if (allSQL2.Tables[0].Rows.Count > 0)
+                                if (gainAccount.Tables[0].Rows.Count > 0)
                                 {
-                                    msCwVouitemsGl2.ACCID = allSQL2.Tables[0].Rows[0]["ACCID"].ToString();
-                                    msCwVouitemsGl2.ACCALL = BasicDataRefDAL.setCAGA(allSQL2.Tables[0].Rows[0]["PACCGID"].ToString(), headData.ExchangeGains.ToString().Trim());
+                                    gainItem.ACCID = gainAccount.Tables[0].Rows[0]["ACCID"].ToString();
+                                    gainItem.ACCALL = BasicDataRefDAL.setCAGA(gainAccount.Tables[0].Rows[0]["PACCGID"].ToString(), headData.ExchangeGains.ToString().Trim());
                                 }
                             }
-                            msCwVouitemsGl2.FCYEXRATE = 1m;
-                            msCwVouitemsGl2.ISDEPTACC = false;
-                            msCwVouitemsGl2.ISEMPLACC = false;
-                            msCwVouitemsGl2.ISCORPACC = false;
-                            msCwVouitemsGl2.ISITEMACC = false;
-                            msCwVouitemsGl2.EXPLAN = "结转汇兑收益";
-                            msCwVouitemsGl2.cType = "收益";
+                            gainItem.FCYEXRATE = 1m;
+                            gainItem.ISDEPTACC = false;
+                            gainItem.ISEMPLACC = false;
+                            gainItem.ISCORPACC = false;
+                            gainItem.ISITEMACC = false;
+                            gainItem.EXPLAN = "结转汇兑收益";
+                            gainItem.cType = "收益";
                             gainLineCount++;
-                            msCwVouitemsGl2.MODIFIEDUSER = strUserID;
-                            msCwVouitemsGl2.PACCID = "";
-                            msCwVouitemsGl2.PROPERTY = 0;
-                            msCwVouitemsGl2.GRADE = 0;
-                            msCwVouitemsGl2.QTYUNIT = "";
-                            msCwVouitemsGl2.QTYDR = 0m;
-                            msCwVouitemsGl2.QTYCR = 0m;
-                            msCwVouitemsGl2.CORPID = "";
-                            msCwVouitemsGl2.DEPTID = "";
-                            msCwVouitemsGl2.EMPLID = "";
-                            msCwVouitemsGl2.ITEMID = "0";
-                            msCwVouitemsGl2.PITEMID = 0;
-                            msCwVouitemsGl2.FIELD1 = "";
-                            msCwVouitemsGl2.FIELD2 = "";
-                            msCwVouitemsGl2.FIELD3 = "";
-                            msCwVouitemsGl2.FIELD4 = "";
-                            msCwVouitemsGl2.FIELD5 = "";
-                            msCwVouitemsGl2.FIELD6 = "";
-                            msCwVouitemsGl2.FIELD7 = "";
-                            msCwVouitemsGl2.FIELD8 = "";
-                            msCwVouitemsGl2.FIELD9 = "";
-                            msCwVouitemsGl2.FIELD10 = "";
-                            msCwVouitemsGl2.ISSYS = false;
-                            msCwVouitemsGl2.FSETTLCODE = "";
-                            msCwVouitemsGl2.FSETTLENO = "";
-                            msCwVouitemsGl2.BLNO = "";
-                            exchangeItems.Add(msCwVouitemsGl2);
+                            gainItem.MODIFIEDUSER = strUserID;
+                            gainItem.PACCID = "";
+                            gainItem.PROPERTY = 0;
+                            gainItem.GRADE = 0;
+                            gainItem.QTYUNIT = "";
+                            gainItem.QTYDR = 0m;
+                            gainItem.QTYCR = 0m;
+                            gainItem.CORPID = "";
+                            gainItem.DEPTID = "";
+                            gainItem.EMPLID = "";
+                            gainItem.ITEMID = "0";
+                            gainItem.PITEMID = 0;
+                            gainItem.FIELD1 = "";
+                            gainItem.FIELD2 = "";
+                            gainItem.FIELD3 = "";
+                            gainItem.FIELD4 = "";
+                            gainItem.FIELD5 = "";
+                            gainItem.FIELD6 = "";
+                            gainItem.FIELD7 = "";
+                            gainItem.FIELD8 = "";
+                            gainItem.FIELD9 = "";
+                            gainItem.FIELD10 = "";
+                            gainItem.ISSYS = false;
+                            gainItem.FSETTLCODE = "";
+                            gainItem.FSETTLENO = "";
+                            gainItem.BLNO = "";
+                            exchangeItems.Add(gainItem);
                         }
                         if (lossTotal != 0m)
                         {
-                            MsCwVouitemsGl msCwVouitemsGl3 = new MsCwVouitemsGl();
-                            msCwVouitemsGl3.GID = Guid.NewGuid().ToString();
-                            msCwVouitemsGl3.ORDNO = exchangeOrdNo.Trim();
-                            msCwVouitemsGl3.ITEMNO = exchangeItemNo;
+                            MsCwVouitemsGl lossItem = new MsCwVouitemsGl();
+                            lossItem.GID = Guid.NewGuid().ToString();
+                            lossItem.ORDNO = exchangeOrdNo.Trim();
+                            lossItem.ITEMNO = exchangeItemNo;
                             exchangeItemNo++;
                             sql = "select top 1 DC from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.ExchangeLoss.ToString().Trim() + "'";
                             sql = td_ALL_DA.GetStrSQL("DC", sql);
                             if (sql == "借")
                             {
-                                msCwVouitemsGl3.AMTDR = lossTotal;
-                                msCwVouitemsGl3.FCYDR = 0m;
-                                msCwVouitemsGl3.AMTCR = 0m;
-                                msCwVouitemsGl3.FCYCR = 0m;
-                                msCwVouitemsGl3.DC = "D";
+                                lossItem.AMTDR = lossTotal;
+                                lossItem.FCYDR = 0m;
+                                lossItem.AMTCR = 0m;
+                                lossItem.FCYCR = 0m;
+                                lossItem.DC = "D";
                             }
                             else
                             {
-                                msCwVouitemsGl3.AMTDR = 0m;
-                                msCwVouitemsGl3.FCYDR = 0m;
-                                msCwVouitemsGl3.AMTCR = -lossTotal;
-                                msCwVouitemsGl3.FCYCR = 0m;
-                                msCwVouitemsGl3.DC = "C";
+                                lossItem.AMTDR = 0m;
+                                lossItem.FCYDR = 0m;
+                                lossItem.AMTCR = -lossTotal;
+                                lossItem.FCYCR = 0m;
+                                lossItem.DC = "C";
                             }
-                            msCwVouitemsGl3.ISFCY = false;
-                            msCwVouitemsGl3.FCYNO = "RMB";
-                            msCwVouitemsGl3.SALE = "";
-                            msCwVouitemsGl3.CUSTOMERNAME = "";
-                            msCwVouitemsGl3.ITEMGID = "";
-                            msCwVouitemsGl3.DEPTGID = "";
-                            msCwVouitemsGl3.ACCID = "";
-                            msCwVouitemsGl3.ACCALL = "";
-                            msCwVouitemsGl3.ACCNAME = headData.ExchangeLoss.ToString().Trim();
-                            sql = "select top 1 * from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + msCwVouitemsGl3.ACCNAME.ToString().Trim() + "'";
-                            DataSet allSQL3 = td_ALL_DA.GetAllSQL(sql);
-                            if (allSQL3 != null)
+                            lossItem.ISFCY = false;
+                            lossItem.FCYNO = "RMB";
+                            lossItem.SALE = "";
+                            lossItem.CUSTOMERNAME = "";
+                            lossItem.ITEMGID = "";
+                            lossItem.DEPTGID = "";
+                            lossItem.ACCID = "";
+                            lossItem.ACCALL = "";
+                            lossItem.ACCNAME = headData.ExchangeLoss.ToString().Trim();
+                            sql = "select top 1 * from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + lossItem.ACCNAME.ToString().Trim() + "'";
+                            DataSet lossAccount = td_ALL_DA.GetAllSQL(sql);
+                            if (lossAccount != null)
                             {
-                                if (allSQL3.Tables[0].Rows.Count > 0)
+                                if (lossAccount.Tables[0].Rows.Count > 0)
                                 {
-                                    msCwVouitemsGl3.ACCID = allSQL3.Tables[0].Rows[0]["ACCID"].ToString();
-                                    msCwVouitemsGl3.ACCALL = BasicDataRefDAL.setCAGA(allSQL3.Tables[0].Rows[0]["PACCGID"].ToString(), headData.ExchangeLoss.ToString().Trim());
+                                    lossItem.ACCID = lossAccount.Tables[0].Rows[0]["ACCID"].ToString();
+                                    lossItem.ACCALL = BasicDataRefDAL.setCAGA(lossAccount.Tables[0].Rows[0]["PACCGID"].ToString(), headData.ExchangeLoss.ToString().Trim());
                                 }
                             }
-                            msCwVouitemsGl3.FCYEXRATE = 1m;
-                            msCwVouitemsGl3.ISDEPTACC = false;
-                            msCwVouitemsGl3.ISEMPLACC = false;
-                            msCwVouitemsGl3.ISCORPACC = false;
-                            msCwVouitemsGl3.ISITEMACC = false;
-                            msCwVouitemsGl3.EXPLAN = "结转汇兑损失";
-                            msCwVouitemsGl3.cType = "损失";
+                            lossItem.FCYEXRATE = 1m;
+                            lossItem.ISDEPTACC = false;
+                            lossItem.ISEMPLACC = false;
+                            lossItem.ISCORPACC = false;
+                            lossItem.ISITEMACC = false;
+                            lossItem.EXPLAN = "结转汇兑损失";
+                            lossItem.cType = "损失";
                             lossLineCount++;
                             if (headData.cType.ToString().Trim() == "1")
                             {
-                                msCwVouitemsGl3.ORDNO = lossOrdNo.Trim();
+                                lossItem.ORDNO = lossOrdNo.Trim();
                             }
-                            msCwVouitemsGl3.MODIFIEDUSER = strUserID;
-                            msCwVouitemsGl3.PACCID = "";
-                            msCwVouitemsGl3.PROPERTY = 0;
-                            msCwVouitemsGl3.GRADE = 0;
-                            msCwVouitemsGl3.QTYUNIT = "";
-                            msCwVouitemsGl3.QTYDR = 0m;
-                            msCwVouitemsGl3.QTYCR = 0m;
-                            msCwVouitemsGl3.CORPID = "";
-                            msCwVouitemsGl3.DEPTID = "";
-                            msCwVouitemsGl3.EMPLID = "";
-                            msCwVouitemsGl3.ITEMID = "0";
-                            msCwVouitemsGl3.PITEMID = 0;
-                            msCwVouitemsGl3.FIELD1 = "";
-                            msCwVouitemsGl3.FIELD2 = "";
-                            msCwVouitemsGl3.FIELD3 = "";
-                            msCwVouitemsGl3.FIELD4 = "";
-                            msCwVouitemsGl3.FIELD5 = "";
-                            msCwVouitemsGl3.FIELD6 = "";
-                            msCwVouitemsGl3.FIELD7 = "";
-                            msCwVouitemsGl3.FIELD8 = "";
-                            msCwVouitemsGl3.FIELD9 = "";
-                            msCwVouitemsGl3.FIELD10 = "";
-                            msCwVouitemsGl3.ISSYS = false;
-                            msCwVouitemsGl3.FSETTLCODE = "";
-                            msCwVouitemsGl3.FSETTLENO = "";
-                            msCwVouitemsGl3.BLNO = "";
-                            exchangeItems.Add(msCwVouitemsGl3);
+                            lossItem.MODIFIEDUSER = strUserID;
+                            lossItem.PACCID = "";
+                            lossItem.PROPERTY = 0;
+                            lossItem.GRADE = 0;
+                            lossItem.QTYUNIT = "";
+                            lossItem.QTYDR = 0m;
+                            lossItem.QTYCR = 0m;
+                            lossItem.CORPID = "";
+                            lossItem.DEPTID = "";
+                            lossItem.EMPLID = "";
+                            lossItem.ITEMID = "0";
+                            lossItem.PITEMID = 0;
+                            lossItem.FIELD1 = "";
+                            lossItem.FIELD2 = "";
+                            lossItem.FIELD3 = "";
+                            lossItem.FIELD4 = "";
+                            lossItem.FIELD5 = "";
+                            lossItem.FIELD6 = "";
+                            lossItem.FIELD7 = "";
+                            lossItem.FIELD8 = "";
+                            lossItem.FIELD9 = "";
+                            lossItem.FIELD10 = "";
+                            lossItem.ISSYS = false;
+                            lossItem.FSETTLCODE = "";
+                            lossItem.FSETTLENO = "";
+                            lossItem.BLNO = "";
+                            exchangeItems.Add(lossItem);
                         }
                         if (headData.cType.ToString().Trim() == "2")
                         {
-                            MsCwVouchersGl msCwVouchersGl2 = new MsCwVouchersGl();
-                            msCwVouchersGl2.ORDNO = exchangeOrdNo.Trim();
+                            MsCwVouchersGl exchangeVoucher = new MsCwVouchersGl();
+                            exchangeVoucher.ORDNO = exchangeOrdNo.Trim();
                             DateTime dateTime = DateTime.Parse(headData.VOUDATE.ToString().Trim());
-                            msCwVouchersGl2.VOUDATE = dateTime.ToString().Trim();
-                            msCwVouchersGl2.ACCYEAR = dateTime.Year.ToString().Trim();
+                            exchangeVoucher.VOUDATE = dateTime.ToString().Trim();
+                            exchangeVoucher.ACCYEAR = dateTime.Year.ToString().Trim();
                             string exchangeMonth = dateTime.Month.ToString().Trim();
                             if (exchangeMonth.Length == 1)
                             {
                                 exchangeMonth = "0" + exchangeMonth;
                             }
-                            msCwVouchersGl2.VKNO = headData.VKNO.ToString().Trim();
-                            msCwVouchersGl2.VOUNO = vouNo;
-                            msCwVouchersGl2.ACCMONTH = exchangeMonth;
-                            string exchangeVouAllNo = msCwVouchersGl2.VOUNO.ToString();
-                            for (int i = 0; i < 4 - msCwVouchersGl2.VOUNO.ToString().Length; i++)
+                            exchangeVoucher.VKNO = headData.VKNO.ToString().Trim();
+                            exchangeVoucher.VOUNO = vouNo;
+                            exchangeVoucher.ACCMONTH = exchangeMonth;
+                            string exchangeVouAllNo = exchangeVoucher.VOUNO.ToString();
+                            for (int i = 0; i < 4 - exchangeVoucher.VOUNO.ToString().Length; i++)
                             {
                                 exchangeVouAllNo = "0" + exchangeVouAllNo;
                             }
-                            exchangeVouAllNo = msCwVouchersGl2.VKNO + msCwVouchersGl2.ACCYEAR + exchangeMonth + exchangeVouAllNo;
-                            msCwVouchersGl2.VOUALLNO = exchangeVouAllNo;
-                            msCwVouchersGl2.ATTACHS = 0;
-                            msCwVouchersGl2.AMTDR = 0m;
-                            msCwVouchersGl2.AMTCR = 0m;
-                            msCwVouchersGl2.FCY = "";
-                            msCwVouchersGl2.QTY = "";
-                            msCwVouchersGl2.VOUPROP = "";
-                            msCwVouchersGl2.PREPARED = strSHOWNAME.Trim();
-                            msCwVouchersGl2.CHECKED = "";
-                            msCwVouchersGl2.ENTERED = "";
-                            msCwVouchersGl2.ERRMSG = "";
-                            msCwVouchersGl2.ISDELETE = false;
-                            msCwVouchersGl2.DELETEUSER = "";
-                            msCwVouchersGl2.CarryOverType = "期末调汇";
-                            exchangeVouchers.Add(msCwVouchersGl2);
+                            exchangeVouAllNo = exchangeVoucher.VKNO + exchangeVoucher.ACCYEAR + exchangeMonth + exchangeVouAllNo;
+                            exchangeVoucher.VOUALLNO = exchangeVouAllNo;
+                            exchangeVoucher.ATTACHS = 0;
+                            exchangeVoucher.AMTDR = 0m;
+                            exchangeVoucher.AMTCR = 0m;
+                            exchangeVoucher.FCY = "";
+                            exchangeVoucher.QTY = "";
+                            exchangeVoucher.VOUPROP = "";
+                            exchangeVoucher.PREPARED = strSHOWNAME.Trim();
+                            exchangeVoucher.CHECKED = "";
+                            exchangeVoucher.ENTERED = "";
+                            exchangeVoucher.ERRMSG = "";
+                            exchangeVoucher.ISDELETE = false;
+                            exchangeVoucher.DELETEUSER = "";
+                            exchangeVoucher.CarryOverType = "期末调汇";
+                            exchangeVouchers.Add(exchangeVoucher);
                         }
                         else
                         {
                             if (gainLineCount > 0)
                             {
-                                MsCwVouchersGl msCwVouchersGl3 = new MsCwVouchersGl();
-                                msCwVouchersGl3.ORDNO = exchangeOrdNo.Trim();
-                                DateTime dateTime2 = DateTime.Parse(headData.VOUDATE.ToString().Trim());
-                                msCwVouchersGl3.VOUDATE = dateTime2.ToString().Trim();
-                                msCwVouchersGl3.ACCYEAR = dateTime2.Year.ToString().Trim();
-                                string gainMonth = dateTime2.Month.ToString().Trim();
+                                MsCwVouchersGl gainVoucher = new MsCwVouchersGl();
+                                gainVoucher.ORDNO = exchangeOrdNo.Trim();
+                                DateTime voucherDate = DateTime.Parse(headData.VOUDATE.ToString().Trim());
+                                gainVoucher.VOUDATE = voucherDate.ToString().Trim();
+                                gainVoucher.ACCYEAR = voucherDate.Year.ToString().Trim();
+                                string gainMonth = voucherDate.Month.ToString().Trim();
                                 if (gainMonth.Length == 1)
                                 {
                                     gainMonth = "0" + gainMonth;
                                 }
-                                msCwVouchersGl3.VKNO = headData.VKNO.ToString().Trim();
-                                msCwVouchersGl3.VOUNO = vouNo;
-                                msCwVouchersGl3.ACCMONTH = gainMonth;
-                                string gainVouAllNo = msCwVouchersGl3.VOUNO.ToString();
-                                for (int i = 0; i < 4 - msCwVouchersGl3.VOUNO.ToString().Length; i++)
+                                gainVoucher.VKNO = headData.VKNO.ToString().Trim();
+                                gainVoucher.VOUNO = vouNo;
+                                gainVoucher.ACCMONTH = gainMonth;
+                                string gainVouAllNo = gainVoucher.VOUNO.ToString();
+                                for (int i = 0; i < 4 - gainVoucher.VOUNO.ToString().Length; i++)
                                 {
                                     gainVouAllNo = "0" + gainVouAllNo;
                                 }
-                                gainVouAllNo = msCwVouchersGl3.VKNO + msCwVouchersGl3.ACCYEAR + gainMonth + gainVouAllNo;
-                                msCwVouchersGl3.VOUALLNO = gainVouAllNo;
-                                msCwVouchersGl3.ATTACHS = 0;
-                                msCwVouchersGl3.AMTDR = 0m;
-                                msCwVouchersGl3.AMTCR = 0m;
-                                msCwVouchersGl3.FCY = "";
-                                msCwVouchersGl3.QTY = "";
-                                msCwVouchersGl3.VOUPROP = "";
-                                msCwVouchersGl3.PREPARED = strSHOWNAME.Trim();
-                                msCwVouchersGl3.CHECKED = "";
-                                msCwVouchersGl3.ENTERED = "";
-                                msCwVouchersGl3.ERRMSG = "";
-                                msCwVouchersGl3.ISDELETE = false;
-                                msCwVouchersGl3.DELETEUSER = "";
-                                msCwVouchersGl3.CarryOverType = "期末调汇";
-                                exchangeVouchers.Add(msCwVouchersGl3);
+                                gainVouAllNo = gainVoucher.VKNO + gainVoucher.ACCYEAR + gainMonth + gainVouAllNo;
+                                gainVoucher.VOUALLNO = gainVouAllNo;
+                                gainVoucher.ATTACHS = 0;
+                                gainVoucher.AMTDR = 0m;
+                                gainVoucher.AMTCR = 0m;
+                                gainVoucher.FCY = "";
+                                gainVoucher.QTY = "";
+                                gainVoucher.VOUPROP = "";
+                                gainVoucher.PREPARED = strSHOWNAME.Trim();
+                                gainVoucher.CHECKED = "";
+                                gainVoucher.ENTERED = "";
+                                gainVoucher.ERRMSG = "";
+                                gainVoucher.ISDELETE = false;
+                                gainVoucher.DELETEUSER = "";
+                                gainVoucher.CarryOverType = "期末调汇";
+                                exchangeVouchers.Add(gainVoucher);
                                 if (lossLineCount > 0)
                                 {
-                                    MsCwVouchersGl msCwVouchersGl4 = new MsCwVouchersGl();
-                                    msCwVouchersGl4.ORDNO = lossOrdNo.Trim();
-                                    dateTime2 = DateTime.Parse(headData.VOUDATE.ToString().Trim());
-                                    msCwVouchersGl4.VOUDATE = dateTime2.ToString().Trim();
-                                    msCwVouchersGl4.ACCYEAR = dateTime2.Year.ToString().Trim();
-                                    string lossMonth = dateTime2.Month.ToString().Trim();
+                                    MsCwVouchersGl lossVoucher = new MsCwVouchersGl();
+                                    lossVoucher.ORDNO = lossOrdNo.Trim();
+                                    voucherDate = DateTime.Parse(headData.VOUDATE.ToString().Trim());
+                                    lossVoucher.VOUDATE = voucherDate.ToString().Trim();
+                                    lossVoucher.ACCYEAR = voucherDate.Year.ToString().Trim();
+                                    string lossMonth = voucherDate.Month.ToString().Trim();
                                     if (lossMonth.Length == 1)
                                     {
                                         lossMonth = "0" + lossMonth;
                                     }
-                                    msCwVouchersGl4.VKNO = headData.VKNO.ToString().Trim();
+                                    lossVoucher.VKNO = headData.VKNO.ToString().Trim();
                                     vouNo = (int.Parse(vouNo) + 1).ToString().Trim();
-                                    msCwVouchersGl4.VOUNO = vouNo;
-                                    msCwVouchersGl4.ACCMONTH = lossMonth;
-                                    string lossVouAllNo = msCwVouchersGl4.VOUNO.ToString();
-                                    for (int i = 0; i < 4 - msCwVouchersGl4.VOUNO.ToString().Length; i++)
+                                    lossVoucher.VOUNO = vouNo;
+                                    lossVoucher.ACCMONTH = lossMonth;
+                                    string lossVouAllNo = lossVoucher.VOUNO.ToString();
+                                    for (int i = 0; i < 4 - lossVoucher.VOUNO.ToString().Length; i++)
                                     {
                                         lossVouAllNo = "0" + lossVouAllNo;
                                     }
-                                    lossVouAllNo = msCwVouchersGl4.VKNO + msCwVouchersGl4.ACCYEAR + lossMonth + lossVouAllNo;
-                                    msCwVouchersGl4.VOUALLNO = lossVouAllNo;
-                                    msCwVouchersGl4.ATTACHS = 0;
-                                    msCwVouchersGl4.AMTDR = 0m;
-                                    msCwVouchersGl4.AMTCR = 0m;
-                                    msCwVouchersGl4.FCY = "";
-                                    msCwVouchersGl4.QTY = "";
-                                    msCwVouchersGl4.VOUPROP = "";
-                                    msCwVouchersGl4.PREPARED = strSHOWNAME.Trim();
-                                    msCwVouchersGl4.CHECKED = "";
-                                    msCwVouchersGl4.ENTERED = "";
-                                    msCwVouchersGl4.ERRMSG = "";
-                                    msCwVouchersGl4.ISDELETE = false;
-                                    msCwVouchersGl4.DELETEUSER = "";
-                                    msCwVouchersGl4.CarryOverType = "期末调汇";
-                                    exchangeVouchers.Add(msCwVouchersGl4);
+                                    lossVouAllNo = lossVoucher.VKNO + lossVoucher.ACCYEAR + lossMonth + lossVouAllNo;
+                                    lossVoucher.VOUALLNO = lossVouAllNo;
+                                    lossVoucher.ATTACHS = 0;
+                                    lossVoucher.AMTDR = 0m;
+                                    lossVoucher.AMTCR = 0m;
+                                    lossVoucher.FCY = "";
+                                    lossVoucher.QTY = "";
+                                    lossVoucher.VOUPROP = "";
+                                    lossVoucher.PREPARED = strSHOWNAME.Trim();
+                                    lossVoucher.CHECKED = "";
+                                    lossVoucher.ENTERED = "";
+                                    lossVoucher.ERRMSG = "";
+                                    lossVoucher.ISDELETE = false;
+                                    lossVoucher.DELETEUSER = "";
+                                    lossVoucher.CarryOverType = "期末调汇";
+                                    exchangeVouchers.Add(lossVoucher);
                                 }
                             }
                             else
                             {
                                 if (lossLineCount > 0)
                                 {
-                                    MsCwVouchersGl msCwVouchersGl5 = new MsCwVouchersGl();
-                                    msCwVouchersGl5.ORDNO = lossOrdNo.Trim();
-                                    DateTime dateTime3 = DateTime.Parse(headData.VOUDATE.ToString().Trim());
-                                    msCwVouchersGl5.VOUDATE = dateTime3.ToString();
-                                    msCwVouchersGl5.ACCYEAR = dateTime3.Year.ToString().Trim();
-                                    string lossMonth = dateTime3.Month.ToString().Trim();
+                                    MsCwVouchersGl lossVoucher = new MsCwVouchersGl();
+                                    lossVoucher.ORDNO = lossOrdNo.Trim();
+                                    DateTime lossDate = DateTime.Parse(headData.VOUDATE.ToString().Trim());
+                                    lossVoucher.VOUDATE = lossDate.ToString();
+                                    lossVoucher.ACCYEAR = lossDate.Year.ToString().Trim();
+                                    string lossMonth = lossDate.Month.ToString().Trim();
                                     if (lossMonth.Length == 1)
                                     {
                                         lossMonth = "0" + lossMonth;
                                     }
-                                    msCwVouchersGl5.VKNO = headData.VKNO.ToString().Trim();
-                                    msCwVouchersGl5.VOUNO = vouNo;
-                                    msCwVouchersGl5.ACCMONTH = lossMonth;
-                                    string lossVouAllNo = msCwVouchersGl5.VOUNO.ToString();
-                                    for (int i = 0; i < 4 - msCwVouchersGl5.VOUNO.ToString().Length; i++)
+                                    lossVoucher.VKNO = headData.VKNO.ToString().Trim();
+                                    lossVoucher.VOUNO = vouNo;
+                                    lossVoucher.ACCMONTH = lossMonth;
+                                    string lossVouAllNo = lossVoucher.VOUNO.ToString();
+                                    for (int i = 0; i < 4 - lossVoucher.VOUNO.ToString().Length; i++)
                                     {
                                         lossVouAllNo = "0" + lossVouAllNo;
                                     }
-                                    lossVouAllNo = msCwVouchersGl5.VKNO + msCwVouchersGl5.ACCYEAR + msCwVouchersGl5.ACCMONTH + lossVouAllNo;
-                                    msCwVouchersGl5.VOUALLNO = lossVouAllNo;
-                                    msCwVouchersGl5.ATTACHS = 0;
-                                    msCwVouchersGl5.AMTDR = 0m;
-                                    msCwVouchersGl5.AMTCR = 0m;
-                                    msCwVouchersGl5.FCY = "";
-                                    msCwVouchersGl5.QTY = "";
-                                    msCwVouchersGl5.VOUPROP = "";
-                                    msCwVouchersGl5.PREPARED = strSHOWNAME.Trim();
-                                    msCwVouchersGl5.CHECKED = "";
-                                    msCwVouchersGl5.ENTERED = "";
-                                    msCwVouchersGl5.ERRMSG = "";
-                                    msCwVouchersGl5.ISDELETE = false;
-                                    msCwVouchersGl5.DELETEUSER = "";
-                                    msCwVouchersGl5.CarryOverType = "期末调汇";
-                                    exchangeVouchers.Add(msCwVouchersGl5);
+                                    lossVouAllNo = lossVoucher.VKNO + lossVoucher.ACCYEAR + lossVoucher.ACCMONTH + lossVouAllNo;
+                                    lossVoucher.VOUALLNO = lossVouAllNo;
+                                    lossVoucher.ATTACHS = 0;
+                                    lossVoucher.AMTDR = 0m;
+                                    lossVoucher.AMTCR = 0m;
+                                    lossVoucher.FCY = "";
+                                    lossVoucher.QTY = "";
+                                    lossVoucher.VOUPROP = "";
+                                    lossVoucher.PREPARED = strSHOWNAME.Trim();
+                                    lossVoucher.CHECKED = "";
+                                    lossVoucher.ENTERED = "";
+                                    lossVoucher.ERRMSG = "";
+                                    lossVoucher.ISDELETE = false;
+                                    lossVoucher.DELETEUSER = "";
+                                    lossVoucher.CarryOverType = "期末调汇";
+                                    exchangeVouchers.Add(lossVoucher);
                                 }
                             }
                         }
@@ -559,13 +559,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             {
                                 if (exchangeItems.Count > 0)
                                 {
-                                    StringBuilder stringBuilder = new StringBuilder();
-                                    stringBuilder.Append("insert into Cw_Vouitems_Gl(");
-                                    stringBuilder.Append("GID,AMTDR,AMTCR,ISFCY,FCYNO,FCYEXRATE,FCYDR,FCYCR,QTYUNIT,QTYDR,QTYCR,ORDNO,EXPLAN,ISDEPTACC,ISEMPLACC,ISCORPACC,ISITEMACC,DEPTID,EMPLID,CORPID,PITEMID,ITEMID,ITEMNO,FIELD10,FIELD9,FIELD8,FIELD7,FIELD6,FIELD5,FIELD4,FIELD3,FIELD2,FIELD1,ACCID,ISSYS,FSETTLCODE,FSETTLENO,MODIFIEDUSER,MODIFIEDTIME,PACCID,ACCNAME,PROPERTY,GRADE,DC,CUSTOMERNAME,SALE,BLNO,ITEMGID,DEPTGID,ACCALL");
-                                    stringBuilder.Append(") values (");
-                                    stringBuilder.Append("newid(),@AMTDR,@AMTCR,@ISFCY,@FCYNO,@FCYEXRATE,@FCYDR,@FCYCR,@QTYUNIT,@QTYDR,@QTYCR,@ORDNO,@EXPLAN,@ISDEPTACC,@ISEMPLACC,@ISCORPACC,@ISITEMACC,@DEPTID,@EMPLID,@CORPID,@PITEMID,@ITEMID,@ITEMNO,@FIELD10,@FIELD9,@FIELD8,@FIELD7,@FIELD6,@FIELD5,@FIELD4,@FIELD3,@FIELD2,@FIELD1,@ACCID,@ISSYS,@FSETTLCODE,@FSETTLENO,@MODIFIEDUSER,getdate(),@PACCID,@ACCNAME,@PROPERTY,@GRADE,@DC,@CUSTOMERNAME,@SALE,@BLNO,@ITEMGID,@DEPTGID,@ACCALL");
-                                    stringBuilder.Append(") ");
-                                    SqlParameter[] array = new SqlParameter[]
+                                    StringBuilder exchangeItemSql = new StringBuilder();
+                                    exchangeItemSql.Append("insert into Cw_Vouitems_Gl(");
+                                    exchangeItemSql.Append("GID,AMTDR,AMTCR,ISFCY,FCYNO,FCYEXRATE,FCYDR,FCYCR,QTYUNIT,QTYDR,QTYCR,ORDNO,EXPLAN,ISDEPTACC,ISEMPLACC,ISCORPACC,ISITEMACC,DEPTID,EMPLID,CORPID,PITEMID,ITEMID,ITEMNO,FIELD10,FIELD9,FIELD8,FIELD7,FIELD6,FIELD5,FIELD4,FIELD3,FIELD2,FIELD1,ACCID,ISSYS,FSETTLCODE,FSETTLENO,MODIFIEDUSER,MODIFIEDTIME,PACCID,ACCNAME,PROPERTY,GRADE,DC,CUSTOMERNAME,SALE,BLNO,ITEMGID,DEPTGID,ACCALL");
+                                    exchangeItemSql.Append(") values (");
+                                    exchangeItemSql.Append("newid(),@AMTDR,@AMTCR,@ISFCY,@FCYNO,@FCYEXRATE,@FCYDR,@FCYCR,@QTYUNIT,@QTYDR,@QTYCR,@ORDNO,@EXPLAN,@ISDEPTACC,@ISEMPLACC,@ISCORPACC,@ISITEMACC,@DEPTID,@EMPLID,@CORPID,@PITEMID,@ITEMID,@ITEMNO,@FIELD10,@FIELD9,@FIELD8,@FIELD7,@FIELD6,@FIELD5,@FIELD4,@FIELD3,@FIELD2,@FIELD1,@ACCID,@ISSYS,@FSETTLCODE,@FSETTLENO,@MODIFIEDUSER,getdate(),@PACCID,@ACCNAME,@PROPERTY,@GRADE,@DC,@CUSTOMERNAME,@SALE,@BLNO,@ITEMGID,@DEPTGID,@ACCALL");
+                                    exchangeItemSql.Append(") ");
+                                    SqlParameter[] exchangeItemParameters = new SqlParameter[]
                                     {
                                         new SqlParameter("@AMTDR", SqlDbType.Decimal, 9),
                                         new SqlParameter("@AMTCR", SqlDbType.Decimal, 9),
@@ -616,70 +616,70 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                         new SqlParameter("@DEPTGID", SqlDbType.VarChar, 100),
                                         new SqlParameter("@ACCALL", SqlDbType.VarChar, 500)
                                     };
-                                    foreach (MsCwVouitemsGl current2 in exchangeItems)
+                                    foreach (MsCwVouitemsGl exchangeItem in exchangeItems)
                                     {
-                                        MsCwVouitemsGl msCwVouitemsGl4 = current2;
-                                        array[0].Value = msCwVouitemsGl4.AMTDR;
-                                        array[1].Value = msCwVouitemsGl4.AMTCR;
-                                        array[2].Value = msCwVouitemsGl4.ISFCY;
-                                        array[3].Value = msCwVouitemsGl4.FCYNO;
-                                        array[4].Value = msCwVouitemsGl4.FCYEXRATE;
-                                        array[5].Value = msCwVouitemsGl4.FCYDR;
-                                        array[6].Value = msCwVouitemsGl4.FCYCR;
-                                        array[7].Value = msCwVouitemsGl4.QTYUNIT;
-                                        array[8].Value = msCwVouitemsGl4.QTYDR;
-                                        array[9].Value = msCwVouitemsGl4.QTYCR;
-                                        array[10].Value = msCwVouitemsGl4.ORDNO;
-                                        array[11].Value = msCwVouitemsGl4.EXPLAN;
-                                        array[12].Value = msCwVouitemsGl4.ISDEPTACC;
-                                        array[13].Value = msCwVouitemsGl4.ISEMPLACC;
-                                        array[14].Value = msCwVouitemsGl4.ISCORPACC;
-                                        array[15].Value = msCwVouitemsGl4.ISITEMACC;
-                                        array[16].Value = msCwVouitemsGl4.DEPTID;
-                                        array[17].Value = msCwVouitemsGl4.EMPLID;
-                                        array[18].Value = msCwVouitemsGl4.CORPID;
-                                        array[19].Value = msCwVouitemsGl4.PITEMID;
-                                        array[20].Value = msCwVouitemsGl4.ITEMID;
-                                        array[21].Value = msCwVouitemsGl4.ITEMNO;
-                                        array[22].Value = msCwVouitemsGl4.FIELD10;
-                                        array[23].Value = msCwVouitemsGl4.FIELD9;
-                                        array[24].Value = msCwVouitemsGl4.FIELD8;
-                                        array[25].Value = msCwVouitemsGl4.FIELD7;
-                                        array[26].Value = msCwVouitemsGl4.FIELD6;
-                                        array[27].Value = msCwVouitemsGl4.FIELD5;
-                                        array[28].Value = msCwVouitemsGl4.FIELD4;
-                                        array[29].Value = msCwVouitemsGl4.FIELD3;
-                                        array[30].Value = msCwVouitemsGl4.FIELD2;
-                                        array[31].Value = msCwVouitemsGl4.FIELD1;
-                                        array[32].Value = msCwVouitemsGl4.ACCID;
-                                        array[33].Value = msCwVouitemsGl4.ISSYS;
-                                        array[34].Value = msCwVouitemsGl4.FSETTLCODE;
-                                        array[35].Value = msCwVouitemsGl4.FSETTLENO;
-                                        array[36].Value = msCwVouitemsGl4.MODIFIEDUSER;
-                                        array[37].Value = msCwVouitemsGl4.PACCID;
-                                        array[38].Value = msCwVouitemsGl4.ACCNAME;
-                                        array[39].Value = msCwVouitemsGl4.PROPERTY;
-                                        array[40].Value = msCwVouitemsGl4.GRADE;
-                                        array[41].Value = msCwVouitemsGl4.DC;
-                                        array[42].Value = msCwVouitemsGl4.CUSTOMERNAME;
-                                        array[43].Value = msCwVouitemsGl4.SALE;
-                                        array[44].Value = msCwVouitemsGl4.BLNO;
-                                        array[45].Value = msCwVouitemsGl4.ITEMGID;
-                                        array[46].Value = msCwVouitemsGl4.DEPTGID;
-                                        array[47].Value = msCwVouitemsGl4.ACCALL;
-                                        SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, stringBuilder.ToString(), array);
+                                        MsCwVouitemsGl insertedItem = exchangeItem;
+                                        exchangeItemParameters[0].Value = insertedItem.AMTDR;
+                                        exchangeItemParameters[1].Value = insertedItem.AMTCR;
+                                        exchangeItemParameters[2].Value = insertedItem.ISFCY;
+                                        exchangeItemParameters[3].Value = insertedItem.FCYNO;
+                                        exchangeItemParameters[4].Value = insertedItem.FCYEXRATE;
+                                        exchangeItemParameters[5].Value = insertedItem.FCYDR;
+                                        exchangeItemParameters[6].Value = insertedItem.FCYCR;
+                                        exchangeItemParameters[7].Value = insertedItem.QTYUNIT;
+                                        exchangeItemParameters[8].Value = insertedItem.QTYDR;
+                                        exchangeItemParameters[9].Value = insertedItem.QTYCR;
+                                        exchangeItemParameters[10].Value = insertedItem.ORDNO;
+                                        exchangeItemParameters[11].Value = insertedItem.EXPLAN;
+                                        exchangeItemParameters[12].Value = insertedItem.ISDEPTACC;
+                                        exchangeItemParameters[13].Value = insertedItem.ISEMPLACC;
+                                        exchangeItemParameters[14].Value = insertedItem.ISCORPACC;
+                                        exchangeItemParameters[15].Value = insertedItem.ISITEMACC;
+                                        exchangeItemParameters[16].Value = insertedItem.DEPTID;
+                                        exchangeItemParameters[17].Value = insertedItem.EMPLID;
+                                        exchangeItemParameters[18].Value = insertedItem.CORPID;
+                                        exchangeItemParameters[19].Value = insertedItem.PITEMID;
+                                        exchangeItemParameters[20].Value = insertedItem.ITEMID;
+                                        exchangeItemParameters[21].Value = insertedItem.ITEMNO;
+                                        exchangeItemParameters[22].Value = insertedItem.FIELD10;
+                                        exchangeItemParameters[23].Value = insertedItem.FIELD9;
+                                        exchangeItemParameters[24].Value = insertedItem.FIELD8;
+                                        exchangeItemParameters[25].Value = insertedItem.FIELD7;
+                                        exchangeItemParameters[26].Value = insertedItem.FIELD6;
+                                        exchangeItemParameters[27].Value = insertedItem.FIELD5;
+                                        exchangeItemParameters[28].Value = insertedItem.FIELD4;
+                                        exchangeItemParameters[29].Value = insertedItem.FIELD3;
+                                        exchangeItemParameters[30].Value = insertedItem.FIELD2;
+                                        exchangeItemParameters[31].Value = insertedItem.FIELD1;
+                                        exchangeItemParameters[32].Value = insertedItem.ACCID;
+                                        exchangeItemParameters[33].Value = insertedItem.ISSYS;
+                                        exchangeItemParameters[34].Value = insertedItem.FSETTLCODE;
+                                        exchangeItemParameters[35].Value = insertedItem.FSETTLENO;
+                                        exchangeItemParameters[36].Value = insertedItem.MODIFIEDUSER;
+                                        exchangeItemParameters[37].Value = insertedItem.PACCID;
+                                        exchangeItemParameters[38].Value = insertedItem.ACCNAME;
+                                        exchangeItemParameters[39].Value = insertedItem.PROPERTY;
+                                        exchangeItemParameters[40].Value = insertedItem.GRADE;
+                                        exchangeItemParameters[41].Value = insertedItem.DC;
+                                        exchangeItemParameters[42].Value = insertedItem.CUSTOMERNAME;
+                                        exchangeItemParameters[43].Value = insertedItem.SALE;
+                                        exchangeItemParameters[44].Value = insertedItem.BLNO;
+                                        exchangeItemParameters[45].Value = insertedItem.ITEMGID;
+                                        exchangeItemParameters[46].Value = insertedItem.DEPTGID;
+                                        exchangeItemParameters[47].Value = insertedItem.ACCALL;
+                                        SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, exchangeItemSql.ToString(), exchangeItemParameters);
                                     }
                                     if (exchangeVouchers != null)
                                     {
                                         if (exchangeVouchers.Count > 0)
                                         {
-                                            StringBuilder stringBuilder2 = new StringBuilder();
-                                            stringBuilder2.Append("insert into Cw_Vouchers_Gl(");
-                                            stringBuilder2.Append("ORDNO,FCY,QTY,VOUPROP,PREPARED,CHECKED,ENTERED,ERRMSG,ISDELETE,VOUNO,VKNO,{0}ACCYEAR,ACCMONTH,ATTACHS,AMTDR,AMTCR,VOUALLNO,CarryOverType");
-                                            stringBuilder2.Append(") values (");
-                                            stringBuilder2.Append("@ORDNO,@FCY,@QTY,@VOUPROP,@PREPARED,@CHECKED,@ENTERED,@ERRMSG,@ISDELETE,@VOUNO,@VKNO,{1}@ACCYEAR,@ACCMONTH,@ATTACHS,@AMTDR,@AMTCR,@VOUALLNO,@CarryOverType");
-                                            stringBuilder2.Append(") ");
-                                            SqlParameter[] array2 = new SqlParameter[]
+                                            StringBuilder exchangeVoucherSqlFormat = new StringBuilder();
+                                            exchangeVoucherSqlFormat.Append("insert into Cw_Vouchers_Gl(");
+                                            exchangeVoucherSqlFormat.Append("ORDNO,FCY,QTY,VOUPROP,PREPARED,CHECKED,ENTERED,ERRMSG,ISDELETE,VOUNO,VKNO,{0}ACCYEAR,ACCMONTH,ATTACHS,AMTDR,AMTCR,VOUALLNO,CarryOverType");
+                                            exchangeVoucherSqlFormat.Append(") values (");
+                                            exchangeVoucherSqlFormat.Append("@ORDNO,@FCY,@QTY,@VOUPROP,@PREPARED,@CHECKED,@ENTERED,@ERRMSG,@ISDELETE,@VOUNO,@VKNO,{1}@ACCYEAR,@ACCMONTH,@ATTACHS,@AMTDR,@AMTCR,@VOUALLNO,@CarryOverType");
+                                            exchangeVoucherSqlFormat.Append(") ");
+                                            SqlParameter[] exchangeVoucherParameters = new SqlParameter[]
                                             {
                                                 new SqlParameter("@ORDNO", SqlDbType.VarChar, 36),
                                                 new SqlParameter("@FCY", SqlDbType.VarChar, 1),
@@ -700,30 +700,30 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                                 new SqlParameter("@VOUALLNO", SqlDbType.VarChar, 16),
                                                 new SqlParameter("@CarryOverType", SqlDbType.VarChar, 50)
                                             };
-                                            foreach (MsCwVouchersGl current3 in exchangeVouchers)
+                                            foreach (MsCwVouchersGl exchangeVoucher in exchangeVouchers)
                                             {
-                                                array2[0].Value = current3.ORDNO;
-                                                array2[1].Value = current3.FCY;
-                                                array2[2].Value = current3.QTY;
-                                                array2[3].Value = current3.VOUPROP;
-                                                array2[4].Value = current3.PREPARED;
-                                                array2[5].Value = current3.CHECKED;
-                                                array2[6].Value = current3.ENTERED;
-                                                array2[7].Value = current3.ERRMSG;
-                                                array2[8].Value = current3.ISDELETE;
-                                                array2[9].Value = current3.VOUNO;
-                                                array2[10].Value = current3.VKNO;
-                                                array2[11].Value = current3.ACCYEAR;
-                                                array2[12].Value = current3.ACCMONTH;
-                                                array2[13].Value = current3.ATTACHS;
-                                                array2[14].Value = current3.AMTDR;
-                                                array2[15].Value = current3.AMTCR;
-                                                array2[16].Value = current3.VOUALLNO;
-                                                array2[17].Value = current3.CarryOverType;
-                                                string value = (current3.VOUDATE.ToString().IndexOf("0001") > -1) ? "" : ("'" + current3.VOUDATE.ToString() + "',");
-                                                string vouDateColumn = value.Equals("") ? "" : "VOUDATE,";
-                                                string sql2 = string.Format(stringBuilder2.ToString(), vouDateColumn, value);
-                                                SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql2, array2);
+                                                exchangeVoucherParameters[0].Value = exchangeVoucher.ORDNO;
+                                                exchangeVoucherParameters[1].Value = exchangeVoucher.FCY;
+                                                exchangeVoucherParameters[2].Value = exchangeVoucher.QTY;
+                                                exchangeVoucherParameters[3].Value = exchangeVoucher.VOUPROP;
+                                                exchangeVoucherParameters[4].Value = exchangeVoucher.PREPARED;
+                                                exchangeVoucherParameters[5].Value = exchangeVoucher.CHECKED;
+                                                exchangeVoucherParameters[6].Value = exchangeVoucher.ENTERED;
+                                                exchangeVoucherParameters[7].Value = exchangeVoucher.ERRMSG;
+                                                exchangeVoucherParameters[8].Value = exchangeVoucher.ISDELETE;
+                                                exchangeVoucherParameters[9].Value = exchangeVoucher.VOUNO;
+                                                exchangeVoucherParameters[10].Value = exchangeVoucher.VKNO;
+                                                exchangeVoucherParameters[11].Value = exchangeVoucher.ACCYEAR;
+                                                exchangeVoucherParameters[12].Value = exchangeVoucher.ACCMONTH;
+                                                exchangeVoucherParameters[13].Value = exchangeVoucher.ATTACHS;
+                                                exchangeVoucherParameters[14].Value = exchangeVoucher.AMTDR;
+                                                exchangeVoucherParameters[15].Value = exchangeVoucher.AMTCR;
+                                                exchangeVoucherParameters[16].Value = exchangeVoucher.VOUALLNO;
+                                                exchangeVoucherParameters[17].Value = exchangeVoucher.CarryOverType;
+                                                string vouDateValue = (exchangeVoucher.VOUDATE.ToString().IndexOf("0001") > -1) ? "" : ("'" + exchangeVoucher.VOUDATE.ToString() + "',");
+                                                string vouDateColumn = vouDateValue.Equals("") ? "" : "VOUDATE,";
+                                                string exchangeVoucherSql = string.Format(exchangeVoucherSqlFormat.ToString(), vouDateColumn, vouDateValue);
+                                                SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, exchangeVoucherSql, exchangeVoucherParameters);
                                             }
                                         }
                                     }
@@ -754,257 +754,257 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             decimal creditTotal = 0m;
             decimal netBalance = 0m;
             sql = "select *,AMTDRCE=(case when DC2='借' then ((AMTDR+AMTDR3)-(AMTCR+AMTCR3)) else 0 end),AMTCRCE=(case when DC2='贷' then ((AMTCR+AMTCR3)-(AMTDR+AMTDR3)) else 0 end) from ( select ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,sum(AMTDR) as AMTDR,sum(AMTCR) as AMTCR,DC,DC2,AMTDR3=ISNULL((select top 1 QTYYEARDR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + headData.VOUDATE + "',1,4) and ACCID=a.ACCID)),0),AMTCR3=ISNULL((select top 1 QTYYEARCR from cw_genleg_accitems where CURRENCY=a.FCYNO and DEPTACC=a.DEPTNAME and EMPLACC=a.SALE and CORPACC=a.CUSTOMERNAME and ITEMACC=a.ITEMNAME and ACCDATE=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and LINKGID=(SELECT top 1 GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + headData.VOUDATE + "',1,4) and ACCID=a.ACCID)),0) from ( select *,DC2=ISNULL((select top 1 DC from cw_accitems_gl where ACCID=Cw_Vouitems_Gl.ACCID and [YEAR]=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,4)),''),ITEMNAME=ISNULL((select top 1 ITEMNAME from cw_item where GID=Cw_Vouitems_Gl.ITEMGID),''),DEPTNAME=ISNULL((select top 1 DEPTNAME from sys_dept where GID=Cw_Vouitems_Gl.DEPTGID),'') from Cw_Vouitems_Gl where 1=1 and ACCID in (select ACCID from [cw_accitems_gl] where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCATTRIBUTE='损益')  and ORDNO in(select ORDNO FROM Cw_Vouchers_Gl where SUBSTRING(convert(varchar,VOUDATE,23),1,7)=SUBSTRING(convert(varchar,'" + headData.VOUDATE + "',23),1,7) and CarryOverType<>'结转损益') and FCYNO='RMB') as a group BY ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME,DC,DC2,FCYNO) as b order by ACCID,ACCNAME,ACCALL,CUSTOMERNAME,SALE,ITEMNAME,DEPTNAME";
-            DataSet allSQL4 = td_ALL_DA.GetAllSQL(sql);
-            if (allSQL4 != null)
+            DataSet profitBalances = td_ALL_DA.GetAllSQL(sql);
+            if (profitBalances != null)
             {
-                if (allSQL4.Tables[0].Rows.Count > 0)
+                if (profitBalances.Tables[0].Rows.Count > 0)
                 {
-                    for (int i = 0; i < allSQL4.Tables[0].Rows.Count; i++)
+                    for (int i = 0; i < profitBalances.Tables[0].Rows.Count; i++)
                     {
-                        MsCwVouitemsGl msCwVouitemsGl6 = new MsCwVouitemsGl();
-                        msCwVouitemsGl6.GID = Guid.NewGuid().ToString();
-                        msCwVouitemsGl6.ORDNO = profitOrdNo.Trim();
-                        msCwVouitemsGl6.ITEMNO = profitItemNo;
+                        MsCwVouitemsGl profitItem = new MsCwVouitemsGl();
+                        profitItem.GID = Guid.NewGuid().ToString();
+                        profitItem.ORDNO = profitOrdNo.Trim();
+                        profitItem.ITEMNO = profitItemNo;
                         profitItemNo++;
-                        msCwVouitemsGl6.PACCID = "";
-                        msCwVouitemsGl6.PROPERTY = 0;
-                        msCwVouitemsGl6.GRADE = 0;
-                        if (allSQL4.Tables[0].Rows[i]["DC2"].ToString().Trim() == "贷")
+                        profitItem.PACCID = "";
+                        profitItem.PROPERTY = 0;
+                        profitItem.GRADE = 0;
+                        if (profitBalances.Tables[0].Rows[i]["DC2"].ToString().Trim() == "贷")
                         {
-                            if (decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m)
+                            if (decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m)
                             {
-                                msCwVouitemsGl6.AMTDR = -decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
+                                profitItem.AMTDR = -decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
                             }
                             else
                             {
-                                msCwVouitemsGl6.AMTDR = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
+                                profitItem.AMTDR = decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
                             }
-                            debitTotal += msCwVouitemsGl6.AMTDR;
-                            msCwVouitemsGl6.AMTCR = 0m;
-                            msCwVouitemsGl6.FCYDR = 0m;
-                            msCwVouitemsGl6.FCYCR = 0m;
-                            msCwVouitemsGl6.DC = "D";
+                            debitTotal += profitItem.AMTDR;
+                            profitItem.AMTCR = 0m;
+                            profitItem.FCYDR = 0m;
+                            profitItem.FCYCR = 0m;
+                            profitItem.DC = "D";
                         }
                         else
                         {
-                            if (decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m)
+                            if (decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m)
                             {
-                                msCwVouitemsGl6.AMTCR = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
+                                profitItem.AMTCR = decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
                             }
                             else
                             {
-                                msCwVouitemsGl6.AMTCR = -decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
+                                profitItem.AMTCR = -decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
                             }
-                            creditTotal += msCwVouitemsGl6.AMTCR;
-                            msCwVouitemsGl6.AMTDR = 0m;
-                            msCwVouitemsGl6.FCYDR = 0m;
-                            msCwVouitemsGl6.FCYCR = 0m;
-                            msCwVouitemsGl6.DC = "C";
+                            creditTotal += profitItem.AMTCR;
+                            profitItem.AMTDR = 0m;
+                            profitItem.FCYDR = 0m;
+                            profitItem.FCYCR = 0m;
+                            profitItem.DC = "C";
                         }
                         if (headData.cbJZFS.ToString().Trim() == "true")
                         {
-                            if (decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m)
+                            if (decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) == 0m)
                             {
-                                msCwVouitemsGl6.AMTDR = 0m;
-                                msCwVouitemsGl6.AMTCR = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
-                                creditTotal += msCwVouitemsGl6.AMTCR;
-                                msCwVouitemsGl6.DC = "C";
-                                if (decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim()) < 0m)
+                                profitItem.AMTDR = 0m;
+                                profitItem.AMTCR = decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
+                                creditTotal += profitItem.AMTCR;
+                                profitItem.DC = "C";
+                                if (decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim()) < 0m)
                                 {
-                                    msCwVouitemsGl6.AMTDR = -decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
-                                    msCwVouitemsGl6.AMTCR = 0m;
-                                    debitTotal += msCwVouitemsGl6.AMTDR;
-                                    msCwVouitemsGl6.DC = "D";
+                                    profitItem.AMTDR = -decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTDRCE"].ToString().Trim());
+                                    profitItem.AMTCR = 0m;
+                                    debitTotal += profitItem.AMTDR;
+                                    profitItem.DC = "D";
                                 }
                             }
                             else
                             {
-                                msCwVouitemsGl6.AMTDR = decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
-                                msCwVouitemsGl6.AMTCR = 0m;
-                                debitTotal += msCwVouitemsGl6.AMTDR;
-                                msCwVouitemsGl6.DC = "D";
-                                if (decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) < 0m)
+                                profitItem.AMTDR = decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
+                                profitItem.AMTCR = 0m;
+                                debitTotal += profitItem.AMTDR;
+                                profitItem.DC = "D";
+                                if (decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim()) < 0m)
                                 {
-                                    msCwVouitemsGl6.AMTDR = 0m;
-                                    msCwVouitemsGl6.AMTCR = -decimal.Parse(allSQL4.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
-                                    creditTotal += msCwVouitemsGl6.AMTCR;
-                                    msCwVouitemsGl6.DC = "C";
+                                    profitItem.AMTDR = 0m;
+                                    profitItem.AMTCR = -decimal.Parse(profitBalances.Tables[0].Rows[i]["AMTCRCE"].ToString().Trim());
+                                    creditTotal += profitItem.AMTCR;
+                                    profitItem.DC = "C";
                                 }
                             }
-                            msCwVouitemsGl6.FCYCR = 0m;
-                            msCwVouitemsGl6.FCYCR = 0m;
+                            profitItem.FCYCR = 0m;
+                            profitItem.FCYCR = 0m;
                         }
-                        msCwVouitemsGl6.ISFCY = false;
-                        msCwVouitemsGl6.FCYNO = "RMB";
-                        msCwVouitemsGl6.SALE = allSQL4.Tables[0].Rows[i]["SALE"].ToString().Trim();
-                        msCwVouitemsGl6.CUSTOMERNAME = allSQL4.Tables[0].Rows[i]["CUSTOMERNAME"].ToString().Trim();
-                        sql = "select top 1 GID from cw_item WITH(NOLOCK) where ITEMNAME='" + allSQL4.Tables[0].Rows[i]["ITEMNAME"].ToString().Trim() + "'";
-                        msCwVouitemsGl6.ITEMGID = td_ALL_DA.GetStrSQL("GID", sql);
-                        sql = "select top 1 GID from sys_dept WITH(NOLOCK) where DEPTNAME='" + allSQL4.Tables[0].Rows[i]["DEPTNAME"].ToString().Trim() + "'";
-                        msCwVouitemsGl6.DEPTGID = td_ALL_DA.GetStrSQL("GID", sql);
-                        msCwVouitemsGl6.ACCALL = allSQL4.Tables[0].Rows[i]["ACCALL"].ToString().Trim();
-                        msCwVouitemsGl6.ACCID = allSQL4.Tables[0].Rows[i]["ACCID"].ToString().Trim();
-                        msCwVouitemsGl6.ACCNAME = allSQL4.Tables[0].Rows[i]["ACCNAME"].ToString().Trim();
-                        msCwVouitemsGl6.FCYEXRATE = 1m;
-                        msCwVouitemsGl6.ISDEPTACC = false;
-                        msCwVouitemsGl6.ISEMPLACC = false;
-                        msCwVouitemsGl6.ISCORPACC = false;
-                        msCwVouitemsGl6.ISITEMACC = false;
-                        msCwVouitemsGl6.EXPLAN = "结转本期损益";
-                        if (allSQL4.Tables[0].Rows[i]["DEPTNAME"].ToString().Trim() != "")
+                        profitItem.ISFCY = false;
+                        profitItem.FCYNO = "RMB";
+                        profitItem.SALE = profitBalances.Tables[0].Rows[i]["SALE"].ToString().Trim();
+                        profitItem.CUSTOMERNAME = profitBalances.Tables[0].Rows[i]["CUSTOMERNAME"].ToString().Trim();
+                        sql = "select top 1 GID from cw_item WITH(NOLOCK) where ITEMNAME='" + profitBalances.Tables[0].Rows[i]["ITEMNAME"].ToString().Trim() + "'";
+                        profitItem.ITEMGID = td_ALL_DA.GetStrSQL("GID", sql);
+                        sql = "select top 1 GID from sys_dept WITH(NOLOCK) where DEPTNAME='" + profitBalances.Tables[0].Rows[i]["DEPTNAME"].ToString().Trim() + "'";
+                        profitItem.DEPTGID = td_ALL_DA.GetStrSQL("GID", sql);
+                        profitItem.ACCALL = profitBalances.Tables[0].Rows[i]["ACCALL"].ToString().Trim();
+                        profitItem.ACCID = profitBalances.Tables[0].Rows[i]["ACCID"].ToString().Trim();
+                        profitItem.ACCNAME = profitBalances.Tables[0].Rows[i]["ACCNAME"].ToString().Trim();
+                        profitItem.FCYEXRATE = 1m;
+                        profitItem.ISDEPTACC = false;
+                        profitItem.ISEMPLACC = false;
+                        profitItem.ISCORPACC = false;
+                        profitItem.ISITEMACC = false;
+                        profitItem.EXPLAN = "结转本期损益";
+                        if (profitBalances.Tables[0].Rows[i]["DEPTNAME"].ToString().Trim() != "")
                         {
-                            msCwVouitemsGl6.ISDEPTACC = true;
+                            profitItem.ISDEPTACC = true;
                         }
-                        if (allSQL4.Tables[0].Rows[i]["SALE"].ToString().Trim() != "")
+                        if (profitBalances.Tables[0].Rows[i]["SALE"].ToString().Trim() != "")
                         {
-                            msCwVouitemsGl6.ISEMPLACC = true;
+                            profitItem.ISEMPLACC = true;
                         }
-                        if (allSQL4.Tables[0].Rows[i]["CUSTOMERNAME"].ToString().Trim() != "")
+                        if (profitBalances.Tables[0].Rows[i]["CUSTOMERNAME"].ToString().Trim() != "")
                         {
-                            msCwVouitemsGl6.ISCORPACC = true;
+                            profitItem.ISCORPACC = true;
                         }
-                        if (allSQL4.Tables[0].Rows[i]["ITEMNAME"].ToString().Trim() != "")
+                        if (profitBalances.Tables[0].Rows[i]["ITEMNAME"].ToString().Trim() != "")
                         {
-                            msCwVouitemsGl6.ISITEMACC = true;
+                            profitItem.ISITEMACC = true;
                         }
-                        msCwVouitemsGl6.MODIFIEDUSER = strUserID;
-                        msCwVouitemsGl6.QTYUNIT = "";
-                        msCwVouitemsGl6.QTYDR = 0m;
-                        msCwVouitemsGl6.QTYCR = 0m;
-                        msCwVouitemsGl6.CORPID = "";
-                        msCwVouitemsGl6.DEPTID = "";
-                        msCwVouitemsGl6.EMPLID = "";
-                        msCwVouitemsGl6.ITEMID = "0";
-                        msCwVouitemsGl6.PITEMID = 0;
-                        msCwVouitemsGl6.FIELD1 = "";
-                        msCwVouitemsGl6.FIELD2 = "";
-                        msCwVouitemsGl6.FIELD3 = "";
-                        msCwVouitemsGl6.FIELD4 = "";
-                        msCwVouitemsGl6.FIELD5 = "";
-                        msCwVouitemsGl6.FIELD6 = "";
-                        msCwVouitemsGl6.FIELD7 = "";
-                        msCwVouitemsGl6.FIELD8 = "";
-                        msCwVouitemsGl6.FIELD9 = "";
-                        msCwVouitemsGl6.FIELD10 = "";
-                        msCwVouitemsGl6.ISSYS = false;
-                        msCwVouitemsGl6.FSETTLCODE = "";
-                        msCwVouitemsGl6.FSETTLENO = "";
-                        msCwVouitemsGl6.BLNO = "";
-                        profitItems.Add(msCwVouitemsGl6);
+                        profitItem.MODIFIEDUSER = strUserID;
+                        profitItem.QTYUNIT = "";
+                        profitItem.QTYDR = 0m;
+                        profitItem.QTYCR = 0m;
+                        profitItem.CORPID = "";
+                        profitItem.DEPTID = "";
+                        profitItem.EMPLID = "";
+                        profitItem.ITEMID = "0";
+                        profitItem.PITEMID = 0;
+                        profitItem.FIELD1 = "";
+                        profitItem.FIELD2 = "";
+                        profitItem.FIELD3 = "";
+                        profitItem.FIELD4 = "";
+                        profitItem.FIELD5 = "";
+                        profitItem.FIELD6 = "";
+                        profitItem.FIELD7 = "";
+                        profitItem.FIELD8 = "";
+                        profitItem.FIELD9 = "";
+                        profitItem.FIELD10 = "";
+                        profitItem.ISSYS = false;
+                        profitItem.FSETTLCODE = "";
+                        profitItem.FSETTLENO = "";
+                        profitItem.BLNO = "";
+                        profitItems.Add(profitItem);
                     }
                 }
             }
             if (debitTotal != creditTotal)
             {
-                MsCwVouitemsGl msCwVouitemsGl7 = new MsCwVouitemsGl();
-                msCwVouitemsGl7.GID = Guid.NewGuid().ToString();
-                msCwVouitemsGl7.ORDNO = profitOrdNo.Trim();
-                msCwVouitemsGl7.ITEMNO = profitItemNo;
+                MsCwVouitemsGl currentYearProfitItem = new MsCwVouitemsGl();
+                currentYearProfitItem.GID = Guid.NewGuid().ToString();
+                currentYearProfitItem.ORDNO = profitOrdNo.Trim();
+                currentYearProfitItem.ITEMNO = profitItemNo;
                 profitItemNo++;
                 if (debitTotal > creditTotal)
                 {
-                    msCwVouitemsGl7.AMTDR = 0m;
-                    msCwVouitemsGl7.FCYDR = 0m;
-                    msCwVouitemsGl7.AMTCR = debitTotal - creditTotal;
-                    msCwVouitemsGl7.FCYCR = 0m;
-                    msCwVouitemsGl7.DC = "D";
+                    currentYearProfitItem.AMTDR = 0m;
+                    currentYearProfitItem.FCYDR = 0m;
+                    currentYearProfitItem.AMTCR = debitTotal - creditTotal;
+                    currentYearProfitItem.FCYCR = 0m;
+                    currentYearProfitItem.DC = "D";
                     netBalance = debitTotal - creditTotal;
                 }
                 else
                 {
-                    msCwVouitemsGl7.AMTDR = creditTotal - debitTotal;
-                    msCwVouitemsGl7.FCYDR = 0m;
-                    msCwVouitemsGl7.AMTCR = 0m;
-                    msCwVouitemsGl7.FCYCR = 0m;
-                    msCwVouitemsGl7.DC = "C";
+                    currentYearProfitItem.AMTDR = creditTotal - debitTotal;
+                    currentYearProfitItem.FCYDR = 0m;
+                    currentYearProfitItem.AMTCR = 0m;
+                    currentYearProfitItem.FCYCR = 0m;
+                    currentYearProfitItem.DC = "C";
                     netBalance = -(creditTotal - debitTotal);
                 }
-                msCwVouitemsGl7.ISFCY = false;
-                msCwVouitemsGl7.FCYNO = "RMB";
-                msCwVouitemsGl7.SALE = "";
-                msCwVouitemsGl7.CUSTOMERNAME = "";
-                msCwVouitemsGl7.ITEMGID = "";
-                msCwVouitemsGl7.DEPTGID = "";
-                msCwVouitemsGl7.ACCID = "";
-                msCwVouitemsGl7.ACCALL = "";
-                msCwVouitemsGl7.ACCNAME = headData.CurrentYearProfits.ToString().Trim();
-                sql = "select top 1 * from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + msCwVouitemsGl7.ACCNAME.ToString().Trim() + "'";
-                DataSet allSQL5 = td_ALL_DA.GetAllSQL(sql);
-                if (allSQL5 != null)
+                currentYearProfitItem.ISFCY = false;
+                currentYearProfitItem.FCYNO = "RMB";
+                currentYearProfitItem.SALE = "";
+                currentYearProfitItem.CUSTOMERNAME = "";
+                currentYearProfitItem.ITEMGID = "";
+                currentYearProfitItem.DEPTGID = "";
+                currentYearProfitItem.ACCID = "";
+                currentYearProfitItem.ACCALL = "";
+                currentYearProfitItem.ACCNAME = headData.CurrentYearProfits.ToString().Trim();
+                sql = "select top 1 * from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + currentYearProfitItem.ACCNAME.ToString().Trim() + "'";
+                DataSet currentYearProfitAccount = td_ALL_DA.GetAllSQL(sql);
+                if (currentYearProfitAccount != null)
                 {
-                    if (allSQL5.Tables[0].Rows.Count > 0)
+                    if (currentYearProfitAccount.Tables[0].Rows.Count > 0)
                     {
-                        msCwVouitemsGl7.ACCID = allSQL5.Tables[0].Rows[0]["ACCID"].ToString();
-                        msCwVouitemsGl7.ACCALL = BasicDataRefDAL.setCAGA(allSQL5.Tables[0].Rows[0]["PACCGID"].ToString(), headData.CurrentYearProfits.ToString().Trim());
+                        currentYearProfitItem.ACCID = currentYearProfitAccount.Tables[0].Rows[0]["ACCID"].ToString();
+                        currentYearProfitItem.ACCALL = BasicDataRefDAL.setCAGA(currentYearProfitAccount.Tables[0].Rows[0]["PACCGID"].ToString(), headData.CurrentYearProfits.ToString().Trim());
                     }
                 }
-                msCwVouitemsGl7.FCYEXRATE = 1m;
-                msCwVouitemsGl7.ISDEPTACC = false;
-                msCwVouitemsGl7.ISEMPLACC = false;
-                msCwVouitemsGl7.ISCORPACC = false;
-                msCwVouitemsGl7.ISITEMACC = false;
-                msCwVouitemsGl7.EXPLAN = "结转本期损益";
-                msCwVouitemsGl7.MODIFIEDUSER = strUserID;
-                msCwVouitemsGl7.PACCID = "";
-                msCwVouitemsGl7.PROPERTY = 0;
-                msCwVouitemsGl7.GRADE = 0;
-                msCwVouitemsGl7.QTYUNIT = "";
-                msCwVouitemsGl7.QTYDR = 0m;
-                msCwVouitemsGl7.QTYCR = 0m;
-                msCwVouitemsGl7.CORPID = "";
-                msCwVouitemsGl7.DEPTID = "";
-                msCwVouitemsGl7.EMPLID = "";
-                msCwVouitemsGl7.ITEMID = "0";
-                msCwVouitemsGl7.PITEMID = 0;
-                msCwVouitemsGl7.FIELD1 = "";
-                msCwVouitemsGl7.FIELD2 = "";
-                msCwVouitemsGl7.FIELD3 = "";
-                msCwVouitemsGl7.FIELD4 = "";
-                msCwVouitemsGl7.FIELD5 = "";
-                msCwVouitemsGl7.FIELD6 = "";
-                msCwVouitemsGl7.FIELD7 = "";
-                msCwVouitemsGl7.FIELD8 = "";
-                msCwVouitemsGl7.FIELD9 = "";
-                msCwVouitemsGl7.FIELD10 = "";
-                msCwVouitemsGl7.ISSYS = false;
-                msCwVouitemsGl7.FSETTLCODE = "";
-                msCwVouitemsGl7.FSETTLENO = "";
-                msCwVouitemsGl7.BLNO = "";
-                profitItems.Add(msCwVouitemsGl7);
+                currentYearProfitItem.FCYEXRATE = 1m;
+                currentYearProfitItem.ISDEPTACC = false;
+                currentYearProfitItem.ISEMPLACC = false;
+                currentYearProfitItem.ISCORPACC = false;
+                currentYearProfitItem.ISITEMACC = false;
+                currentYearProfitItem.EXPLAN = "结转本期损益";
+                currentYearProfitItem.MODIFIEDUSER = strUserID;
+                currentYearProfitItem.PACCID = "";
+                currentYearProfitItem.PROPERTY = 0;
+                currentYearProfitItem.GRADE = 0;
+                currentYearProfitItem.QTYUNIT = "";
+                currentYearProfitItem.QTYDR = 0m;
+                currentYearProfitItem.QTYCR = 0m;
+                currentYearProfitItem.CORPID = "";
+                currentYearProfitItem.DEPTID = "";
+                currentYearProfitItem.EMPLID = "";
+                currentYearProfitItem.ITEMID = "0";
+                currentYearProfitItem.PITEMID = 0;
+                currentYearProfitItem.FIELD1 = "";
+                currentYearProfitItem.FIELD2 = "";
+                currentYearProfitItem.FIELD3 = "";
+                currentYearProfitItem.FIELD4 = "";
+                currentYearProfitItem.FIELD5 = "";
+                currentYearProfitItem.FIELD6 = "";
+                currentYearProfitItem.FIELD7 = "";
+                currentYearProfitItem.FIELD8 = "";
+                currentYearProfitItem.FIELD9 = "";
+                currentYearProfitItem.FIELD10 = "";
+                currentYearProfitItem.ISSYS = false;
+                currentYearProfitItem.FSETTLCODE = "";
+                currentYearProfitItem.FSETTLENO = "";
+                currentYearProfitItem.BLNO = "";
+                profitItems.Add(currentYearProfitItem);
             }
-            MsCwVouchersGl msCwVouchersGl6 = new MsCwVouchersGl();
-            msCwVouchersGl6.ORDNO = profitOrdNo.Trim();
-            DateTime dateTime4 = DateTime.Parse(headData.VOUDATE.ToString().Trim());
-            msCwVouchersGl6.VOUDATE = dateTime4.ToString();
-            msCwVouchersGl6.ACCYEAR = dateTime4.Year.ToString();
-            string profitMonth = dateTime4.Month.ToString();
+            MsCwVouchersGl profitVoucher = new MsCwVouchersGl();
+            profitVoucher.ORDNO = profitOrdNo.Trim();
+            DateTime profitDate = DateTime.Parse(headData.VOUDATE.ToString().Trim());
+            profitVoucher.VOUDATE = profitDate.ToString();
+            profitVoucher.ACCYEAR = profitDate.Year.ToString();
+            string profitMonth = profitDate.Month.ToString();
             if (profitMonth.Length == 1)
             {
                 profitMonth = "0" + profitMonth;
             }
-            msCwVouchersGl6.VKNO = headData.VKNO.ToString().Trim();
-            msCwVouchersGl6.VOUNO = vouNo;
-            msCwVouchersGl6.ACCMONTH = profitMonth;
-            string profitVouAllNo = msCwVouchersGl6.VOUNO.ToString();
-            for (int i = 0; i < 4 - msCwVouchersGl6.VOUNO.ToString().Length; i++)
+            profitVoucher.VKNO = headData.VKNO.ToString().Trim();
+            profitVoucher.VOUNO = vouNo;
+            profitVoucher.ACCMONTH = profitMonth;
+            string profitVouAllNo = profitVoucher.VOUNO.ToString();
+            for (int i = 0; i < 4 - profitVoucher.VOUNO.ToString().Length; i++)
             {
                 profitVouAllNo = "0" + profitVouAllNo;
             }
-            profitVouAllNo = msCwVouchersGl6.VKNO + msCwVouchersGl6.ACCYEAR + profitMonth + profitVouAllNo;
-            msCwVouchersGl6.VOUALLNO = profitVouAllNo;
-            msCwVouchersGl6.ATTACHS = 0;
-            msCwVouchersGl6.AMTDR = 0m;
-            msCwVouchersGl6.AMTCR = 0m;
-            msCwVouchersGl6.FCY = "";
-            msCwVouchersGl6.QTY = "";
-            msCwVouchersGl6.VOUPROP = "";
-            msCwVouchersGl6.PREPARED = strSHOWNAME.Trim();
-            msCwVouchersGl6.CHECKED = "";
-            msCwVouchersGl6.ENTERED = "";
-            msCwVouchersGl6.ERRMSG = "";
-            msCwVouchersGl6.ISDELETE = false;
-            msCwVouchersGl6.DELETEUSER = "";
-            msCwVouchersGl6.CarryOverType = "结转损益";
+            profitVouAllNo = profitVoucher.VKNO + profitVoucher.ACCYEAR + profitMonth + profitVouAllNo;
+            profitVoucher.VOUALLNO = profitVouAllNo;
+            profitVoucher.ATTACHS = 0;
+            profitVoucher.AMTDR = 0m;
+            profitVoucher.AMTCR = 0m;
+            profitVoucher.FCY = "";
+            profitVoucher.QTY = "";
+            profitVoucher.VOUPROP = "";
+            profitVoucher.PREPARED = strSHOWNAME.Trim();
+            profitVoucher.CHECKED = "";
+            profitVoucher.ENTERED = "";
+            profitVoucher.ERRMSG = "";
+            profitVoucher.ISDELETE = false;
+            profitVoucher.DELETEUSER = "";
+            profitVoucher.CarryOverType = "结转损益";
             sqlTransaction = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction);
             try
             {
@@ -1024,13 +1024,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                 {
                     if (profitItems.Count > 0)
                     {
-                        StringBuilder stringBuilder3 = new StringBuilder();
-                        stringBuilder3.Append("insert into Cw_Vouitems_Gl(");
-                        stringBuilder3.Append("GID,AMTDR,AMTCR,ISFCY,FCYNO,FCYEXRATE,FCYDR,FCYCR,QTYUNIT,QTYDR,QTYCR,ORDNO,EXPLAN,ISDEPTACC,ISEMPLACC,ISCORPACC,ISITEMACC,DEPTID,EMPLID,CORPID,PITEMID,ITEMID,ITEMNO,FIELD10,FIELD9,FIELD8,FIELD7,FIELD6,FIELD5,FIELD4,FIELD3,FIELD2,FIELD1,ACCID,ISSYS,FSETTLCODE,FSETTLENO,MODIFIEDUSER,MODIFIEDTIME,PACCID,ACCNAME,PROPERTY,GRADE,DC,CUSTOMERNAME,SALE,BLNO,ITEMGID,DEPTGID,ACCALL");
-                        stringBuilder3.Append(") values (");
-                        stringBuilder3.Append("newid(),@AMTDR,@AMTCR,@ISFCY,@FCYNO,@FCYEXRATE,@FCYDR,@FCYCR,@QTYUNIT,@QTYDR,@QTYCR,@ORDNO,@EXPLAN,@ISDEPTACC,@ISEMPLACC,@ISCORPACC,@ISITEMACC,@DEPTID,@EMPLID,@CORPID,@PITEMID,@ITEMID,@ITEMNO,@FIELD10,@FIELD9,@FIELD8,@FIELD7,@FIELD6,@FIELD5,@FIELD4,@FIELD3,@FIELD2,@FIELD1,@ACCID,@ISSYS,@FSETTLCODE,@FSETTLENO,@MODIFIEDUSER,getdate(),@PACCID,@ACCNAME,@PROPERTY,@GRADE,@DC,@CUSTOMERNAME,@SALE,@BLNO,@ITEMGID,@DEPTGID,@ACCALL");
-                        stringBuilder3.Append(") ");
-                        SqlParameter[] array3 = new SqlParameter[]
+                        StringBuilder profitItemSql = new StringBuilder();
+                        profitItemSql.Append("insert into Cw_Vouitems_Gl(");
+                        profitItemSql.Append("GID,AMTDR,AMTCR,ISFCY,FCYNO,FCYEXRATE,FCYDR,FCYCR,QTYUNIT,QTYDR,QTYCR,ORDNO,EXPLAN,ISDEPTACC,ISEMPLACC,ISCORPACC,ISITEMACC,DEPTID,EMPLID,CORPID,PITEMID,ITEMID,ITEMNO,FIELD10,FIELD9,FIELD8,FIELD7,FIELD6,FIELD5,FIELD4,FIELD3,FIELD2,FIELD1,ACCID,ISSYS,FSETTLCODE,FSETTLENO,MODIFIEDUSER,MODIFIEDTIME,PACCID,ACCNAME,PROPERTY,GRADE,DC,CUSTOMERNAME,SALE,BLNO,ITEMGID,DEPTGID,ACCALL");
+                        profitItemSql.Append(") values (");
+                        profitItemSql.Append("newid(),@AMTDR,@AMTCR,@ISFCY,@FCYNO,@FCYEXRATE,@FCYDR,@FCYCR,@QTYUNIT,@QTYDR,@QTYCR,@ORDNO,@EXPLAN,@ISDEPTACC,@ISEMPLACC,@ISCORPACC,@ISITEMACC,@DEPTID,@EMPLID,@CORPID,@PITEMID,@ITEMID,@ITEMNO,@FIELD10,@FIELD9,@FIELD8,@FIELD7,@FIELD6,@FIELD5,@FIELD4,@FIELD3,@FIELD2,@FIELD1,@ACCID,@ISSYS,@FSETTLCODE,@FSETTLENO,@MODIFIEDUSER,getdate(),@PACCID,@ACCNAME,@PROPERTY,@GRADE,@DC,@CUSTOMERNAME,@SALE,@BLNO,@ITEMGID,@DEPTGID,@ACCALL");
+                        profitItemSql.Append(") ");
+                        SqlParameter[] profitItemParameters = new SqlParameter[]
                         {
                             new SqlParameter("@AMTDR", SqlDbType.Decimal, 9),
                             new SqlParameter("@AMTCR", SqlDbType.Decimal, 9),
@@ -1081,68 +1081,68 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                             new SqlParameter("@DEPTGID", SqlDbType.VarChar, 100),
                             new SqlParameter("@ACCALL", SqlDbType.VarChar, 500)
                         };
-                        foreach (MsCwVouitemsGl current4 in profitItems)
+                        foreach (MsCwVouitemsGl profitItem in profitItems)
                         {
-                            MsCwVouitemsGl msCwVouitemsGl7 = current4;
-                            array3[0].Value = msCwVouitemsGl7.AMTDR;
-                            array3[1].Value = msCwVouitemsGl7.AMTCR;
-                            array3[2].Value = msCwVouitemsGl7.ISFCY;
-                            array3[3].Value = msCwVouitemsGl7.FCYNO;
-                            array3[4].Value = msCwVouitemsGl7.FCYEXRATE;
-                            array3[5].Value = msCwVouitemsGl7.FCYDR;
-                            array3[6].Value = msCwVouitemsGl7.FCYCR;
-                            array3[7].Value = msCwVouitemsGl7.QTYUNIT;
-                            array3[8].Value = msCwVouitemsGl7.QTYDR;
-                            array3[9].Value = msCwVouitemsGl7.QTYCR;
-                            array3[10].Value = msCwVouitemsGl7.ORDNO;
-                            array3[11].Value = msCwVouitemsGl7.EXPLAN;
-                            array3[12].Value = msCwVouitemsGl7.ISDEPTACC;
-                            array3[13].Value = msCwVouitemsGl7.ISEMPLACC;
-                            array3[14].Value = msCwVouitemsGl7.ISCORPACC;
-                            array3[15].Value = msCwVouitemsGl7.ISITEMACC;
-                            array3[16].Value = msCwVouitemsGl7.DEPTID;
-                            array3[17].Value = msCwVouitemsGl7.EMPLID;
-                            array3[18].Value = msCwVouitemsGl7.CORPID;
-                            array3[19].Value = msCwVouitemsGl7.PITEMID;
-                            array3[20].Value = msCwVouitemsGl7.ITEMID;
-                            array3[21].Value = msCwVouitemsGl7.ITEMNO;
-                            array3[22].Value = msCwVouitemsGl7.FIELD10;
-                            array3[23].Value = msCwVouitemsGl7.FIELD9;
-                            array3[24].Value = msCwVouitemsGl7.FIELD8;
-                            array3[25].Value = msCwVouitemsGl7.FIELD7;
-                            array3[26].Value = msCwVouitemsGl7.FIELD6;
-                            array3[27].Value = msCwVouitemsGl7.FIELD5;
-                            array3[28].Value = msCwVouitemsGl7.FIELD4;
-                            array3[29].Value = msCwVouitemsGl7.FIELD3;
-                            array3[30].Value = msCwVouitemsGl7.FIELD2;
-                            array3[31].Value = msCwVouitemsGl7.FIELD1;
-                            array3[32].Value = msCwVouitemsGl7.ACCID;
-                            array3[33].Value = msCwVouitemsGl7.ISSYS;
-                            array3[34].Value = msCwVouitemsGl7.FSETTLCODE;
-                            array3[35].Value = msCwVouitemsGl7.FSETTLENO;
-                            array3[36].Value = msCwVouitemsGl7.MODIFIEDUSER;
-                            array3[37].Value = msCwVouitemsGl7.PACCID;
-                            array3[38].Value = msCwVouitemsGl7.ACCNAME;
-                            array3[39].Value = msCwVouitemsGl7.PROPERTY;
-                            array3[40].Value = msCwVouitemsGl7.GRADE;
-                            array3[41].Value = msCwVouitemsGl7.DC;
-                            array3[42].Value = msCwVouitemsGl7.CUSTOMERNAME;
-                            array3[43].Value = msCwVouitemsGl7.SALE;
-                            array3[44].Value = msCwVouitemsGl7.BLNO;
-                            array3[45].Value = msCwVouitemsGl7.ITEMGID;
-                            array3[46].Value = msCwVouitemsGl7.DEPTGID;
-                            array3[47].Value = msCwVouitemsGl7.ACCALL;
-                            SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, stringBuilder3.ToString(), array3);
+                            MsCwVouitemsGl insertedItem = profitItem;
+                            profitItemParameters[0].Value = insertedItem.AMTDR;
+                            profitItemParameters[1].Value = insertedItem.AMTCR;
+                            profitItemParameters[2].Value = insertedItem.ISFCY;
+                            profitItemParameters[3].Value = insertedItem.FCYNO;
+                            profitItemParameters[4].Value = insertedItem.FCYEXRATE;
+                            profitItemParameters[5].Value = insertedItem.FCYDR;
+                            profitItemParameters[6].Value = insertedItem.FCYCR;
+                            profitItemParameters[7].Value = insertedItem.QTYUNIT;
+                            profitItemParameters[8].Value = insertedItem.QTYDR;
+                            profitItemParameters[9].Value = insertedItem.QTYCR;
+                            profitItemParameters[10].Value = insertedItem.ORDNO;
+                            profitItemParameters[11].Value = insertedItem.EXPLAN;
+                            profitItemParameters[12].Value = insertedItem.ISDEPTACC;
+                            profitItemParameters[13].Value = insertedItem.ISEMPLACC;
+                            profitItemParameters[14].Value = insertedItem.ISCORPACC;
+                            profitItemParameters[15].Value = insertedItem.ISITEMACC;
+                            profitItemParameters[16].Value = insertedItem.DEPTID;
+                            profitItemParameters[17].Value = insertedItem.EMPLID;
+                            profitItemParameters[18].Value = insertedItem.CORPID;
+                            profitItemParameters[19].Value = insertedItem.PITEMID;
+                            profitItemParameters[20].Value = insertedItem.ITEMID;
+                            profitItemParameters[21].Value = insertedItem.ITEMNO;
+                            profitItemParameters[22].Value = insertedItem.FIELD10;
+                            profitItemParameters[23].Value = insertedItem.FIELD9;
+                            profitItemParameters[24].Value = insertedItem.FIELD8;
+                            profitItemParameters[25].Value = insertedItem.FIELD7;
+                            profitItemParameters[26].Value = insertedItem.FIELD6;
+                            profitItemParameters[27].Value = insertedItem.FIELD5;
+                            profitItemParameters[28].Value = insertedItem.FIELD4;
+                            profitItemParameters[29].Value = insertedItem.FIELD3;
+                            profitItemParameters[30].Value = insertedItem.FIELD2;
+                            profitItemParameters[31].Value = insertedItem.FIELD1;
+                            profitItemParameters[32].Value = insertedItem.ACCID;
+                            profitItemParameters[33].Value = insertedItem.ISSYS;
+                            profitItemParameters[34].Value = insertedItem.FSETTLCODE;
+                            profitItemParameters[35].Value = insertedItem.FSETTLENO;
+                            profitItemParameters[36].Value = insertedItem.MODIFIEDUSER;
+                            profitItemParameters[37].Value = insertedItem.PACCID;
+                            profitItemParameters[38].Value = insertedItem.ACCNAME;
+                            profitItemParameters[39].Value = insertedItem.PROPERTY;
+                            profitItemParameters[40].Value = insertedItem.GRADE;
+                            profitItemParameters[41].Value = insertedItem.DC;
+                            profitItemParameters[42].Value = insertedItem.CUSTOMERNAME;
+                            profitItemParameters[43].Value = insertedItem.SALE;
+                            profitItemParameters[44].Value = insertedItem.BLNO;
+                            profitItemParameters[45].Value = insertedItem.ITEMGID;
+                            profitItemParameters[46].Value = insertedItem.DEPTGID;
+                            profitItemParameters[47].Value = insertedItem.ACCALL;
+                            SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, profitItemSql.ToString(), profitItemParameters);
                         }
-                        if (msCwVouchersGl6 != null)
+                        if (profitVoucher != null)
                         {
-                            StringBuilder stringBuilder4 = new StringBuilder();
-                            stringBuilder4.Append("insert into Cw_Vouchers_Gl(");
-                            stringBuilder4.Append("ORDNO,FCY,QTY,VOUPROP,PREPARED,CHECKED,ENTERED,ERRMSG,ISDELETE,VOUNO,VKNO,{0}ACCYEAR,ACCMONTH,ATTACHS,AMTDR,AMTCR,VOUALLNO,CarryOverType");
-                            stringBuilder4.Append(") values (");
-                            stringBuilder4.Append("@ORDNO,@FCY,@QTY,@VOUPROP,@PREPARED,@CHECKED,@ENTERED,@ERRMSG,@ISDELETE,@VOUNO,@VKNO,{1}@ACCYEAR,@ACCMONTH,@ATTACHS,@AMTDR,@AMTCR,@VOUALLNO,@CarryOverType");
-                            stringBuilder4.Append(") ");
-                            SqlParameter[] array4 = new SqlParameter[]
+                            StringBuilder profitVoucherSqlFormat = new StringBuilder();
+                            profitVoucherSqlFormat.Append("insert into Cw_Vouchers_Gl(");
+                            profitVoucherSqlFormat.Append("ORDNO,FCY,QTY,VOUPROP,PREPARED,CHECKED,ENTERED,ERRMSG,ISDELETE,VOUNO,VKNO,{0}ACCYEAR,ACCMONTH,ATTACHS,AMTDR,AMTCR,VOUALLNO,CarryOverType");
+                            profitVoucherSqlFormat.Append(") values (");
+                            profitVoucherSqlFormat.Append("@ORDNO,@FCY,@QTY,@VOUPROP,@PREPARED,@CHECKED,@ENTERED,@ERRMSG,@ISDELETE,@VOUNO,@VKNO,{1}@ACCYEAR,@ACCMONTH,@ATTACHS,@AMTDR,@AMTCR,@VOUALLNO,@CarryOverType");
+                            profitVoucherSqlFormat.Append(") ");
+                            SqlParameter[] profitVoucherParameters = new SqlParameter[]
                             {
                                 new SqlParameter("@ORDNO", SqlDbType.VarChar, 36),
                                 new SqlParameter("@FCY", SqlDbType.VarChar, 1),
@@ -1163,28 +1163,28 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 new SqlParameter("@VOUALLNO", SqlDbType.VarChar, 16),
                                 new SqlParameter("@CarryOverType", SqlDbType.VarChar, 50)
                             };
-                            array4[0].Value = msCwVouchersGl6.ORDNO;
-                            array4[1].Value = msCwVouchersGl6.FCY;
-                            array4[2].Value = msCwVouchersGl6.QTY;
-                            array4[3].Value = msCwVouchersGl6.VOUPROP;
-                            array4[4].Value = msCwVouchersGl6.PREPARED;
-                            array4[5].Value = msCwVouchersGl6.CHECKED;
-                            array4[6].Value = msCwVouchersGl6.ENTERED;
-                            array4[7].Value = msCwVouchersGl6.ERRMSG;
-                            array4[8].Value = msCwVouchersGl6.ISDELETE;
-                            array4[9].Value = msCwVouchersGl6.VOUNO;
-                            array4[10].Value = msCwVouchersGl6.VKNO;
-                            array4[11].Value = msCwVouchersGl6.ACCYEAR;
-                            array4[12].Value = msCwVouchersGl6.ACCMONTH;
-                            array4[13].Value = msCwVouchersGl6.ATTACHS;
-                            array4[14].Value = msCwVouchersGl6.AMTDR;
-                            array4[15].Value = msCwVouchersGl6.AMTCR;
-                            array4[16].Value = msCwVouchersGl6.VOUALLNO;
-                            array4[17].Value = msCwVouchersGl6.CarryOverType;
-                            string value2 = (msCwVouchersGl6.VOUDATE.ToString().IndexOf("0001") > -1) ? "" : ("'" + msCwVouchersGl6.VOUDATE.ToString() + "',");
-                            string vouDateColumn = value2.Equals("") ? "" : "VOUDATE,";
-                            string sql3 = string.Format(stringBuilder4.ToString(), vouDateColumn, value2);
-                            SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql3, array4);
+                            profitVoucherParameters[0].Value = profitVoucher.ORDNO;
+                            profitVoucherParameters[1].Value = profitVoucher.FCY;
+                            profitVoucherParameters[2].Value = profitVoucher.QTY;
+                            profitVoucherParameters[3].Value = profitVoucher.VOUPROP;
+                            profitVoucherParameters[4].Value = profitVoucher.PREPARED;
+                            profitVoucherParameters[5].Value = profitVoucher.CHECKED;
+                            profitVoucherParameters[6].Value = profitVoucher.ENTERED;
+                            profitVoucherParameters[7].Value = profitVoucher.ERRMSG;
+                            profitVoucherParameters[8].Value = profitVoucher.ISDELETE;
+                            profitVoucherParameters[9].Value = profitVoucher.VOUNO;
+                            profitVoucherParameters[10].Value = profitVoucher.VKNO;
+                            profitVoucherParameters[11].Value = profitVoucher.ACCYEAR;
+                            profitVoucherParameters[12].Value = profitVoucher.ACCMONTH;
+                            profitVoucherParameters[13].Value = profitVoucher.ATTACHS;
+                            profitVoucherParameters[14].Value = profitVoucher.AMTDR;
+                            profitVoucherParameters[15].Value = profitVoucher.AMTCR;
+                            profitVoucherParameters[16].Value = profitVoucher.VOUALLNO;
+                            profitVoucherParameters[17].Value = profitVoucher.CarryOverType;
+                            string vouDateValue = (profitVoucher.VOUDATE.ToString().IndexOf("0001") > -1) ? "" : ("'" + profitVoucher.VOUDATE.ToString() + "',");
+                            string vouDateColumn = vouDateValue.Equals("") ? "" : "VOUDATE,";
+                            string profitVoucherSql = string.Format(profitVoucherSqlFormat.ToString(), vouDateColumn, vouDateValue);
+                            SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, profitVoucherSql, profitVoucherParameters);
                         }
                     }
                 }
@@ -1210,210 +1210,210 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
             if (accMonth == "12")
             {
                 sql = "SELECT ACCID=ISNULL((SELECT TOP 1 ACCID from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),ACCNAME=ISNULL((SELECT TOP 1 ACCNAME from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),DC2=ISNULL((select top 1 DC from cw_accitems_gl WHERE GID=[cw_genleg_accitems].LINKGID),''),ITEMGID=ISNULL((select top 1 GID from cw_item WHERE ITEMNAME=[cw_genleg_accitems].ITEMACC),''),DEPTGID=ISNULL((select top 1 GID from sys_dept WHERE DEPTNAME=[cw_genleg_accitems].DEPTACC),''),BLC=(QTYLASTBLC+" + netBalance + "),* FROM [cw_genleg_accitems] where ACCDATE='" + aCCDATE + "' and LINKGID=(select GID from cw_accitems_gl where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + headData.CurrentYearProfits.ToString().Trim() + "')";
-                DataSet allSQL6 = td_ALL_DA.GetAllSQL(sql);
-                if (allSQL6 != null)
+                DataSet yearEndBalance = td_ALL_DA.GetAllSQL(sql);
+                if (yearEndBalance != null)
                 {
-                    if (allSQL6.Tables[0].Rows.Count > 0)
+                    if (yearEndBalance.Tables[0].Rows.Count > 0)
                     {
-                        MsCwVouitemsGl msCwVouitemsGl8 = new MsCwVouitemsGl();
-                        MsCwVouitemsGl msCwVouitemsGl9 = new MsCwVouitemsGl();
-                        msCwVouitemsGl8.GID = Guid.NewGuid().ToString();
-                        msCwVouitemsGl8.ORDNO = yearEndOrdNo.Trim();
-                        msCwVouitemsGl8.ITEMNO = yearEndItemNo;
+                        MsCwVouitemsGl yearEndProfitItem = new MsCwVouitemsGl();
+                        MsCwVouitemsGl undistributedProfitItem = new MsCwVouitemsGl();
+                        yearEndProfitItem.GID = Guid.NewGuid().ToString();
+                        yearEndProfitItem.ORDNO = yearEndOrdNo.Trim();
+                        yearEndProfitItem.ITEMNO = yearEndItemNo;
                         yearEndItemNo++;
-                        msCwVouitemsGl8.PACCID = "";
-                        msCwVouitemsGl8.PROPERTY = 0;
-                        msCwVouitemsGl8.GRADE = 0;
-                        msCwVouitemsGl9.GID = Guid.NewGuid().ToString();
-                        msCwVouitemsGl9.ORDNO = yearEndOrdNo.Trim();
-                        msCwVouitemsGl9.ITEMNO = yearEndItemNo;
+                        yearEndProfitItem.PACCID = "";
+                        yearEndProfitItem.PROPERTY = 0;
+                        yearEndProfitItem.GRADE = 0;
+                        undistributedProfitItem.GID = Guid.NewGuid().ToString();
+                        undistributedProfitItem.ORDNO = yearEndOrdNo.Trim();
+                        undistributedProfitItem.ITEMNO = yearEndItemNo;
                         yearEndItemNo++;
-                        msCwVouitemsGl9.PACCID = "";
-                        msCwVouitemsGl9.PROPERTY = 0;
-                        msCwVouitemsGl9.GRADE = 0;
-                        if (allSQL6.Tables[0].Rows[0]["DC2"].ToString().Trim() == "贷")
+                        undistributedProfitItem.PACCID = "";
+                        undistributedProfitItem.PROPERTY = 0;
+                        undistributedProfitItem.GRADE = 0;
+                        if (yearEndBalance.Tables[0].Rows[0]["DC2"].ToString().Trim() == "贷")
                         {
-                            if (decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim()) > 0m)
+                            if (decimal.Parse(yearEndBalance.Tables[0].Rows[0]["BLC"].ToString().Trim()) > 0m)
                             {
-                                msCwVouitemsGl8.AMTDR = decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
-                                msCwVouitemsGl9.AMTCR = decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
-                                msCwVouitemsGl8.DC = "D";
-                                msCwVouitemsGl9.DC = "C";
+                                yearEndProfitItem.AMTDR = decimal.Parse(yearEndBalance.Tables[0].Rows[0]["BLC"].ToString().Trim());
+                                undistributedProfitItem.AMTCR = decimal.Parse(yearEndBalance.Tables[0].Rows[0]["BLC"].ToString().Trim());
+                                yearEndProfitItem.DC = "D";
+                                undistributedProfitItem.DC = "C";
                             }
                             else
                             {
-                                if (decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim()) < 0m)
+                                if (decimal.Parse(yearEndBalance.Tables[0].Rows[0]["BLC"].ToString().Trim()) < 0m)
                                 {
-                                    msCwVouitemsGl8.AMTCR = -decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
-                                    msCwVouitemsGl9.AMTDR = -decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
-                                    msCwVouitemsGl8.DC = "C";
-                                    msCwVouitemsGl9.DC = "D";
+                                    yearEndProfitItem.AMTCR = -decimal.Parse(yearEndBalance.Tables[0].Rows[0]["BLC"].ToString().Trim());
+                                    undistributedProfitItem.AMTDR = -decimal.Parse(yearEndBalance.Tables[0].Rows[0]["BLC"].ToString().Trim());
+                                    yearEndProfitItem.DC = "C";
+                                    undistributedProfitItem.DC = "D";
                                 }
                             }
                         }
                         else
                         {
-                            if (decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim()) > 0m)
+                            if (decimal.Parse(yearEndBalance.Tables[0].Rows[0]["BLC"].ToString().Trim()) > 0m)
                             {
-                                msCwVouitemsGl8.AMTCR = decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
-                                msCwVouitemsGl9.AMTDR = decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
-                                msCwVouitemsGl8.DC = "C";
-                                msCwVouitemsGl9.DC = "D";
+                                yearEndProfitItem.AMTCR = decimal.Parse(yearEndBalance.Tables[0].Rows[0]["BLC"].ToString().Trim());
+                                undistributedProfitItem.AMTDR = decimal.Parse(yearEndBalance.Tables[0].Rows[0]["BLC"].ToString().Trim());
+                                yearEndProfitItem.DC = "C";
+                                undistributedProfitItem.DC = "D";
                             }
                             else
                             {
-                                if (decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim()) < 0m)
+                                if (decimal.Parse(yearEndBalance.Tables[0].Rows[0]["BLC"].ToString().Trim()) < 0m)
                                 {
-                                    msCwVouitemsGl8.AMTDR = -decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
-                                    msCwVouitemsGl9.AMTCR = -decimal.Parse(allSQL6.Tables[0].Rows[0]["BLC"].ToString().Trim());
-                                    msCwVouitemsGl8.DC = "D";
-                                    msCwVouitemsGl9.DC = "C";
+                                    yearEndProfitItem.AMTDR = -decimal.Parse(yearEndBalance.Tables[0].Rows[0]["BLC"].ToString().Trim());
+                                    undistributedProfitItem.AMTCR = -decimal.Parse(yearEndBalance.Tables[0].Rows[0]["BLC"].ToString().Trim());
+                                    yearEndProfitItem.DC = "D";
+                                    undistributedProfitItem.DC = "C";
                                 }
                             }
                         }
-                        msCwVouitemsGl8.FCYDR = 0m;
-                        msCwVouitemsGl8.FCYCR = 0m;
-                        msCwVouitemsGl9.FCYDR = 0m;
-                        msCwVouitemsGl9.FCYCR = 0m;
-                        msCwVouitemsGl8.ISFCY = false;
-                        msCwVouitemsGl8.FCYNO = "RMB";
-                        msCwVouitemsGl8.SALE = allSQL6.Tables[0].Rows[0]["EMPLACC"].ToString().Trim();
-                        msCwVouitemsGl8.CUSTOMERNAME = allSQL6.Tables[0].Rows[0]["CORPACC"].ToString().Trim();
-                        msCwVouitemsGl8.ITEMGID = allSQL6.Tables[0].Rows[0]["ITEMGID"].ToString().Trim();
-                        msCwVouitemsGl8.DEPTGID = allSQL6.Tables[0].Rows[0]["DEPTGID"].ToString().Trim();
-                        msCwVouitemsGl8.ACCALL = allSQL6.Tables[0].Rows[0]["ACCNAME"].ToString().Trim();
-                        msCwVouitemsGl8.ACCID = allSQL6.Tables[0].Rows[0]["ACCID"].ToString().Trim();
-                        msCwVouitemsGl8.ACCNAME = allSQL6.Tables[0].Rows[0]["ACCNAME"].ToString().Trim();
-                        msCwVouitemsGl8.FCYEXRATE = 1m;
-                        msCwVouitemsGl8.ISDEPTACC = false;
-                        msCwVouitemsGl8.ISEMPLACC = false;
-                        msCwVouitemsGl8.ISCORPACC = false;
-                        msCwVouitemsGl8.ISITEMACC = false;
-                        msCwVouitemsGl8.EXPLAN = "结转本年利润";
-                        if (allSQL6.Tables[0].Rows[0]["DEPTACC"].ToString().Trim() != "")
+                        yearEndProfitItem.FCYDR = 0m;
+                        yearEndProfitItem.FCYCR = 0m;
+                        undistributedProfitItem.FCYDR = 0m;
+                        undistributedProfitItem.FCYCR = 0m;
+                        yearEndProfitItem.ISFCY = false;
+                        yearEndProfitItem.FCYNO = "RMB";
+                        yearEndProfitItem.SALE = yearEndBalance.Tables[0].Rows[0]["EMPLACC"].ToString().Trim();
+                        yearEndProfitItem.CUSTOMERNAME = yearEndBalance.Tables[0].Rows[0]["CORPACC"].ToString().Trim();
+                        yearEndProfitItem.ITEMGID = yearEndBalance.Tables[0].Rows[0]["ITEMGID"].ToString().Trim();
+                        yearEndProfitItem.DEPTGID = yearEndBalance.Tables[0].Rows[0]["DEPTGID"].ToString().Trim();
+                        yearEndProfitItem.ACCALL = yearEndBalance.Tables[0].Rows[0]["ACCNAME"].ToString().Trim();
+                        yearEndProfitItem.ACCID = yearEndBalance.Tables[0].Rows[0]["ACCID"].ToString().Trim();
+                        yearEndProfitItem.ACCNAME = yearEndBalance.Tables[0].Rows[0]["ACCNAME"].ToString().Trim();
+                        yearEndProfitItem.FCYEXRATE = 1m;
+                        yearEndProfitItem.ISDEPTACC = false;
+                        yearEndProfitItem.ISEMPLACC = false;
+                        yearEndProfitItem.ISCORPACC = false;
+                        yearEndProfitItem.ISITEMACC = false;
+                        yearEndProfitItem.EXPLAN = "结转本年利润";
+                        if (yearEndBalance.Tables[0].Rows[0]["DEPTACC"].ToString().Trim() != "")
                         {
-                            msCwVouitemsGl8.ISDEPTACC = true;
+                            yearEndProfitItem.ISDEPTACC = true;
                         }
-                        if (allSQL6.Tables[0].Rows[0]["EMPLACC"].ToString().Trim() != "")
+                        if (yearEndBalance.Tables[0].Rows[0]["EMPLACC"].ToString().Trim() != "")
                         {
-                            msCwVouitemsGl8.ISEMPLACC = true;
+                            yearEndProfitItem.ISEMPLACC = true;
                         }
-                        if (allSQL6.Tables[0].Rows[0]["CORPACC"].ToString().Trim() != "")
+                        if (yearEndBalance.Tables[0].Rows[0]["CORPACC"].ToString().Trim() != "")
                         {
-                            msCwVouitemsGl8.ISCORPACC = true;
+                            yearEndProfitItem.ISCORPACC = true;
                         }
-                        if (allSQL6.Tables[0].Rows[0]["ITEMACC"].ToString().Trim() != "")
+                        if (yearEndBalance.Tables[0].Rows[0]["ITEMACC"].ToString().Trim() != "")
                         {
-                            msCwVouitemsGl8.ISITEMACC = true;
+                            yearEndProfitItem.ISITEMACC = true;
                         }
-                        msCwVouitemsGl9.ISFCY = false;
-                        msCwVouitemsGl9.FCYNO = "RMB";
-                        msCwVouitemsGl9.SALE = "";
-                        msCwVouitemsGl9.CUSTOMERNAME = "";
-                        msCwVouitemsGl9.ITEMGID = "";
-                        msCwVouitemsGl9.DEPTGID = "";
-                        msCwVouitemsGl9.ACCID = "";
-                        msCwVouitemsGl9.ACCALL = "";
-                        msCwVouitemsGl9.ACCNAME = headData.UndistributedProfit.ToString().Trim();
-                        sql = "select top 1 * from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + msCwVouitemsGl9.ACCNAME.ToString().Trim() + "'";
-                        DataSet allSQL7 = td_ALL_DA.GetAllSQL(sql);
-                        if (allSQL7 != null)
+                        undistributedProfitItem.ISFCY = false;
+                        undistributedProfitItem.FCYNO = "RMB";
+                        undistributedProfitItem.SALE = "";
+                        undistributedProfitItem.CUSTOMERNAME = "";
+                        undistributedProfitItem.ITEMGID = "";
+                        undistributedProfitItem.DEPTGID = "";
+                        undistributedProfitItem.ACCID = "";
+                        undistributedProfitItem.ACCALL = "";
+                        undistributedProfitItem.ACCNAME = headData.UndistributedProfit.ToString().Trim();
+                        sql = "select top 1 * from cw_accitems_gl With(NOLOCK) where [YEAR]=SUBSTRING('" + aCCDATE + "',1,4) and ACCNAME='" + undistributedProfitItem.ACCNAME.ToString().Trim() + "'";
+                        DataSet undistributedProfitAccount = td_ALL_DA.GetAllSQL(sql);
+                        if (undistributedProfitAccount != null)
                         {
-                            if (allSQL7.Tables[0].Rows.Count > 0)
+                            if (undistributedProfitAccount.Tables[0].Rows.Count > 0)
                             {
-                                msCwVouitemsGl9.ACCID = allSQL7.Tables[0].Rows[0]["ACCID"].ToString();
-                                msCwVouitemsGl9.ACCALL = BasicDataRefDAL.setCAGA(allSQL7.Tables[0].Rows[0]["PACCGID"].ToString(), headData.UndistributedProfit.ToString().Trim());
+                                undistributedProfitItem.ACCID = undistributedProfitAccount.Tables[0].Rows[0]["ACCID"].ToString();
+                                undistributedProfitItem.ACCALL = BasicDataRefDAL.setCAGA(undistributedProfitAccount.Tables[0].Rows[0]["PACCGID"].ToString(), headData.UndistributedProfit.ToString().Trim());
                             }
                         }
-                        msCwVouitemsGl9.FCYEXRATE = 1m;
-                        msCwVouitemsGl9.ISDEPTACC = false;
-                        msCwVouitemsGl9.ISEMPLACC = false;
-                        msCwVouitemsGl9.ISCORPACC = false;
-                        msCwVouitemsGl9.ISITEMACC = false;
-                        msCwVouitemsGl9.EXPLAN = "结转本年利润";
-                        msCwVouitemsGl8.MODIFIEDUSER = strUserID;
-                        msCwVouitemsGl8.QTYUNIT = "";
-                        msCwVouitemsGl8.QTYDR = 0m;
-                        msCwVouitemsGl8.QTYCR = 0m;
-                        msCwVouitemsGl8.CORPID = "";
-                        msCwVouitemsGl8.DEPTID = "";
-                        msCwVouitemsGl8.EMPLID = "";
-                        msCwVouitemsGl8.ITEMID = "0";
-                        msCwVouitemsGl8.PITEMID = 0;
-                        msCwVouitemsGl8.FIELD1 = "";
-                        msCwVouitemsGl8.FIELD2 = "";
-                        msCwVouitemsGl8.FIELD3 = "";
-                        msCwVouitemsGl8.FIELD4 = "";
-                        msCwVouitemsGl8.FIELD5 = "";
-                        msCwVouitemsGl8.FIELD6 = "";
-                        msCwVouitemsGl8.FIELD7 = "";
-                        msCwVouitemsGl8.FIELD8 = "";
-                        msCwVouitemsGl8.FIELD9 = "";
-                        msCwVouitemsGl8.FIELD10 = "";
-                        msCwVouitemsGl8.ISSYS = false;
-                        msCwVouitemsGl8.FSETTLCODE = "";
-                        msCwVouitemsGl8.FSETTLENO = "";
-                        msCwVouitemsGl8.BLNO = "";
-                        msCwVouitemsGl9.MODIFIEDUSER = strUserID;
-                        msCwVouitemsGl9.QTYUNIT = "";
-                        msCwVouitemsGl9.QTYDR = 0m;
-                        msCwVouitemsGl9.QTYCR = 0m;
-                        msCwVouitemsGl9.CORPID = "";
-                        msCwVouitemsGl9.DEPTID = "";
-                        msCwVouitemsGl9.EMPLID = "";
-                        msCwVouitemsGl9.ITEMID = "0";
-                        msCwVouitemsGl9.PITEMID = 0;
-                        msCwVouitemsGl9.FIELD1 = "";
-                        msCwVouitemsGl9.FIELD2 = "";
-                        msCwVouitemsGl9.FIELD3 = "";
-                        msCwVouitemsGl9.FIELD4 = "";
-                        msCwVouitemsGl9.FIELD5 = "";
-                        msCwVouitemsGl9.FIELD6 = "";
-                        msCwVouitemsGl9.FIELD7 = "";
-                        msCwVouitemsGl9.FIELD8 = "";
-                        msCwVouitemsGl9.FIELD9 = "";
-                        msCwVouitemsGl9.FIELD10 = "";
-                        msCwVouitemsGl9.ISSYS = false;
-                        msCwVouitemsGl9.FSETTLCODE = "";
-                        msCwVouitemsGl9.FSETTLENO = "";
-                        msCwVouitemsGl9.BLNO = "";
-                        yearEndItems.Add(msCwVouitemsGl8);
-                        yearEndItems.Add(msCwVouitemsGl9);
+                        undistributedProfitItem.FCYEXRATE = 1m;
+                        undistributedProfitItem.ISDEPTACC = false;
+                        undistributedProfitItem.ISEMPLACC = false;
+                        undistributedProfitItem.ISCORPACC = false;
+                        undistributedProfitItem.ISITEMACC = false;
+                        undistributedProfitItem.EXPLAN = "结转本年利润";
+                        yearEndProfitItem.MODIFIEDUSER = strUserID;
+                        yearEndProfitItem.QTYUNIT = "";
+                        yearEndProfitItem.QTYDR = 0m;
+                        yearEndProfitItem.QTYCR = 0m;
+                        yearEndProfitItem.CORPID = "";
+                        yearEndProfitItem.DEPTID = "";
+                        yearEndProfitItem.EMPLID = "";
+                        yearEndProfitItem.ITEMID = "0";
+                        yearEndProfitItem.PITEMID = 0;
+                        yearEndProfitItem.FIELD1 = "";
+                        yearEndProfitItem.FIELD2 = "";
+                        yearEndProfitItem.FIELD3 = "";
+                        yearEndProfitItem.FIELD4 = "";
+                        yearEndProfitItem.FIELD5 = "";
+                        yearEndProfitItem.FIELD6 = "";
+                        yearEndProfitItem.FIELD7 = "";
+                        yearEndProfitItem.FIELD8 = "";
+                        yearEndProfitItem.FIELD9 = "";
+                        yearEndProfitItem.FIELD10 = "";
+                        yearEndProfitItem.ISSYS = false;
+                        yearEndProfitItem.FSETTLCODE = "";
+                        yearEndProfitItem.FSETTLENO = "";
+                        yearEndProfitItem.BLNO = "";
+                        undistributedProfitItem.MODIFIEDUSER = strUserID;
+                        undistributedProfitItem.QTYUNIT = "";
+                        undistributedProfitItem.QTYDR = 0m;
+                        undistributedProfitItem.QTYCR = 0m;
+                        undistributedProfitItem.CORPID = "";
+                        undistributedProfitItem.DEPTID = "";
+                        undistributedProfitItem.EMPLID = "";
+                        undistributedProfitItem.ITEMID = "0";
+                        undistributedProfitItem.PITEMID = 0;
+                        undistributedProfitItem.FIELD1 = "";
+                        undistributedProfitItem.FIELD2 = "";
+                        undistributedProfitItem.FIELD3 = "";
+                        undistributedProfitItem.FIELD4 = "";
+                        undistributedProfitItem.FIELD5 = "";
+                        undistributedProfitItem.FIELD6 = "";
+                        undistributedProfitItem.FIELD7 = "";
+                        undistributedProfitItem.FIELD8 = "";
+                        undistributedProfitItem.FIELD9 = "";
+                        undistributedProfitItem.FIELD10 = "";
+                        undistributedProfitItem.ISSYS = false;
+                        undistributedProfitItem.FSETTLCODE = "";
+                        undistributedProfitItem.FSETTLENO = "";
+                        undistributedProfitItem.BLNO = "";
+                        yearEndItems.Add(yearEndProfitItem);
+                        yearEndItems.Add(undistributedProfitItem);
                     }
                 }
-                MsCwVouchersGl msCwVouchersGl7 = new MsCwVouchersGl();
-                msCwVouchersGl7.ORDNO = yearEndOrdNo.Trim();
-                DateTime dateTime5 = DateTime.Parse(headData.VOUDATE.ToString().Trim());
-                msCwVouchersGl7.VOUDATE = dateTime5.ToString();
-                msCwVouchersGl7.ACCYEAR = dateTime5.Year.ToString();
-                string yearEndMonth = dateTime5.Month.ToString();
+                MsCwVouchersGl yearEndVoucher = new MsCwVouchersGl();
+                yearEndVoucher.ORDNO = yearEndOrdNo.Trim();
+                DateTime yearEndDate = DateTime.Parse(headData.VOUDATE.ToString().Trim());
+                yearEndVoucher.VOUDATE = yearEndDate.ToString();
+                yearEndVoucher.ACCYEAR = yearEndDate.Year.ToString();
+                string yearEndMonth = yearEndDate.Month.ToString();
                 if (yearEndMonth.Length == 1)
                 {
                     yearEndMonth = "0" + yearEndMonth;
                 }
-                msCwVouchersGl7.VKNO = headData.VKNO.ToString().Trim();
-                msCwVouchersGl7.VOUNO = vouNo;
-                msCwVouchersGl7.ACCMONTH = yearEndMonth;
-                string yearEndVouAllNo = msCwVouchersGl7.VOUNO.ToString();
-                for (int i = 0; i < 4 - msCwVouchersGl7.VOUNO.ToString().Length; i++)
+                yearEndVoucher.VKNO = headData.VKNO.ToString().Trim();
+                yearEndVoucher.VOUNO = vouNo;
+                yearEndVoucher.ACCMONTH = yearEndMonth;
+                string yearEndVouAllNo = yearEndVoucher.VOUNO.ToString();
+                for (int i = 0; i < 4 - yearEndVoucher.VOUNO.ToString().Length; i++)
                 {
                     yearEndVouAllNo = "0" + yearEndVouAllNo;
                 }
-                yearEndVouAllNo = msCwVouchersGl7.VKNO + msCwVouchersGl7.ACCYEAR + yearEndMonth + yearEndVouAllNo;
-                msCwVouchersGl7.VOUALLNO = yearEndVouAllNo;
-                msCwVouchersGl7.ATTACHS = 0;
-                msCwVouchersGl7.AMTDR = 0m;
-                msCwVouchersGl7.AMTCR = 0m;
-                msCwVouchersGl7.FCY = "";
-                msCwVouchersGl7.QTY = "";
-                msCwVouchersGl7.VOUPROP = "";
-                msCwVouchersGl7.PREPARED = strSHOWNAME.Trim();
-                msCwVouchersGl7.CHECKED = "";
-                msCwVouchersGl7.ENTERED = "";
-                msCwVouchersGl7.ERRMSG = "";
-                msCwVouchersGl7.ISDELETE = false;
-                msCwVouchersGl7.DELETEUSER = "";
-                msCwVouchersGl7.CarryOverType = "年末结转";
+                yearEndVouAllNo = yearEndVoucher.VKNO + yearEndVoucher.ACCYEAR + yearEndMonth + yearEndVouAllNo;
+                yearEndVoucher.VOUALLNO = yearEndVouAllNo;
+                yearEndVoucher.ATTACHS = 0;
+                yearEndVoucher.AMTDR = 0m;
+                yearEndVoucher.AMTCR = 0m;
+                yearEndVoucher.FCY = "";
+                yearEndVoucher.QTY = "";
+                yearEndVoucher.VOUPROP = "";
+                yearEndVoucher.PREPARED = strSHOWNAME.Trim();
+                yearEndVoucher.CHECKED = "";
+                yearEndVoucher.ENTERED = "";
+                yearEndVoucher.ERRMSG = "";
+                yearEndVoucher.ISDELETE = false;
+                yearEndVoucher.DELETEUSER = "";
+                yearEndVoucher.CarryOverType = "年末结转";
                 sqlTransaction = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction);
                 try
                 {
@@ -1433,13 +1433,13 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                     {
                         if (yearEndItems.Count > 0)
                         {
-                            StringBuilder stringBuilder5 = new StringBuilder();
-                            stringBuilder5.Append("insert into Cw_Vouitems_Gl(");
-                            stringBuilder5.Append("GID,AMTDR,AMTCR,ISFCY,FCYNO,FCYEXRATE,FCYDR,FCYCR,QTYUNIT,QTYDR,QTYCR,ORDNO,EXPLAN,ISDEPTACC,ISEMPLACC,ISCORPACC,ISITEMACC,DEPTID,EMPLID,CORPID,PITEMID,ITEMID,ITEMNO,FIELD10,FIELD9,FIELD8,FIELD7,FIELD6,FIELD5,FIELD4,FIELD3,FIELD2,FIELD1,ACCID,ISSYS,FSETTLCODE,FSETTLENO,MODIFIEDUSER,MODIFIEDTIME,PACCID,ACCNAME,PROPERTY,GRADE,DC,CUSTOMERNAME,SALE,BLNO,ITEMGID,DEPTGID,ACCALL");
-                            stringBuilder5.Append(") values (");
-                            stringBuilder5.Append("newid(),@AMTDR,@AMTCR,@ISFCY,@FCYNO,@FCYEXRATE,@FCYDR,@FCYCR,@QTYUNIT,@QTYDR,@QTYCR,@ORDNO,@EXPLAN,@ISDEPTACC,@ISEMPLACC,@ISCORPACC,@ISITEMACC,@DEPTID,@EMPLID,@CORPID,@PITEMID,@ITEMID,@ITEMNO,@FIELD10,@FIELD9,@FIELD8,@FIELD7,@FIELD6,@FIELD5,@FIELD4,@FIELD3,@FIELD2,@FIELD1,@ACCID,@ISSYS,@FSETTLCODE,@FSETTLENO,@MODIFIEDUSER,getdate(),@PACCID,@ACCNAME,@PROPERTY,@GRADE,@DC,@CUSTOMERNAME,@SALE,@BLNO,@ITEMGID,@DEPTGID,@ACCALL");
-                            stringBuilder5.Append(") ");
-                            SqlParameter[] array5 = new SqlParameter[]
+                            StringBuilder yearEndItemSql = new StringBuilder();
+                            yearEndItemSql.Append("insert into Cw_Vouitems_Gl(");
+                            yearEndItemSql.Append("GID,AMTDR,AMTCR,ISFCY,FCYNO,FCYEXRATE,FCYDR,FCYCR,QTYUNIT,QTYDR,QTYCR,ORDNO,EXPLAN,ISDEPTACC,ISEMPLACC,ISCORPACC,ISITEMACC,DEPTID,EMPLID,CORPID,PITEMID,ITEMID,ITEMNO,FIELD10,FIELD9,FIELD8,FIELD7,FIELD6,FIELD5,FIELD4,FIELD3,FIELD2,FIELD1,ACCID,ISSYS,FSETTLCODE,FSETTLENO,MODIFIEDUSER,MODIFIEDTIME,PACCID,ACCNAME,PROPERTY,GRADE,DC,CUSTOMERNAME,SALE,BLNO,ITEMGID,DEPTGID,ACCALL");
+                            yearEndItemSql.Append(") values (");
+                            yearEndItemSql.Append("newid(),@AMTDR,@AMTCR,@ISFCY,@FCYNO,@FCYEXRATE,@FCYDR,@FCYCR,@QTYUNIT,@QTYDR,@QTYCR,@ORDNO,@EXPLAN,@ISDEPTACC,@ISEMPLACC,@ISCORPACC,@ISITEMACC,@DEPTID,@EMPLID,@CORPID,@PITEMID,@ITEMID,@ITEMNO,@FIELD10,@FIELD9,@FIELD8,@FIELD7,@FIELD6,@FIELD5,@FIELD4,@FIELD3,@FIELD2,@FIELD1,@ACCID,@ISSYS,@FSETTLCODE,@FSETTLENO,@MODIFIEDUSER,getdate(),@PACCID,@ACCNAME,@PROPERTY,@GRADE,@DC,@CUSTOMERNAME,@SALE,@BLNO,@ITEMGID,@DEPTGID,@ACCALL");
+                            yearEndItemSql.Append(") ");
+                            SqlParameter[] yearEndItemParameters = new SqlParameter[]
                             {
                                 new SqlParameter("@AMTDR", SqlDbType.Decimal, 9),
                                 new SqlParameter("@AMTCR", SqlDbType.Decimal, 9),
@@ -1490,68 +1490,68 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                 new SqlParameter("@DEPTGID", SqlDbType.VarChar, 100),
                                 new SqlParameter("@ACCALL", SqlDbType.VarChar, 500)
                             };
-                            foreach (MsCwVouitemsGl current5 in yearEndItems)
+                            foreach (MsCwVouitemsGl yearEndItem in yearEndItems)
                             {
-                                MsCwVouitemsGl msCwVouitemsGl9 = current5;
-                                array5[0].Value = msCwVouitemsGl9.AMTDR;
-                                array5[1].Value = msCwVouitemsGl9.AMTCR;
-                                array5[2].Value = msCwVouitemsGl9.ISFCY;
-                                array5[3].Value = msCwVouitemsGl9.FCYNO;
-                                array5[4].Value = msCwVouitemsGl9.FCYEXRATE;
-                                array5[5].Value = msCwVouitemsGl9.FCYDR;
-                                array5[6].Value = msCwVouitemsGl9.FCYCR;
-                                array5[7].Value = msCwVouitemsGl9.QTYUNIT;
-                                array5[8].Value = msCwVouitemsGl9.QTYDR;
-                                array5[9].Value = msCwVouitemsGl9.QTYCR;
-                                array5[10].Value = msCwVouitemsGl9.ORDNO;
-                                array5[11].Value = msCwVouitemsGl9.EXPLAN;
-                                array5[12].Value = msCwVouitemsGl9.ISDEPTACC;
-                                array5[13].Value = msCwVouitemsGl9.ISEMPLACC;
-                                array5[14].Value = msCwVouitemsGl9.ISCORPACC;
-                                array5[15].Value = msCwVouitemsGl9.ISITEMACC;
-                                array5[16].Value = msCwVouitemsGl9.DEPTID;
-                                array5[17].Value = msCwVouitemsGl9.EMPLID;
-                                array5[18].Value = msCwVouitemsGl9.CORPID;
-                                array5[19].Value = msCwVouitemsGl9.PITEMID;
-                                array5[20].Value = msCwVouitemsGl9.ITEMID;
-                                array5[21].Value = msCwVouitemsGl9.ITEMNO;
-                                array5[22].Value = msCwVouitemsGl9.FIELD10;
-                                array5[23].Value = msCwVouitemsGl9.FIELD9;
-                                array5[24].Value = msCwVouitemsGl9.FIELD8;
-                                array5[25].Value = msCwVouitemsGl9.FIELD7;
-                                array5[26].Value = msCwVouitemsGl9.FIELD6;
-                                array5[27].Value = msCwVouitemsGl9.FIELD5;
-                                array5[28].Value = msCwVouitemsGl9.FIELD4;
-                                array5[29].Value = msCwVouitemsGl9.FIELD3;
-                                array5[30].Value = msCwVouitemsGl9.FIELD2;
-                                array5[31].Value = msCwVouitemsGl9.FIELD1;
-                                array5[32].Value = msCwVouitemsGl9.ACCID;
-                                array5[33].Value = msCwVouitemsGl9.ISSYS;
-                                array5[34].Value = msCwVouitemsGl9.FSETTLCODE;
-                                array5[35].Value = msCwVouitemsGl9.FSETTLENO;
-                                array5[36].Value = msCwVouitemsGl9.MODIFIEDUSER;
-                                array5[37].Value = msCwVouitemsGl9.PACCID;
-                                array5[38].Value = msCwVouitemsGl9.ACCNAME;
-                                array5[39].Value = msCwVouitemsGl9.PROPERTY;
-                                array5[40].Value = msCwVouitemsGl9.GRADE;
-                                array5[41].Value = msCwVouitemsGl9.DC;
-                                array5[42].Value = msCwVouitemsGl9.CUSTOMERNAME;
-                                array5[43].Value = msCwVouitemsGl9.SALE;
-                                array5[44].Value = msCwVouitemsGl9.BLNO;
-                                array5[45].Value = msCwVouitemsGl9.ITEMGID;
-                                array5[46].Value = msCwVouitemsGl9.DEPTGID;
-                                array5[47].Value = msCwVouitemsGl9.ACCALL;
-                                SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, stringBuilder5.ToString(), array5);
+                                MsCwVouitemsGl insertedItem = yearEndItem;
+                                yearEndItemParameters[0].Value = insertedItem.AMTDR;
+                                yearEndItemParameters[1].Value = insertedItem.AMTCR;
+                                yearEndItemParameters[2].Value = insertedItem.ISFCY;
+                                yearEndItemParameters[3].Value = insertedItem.FCYNO;
+                                yearEndItemParameters[4].Value = insertedItem.FCYEXRATE;
+                                yearEndItemParameters[5].Value = insertedItem.FCYDR;
+                                yearEndItemParameters[6].Value = insertedItem.FCYCR;
+                                yearEndItemParameters[7].Value = insertedItem.QTYUNIT;
+                                yearEndItemParameters[8].Value = insertedItem.QTYDR;
+                                yearEndItemParameters[9].Value = insertedItem.QTYCR;
+                                yearEndItemParameters[10].Value = insertedItem.ORDNO;
+                                yearEndItemParameters[11].Value = insertedItem.EXPLAN;
+                                yearEndItemParameters[12].Value = insertedItem.ISDEPTACC;
+                                yearEndItemParameters[13].Value = insertedItem.ISEMPLACC;
+                                yearEndItemParameters[14].Value = insertedItem.ISCORPACC;
+                                yearEndItemParameters[15].Value = insertedItem.ISITEMACC;
+                                yearEndItemParameters[16].Value = insertedItem.DEPTID;
+                                yearEndItemParameters[17].Value = insertedItem.EMPLID;
+                                yearEndItemParameters[18].Value = insertedItem.CORPID;
+                                yearEndItemParameters[19].Value = insertedItem.PITEMID;
+                                yearEndItemParameters[20].Value = insertedItem.ITEMID;
+                                yearEndItemParameters[21].Value = insertedItem.ITEMNO;
+                                yearEndItemParameters[22].Value = insertedItem.FIELD10;
+                                yearEndItemParameters[23].Value = insertedItem.FIELD9;
+                                yearEndItemParameters[24].Value = insertedItem.FIELD8;
+                                yearEndItemParameters[25].Value = insertedItem.FIELD7;
+                                yearEndItemParameters[26].Value = insertedItem.FIELD6;
+                                yearEndItemParameters[27].Value = insertedItem.FIELD5;
+                                yearEndItemParameters[28].Value = insertedItem.FIELD4;
+                                yearEndItemParameters[29].Value = insertedItem.FIELD3;
+                                yearEndItemParameters[30].Value = insertedItem.FIELD2;
+                                yearEndItemParameters[31].Value = insertedItem.FIELD1;
+                                yearEndItemParameters[32].Value = insertedItem.ACCID;
+                                yearEndItemParameters[33].Value = insertedItem.ISSYS;
+                                yearEndItemParameters[34].Value = insertedItem.FSETTLCODE;
+                                yearEndItemParameters[35].Value = insertedItem.FSETTLENO;
+                                yearEndItemParameters[36].Value = insertedItem.MODIFIEDUSER;
+                                yearEndItemParameters[37].Value = insertedItem.PACCID;
+                                yearEndItemParameters[38].Value = insertedItem.ACCNAME;
+                                yearEndItemParameters[39].Value = insertedItem.PROPERTY;
+                                yearEndItemParameters[40].Value = insertedItem.GRADE;
+                                yearEndItemParameters[41].Value = insertedItem.DC;
+                                yearEndItemParameters[42].Value = insertedItem.CUSTOMERNAME;
+                                yearEndItemParameters[43].Value = insertedItem.SALE;
+                                yearEndItemParameters[44].Value = insertedItem.BLNO;
+                                yearEndItemParameters[45].Value = insertedItem.ITEMGID;
+                                yearEndItemParameters[46].Value = insertedItem.DEPTGID;
+                                yearEndItemParameters[47].Value = insertedItem.ACCALL;
+                                SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, yearEndItemSql.ToString(), yearEndItemParameters);
                             }
-                            if (msCwVouchersGl7 != null)
+                            if (yearEndVoucher != null)
                             {
-                                StringBuilder stringBuilder6 = new StringBuilder();
-                                stringBuilder6.Append("insert into Cw_Vouchers_Gl(");
-                                stringBuilder6.Append("ORDNO,FCY,QTY,VOUPROP,PREPARED,CHECKED,ENTERED,ERRMSG,ISDELETE,VOUNO,VKNO,{0}ACCYEAR,ACCMONTH,ATTACHS,AMTDR,AMTCR,VOUALLNO,CarryOverType");
-                                stringBuilder6.Append(") values (");
-                                stringBuilder6.Append("@ORDNO,@FCY,@QTY,@VOUPROP,@PREPARED,@CHECKED,@ENTERED,@ERRMSG,@ISDELETE,@VOUNO,@VKNO,{1}@ACCYEAR,@ACCMONTH,@ATTACHS,@AMTDR,@AMTCR,@VOUALLNO,@CarryOverType");
-                                stringBuilder6.Append(") ");
-                                SqlParameter[] array6 = new SqlParameter[]
+                                StringBuilder yearEndVoucherSqlFormat = new StringBuilder();
+                                yearEndVoucherSqlFormat.Append("insert into Cw_Vouchers_Gl(");
+                                yearEndVoucherSqlFormat.Append("ORDNO,FCY,QTY,VOUPROP,PREPARED,CHECKED,ENTERED,ERRMSG,ISDELETE,VOUNO,VKNO,{0}ACCYEAR,ACCMONTH,ATTACHS,AMTDR,AMTCR,VOUALLNO,CarryOverType");
+                                yearEndVoucherSqlFormat.Append(") values (");
+                                yearEndVoucherSqlFormat.Append("@ORDNO,@FCY,@QTY,@VOUPROP,@PREPARED,@CHECKED,@ENTERED,@ERRMSG,@ISDELETE,@VOUNO,@VKNO,{1}@ACCYEAR,@ACCMONTH,@ATTACHS,@AMTDR,@AMTCR,@VOUALLNO,@CarryOverType");
+                                yearEndVoucherSqlFormat.Append(") ");
+                                SqlParameter[] yearEndVoucherParameters = new SqlParameter[]
                                 {
                                     new SqlParameter("@ORDNO", SqlDbType.VarChar, 36),
                                     new SqlParameter("@FCY", SqlDbType.VarChar, 1),
@@ -1572,28 +1572,28 @@ namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
                                     new SqlParameter("@VOUALLNO", SqlDbType.VarChar, 16),
                                     new SqlParameter("@CarryOverType", SqlDbType.VarChar, 50)
                                 };
-                                array6[0].Value = msCwVouchersGl7.ORDNO;
-                                array6[1].Value = msCwVouchersGl7.FCY;
-                                array6[2].Value = msCwVouchersGl7.QTY;
-                                array6[3].Value = msCwVouchersGl7.VOUPROP;
-                                array6[4].Value = msCwVouchersGl7.PREPARED;
-                                array6[5].Value = msCwVouchersGl7.CHECKED;
-                                array6[6].Value = msCwVouchersGl7.ENTERED;
-                                array6[7].Value = msCwVouchersGl7.ERRMSG;
-                                array6[8].Value = msCwVouchersGl7.ISDELETE;
-                                array6[9].Value = msCwVouchersGl7.VOUNO;
-                                array6[10].Value = msCwVouchersGl7.VKNO;
-                                array6[11].Value = msCwVouchersGl7.ACCYEAR;
-                                array6[12].Value = msCwVouchersGl7.ACCMONTH;
-                                array6[13].Value = msCwVouchersGl7.ATTACHS;
-                                array6[14].Value = msCwVouchersGl7.AMTDR;
-                                array6[15].Value = msCwVouchersGl7.AMTCR;
-                                array6[16].Value = msCwVouchersGl7.VOUALLNO;
-                                array6[17].Value = msCwVouchersGl7.CarryOverType;
-                                string value3 = (msCwVouchersGl7.VOUDATE.ToString().IndexOf("0001") > -1) ? "" : ("'" + msCwVouchersGl7.VOUDATE.ToString() + "',");
-                                string vouDateColumn = value3.Equals("") ? "" : "VOUDATE,";
-                                string sql4 = string.Format(stringBuilder6.ToString(), vouDateColumn, value3);
-                                SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, sql4, array6);
+                                yearEndVoucherParameters[0].Value = yearEndVoucher.ORDNO;
+                                yearEndVoucherParameters[1].Value = yearEndVoucher.FCY;
+                                yearEndVoucherParameters[2].Value = yearEndVoucher.QTY;
+                                yearEndVoucherParameters[3].Value = yearEndVoucher.VOUPROP;
+                                yearEndVoucherParameters[4].Value = yearEndVoucher.PREPARED;
+                                yearEndVoucherParameters[5].Value = yearEndVoucher.CHECKED;
+                                yearEndVoucherParameters[6].Value = yearEndVoucher.ENTERED;
+                                yearEndVoucherParameters[7].Value = yearEndVoucher.ERRMSG;
+                                yearEndVoucherParameters[8].Value = yearEndVoucher.ISDELETE;
+                                yearEndVoucherParameters[9].Value = yearEndVoucher.VOUNO;
+                                yearEndVoucherParameters[10].Value = yearEndVoucher.VKNO;
+                                yearEndVoucherParameters[11].Value = yearEndVoucher.ACCYEAR;
+                                yearEndVoucherParameters[12].Value = yearEndVoucher.ACCMONTH;
+                                yearEndVoucherParameters[13].Value = yearEndVoucher.ATTACHS;
+                                yearEndVoucherParameters[14].Value = yearEndVoucher.AMTDR;
+                                yearEndVoucherParameters[15].Value = yearEndVoucher.AMTCR;
+                                yearEndVoucherParameters[16].Value = yearEndVoucher.VOUALLNO;
+                                yearEndVoucherParameters[17].Value = yearEndVoucher.CarryOverType;
+                                string vouDateValue = (yearEndVoucher.VOUDATE.ToString().IndexOf("0001") > -1) ? "" : ("'" + yearEndVoucher.VOUDATE.ToString() + "',");
+                                string vouDateColumn = vouDateValue.Equals("") ? "" : "VOUDATE,";
+                                string yearEndVoucherSql = string.Format(yearEndVoucherSqlFormat.ToString(), vouDateColumn, vouDateValue);
+                                SqlHelper.ExecuteNonQuery(sqlTransaction, CommandType.Text, yearEndVoucherSql, yearEndVoucherParameters);
                             }
                         }
                     }
