@@ -7,6 +7,7 @@ using System.Web.Mvc;
 using System.Web.Mvc.Ajax;
 
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.TruckMng.Helper.Repository;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.OA.Models.ChequeCheck;
@@ -40,7 +41,7 @@ namespace CalbeRo.Areas.OA.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort,string condition)
         {
-            List<ChequeCheckmb> listalllinemodel = GetDataList(condition,sort);
+            List<ChequeCheckmb> listalllinemodel = GetDataList(SqlCondition.Checked(condition),sort);
             var tempdate = listalllinemodel.Skip(start).Take(limit);
             string strresult = JsonConvert.Serialize(new
             {
