@@ -5,6 +5,7 @@ using System.Web;
 using System.Web.Mvc;
 using CalbeRo.Areas.OA.Models.ClientCompany;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.TruckMng.Helper.Repository;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Text;
@@ -34,7 +35,7 @@ namespace CalbeRo.Areas.OA.Controllers
         //分页查询
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<ClientCompanymb> list = GetDataList(condition, sort);
+            List<ClientCompanymb> list = GetDataList(SqlCondition.Checked(condition), sort);
             var paged = list.Skip(start).Take(limit);
             string jsonStr = JsonConvert.Serialize(new { success = true, message = "查询成功", total = list.Count, listbody = paged.ToList() });
             return new ContentResult { Content = jsonStr };
