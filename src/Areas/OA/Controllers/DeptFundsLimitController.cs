@@ -6,6 +6,7 @@ using System.Web.Mvc;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.OA.Models.DeptFundsLimit;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.TruckMng.Helper.Repository;
 
 namespace CalbeRo.Areas.OA.Controllers
@@ -37,7 +38,7 @@ namespace CalbeRo.Areas.OA.Controllers
         #region 结合界面 一键toolbar导出 排序 打印的表格相配置服务。高度相关
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<DeptFundsLimitmb> masterList = GetDataList(condition, sort);
+            List<DeptFundsLimitmb> masterList = GetDataList(SqlCondition.Checked(condition), sort);
             var subModels = masterList.Skip(start).Take(limit);
 
             var resultJson = JsonConvert.Serialize(new
