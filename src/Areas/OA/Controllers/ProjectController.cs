@@ -7,6 +7,7 @@ using System.Web.Mvc;
 using System.Text;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.TruckMng.Helper.Repository;
 using CalbeRo.Models;
 using Microsoft.Practices.EnterpriseLibrary.Data;
@@ -42,7 +43,7 @@ namespace CalbeRo.Areas.OA.Controllers
         /// </summary>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<Projectmb> dataList = GetDataList(condition, sort);
+            List<Projectmb> dataList = GetDataList(SqlCondition.Checked(condition), sort);
             IEnumerable<Projectmb> pageList = dataList.Skip<Projectmb>(start).Take<Projectmb>(limit);
             ///构建返回的JSON数据格式
             string strJson = CalbeRo.TruckMng.Helper.JsonConvert.Serialize(new { success = true, msg = "查询成功", total = dataList.Count, data = pageList.ToList<Projectmb>() });
@@ -105,7 +106,7 @@ namespace CalbeRo.Areas.OA.Controllers
         /// <param name="condition">查询条件</param>
         public ContentResult GetBLNO(string condition)
         {
-            List<BLNOmb> dataList = GetBLNOList(condition);
+            List<BLNOmb> dataList = GetBLNOList(SqlCondition.Checked(condition));
             IEnumerable<BLNOmb> pageList = dataList.Skip<BLNOmb>(0).Take<BLNOmb>(500);
             ///构建返回的JSON数据格式
             string strJson = CalbeRo.TruckMng.Helper.JsonConvert.Serialize(new { success = true, msg = "查询成功", total = dataList.Count, data = pageList.ToList<BLNOmb>() });
