@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Web.Mvc;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Collections.Generic;
@@ -32,7 +33,7 @@ namespace CalbeRo.Areas.OA.Controllers
 
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<Wms_StockTakemb> tmpData = GetDataList(condition, sort);
+            List<Wms_StockTakemb> tmpData = GetDataList(SqlCondition.Checked(condition), sort);
             var rows = tmpData.Skip(start).Take(limit);
             var jsonData = JsonConvert.Serialize(new { Success = true, Message = "查询成功", TotalCount = tmpData.Count, Data = rows.ToList() });
             return new ContentResult { Content = jsonData };
@@ -40,7 +41,7 @@ namespace CalbeRo.Areas.OA.Controllers
 
         public ContentResult GetGroupList(int start, int limit, string sort, string condition, string GROUPBY)
         {
-            List<Wms_StockTakemb> tmpData = GetGroupList(condition, sort, GROUPBY);
+            List<Wms_StockTakemb> tmpData = GetGroupList(SqlCondition.Checked(condition), sort, GROUPBY);
             var rows = tmpData.Skip(start).Take(limit);
             var jsonData = JsonConvert.Serialize(new { Success = true, Message = "查询成功", TotalCount = tmpData.Count, Data = rows.ToList() });
             return new ContentResult { Content = jsonData };
@@ -234,7 +235,7 @@ namespace CalbeRo.Areas.OA.Controllers
         /// <returns></returns>
         public ContentResult GetWMSDetailList(string condition, string sort)
         {
-            List<WMSDetailmb> tmpData = GetWMSDetailDataList(condition, sort);
+            List<WMSDetailmb> tmpData = GetWMSDetailDataList(SqlCondition.Checked(condition), sort);
             var rows = tmpData.Skip(0).Take(500);
             var jsonData = JsonConvert.Serialize(new { Success = true, Message = "查询成功", TotalCount = tmpData.Count, Data = rows.ToList() });
             return new ContentResult { Content = jsonData };
