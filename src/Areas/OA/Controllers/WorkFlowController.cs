@@ -1,6 +1,7 @@
 using CalbeRo.Areas.OA.DAL.WorkFlow;
 using CalbeRo.Areas.OA.Models.WorkFlow;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.TruckMng.Helper.Repository;
 using HcUtility.Comm;
 using HcUtility.Core;
@@ -41,7 +42,7 @@ namespace CalbeRo.Areas.OA.Controllers
         /// <returns></returns>
         public ContentResult GetTypeList(int start, int limit, string sort, string condition)
         {
-            var res = WorkFlowDAL.GetTypeList(condition);
+            var res = WorkFlowDAL.GetTypeList(SqlCondition.Checked(condition));
             var ResList = res.Skip(start).Take(limit);//分页
             var json = JsonConvert.Serialize(new
             {
@@ -79,7 +80,7 @@ namespace CalbeRo.Areas.OA.Controllers
         /// <returns></returns>
         public ContentResult GetWorkFlowList(int start, int limit, string sort, string condition)
         {
-            var res = WorkFlowDAL.GetWorkFlowList(condition);
+            var res = WorkFlowDAL.GetWorkFlowList(SqlCondition.Checked(condition));
             var ResList = res.Skip(start).Take(limit);//分页
             var json = JsonConvert.Serialize(new
             {
@@ -102,7 +103,7 @@ namespace CalbeRo.Areas.OA.Controllers
             WorkFlowmb data = null;
             if (handle == "edit")
             {
-                data = WorkFlowDAL.GetWorkFlowData(condition);
+                data = WorkFlowDAL.GetWorkFlowData(SqlCondition.Checked(condition));
             }
             if (data == null)
             {
