@@ -598,6 +598,34 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void SettingThePeriodByTheSearchOfTwoContractsSetsOnlyTheFeesItsRulesTake()
+        {
+            var job = new MvcJob("Import/CostRevenue");
+            string group = WebSession.Unique("FHG"), feeName = WebSession.Unique("汇费"), other = WebSession.Unique("杂费");
+            WebSession.Execute("INSERT INTO code_fee (GID, NAME, FEEGROUP) VALUES (@p0, @p1, @p2)", Guid.NewGuid().ToString(), feeName, group);
+            WebSession.Execute("INSERT INTO code_PROFIT (FEEGROUP, feename) VALUES (N'付汇', @p0)", group);
+            string[] nos = new string[2], incomes = new string[2], entered = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                string seller = WebSession.Unique("CRO"), no = NewContract(job.Web, seller);
+                Post(job.Web, "Import/GARTADOR/SetStatus", "ContractNo", no, "NewMainstate", "7");
+                nos[i] = no;
+                incomes[i] = Guid.NewGuid().ToString();
+                entered[i] = Guid.NewGuid().ToString();
+                Fee(incomes[i], no, 1, feeName, seller, "RMB", 1000, 0);
+                Fee(Guid.NewGuid().ToString(), no, 2, feeName, seller, "RMB", 200, 0);
+                Fee(entered[i], no, 1, other, seller, "RMB", 50, 1);
+            }
+            Func<string, string> period = gid => Convert.ToString(WebSession.Scalar("SELECT ACCDATE FROM ch_fee WHERE GId = @p0", gid));
+
+            Assert.Contains("\"Success\": true", job.Call("SetAllACCDATE", "ACCDATE", "2026-05-20", "condition", "cf.BsNo='" + nos[0] + "' or cf.BsNo='" + nos[1] + "'"));
+            Assert.Equal("2026-05", period(incomes[0]));
+            Assert.Equal("2026-05", period(incomes[1]));
+            Assert.Equal("", period(entered[0]));
+            Assert.Equal("", period(entered[1]));
+        }
+
+        [Fact]
         public void AContractsCostsAndRevenuesAreBookedToOneVoucherWithTheGrossProfitAsIncome()
         {
             AccountingDesign();
