@@ -490,6 +490,21 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void AnAdvancePaymentSearchForTwoCustomersListsNoDeletedBill()
+        {
+            var job = new MvcJob("Import/ImportAdvancePayment");
+            string kept = WebSession.Unique("IADK"), deleted = WebSession.Unique("IADD");
+            foreach (string customer in new[] { kept, deleted })
+                Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"FEETYPE\":\"1\",\"CUSTOMERNAME\":\"" + customer + "\",\"CURRENCY\":\"RMB\",\"AMOUNT\":\"100\",\"EXCHANGERATE\":\"1\",\"CREATEUSER\":\"" + Admin + "\",\"COMPANYID\":\"" + Company + "\"}"));
+            WebSession.Execute("UPDATE ch_fee_advance_payment SET ISDELETE = 1 WHERE CUSTOMERNAME = @p0", deleted);
+
+            string list = job.Call("GetDataList_Import", "start", "0", "limit", "20", "sort", "", "condition", "ap.CUSTOMERNAME='" + kept + "' or ap.CUSTOMERNAME='" + deleted + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains(kept, list);
+            Assert.DoesNotContain(deleted, list);
+        }
+
+        [Fact]
         public void TheFinanceReviewListsAContractsCargoAndProfitByGroupAndCorrectsItsFees()
         {
             var job = new MvcJob("Import/CWAudit");

@@ -43,7 +43,7 @@ namespace CalbeRo.Areas.Import.Controllers
 
         public ContentResult GetDataList_Import(int start, int limit, string sort, string condition)
         {
-            var result_all = CWAdvancePaymentDAL.GetDataList_Import(condition);
+            var result_all = CWAdvancePaymentDAL.GetDataList_Import(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition));
             var result = result_all.Skip(start).Take(limit);
             string res = JsonConvert.Serialize(new
                 {
@@ -60,7 +60,7 @@ namespace CalbeRo.Areas.Import.Controllers
             CWAdvancePayment modelobject = null;
             if (handle == "edit")
             {
-                var result = CWAdvancePaymentDAL.GetDataList(condition);
+                var result = CWAdvancePaymentDAL.GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition));
                 if (result.Count > 0)
                     modelobject = result[0];
             }
