@@ -59,7 +59,7 @@ namespace CalbeRo.Areas.Import.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<Models.ImportTrade.ImportSalesmb> list = ImportSalesDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
+            List<Models.ImportTrade.ImportSalesmb> list = ImportSalesDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
 
             var list2 = list.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new { Success = true, Message = "查询成功", TotalCount = list.Count, Data = list2.ToList() });
@@ -78,7 +78,7 @@ namespace CalbeRo.Areas.Import.Controllers
             Models.ImportTrade.ImportSalesmb ims = null;
             if (handle == "edit"|| handle == "audit")
             {
-                List<Models.ImportTrade.ImportSalesmb> list = ImportSalesDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]),null );
+                List<Models.ImportTrade.ImportSalesmb> list = ImportSalesDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]),null );
                 if (list.Count > 0)
                     ims = list[0];
             }
@@ -158,7 +158,7 @@ namespace CalbeRo.Areas.Import.Controllers
 
         public ContentResult GetCargoList(int start, int limit, string sort, string condition)
         {
-            List<ImportCargomb> list = ImportSalesDAL.GetCargoList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
+            List<ImportCargomb> list = ImportSalesDAL.GetCargoList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
 
             var list2 = list.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new { Success = true, Message = "查询成功", TotalCount = list.Count, Data = list2.ToList() });
@@ -195,7 +195,7 @@ namespace CalbeRo.Areas.Import.Controllers
         /// <returns></returns>
         public ContentResult GetDetailList(int start, int limit, string sort, string condition)
         {
-            List<ImportSaledetailmb> list = ImportSalesDAL.GetDetailList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
+            List<ImportSaledetailmb> list = ImportSalesDAL.GetDetailList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
 
             var list2 = list.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new { Success = true, Message = "查询成功", TotalCount = list.Count, Data = list2.ToList() });
@@ -502,7 +502,7 @@ namespace CalbeRo.Areas.Import.Controllers
         /// <returns></returns>
         public ContentResult GetSalesStateDataList(int start, int limit, string sort, string condition)
         {
-            List<Models.ImportTrade.SalesStateAuditmb> list = ImportSalesDAL.GetSalesStateDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
+            List<Models.ImportTrade.SalesStateAuditmb> list = ImportSalesDAL.GetSalesStateDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
 
             var list2 = list.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new { Success = true, Message = "查询成功", TotalCount = list.Count, Data = list2.ToList() });
