@@ -35,7 +35,7 @@ namespace CalbeRo.Areas.Import.Controllers
 
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<ImportWMSRptmb> list = GetDataList(condition, sort);
+            List<ImportWMSRptmb> list = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), sort);
             IEnumerable<ImportWMSRptmb> lr = list.Skip(start).Take(limit);
             string rs = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, ROOT = lr.ToList() });
             return new ContentResult() { Content = rs };
@@ -44,7 +44,7 @@ namespace CalbeRo.Areas.Import.Controllers
         public ContentResult GetGroupList(int start, int limit, string sort, string condition, string GROUPBY)
         {
 
-            List<ImportWMSRptmb> list = GetGroupList(condition, sort,GROUPBY);
+            List<ImportWMSRptmb> list = GetGroupList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), sort,GROUPBY);
             IEnumerable<ImportWMSRptmb> lr = list.Skip(start).Take(limit);
             string rs = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, ROOT = lr.ToList() });
             return new ContentResult() { Content = rs };
@@ -238,7 +238,7 @@ namespace CalbeRo.Areas.Import.Controllers
         }
         public ContentResult GetWMSDetailList(string condition, string sort)
         {
-            List<WMSDetailmb> list = GetWMSDetailDataList(condition, sort);
+            List<WMSDetailmb> list = GetWMSDetailDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), sort);
             IEnumerable<WMSDetailmb> lr = list.Skip(0).Take(500);
             string rs = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, ROOT = lr.ToList() });
             return new ContentResult() { Content = rs };
