@@ -40,7 +40,7 @@ namespace CalbeRo.Areas.Import.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<Import_Paymentmb> allRecords = GetDataList(condition, sort);
+            List<Import_Paymentmb> allRecords = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), sort);
             var rows = allRecords.Skip(start).Take(limit);
 
             string resContent = JsonConvert.Serialize(new
