@@ -37,7 +37,7 @@ namespace CalbeRo.Areas.Import.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            var list = GetDataList(condition);
+            var list = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition));
             var plist = list.Skip(start).Take(limit);
 
             string json = JsonConvert.Serialize(new
