@@ -176,6 +176,19 @@ namespace CalbeRo.Tests
             Assert.Equal(-50m, decimal.Parse(Field(total, "REMAIN")));
         }
 
+        [Fact]
+        public void TheFeeDetailReportKeepsOtherUsersFeesOutOfASearchForEitherOfTwoContracts()
+        {
+            string mine = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
+            string no = Contract(new MvcJob("Import/GARTADOR"), WebSession.Unique("K2Y"), Guid.NewGuid().ToString(), fees:
+                "[" + Fee(mine, 1, "代理费", "RMB", 1, 300) + "," + Fee(other, 1, "仓储费", "RMB", 1, 80).Replace(Admin, "U-OTHER") + "]");
+
+            string report = new MvcJob("Import/RptImportFeedetail").Call("GetDataList", "start", "0", "limit", "20", "sort", "",
+                "condition", "f.BsNo='" + no + "' or f.BsNo='" + Guid.NewGuid() + "'");
+            Assert.Contains(mine, report);
+            Assert.DoesNotContain(other, report);
+        }
+
         /// <summary>A sale (Import/ImportSales) of 10 of the cargo's kilograms in 2 boxes; the sale line's GID.</summary>
         static string SaleLine(string contract, string cargo, string customer)
         {

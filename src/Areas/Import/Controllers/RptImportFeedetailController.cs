@@ -55,6 +55,7 @@ namespace CalbeRo.Areas.Import.Controllers
                 VISIBLERANGE = "3";
             }
             else { VISIBLERANGE = AuthorityRangemb.VISIBLERANGE; }
+            condition = CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition);
             if (VISIBLERANGE == "1")
             {
                 condition += " and f.enteroperator in(select userid from user_company where companyid='" + companyid + "')";
