@@ -30,7 +30,7 @@ namespace CalbeRo.Areas.Import.Controllers
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
             String corpid = CookieConfig.GetCookie_OrgCode(Request);
-            List<RptImportKc> allList = GetDataList(condition, corpid);
+            List<RptImportKc> allList = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), corpid);
             var list = allList.Skip(start).Take(limit);
             var result = new
             {
@@ -123,7 +123,7 @@ namespace CalbeRo.Areas.Import.Controllers
         public ContentResult GetWMSList(int start, int limit, string sort, string condition)
         {
             String corpid = CookieConfig.GetCookie_OrgCode(Request);
-            List<RptImportKc_WMS> allList = GetWMSList(condition, corpid);
+            List<RptImportKc_WMS> allList = GetWMSList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), corpid);
             var list = allList.Skip(start).Take(limit);
             var result = new
             {
