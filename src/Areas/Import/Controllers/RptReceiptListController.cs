@@ -36,7 +36,7 @@ namespace CalbeRo.Areas.Import.Controllers
             var strCORPID = System.Convert.ToString(Session["COMPANYID"]);
             var strUserID = System.Convert.ToString(Session["USERID"]);
             var strUserGID = System.Convert.ToString(Session["DEPTGID"]);
-            var plan = GetDataList(condition);
+            var plan = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition));
             var planList = plan.Skip(start).Take(limit);
             var json = JsonConvert.Serialize(new { flag = true, msg = "查询成功", totalCount = plan.Count, dataList = planList.ToList() });
             return new ContentResult { Content = json };
