@@ -15,14 +15,14 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "COMPANY", "HTH", "CURRENCY", "AMOUNT", "OP", "BUYER", "SELLER", "REMARK", "CREATETIME", "PAYTIME", "CR_DR", "SETTLEMENT", "CF_CURRENCY", "EXCHANGERATE", "DHF", "SXF", "ReceiveAmount", "ReceiveAgio", "TotalAmount", "id", "COMPANYNAME", "CZDATE", "AMOUNT_DID"]);
-function load(cond) {
-    if (!cond) { loaded = {}; return; }
-    View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: cond }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
+function load(cond, sort) {
+    if (!cond && !sort) { loaded = {}; return; }
+    View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: sort || "", condition: cond }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
 }
 function save() {
     View.post('<%= Url.Action("Save") %>', { PaymentBody: JSON.stringify([View.read("fields", loaded)]), PaymentDelBody: "[]" }, function (r) {
-        // the saved payment reloaded (a new one, whose GID the save makes, is the last numbered), so a second save updates it
-        if (r.Success || r.success) { handle = "edit"; load(View.col(loaded, "GID") ? View.key("GID", View.col(loaded, "GID")) : "id=(select max(id) from import_payment)"); }
+        // the saved payment reloaded (a new one, whose GID the save makes, is the list's first by id descending), so a second save updates it
+        if (r.Success || r.success) { handle = "edit"; if (View.col(loaded, "GID")) load(View.key("GID", View.col(loaded, "GID"))); else load("", '[{"property":"id","direction":"DESC"}]'); }
     });
 }
 function pick_CURRENCY() { View.picker("CURRENCY", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }

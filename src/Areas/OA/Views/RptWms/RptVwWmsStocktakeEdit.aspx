@@ -18,7 +18,7 @@
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetVwWmsDetailDataList") %>', { condition: View.condition("search"), sort: "" }); }
 function GetDataListSum() {
-    View.load("result", '<%= Url.Action("GetDataListSum") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), condition2: View.condition("search"), condition3: View.condition("search"), condition4: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetDataListSum") %>', { start: 0, limit: 100, sort: "", condition: "", condition2: "", condition3: View.condition("search"), condition4: "" });
 }
 query();
 </script>

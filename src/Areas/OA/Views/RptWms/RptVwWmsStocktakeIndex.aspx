@@ -16,7 +16,8 @@
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), condition2: View.val("q_condition2"), condition3: View.val("q_condition3"), condition4: View.val("q_condition4") }); }
+// the search box filters the report's rows (condition3): condition names the stock tables' own columns, where CUSTOMERNAME and CONTRACTNO stand in both
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: "", condition2: View.val("q_condition2"), condition3: [View.condition("search"), View.val("q_condition3")].filter(Boolean).join(" and "), condition4: View.val("q_condition4") }); }
 function openRow(row) { location.href = '<%= Url.Action("RptVwWmsStocktakeEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
