@@ -28,7 +28,7 @@ namespace CalbeRo.Areas.Import.Controllers
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
 
-            List<Models.RptFeeTotal.RptFeeTotal> DataListTml = GetDataList(condition);
+            List<Models.RptFeeTotal.RptFeeTotal> DataListTml = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition));
             IEnumerable<Models.RptFeeTotal.RptFeeTotal> DataListTml2 = DataListTml.Skip(start).Take(limit);
 
             string result = JsonConvert.Serialize(new
