@@ -29,6 +29,24 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void TheNextPeriodOfAConditionNamingTwoPeriodsFollowsTheCompanysOwn()
+        {
+            var job = new MvcJob("Account/ChMonthClose");
+            string other = System.Guid.NewGuid().ToString();
+            WebSession.Scalar("DELETE FROM Period WHERE PERIOD IN ('2038-01', '2038-02')");
+            WebSession.Scalar("INSERT INTO Period (PERIOD, PYEAR, PMONTH, FDAY, TDAY, CLOSED, COMPANYID) VALUES ('2038-01', 2038, 1, '2038-01-01', '2038-01-31', '1', '" + Company + "')");
+            WebSession.Scalar("INSERT INTO Period (PERIOD, PYEAR, PMONTH, FDAY, TDAY, CLOSED, COMPANYID) VALUES ('2038-02', 2038, 2, '2038-02-01', '2038-02-28', '1', '" + other + "')");
+            try
+            {
+                Assert.Contains("\"PERIOD\": \"2038-02\"", job.Call("GetNowPeriod", "condition", "PERIOD='2038-01' or PERIOD='2038-02'"));
+            }
+            finally
+            {
+                WebSession.Scalar("DELETE FROM Period WHERE PERIOD IN ('2038-01', '2038-02')");
+            }
+        }
+
+        [Fact]
         public void AFebruaryPeriodEndsOnItsLastDayWhenTheMonthIsClosedOnThe31st()
         {
             var job = new MvcJob("Account/ChMonthClose");

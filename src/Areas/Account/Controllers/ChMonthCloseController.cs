@@ -20,7 +20,7 @@ namespace CalbeRo.Areas.Account.Controllers
         public ContentResult GetNowPeriod(string condition)
         {
             Period data = null;
-            data = ChMonthCloseDAL.GetData(condition, Convert.ToString(Session["COMPANYID"]));
+            data = ChMonthCloseDAL.GetData(SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"]));
             var json  = JsonConvert.Serialize(new { success = true, message = "查询成功", Data = data });
             return new ContentResult { Content = json };
         }
