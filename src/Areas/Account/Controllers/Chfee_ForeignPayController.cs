@@ -402,11 +402,11 @@ namespace CalbeRo.Areas.Account.Controllers
             List<ChFeeExrate> tList = JsonConvert.Deserialize<List<ChFeeExrate>>(storeCurrExrate);
             if (tList == null || tList.Count == 0)
             {
-                if (billcurr != "") tList = ForeignPayDAL.GetCurrExrateData(billcust, billcurr, feesql);
+                if (billcurr != "") tList = ForeignPayDAL.GetCurrExrateData(billcust, billcurr, SqlCondition.Checked(feesql));
                 if (tList == null || tList.Count == 0)
                 {
                     ModelObjectDB mdbp = new ModelObjectDB();
-                    DBResult dbr = ForeignPayDAL.AddBill(billno, billcust, billcurr, feesql, tList, Convert.ToString(this.Session["COMPANYID"]));
+                    DBResult dbr = ForeignPayDAL.AddBill(billno, billcust, billcurr, SqlCondition.Checked(feesql), tList, Convert.ToString(this.Session["COMPANYID"]));
                     if (dbr.Success)
                     {
                         ForeignPayDAL.p_update_Amount(billno);
@@ -433,7 +433,7 @@ namespace CalbeRo.Areas.Account.Controllers
             else
             {
                 ModelObjectDB mdbp = new ModelObjectDB();
-                DBResult dbr = ForeignPayDAL.AddBill(billno, billcust, billcurr, feesql, tList, Convert.ToString(this.Session["COMPANYID"]));
+                DBResult dbr = ForeignPayDAL.AddBill(billno, billcust, billcurr, SqlCondition.Checked(feesql), tList, Convert.ToString(this.Session["COMPANYID"]));
                 if (dbr.Success)
                 {
                     ForeignPayDAL.p_update_Amount(billno);
