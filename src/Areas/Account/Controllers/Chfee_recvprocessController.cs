@@ -49,7 +49,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// </summary>
         public ContentResult GetDataList(int start, int limit, string sort, string condition, int self)
         {
-            List<ChSettlement> list = ChrecvprocessDAL.GetDataList(condition,
+            List<ChSettlement> list = ChrecvprocessDAL.GetDataList(SqlCondition.Checked(condition),
                                 Convert.ToString(Session["USERID"]),
                                 CalbeRo.MvcShipping.Comm.Cookie.CookieConfig.GetCookie_UserCode(Request),
                                 Convert.ToString(Session["COMPANYID"]),
@@ -66,7 +66,7 @@ namespace CalbeRo.Areas.Account.Controllers
             ChSettlement list = null;
             if (handle == "edit")
             {
-                List<ChSettlement> li = ChrecvprocessDAL.GetDataList(condition,
+                List<ChSettlement> li = ChrecvprocessDAL.GetDataList(SqlCondition.Checked(condition),
                                 Convert.ToString(Session["USERID"]),
                                 CalbeRo.MvcShipping.Comm.Cookie.CookieConfig.GetCookie_UserCode(Request),
                                 Convert.ToString(Session["COMPANYID"]),
@@ -171,11 +171,11 @@ namespace CalbeRo.Areas.Account.Controllers
             List<ChFeeExrate> list = JsonConvert.Deserialize<List<ChFeeExrate>>(storeCurrExrate);
             if (list == null || list.Count == 0)
             {
-                list = ChrecvprocessDAL.GetCurrExrateData(billcust, billcurr, feesql);
+                list = ChrecvprocessDAL.GetCurrExrateData(billcust, billcurr, SqlCondition.Checked(feesql));
                 if (list.Count == 0)
                 {
                     ModelObjectDB mo = new ModelObjectDB();
-                    DBResult r = ChrecvprocessDAL.AddBill(billno, billcust, billcurr, feesql, list, Convert.ToString(Session["COMPANYID"]));
+                    DBResult r = ChrecvprocessDAL.AddBill(billno, billcust, billcurr, SqlCondition.Checked(feesql), list, Convert.ToString(Session["COMPANYID"]));
                     if (r.Success)
                     {
                         ChrecvprocessDAL.p_update_Amount(billno, billtype);
@@ -191,7 +191,7 @@ namespace CalbeRo.Areas.Account.Controllers
             }
 
             ModelObjectDB mo1 = new ModelObjectDB();
-            DBResult r1 = ChrecvprocessDAL.AddBill(billno, billcust, billcurr, feesql, list, Convert.ToString(Session["COMPANYID"]));
+            DBResult r1 = ChrecvprocessDAL.AddBill(billno, billcust, billcurr, SqlCondition.Checked(feesql), list, Convert.ToString(Session["COMPANYID"]));
             if (r1.Success)
             {
                 ChrecvprocessDAL.p_update_Amount(billno, billtype);
