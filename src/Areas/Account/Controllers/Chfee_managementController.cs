@@ -5,6 +5,7 @@ using HcUtility.Comm;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web.Mvc;
 using CalbeRo.Areas.Account.DAL.Chfee_management;
 using CalbeRo.Areas.Account.Models.Chfee_management;
@@ -195,6 +196,7 @@ namespace CalbeRo.Areas.Account.Controllers
         public static DBResult CreateDCVoucher(string VoucherDate,string UsdExrate,string User,string useRate,string feesql)
         {
             DBResult result = new DBResult();
+            feesql = FeeIdList(feesql);
 
             result.Success = true;
             string ss = "";
@@ -475,6 +477,15 @@ namespace CalbeRo.Areas.Account.Controllers
                 }
             }
             return result;
+        }
+
+        /// <summary>
+        /// 费用单号范围: 只认带引号的单号列表 ('单号','单号'), 其余拒绝
+        /// </summary>
+        private static string FeeIdList(string feesql)
+        {
+            if (!Regex.IsMatch(feesql ?? "", @"^\s*\(\s*'(?:[^']|'')*'(?:\s*,\s*'(?:[^']|'')*')*\s*\)\s*$")) throw new ArgumentException("费用单号范围无效: " + feesql);
+            return feesql;
         }
         #endregion
     }
