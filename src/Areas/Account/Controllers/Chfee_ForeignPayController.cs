@@ -70,7 +70,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            var tlist = ForeignPayDAL.GetDataList(condition, Convert.ToString(this.Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(this.Session["COMPANYID"]), sort);
+            var tlist = ForeignPayDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(this.Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(this.Session["COMPANYID"]), sort);
             var result = tlist.Skip<ChPayapplication>(start).Take<ChPayapplication>(limit);
             string strResult = JsonConvert.Serialize(new
             {
@@ -95,7 +95,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult GetAuditDataList(int start, int limit, string sort, string condition, string isaudit)
         {
-            var tlist = ForeignPayDAL.GetAuditDataList(condition, Convert.ToString(this.Session["USERID"]), isaudit, sort);
+            var tlist = ForeignPayDAL.GetAuditDataList(SqlCondition.Checked(condition), Convert.ToString(this.Session["USERID"]), isaudit, sort);
             var result = tlist.Skip<ChPayapplication>(start).Take<ChPayapplication>(limit);
             string strResult = JsonConvert.Serialize(new
             {
@@ -119,7 +119,7 @@ namespace CalbeRo.Areas.Account.Controllers
             ChPayapplication ch = null;
             if (handle == "edit")
             {
-                var tlist = ForeignPayDAL.GetDataList(condition, Convert.ToString(this.Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(this.Session["COMPANYID"]), null);
+                var tlist = ForeignPayDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(this.Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(this.Session["COMPANYID"]), null);
                 if (tlist.Count > 0)
                     ch = tlist[0];
             }
@@ -153,7 +153,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult GetBillList(string condition, string sort)
         {
-            var tlist = ForeignPayDAL.GetBodyList(condition, sort);
+            var tlist = ForeignPayDAL.GetBodyList(SqlCondition.Checked(condition), sort);
             string strResult = JsonConvert.Serialize(new
             {
                 success = true,
@@ -175,7 +175,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult GetBillAuditList(string condition, string sort)
         {
-            var tlist = ForeignPayDAL.GetBodyAuditList(condition, sort);
+            var tlist = ForeignPayDAL.GetBodyAuditList(SqlCondition.Checked(condition), sort);
             string strResult = JsonConvert.Serialize(new
             {
                 success = true,
@@ -196,7 +196,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult GetBillSum(string condition)
         {
-            var tlist = ForeignPayDAL.GetBodySumList(condition);
+            var tlist = ForeignPayDAL.GetBodySumList(SqlCondition.Checked(condition));
             string strResult = JsonConvert.Serialize(new
             {
                 success = true,
@@ -220,7 +220,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult GetFeeDataList(int start, int limit, string sort, string condition)
         {
-            var tlist = ForeignPayDAL.GetFeeDataList(condition, Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]), sort);
+            var tlist = ForeignPayDAL.GetFeeDataList(SqlCondition.Checked(condition), Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]), sort);
             var result = tlist.Skip<BillChfeeDetail>(start).Take<BillChfeeDetail>(limit);
             string strResult = JsonConvert.Serialize(new
             {
@@ -245,7 +245,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult GetBillDataList(int start, int limit, string sort, string condition)
         {
-            var tlist = ForeignPayDAL.GetAddBillList(condition, Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]), sort);
+            var tlist = ForeignPayDAL.GetAddBillList(SqlCondition.Checked(condition), Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]), sort);
             var result = tlist.Skip<BillCustDetail>(start).Take<BillCustDetail>(limit);
             string strResult = JsonConvert.Serialize(new
             {
@@ -268,7 +268,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult GetFeeDetailList(string sort, string condition)
         {
-            var tlist = ForeignPayDAL.GetFeeDetailList(condition);
+            var tlist = ForeignPayDAL.GetFeeDetailList(SqlCondition.Checked(condition));
             string strResult = JsonConvert.Serialize(new
             {
                 success = true,
@@ -289,7 +289,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult GetAddSum(string condition)
         {
-            var tlist = ForeignPayDAL.GetAddSum(condition, Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]));
+            var tlist = ForeignPayDAL.GetAddSum(SqlCondition.Checked(condition), Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]));
             string strResult = JsonConvert.Serialize(new
             {
                 success = true,
