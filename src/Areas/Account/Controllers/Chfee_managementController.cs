@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Web.Mvc;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.Areas.Account.DAL.Chfee_management;
 using CalbeRo.Areas.Account.Models.Chfee_management;
 using CalbeRo.MvcShipping.DAL.MsSysBillNoSet;
@@ -40,7 +41,7 @@ namespace CalbeRo.Areas.Account.Controllers
 
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<C_Mmb> list = Chfee_managementDAL.GetDataList(condition);
+            List<C_Mmb> list = Chfee_managementDAL.GetDataList(SqlCondition.Checked(condition));
             var q = list.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalfkProperty = list.Count, root = q.ToList() });
             return new ContentResult { Content = json };
@@ -57,7 +58,7 @@ namespace CalbeRo.Areas.Account.Controllers
             List<C_Mmb> list;
             if (handle == "edit")
             {
-                list = Chfee_managementDAL.GetDataList(condition);
+                list = Chfee_managementDAL.GetDataList(SqlCondition.Checked(condition));
                 if (list.Count > 0)
                     m = list[0];
             }
@@ -153,7 +154,7 @@ namespace CalbeRo.Areas.Account.Controllers
         #region 获取费用明细
         public ContentResult GetFeeList( string condition)
         {
-            string sql = condition;
+            string sql = SqlCondition.Checked(condition);
             List<C_MBodymb> list = Chfee_managementDAL.GetBodyList(sql);
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalfkProperty = list.Count, root = list.ToList() });
             return new ContentResult { Content = json };
