@@ -21,6 +21,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using System.Web.Mvc;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using WebSqlHelper;
 
 namespace CalbeRo.Areas.OA.Controllers
@@ -47,7 +48,7 @@ namespace CalbeRo.Areas.OA.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<Baoxiaomb> results = BaoxiaoDAL.GetDataList(condition);
+            List<Baoxiaomb> results = BaoxiaoDAL.GetDataList(SqlCondition.Checked(condition));
             IEnumerable<Baoxiaomb> baseData = results.Skip(start).Take(limit);
             string jsonStr = JsonConvert.Serialize(new { success = true, message = "查询成功", totalProperty = results.Count, root = baseData.ToList() });
             return new ContentResult { Content = jsonStr };
@@ -63,7 +64,7 @@ namespace CalbeRo.Areas.OA.Controllers
             Baoxiaomb results = null;
             if (handle == "edit")
             {
-                var list = BaoxiaoDAL.GetDataList(condition);
+                var list = BaoxiaoDAL.GetDataList(SqlCondition.Checked(condition));
                 if (list.Count > 0)
                     results = list[0];
             }
