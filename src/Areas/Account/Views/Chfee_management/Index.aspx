@@ -32,7 +32,10 @@ function Delete() {
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function CreateVoucher() {
-    View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), feesql: View.condition("search") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    // the chosen fees as the quoted list of Feeids that the voucher's query puts after IN
+    var feesql = "(" + rows.map(function (row) { return "'" + View.text(View.col(row, "Feeid")).replace(/'/g, "''") + "'"; }).join(",") + ")";
+    View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), feesql: feesql }, function (r) { if (r.Success || r.success) query(); });
 }
 function AccountAudit_Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
