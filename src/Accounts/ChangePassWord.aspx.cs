@@ -36,7 +36,17 @@ namespace CalbeRo.Accounts
             tempUser=temp.GetUserAllByID(strUserID);
             if(tempUser!=null){
                 if(tempUser.Gid!=null){
-                    int result = temp.UpdateUserPassWord(tempUserID, ConfirmPassWord);
+                    if (!(tempUser.PassWord ?? "").Trim().Equals(originalPassWord))
+                    {
+                        this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>alert('原密码不正确');</script>");
+                        return;
+                    }
+                    if (!newPassWord.Equals(ConfirmPassWord))
+                    {
+                        this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key4", "<script>alert('两次输入的新密码不一致');</script>");
+                        return;
+                    }
+                    int result = temp.UpdateUserPassWord(tempUserID, newPassWord);
                     if (result == 1)
                     {
                       this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key1", "<script>alert('密码更改成功');</script>");

@@ -145,6 +145,22 @@ namespace CalbeRo.Tests
             again.LogIn("DEMO", code, "new456");
             Assert.Equal("1", again.Data("Accounts/AccountService.aspx?handle=validatepwd&pwd=new456"));
         }
+
+        // Accounts/ChangePassWord.aspx: a mistyped old password, or a confirmation that differs from the new password, changes nothing
+        [Fact]
+        public void ChangePasswordRefusesAWrongOldPasswordOrADifferentConfirmation()
+        {
+            string code = WebSession.Unique("p", 6), user = AddUser(code, "old123");
+            var web = new WebSession();
+            web.LogIn("DEMO", code, "old123");
+            string page = web.Get("Accounts/ChangePassWord.aspx");
+            Assert.Contains("原密码不正确", web.PostBack("Accounts/ChangePassWord.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_post", "1" }, { "txt_origpwd", "old124" }, { "txt_newpwd", "new456" }, { "txt_comfirm", "new456" } }));
+            Assert.Equal("old123", WebSession.Scalar("SELECT PASSWORD FROM [user] WHERE GID = @p0", user));
+            Assert.Contains("两次输入的新密码不一致", web.PostBack("Accounts/ChangePassWord.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_post", "1" }, { "txt_origpwd", "old123" }, { "txt_newpwd", "new456" }, { "txt_comfirm", "new465" } }));
+            Assert.Equal("old123", WebSession.Scalar("SELECT PASSWORD FROM [user] WHERE GID = @p0", user));
+        }
     
         private static string Register(WebSession web, string login, string email)
         {
