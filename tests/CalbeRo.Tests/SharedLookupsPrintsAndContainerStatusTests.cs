@@ -224,6 +224,18 @@ namespace CalbeRo.Tests
             Assert.Contains("请选择上传的文件", web.Post("CommMng/BasicDataRef/File", new Dictionary<string, string> { { "FilePath", "~/UploadFiles/Common" } }));
         }
 
+        // GetExist, GetExist2 and GetField on the users' table, whose name (user) is a word of SQL itself
+        [Fact]
+        public void TheRecordLookupsTakeTheUsersTableByItsName()
+        {
+            var call = Lookups(WebSession.Admin(), "CommMng/BasicDataRef");
+            string me = "GID='" + Admin + "'";
+            Assert.Contains("\"data\":1}", call("GetExist", new[] { "tablename", "user", "condition", me }));
+            Assert.Contains("\"data\":2}", call("GetExist2", new[] { "tablename", "user", "condition", me, "tablename2", "user_baseinfo", "condition2", "USERID='" + Admin + "'" }));
+            Assert.Contains("\"data\":0}", call("GetExist", new[] { "tablename", "user", "condition", "GID='" + Guid.NewGuid() + "'" }));
+            Assert.Contains("\"CODENAME\":\"admin\"", call("GetField", new[] { "tablename", "user", "condition", me }));
+        }
+
         [Fact]
         public void AGridIsExportedAsASheetTheReportDemoListsTheCompanysTrucksAndThePrintScreenOpens()
         {

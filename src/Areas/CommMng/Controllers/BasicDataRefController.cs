@@ -1,6 +1,7 @@
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.RptMng.Comm;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Comm;
@@ -1018,7 +1019,7 @@ namespace CalbeRo.Areas.CommMng.Controllers
         /// <returns></returns>
         public ContentResult GetExist(string tablename, string condition)
         {
-            int num = BasicDataRefDAL.GetExist(tablename, condition);
+            int num = BasicDataRefDAL.GetExist("[" + tablename.Replace("]", "]]") + "]", SqlCondition.Checked(condition));
             string JsonRes = JsonConvert.Serialize<object>(new
             {
                 success = true,
@@ -1038,8 +1039,8 @@ namespace CalbeRo.Areas.CommMng.Controllers
         /// <returns></returns>
         public ContentResult GetExist2(string tablename, string condition, string tablename2, string condition2)
         {
-            int num = BasicDataRefDAL.GetExist(tablename, condition);
-            num = num + BasicDataRefDAL.GetExist(tablename2, condition2);
+            int num = BasicDataRefDAL.GetExist("[" + tablename.Replace("]", "]]") + "]", SqlCondition.Checked(condition));
+            num = num + BasicDataRefDAL.GetExist("[" + tablename2.Replace("]", "]]") + "]", SqlCondition.Checked(condition2));
             string JsonRes = JsonConvert.Serialize<object>(new
             {
                 success = true,
@@ -1159,10 +1160,10 @@ namespace CalbeRo.Areas.CommMng.Controllers
             StringBuilder strSqlBilder = new StringBuilder();
             strSqlBilder.Append("SELECT ");
             strSqlBilder.Append(" top 1 *  ");
-            strSqlBilder.Append(" from " + tablename + " ");
+            strSqlBilder.Append(" from [" + tablename.Replace("]", "]]") + "] ");
             if (!string.IsNullOrEmpty(condition))
             {
-                strSqlBilder.Append(" where " + condition);
+                strSqlBilder.Append(" where " + SqlCondition.Checked(condition));
             }
 
             List<CustomDbParamter> lstParams = new List<CustomDbParamter>();
