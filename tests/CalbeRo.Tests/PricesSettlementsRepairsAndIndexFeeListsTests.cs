@@ -152,7 +152,7 @@ namespace CalbeRo.Tests
         public void ANewPaymentAndLineSavedTwiceAreOneRecordEach()
         {
             var payment = new Job("Import/Payment");
-            Assert.Contains("id=(select max(id) from import_payment)", payment.View("Edit?handle=add"));
+            Assert.Contains("load(\"\", '[{\"property\":\"id\",\"direction\":\"DESC\"}]')", payment.View("Edit?handle=add"));
             string remark = WebSession.Unique("PAY");
             Assert.Contains("\"Success\": true", payment.Call("Save", "PaymentBody", "[{\"GID\":\"\",\"REMARK\":\"" + remark + "\",\"DHF\":5}]", "PaymentDelBody", "[]"));
             string stored = payment.Call("GetDataList", "start", "0", "limit", "1", "sort", "", "condition", "remark='" + remark + "'");   // ImportTradeAndContainerScreensTests puts a payment of its own id in

@@ -132,7 +132,7 @@ namespace CalbeRo.Areas.OA.Controllers
         /// <returns></returns>
         public ContentResult GetAllBSNO(string condition)
         {
-            List<BSNOmb> results = BaoxiaoDAL.GetAllBSNO(string.IsNullOrEmpty(condition) ? condition : " and " + SqlCondition.Checked(condition));
+            List<BSNOmb> results = BaoxiaoDAL.GetAllBSNO(condition);
             string jsonStr = JsonConvert.Serialize(new { success = true, message = "查询成功", totalProperty = results.Count, root = results.ToList() });
             return new ContentResult { Content = jsonStr };
         }
