@@ -15,6 +15,7 @@ using CalbeRo.Areas.Import.Models.CwDesign;
 using HcUtility.Core;
 using CalbeRo.Areas.Import.DAL.CwVouchersDAL;
 using Microsoft.Practices.EnterpriseLibrary.Data;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.Areas.Import.Controllers
 {
@@ -32,7 +33,7 @@ namespace CalbeRo.Areas.Import.Controllers
         #region 列表查询
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            var list2 = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition),sort);
+            var list2 = GetDataList(SqlCondition.Checked(condition),sort);
             List<CRBill> list = list2.ToList<CRBill>().Skip(start).Take(limit).ToList<CRBill>();//分页
             string strlist = CalbeRo.TruckMng.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list2.Count, bsList = list.ToList<CRBill>() });
             return new ContentResult { Content = strlist };
@@ -436,7 +437,7 @@ namespace CalbeRo.Areas.Import.Controllers
         public ContentResult SetAllACCDATE(string ACCDATE, string condition)
         {
             ModelObjectDB bll = new ModelObjectDB();
-            HcUtility.Comm.DBResult result = CwVouchersDAL.SetAllACCDATE(ACCDATE, "ch_fee", CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition));
+            HcUtility.Comm.DBResult result = CwVouchersDAL.SetAllACCDATE(ACCDATE, "ch_fee", SqlCondition.Checked(condition));
             var jsonResponse = new CalbeRo.TruckMng.Helper.JsonResponse
             {
                 Success = result.Success,

@@ -17,6 +17,7 @@ using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 using HcUtility.Comm;
 using HcUtility.Core;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 #endregion
 
@@ -43,7 +44,7 @@ namespace CalbeRo.Areas.Import.Controllers
 
         public ContentResult GetDataList_Import(int start, int limit, string sort, string condition)
         {
-            var result_all = CWAdvancePaymentDAL.GetDataList_Import(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition));
+            var result_all = CWAdvancePaymentDAL.GetDataList_Import(SqlCondition.Checked(condition));
             var result = result_all.Skip(start).Take(limit);
             string res = JsonConvert.Serialize(new
                 {
@@ -60,7 +61,7 @@ namespace CalbeRo.Areas.Import.Controllers
             CWAdvancePayment modelobject = null;
             if (handle == "edit")
             {
-                var result = CWAdvancePaymentDAL.GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition));
+                var result = CWAdvancePaymentDAL.GetDataList(SqlCondition.Checked(condition));
                 if (result.Count > 0)
                     modelobject = result[0];
             }

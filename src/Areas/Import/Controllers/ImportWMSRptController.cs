@@ -13,6 +13,7 @@ using System.Text;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Security;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 
 namespace CalbeRo.Areas.Import.Controllers
@@ -35,7 +36,7 @@ namespace CalbeRo.Areas.Import.Controllers
 
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<ImportWMSRptmb> list = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), sort);
+            List<ImportWMSRptmb> list = GetDataList(SqlCondition.Checked(condition), sort);
             IEnumerable<ImportWMSRptmb> lr = list.Skip(start).Take(limit);
             string rs = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, ROOT = lr.ToList() });
             return new ContentResult() { Content = rs };
@@ -44,7 +45,7 @@ namespace CalbeRo.Areas.Import.Controllers
         public ContentResult GetGroupList(int start, int limit, string sort, string condition, string GROUPBY)
         {
 
-            List<ImportWMSRptmb> list = GetGroupList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), sort,GROUPBY);
+            List<ImportWMSRptmb> list = GetGroupList(SqlCondition.Checked(condition), sort,GROUPBY);
             IEnumerable<ImportWMSRptmb> lr = list.Skip(start).Take(limit);
             string rs = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, ROOT = lr.ToList() });
             return new ContentResult() { Content = rs };
@@ -238,7 +239,7 @@ namespace CalbeRo.Areas.Import.Controllers
         }
         public ContentResult GetWMSDetailList(string condition, string sort)
         {
-            List<WMSDetailmb> list = GetWMSDetailDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), sort);
+            List<WMSDetailmb> list = GetWMSDetailDataList(SqlCondition.Checked(condition), sort);
             IEnumerable<WMSDetailmb> lr = list.Skip(0).Take(500);
             string rs = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, ROOT = lr.ToList() });
             return new ContentResult() { Content = rs };

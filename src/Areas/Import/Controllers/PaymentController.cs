@@ -12,6 +12,7 @@ using CalbeRo.TruckMng.Helper.Repository;
 using HcUtility.Comm;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.Areas.Import.Models.Comm;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.Areas.Import.Controllers
 {
@@ -40,7 +41,7 @@ namespace CalbeRo.Areas.Import.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<Import_Paymentmb> allRecords = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), sort);
+            List<Import_Paymentmb> allRecords = GetDataList(SqlCondition.Checked(condition), sort);
             var rows = allRecords.Skip(start).Take(limit);
 
             string resContent = JsonConvert.Serialize(new

@@ -16,6 +16,7 @@ using CalbeRo.TruckMng.Helper;
 
 using CalbeRo.Areas.Import.Models.RptFeeTotal;
 using CalbeRo.Areas.CommMng.DAL;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.Areas.Import.Controllers
 {
@@ -37,7 +38,7 @@ namespace CalbeRo.Areas.Import.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            var list = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition));
+            var list = GetDataList(SqlCondition.Checked(condition));
             var plist = list.Skip(start).Take(limit);
 
             string json = JsonConvert.Serialize(new

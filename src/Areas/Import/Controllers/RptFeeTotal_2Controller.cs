@@ -8,6 +8,7 @@ using System.Web;
 using System.Web.Mvc;
 using CalbeRo.Areas.Import.Models;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.Areas.Import.Controllers
 {
@@ -28,7 +29,7 @@ namespace CalbeRo.Areas.Import.Controllers
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
 
-            List<Models.RptFeeTotal.RptFeeTotal> DataListTml = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition));
+            List<Models.RptFeeTotal.RptFeeTotal> DataListTml = GetDataList(SqlCondition.Checked(condition));
             IEnumerable<Models.RptFeeTotal.RptFeeTotal> DataListTml2 = DataListTml.Skip(start).Take(limit);
 
             string result = JsonConvert.Serialize(new

@@ -16,6 +16,7 @@ using CalbeRo.TruckMng.Helper;
 
 using CalbeRo.Areas.Import.Models.RptImportFeedetail;
 using CalbeRo.Areas.CommMng.DAL;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.Areas.Import.Controllers
 {
@@ -55,7 +56,7 @@ namespace CalbeRo.Areas.Import.Controllers
                 VISIBLERANGE = "3";
             }
             else { VISIBLERANGE = AuthorityRangemb.VISIBLERANGE; }
-            condition = CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition);
+            condition = SqlCondition.Checked(condition);
             if (VISIBLERANGE == "1")
             {
                 condition += " and f.enteroperator in(select userid from user_company where companyid='" + companyid + "')";

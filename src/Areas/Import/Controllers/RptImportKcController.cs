@@ -9,6 +9,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.Areas.Import.Models.RptImportKc;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.Areas.Import.Controllers
 {
@@ -30,7 +31,7 @@ namespace CalbeRo.Areas.Import.Controllers
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
             String corpid = CookieConfig.GetCookie_OrgCode(Request);
-            List<RptImportKc> allList = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), corpid);
+            List<RptImportKc> allList = GetDataList(SqlCondition.Checked(condition), corpid);
             var list = allList.Skip(start).Take(limit);
             var result = new
             {
@@ -123,7 +124,7 @@ namespace CalbeRo.Areas.Import.Controllers
         public ContentResult GetWMSList(int start, int limit, string sort, string condition)
         {
             String corpid = CookieConfig.GetCookie_OrgCode(Request);
-            List<RptImportKc_WMS> allList = GetWMSList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), corpid);
+            List<RptImportKc_WMS> allList = GetWMSList(SqlCondition.Checked(condition), corpid);
             var list = allList.Skip(start).Take(limit);
             var result = new
             {

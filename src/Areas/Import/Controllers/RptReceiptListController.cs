@@ -11,6 +11,7 @@ using CalbeRo.Areas.Import.Models.RptReceiptList;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.MvcShipping.Models.MsOpReceipt;
 using CalbeRo.EntityDA;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.Areas.Import.Controllers
 {
@@ -36,7 +37,7 @@ namespace CalbeRo.Areas.Import.Controllers
             var strCORPID = System.Convert.ToString(Session["COMPANYID"]);
             var strUserID = System.Convert.ToString(Session["USERID"]);
             var strUserGID = System.Convert.ToString(Session["DEPTGID"]);
-            var plan = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition));
+            var plan = GetDataList(SqlCondition.Checked(condition));
             var planList = plan.Skip(start).Take(limit);
             var json = JsonConvert.Serialize(new { flag = true, msg = "查询成功", totalCount = plan.Count, dataList = planList.ToList() });
             return new ContentResult { Content = json };

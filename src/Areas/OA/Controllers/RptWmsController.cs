@@ -9,6 +9,7 @@ using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.Areas.OA.Models.RptVwWmsStocktakeEntity;
 using CalbeRo.Areas.CommMng.Models;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.Areas.OA.Controllers
 {
@@ -29,7 +30,7 @@ namespace CalbeRo.Areas.OA.Controllers
 
         public ContentResult GetDataList(int start, int limit, string sort, string condition, string condition2, string condition3, string condition4)
         {
-            List<RptVwWmsStocktakeEntity> dataList = GetDataList(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition2), CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition3), CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition4), sort);
+            List<RptVwWmsStocktakeEntity> dataList = GetDataList(SqlCondition.Checked(condition), SqlCondition.Checked(condition2), SqlCondition.Checked(condition3), SqlCondition.Checked(condition4), sort);
             IEnumerable<RptVwWmsStocktakeEntity> page_realcords = dataList.Skip(start).Take(limit);
             string strJson = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = dataList.Count, data = page_realcords.ToList() });
             return new ContentResult() { Content = strJson };
@@ -166,7 +167,7 @@ namespace CalbeRo.Areas.OA.Controllers
         //获取出库子数据
         public ContentResult GetVwWmsDetailDataList(string condition, string sort)
         {
-            List<WMSDetailmb> dataList = GetVwWmsDetailDataList2(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), sort);
+            List<WMSDetailmb> dataList = GetVwWmsDetailDataList2(SqlCondition.Checked(condition), sort);
             IEnumerable<WMSDetailmb> page_realcords = dataList.Skip(0).Take(20);
             string strJson = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = dataList.Count, data = page_realcords.ToList() });
             return new ContentResult() { Content = strJson };
@@ -239,7 +240,7 @@ namespace CalbeRo.Areas.OA.Controllers
         //获取库存数据合计
         public ContentResult GetDataListSum(int start, int limit, string sort, string condition, string condition2, string condition3, string condition4)
         {
-            List<RptVwWmsStocktakeEntity> dataList = GetDataListSum(CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition), CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition2), CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition3), CalbeRo.MvcShipping.Helper.SqlCondition.Checked(condition4), sort);
+            List<RptVwWmsStocktakeEntity> dataList = GetDataListSum(SqlCondition.Checked(condition), SqlCondition.Checked(condition2), SqlCondition.Checked(condition3), SqlCondition.Checked(condition4), sort);
             IEnumerable<RptVwWmsStocktakeEntity> page_realcords = dataList.Skip(start).Take(limit);
             string strJson = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = dataList.Count, data = page_realcords.ToList() });
             return new ContentResult() { Content = strJson};
