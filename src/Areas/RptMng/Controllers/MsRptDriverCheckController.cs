@@ -4,6 +4,7 @@ using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.Areas.TruckMng.Models.Comm;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using HcUtility.Comm;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
@@ -28,7 +29,7 @@ namespace CalbeRo.Areas.RptMng.Controllers
 
         public ContentResult QryData(int start, int limit, string condition, string sort)
         {
-
+            condition = SqlCondition.Checked(condition);
             string gangnum = GetRangDAStr("index", Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
             if (!string.IsNullOrEmpty(gangnum))
             {
