@@ -14,6 +14,7 @@ using CalbeRo.Areas.RptMng.Models;
 using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.EntityDA;
 
 namespace CalbeRo.Areas.RptMng.Controllers
@@ -39,6 +40,7 @@ namespace CalbeRo.Areas.RptMng.Controllers
         /// <returns></returns>
         public ContentResult QryData(int start, int limit, string condition, string sort)
         {
+            condition = SqlCondition.Checked(condition);
             string bb = GetRangDAStr("index", Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
             if (!string.IsNullOrEmpty(bb))
             {
@@ -115,6 +117,7 @@ namespace CalbeRo.Areas.RptMng.Controllers
         /// <returns></returns>
         public ContentResult QryData_ZALDEREN(int start, int limit, string condition, string sort)
         {
+            condition = SqlCondition.Checked(condition);
             string bb = GetRangDAStr("index", Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
             if (!string.IsNullOrEmpty(bb))
             {
