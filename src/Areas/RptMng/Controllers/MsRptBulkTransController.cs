@@ -5,6 +5,7 @@ using System.Text;
 using System.Web;
 using System.Web.Mvc;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 using HcUtility.Core;
 using HcUtility.Comm;
@@ -77,7 +78,7 @@ namespace CalbeRo.Areas.RptMng.Controllers
  WHERE 1=1 ");
             if (!string.IsNullOrEmpty(condition))
             {
-                builder.Append("  AND " + condition);
+                builder.Append("  AND " + SqlCondition.Checked(condition));
             }
             
 

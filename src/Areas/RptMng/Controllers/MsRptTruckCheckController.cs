@@ -5,6 +5,7 @@ using System.Text;
 using System.Web;
 using System.Web.Mvc;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 using HcUtility.Core;
 using HcUtility.Comm;
@@ -31,6 +32,7 @@ namespace CalbeRo.Areas.RptMng.Controllers
 
         public ContentResult QryData(int start, int limit, string condition,string sort)
         {
+            condition = SqlCondition.Checked(condition);
             string rangcondition = GetRangDAStr("index", System.Convert.ToString(Session["USERID"]), CalbeRo.TruckMng.Comm.Cookie.CookieConfig.GetCookie_UserCode(Request), CalbeRo.TruckMng.Comm.Cookie.CookieConfig.GetCookie_OrgCode(Request) );
             if (!string.IsNullOrEmpty(rangcondition))
             {

@@ -6,6 +6,7 @@ using System.Text;
 using System.Web.Mvc;
 using CalbeRo.Areas.TruckMng.Models.ValreRelTruck;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using HcUtility.Core;
 using HcUtility.Comm;
 using CalbeRo.Areas.TruckMng.DAL.ValreRelTruck;
@@ -34,7 +35,7 @@ namespace CalbeRo.Areas.RptMng.Controllers
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
 
-            List<MsRptWlTrans> dtList = GetDataList(condition);
+            List<MsRptWlTrans> dtList = GetDataList(SqlCondition.Checked(condition));
 
             IEnumerable<MsRptWlTrans> limitdtList = dtList.Skip(start).Take(limit);
             var jsonResult = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = dtList.Count, data = limitdtList.ToList() });
