@@ -655,6 +655,20 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
         }
         [Fact]
+        public void ABillNoSearchOfTwoDispatchesListsOnlyTheShortHaulOne()
+        {
+            var job = new MvcJob("TruckMng/ValreRelDjPc");
+            string bulk = BillNoOf(job.Web.Post("TruckMng/ValreRelBulkPc/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"TruckNo\":\"" + WebSession.Unique("J沪") + "\"}" }, { "body", "[]" }, { "delbody", "[]" } }));
+            string shortHaul = BillNoOf(job.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + WebSession.Unique("J沪") + "\"}",
+                "poundbody", "[]", "pounddelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]"));
+            Assert.NotEqual("", bulk);
+
+            string list = List(job, "BillNo='" + bulk + "' or BillNo='" + shortHaul + "'");
+            Assert.Contains("\"BillNo\": \"" + shortHaul + "\"", list);
+            Assert.DoesNotContain(bulk, list);
+        }
+        [Fact]
         public void BulkDispatchIsNumberedWithItsFuelTicketListedAndDeleted()
         {
             var job = new MvcJob("TruckMng/ValreRelBulkPc");

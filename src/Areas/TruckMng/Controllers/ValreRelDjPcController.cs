@@ -14,6 +14,7 @@ using System.Web.Routing;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.Areas.TruckMng.DAL;
 using CalbeRo.Areas.CommMng.DAL;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.Areas.TruckMng.Controllers
 {
@@ -40,7 +41,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
 
-            string strCondition = condition;
+            string strCondition = SqlCondition.Checked(condition);
             if (!string.IsNullOrEmpty(condition)) strCondition += " and ";
             strCondition += " PcBillType='2'";
             List<ValreRelPcHead> recordList = ValreRelDjPcDAL.GetDataList(strCondition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request)); //获得列表数据
@@ -67,7 +68,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             ValreRelPcHead model = null;
             if (handle == "edit")
             {
-                List<ValreRelPcHead> list = ValreRelDjPcDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
+                List<ValreRelPcHead> list = ValreRelDjPcDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
                 if (list.Count > 0) model = list[0];
             }
             if (model == null)
