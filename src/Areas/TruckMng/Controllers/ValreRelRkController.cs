@@ -11,6 +11,7 @@ using System.Web.Mvc;
 using System.Collections.Generic;
 using CalbeRo.Areas.TruckMng.DAL.ValreRelRk;
 using CalbeRo.Areas.TruckMng.Models.ValreRelRk;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 namespace CalbeRo.Areas.TruckMng.Controllers
 {
     [JsonRequestBehavior]
@@ -39,7 +40,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
 
-            var data = ValreRelRkDAL.GetDataList(condition);
+            var data = ValreRelRkDAL.GetDataList(SqlCondition.Checked(condition));
             var pagedata = data.Skip(start).Take(limit);
 
             var jsonString = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = data.Count, data = pagedata.ToList() });
@@ -57,7 +58,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             ValreRelRkHead data = null;
             if (handle == "edit")
             {
-                var list = ValreRelRkDAL.GetDataList(condition);
+                var list = ValreRelRkDAL.GetDataList(SqlCondition.Checked(condition));
                 if (list.Count > 0) data = list[0];
             }
             if (data == null)
