@@ -11,6 +11,7 @@ using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 using CalbeRo.Areas.TruckMng.DAL.ValreRelTruck;
 using CalbeRo.Areas.TruckMng.Models.ValreRelTruck;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.Areas.TruckMng.Controllers
 {
@@ -36,7 +37,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             string strUserCode = Convert.ToString(CookieConfig.GetCookie_UserCode(this.Request));
             string strOrgCode = Convert.ToString(CookieConfig.GetCookie_OrgCode(this.Request));
 
-            List<ValreRelTruckFee> lstValreRelTruckFee = ValreRelTruckDAL.GetTruckFeeList(condition, strUserId, strUserCode, strOrgCode, sort);
+            List<ValreRelTruckFee> lstValreRelTruckFee = ValreRelTruckDAL.GetTruckFeeList(SqlCondition.Checked(condition), strUserId, strUserCode, strOrgCode, sort);
             var query = lstValreRelTruckFee.Skip(start).Take(limit);
 
             string strContent = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = lstValreRelTruckFee.Count,data = query.ToList() });
@@ -55,7 +56,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             string strUserCode = Convert.ToString(CookieConfig.GetCookie_UserCode(this.Request));
             string strOrgCode = Convert.ToString(CookieConfig.GetCookie_OrgCode(this.Request));
 
-            oValreRelTruckFee = ValreRelTruckDAL.GetTruckFee(condition, strUserId, strUserCode, strOrgCode, null);       // 带权限的条件查询
+            oValreRelTruckFee = ValreRelTruckDAL.GetTruckFee(SqlCondition.Checked(condition), strUserId, strUserCode, strOrgCode, null);       // 带权限的条件查询
 
             if (oValreRelTruckFee == null)
             {
