@@ -13,6 +13,7 @@ using CalbeRo.TruckMng.Helper.Repository;
 using CalbeRo.Areas.TruckMng.DAL.ValreRel_LKPC;
 using CalbeRo.Areas.TruckMng.Models;
 using HcUtility.Comm;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.Areas.TruckMng.Controllers
 {
@@ -36,7 +37,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         public ContentResult GetDataList(int start, int limit, String sort, String condition)
         {
 
-            List<ValreRel_LK_Linemb> list = GetDataList(condition, sort);
+            List<ValreRel_LK_Linemb> list = GetDataList(SqlCondition.Checked(condition), sort);
             IEnumerable<ValreRel_LK_Linemb> rows = list.Skip(start).Take(limit);
 
             string rtn = JsonConvert.Serialize(new { success = true, Message = "查询成功", totalCount = list.Count, root = rows.ToList() });
@@ -113,7 +114,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         public ContentResult GetPointList(int start, int limit, String sort, String condition)
         {
 
-            List<ValreRel_LK_Pointmb> list = ValreRel_LKPCDAL.GetPointList(condition, sort);
+            List<ValreRel_LK_Pointmb> list = ValreRel_LKPCDAL.GetPointList(SqlCondition.Checked(condition), sort);
             IEnumerable<ValreRel_LK_Pointmb> rows = list.Skip(start).Take(limit);
 
             string rtn = JsonConvert.Serialize(new { success = true, Message = "查询成功", totalCount = list.Count, root = rows.ToList() });
