@@ -13,6 +13,7 @@ using System.Data.Common;
 using System.IO;
 using System.Data.OleDb;
 using CalbeRo.TruckMng.Comm.Cookie;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 
 namespace CalbeRo.Areas.TruckMng.Controllers
@@ -61,7 +62,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         // 表单数据
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<ValreRel_Portmb> dataAll = ValreRel_PortDAL.GetDataList(condition, sort);
+            List<ValreRel_Portmb> dataAll = ValreRel_PortDAL.GetDataList(SqlCondition.Checked(condition), sort);
             IEnumerable<ValreRel_Portmb> dataPage = dataAll.Skip(start).Take(limit);
             string result = CalbeRo.TruckMng.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = dataAll.Count, root = dataPage.ToList() });
             return new ContentResult() { Content = result };
@@ -72,7 +73,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             if (handle == "edit")
             {
                 string sort = "";
-                List<ValreRel_Portmb> dataAll = ValreRel_PortDAL.GetDataList(condition, sort);
+                List<ValreRel_Portmb> dataAll = ValreRel_PortDAL.GetDataList(SqlCondition.Checked(condition), sort);
                 if (dataAll.Count > 0)
                     data = dataAll[0];
             }
