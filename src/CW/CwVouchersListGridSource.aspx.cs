@@ -7,6 +7,7 @@ using System.Data;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Data.SqlClient;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 /// <summary>
 /// 单据查看的数据
@@ -59,6 +60,11 @@ namespace CalbeRo.CW
             {
                 converter = new UnicodeEncoding();
                 strSel = converter.GetString(converter.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["strSel"].ToString().Trim())));
+                //查询条件（all 以外）：and 之后的条件经 SqlCondition 检查，整体作为一项
+                if (strSel.Trim() != "all" && strSel.Trim() != "")
+                {
+                    strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(strSel, @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                }
             }
 
             string strResult = "";

@@ -24,6 +24,29 @@ namespace CalbeRo.Tests
             Assert.Null(WebSession.Scalar("SELECT ORDNO FROM cw_vouchers WHERE ORDNO = @p0", ordno));
         }
 
+        // CW/CwVouchersListGridSource.aspx: a search for either of two vouchers, one a page, lists the other one on its second page
+        [Fact]
+        public void TheVoucherListsSecondPageOfASearchForTwoVouchersIsTheOtherVoucher()
+        {
+            var web = WebSession.Admin();
+            string first = WebSession.Unique("VOU"), second = WebSession.Unique("VOU"), vouallno = WebSession.Unique("V"), source = "CW/CwVouchersListGridSource.aspx?handle=";
+            const string voucher = "INSERT INTO cw_vouchers (ORDNO, VOUNO, VOUDATE, ACCYEAR, ACCMONTH, AMTDR, AMTCR, VOUALLNO, ISEXPORT, ISDELETE, PREPARED) "
+                + "VALUES (@p0, '1', '2099-01-01', '2099', '01', 100, 100, @p1, 0, 0, N'管理员')";
+            WebSession.Execute(voucher, first, vouallno + "B");
+            WebSession.Execute(voucher, second, vouallno + "A");
+            try
+            {
+                string search = Uri.EscapeDataString(" and VOUALLNO = '" + vouallno + "A' or VOUALLNO = '" + vouallno + "B'");
+                Assert.Equal("2", web.Data(source + "page&strSel=" + search));
+                Assert.StartsWith("{rows:[{id:\"" + first + "\",", web.Data(source + "list&cur_page=1&show_page=1&strSel=" + search));
+                Assert.StartsWith("{rows:[{id:\"" + second + "\",", web.Data(source + "list&cur_page=2&show_page=1&strSel=" + search));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM cw_vouchers WHERE ORDNO IN (@p0, @p1)", first, second);
+            }
+        }
+
         // CW/CwVouchersList.aspx: the voucher lines' saved layout, posted again (hid_setting2) without its visibility, keeps it
         [Fact]
         public void TheVoucherLinesLayoutKeepsItsVisibilityWhenSavedAgain()
