@@ -287,7 +287,7 @@ namespace CalbeRo.CRM
             if (iType == 2)
             {
                 strSPART = strField.Trim().Split(new string[] { "，" }, System.StringSplitOptions.RemoveEmptyEntries);
-                DataSet custData = T_ALL_DA.GetAllSQL("SELECT " + SqlName(strSPART[0].ToString().Trim()) + "," + SqlName(strSPART[1].ToString().Trim()) + " FROM [" + strCrmCsDataName + "].[dbo].[" + strSPART[2].ToString().Trim().Replace("]", "]]") + "] order by " + SqlName(strSPART[1].ToString().Trim()));
+                DataSet custData = T_ALL_DA.GetAllSQL("SELECT " + SqlName(strSPART[0].ToString().Trim()) + "," + SqlName(strSPART[1].ToString().Trim()) + " FROM [" + strCrmCsDataName + "].[dbo].[v_op_bscard] WHERE 1=1 " + strRange + " order by " + SqlName(strSPART[1].ToString().Trim()));
                 if (custData != null)
                 {
                     foreach (DataRow dr in custData.Tables[0].Rows)
@@ -303,7 +303,7 @@ namespace CalbeRo.CRM
             }
             else
             {
-                DataSet custData = T_ALL_DA.GetAllSQL("SELECT " + SqlName(strField) + " FROM [" + strCrmCsDataName + "].[dbo].[v_op_bscard] group by " + SqlName(strField) + " order by " + SqlName(strField));
+                DataSet custData = T_ALL_DA.GetAllSQL("SELECT " + SqlName(strField) + " FROM [" + strCrmCsDataName + "].[dbo].[v_op_bscard] WHERE 1=1 " + strRange + " group by " + SqlName(strField) + " order by " + SqlName(strField));
                 if (custData != null)
                 {
                     foreach (DataRow dr in custData.Tables[0].Rows)

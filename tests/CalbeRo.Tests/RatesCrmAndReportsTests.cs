@@ -410,6 +410,32 @@ namespace CalbeRo.Tests
             Assert.Contains(custno, web.PostBack("CRM/SaleProfitReport.aspx", page, "", new Dictionary<string, string> { { "hdSQL", sql }, { "hdNAMES", "N" }, { "ibExcel.x", "3" }, { "ibExcel.y", "3" } }));
         }
 
+        // CRM/SaleProfitReport.aspx for a user who sees only his own bills: the pickers (and the code-name pairs) offer no other salesman's client
+        [Fact]
+        public void TheSalesProfitReportsPickersKeepToTheUsersVisibleRange()
+        {
+            var web = WebSession.Admin();
+            string own = WebSession.Unique("本人客户"), other = WebSession.Unique("他人客户"), bsno = WebSession.Unique("SPR");
+            const string bill = "INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, MBLNO, VESSEL, VOYNO, ETD, SALE, OP, CORPID) VALUES (@p0, @p0, @p1, 'MB001', 'EVER GIVEN', 'V1', GETDATE(), @p2, N'管理员', 'C0000000-0000-0000-0000-000000000001')";
+            WebSession.Execute(bill, bsno, own, "管理员");
+            WebSession.Execute(bill, bsno + "X", other, WebSession.Unique("销售"));
+            const string range = "UPDATE user_authority_range SET VISIBLERANGE = @p0 WHERE GID = 'E0000000-0000-0000-0240-000000000008'";
+            try
+            {
+                WebSession.Execute(range, 3);
+                string clients = web.Data("CRM/SaleProfitReportGridSource.aspx?handle=load&type=1&field=" + Uri.EscapeDataString("委托单位"));
+                Assert.Contains(own, clients);
+                Assert.DoesNotContain(other, clients);
+                string pairs = web.Data("CRM/SaleProfitReportGridSource.aspx?handle=load&type=2&field=" + Uri.EscapeDataString("业务编号，委托单位，v_op_bscard"));
+                Assert.Contains(bsno + " | " + own, pairs);
+                Assert.DoesNotContain(other, pairs);
+            }
+            finally
+            {
+                WebSession.Execute(range, 0);
+            }
+        }
+
         [Fact]
         public void ASailingScheduleIsEnteredPublishedKeptFromDeletionThenWithdrawnAndDeleted()
         {
