@@ -92,10 +92,10 @@ namespace CalbeRo.CRM
 
         protected void setExcelReport2()
         {
-            if (hdSQL.Value.Trim() != "")
+            if (hdSQL.Value.Trim() != "" && Convert.ToString(Session["SaleProfitReportExcelSQL"]) != "")
             {
                 T_ALL_DA sp = new T_ALL_DA();
-                DataSet ds = sp.GetAllSQL(hdSQL.Value.Trim());
+                DataSet ds = sp.GetAllSQL(Convert.ToString(Session["SaleProfitReportExcelSQL"]));
                 if (ds != null)
                 {
                     ExcelDA ex = new ExcelDA();
@@ -111,7 +111,7 @@ namespace CalbeRo.CRM
             string tempString = "";
             stringWrite.WriteLine(hdNAMES.Value.Trim());
             T_ALL_DA sp = new T_ALL_DA();
-            DataSet ds = sp.GetAllSQL(hdSQL.Value.Trim());
+            DataSet ds = sp.GetAllSQL(Convert.ToString(Session["SaleProfitReportExcelSQL"]));
             if (ds != null)
             {
                 foreach (System.Data.DataTable da in ds.Tables)

@@ -244,6 +244,7 @@ namespace CalbeRo.CRM
                     strExcelSQL = strExcelSQL + " union all  SELECT '总计：' as 业务类型,'','','','','','','','','','',null,'','','',sum(isnull(净重,0)) as 净重,sum(isnull(重量,0)) as 重量,sum(isnull(箱TEU,0)) as 箱TEU,'',sum(isnull(应收RMB,0)) as 应收RMB,sum(isnull(应收USD,0)) as 应收USD,sum(isnull(应付RMB,0)) as 应付RMB,sum(isnull(应付USD,0)) as 应付USD,sum(isnull(合计应收,0)) as 合计应收,sum(isnull(合计应付,0)) as 合计应付,sum(isnull(利润RMB,0)) as 利润RMB,sum(isnull(利润USD,0)) as 利润USD,sum(isnull(毛利润,0)) as 毛利润,convert(varchar(20),convert(decimal(18,2),(case when ((isnull(sum(毛利润),0)=0) or (isnull(sum(合计应收),0)=0)) then 0 else (isnull(sum(毛利润),0)/isnull(sum(合计应收),0)*100) end)))+'%' as 利润率  FROM [" + strCrmCsDataName + "].[dbo].[v_op_bscard]  WHERE 1=1 " + ViewState["hid_sel"].ToString().Trim();
                     strExcelSQL = strExcelSQL + " order by 业务类型,委托单位,业务日期 DESC ";
                 }
+                Session["SaleProfitReportExcelSQL"] = strExcelSQL;//导出Excel时只执行这里为本会话生成的语句
                 Response.Write(strExcelSQL);
                 
 

@@ -85,6 +85,7 @@ namespace CalbeRo.Invoice
                             + " LEFT JOIN [user] as B ON A.APPLICANT = B.GID "
                             + " LEFT JOIN [user] as C ON A.OPERATOR = C.GID "
                             + " WHERE 1>0 " + authorityRangeSql + strSearchSql +" ORDER BY BILLNO DESC ";
+            Session["InvoiceMakeOutExcelSQL"] = tempSql.Trim();//导出Excel时只执行这里为本会话生成的语句
             return tempSql.Trim();
         }
         private string GetMakeOutList()

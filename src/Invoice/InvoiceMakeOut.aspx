@@ -38,7 +38,7 @@
             req.send(null);
             document.getElementById("records").textContent = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "") + " records";
         }
-        // The export: the list's query from the grid source and its column names, posted back for the Excel file.
+        // The export: the grid source builds the list's query and keeps it for this session, which the Excel file runs; its column names are posted back.
         function exportExcel() {
             var req = new XMLHttpRequest();
             req.open("GET", "InvoiceApplicationGridSource.aspx?handle=makeoutlistexcel&search=" + encodeURIComponent(searchJson()), false);

@@ -18,10 +18,10 @@ namespace CalbeRo.Invoice
         }
         protected void setExcelReport2()
         {
-            if (hdSQL.Value.Trim() != "")
+            if (hdSQL.Value.Trim() != "" && Convert.ToString(Session["InvoiceMakeOutExcelSQL"]) != "")
             {
                 T_ALL_DA da = new T_ALL_DA();
-                DataSet dsPort = da.GetAllSQL(hdSQL.Value.Trim());
+                DataSet dsPort = da.GetAllSQL(Convert.ToString(Session["InvoiceMakeOutExcelSQL"]));
                 if (dsPort != null)
                 {
                     ExcelDA excelDA = new ExcelDA();
@@ -38,7 +38,7 @@ namespace CalbeRo.Invoice
 
 
             T_ALL_DA da = new T_ALL_DA();
-            DataSet dsPort = da.GetAllSQL(hdSQL.Value.Trim());
+            DataSet dsPort = da.GetAllSQL(Convert.ToString(Session["InvoiceMakeOutExcelSQL"]));
             if (dsPort != null)
             {
                 foreach (DataTable t in dsPort.Tables)
