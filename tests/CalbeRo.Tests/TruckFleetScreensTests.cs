@@ -120,6 +120,18 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void PartsStockInSearchForTwoBillsListsNoTyreBill()
+        {
+            var job = new MvcJob("TruckMng/MsKfJh");
+            string part = SaveBill(job, "{\"BillNo\":\"*\",\"BillType\":\"0\",\"PluType\":\"0\"}", "[]");
+            string tyre = SaveBill(job, "{\"BillNo\":\"*\",\"BillType\":\"0\",\"PluType\":\"1\"}", "[]");
+            // the parts list shows parts bills only, whichever bills a search names
+            string list = List(job, "BillNo='" + tyre + "' or BillNo='" + part + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.DoesNotContain(tyre, list);
+        }
+
+        [Fact]
         public void PartsPurchaseIsSavedWithItsRowsListedAndDeleted()
         {
             var job = new MvcJob("TruckMng/KfCg");

@@ -3,6 +3,7 @@ using HcUtility.Core;
 using CalbeRo.Areas.TruckMng.DAL.MsKfJh;
 using CalbeRo.Areas.TruckMng.Models.MsKfJh;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.TruckMng.Helper.Repository;
 using System;
 using System.Collections.Generic;
@@ -80,7 +81,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             }
             else
             {
-                sqlWhere = condition + " and PluType='0' ";
+                sqlWhere = SqlCondition.Checked(condition) + " and PluType='0' ";
             }
 
             List<MsKfJhHead> list = MsKfJhDAL.GetDataList(sqlWhere, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), sort);
@@ -106,7 +107,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             }
             else
             {
-                sqlWhere = condition + " and PluType='1' ";
+                sqlWhere = SqlCondition.Checked(condition) + " and PluType='1' ";
             }
 
             List<MsKfJhHead> list = MsKfJhDAL.GetDataList(sqlWhere, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), sort);
@@ -132,7 +133,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             }
             else
             {
-                sqlWhere = condition + " and PluType='2' ";
+                sqlWhere = SqlCondition.Checked(condition) + " and PluType='2' ";
             }
 
             List<MsKfJhHead> list = MsKfJhDAL.GetDataList(sqlWhere, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), null);
@@ -152,7 +153,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             MsKfJhHead info = null;
             if (handle == "edit")
             {
-                List<MsKfJhHead> list = MsKfJhDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), null);
+                List<MsKfJhHead> list = MsKfJhDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), null);
                 if (list.Count > 0)
                     info = list[0];
             }
@@ -177,7 +178,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             MsKfJhHead info = null;
             if (handle == "edit")
             {
-                List<MsKfJhHead> list = MsKfJhDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), null);
+                List<MsKfJhHead> list = MsKfJhDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), null);
                 if (list.Count > 0)
                     info = list[0];
             }
@@ -202,7 +203,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             MsKfJhHead info = null;
             if (handle == "edit")
             {
-                List<MsKfJhHead> list = MsKfJhDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), null);
+                List<MsKfJhHead> list = MsKfJhDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), null);
                 if (list.Count > 0)
                     info = list[0];
             }
@@ -287,7 +288,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         //获取单据子明细  choice
         public ContentResult GetBodyInfoList(string condition)
         {
-            var list = MsKfJhDAL.GetBodyList(condition);
+            var list = MsKfJhDAL.GetBodyList(SqlCondition.Checked(condition));
             object json = new
             {
                 success = true,
