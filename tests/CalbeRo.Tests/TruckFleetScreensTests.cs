@@ -132,6 +132,18 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void PartsIssueSearchForTwoBillsListsNoTyreBill()
+        {
+            var job = new MvcJob("TruckMng/MsKfLy");
+            string part = SaveBill(job, "{\"BillNo\":\"*\",\"BillType\":\"0\",\"PluType\":\"0\"}", "[]");
+            string tyre = SaveBill(job, "{\"BillNo\":\"*\",\"BillType\":\"0\",\"PluType\":\"1\"}", "[]");
+            // the parts issues' list shows parts bills only, whichever bills a search names
+            string list = List(job, "BillNo='" + tyre + "' or BillNo='" + part + "'");
+            Assert.Contains("\"total\": 1", list);
+            Assert.DoesNotContain(tyre, list);
+        }
+
+        [Fact]
         public void PartsPurchaseIsSavedWithItsRowsListedAndDeleted()
         {
             var job = new MvcJob("TruckMng/KfCg");

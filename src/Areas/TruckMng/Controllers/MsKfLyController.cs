@@ -3,6 +3,7 @@ using CalbeRo.Areas.TruckMng.DAL.MsKfLy;
 using CalbeRo.Areas.TruckMng.Models.MsKfLy;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.TruckMng.Helper.Repository;
 using HcUtility.Comm;
 using HcUtility.Core;
@@ -57,7 +58,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             }
             else
             {
-                _condition = condition + " and PluType='0' ";
+                _condition = SqlCondition.Checked(condition) + " and PluType='0' ";
             }
             List<MsKfLyHead> resultList = MsKfLyDAL.GetDataList(_condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), sort);
             var page = resultList.Skip(start).Take(limit);
@@ -81,7 +82,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             }
             else
             {
-                _condition = condition + " and PluType='1' ";
+                _condition = SqlCondition.Checked(condition) + " and PluType='1' ";
             }
             List<MsKfLyHead> resultList = MsKfLyDAL.GetDataList(_condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), sort);
             var page = resultList.Skip(start).Take(limit);
@@ -101,7 +102,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             MsKfLyHead data = null;
             if (handle == "edit")
             {
-                List<MsKfLyHead> resultList = MsKfLyDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), null);
+                List<MsKfLyHead> resultList = MsKfLyDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), null);
                 if (resultList.Count > 0)
                     data = resultList[0];
             }
@@ -127,7 +128,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             MsKfLyHead data = null;
             if (handle == "edit")
             {
-                List<MsKfLyHead> resultList = MsKfLyDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), null);
+                List<MsKfLyHead> resultList = MsKfLyDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), null);
                 if (resultList.Count > 0)
                     data = resultList[0];
             }
