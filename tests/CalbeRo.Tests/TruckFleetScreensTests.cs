@@ -634,6 +634,31 @@ namespace CalbeRo.Tests
             Assert.Contains("J沪Q7", rows);
             Assert.Contains("测试客户", rows);
         }
+
+        [Fact]
+        public void DispatchOperationReportKeepsASearchForTwoBillsToTheUsersDataRange()
+        {
+            var job = new MvcJob("TruckMng/MsRptPcHeadEdit");
+            string own = WebSession.Unique("JMBL"), other = WebSession.Unique("JMBL");
+            foreach (string mblNo in new[] { own, other })
+                Assert.Contains("\"Success\": true", job.Call("SaveList", "data", "[{\"BillNo\":\"*\",\"TruckNo\":\"J沪E1\",\"MblNo\":\"" + mblNo + "\",\"ExpDate\":\"2026-12-06T08:00:00\",\"CustomerName\":\"客户A\",\"OrgCode\":\"\"}]"));
+            WebSession.Execute("UPDATE tValreRelPcHead SET OrgCode = 'OTHER' WHERE MblNo = @p0", other);
+            string range = "UPDATE user_authority_range SET VISIBLERANGE = {0} WHERE USERID = 'U0000000-0000-0000-0000-000000000001'"
+                + " AND AUTHORITYID = (SELECT GID FROM user_authority_info WHERE NAME = 'modTruckBs')";
+            var report = new MvcJob("TruckMng/MsRptPcHeadOperate");
+            try
+            {
+                // company range: the user's company's dispatches only, whichever dispatches a search names
+                WebSession.Execute(string.Format(range, "1"));
+                string rows = report.Call("QryData_ZALDEREN", "start", "0", "limit", "20", "sort", "", "condition", "A.MblNo='" + other + "' or A.MblNo='" + own + "'");
+                Assert.Contains("\"sum\": 1,", rows);
+                Assert.DoesNotContain(other, rows);
+            }
+            finally
+            {
+                WebSession.Execute(string.Format(range, "0"));
+            }
+        }
         [Fact]
         public void FleetCheckOfAccountsSumsTheFreightAndOtherFeesPerBillAndPerDispatch()
         {

@@ -11,6 +11,7 @@ using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.EntityDA;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.Areas.TruckMng.Controllers
 {
@@ -24,6 +25,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
 
         public ContentResult QryData_ZALDEREN(int start, int limit, string condition, string sort)
         {
+            condition = SqlCondition.Checked(condition);
             string rangda = GetRangDAStr("index", Convert.ToString(Session["USERID"]), CalbeRo.TruckMng.Comm.Cookie.CookieConfig.GetCookie_UserCode(Request), CalbeRo.TruckMng.Comm.Cookie.CookieConfig.GetCookie_OrgCode(Request));
             if (!String.IsNullOrEmpty(rangda))
             {
