@@ -659,6 +659,23 @@ namespace CalbeRo.Tests
                 WebSession.Execute(string.Format(range, "0"));
             }
         }
+
+        [Fact]
+        public void DispatchQuerySearchForTwoBillsShowsOnlyTheDispatchesOfItsKind()
+        {
+            var job = new MvcJob("TruckMng/MsRptPcHeadQry");
+            string mblNo = WebSession.Unique("JMBL"), other = WebSession.Unique("JMBL");
+            string billNo = SaveBusinessBill(job, "ValreRelBs", mblNo);
+            foreach (string bsType in new[] { "7", "1" })
+                Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRelPc/Save", new System.Collections.Generic.Dictionary<string, string> {
+                    { "opstatus", "add" }, { "data", "{\"RefBillNo\":\"" + billNo + "\",\"TruckNo\":\"J沪Q" + bsType + "\",\"BsType\":" + bsType + ",\"MblNo\":\"" + mblNo + "\"}" },
+                    { "ctnbody", "[]" }, { "ctndelbody", "[]" }, { "fixbody", "[]" }, { "fixdelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" } }));
+            // a search for two bills of lading keeps to the query's kind of dispatch and each one's business bill
+            string rows = job.Call("QryData", "start", "0", "limit", "20", "sort", "", "condition", "A.MblNo='" + other + "' or A.MblNo='" + mblNo + "'");
+            Assert.Contains("\"sum\": 1,", rows);
+            Assert.Contains("J沪Q7", rows);
+            Assert.DoesNotContain("J沪Q1", rows);
+        }
         [Fact]
         public void FleetCheckOfAccountsSumsTheFreightAndOtherFeesPerBillAndPerDispatch()
         {

@@ -6,6 +6,7 @@ using System.Web;
 using System.Web.Mvc;
 using HcUtility.Comm;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.TruckMng.Helper.Repository;
 using HcUtility.Core;
 using System.Web.Routing;
@@ -35,6 +36,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
 
         public ContentResult QryData(int start, int limit, string condition, string sort)
         {
+            condition = SqlCondition.Checked(condition);
             //加上权限条件
             string filter = GetRangDAStr("index", Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
             if (!string.IsNullOrEmpty(filter))
