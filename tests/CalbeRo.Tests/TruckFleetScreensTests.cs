@@ -750,6 +750,24 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
         }
+
+        [Fact]
+        public void BulkDispatchSearchForTwoBillsListsNoHeldDispatch()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBulkPc");
+            string[] billNos = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                string saved = job.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + WebSession.Unique("J沪") + "\",\"CustomerName\":\"散货客户\"}",
+                    "body", "[]", "delbody", "[]", "chache", i == 0 ? "false" : "true");
+                Assert.Contains("\"Success\": true", saved);
+                billNos[i] = BillNoOf(saved);
+            }
+            // the dispatch list shows registered dispatches only (the held ones have their own list), whichever bills a search names
+            string list = List(job, "p.BillNo='" + billNos[1] + "' or p.BillNo='" + billNos[0] + "'");
+            Assert.Contains("\"count\": 1", list);
+            Assert.DoesNotContain(billNos[1], list);
+        }
         [Fact]
         public void MonthlyTruckAccountsListWithTheirDriversName()
         {

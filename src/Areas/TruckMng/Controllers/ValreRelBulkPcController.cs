@@ -10,6 +10,7 @@ using CalbeRo.Areas.TruckMng.DAL.ValreRelBulkPc;
 using CalbeRo.Areas.TruckMng.Models.ValreRelBulkPc;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.TruckMng.Helper.Repository;
 using HcUtility.Comm;
 
@@ -54,7 +55,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
             if (!string.IsNullOrEmpty(condition))
-                condition += " and ";
+                condition = SqlCondition.Checked(condition) + " and ";
             condition += " PcBillType='1'";
 
             List<ValreRelPcHead> list = ValreRelBulkPcDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
@@ -67,7 +68,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         public ContentResult GetDataQueryList(int start, int limit, string sort, string condition)
         {
             if (!string.IsNullOrEmpty(condition))
-                condition += " and ";
+                condition = SqlCondition.Checked(condition) + " and ";
             condition += " p.PcBillType='1'";
 
             List<ValreRelBulkQueryPound> list = ValreRelBulkPcDAL.GetDataQueryList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
@@ -80,7 +81,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         public ContentResult GetChacheDataList(int start, int limit, string sort, string condition)
         {
             if (!string.IsNullOrEmpty(condition))
-                condition += " and ";
+                condition = SqlCondition.Checked(condition) + " and ";
             condition += " PcBillType='3'";
 
             List<ValreRelPcHead> list = ValreRelBulkPcDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
@@ -97,7 +98,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             ValreRelPcHead model = null;
             if (handle == "edit")
             {
-                var list = ValreRelBulkPcDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
+                var list = ValreRelBulkPcDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
                 if (list.Count > 0)
                     model = list[0];
             }
