@@ -4,6 +4,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using CalbeRo.TruckMng.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.Areas.TruckMng.Models.ValreRelCk;
 using CalbeRo.Areas.TruckMng.DAL.ValreRelCk;
 using CalbeRo.Areas.CommMng.DAL;
@@ -47,7 +48,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
 
-            List<ValreRelCkHead> list = ValreRelCkDAL.GetDataList(condition);
+            List<ValreRelCkHead> list = ValreRelCkDAL.GetDataList(SqlCondition.Checked(condition));
 
             var rentitys = list.Skip(start).Take(limit); 
 
@@ -69,7 +70,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
 
             if (handle == "edit")
             {
-                List<ValreRelCkHead> list = ValreRelCkDAL.GetDataList(condition);
+                List<ValreRelCkHead> list = ValreRelCkDAL.GetDataList(SqlCondition.Checked(condition));
                 if (list.Count > 0)
                     head = list[0];
             }
