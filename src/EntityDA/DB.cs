@@ -15,7 +15,7 @@ namespace CalbeRo.EntityDA
         {
             get
             {
-                return new System.Data.SqlClient.SqlConnection("server=(local);database=shippingweb;uid=sa;pwd=;");
+                return new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString);
             }
         }
 
