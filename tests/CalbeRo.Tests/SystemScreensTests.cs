@@ -561,6 +561,17 @@ namespace CalbeRo.Tests
             Assert.Contains("NAD+FW+SAMPLEFWD:160:86++FWD NAME'\r\n", edi);
             Assert.EndsWith("UNT+37+CN1'\r\nUNZ+1+CN1'", edi.TrimEnd());
         }
+        // the FTP settings are offered again at the next export, and the web serves the file that keeps them to no one
+        [Fact]
+        public void InttraExportKeepsTheFtpPasswordFromTheWeb()
+        {
+            var web = WebSession.Admin();
+            string url = "EDI/INTTRAEDIExport.aspx?ids=" + NewSeaExportForEdi(), password = WebSession.Unique("pw");
+            web.PostBack(url, web.Get(url), "", Fields("hdExport", "1", "Edit1", "SND", "Edit2", "FWD NAME", "Edit3", "INTTRA", "Edit5", "123", "Edit6", "a@b.c", "Edit7", "LI", "RadioGroup3", "9", "RadioGroup1", "0",
+                "tbAddr", "ftp.example", "tbName", "user1", "tbPassword", password));
+            Assert.Contains("value=\"" + password + "\"", web.Get(url));
+            Assert.DoesNotContain(password, new WebSession().Get("EDI/xml/INTTRA.xml"));
+        }
         // two bookings of one voyage: each message closes with its own UNT (its UNH to UNT) and UNZ
         [Fact]
         public void InttraExportClosesEachBookingsMessage()
