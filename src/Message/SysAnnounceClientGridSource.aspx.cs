@@ -241,7 +241,7 @@ namespace CalbeRo.Message
   {
    StringBuilder tempStr = new StringBuilder();
    SysAnnounceSetDA CMD = new SysAnnounceSetDA();
-   int TIMENUM = int.Parse(CMD.GetTYPENUM(tempUserID));
+   int TIMENUM = int.Parse(new SysAnnounceDA().GetTYPENUM(tempUserID, 1));
 
    SysAnnounceDA MessageDA = new SysAnnounceDA();
    IList<SysAnnounceEntity> list = MessageDA.GetALLTYPE(tempUserID);
@@ -256,7 +256,7 @@ namespace CalbeRo.Message
      {
       tempStr.Append("{");
       tempStr.Append("\"gid\":\"" + list[j].GID + "\",");
-      tempStr.Append("\"unread\":" + (list.Count - TIMENUM) + ",");
+      tempStr.Append("\"unread\":" + TIMENUM + ",");
       tempStr.Append("\"description\":\"" + list[j].DESCRIPTION + "\",");
       tempStr.Append("\"total\":" + list.Count + ",");
       tempStr.Append("\"begintime\":\"" + list[j].BEGINTIME + "\",");
@@ -267,7 +267,7 @@ namespace CalbeRo.Message
      {
       tempStr.Append("{");
       tempStr.Append("\"gid\":\"" + list[j].GID + "\",");
-      tempStr.Append("\"unread\":" + (list.Count - TIMENUM) + ",");
+      tempStr.Append("\"unread\":" + TIMENUM + ",");
       tempStr.Append("\"description\":\"" + list[j].DESCRIPTION + "\",");
       tempStr.Append("\"total\":" + list.Count + ",");
       tempStr.Append("\"begintime\":\"" + list[j].BEGINTIME + "\",");

@@ -337,6 +337,27 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=deletemessage&rowId=" + gid));
             Assert.Contains(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"4\"}")));
         }
+        // an announcement read and then withdrawn by its writer counts no more: the totals' unread ones are those the side bar counts
+        [Fact]
+        public void AnnouncementTotalsCountTheUnreadOnesAsTheSideBarDoes()
+        {
+            var web = FromMenu("Message/SysAnnounceClient.aspx");
+            string read = Guid.NewGuid().ToString(), unread = Guid.NewGuid().ToString();
+            string insert = "INSERT INTO sys_announce (GID, DESCRIPTION, ANNOUNCECONTENT, TYPE, ISISSUE, ISDELETE, BEGINTIME, ENDTIME, CREATEUSER, CREATETIME) VALUES (@p0, N'计数公告', N'正文', 1, 1, 0, '2026-01-01', '2099-01-01', @p1, GETDATE())";
+            try
+            {
+                WebSession.Execute(insert, read, Admin);
+                Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=setread&id=" + read));
+                Assert.Contains("操作成功", web.PostBack("Message/SysAnnounceList.aspx", web.Get("Message/SysAnnounceList.aspx"), "btSubmit", Fields("hdISISSUEGID", read, "isISISSUEGID", "0")));
+                WebSession.Execute(insert, unread, Admin);
+                string side = web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getlbgg").Replace("公告(", "").Replace(")", "");
+                Assert.Contains("\"unread\":" + side + ",", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getannouncetotal"));
+            }
+            finally
+            {
+                WebSession.Execute("UPDATE sys_announce SET ISDELETE = 1 WHERE GID IN (@p0, @p1)", read, unread);
+            }
+        }
         [Fact]
         public void AnnouncementReaderPagesTheReadOnesAndReadsNothingOfAnUnknownOne()
         {
