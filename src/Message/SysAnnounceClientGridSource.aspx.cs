@@ -257,7 +257,7 @@ namespace CalbeRo.Message
       tempStr.Append("{");
       tempStr.Append("\"gid\":\"" + list[j].GID + "\",");
       tempStr.Append("\"unread\":" + TIMENUM + ",");
-      tempStr.Append("\"description\":\"" + list[j].DESCRIPTION + "\",");
+      tempStr.Append("\"description\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(list[j].DESCRIPTION) + "\",");
       tempStr.Append("\"total\":" + list.Count + ",");
       tempStr.Append("\"begintime\":\"" + list[j].BEGINTIME + "\",");
       tempStr.Append("\"interval\":1");
@@ -268,7 +268,7 @@ namespace CalbeRo.Message
       tempStr.Append("{");
       tempStr.Append("\"gid\":\"" + list[j].GID + "\",");
       tempStr.Append("\"unread\":" + TIMENUM + ",");
-      tempStr.Append("\"description\":\"" + list[j].DESCRIPTION + "\",");
+      tempStr.Append("\"description\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(list[j].DESCRIPTION) + "\",");
       tempStr.Append("\"total\":" + list.Count + ",");
       tempStr.Append("\"begintime\":\"" + list[j].BEGINTIME + "\",");
       tempStr.Append("\"interval\":1");
@@ -385,8 +385,8 @@ namespace CalbeRo.Message
       jsonArray.Append("[");
       jsonArray.Append("{");
       jsonArray.Append("\"id\":\"" + tempdata.Rows[0]["GID"].ToString() + "\",");
-      jsonArray.Append("\"desc\":\"" + tempdata.Rows[0]["DESCRIPTION"].ToString() + "\",");
-      jsonArray.Append("\"content\":\"" + tempdata.Rows[0]["ANNOUNCECONTENT"].ToString() + "\",");
+      jsonArray.Append("\"desc\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(tempdata.Rows[0]["DESCRIPTION"].ToString()) + "\",");
+      jsonArray.Append("\"content\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(tempdata.Rows[0]["ANNOUNCECONTENT"].ToString()) + "\",");
       jsonArray.Append("\"type\":" + tempdata.Rows[0]["TYPE"].ToString() + ",");
       jsonArray.Append("\"url\":\"\"");
       jsonArray.Append("}");
@@ -779,11 +779,11 @@ namespace CalbeRo.Message
     {
      if (j == table.Columns.Count - 1)
      {
-      jsonArray.Append("\"" + table.Rows[i][j].ToString() + "\"");
+      jsonArray.Append("\"" + System.Web.HttpUtility.JavaScriptStringEncode(table.Rows[i][j].ToString()) + "\"");
      }
      else
      {
-      jsonArray.Append("\"" + table.Rows[i][j].ToString() + "\",");
+      jsonArray.Append("\"" + System.Web.HttpUtility.JavaScriptStringEncode(table.Rows[i][j].ToString()) + "\",");
      }
     }
 

@@ -337,6 +337,26 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=deletemessage&rowId=" + gid));
             Assert.Contains(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"4\"}")));
         }
+        // an announcement whose description quotes a word and whose text runs over two lines is listed, totalled and shown whole
+        [Fact]
+        public void AnnouncementWithQuotesAndLinesIsListedWhole()
+        {
+            var web = FromMenu("Message/SysAnnounceClient.aspx");
+            string gid = Guid.NewGuid().ToString(), text = WebSession.Unique("关于\"五一\"");
+            try
+            {
+                WebSession.Execute("INSERT INTO sys_announce (GID, DESCRIPTION, ANNOUNCECONTENT, TYPE, ISISSUE, ISDELETE, BEGINTIME, ENDTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'第一行\r\n第二行', 1, 1, 0, '2026-01-01', '2099-01-01', @p2, DATEADD(year, 98, GETDATE()))", gid, text, Admin);
+                string quoted = text.Replace("\"", "\\\"");
+                Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + quoted + "\",", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagelist&cur_page=1&show_page=30"));
+                Assert.Contains("\"description\":\"" + quoted + "\"", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getannouncetotal"));
+                // the one older than a newer one: the next a step shows
+                Assert.Contains("\"desc\":\"" + quoted + "\",\"content\":\"第一行\\r\\n第二行\"", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagepagelist&id=" + Guid.NewGuid() + "&include=1&uninclude=1"));
+            }
+            finally
+            {
+                WebSession.Execute("UPDATE sys_announce SET ISDELETE = 1 WHERE GID = @p0", gid);
+            }
+        }
         // an announcement read and then withdrawn by its writer counts no more: the totals' unread ones are those the side bar counts
         [Fact]
         public void AnnouncementTotalsCountTheUnreadOnesAsTheSideBarDoes()
