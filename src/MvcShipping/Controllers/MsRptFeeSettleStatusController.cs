@@ -37,6 +37,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult BsListData(int start, int limit, string condition, string sort, string printstr, string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string rangdastr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangdastr))
             {
@@ -129,6 +130,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetSqlStr(string condition)
         {
+            condition = SqlCondition.Checked(condition);
             string rangdastr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangdastr))
             {
@@ -162,6 +164,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult FeeListData(int start, int limit, string condition, string sort, string printstr, string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string rangdastr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangdastr))
             {
@@ -250,6 +253,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult CustListData(int start, int limit, string condition, string sort, string printstr, string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string rangdastr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangdastr))
             {
@@ -334,6 +338,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult SumListData(int start, int limit, string condition, string sort)
         {
+            condition = SqlCondition.Checked(condition);
             string rangdastr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangdastr))
             {
