@@ -32,6 +32,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult BsListData(int start, int limit, string condition, string sort, string printstr)
         {
+            condition = SqlCondition.Checked(condition);
             //权限
             string rangeCondition = GetRangDAStr("index", Convert.ToString(Session["USERID"]),
             Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
@@ -113,6 +114,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetFeeModify(string condition)
         {
+            condition = SqlCondition.Checked(condition);
             StringBuilder sqlStr = new StringBuilder();
             sqlStr.Append("select ch_fee_modify.BSNO,ch_fee_modify.FEEID,ch_fee_modify.FEENAME,");
             sqlStr.Append("ch_fee_modify.TYPE,(case ch_fee_modify.TYPE when 1 then '收'else '付' end) as TYPEREF,ch_fee_modify.APPLYTYPE,");
