@@ -31,6 +31,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult BsListData(int start, int limit, string condition, string sort, string printstr)
         {
+            condition = SqlCondition.Checked(condition);
             //进出口权限
             string strRang = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]),Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(strRang))
