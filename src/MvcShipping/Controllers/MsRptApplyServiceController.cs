@@ -34,6 +34,7 @@ namespace CalbeRo.MvcShipping.Controllers
         }
         public ContentResult BsListData(int start, int limit, string condition, string sort, string printstr)
         {
+            condition = SqlCondition.Checked(condition);
             string rangcondition = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangcondition))
             {
