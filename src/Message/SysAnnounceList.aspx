@@ -51,7 +51,7 @@
             var ids = ["ddlTYPE", "tbDESCRIPTION", "tbBEGINTIME", "tbBEGINTIME2", "tbENDTIME", "tbENDTIME2", "ddlISISSUE"];
             for (var i = 0; i < ids.length; i++) url += "&" + names[i] + "=" + escape(document.getElementById(ids[i]).value);
             Grid.load("grid", url, "hid_id");
-            var sql = new XMLHttpRequest(); sql.open("GET", url.replace("handle=list", "handle=excel"), true); // the export's query, for btExcel1
+            var sql = new XMLHttpRequest(); sql.open("GET", url.replace("handle=list", "handle=excel"), true); // the grid source keeps the export's query for this session, which btExcel1 runs; hdSQL tells that a search has run
             sql.onreadystatechange = function () { if (sql.readyState === 4) document.getElementById("hdSQL").value = sql.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, ""); }; sql.send(null);
         }
         // the selected rows are the ones a publish (1) or a withdrawal (0) acts on

@@ -165,10 +165,10 @@ namespace CalbeRo.Message
         /// </summary>
         protected void setExcelReport2()
         {
-            if (hdSQL.Value.Trim() != "")
+            if (hdSQL.Value.Trim() != "" && Convert.ToString(Session["SysAnnounceListExcelSQL"]) != "")
             {
                 T_ALL_DA T_ALL_DA = new T_ALL_DA();
-                DataSet dsTemp = T_ALL_DA.GetAllSQL(hdSQL.Value.Trim());
+                DataSet dsTemp = T_ALL_DA.GetAllSQL(Convert.ToString(Session["SysAnnounceListExcelSQL"]));
                 if (dsTemp != null)
                 {
                     ExcelDA ExcelDA = new ExcelDA();
@@ -188,7 +188,7 @@ namespace CalbeRo.Message
             sw.WriteLine(hdNAMES.Value.Trim());
 
             T_ALL_DA T_ALL_DA = new T_ALL_DA();
-            DataSet dsTemp = T_ALL_DA.GetAllSQL(hdSQL.Value.Trim());
+            DataSet dsTemp = T_ALL_DA.GetAllSQL(Convert.ToString(Session["SysAnnounceListExcelSQL"]));
             if (dsTemp != null)
             {
                 foreach (DataTable dt in dsTemp.Tables)

@@ -169,6 +169,7 @@ namespace CalbeRo.Message
                 {
                     string exportInfo = "";
                     exportInfo = "SELECT ISISSUE=(case ISISSUE when 'False' then '否' when 'True' then '是' end),TYPE=(case TYPE when '1' then '内部公告' when '2' then '外部公告' end),DESCRIPTION,BEGINTIME,ENDTIME,CREATEUSER=(select SHOWNAME from [user] where GID=sys_announce.CREATEUSER),CREATETIME FROM sys_announce where ISDELETE=0 " + this.strRange + this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY ENDTIME DESC";
+                    Session["SysAnnounceListExcelSQL"] = exportInfo;//导出Excel时只执行这里为本会话生成的语句
                     Response.Write(exportInfo);//导出EXCEL用
                 }
             }

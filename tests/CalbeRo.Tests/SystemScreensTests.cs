@@ -414,6 +414,30 @@ namespace CalbeRo.Tests
             Assert.Equal(textA + "改", WebSession.Scalar("SELECT DESCRIPTION FROM sys_announce WHERE GID = @p0", a));
             Assert.Equal(textB, WebSession.Scalar("SELECT DESCRIPTION FROM sys_announce WHERE GID = @p0", b));
         }
+        // the Excel button sheets the search that the grid source built for this session, not a statement posted with it (here the one built for another session's search)
+        [Fact]
+        public void AnnouncementExportSheetsTheSessionsOwnSearchNotAPostedStatement()
+        {
+            var web = FromMenu("Message/SysAnnounceList.aspx");
+            string a = Guid.NewGuid().ToString(), b = Guid.NewGuid().ToString(), textA = WebSession.Unique("甲"), textB = WebSession.Unique("乙");
+            string insert = "INSERT INTO sys_announce (GID, DESCRIPTION, ANNOUNCECONTENT, TYPE, ISISSUE, ISDELETE, BEGINTIME, ENDTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'正文', 1, 0, 0, '2026-01-01', '2099-01-01', @p2, GETDATE())";
+            try
+            {
+                WebSession.Execute(insert, a, textA, Admin);
+                WebSession.Execute(insert, b, textB, Admin);
+                string other = WebSession.Admin().Data("Message/SysAnnounceListGridSource.aspx?handle=excel&description=" + Uri.EscapeDataString(textB));
+                string list = web.Get("Message/SysAnnounceList.aspx");
+                web.Data("Message/SysAnnounceListGridSource.aspx?handle=excel&description=" + Uri.EscapeDataString(textA));
+                string sheet = web.PostBack("Message/SysAnnounceList.aspx", list, "", Fields("hdSQL", other, "hdNAMES", "公告", "btExcel1", "Excel1"));
+                // the sheet's cells are UTF-16 (the page after it shows the posted text as it was sent)
+                Assert.Contains(string.Join("\0", textA.Substring(2).ToCharArray()), sheet, StringComparison.Ordinal);
+                Assert.DoesNotContain(string.Join("\0", textB.Substring(2).ToCharArray()), sheet, StringComparison.Ordinal);
+            }
+            finally
+            {
+                WebSession.Execute("UPDATE sys_announce SET ISDELETE = 1 WHERE GID IN (@p0, @p1)", a, b);
+            }
+        }
             [Fact]
         public void MultipleSearchFeedsTheSeaExportTotalsChart()
         {
