@@ -438,6 +438,26 @@ namespace CalbeRo.Tests
                 WebSession.Execute("UPDATE sys_announce SET ISDELETE = 1 WHERE GID IN (@p0, @p1)", a, b);
             }
         }
+        // an OR of two titles lists the issued, current one and not the draft: the search stays one term of the list's own filter
+        [Fact]
+        public void AnnouncementListSearchOfTwoTitlesKeepsToTheIssuedCurrentOnes()
+        {
+            var job = new MvcJob("MvcShipping/MsAnnounce");
+            string issued = Guid.NewGuid().ToString(), draft = Guid.NewGuid().ToString(), textIssued = WebSession.Unique("AN"), textDraft = WebSession.Unique("AN");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + issued + "\",\"DESCRIPTION\":\"" + textIssued + "\",\"BEGINTIME\":\"2020-01-01\",\"ENDTIME\":\"2099-12-31\",\"TYPE\":1,\"ISISSUE\":true}"));
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + draft + "\",\"DESCRIPTION\":\"" + textDraft + "\",\"BEGINTIME\":\"2020-01-01\",\"ENDTIME\":\"2099-12-31\",\"TYPE\":1,\"ISISSUE\":false}"));
+            try
+            {
+                string list = job.Call("GetDataList", "condition", "DESCRIPTION='" + textIssued + "' or DESCRIPTION='" + textDraft + "'", "sort", "");
+                Assert.Contains(textIssued, list);
+                Assert.DoesNotContain(textDraft, list);
+            }
+            finally
+            {
+                job.Call("Delete", "data", "{\"GID\":\"" + issued + "\"}");
+                job.Call("Delete", "data", "{\"GID\":\"" + draft + "\"}");
+            }
+        }
             [Fact]
         public void MultipleSearchFeedsTheSeaExportTotalsChart()
         {

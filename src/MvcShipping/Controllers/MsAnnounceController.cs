@@ -32,7 +32,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(string condition, string sort)
         {
-            List<Announce> entitys = MsAnnounceDAL.GetDataList(condition, Convert.ToString(Session["COMPANYID"]), sort);
+            List<Announce> entitys = MsAnnounceDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"]), sort);
             string result = JsonConvert.Serialize(new
             {
                 success = true,
@@ -53,7 +53,7 @@ namespace CalbeRo.MvcShipping.Controllers
             Announce entity = null;
             if (handle == "edit")
             {
-                List<Announce> entitys = MsAnnounceDAL.GetDataList(condition, Convert.ToString(Session["COMPANYID"]), null);
+                List<Announce> entitys = MsAnnounceDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"]), null);
                 if (entitys.Count > 0)
 					entity = entitys[0];
             }
