@@ -493,7 +493,7 @@ namespace CalbeRo.MvcShipping.Controllers
                         // The generated file is attached by its full disk path, not by its web
                         // link.
                         email.Attachments(attachment);
-                        email.SetSmtp("noreply@mail.example", "<SMTP_PASSWORD>",
+                        email.SetSmtp(System.Configuration.ConfigurationManager.AppSettings["pilmailuser"], System.Configuration.ConfigurationManager.AppSettings["pilmailpassword"],
                            "smtpcom.263xmail.com", 25, false, System.Net.Mail.MailPriority.Normal);
                         // Success and the log entry are set only after the mail calls return
                         // without throwing.

@@ -84,7 +84,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                             SendEmail sm = new SendEmail("noreply@mailer.example", "support@mailer.example", "", "", emailtitle, emailconent, false);
                            
                             sm.Attachments(dsfile);
-                            sm.SetSmtp("support@mailer.example", "<SMTP_PASSWORD>", "smtpcom.263xmail.com", 25, false, System.Net.Mail.MailPriority.Normal);
+                            sm.SetSmtp(System.Configuration.ConfigurationManager.AppSettings["custombillmailuser"], System.Configuration.ConfigurationManager.AppSettings["custombillmailpassword"], "smtpcom.263xmail.com", 25, false, System.Net.Mail.MailPriority.Normal);
                         }
                         else
                         {

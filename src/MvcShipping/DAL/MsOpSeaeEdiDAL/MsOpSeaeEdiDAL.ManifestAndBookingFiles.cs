@@ -496,7 +496,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                         CalbeRo.MvcShipping.DAL.DsSendmail.SendEmail emailService = new CalbeRo.MvcShipping.DAL.DsSendmail.SendEmail("service@mailhost.example", "admin@mailhost.example", "", "", subject, body, false);
                         string attach = filepath;
                         emailService.Attachments(attach);
-                        emailService.SetSmtp("admin@mailhost.example", "<SMTP_PASSWORD>", "smtpcom.263xmail.com", 25, false, System.Net.Mail.MailPriority.Normal);
+                        emailService.SetSmtp(System.Configuration.ConfigurationManager.AppSettings["custommailuser"], System.Configuration.ConfigurationManager.AppSettings["custommailpassword"], "smtpcom.263xmail.com", 25, false, System.Net.Mail.MailPriority.Normal);
                     }
                     else
                     {
