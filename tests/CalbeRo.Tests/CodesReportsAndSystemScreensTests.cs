@@ -985,5 +985,26 @@ namespace CalbeRo.Tests
             page[5] = "B.BSNO='" + BillOfClientOnTerms(job, late, halves, "2024-05-20") + "'";
             Assert.Matches("\"CUSTNAME\": \"" + late + "\"[^}]*\"NODAY\": 17\\b", job.Call("BsListData", page));
         }
+
+        // A bulk bill's receivables (optype op_Bulk): admin has no range of his own for them (modBulkRecvFeeManagement), so he sees the fees he entered
+        [Fact]
+        public void AFeeSearchOfTwoBillsListsOnlyTheFeesTheUserMaySee()
+        {
+            var job = new MvcJob("MvcShipping/MsOpBulk");
+            string a = WebSession.Unique("I117C", 20), b = WebSession.Unique("I117C", 20), own = Guid.NewGuid().ToString(), others = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+            const string fee = "INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, AMOUNT, CURRENCY, EXCHANGERATE, FEESTATUS, EnteroPerator) VALUES (@p0, @p1, 1, N'运费', 10, 'RMB', 1, 1, @p2)";
+            WebSession.Execute(fee, own, a, User);
+            WebSession.Execute(fee, others, a, "U0000000-0000-0000-0316-000000000001");
+            WebSession.Execute(fee, second, b, User);
+            try
+            {
+                string list = job.Web.Post("MvcShipping/MsChFee/GetDataList", new System.Collections.Generic.Dictionary<string, string> { { "billno", "" }, { "type", "1" }, { "optype", "op_Bulk" }, { "condition", "BsNo='" + a + "' or BsNo='" + b + "'" } });
+                Assert.Contains(own, list);
+                Assert.Contains(second, list);
+                Assert.DoesNotContain(others, list);
+            }
+            finally { WebSession.Execute("DELETE FROM ch_fee WHERE GID IN (@p0, @p1, @p2)", own, others, second); }
+        }
+
     }
 }

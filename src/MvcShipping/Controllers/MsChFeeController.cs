@@ -32,7 +32,7 @@ namespace CalbeRo.MvcShipping.Controllers
             if (condition != null && condition.Trim() != "")
             {
 
-                List<MsChFee> list = MsChFeeDAL.GetDataList(condition, type, optype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
+                List<MsChFee> list = MsChFeeDAL.GetDataList(SqlCondition.Checked(condition), type, optype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
                 string conJson = JsonConvert.Serialize(new
                 {
                     Success = true,
@@ -81,7 +81,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 {
                     for (int i = 0; i < Fields.Count; i++)
                     {
-                        whereClause += " and " + Fields[i] + " = '" + SqlQuote(Values[i]) + "' ";
+                        whereClause += " and " + SqlCondition.Checked(Fields[i] + " = '" + SqlQuote(Values[i]) + "'") + " ";
                     }
                 }
             }
@@ -415,7 +415,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public JsonResult GetFeeTypeRefList(string condition)
         {
 
-            List<FeeTypeRefModel> list = MsChFeeDAL.GetFeeTypeRefList(condition);
+            List<FeeTypeRefModel> list = MsChFeeDAL.GetFeeTypeRefList(SqlCondition.Checked(condition));
      
             if (list.Count == 0)
             {
