@@ -46,7 +46,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(string condition, string sort)
         {
-            var dslist = MsCodeAirPortDAL.GetDataList(condition, Convert.ToString(Session["COMPANYID"]), sort);
+            var dslist = MsCodeAirPortDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"]), sort);
             string strJson = JsonConvert.Serialize(new
             {
                 success = true,
@@ -69,7 +69,7 @@ namespace CalbeRo.MvcShipping.Controllers
             CodeAirPort dsitem = null;
             if (handle == "edit")
             {
-                var dslist = MsCodeAirPortDAL.GetDataList(condition, Convert.ToString(Session["COMPANYID"]), null);
+                var dslist = MsCodeAirPortDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"]), null);
                 if (dslist.Count > 0) dsitem = dslist[0];
             }
 
