@@ -44,7 +44,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            var lst = MsCodeFeeGroupTempldateDAL.GetDataList(condition, sort);
+            var lst = MsCodeFeeGroupTempldateDAL.GetDataList(SqlCondition.Checked(condition), sort);
             var strbody = JsonConvert.Serialize(new {success = true, msg = "查询成功", totalCount = lst.Count, data = lst.ToList()});
             return new ContentResult {Content = strbody};
         }
@@ -60,7 +60,7 @@ namespace CalbeRo.MvcShipping.Controllers
             CodeFeeGroup model = null;
             if (handle == "edit")
             {
-                var lst = MsCodeFeeGroupTempldateDAL.GetDataList(condition, null);
+                var lst = MsCodeFeeGroupTempldateDAL.GetDataList(SqlCondition.Checked(condition), null);
                 if (lst.Count > 0)
                     model = lst[0];
             }
@@ -84,7 +84,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetTotalCurrList(string condition)
         {
-            var lst = MsCodeFeeGroupTempldateDAL.GetTotalCurrList(condition);
+            var lst = MsCodeFeeGroupTempldateDAL.GetTotalCurrList(SqlCondition.Checked(condition));
             var strbody = JsonConvert.Serialize(new { success = true, msg = "查询成功", totalCount = lst.Count, data = lst.ToList() });
             return new ContentResult { Content = strbody };
         }
