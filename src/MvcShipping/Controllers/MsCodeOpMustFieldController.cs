@@ -37,7 +37,7 @@ namespace CalbeRo.MvcShipping.Controllers
         #region 获取数据列表
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<CodeOpMustField> getList = MsCodeOpMustFieldDAL.GetDataList(condition, Convert.ToString(Session["COMPANYID"]));
+            List<CodeOpMustField> getList = MsCodeOpMustFieldDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"]));
             string json = JsonConvert.Serialize(new
             {
                 success = true,
@@ -56,7 +56,7 @@ namespace CalbeRo.MvcShipping.Controllers
             if (handle == "edit")
             {
 
-                List<CodeOpMustField> temp = MsCodeOpMustFieldDAL.GetDataList(condition, Convert.ToString(Session["COMPANYID"]));
+                List<CodeOpMustField> temp = MsCodeOpMustFieldDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"]));
                 if (temp.Count > 0) getData = temp[0];
             }
             if (getData == null)
