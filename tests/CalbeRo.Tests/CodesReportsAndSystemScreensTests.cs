@@ -1006,5 +1006,18 @@ namespace CalbeRo.Tests
             finally { WebSession.Execute("DELETE FROM ch_fee WHERE GID IN (@p0, @p1, @p2)", own, others, second); }
         }
 
+        [Fact]
+        public void ACompanySearchOfTwoCodesListsNoDeletedCompany()
+        {
+            var job = new MvcJob("MvcShipping/MsCompanys");
+            string code = WebSession.Unique("C", 6);
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"CODENAME\":\"" + code + "\",\"NAME\":\"撤销分公司\",\"FULLNAME\":\"撤销分公司有限公司\"}");
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"(Com[0-9a-f]+)\"").Groups[1].Value;
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            string list = job.Call("GetNoPicDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='DEMO' or CODENAME='" + code + "'");
+            Assert.Contains("\"CODENAME\": \"DEMO\"", list);
+            Assert.DoesNotContain(code, list);
+        }
+
     }
 }

@@ -43,7 +43,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
             string noimgpath = Server.MapPath(noimg);
 
-            List<MsCompanysEntity> totalRecords = DAL.MsCompanysDAL.MsCompanysDAL.GetDataList(noimg, noimgpath, condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            List<MsCompanysEntity> totalRecords = DAL.MsCompanysDAL.MsCompanysDAL.GetDataList(noimg, noimgpath, SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             var list = totalRecords.Skip(start).Take(limit);
 
             string strResponse = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = totalRecords.Count, data = list.ToList() });
@@ -53,7 +53,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult GetNoPicDataList(int start, int limit, string sort, string condition)
         {
-            List<MsCompanysEntity> totalRecords = DAL.MsCompanysDAL.MsCompanysDAL.GetNoPicDataList(condition);
+            List<MsCompanysEntity> totalRecords = DAL.MsCompanysDAL.MsCompanysDAL.GetNoPicDataList(SqlCondition.Checked(condition));
             var list = totalRecords.Skip(start).Take(limit);
 
             string strResponse = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = totalRecords.Count, data = list.ToList() });
@@ -63,7 +63,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult GetDataListStr(string sort, string condition)
         {
-            string totalRecords = DAL.MsCompanysDAL.MsCompanysDAL.GetDataListStr(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            string totalRecords = DAL.MsCompanysDAL.MsCompanysDAL.GetDataListStr(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
 
             string strResponse = JsonConvert.Serialize(new { success = true, message = "查询成功", data = totalRecords });
             //返回JSON字符串
@@ -78,7 +78,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
             MsCompanysEntity objModel = null;
 
-            objModel = DAL.MsCompanysDAL.MsCompanysDAL.GetData(noimg, noimgpath, condition);
+            objModel = DAL.MsCompanysDAL.MsCompanysDAL.GetData(noimg, noimgpath, SqlCondition.Checked(condition));
 
             string strResponse = JsonConvert.Serialize(new { success = true, message = "查询成功", data = objModel });
             //返回JSON字符串
