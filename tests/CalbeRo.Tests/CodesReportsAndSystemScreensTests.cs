@@ -1019,5 +1019,27 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(code, list);
         }
 
+        // sale1 has no range of clients (modExchangesUnit): none of them is listed to him, nor their contacts
+        [Fact]
+        public void AClientSearchOfTwoCodesKeepsToTheUsersRange()
+        {
+            string code = WebSession.Unique("I117C", 16), gid = Guid.NewGuid().ToString(), contact = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, CORPID) VALUES (@p0, @p1, @p1, @p1, 'C0000000-0000-0000-0000-000000000001')", gid, code);
+            WebSession.Execute("INSERT INTO info_client_contact (GID, LINKID, SHOWNAME) VALUES (@p0, @p1, N'联系人')", contact, gid);
+            try
+            {
+                var web = new WebSession();
+                web.LogIn("DEMO", "sale1", "123456");
+                var search = new System.Collections.Generic.Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "CODENAME='KH001' or CODENAME='" + code + "'" } };
+                Assert.DoesNotContain(code, web.Post("MvcShipping/MsExchangesUnit/GetDataList", search));
+                search["condition"] = "LINKID='K0000000-0000-0000-0000-000000000001' or LINKID='" + gid + "'";
+                Assert.DoesNotContain(contact, web.Post("MvcShipping/MsExchangesUnit/GetDataListContact", search));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM info_client_contact WHERE GID=@p0", contact);
+                WebSession.Execute("DELETE FROM info_client WHERE GID=@p0", gid);
+            }
+        }
     }
 }

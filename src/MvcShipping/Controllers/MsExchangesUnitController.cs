@@ -40,7 +40,7 @@ namespace CalbeRo.MvcShipping.Controllers
         //DataGrid取得查询结果
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<MsExchangesUnitEntity> data = MsExchangesUnitDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);//查询
+            List<MsExchangesUnitEntity> data = MsExchangesUnitDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);//查询
             //增加分页处理
             List<MsExchangesUnitEntity> dataPage = data.Skip(start).Take(limit).ToList<MsExchangesUnitEntity>();
             var res = new { success = true, info = "查询成功",totalCount = data.Count, data = dataPage.ToList<MsExchangesUnitEntity>() };  //返回功能设计    
@@ -51,7 +51,7 @@ namespace CalbeRo.MvcShipping.Controllers
         //DataGrid取得查询结果
         public ContentResult GetDataListStr(string sort, string condition)
         {
-            string data = MsExchangesUnitDAL.GetDataListStr(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);//查询
+            string data = MsExchangesUnitDAL.GetDataListStr(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);//查询
             var res = new { success = true, info = "查询成功", data = data };  //返回功能设计    
             string resStr = JsonConvert.Serialize(res);
             return new ContentResult { Content = resStr };
@@ -61,7 +61,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetData(string handle, string condition)
         {
             MsExchangesUnitEntity resObj = null;
-            resObj = MsExchangesUnitDAL.GetData(condition);
+            resObj = MsExchangesUnitDAL.GetData(SqlCondition.Checked(condition));
             string resStr = JsonConvert.Serialize(new { success = true, info = "查询成功", data = resObj });
             return new ContentResult { Content = resStr };
         }
@@ -136,7 +136,7 @@ namespace CalbeRo.MvcShipping.Controllers
         //DataGrid取得查询结果
         public ContentResult GetDataListContact(int start, int limit, string sort, string condition)
         {
-            List<MsExchangesUnitContactEntity> data = MsExchangesUnitDAL.GetDataListContact(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);//查询
+            List<MsExchangesUnitContactEntity> data = MsExchangesUnitDAL.GetDataListContact(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);//查询
             //增加分页处理
             List<MsExchangesUnitContactEntity> dataPage = data.Skip(start).Take(limit).ToList<MsExchangesUnitContactEntity>();
             var res = new { success = true, info = "查询成功",totalCount = data.Count, data = dataPage.ToList<MsExchangesUnitContactEntity>() };  //返回功能设计    
