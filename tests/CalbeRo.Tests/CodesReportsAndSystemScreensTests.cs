@@ -194,6 +194,10 @@ namespace CalbeRo.Tests
             Assert.Contains("\"CURRENCY\": \"USD\"", group.Call("GetTotalCurrList", "condition", "DM_ID='" + gid + "'"));
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_dui_format_fee WHERE DM_ID=@p0", gid)));
             Assert.Contains(rpt, group.Call("GetData", "handle", "edit", "condition", "DM_ID='" + gid + "'"));
+            string renamed = WebSession.Unique("FG");
+            Assert.Contains(Ok, group.Call("Save", "opstatus", "edit", "data", "{\"DM_ID\":\"" + gid + "\",\"RPTNAME\":\"" + renamed + "\",\"RPTTYPE\":\"1\"}",
+                "drbody", "[{\"FeeName\":\"海运费\",\"Currency\":\"USD\"}]", "crbody", "[]", "bodytotal", "[{\"CURRENCY\":\"USD\"}]"));
+            Assert.Equal(renamed, Convert.ToString(WebSession.Scalar("SELECT RPTNAME FROM code_feegroup_format WHERE DM_ID=@p0", gid)));
             Assert.Contains(Ok, group.Call("Delete", "data", "{\"DM_ID\":\"" + gid + "\"}"));
             Assert.DoesNotContain(rpt, group.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "RPTNAME='" + rpt + "'"));
         }

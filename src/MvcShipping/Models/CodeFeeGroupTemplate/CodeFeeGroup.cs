@@ -12,10 +12,10 @@ namespace CalbeRo.MvcShipping.Models.CodeFeeGroupTemplate
     {
         /// <summary>
         /// DM_ID gets a new GUID on construction and is written on insert only, so an update keeps
-        /// the id the row was created with.
+        /// the id the row was created with; it is the key that an update or delete finds the row by.
         /// </summary>
         private string _DM_ID = System.Guid.NewGuid().ToString();
-        [ModelDBAttribute(MDBType = ModelDBOprationType.InsertNoUpdate)]
+        [ModelDBAttribute(MDBType = ModelDBOprationType.InsertNoUpdate, IsPrimary = true)]
         public string DM_ID
         {
             get { return _DM_ID; }
