@@ -447,5 +447,23 @@ namespace CalbeRo.Tests
             Assert.Contains("\"FEENAME\": \"" + repair + "\"", repairs);
             Assert.DoesNotContain(storageFee, repairs);
         }
+
+        [Fact]
+        public void AReleaseApplicationSearchForTwoApplicationsKeepsToTheUsersOwnApplications()
+        {
+            var web = new WebSession();
+            Assert.Contains("/MvcContainer/MsOpCtnApply/SalesIndex", web.LogIn("DEMO", "admin", "123456"));
+            Assert.Contains("<form", web.Get("MvcContainer/MsOpCtnApply/SalesIndex"));
+            string own = WebSession.Unique("AO"), other = WebSession.Unique("AX");
+            string apply = "INSERT INTO op_ctnapply (GID, BSNO, BSDATE, INPUTBY, OP, SALE) VALUES (@p0, @p1, '2026-01-02', @p2, @p3, @p3)";
+            WebSession.Execute(apply, Guid.NewGuid().ToString(), own, Admin, "管理员");
+            WebSession.Execute(apply, Guid.NewGuid().ToString(), other, "U0000000-0000-0000-0316-000000000001", "销售一");
+            // the admin sees the applications he entered or serves (his visible range), whichever applications a search names
+            string list = web.Post("MvcContainer/MsOpCtnApply/GetDataList", new System.Collections.Generic.Dictionary<string, string> {
+                { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "BSNO='" + other + "' or BSNO='" + own + "'" }, { "pricetype", "" } });
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains(own, list);
+            Assert.DoesNotContain(other, list);
+        }
     }
 }

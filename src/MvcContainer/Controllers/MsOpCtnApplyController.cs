@@ -6,6 +6,7 @@ using System.Web.Mvc;
 using CalbeRo.MvcContainer.Models.MsOpCtnApply;
 using CalbeRo.MvcContainer.DAL.MsOpCtnApply;
 using CalbeRo.MvcShipping.Helper;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using CalbeRo.MvcShipping.Models.MsSysBillNoSet;
 using CalbeRo.MvcShipping.DAL.MsSysBillNoSet;
 using HcUtility.Core;
@@ -88,14 +89,14 @@ namespace CalbeRo.MvcContainer.Controllers
         /// </summary>
         public ContentResult GetDataList(int start, int limit, string sort, string condition, string pricetype)
         {
-            List<OpCtnApply> list = MsOpCtnApplyDAL.GetDataList(condition, pricetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), sort);
+            List<OpCtnApply> list = MsOpCtnApplyDAL.GetDataList(SqlCondition.Checked(condition), pricetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), sort);
             var demo = list.Skip(start).Take(limit);
             string j = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, data = demo.ToList() });
             return new ContentResult { Content = j };
         }
         public ContentResult GetDataListStr(string sort, string condition, string pricetype)
         {
-            string list = MsOpCtnApplyDAL.GetDataListStr(condition, pricetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), sort);
+            string list = MsOpCtnApplyDAL.GetDataListStr(SqlCondition.Checked(condition), pricetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), sort);
             string j = JsonConvert.Serialize(new { success = true, message = "查询成功", data = list });
             return new ContentResult { Content = j };
         }
@@ -109,7 +110,7 @@ namespace CalbeRo.MvcContainer.Controllers
             OpCtnApply list = null;
             if (handle == "edit")
             {
-                list = MsOpCtnApplyDAL.GetData(condition, Convert.ToString(Session["SHOWNAME"]));
+                list = MsOpCtnApplyDAL.GetData(SqlCondition.Checked(condition), Convert.ToString(Session["SHOWNAME"]));
             }
             
             if (list == null)
@@ -416,7 +417,7 @@ namespace CalbeRo.MvcContainer.Controllers
         public ContentResult GetCtnApplySaleItemsList(string condition, string sort)
         {
 
-            List<OpCtnApplySaleitems> list = MsOpCtnApplyDAL.GetCtnApplySaleItemsList(condition, sort);
+            List<OpCtnApplySaleitems> list = MsOpCtnApplyDAL.GetCtnApplySaleItemsList(SqlCondition.Checked(condition), sort);
             string j = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, data = list.ToList() });
             return new ContentResult { Content = j };
         }
@@ -429,7 +430,7 @@ namespace CalbeRo.MvcContainer.Controllers
         public ContentResult GetCtnApplyCostItemsList(string condition, string sort)
         {
 
-            List<OpCtnApplyCostitems> list = MsOpCtnApplyDAL.GetCtnApplyCostItemsList(condition, sort);
+            List<OpCtnApplyCostitems> list = MsOpCtnApplyDAL.GetCtnApplyCostItemsList(SqlCondition.Checked(condition), sort);
             string j = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, data = list.ToList() });
             return new ContentResult { Content = j };
         }
@@ -445,7 +446,7 @@ namespace CalbeRo.MvcContainer.Controllers
             strSql.Append("select CURRENCY,sum(AMOUNT) AMOUNT from op_ctnapplycostitems");
             if (!string.IsNullOrEmpty(condition))
             {
-                strSql.Append(" Where " + condition);
+                strSql.Append(" Where " + SqlCondition.Checked(condition));
             }
             strSql.Append(" group by CURRENCY");
             #endregion
@@ -487,7 +488,7 @@ namespace CalbeRo.MvcContainer.Controllers
         public ContentResult GetCtnApplyCtnItemsList(string condition, string sort)
         {
 
-            List<OpCtnApplyCtnitems> list = MsOpCtnApplyDAL.GetCtnApplyCtnItemsList(condition, sort);
+            List<OpCtnApplyCtnitems> list = MsOpCtnApplyDAL.GetCtnApplyCtnItemsList(SqlCondition.Checked(condition), sort);
             string j = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, data = list.ToList() });
             return new ContentResult { Content = j };
         }
