@@ -465,5 +465,21 @@ namespace CalbeRo.Tests
             Assert.Contains(own, list);
             Assert.DoesNotContain(other, list);
         }
+
+        [Fact]
+        public void AContainerCardSearchForTwoCardsKeepsToTheUsersOwnCards()
+        {
+            string code = WebSession.Unique("cb", 6), own = WebSession.Unique("CO"), other = WebSession.Unique("CX");
+            var web = BillFormsListsAndViewsTests.UserWithoutDepartment(code, "modOpCtnBsCard", 3, 3);
+            string card = "INSERT INTO op_ctnbscard (GID, BSNO, OP) VALUES (@p0, @p1, @p2)";
+            WebSession.Execute(card, Guid.NewGuid().ToString(), own, code);
+            WebSession.Execute(card, Guid.NewGuid().ToString(), other, "管理员");
+            // a user who sees his own cards (the ones he operates) sees no other card, whichever cards a search names
+            string list = web.Post("MvcContainer/MsOpCtnBsCard/GetDataList", new System.Collections.Generic.Dictionary<string, string> {
+                { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "BSNO='" + other + "' or BSNO='" + own + "'" }, { "pricetype", "" } });
+            Assert.Contains("\"totalcount\": 1", list);
+            Assert.Contains(own, list);
+            Assert.DoesNotContain(other, list);
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.MvcContainer.Controllers
 {
@@ -47,7 +48,7 @@ namespace CalbeRo.MvcContainer.Controllers
         }
         public ContentResult GetDataList(int start, int limit, string sort, string condition,string pricetype)
         {
-            List<Models.MsOpCtnBsCard.OpCtnBsCard> AllData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetDataList(condition, pricetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]),
+            List<Models.MsOpCtnBsCard.OpCtnBsCard> AllData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetDataList(SqlCondition.Checked(condition), pricetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]),
                  Convert.ToString(Session["SHOWNAME"]), sort);
             var query = AllData.Skip(start).Take(limit);
             string res = MvcShipping.Helper.JsonConvert.Serialize(new
@@ -61,7 +62,7 @@ namespace CalbeRo.MvcContainer.Controllers
         }
         public ContentResult GetDataListStr(string sort, string condition, string pricetype)
         {
-            string str = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetDataListStr(condition, pricetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]),
+            string str = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetDataListStr(SqlCondition.Checked(condition), pricetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]),
                   Convert.ToString(Session["SHOWNAME"]), sort);
            
             string res = MvcShipping.Helper.JsonConvert.Serialize(new
@@ -74,7 +75,7 @@ namespace CalbeRo.MvcContainer.Controllers
         }
         public ContentResult GetDataFeeList(int start, int limit, string sort, string condition, string datetype)
         {
-            List<Models.MsOpCtnBsCard.OpCtnBsCard> AllData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetDataFeeList(condition,datetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]),
+            List<Models.MsOpCtnBsCard.OpCtnBsCard> AllData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetDataFeeList(SqlCondition.Checked(condition),datetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]),
                  sort);
             var query = AllData.Skip(start).Take(limit);
             string res = MvcShipping.Helper.JsonConvert.Serialize(new
@@ -103,7 +104,7 @@ namespace CalbeRo.MvcContainer.Controllers
 
             if (!string.IsNullOrEmpty(condition))
             {
-                sSQL.Append(" Where " + condition);
+                sSQL.Append(" Where " + SqlCondition.Checked(condition));
             }
             sSQL.Append(" GROUP BY VDESTPORT ");
             string strOrderby = CalbeRo.Areas.CommMng.Models.DatasetSort.Getsortstring(sort);
@@ -136,7 +137,7 @@ namespace CalbeRo.MvcContainer.Controllers
 
         public ContentResult GetRptCtnStatusList(int start, int limit, string sort, string condition)
         {
-            List<Models.MsOpCtnBsCard.OpCtnBsCard> AllData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetRptCtnStatusList(condition, sort);
+            List<Models.MsOpCtnBsCard.OpCtnBsCard> AllData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetRptCtnStatusList(SqlCondition.Checked(condition), sort);
             var query = AllData.Skip(start).Take(limit);
             string res = MvcShipping.Helper.JsonConvert.Serialize(new
             {
@@ -154,7 +155,7 @@ namespace CalbeRo.MvcContainer.Controllers
             Models.MsOpCtnBsCard.OpCtnBsCard model = null;
             if (handle == "edit")
             {
-                model = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetData(condition, Convert.ToString(Session["USERID"]));
+                model = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetData(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]));
             }
             if (model == null)
             {    model = new Models.MsOpCtnBsCard.OpCtnBsCard();
@@ -444,7 +445,7 @@ namespace CalbeRo.MvcContainer.Controllers
         }
         public ContentResult GetOpCtnClearingList(string condition, string sort)
         {
-            List<Models.MsOpCtnBsCard.OpCtnClearing> AllData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetOpCtnClearingList(condition, sort);
+            List<Models.MsOpCtnBsCard.OpCtnClearing> AllData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetOpCtnClearingList(SqlCondition.Checked(condition), sort);
 
             string res = MvcShipping.Helper.JsonConvert.Serialize(new
             {
@@ -459,7 +460,7 @@ namespace CalbeRo.MvcContainer.Controllers
 
         public ContentResult GetOpCtnDeliveryList(string condition, string sort)
         {
-            List<Models.MsOpCtnBsCard.OpCtnDelivery> AllData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetOpCtnDeliveryList(condition, sort);
+            List<Models.MsOpCtnBsCard.OpCtnDelivery> AllData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetOpCtnDeliveryList(SqlCondition.Checked(condition), sort);
 
             string res = MvcShipping.Helper.JsonConvert.Serialize(new
             {
@@ -474,7 +475,7 @@ namespace CalbeRo.MvcContainer.Controllers
 
         public ContentResult GetOpCtnRepairList(string condition, string sort)
         {
-            List<Models.MsOpCtnBsCard.OpCtnRepair> AllData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetOpCtnRepairList(condition, sort);
+            List<Models.MsOpCtnBsCard.OpCtnRepair> AllData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetOpCtnRepairList(SqlCondition.Checked(condition), sort);
 
             string res = MvcShipping.Helper.JsonConvert.Serialize(new
             {
@@ -488,7 +489,7 @@ namespace CalbeRo.MvcContainer.Controllers
         }
         public ContentResult GetOpCtnRepairListImg(string condition, string sort)
         {
-            List<Models.MsOpCtnBsCard.OpCtnRepairImg> ImgData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetOpCtnRepairListImg(condition, sort);
+            List<Models.MsOpCtnBsCard.OpCtnRepairImg> ImgData = DAL.MsOpCtnBsCard.MsOpCtnBsCardDAL.GetOpCtnRepairListImg(SqlCondition.Checked(condition), sort);
 
             string res = MvcShipping.Helper.JsonConvert.Serialize(new
             {
