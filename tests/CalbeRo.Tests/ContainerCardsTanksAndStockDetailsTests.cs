@@ -481,5 +481,28 @@ namespace CalbeRo.Tests
             Assert.Contains(own, list);
             Assert.DoesNotContain(other, list);
         }
+
+        [Fact]
+        public void AContainerPriceSearchForTwoPricesKeepsToTheUsersPricesAndTheFreightUnits()
+        {
+            var job = new MvcJob("MvcContainer/MsOpPrice");
+            Assert.Contains("<form", job.Web.Get("MvcContainer/MsOpPrice/HistryFeeIndex"));
+            string own = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString(), freight = WebSession.Unique("F"), repair = WebSession.Unique("R");
+            string price = "INSERT INTO op_price (GID, PRICETYPE, OP) VALUES (@p0, '2', @p1)", item = "INSERT INTO op_price_items (GID, LINKGID, FEENAME, UNIT, UNITPRICE, CURRENCY) VALUES (@p0, @p1, @p2, @p3, 100, 'USD')";
+            WebSession.Execute(price, own, Admin);
+            WebSession.Execute(price, other, "U0000000-0000-0000-0316-000000000001");
+            WebSession.Execute(item, Guid.NewGuid().ToString(), own, "海运费", freight);
+            WebSession.Execute(item, Guid.NewGuid().ToString(), own, "修箱费", repair);
+            WebSession.Execute(item, Guid.NewGuid().ToString(), other, "海运费", freight);
+            string two = "b.GID='" + other + "' or b.GID='" + own + "'";
+            // the fee list keeps to the prices the user operates (his visible range), whichever prices a search names
+            string fees = job.Call("GetFeeListData", "start", "0", "limit", "20", "pricetype", "2", "condition", two, "sort", "");
+            Assert.Contains("\"sum\": 2,", fees);
+            Assert.DoesNotContain(other, fees);
+            // the unit picker offers the freight's units alone
+            string units = job.Call("GetUNITLIST", "condition", two);
+            Assert.Contains(freight, units);
+            Assert.DoesNotContain(repair, units);
+        }
     }
 }

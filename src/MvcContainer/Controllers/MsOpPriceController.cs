@@ -8,6 +8,7 @@ namespace CalbeRo.MvcContainer.Controllers
     using CalbeRo.MvcShipping.DAL;
     using CalbeRo.MvcShipping.DAL.MsBaseInfoDAL;
     using CalbeRo.MvcShipping.Helper;
+    using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
     using HcUtility.Comm;
     using HcUtility.Core;
     using Microsoft.Practices.EnterpriseLibrary.Data;
@@ -143,7 +144,7 @@ namespace CalbeRo.MvcContainer.Controllers
             OpPrice price = null;
             if (handle == "edit")
             {
-                price = MsOpPriceDAL.GetData(condition, Convert.ToString(Session["USERID"]));
+                price = MsOpPriceDAL.GetData(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]));
             }
             if (price == null)
             {
@@ -161,7 +162,7 @@ namespace CalbeRo.MvcContainer.Controllers
 
         public ContentResult GetDataList(int start, int limit, string sort, string condition, string pricetype)
         {
-            List<OpPrice> dataList = MsOpPriceDAL.GetDataList(condition, pricetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]), sort);
+            List<OpPrice> dataList = MsOpPriceDAL.GetDataList(SqlCondition.Checked(condition), pricetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]), sort);
             string content = JsonConvert.Serialize<object>(new { Success = true, Message = "查询成功", RecTotal = dataList.Count, Data = dataList.ToList<OpPrice>() });
             return new ContentResult
             {
@@ -171,7 +172,7 @@ namespace CalbeRo.MvcContainer.Controllers
 
         public ContentResult GetDataListStr(string sort, string condition, string pricetype)
         {
-            string ss = MsOpPriceDAL.GetDataListStr(condition, pricetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]), sort);
+            string ss = MsOpPriceDAL.GetDataListStr(SqlCondition.Checked(condition), pricetype, Convert.ToString(Session["COMPANYID"]), Convert.ToString(Session["USERID"]), sort);
             string content = JsonConvert.Serialize<object>(new { Success = true, Message = "查询成功", Data = ss });
             return new ContentResult
             {
@@ -181,6 +182,7 @@ namespace CalbeRo.MvcContainer.Controllers
 
         public ContentResult GetFeeListData(int start, int limit, string pricetype, string condition, string sort, string printstr = "false")
         {
+            condition = SqlCondition.Checked(condition);
             string dataPartCondition = MsOpPriceDAL.GetRangDAStr(pricetype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["USERID"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(dataPartCondition))
             {
@@ -241,6 +243,7 @@ namespace CalbeRo.MvcContainer.Controllers
 
         public ContentResult GetListData(int start, int limit, string pricetype, string condition, string sort, string printstr = "false")
         {
+            condition = SqlCondition.Checked(condition);
             string dataPartCondition = MsOpPriceDAL.GetRangDAStr(pricetype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["USERID"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(dataPartCondition))
             {
@@ -328,7 +331,7 @@ namespace CalbeRo.MvcContainer.Controllers
 
         public ContentResult GetPriceItemsList(string condition, string sort)
         {
-            List<OpPriceItems> dataList = MsOpPriceDAL.GetPriceItemsList(condition, sort);
+            List<OpPriceItems> dataList = MsOpPriceDAL.GetPriceItemsList(SqlCondition.Checked(condition), sort);
             string content = JsonConvert.Serialize<object>(new { Success = true, Message = "查询成功", RecTotal = dataList.Count, Data = dataList.ToList<OpPriceItems>() });
             return new ContentResult
             {
@@ -343,7 +346,7 @@ namespace CalbeRo.MvcContainer.Controllers
             builder.Append(" from op_price_items c left join op_price b on (b.GID=c.LINKGID) ");
             if (!string.IsNullOrEmpty(condition))
             {
-                builder.Append(" Where c.FEENAME='海运费' and " + condition);
+                builder.Append(" Where c.FEENAME='海运费' and " + SqlCondition.Checked(condition));
             }
             else
             {
