@@ -487,7 +487,7 @@ namespace CalbeRo.Tests
         {
             var job = new MvcJob("MvcContainer/MsOpPrice");
             Assert.Contains("<form", job.Web.Get("MvcContainer/MsOpPrice/HistryFeeIndex"));
-            string own = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString(), freight = WebSession.Unique("F"), repair = WebSession.Unique("R");
+            string own = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString(), freight = "20GP", repair = WebSession.Unique("R");
             string price = "INSERT INTO op_price (GID, PRICETYPE, OP) VALUES (@p0, '2', @p1)", item = "INSERT INTO op_price_items (GID, LINKGID, FEENAME, UNIT, UNITPRICE, CURRENCY) VALUES (@p0, @p1, @p2, @p3, 100, 'USD')";
             WebSession.Execute(price, own, Admin);
             WebSession.Execute(price, other, "U0000000-0000-0000-0316-000000000001");
