@@ -504,5 +504,28 @@ namespace CalbeRo.Tests
             Assert.Contains(freight, units);
             Assert.DoesNotContain(repair, units);
         }
+
+        [Fact]
+        public void TheContainerPriceListHasAColumnForEachOfManyFreightUnitsAndCurrencies()
+        {
+            var job = new MvcJob("MvcContainer/MsOpPrice");
+            string gid = Guid.NewGuid().ToString(), item = "INSERT INTO op_price_items (GID, LINKGID, FEENAME, UNIT, UNITPRICE, CURRENCY) VALUES (@p0, @p1, N'海运费', @p2, @p3, @p4)";
+            WebSession.Execute("INSERT INTO op_price (GID, PRICETYPE, OP) VALUES (@p0, '2', @p1)", gid, Admin);
+            string[] units = { WebSession.Unique("U"), WebSession.Unique("U"), WebSession.Unique("U"), WebSession.Unique("U"), WebSession.Unique("U"), WebSession.Unique("U") };
+            try
+            {
+                // freight in six units and four currencies: a column for each of the 24 pairs
+                for (int i = 0; i < 24; i++)
+                    WebSession.Execute(item, Guid.NewGuid().ToString(), gid, units[i / 4], 100 + i, new[] { "USD", "RMB", "EUR", "JPY" }[i % 4]);
+                string list = job.Call("GetListData", "start", "0", "limit", "20", "pricetype", "2", "condition", "b.GID='" + gid + "'", "sort", "");
+                Assert.Contains("\"sum\": 1", list);
+                Assert.Equal(100m, decimal.Parse(Field(list, "HYF" + units[0] + "USD")));
+                Assert.Equal(123m, decimal.Parse(Field(list, "HYF" + units[5] + "JPY")));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM op_price_items WHERE LINKGID = @p0", gid);
+            }
+        }
     }
 }

@@ -261,7 +261,7 @@ namespace CalbeRo.MvcContainer.Controllers
                 condition = condition.Replace("'", "''");
 
             StringBuilder builder = new StringBuilder();
-            builder.Append(" declare @sql varchar(4000) declare @feename varchar(1000) ");
+            builder.Append(" declare @sql varchar(max) declare @feename varchar(1000) ");
             builder.Append(" set @sql='select b.GID,b.PRICETYPE,b.LINE,b.COUNTRY,b.PORTLOAD,b.PORTDISCHARGE,b.TRANSPORT,b.CARRIER,b.WEEKETD,b.YARD,b.FEETYPE ");
             builder.Append(",b.VOYAGE,b.VALIDETD,b.SERVICE,b.GOODTYPE,b.CTNSTATUS,b.AGENTNAME,b.DEBITCORPNAME,b.PRICEDATE,b.REMARKS,b.INPUTBY,b.INPUTTIME,b.COMPANYID,b.OP");
             if (hasAgentInfoModuleRight)
