@@ -1136,5 +1136,20 @@ namespace CalbeRo.Tests
             Assert.Contains("\"sumfee\": \"45.6", fee);
             Assert.Contains("\"feedays\": \"12\"", fee);
         }
+
+        [Fact]
+        public void BranchBookingSearchForTwoBookingsListsNoOtherCompanysBooking()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
+            string own = WebSession.Unique("SB", 30), other = WebSession.Unique("SB", 30);
+            foreach (string bs in new[] { own, other })
+                Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bs + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"BILLTYPE\":0,\"ETD\":\"2024-06-10\"}", "data2", "{}",
+                    "body", "[]", "fee", "[]", "feecarrier", "[]", "ortype", "0"));
+            WebSession.Execute("UPDATE op_sub_seaorder SET COMPANYID = 'C0000000-0000-0000-0308-000000000001', AGENTID = '' WHERE BSNO = @p0", other);
+            // the bookings of the user's company (its own or as agent) only, whichever bookings a search names
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + other + "' or BSNO='" + own + "'", "billtype", "0", "ortype", "0");
+            Assert.Contains(own, list);
+            Assert.DoesNotContain(other, list);
+        }
     }
 }

@@ -127,7 +127,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetDataList(int start, int limit, string sort, string condition, string billtype, int ortype)
         {
             //查询子订舱
-            List<MsOpSubSeaOrder> models = MsOpSubSeaOrderDAL.GetDataList(condition, billtype, ortype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]),sort);
+            List<MsOpSubSeaOrder> models = MsOpSubSeaOrderDAL.GetDataList(SqlCondition.Checked(condition), billtype, ortype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]),sort);
             IEnumerable<MsOpSubSeaOrder> objs = models.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalProperty = models.Count, Data = objs.ToList() });
 
@@ -137,7 +137,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetDataListStr(string condition, string billtype, int ortype)
         {
             //查询子订舱
-            string strObj = MsOpSubSeaOrderDAL.GetDataListStr(condition, billtype, ortype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), null);
+            string strObj = MsOpSubSeaOrderDAL.GetDataListStr(SqlCondition.Checked(condition), billtype, ortype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), null);
 
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", Data = strObj });
 
@@ -151,7 +151,7 @@ namespace CalbeRo.MvcShipping.Controllers
             if (handle == "edit")
             {
                 //查询子订舱
-                model = MsOpSubSeaOrderDAL.GetData(condition, ortype);
+                model = MsOpSubSeaOrderDAL.GetData(SqlCondition.Checked(condition), ortype);
             }
             if (model == null)
             {
@@ -178,7 +178,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetBodyList(string condition)
         {
             //查询集装箱信息
-            List<MsOpSubSeaOrderCtn> objs = MsOpSubSeaOrderDAL.GetBodyList(condition);
+            List<MsOpSubSeaOrderCtn> objs = MsOpSubSeaOrderDAL.GetBodyList(SqlCondition.Checked(condition));
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalProperty = objs.Count, Data = objs.ToList() });
 
             return new ContentResult { Content = json };
@@ -187,7 +187,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetFeeList(string condition,int agentfee)
         {
             //查询费用信息
-            List<MsOpSubSeaOrderFee> objs = MsOpSubSeaOrderDAL.GetFeeList(condition,agentfee);
+            List<MsOpSubSeaOrderFee> objs = MsOpSubSeaOrderDAL.GetFeeList(SqlCondition.Checked(condition),agentfee);
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalProperty = objs.Count, Data = objs.ToList() });
 
             return new ContentResult { Content = json };
@@ -197,7 +197,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetArrivaList(int start, int limit, string sort, string condition)
         {
             //查询到货通知
-            List<MsOpSubSeaArrival> models = MsOpSubSeaOrderDAL.GetArrivalData(condition, sort);
+            List<MsOpSubSeaArrival> models = MsOpSubSeaOrderDAL.GetArrivalData(SqlCondition.Checked(condition), sort);
             IEnumerable<MsOpSubSeaArrival> objs = models.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalProperty = models.Count, Data = objs.ToList() });
 
@@ -207,7 +207,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetArrivaListStr(string condition, string sort)
         {
             //查询到货通知
-            string strObj = MsOpSubSeaOrderDAL.GetArrivalDataStr(condition, sort);
+            string strObj = MsOpSubSeaOrderDAL.GetArrivalDataStr(SqlCondition.Checked(condition), sort);
 
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功",  Data = strObj });
 
@@ -218,7 +218,7 @@ namespace CalbeRo.MvcShipping.Controllers
         {
             MsOpSubSeaArrival model = null;
 
-            List<MsOpSubSeaArrival> objs=MsOpSubSeaOrderDAL.GetArrivalData(condition,null);
+            List<MsOpSubSeaArrival> objs=MsOpSubSeaOrderDAL.GetArrivalData(SqlCondition.Checked(condition),null);
             if (objs.Count > 0)
                 model = objs[0];
             else
@@ -234,7 +234,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult GetArrivalFeeList(string condition)
         {
-            List<MsOpSubSeaArrivalFee> objs = MsOpSubSeaOrderDAL.GetArrivalFeeList(condition);
+            List<MsOpSubSeaArrivalFee> objs = MsOpSubSeaOrderDAL.GetArrivalFeeList(SqlCondition.Checked(condition));
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalProperty = objs.Count, Data = objs.ToList() });
 
             return new ContentResult { Content = json };
@@ -243,7 +243,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult GetArrivalYardList(string condition)
         {
-            List<MsOpSubSeaArrivalYard> objs = MsOpSubSeaOrderDAL.GetArrivalYardList(condition);
+            List<MsOpSubSeaArrivalYard> objs = MsOpSubSeaOrderDAL.GetArrivalYardList(SqlCondition.Checked(condition));
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalProperty = objs.Count, Data = objs.ToList() });
 
             return new ContentResult { Content = json };
@@ -253,7 +253,7 @@ namespace CalbeRo.MvcShipping.Controllers
         {
             MsOpSubSeaArrivalYard model = null;
 
-            List<MsOpSubSeaArrivalYard> objs = MsOpSubSeaOrderDAL.GetArrivalYardList(condition);
+            List<MsOpSubSeaArrivalYard> objs = MsOpSubSeaOrderDAL.GetArrivalYardList(SqlCondition.Checked(condition));
             if (objs.Count > 0)
                 model = objs[0];
             else
@@ -268,7 +268,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetCtnStatusList(string condition, string billtype)
         {
             //查询集装箱状态信息
-            List<MsOpOrderCtnStatus> objs = MsOpSubSeaOrderDAL.GetCtnStatusList(condition, billtype,Convert.ToString(Session["COMPANYID"]));
+            List<MsOpOrderCtnStatus> objs = MsOpSubSeaOrderDAL.GetCtnStatusList(SqlCondition.Checked(condition), billtype,Convert.ToString(Session["COMPANYID"]));
 
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalProperty = objs.Count, Data = objs.ToList() });
 
@@ -552,7 +552,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetCompanyFeeList(string condition)
         {
             //查询运价信息
-            List<MsCompanyOrderFee> objs = MsOpSubSeaOrderDAL.GetCompanyFeeList(condition, Convert.ToString(Session["COMPANYID"])); ;
+            List<MsCompanyOrderFee> objs = MsOpSubSeaOrderDAL.GetCompanyFeeList(SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"])); ;
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalProperty = objs.Count, Data = objs.ToList() });
 
             return new ContentResult { Content = json };
@@ -580,7 +580,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetAuditDataList(int start, int limit, string sort, string condition, string billtype)
         {
             //查询子订舱
-            List<MsOpSubSeaOrder> models = MsOpSubSeaOrderDAL.GetAuditDataList(condition, billtype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            List<MsOpSubSeaOrder> models = MsOpSubSeaOrderDAL.GetAuditDataList(SqlCondition.Checked(condition), billtype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             IEnumerable<MsOpSubSeaOrder> objs = models.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalProperty = models.Count, Data = objs.ToList() });
 
