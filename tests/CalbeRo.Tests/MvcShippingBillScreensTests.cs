@@ -1151,5 +1151,21 @@ namespace CalbeRo.Tests
             Assert.Contains(own, list);
             Assert.DoesNotContain(other, list);
         }
+
+        [Fact]
+        public void SeaImportContainerTypesOfASearchForTwoBillsKeepToTheUsersOwnBills()
+        {
+            string code = WebSession.Unique("si", 6);
+            var web = BillFormsListsAndViewsTests.UserWithoutDepartment(code, "modSeaImportList", 3, 3);
+            var job = new MvcJob("MvcShipping/MsOpZenmerio");
+            string own = WebSession.Unique("SI", 30), other = WebSession.Unique("SI", 30), ownCtn = WebSession.Unique("20Q", 10), otherCtn = WebSession.Unique("40Q", 10);
+            foreach (string bs in new[] { own, other })
+                Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bs + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"HBLNO\":\"\",\"ETD\":\"2024-06-20\",\"ETA\":\"2024-07-01\",\"BSDATE\":\"2024-06-18\",\"ACCDATE\":\"2024-07\",\"INPUTBY\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"SALE\":\"" + (bs == own ? code : "管理员") + "\"}",
+                    "data2", "{\"VESSEL\":\"EVER\"}", "data3", "{\"PKGS\":1}", "body", "[{\"CTN_ID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"*\",\"CTNALL\":\"" + (bs == own ? ownCtn : otherCtn) + "\",\"CTNNUM\":1}]"));
+            // a user who sees his own bills: the container types of a search for two bills are those of his one alone
+            string types = web.Post("MvcShipping/MsOpZenmerio/GetCtnList", new Dictionary<string, string> { { "condition", "B.BSNO='" + other + "' or B.BSNO='" + own + "'" } });
+            Assert.Contains(ownCtn, types);
+            Assert.DoesNotContain(otherCtn, types);
+        }
     }
 }

@@ -110,7 +110,7 @@ namespace CalbeRo.MvcShipping.Controllers
         #region 常规索引显示
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<MsOpZenmerio> cl = MsOpZenmerioDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            List<MsOpZenmerio> cl = MsOpZenmerioDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             IEnumerable<MsOpZenmerio> cl2 = cl.Skip<MsOpZenmerio>(start).Take<MsOpZenmerio>(limit);
 
             string result = JsonConvert.Serialize(new JsonResponse<bool, string, int, List<MsOpZenmerio>>(true, "查询成功", cl.Count, cl2.ToList()));
@@ -122,7 +122,7 @@ namespace CalbeRo.MvcShipping.Controllers
         #region 销售跟踪索引显示
         public ContentResult GetSaleDataList(int start, int limit, string sort, string condition)
         {
-            List<MsOpZenmerio> cl = MsOpZenmerioDAL.GetSaleDataList(condition,  Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            List<MsOpZenmerio> cl = MsOpZenmerioDAL.GetSaleDataList(SqlCondition.Checked(condition),  Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             IEnumerable<MsOpZenmerio> cl2 = cl.Skip<MsOpZenmerio>(start).Take<MsOpZenmerio>(limit);
 
             string result = JsonConvert.Serialize(new JsonResponse<bool, string, int, List<MsOpZenmerio>>(true, "查询成功", cl.Count, cl2.ToList()));
@@ -132,7 +132,7 @@ namespace CalbeRo.MvcShipping.Controllers
         #endregion 销售跟踪索引显示
         public ContentResult GetFenList(int start, int limit, string sort, string condition)
         {
-            List<MsOpZenmerio> cl = MsOpZenmerioDAL.GetFenList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            List<MsOpZenmerio> cl = MsOpZenmerioDAL.GetFenList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             IEnumerable<MsOpZenmerio> cl2 = cl.Skip<MsOpZenmerio>(start).Take<MsOpZenmerio>(limit);
 
             string result = JsonConvert.Serialize(new JsonResponse<bool, string, int, List<MsOpZenmerio>>(true, "查询成功", cl.Count, cl2.ToList()));
@@ -143,7 +143,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult GetDataListStr(string sort, string condition)
         {
-            string strlist = MsOpZenmerioDAL.GetDataListStr(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            string strlist = MsOpZenmerioDAL.GetDataListStr(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             string result = JsonConvert.Serialize(new JsonResponse<bool, string, string>(true, "查询成功", strlist));
 
             return new ContentResult { Content = result };
@@ -154,7 +154,7 @@ namespace CalbeRo.MvcShipping.Controllers
             MsOpZenmerio odb = null;
             if (handle == "edit")
             {
-                odb = MsOpZenmerioDAL.GetData(condition);
+                odb = MsOpZenmerioDAL.GetData(SqlCondition.Checked(condition));
             }
             if (odb == null)
             {
@@ -169,7 +169,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult GetBodyList(string condition)
         {
-            List<MsOpZenmerioDetail> cl = MsOpZenmerioDAL.GetBodyList(condition);
+            List<MsOpZenmerioDetail> cl = MsOpZenmerioDAL.GetBodyList(SqlCondition.Checked(condition));
 
             string result = JsonConvert.Serialize(new JsonResponse<bool, string, int, List<MsOpZenmerioDetail>>(true, "查询成功", cl.Count, cl.ToList<MsOpZenmerioDetail>()));
             return new ContentResult { Content = result };
@@ -571,6 +571,7 @@ namespace CalbeRo.MvcShipping.Controllers
         #region 统计箱型
         public ContentResult GetCtnSum(string condition)
         {
+            condition = SqlCondition.Checked(condition);
             string rangstr = MsOpZenmerioDAL.GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));//获取查询条件
             if (!string.IsNullOrEmpty(rangstr))
             {
@@ -624,7 +625,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetSaleCtnSum(string condition)
         { 
 
-            condition = EscapeSql(condition);
+            condition = EscapeSql(SqlCondition.Checked(condition));
 
             //循环箱型固定按照一定的箱型顺序排列列数据
             List<CustomDbParamter> customPartList = new List<CustomDbParamter>();
@@ -664,6 +665,7 @@ namespace CalbeRo.MvcShipping.Controllers
         //查询图表
         public ContentResult GetCtnList(string condition)
         {
+            condition = SqlCondition.Checked(condition);
             string rangstr = MsOpZenmerioDAL.GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));//获取查询条件
             if (!string.IsNullOrEmpty(rangstr))
             {
