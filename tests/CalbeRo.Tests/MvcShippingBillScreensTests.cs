@@ -1167,5 +1167,20 @@ namespace CalbeRo.Tests
             Assert.Contains(ownCtn, types);
             Assert.DoesNotContain(otherCtn, types);
         }
+
+        [Fact]
+        public void BulkBillSearchForTwoBillsKeepsToTheUsersOwnBills()
+        {
+            string code = WebSession.Unique("bk", 6);
+            var web = BillFormsListsAndViewsTests.UserWithoutDepartment(code, "modOpBulkOpwt", 3, 3);
+            var job = new MvcJob("MvcShipping/MsOpBulk");
+            string own = WebSession.Unique("BK", 30), other = WebSession.Unique("BK", 30);
+            foreach (string bs in new[] { own, other })
+                Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bs + "\",\"CUSTNO\":\"" + bs + "\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\"" + (bs == own ? ",\"OP\":\"" + code + "\"" : "") + "}", "data2", "{}"));
+            // a user who sees his own bills: a search for two bills lists his one alone
+            string list = web.Post("MvcShipping/MsOpBulk/GetDataList", new Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "BSNO='" + other + "' or BSNO='" + own + "'" } });
+            Assert.Contains(own, list);
+            Assert.DoesNotContain(other, list);
+        }
     }
 }

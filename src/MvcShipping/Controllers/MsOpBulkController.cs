@@ -62,7 +62,7 @@ namespace CalbeRo.MvcShipping.Controllers
         }
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-                List<MsOpBulk> list = MsOpBulkDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+                List<MsOpBulk> list = MsOpBulkDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
                 var items = list.Skip(start).Take(limit);
                 string content = JsonConvert.Serialize(new { success = true, message = "查询成功", recordCount = list.Count, rows = items.ToList() });
                 return new ContentResult
@@ -74,7 +74,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetDataListStr(string sort, string condition)
         {
 
-            string list = MsOpBulkDAL.GetDataListStr(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            string list = MsOpBulkDAL.GetDataListStr(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             string content = JsonConvert.Serialize(new { success = true, message = "查询成功", rows = list });
             return new ContentResult
             {
@@ -87,7 +87,7 @@ namespace CalbeRo.MvcShipping.Controllers
             MsOpBulk data = null;
             if (handle == "edit")
             {
-                data = MsOpBulkDAL.GetData(condition);
+                data = MsOpBulkDAL.GetData(SqlCondition.Checked(condition));
             }
             if (data == null)
             {
@@ -102,7 +102,7 @@ namespace CalbeRo.MvcShipping.Controllers
         }
         public ContentResult GetBodyList(string condition, string sort)
         {
-                List<MsOpBulkDetail> list = MsOpBulkDAL.GetBodyList(condition, sort);
+                List<MsOpBulkDetail> list = MsOpBulkDAL.GetBodyList(SqlCondition.Checked(condition), sort);
                 string content = JsonConvert.Serialize(new { success = true, message = "查询成功", recordCount = list.Count, rows = list.ToList() });
                 return new ContentResult
                 {
@@ -111,7 +111,7 @@ namespace CalbeRo.MvcShipping.Controllers
         }
         public ContentResult GetBodyListTrain(string condition, string sort)
         {
-            List<MsOpBulkTrainDetail> list = MsOpBulkDAL.GetBodyListTrain(condition, sort);
+            List<MsOpBulkTrainDetail> list = MsOpBulkDAL.GetBodyListTrain(SqlCondition.Checked(condition), sort);
             string content = JsonConvert.Serialize(new { success = true, message = "查询成功", recordCount = list.Count, rows = list.ToList() });
             return new ContentResult
             {
@@ -120,7 +120,7 @@ namespace CalbeRo.MvcShipping.Controllers
         }
         public ContentResult GetStationKc(string condition)
         {
-            MsOpBulkStationKc model = MsOpBulkDAL.GetStationKc(condition);
+            MsOpBulkStationKc model = MsOpBulkDAL.GetStationKc(SqlCondition.Checked(condition));
             string content = JsonConvert.Serialize(new { success = true, message = "查询成功", recordCount = 1, rows = model });
             return new ContentResult
             {
@@ -129,7 +129,7 @@ namespace CalbeRo.MvcShipping.Controllers
         }
         public ContentResult GetStationKcList(string condition)
         {
-            List<MsOpBulkStationKc> list = MsOpBulkDAL.GetStationKcList(condition);
+            List<MsOpBulkStationKc> list = MsOpBulkDAL.GetStationKcList(SqlCondition.Checked(condition));
             string content = JsonConvert.Serialize(new { success = true, message = "查询成功", recordCount = 1, rows = list });
             return new ContentResult
             {
@@ -138,7 +138,7 @@ namespace CalbeRo.MvcShipping.Controllers
         }
         public ContentResult GetStationKcDetail(string condition, string sort)
         {
-            List<MsOpBulkStationKcDetail> list = MsOpBulkDAL.GetStationKcDetail(condition, sort);
+            List<MsOpBulkStationKcDetail> list = MsOpBulkDAL.GetStationKcDetail(SqlCondition.Checked(condition), sort);
             string content = JsonConvert.Serialize(new { success = true, message = "查询成功", recordCount = list.Count, rows = list.ToList() });
             return new ContentResult
             {
@@ -391,7 +391,7 @@ namespace CalbeRo.MvcShipping.Controllers
             MsOpBulkKcModify data = null;
             if (handle == "edit")
             {
-                data = MsOpBulkDAL.GetKcModifyData(condition);
+                data = MsOpBulkDAL.GetKcModifyData(SqlCondition.Checked(condition));
             }
             if (data == null)
             {
