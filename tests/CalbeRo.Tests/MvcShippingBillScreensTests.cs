@@ -1182,5 +1182,21 @@ namespace CalbeRo.Tests
             Assert.Contains(own, list);
             Assert.DoesNotContain(other, list);
         }
+
+        [Fact]
+        public void RailwayUsualStationsSearchForTwoStationsListsNoOtherStation()
+        {
+            var job = new MvcJob("MvcShipping/MsOpRailway");
+            string usual = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString(), code = WebSession.Unique("R", 8);
+            foreach (string gid in new[] { usual, other })
+                Assert.Contains(Ok, job.Call("SavePort", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"PORTID\":\"" + code + (gid == usual ? "A" : "B") + "\",\"PORTENAME\":\"ERLIAN\",\"PORTCNAME\":\"二连\"}"));
+            Assert.Contains(Ok, job.Call("UpPortOffen", "data", "[{\"GID\":\"" + usual + "\",\"ISOFTEN\":false}]"));
+            // the usual stations (isall false) only, whichever stations a search names
+            string list = job.Call("GetPortList", "condition", "PORTID='" + code + "B' or PORTID='" + code + "A'", "sort", "", "isall", "false");
+            Assert.Contains(usual, list);
+            Assert.DoesNotContain(other, list);
+            foreach (string gid in new[] { usual, other })
+                Assert.Contains(Ok, job.Call("DeletePort", "data", gid));
+        }
     }
 }

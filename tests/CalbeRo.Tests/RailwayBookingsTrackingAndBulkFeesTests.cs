@@ -66,7 +66,7 @@ namespace CalbeRo.Tests
             string rec = "{\"BSNO\":\"railway" + Guid.NewGuid() + "\",\"ACCDATE\":\"2024-06\",\"ORDERNO\":\"" + order + "\",\"CUSTOMERNAME\":\"" + cust + "\"";
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", rec + "}", "data2", "{}", "body", "[]", "ctnbody", "[]"));
             Assert.Contains("订舱编号重复", job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"railway" + Guid.NewGuid() + "\",\"ACCDATE\":\"2024-06\",\"ORDERNO\":\"" + order + "\"}", "data2", "{}", "body", "[]", "ctnbody", "[]"));
-            Assert.Contains(cust, job.Call("GetDataList", "start", "0", "limit", "100", "sort", "", "condition", "isnull(ORDERNO,'')<>'' and ORDERNO like '%" + order + "%'", "load", ""));
+            Assert.Contains(cust, job.Call("GetDataList", "start", "0", "limit", "100", "sort", "", "condition", "ORDERNO<>'' and ORDERNO like '%" + order + "%'", "load", ""));
         }
 
         // FenList: a house bill made under its master is listed by MASTERNO, and reopened with its MASTERNO (GetData)

@@ -183,7 +183,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetDataList(int start, int limit, string sort, string condition, string load)
         {
-            var dtItemAll = MsOpRailwayDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            var dtItemAll = MsOpRailwayDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             var dtItem = dtItemAll.Skip(start).Take(limit);
             var serializedDt = JsonConvert.Serialize(new
             {
@@ -200,7 +200,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetDataListStr(string sort, string condition)
         {
-            var dtItemAll = MsOpRailwayDAL.GetDataListStr(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            var dtItemAll = MsOpRailwayDAL.GetDataListStr(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
 
             var serializedDt = JsonConvert.Serialize(new
             {
@@ -216,7 +216,7 @@ namespace CalbeRo.MvcShipping.Controllers
             MsOpRailway dto = null;
             if (handle == "edit")
             {
-                dto = MsOpRailwayDAL.GetData(condition);
+                dto = MsOpRailwayDAL.GetData(SqlCondition.Checked(condition));
             }
 
             if (dto == null)
@@ -447,7 +447,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetBodyTrackingList(string condition, bool isfirst)
         {
-            var dtItemAll = MsOpRailwayDAL.GetBodyTrackingList(condition, isfirst);
+            var dtItemAll = MsOpRailwayDAL.GetBodyTrackingList(SqlCondition.Checked(condition), isfirst);
             var serializedDt = JsonConvert.Serialize(new
             {
                 success = true,
@@ -507,7 +507,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetCodeTrackingList(string condition)
         {
-            var dtItemAll = MsOpRailwayDAL.GetCodeTrackingList(condition, null);
+            var dtItemAll = MsOpRailwayDAL.GetCodeTrackingList(SqlCondition.Checked(condition), null);
             var serializedDt = JsonConvert.Serialize(new
             {
                 success = true,
@@ -565,7 +565,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetBillList(int start, int limit, string sort, string condition)
         {
-            var dtItemAll = MsOpRailwayDAL.GetBillList(condition, sort);
+            var dtItemAll = MsOpRailwayDAL.GetBillList(SqlCondition.Checked(condition), sort);
             var dtItem = dtItemAll.Skip(start).Take(limit);
             var serializedDt = JsonConvert.Serialize(new
             {
@@ -582,7 +582,7 @@ namespace CalbeRo.MvcShipping.Controllers
             MsOpRailwayBill dto = null;
             if (handle == "edit")
             {
-                dto = MsOpRailwayDAL.GetBillData(condition);
+                dto = MsOpRailwayDAL.GetBillData(SqlCondition.Checked(condition));
             }
 
             if (dto == null)
@@ -605,7 +605,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetBodyTrainList(string condition)
         {
-            var dtItemAll = MsOpRailwayDAL.GetBodyTrainList(condition);
+            var dtItemAll = MsOpRailwayDAL.GetBodyTrainList(SqlCondition.Checked(condition));
             var serializedDt = JsonConvert.Serialize(new
             {
                 success = true,
@@ -620,7 +620,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetBodyRoadList(string condition)
         {
-            var dtItemAll = MsOpRailwayDAL.GetBodyRoadList(condition);
+            var dtItemAll = MsOpRailwayDAL.GetBodyRoadList(SqlCondition.Checked(condition));
             var serializedDt = JsonConvert.Serialize(new
             {
                 success = true,
@@ -738,7 +738,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetPortList(string condition, string sort, bool isall = false)
         {
-            var dtItemAll = MsOpRailwayDAL.GetPortRefList(condition, sort, isall);
+            var dtItemAll = MsOpRailwayDAL.GetPortRefList(SqlCondition.Checked(condition), sort, isall);
             var serializedDt = JsonConvert.Serialize(new
             {
                 success = true,
@@ -758,7 +758,7 @@ namespace CalbeRo.MvcShipping.Controllers
             RailWayPortModel dto = null;
             if (handle == "edit")
             {
-                var result = MsOpRailwayDAL.GetPortRefList(condition, "", isall);
+                var result = MsOpRailwayDAL.GetPortRefList(SqlCondition.Checked(condition), "", isall);
                 if (result.Count > 0) dto = result[0];
             }
 
@@ -867,7 +867,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetAllPortList(string condition, string sort)
         {
-            var dtItemAll = MsOpRailwayDAL.GetAllPortRefList(condition, sort);
+            var dtItemAll = MsOpRailwayDAL.GetAllPortRefList(SqlCondition.Checked(condition), sort);
             var serializedDt = JsonConvert.Serialize(new
             {
                 success = true,
@@ -885,7 +885,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetFrPortList(string condition, string sort, bool isall = false)
         {
-            var dtItemAll = MsOpRailwayDAL.GetFrPortRefList(condition, sort, isall);
+            var dtItemAll = MsOpRailwayDAL.GetFrPortRefList(SqlCondition.Checked(condition), sort, isall);
             var serializedDt = JsonConvert.Serialize(new
             {
                 success = true,
@@ -905,7 +905,7 @@ namespace CalbeRo.MvcShipping.Controllers
             RailWayFrPortModel dto = null;
             if (handle == "edit")
             {
-                var result = MsOpRailwayDAL.GetFrPortRefList(condition, "", isall);
+                var result = MsOpRailwayDAL.GetFrPortRefList(SqlCondition.Checked(condition), "", isall);
                 if (result.Count > 0) dto = result[0];
             }
 

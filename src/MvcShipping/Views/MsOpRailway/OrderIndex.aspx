@@ -17,7 +17,7 @@
 <script type="text/javascript">
 // The bookings (订舱): the railway bills that carry a booking number (ORDERNO, which the bill's Save keeps unique in the company),
 // from GetDataList; a double click or 编辑 opens the booking in OrderEdit.
-function query() { var c = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: "isnull(ORDERNO,'')<>''" + (c ? " and " + c : "") }, function (a) { View.table("grid", View.found(a).map(function (r) { return { BSNO: r.BSNO, ORDERNO: r.ORDERNO, CUSTNO: r.CUSTNO, CUSTOMERNAME: r.CUSTOMERNAME, BSDATE: r.BSDATE, TRAINNO: r.TRAINNO, PLACELOAD: r.PLACELOAD, DESTINATION: r.DESTINATION, CTNALL: r.CTNALL, CTNNUM: r.CTNNUM, GOODSNAME: r.GOODSNAME, OP: r.OP, BSSTATUSREF: r.BSSTATUSREF }; })); }); }
+function query() { var c = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: "ORDERNO<>''" + (c ? " and " + c : "") }, function (a) { View.table("grid", View.found(a).map(function (r) { return { BSNO: r.BSNO, ORDERNO: r.ORDERNO, CUSTNO: r.CUSTNO, CUSTOMERNAME: r.CUSTOMERNAME, BSDATE: r.BSDATE, TRAINNO: r.TRAINNO, PLACELOAD: r.PLACELOAD, DESTINATION: r.DESTINATION, CTNALL: r.CTNALL, CTNNUM: r.CTNNUM, GOODSNAME: r.GOODSNAME, OP: r.OP, BSSTATUSREF: r.BSSTATUSREF }; })); }); }
 function openRow(row) { location.href = '<%= Url.Action("OrderEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BSNO", row.BSNO)) + "&bsno=" + encodeURIComponent(row.BSNO); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
