@@ -1198,5 +1198,21 @@ namespace CalbeRo.Tests
             foreach (string gid in new[] { usual, other })
                 Assert.Contains(Ok, job.Call("DeletePort", "data", gid));
         }
+
+        [Fact]
+        public void CustomsServiceViewSearchForTwoServicesListsNoneOutsideTheCustomsBills()
+        {
+            var apply = new MvcJob("MvcShipping/MsOpApply");
+            string bsno = WebSession.Unique("AP", 30), orphan = WebSession.Unique("SV", 30);
+            Assert.Contains(Ok, apply.Call("Save", "opstatus", "add", "data", "{\"BsNo\":\"" + bsno + "\",\"CustNo\":\"\",\"Mblno\":\"\",\"AccDate\":\"2024-06\",\"CustomerName\":\"测试客户\",\"CUSTOMNO\":\"" + bsno + "\"}", "data2", "{}", "body", "[]"));
+            var job = new MvcJob("MvcShipping/MsOpApplyService");
+            string[] gids = { Guid.NewGuid().ToString(), Guid.NewGuid().ToString() };
+            for (int i = 0; i < 2; i++)
+                Assert.Contains(Ok, job.Call("Save", "bsno", i == 0 ? bsno : orphan, "data", "{\"BSNO\":\"*\",\"OPFIELD\":\"SERVICE1\",\"GID\":\"" + gids[i] + "\",\"STATUS\":\"进行中\",\"SERVICE\":\"报检\"}", "body", "[]"));
+            // the services' view lists the services of customs bills (and those the user helps with), whichever services a search names
+            string list = job.Call("GetDataViewList", "start", "0", "limit", "20", "sort", "", "condition", "s.GID='" + gids[0] + "' or s.GID='" + gids[1] + "'");
+            Assert.Contains(gids[0], list);
+            Assert.DoesNotContain(gids[1], list);
+        }
     }
 }

@@ -26,7 +26,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<MsOpApplyService.MsOpApplyService> result = DAL.MsOpApplyServiceDAL.MsOpApplyServiceDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            List<MsOpApplyService.MsOpApplyService> result = DAL.MsOpApplyServiceDAL.MsOpApplyServiceDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             IEnumerable<MsOpApplyService.MsOpApplyService> pageData = result.Skip(start).Take(limit);
             string strResult = JsonConvert.Serialize(new
             {
@@ -103,7 +103,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult GetDataViewList(int start, int limit, string sort, string condition)
         {
-            List<MsOpApplyService.MsOpApplyServiceView> result = DAL.MsOpApplyServiceDAL.MsOpApplyServiceDAL.GetDataViewList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            List<MsOpApplyService.MsOpApplyServiceView> result = DAL.MsOpApplyServiceDAL.MsOpApplyServiceDAL.GetDataViewList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             IEnumerable<MsOpApplyService.MsOpApplyServiceView> pageData = result.Skip(start).Take(limit);
             string strResult = JsonConvert.Serialize(new
             {
