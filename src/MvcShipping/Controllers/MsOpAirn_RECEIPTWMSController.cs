@@ -8,6 +8,7 @@ using CalbeRo.MvcShipping.Models.MsOpAirn;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 using CalbeRo.TruckMng.Comm.Cookie;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using System.Data.OleDb;
 using System.Data;
 
@@ -39,7 +40,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<MsOpAirn_RECEIPTWMSmb> list = MsOpAirn_RECEIPTWMSDAL.GetDataList(condition, sort);
+            List<MsOpAirn_RECEIPTWMSmb> list = MsOpAirn_RECEIPTWMSDAL.GetDataList(SqlCondition.Checked(condition), sort);
             var data = list.Skip(start).Take(limit);
             string result = JsonConvert.Serialize(new
             {
@@ -67,7 +68,7 @@ namespace CalbeRo.MvcShipping.Controllers
             else
             {
                 string sort = "";
-                List<MsOpAirn_RECEIPTWMSmb> list = MsOpAirn_RECEIPTWMSDAL.GetDataList(condition, sort);
+                List<MsOpAirn_RECEIPTWMSmb> list = MsOpAirn_RECEIPTWMSDAL.GetDataList(SqlCondition.Checked(condition), sort);
                 if (list.Count > 0)
                     result = list[0];
                 if (result == null)
@@ -94,7 +95,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetBodyList(int start, int limit, string sort, string condition)
         {
-            List<MsOpAirn_RECEIPTmb> list = MsOpAirn_RECEIPTWMSDAL.GetBodyList(condition, sort);
+            List<MsOpAirn_RECEIPTmb> list = MsOpAirn_RECEIPTWMSDAL.GetBodyList(SqlCondition.Checked(condition), sort);
             var data = list.Skip(start).Take(limit);
             string result = JsonConvert.Serialize(new
             {
