@@ -36,6 +36,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /*箱量统计*/
         public ContentResult GetCtnSum(string condition)
         {
+            condition = SqlCondition.Checked(condition);
             string rdatastr = MsOpSeaeDAL.GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rdatastr))
             {
@@ -86,6 +87,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /*销售箱量统计*/
         public ContentResult GetSaleCtnSum(string condition)
         {
+            condition = SqlCondition.Checked(condition);
             if (!string.IsNullOrEmpty(condition))
             {
                 condition = condition.Replace("'", "''");
@@ -124,6 +126,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /*获取柜子信息*/
         public ContentResult GetCtnList(string condition)
         {
+            condition = SqlCondition.Checked(condition);
             string rdatastr = MsOpSeaeDAL.GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rdatastr))
             {
@@ -159,6 +162,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /*opCtn信息*/
         public ContentResult GetOpCtnList(int start, int limit, string condition, string sort)
         {
+            condition = SqlCondition.Checked(condition);
             string rdatastr = MsOpSeaeDAL.GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rdatastr))
             {
