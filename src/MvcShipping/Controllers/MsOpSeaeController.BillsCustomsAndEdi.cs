@@ -34,7 +34,7 @@ namespace CalbeRo.MvcShipping.Controllers
             MsOpSeaeBill msData = null;
             if (handle == "edit")
             {
-                msData = MsOpSeaeDAL.GetBillData(condition);
+                msData = MsOpSeaeDAL.GetBillData(SqlCondition.Checked(condition));
             }
             if (msData == null)
             {

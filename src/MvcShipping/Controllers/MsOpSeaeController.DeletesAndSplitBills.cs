@@ -180,7 +180,7 @@ namespace CalbeRo.MvcShipping.Controllers
         #region 分提单
         public ContentResult GetFenList(int start, int limit, string sort, string condition)
         {
-            List<MsOpSeae> list = MsOpSeaeDAL.GetFenList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            List<MsOpSeae> list = MsOpSeaeDAL.GetFenList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             var items = list.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, rows = items.ToList<MsOpSeae>() });
             return new ContentResult()
@@ -326,7 +326,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult GetFenCtnList(string condition)
         {
-            List<MsOpSeaeDetail> list = MsOpSeaeDAL.GetFenCtnList(condition);
+            List<MsOpSeaeDetail> list = MsOpSeaeDAL.GetFenCtnList(SqlCondition.Checked(condition));
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, rows = list.ToList<MsOpSeaeDetail>() });
             return new ContentResult()
             {
@@ -484,7 +484,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetShipperList(string condition)
         {
-            List<OpSeaeShipper> list = MsOpSeaeDAL.GetShipperList(condition);
+            List<OpSeaeShipper> list = MsOpSeaeDAL.GetShipperList(SqlCondition.Checked(condition));
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, rows = list.ToList<OpSeaeShipper>() });
             return new ContentResult()
             {
@@ -494,7 +494,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult GetBillList(int start, int limit, string sort, string condition)
         {
-            List<Models.MsOpSeaeBill.MsOpSeaeBill> list = MsOpSeaeDAL.GetBillList(condition, sort);
+            List<Models.MsOpSeaeBill.MsOpSeaeBill> list = MsOpSeaeDAL.GetBillList(SqlCondition.Checked(condition), sort);
             var items = list.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, rows = items.ToList<Models.MsOpSeaeBill.MsOpSeaeBill>() });
             return new ContentResult()
