@@ -49,7 +49,7 @@ namespace CalbeRo.Tests
             var job = new MvcJob("MvcShipping/MsOpSeae");
             string bs = Bill(WebSession.Unique("客户")), ctn = bs + "-C";
             Assert.Contains("\"Success\": true", job.Call("SaveOpCtnDetail", "body", "[{\"GID\":\"*\",\"CTN_ID\":\"" + ctn + "\",\"PKGS\":5,\"DESCRIPTION\":\"DOLLS\"},{\"GID\":\"*\",\"CTN_ID\":\"" + ctn + "\",\"PKGS\":3,\"DESCRIPTION\":\"BALLS\"}]"));
-            string list = job.Call("GetOpCtnDetailList", "condition", "CTN_ID in (select CTN_ID from op_ctn where BSNO='" + bs + "')");
+            string list = job.Call("GetOpCtnDetailList", "condition", "CTN_ID in ('" + ctn + "')");   // the bill's containers, as the view lists them (GetBodyList)
             Assert.Contains("BALLS", list);
             Assert.Contains("\"CNTRNO\": \"" + ctn + "\"", list);   // the container's number, from op_ctn
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_ctn_detail WHERE CTN_ID = @p0 AND DESCRIPTION = 'BALLS'", ctn));
@@ -118,6 +118,57 @@ namespace CalbeRo.Tests
             string amsno = Convert.ToString(WebSession.Scalar("SELECT AMSNO FROM op_seae_ams WHERE BSNO = @p0", bs));
             Assert.Contains("\"Success\": true", job.Call("SaveAms", "bsno", bs, "data", "{\"AMSNO\":\"" + amsno + "\",\"SCACCODE\":\"COSU\"}"));
             Assert.Equal("COSU", WebSession.Scalar("SELECT SCACCODE FROM op_seae_ams WHERE BSNO = @p0", bs));
+        }
+
+        /// <summary>The seeded salesman sale1 of company DEMO, who has no right to the sea export bills (modOrderManagement),
+        /// so the lists' data range gives him none of them; an action of the controller posted in his session.</summary>
+        static string AsSalesman(string action, params string[] fields)
+        {
+            var web = new WebSession();
+            web.LogIn("DEMO", "sale1", "123456");
+            var form = new System.Collections.Generic.Dictionary<string, string>();
+            for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+            return web.Post("MvcShipping/MsOpSeae/" + action, form);
+        }
+
+        // Index: a search for two bills (an OR) lists those two masters, not every master that the list's own join
+        // (a master with a bill of the condition) would have let the OR escape
+        [Fact]
+        public void ASearchForTwoBillsListsThoseTwoMastersOnly()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeae");
+            string cust = WebSession.Unique("客户"), a = Bill(cust), b = Bill(cust), c = Bill(cust);
+            string list = job.Call("GetDataList", "start", "0", "limit", "1000", "sort", "", "load", "", "condition", "MBLNO='" + a + "' or MBLNO='" + b + "'");
+            Assert.Contains(a, list);
+            Assert.Contains(b, list);
+            Assert.DoesNotContain(c, list);
+        }
+
+        // Index, its sums, RptCtnList and the house bills: a search for two bills (an OR) keeps to the user's data range, which
+        // gives a user with no right to the sea export bills none of them
+        [Fact]
+        public void ASearchForTwoBillsKeepsToTheUsersDataRange()
+        {
+            string cust = WebSession.Unique("客户"), a = Bill(cust), b = Bill(cust), or = "B.MBLNO='" + a + "' or B.MBLNO='" + b + "'";
+            Assert.DoesNotContain(a, AsSalesman("GetDataList", "start", "0", "limit", "1000", "sort", "", "load", "", "condition", "MBLNO='" + a + "'"));
+            Assert.DoesNotContain(a, AsSalesman("GetDataList", "start", "0", "limit", "1000", "sort", "", "load", "", "condition", "MBLNO='" + a + "' or MBLNO='" + b + "'"));
+            Assert.DoesNotContain(a, AsSalesman("GetFenList", "start", "0", "limit", "1000", "sort", "", "condition", or));
+            Assert.DoesNotContain(a, AsSalesman("GetOpCtnList", "start", "0", "limit", "1000", "sort", "", "condition", or));
+            Assert.Contains("\"NOBILL\": 0,", AsSalesman("GetDataListSum", "start", "0", "limit", "1000", "sort", "", "condition", or));
+            Assert.Contains("\"sum\": 0,", AsSalesman("GetCtnList", "condition", or));
+            Assert.Contains("\"sum\": 0,", AsSalesman("GetCtnSum", "condition", or));
+        }
+
+        // SaleIndex: a search for two bills (an OR) lists and sums the user's own sales, not another seller's bill
+        [Fact]
+        public void ASalesSearchForTwoBillsKeepsToTheUsersSales()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeae");
+            string cust = WebSession.Unique("客户"), mine = Bill(cust), other = Bill(cust, "别人"), or = "MBLNO='" + mine + "' or MBLNO='" + other + "'";
+            string list = job.Call("GetSaleDataList", "start", "0", "limit", "100", "sort", "", "load", "", "condition", or);
+            Assert.Contains(mine, list);
+            Assert.DoesNotContain(other, list);
+            Assert.Contains("\"NOBILL\": 1,", job.Call("GetSaleDataListSum", "start", "0", "limit", "100", "sort", "", "condition", or));
         }
 
         // Edit: a saved container is deleted with the goods in it (DeleteDetail)

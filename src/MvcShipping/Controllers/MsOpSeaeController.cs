@@ -151,7 +151,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetDataList(int start, int limit, string sort, string condition,string load)
         {
-            List<MsOpSeae> lst = MsOpSeaeDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort, load);
+            List<MsOpSeae> lst = MsOpSeaeDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort, load);
             IEnumerable<MsOpSeae> iEnumerable = lst.Skip(start).Take(limit);
             string result = JsonConvert.Serialize(new
             {
@@ -171,7 +171,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetSaleDataList(int start, int limit, string sort, string condition, string load)
         {
-            List<MsOpSeae> lst = MsOpSeaeDAL.GetSaleDataList(condition, Convert.ToString(Session["SHOWNAME"]), sort, load);
+            List<MsOpSeae> lst = MsOpSeaeDAL.GetSaleDataList(SqlCondition.Checked(condition), Convert.ToString(Session["SHOWNAME"]), sort, load);
             IEnumerable<MsOpSeae> iEnumerable = lst.Skip(start).Take(limit);
             string result = JsonConvert.Serialize(new
             {
@@ -190,7 +190,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetDataListStr( string sort, string condition)
         {
-            DBResult dr = MsOpSeaeDAL.GetDataListStr(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            DBResult dr = MsOpSeaeDAL.GetDataListStr(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             string result = JsonConvert.Serialize(new
             {
                 success = true,
@@ -208,7 +208,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetDataListSum(int start, int limit, string sort, string condition)
         {
-            List<MsOpSeaeSum> lst = MsOpSeaeDAL.GetDataListSum(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            List<MsOpSeaeSum> lst = MsOpSeaeDAL.GetDataListSum(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             IEnumerable<MsOpSeaeSum> iEnumerable = lst.Skip(start).Take(limit);
             string result = JsonConvert.Serialize(new
             {
@@ -227,7 +227,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetSaleDataListSum(int start, int limit, string sort, string condition)
         {
-            List<MsOpSeaeSum> lst = MsOpSeaeDAL.GetSaleDataListSum(condition, Convert.ToString(Session["SHOWNAME"]), sort);
+            List<MsOpSeaeSum> lst = MsOpSeaeDAL.GetSaleDataListSum(SqlCondition.Checked(condition), Convert.ToString(Session["SHOWNAME"]), sort);
             IEnumerable<MsOpSeaeSum> iEnumerable = lst.Skip(start).Take(limit);
             string result = JsonConvert.Serialize(new
             {
@@ -247,7 +247,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <param name="condition">查询条件 SQL语句中WHERE之后的语句</param>
         public ContentResult GetData(string handle, string condition)
         {
-            MsOpSeae obj = null; if (handle == "edit" || handle == "copyadd") { obj = MsOpSeaeDAL.GetData(condition); }
+            MsOpSeae obj = null; if (handle == "edit" || handle == "copyadd") { obj = MsOpSeaeDAL.GetData(SqlCondition.Checked(condition)); }
             if (obj == null)
             {
                 obj = new MsOpSeae();
@@ -278,7 +278,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <param name="condition">查询条件 SQL语句中WHERE之后的语句</param>
         public ContentResult GetBodyList(string condition)
         {
-            List<MsOpSeaeDetail> lst = MsOpSeaeDAL.GetBodyList(condition);
+            List<MsOpSeaeDetail> lst = MsOpSeaeDAL.GetBodyList(SqlCondition.Checked(condition));
             string result = JsonConvert.Serialize(new
             {
                 success = true,
@@ -296,7 +296,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         /// <param name="condition">查询条件 SQL语句中WHERE之后的语句</param>
         public ContentResult GetOpCtnDetailList(string condition) {
-            List<MsOpCtnDetail> lst = MsOpSeaeDAL.GetOpCtnDetailList(condition);
+            List<MsOpCtnDetail> lst = MsOpSeaeDAL.GetOpCtnDetailList(SqlCondition.Checked(condition));
             string result = JsonConvert.Serialize(new
             {
                 success = true,
@@ -315,7 +315,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// </summary>
         public ContentResult GetManifestList(string condition)
         {
-            List<MsOpSeaeManifest> lst = MsOpSeaeDAL.GetManifestList(condition);
+            List<MsOpSeaeManifest> lst = MsOpSeaeDAL.GetManifestList(SqlCondition.Checked(condition));
             string result = JsonConvert.Serialize(new
             {
                 success = true,
@@ -606,7 +606,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetAmsData(string condition)
         {
             MsOpSeaeAms obj = null;
-            obj = MsOpSeaeDAL.GetAmsData(condition);
+            obj = MsOpSeaeDAL.GetAmsData(SqlCondition.Checked(condition));
             string result = JsonConvert.Serialize(new { success = true, message = "查询成功", dates = obj });
             return new ContentResult { Content = result };
         }
