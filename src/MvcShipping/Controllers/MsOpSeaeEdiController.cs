@@ -75,7 +75,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            var list = MsOpSeaeEdiDAL.MsOpSeaeEdiDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            var list = MsOpSeaeEdiDAL.MsOpSeaeEdiDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
 
             var entityList = list.Skip(start).Take(limit);
             string result = JsonConvert.Serialize(new { Success = true, Message = "查询成功", total = list.Count, data = entityList.ToList() });
@@ -92,7 +92,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetDataListStr(string sort, string condition)
         {
-            var list = MsOpSeaeEdiDAL.MsOpSeaeEdiDAL.GetDataListStr(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            var list = MsOpSeaeEdiDAL.MsOpSeaeEdiDAL.GetDataListStr(SqlCondition.Checked(condition), Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             string result = JsonConvert.Serialize(new { Success = true, Message = "查询成功", data = list});
             return new ContentResult { Content = result };
         }
@@ -110,7 +110,7 @@ namespace CalbeRo.MvcShipping.Controllers
             MsOpSeaeEdi entity = null;
             if (handle == "edit")
             {
-                entity = MsOpSeaeEdiDAL.MsOpSeaeEdiDAL.GetData(condition);      //修改查询
+                entity = MsOpSeaeEdiDAL.MsOpSeaeEdiDAL.GetData(SqlCondition.Checked(condition));      //修改查询
             }
             if (entity == null)
             {
@@ -128,7 +128,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetBodyList(string condition)
         {
-            var list = MsOpSeaeEdiDAL.MsOpSeaeEdiDAL.GetBodyList(condition);
+            var list = MsOpSeaeEdiDAL.MsOpSeaeEdiDAL.GetBodyList(SqlCondition.Checked(condition));
             string result = JsonConvert.Serialize(new { Success = true, Message = "查询成功", total = list.Count, data = list.ToList() });
             return new ContentResult { Content = result };
         }
@@ -140,7 +140,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetCargoList(string condition)
         {
-            var list = MsOpSeaeEdiDAL.MsOpSeaeEdiDAL.GetCargoList(condition);
+            var list = MsOpSeaeEdiDAL.MsOpSeaeEdiDAL.GetCargoList(SqlCondition.Checked(condition));
             string result = JsonConvert.Serialize(new { Success = true, Message = "查询成功", total = list.Count, data = list.ToList() });
             return new ContentResult { Content = result };
         }
