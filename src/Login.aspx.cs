@@ -175,6 +175,7 @@ namespace CalbeRo {
                                     }
 
                                     bool isOk = cookie.setCookie("DSUSERID", Server.UrlEncode(user.Gid));
+                                    isOk = cookie.setCookie("DSLOGINID", ule.GID);
                                     isOk = cookie.setCookie("COMPANYCODENAME", Server.UrlEncode(company));
                                     isOk = cookie.setCookie("COMPANYNAME", Server.UrlEncode(name));
                                     isOk = cookie.setCookie("CODENAME", Server.UrlEncode(user.CodeName));

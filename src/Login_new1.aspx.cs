@@ -143,6 +143,7 @@ namespace CalbeRo
                                         }
 
                                         bool is_ok = cookies.setCookie("DSUSERID", Server.UrlEncode(userEntity.Gid));
+                                        is_ok = cookies.setCookie("DSLOGINID", userLoginStatusEntity.GID);
                                         is_ok = cookies.setCookie("COMPANYCODENAME", Server.UrlEncode(tempCompany));
                                         is_ok = cookies.setCookie("COMPANYNAME", Server.UrlEncode(tempCompanyName));
                                         is_ok = cookies.setCookie("CODENAME", Server.UrlEncode(userEntity.CodeName));

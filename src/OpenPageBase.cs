@@ -21,7 +21,8 @@ namespace CalbeRo
                     UserLoginStatusDA da = new UserLoginStatusDA();
                     UserLoginStatusEntity en = new UserLoginStatusEntity();
                     en = da.GetLoginStatusByUserID(strUserId);
-                    if (en.GID != null)
+                    // the login record is this browser's own only when the login wrote its GID into DSLOGINID
+                    if (en.GID != null && en.GID == new Cookies().getCookie("DSLOGINID"))
                     {
                         DateTime dtSignBefore = en.SignInTime;
                         DateTime dtSignBeforeAdd = en.ServerDateTime;

@@ -29,7 +29,8 @@ namespace CalbeRo
                     entityLogin = da.GetLoginStatusByUserID(userid);
 
 
-                    if (entityLogin.GID != null)
+                    // the login record is this browser's own only when the login wrote its GID into DSLOGINID
+                    if (entityLogin.GID != null && entityLogin.GID == new Cookies().getCookie("DSLOGINID"))
                     {
                         DateTime dtSignIn = entityLogin.SignInTime;
                         DateTime dtServer = entityLogin.ServerDateTime;

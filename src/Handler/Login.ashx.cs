@@ -102,6 +102,7 @@ namespace CalbeRo.Handler
                                     //设置cookie
                                     Cookies cookie = new Cookies();
                                     cookie.setCookie("DSUSERID", HttpUtility.UrlEncode(userEntity.Gid));
+                                    cookie.setCookie("DSLOGINID", UserLoginStatusEntity.GID);
                                     cookie.setCookie("COMPANYCODENAME", HttpUtility.UrlEncode(strCompanyCodeName));
                                     cookie.setCookie("COMPANYNAME", HttpUtility.UrlEncode(strCompanyName));
                                     cookie.setCookie("CODENAME", HttpUtility.UrlEncode(userEntity.CodeName));

@@ -62,6 +62,26 @@ namespace CalbeRo.Tests
             }
         }
 
+        // a lost session comes back from the login's own cookies (the user's id and his login record's key), never from a user's id alone
+        [Fact]
+        public void AUsersIdInTheSignInCookieRestoresASessionOnlyWithHisLoginsKey()
+        {
+            string admin = "U0000000-0000-0000-0000-000000000001";
+            new WebSession().LogIn("DEMO", "admin", "123456");
+            string login = System.Convert.ToString(WebSession.Scalar("SELECT GID FROM user_login_status WHERE USERID = @p0", admin));
+            foreach (string page in new[] { "Default.aspx", "Invoice/InvoiceBookEdit.aspx?handle=add" })
+            {
+                foreach (bool withKey in new[] { true, false })
+                {
+                    var cookies = new System.Net.CookieContainer();
+                    cookies.Add(new System.Uri(WebSession.BaseUrl), new System.Net.Cookie("DSUSERID", admin));
+                    if (withKey) cookies.Add(new System.Uri(WebSession.BaseUrl), new System.Net.Cookie("DSLOGINID", login));
+                    var answer = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { CookieContainer = cookies }).GetAsync(WebSession.BaseUrl + page).Result;
+                    Assert.Equal(withKey, !answer.RequestMessage.RequestUri.AbsolutePath.ToLowerInvariant().EndsWith("/login.aspx"));
+                }
+            }
+        }
+
         [Fact]
         public void MainPageSendsAnonymousVisitorsToLogin()
         {
