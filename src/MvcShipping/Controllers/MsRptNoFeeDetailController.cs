@@ -52,6 +52,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult BsListData(int start, int limit, string condition, string sort, string printstr, string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string rangeDAstr = "";
             rangeDAstr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangeDAstr))
@@ -179,6 +180,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetSqlStr(string condition)
         {
+            condition = SqlCondition.Checked(condition);
             string rangeDAstr = "";
             rangeDAstr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangeDAstr))
@@ -206,6 +208,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult FeeListData(int start, int limit, string condition, string sort, string printstr, string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string rangeDAstr = "";
             rangeDAstr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangeDAstr))
@@ -282,6 +285,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult CustListData(int start, int limit, string condition, string sort, string printstr, string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string rangeDAstr = "";
             rangeDAstr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(rangeDAstr))
@@ -382,6 +386,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult SumListData(int start, int limit, string condition, string sort)
         {
+            condition = SqlCondition.Checked(condition);
             string rangeDAstr = "";
 
             rangeDAstr = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
