@@ -37,6 +37,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult SaleListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string startmonth, string endmonth)
         {
+            condition = SqlCondition.Checked(condition);
             string temp = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(temp))
             {
@@ -118,6 +119,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult CustListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string startmonth, string endmonth)
         {
+            condition = SqlCondition.Checked(condition);
             string temp = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(temp))
             {
@@ -201,6 +203,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult SaleCustListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string startmonth, string endmonth)
         {
+            condition = SqlCondition.Checked(condition);
             string temp = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(temp))
             {
@@ -284,6 +287,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult SumListData(int start, int limit, string condition, string sort, string startmonth, string endmonth)
         {
+            condition = SqlCondition.Checked(condition);
             string temp = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(temp))
             {
