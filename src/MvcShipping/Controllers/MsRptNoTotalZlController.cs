@@ -31,6 +31,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
     public ContentResult SaleListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string strdate)
     {
+      condition = SqlCondition.Checked(condition);
       string showname = MsRptNoTotalZlController.GetRangDAStr("index", Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]));
       if (!string.IsNullOrEmpty(showname))
       {
@@ -159,6 +160,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
     public ContentResult CustListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string strdate)
     {
+      condition = SqlCondition.Checked(condition);
       string showname = MsRptNoTotalZlController.GetRangDAStr("index", Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]));
       if (!string.IsNullOrEmpty(showname))
       {
@@ -287,6 +289,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
     public ContentResult SaleCustListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string strdate)
     {
+      condition = SqlCondition.Checked(condition);
       string showname = MsRptNoTotalZlController.GetRangDAStr("index", Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]));
       if (!string.IsNullOrEmpty(showname))
       {
@@ -929,6 +932,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
     public ContentResult SumListData(int start, int limit, string condition, string sort, string strdate)
     {
+      condition = SqlCondition.Checked(condition);
       string showname = MsRptNoTotalZlController.GetRangDAStr("index", Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]));
       if (!string.IsNullOrEmpty(showname))
       {
