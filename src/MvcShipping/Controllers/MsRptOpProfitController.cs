@@ -36,6 +36,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult BsListData(int start, int limit, string condition, string sort, string printstr,string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string strSql = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(strSql))
             {
@@ -150,6 +151,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult CustListData(int start, int limit, string condition, string sort, string printstr,string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string strSql = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(strSql))
             {
@@ -250,6 +252,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult SaleListData(int start, int limit, string condition, string sort, string printstr,string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string strSql = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(strSql))
             {
@@ -333,6 +336,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult DeptListData(int start, int limit, string condition, string sort, string printstr,string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string strSql = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(strSql))
             {
@@ -423,6 +427,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult OpListData(int start, int limit, string condition, string sort, string printstr,string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string strSql = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(strSql))
             {
@@ -513,6 +518,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult BsSourceListData(int start, int limit, string condition, string sort, string printstr,string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string strSql = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(strSql))
             {
@@ -604,6 +610,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult BsSourceDetailListData(int start, int limit, string condition, string sort, string printstr,string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             string strSql = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(strSql))
             {
@@ -695,6 +702,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult SumListData(int start, int limit, string condition, string sort,string printstr)
         {
+            condition = SqlCondition.Checked(condition);
             string strSql = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(strSql))
             {
