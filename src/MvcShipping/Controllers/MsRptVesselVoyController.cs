@@ -31,6 +31,7 @@ namespace CalbeRo.MvcShipping.Controllers
         #region 获取csfVesselVoy数据
         public ContentResult VesselListData(int start, int limit, string condition, string sort, string printstr, string sortstr)
         {
+            condition = SqlCondition.Checked(condition);
             StringBuilder strBUill = new StringBuilder();
             strBUill.Append("SELECT B.VESSEL,B.VOYNO,B.PORTLOAD,B.PORTDISCHARGE");
             strBUill.Append(",COUNT(B.BSNO) AS BLCOUNT,SUM(B.NETWEIGHT) AS NETWEIGHT,SUM(B.KGS) AS KGS,SUM(B.TEU) AS TEU");
