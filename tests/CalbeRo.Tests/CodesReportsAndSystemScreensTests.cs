@@ -647,6 +647,17 @@ namespace CalbeRo.Tests
             finally { WebSession.Execute(range, 0); }
         }
 
+        // admin's range adds no filter: a search for two bills still counts only their settled receipts, not one whose audit was cancelled (category 15)
+        [Fact]
+        public void ProfitTotalsOfASearchForTwoBillsCountOnlyTheirSettledReceipts()
+        {
+            var job = new MvcJob("MvcShipping/MsRptZjTotal");
+            string a = BillWithFees(job, WebSession.Unique("VSL")), b = BillWithFees(job, WebSession.Unique("VSL"));
+            WebSession.Execute("UPDATE ch_fee_do SET CATEGORY=15 WHERE BILLNO=@p0", Settle(job, 1, "报表客户", b, "RMB", "", "[]"));
+            string cust = Flat(job.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + a + "' or B.BSNO='" + b + "'", "sort", "", "printstr", ""));
+            Assert.Matches("\"CUSTOMERNAME\": \"报表客户\",[^}]*\"TTLDRATS\": \"0.00%\"", cust);
+        }
+
         [Fact]
         public void MonthlyReportsPutABulkBillsFeesInTheMonthOfItsOperation()
         {

@@ -38,6 +38,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <param name="printstr">是否打印</param>
         public ContentResult CustListData(int start, int limit, string condition, string sort, string printstr)
         {
+            condition = SqlCondition.Checked(condition);
             string ss = GetRangDAStr("index", Convert.ToString(Session["USERID"]),
                    Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(ss))
@@ -149,6 +150,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <param name="printstr">是否打印</param>
         public ContentResult SaleListData(int start, int limit, string condition, string sort, string printstr)
         {
+            condition = SqlCondition.Checked(condition);
             string ss = GetRangDAStr("index", Convert.ToString(Session["USERID"]),
                   Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(ss))
@@ -259,6 +261,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <param name="printstr">是否打印</param>
         public ContentResult OpListData(int start, int limit, string condition, string sort, string printstr)
         {
+            condition = SqlCondition.Checked(condition);
             string ss = GetRangDAStr("index", Convert.ToString(Session["USERID"]),
                   Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(ss))
@@ -368,6 +371,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <param name="printstr">是否打印</param>
         public ContentResult SumListData(int start, int limit, string condition, string sort, string printstr)
         {
+            condition = SqlCondition.Checked(condition);
             string ss = GetRangDAStr("index", Convert.ToString(Session["USERID"]),
                   Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(ss))
