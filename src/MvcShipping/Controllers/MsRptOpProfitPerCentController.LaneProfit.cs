@@ -28,9 +28,9 @@ namespace CalbeRo.MvcShipping.Controllers
         {
             StringBuilder sbSqlQuery = new StringBuilder();
 
-            // This always holds " 1=1", so the data-permission clause further down always appends
-            // "and 1=1" and never narrows the rows.
-            string sbwhere = " 1=1";
+            // The user's data range (own, department or company bills), as SumListData reads it; it names
+            // the bill B, so each of the five blocks below takes its bills from the bills in the range.
+            string sbwhere = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), companyID);
             strOPLB = strOPLB ?? ""; strBSTYPE = strBSTYPE ?? ""; strSALES = strSALES ?? ""; strOP = strOP ?? ""; strCUSTOMER = strCUSTOMER ?? "";
             strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? ""; strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
             strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? ""; strETDDATEBGN = strETDDATEBGN ?? ""; strETDDATEEND = strETDDATEEND ?? "";
@@ -128,6 +128,8 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sbSqlQuery.AppendLine("and A1.BSSOURCEDETAIL=@BSSOURCEDETAIL");
             }
+            if (!string.IsNullOrEmpty(sbwhere))
+            { sbSqlQuery.AppendLine("and A1.BSNO in (select B.BSNO from v_op_bill as B where " + sbwhere + ")"); }
             sbSqlQuery.AppendLine(") as SUMRMBAMOUNT, ");
 
             sbSqlQuery.AppendLine(@"(B.USDDR-B.USDCR) AS USDAMOUNT, ");
@@ -199,6 +201,8 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sbSqlQuery.AppendLine("and A2.BSSOURCEDETAIL=@BSSOURCEDETAIL");
             }
+            if (!string.IsNullOrEmpty(sbwhere))
+            { sbSqlQuery.AppendLine("and A2.BSNO in (select B.BSNO from v_op_bill as B where " + sbwhere + ")"); }
             sbSqlQuery.AppendLine(") as SUMUSDAMOUNT, ");
 
             sbSqlQuery.AppendLine(@"(B.OTDR-B.OTCR) AS OTAMOUNT, ");
@@ -270,6 +274,8 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sbSqlQuery.AppendLine("and A4.BSSOURCEDETAIL=@BSSOURCEDETAIL");
             }
+            if (!string.IsNullOrEmpty(sbwhere))
+            { sbSqlQuery.AppendLine("and A4.BSNO in (select B.BSNO from v_op_bill as B where " + sbwhere + ")"); }
             sbSqlQuery.AppendLine(") as SUMOTAMOUNT, ");
             sbSqlQuery.AppendLine(@"(B.TTLDR-B.TTLCR) AS TTLAMOUNT,  ");
             sbSqlQuery.AppendLine(@"(select SUM(B3.TTLDR-B3.TTLCR) from v_op_bill as A3  ");
@@ -340,6 +346,8 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 sbSqlQuery.AppendLine("and A3.BSSOURCEDETAIL=@BSSOURCEDETAIL");
             }
+            if (!string.IsNullOrEmpty(sbwhere))
+            { sbSqlQuery.AppendLine("and A3.BSNO in (select B.BSNO from v_op_bill as B where " + sbwhere + ")"); }
             sbSqlQuery.AppendLine(") as SUMTTLAMOUNT, ");
             sbSqlQuery.AppendLine(@"A.INPUTBY ");
             sbSqlQuery.AppendLine(@"from v_op_bill as A ");
@@ -416,7 +424,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
             //获取数据的权限..
             if (!string.IsNullOrEmpty(sbwhere))
-            { sbSqlQuery.AppendLine("and " + sbwhere); }
+            { sbSqlQuery.AppendLine("and A.BSNO in (select B.BSNO from v_op_bill as B where " + sbwhere + ")"); }
 
             // Rows are sorted first by the day text yyyy/mm/dd (style 111, cut to 10 characters)
             // and then by total profit, lowest first, within each day.

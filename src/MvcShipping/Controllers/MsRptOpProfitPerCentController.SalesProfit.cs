@@ -37,9 +37,9 @@ namespace CalbeRo.MvcShipping.Controllers
             strBSSOURCE = strBSSOURCE ?? ""; strBSSOURCEDETAIL = strBSSOURCEDETAIL ?? ""; strVESSEL = strVESSEL ?? ""; strVOYNO = strVOYNO ?? "";
             strEXPDATEBGN = strEXPDATEBGN ?? ""; strEXPDATEEND = strEXPDATEEND ?? ""; strETDDATEBGN = strETDDATEBGN ?? ""; strETDDATEEND = strETDDATEEND ?? "";
             strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
-            // This stays "1=1", so the "and 1=1" appended near the end has no effect on the
-            // result.
-            string lockqueryString = "1=1";
+            // The user's data range (own, department or company bills), as SumListData reads it; it names
+            // the bill B, so each of the five blocks takes its shipments from the bills in the range.
+            string lockqueryString = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), companyID);
             // Style 111 formats the date as yyyy/mm/dd, and the first ten characters are kept. The
             // MONTHNAME column therefore holds the full day, for example 2023/05/17, not just the
             // month.
@@ -136,6 +136,10 @@ namespace CalbeRo.MvcShipping.Controllers
                 queryStr.AppendLine("and A1.BSSOURCEDETAIL=@BSSOURCEDETAIL");
             }
 
+            if (!string.IsNullOrEmpty(lockqueryString))
+            {
+                queryStr.AppendLine("and A1.BSNO in (select B.BSNO from v_op_bill as B where " + lockqueryString + ")");
+            }
             // This closes the RMB subquery. The closing text ends with a comma because more
             // select-list columns follow.
             queryStr.AppendLine(") as SUMRMBAMOUNT, ");
@@ -211,6 +215,10 @@ namespace CalbeRo.MvcShipping.Controllers
                 queryStr.AppendLine("and A2.BSSOURCEDETAIL=@BSSOURCEDETAIL");
             }
 
+            if (!string.IsNullOrEmpty(lockqueryString))
+            {
+                queryStr.AppendLine("and A2.BSNO in (select B.BSNO from v_op_bill as B where " + lockqueryString + ")");
+            }
             queryStr.AppendLine(") as SUMUSDAMOUNT, ");
 
             // Other currencies use alias A4/B4, and the total block below uses A3/B3. The order of
@@ -286,6 +294,10 @@ namespace CalbeRo.MvcShipping.Controllers
                 queryStr.AppendLine("and A4.BSSOURCEDETAIL=@BSSOURCEDETAIL");
             }
 
+            if (!string.IsNullOrEmpty(lockqueryString))
+            {
+                queryStr.AppendLine("and A4.BSNO in (select B.BSNO from v_op_bill as B where " + lockqueryString + ")");
+            }
             queryStr.AppendLine(") as SUMOTAMOUNT, ");
 
 
@@ -362,6 +374,10 @@ namespace CalbeRo.MvcShipping.Controllers
                 queryStr.AppendLine("and A3.BSSOURCEDETAIL=@BSSOURCEDETAIL");
             }
 
+            if (!string.IsNullOrEmpty(lockqueryString))
+            {
+                queryStr.AppendLine("and A3.BSNO in (select B.BSNO from v_op_bill as B where " + lockqueryString + ")");
+            }
             // INPUTBY has no trailing comma, since it is the last select-list column before FROM.
             queryStr.AppendLine(") as SUMTTLAMOUNT, ");
             queryStr.AppendLine("A.INPUTBY ");
@@ -444,7 +460,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
             if (!string.IsNullOrEmpty(lockqueryString))
             {
-                queryStr.AppendLine("and " + lockqueryString);
+                queryStr.AppendLine("and A.BSNO in (select B.BSNO from v_op_bill as B where " + lockqueryString + ")");
             }
             // The sort is by the same day string as MONTHNAME, then by total profit ascending. The
             // yyyy/mm/dd form sorts correctly as text.
