@@ -489,7 +489,9 @@ namespace CalbeRo.MvcShipping.Controllers
             // every bill that passes the filters. Unlike the amount report, there is no
             // positive-value condition, so the total and the list cover the same bills.
             System.Text.StringBuilder _strQry2 = new System.Text.StringBuilder();
-            String _strSql2 = "1=1";
+            // The user's data range (own, department or company bills), as SumListData reads it; it names
+            // the bill B, so both the total and the list below read v_op_bill as B.
+            String _strSql2 = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), companyID);
             strOPYear = strOPYear ?? ""; strOPMonth = strOPMonth ?? ""; strACCDATEBGN = strACCDATEBGN ?? ""; strACCDATEEND = strACCDATEEND ?? "";
             strCUSTOMERNAME = strCUSTOMERNAME ?? ""; strSALE = strSALE ?? ""; strBSTYPE = strBSTYPE ?? ""; strOPLBNAME = strOPLBNAME ?? ""; strBSSOURCE = strBSSOURCE ?? "";
 
@@ -506,7 +508,7 @@ namespace CalbeRo.MvcShipping.Controllers
             _strQry2.AppendLine("INPUTBY, ");
             // The total is a correlated-free subquery, so TEUAMOUNT is the same on every row of
             // one result.
-            _strQry2.AppendLine("(select SUM(TEU) from v_op_bill ");
+            _strQry2.AppendLine("(select SUM(TEU) from v_op_bill as B ");
             _strQry2.AppendLine("where BSTYPE is not NULL and BSTYPE<>'' ");
             // The TEU column is both checked for NULL and compared with an empty string. Both
             // tests must stay in the outer WHERE clause as well, so that the total and the list
@@ -571,10 +573,14 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 _strQry2.AppendLine("and BSSOURCE=@BSSOURCE");
             }
+            if (!string.IsNullOrEmpty(_strSql2))
+            {
+                _strQry2.AppendLine("and " + _strSql2);
+            }
             // The subquery ends here. The outer WHERE clause below repeats the filters so that the
             // listed bills are the ones that were summed.
             _strQry2.AppendLine(") as TEUAMOUNT ");
-            _strQry2.AppendLine("from v_op_bill ");
+            _strQry2.AppendLine("from v_op_bill as B ");
             _strQry2.AppendLine("where BSTYPE is not NULL and BSTYPE<>'' ");
             _strQry2.AppendLine("and TEU is not NULL and TEU<>'' ");
             //年份
@@ -636,7 +642,6 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             if (!string.IsNullOrEmpty(_strSql2))
             {
-                // Always appends the always-true "1=1" condition, since _strSql2 is never changed.
                 _strQry2.AppendLine("and " + _strSql2);
             }
             // Rows are sorted by operation date, then by TEU from smallest to largest within each
