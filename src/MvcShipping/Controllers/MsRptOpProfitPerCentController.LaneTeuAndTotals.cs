@@ -244,6 +244,10 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult SumListData(int start, int limit, string condition, string sort, string printstr, string objname,string sumfieldtype)
         {
+            condition = SqlCondition.Checked(condition);
+            // objname is the bill column that the sums are shared out by: one of those the screen offers
+            if (Array.IndexOf(new[] { "B.BSSOURCE", "B.SALE", "B.OP", "B.BSTYPE", "B.CUSTOMERNAME", "B.LANE" }, objname) < 0)
+                throw new ArgumentException("统计项无效: " + objname);
 
             string strcondition = GetRangDAStr("index", Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(strcondition))

@@ -15,7 +15,7 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <label>objname (the bill column shared out: B.SALE, B.OP, B.CUSTOMERNAME, B.LANE...) <input name="objname" value="B.CUSTOMERNAME" /></label> <label>sumfieldtype (利润, 欠费 or TEU) <input name="sumfieldtype" value="利润" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
+<fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <label>objname (the bill column shared out: B.BSSOURCE, B.SALE, B.OP, B.BSTYPE, B.CUSTOMERNAME or B.LANE) <input name="objname" value="B.CUSTOMERNAME" /></label> <label>sumfieldtype (利润, 欠费 or TEU) <input name="sumfieldtype" value="利润" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
