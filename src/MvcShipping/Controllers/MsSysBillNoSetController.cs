@@ -37,7 +37,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(string condition, string sort)
         {
-            List<SysBillNoSet> entitys = MsSysBillNoSetDAL.GetDataList(condition, Convert.ToString(Session["COMPANYID"]), sort, "");
+            List<SysBillNoSet> entitys = MsSysBillNoSetDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"]), sort, "");
             string result = JsonConvert.Serialize(new
             {
                 success = true,
@@ -58,7 +58,7 @@ namespace CalbeRo.MvcShipping.Controllers
             SysBillNoSet entity = null;
             if (handle == "edit")
             {
-                List<SysBillNoSet> entitys = MsSysBillNoSetDAL.GetDataList(condition, Convert.ToString(Session["COMPANYID"]), null, "");
+                List<SysBillNoSet> entitys = MsSysBillNoSetDAL.GetDataList(SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"]), null, "");
                 if (entitys.Count > 0)
                     entity = entitys[0];
             }
@@ -138,7 +138,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetBillTypeDataList(string condition, string sort)
         {
-            List<CalbeRo.MvcShipping.Models.SysBillType.BillType> entitys = MsSysBillNoSetDAL.GetBillTypeDataList(condition, Convert.ToString(Session["COMPANYID"]), sort);
+            List<CalbeRo.MvcShipping.Models.SysBillType.BillType> entitys = MsSysBillNoSetDAL.GetBillTypeDataList(SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"]), sort);
             string result = JsonConvert.Serialize(new
             {
                 success = true,
@@ -159,7 +159,7 @@ namespace CalbeRo.MvcShipping.Controllers
             CalbeRo.MvcShipping.Models.SysBillType.BillType entity = null;
             if (handle == "edit")
             {
-                List<CalbeRo.MvcShipping.Models.SysBillType.BillType> entitys = MsSysBillNoSetDAL.GetBillTypeDataList(condition, Convert.ToString(Session["COMPANYID"]), null);
+                List<CalbeRo.MvcShipping.Models.SysBillType.BillType> entitys = MsSysBillNoSetDAL.GetBillTypeDataList(SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"]), null);
                 if (entitys.Count > 0)
                     entity = entitys[0];
             }
