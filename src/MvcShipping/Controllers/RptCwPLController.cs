@@ -143,7 +143,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 };
             }
 
-            List<RptCwPLDetailEntity> list = RptCwPLDAL.GetDetailList(ACCDATE, condition, Convert.ToString(Session["COMPANYID"]));
+            List<RptCwPLDetailEntity> list = RptCwPLDAL.GetDetailList(ACCDATE, SqlCondition.Checked(condition), Convert.ToString(Session["COMPANYID"]));
             string json = JsonConvert.Serialize(new
             {
                 success = true,
