@@ -32,7 +32,11 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult SumListData(string condition,string sort,
             string printstr,string objname,string sumfieldtype,string startmonth,string endmonth)
         {
-            
+            condition = SqlCondition.Checked(condition);
+            // objname is ALL or the bill column that the months are compared by: one of those the screen offers
+            if (Array.IndexOf(new[] { "ALL", "B.BSSOURCE", "B.SALE", "B.OP", "B.BSTYPE", "B.CUSTOMERNAME", "B.LANE" }, objname) < 0)
+                throw new ArgumentException("统计项无效: " + objname);
+
             string strRangDA = GetRangDAStr("index", System.Convert.ToString(Session["USERID"]),
               System.Convert.ToString(Session["SHOWNAME"]), System.Convert.ToString(Session["COMPANYID"]));
             if (!string.IsNullOrEmpty(strRangDA))
@@ -285,6 +289,10 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetObjListData(string condition,string objname, string sumfieldtype)
         {
+            condition = SqlCondition.Checked(condition);
+            // objname is ALL or the bill column that the months are compared by: one of those the screen offers
+            if (Array.IndexOf(new[] { "ALL", "B.BSSOURCE", "B.SALE", "B.OP", "B.BSTYPE", "B.CUSTOMERNAME", "B.LANE" }, objname) < 0)
+                throw new ArgumentException("统计项无效: " + objname);
             List<CalbeRo.MvcShipping.Models.MonthDataSet.MonthDataSet> monthss = GetObjList(condition, objname, sumfieldtype,
                  System.Convert.ToString(Session["USERID"]), System.Convert.ToString(Session["SHOWNAME"]), System.Convert.ToString(Session["COMPANYID"]));
             var msg = JsonConvert.Serialize(new

@@ -15,9 +15,9 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <label>objname (ALL, or the bill column compared: B.SALE, B.OP, B.CUSTOMERNAME, B.LANE...) <input name="objname" value="ALL" /></label> <label>sumfieldtype (利润, 欠费 or TEU) <input name="sumfieldtype" value="利润" /></label> <label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
+<fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <label>objname (ALL, or the bill column compared: B.BSSOURCE, B.SALE, B.OP, B.BSTYPE, B.CUSTOMERNAME or B.LANE) <input name="objname" value="ALL" /></label> <label>sumfieldtype (利润, 欠费 or TEU) <input name="sumfieldtype" value="利润" /></label> <label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
 <fieldset id="p_GetMonthsData"><legend>GetMonthsData</legend><label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_GetMonthsData()">GetMonthsData</button></fieldset>
-<fieldset id="p_GetObjListData"><legend>GetObjListData</legend><label>objname (ALL, or the bill column compared: B.SALE, B.OP, B.CUSTOMERNAME, B.LANE...) <input name="objname" value="ALL" /></label> <label>sumfieldtype (利润, 欠费 or TEU) <input name="sumfieldtype" value="利润" /></label> <button type="button" onclick="act_GetObjListData()">GetObjListData</button></fieldset>
+<fieldset id="p_GetObjListData"><legend>GetObjListData</legend><label>objname (ALL, or the bill column compared: B.BSSOURCE, B.SALE, B.OP, B.BSTYPE, B.CUSTOMERNAME or B.LANE) <input name="objname" value="ALL" /></label> <label>sumfieldtype (利润, 欠费 or TEU) <input name="sumfieldtype" value="利润" /></label> <button type="button" onclick="act_GetObjListData()">GetObjListData</button></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
