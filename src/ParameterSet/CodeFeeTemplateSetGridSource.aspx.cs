@@ -11,6 +11,7 @@ using System.Data;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Text.RegularExpressions;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.ParameterSet
 {
@@ -156,7 +157,8 @@ namespace CalbeRo.ParameterSet
                && Request.QueryString["hid_sel"].ToString().Trim() != "")
             {
                 System.Text.UnicodeEncoding decode = new System.Text.UnicodeEncoding();
-                this.ViewState["hid_sel"] = decode.GetString(decode.GetBytes(Regex.Unescape(Request.QueryString["hid_sel"].ToString().Trim())));
+                //查询条件：and 之后的条件经 SqlCondition 检查，整体作为一项
+                this.ViewState["hid_sel"] = " and " + SqlCondition.Checked(Regex.Replace(decode.GetString(decode.GetBytes(Regex.Unescape(Request.QueryString["hid_sel"].ToString().Trim()))), @"^\s*and\s", "", RegexOptions.IgnoreCase));
 
 
             }

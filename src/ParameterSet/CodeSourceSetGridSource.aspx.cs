@@ -14,6 +14,7 @@ namespace CalbeRo.ParameterSet
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Xml;
+    using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
     public class CodeSourceSetGridSource : Page
     {
@@ -328,6 +329,11 @@ namespace CalbeRo.ParameterSet
             {
                 UnicodeEncoding encoding = new UnicodeEncoding();
                 this.ViewState["strSel"] = encoding.GetString(encoding.GetBytes(Regex.Unescape(base.Request.QueryString["strSel"].ToString().Trim())));
+                // a condition (other than none): the terms after its leading and checked by SqlCondition, kept as one term
+                if (this.ViewState["strSel"].ToString() != "")
+                {
+                    this.ViewState["strSel"] = " and " + SqlCondition.Checked(Regex.Replace(this.ViewState["strSel"].ToString(), @"^\s*and\s", "", RegexOptions.IgnoreCase));
+                }
             }
             string str = "";
             if (this.strHandle == null)

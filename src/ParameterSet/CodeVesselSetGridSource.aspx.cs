@@ -7,6 +7,7 @@ using System.Web;
 using System.Xml;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.ParameterSet
 {
@@ -82,6 +83,11 @@ namespace CalbeRo.ParameterSet
             {
                 UnicodeEncoding encoding = new UnicodeEncoding();
                 ViewState["strSel"] = encoding.GetString(encoding.GetBytes(Regex.Unescape(Request.QueryString["strSel"].ToString().Trim())));
+                //a condition (other than none): the terms after its leading and checked by SqlCondition, kept as one term
+                if (ViewState["strSel"].ToString() != "")
+                {
+                    ViewState["strSel"] = " and " + SqlCondition.Checked(Regex.Replace(ViewState["strSel"].ToString(), @"^\s*and\s", "", RegexOptions.IgnoreCase));
+                }
             }
 
             if (strHandle != null)

@@ -275,6 +275,24 @@ namespace CalbeRo.Tests
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_vessel WHERE VSID = @p0", vsid)));
         }
 
+        // CodeVesselSetGridSource and _2: a search for two vessels (two voyages), shown a row a page, lists the second on the
+        // second page, its condition kept as one term beside the page's own NOT IN
+        [Fact]
+        public void VesselsAndVoyagesOfASearchForTwoListedOnePerPage()
+        {
+            var web = WebSession.Admin();
+            string u = WebSession.Unique("EVER "), vsid = Guid.NewGuid().ToString("N"), other = Guid.NewGuid().ToString("N");
+            string a = u + "A", b = u + "B", voyA = Guid.NewGuid().ToString(), voyB = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO code_vessel (VSID, VESSEL, CNAME) VALUES (@p0, @p1, N'长荣'), (@p2, @p3, N'长荣')", vsid, a, other, b);
+            WebSession.Execute("INSERT INTO code_voyno (VOID, VSID, VOYNO, VESSEL) VALUES (@p0, @p1, @p2, @p3), (@p4, @p1, @p5, @p3)", voyA, vsid, a, a, voyB, b);
+            string second = web.Data("ParameterSet/CodeVesselSetGridSource.aspx?handle=list&cur_page=2&show_page=1&strSel=" + Esc(" and VESSEL='" + b + "' or VESSEL='" + a + "'"));
+            Assert.Contains("{id:\"" + other + "\"", second);
+            Assert.DoesNotContain(vsid, second);
+            second = web.Data("ParameterSet/CodeVesselSetGridSource_2.aspx?handle=list&cur_page=2&show_page=1&hid_strSel=" + Esc(" and VOYNO='" + b + "' or VOYNO='" + a + "'"));
+            Assert.Contains("{id:\"" + voyB + "\"", second);
+            Assert.DoesNotContain(voyA, second);
+        }
+
         [Fact]
         public void BusinessSourcesWithTheirDetailsAddedListedAndDeletedDetailsFirst()
         {
@@ -300,6 +318,22 @@ namespace CalbeRo.Tests
             web.PostBack("ParameterSet/CodeSourceSet.aspx", list, "btDel2", new Dictionary<string, string> { { "hid_id2", detailId } });
             web.PostBack("ParameterSet/CodeSourceSet.aspx", list, "btDel", new Dictionary<string, string> { { "hid_id", id } });
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_source WHERE SOURCEID = @p0", id)));
+        }
+
+        // CodeSourceSetGridSource and _2: a search for two sources (two details), shown a row a page, lists the second on the
+        // second page, its condition kept as one term beside the page's own NOT IN
+        [Fact]
+        public void SourcesAndDetailsOfASearchForTwoListedOnePerPage()
+        {
+            var web = WebSession.Admin();
+            string u = WebSession.Unique("来源"), id = Guid.NewGuid().ToString("N"), other = Guid.NewGuid().ToString("N");
+            string a = u + "A", b = u + "B", detailA = Guid.NewGuid().ToString(), detailB = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO code_source (GID, SOURCEID, SOURCENAME) VALUES (@p0, @p0, @p1), (@p2, @p2, @p3)", id, a, other, b);
+            WebSession.Execute("INSERT INTO code_source_detail (GID, SOURCEDETAILID, SOURCEID, SOURCEDETAIL) VALUES (@p0, @p0, @p1, @p2), (@p3, @p3, @p1, @p4)", detailA, id, a, detailB, b);
+            string second = web.Data("ParameterSet/CodeSourceSetGridSource.aspx?handle=list&cur_page=2&show_page=1&strSel=" + Esc(" and SOURCENAME='" + b + "' or SOURCENAME='" + a + "'"));
+            Assert.Equal("{rows:[{id:\"" + other + "\",data:[\"" + b + "\",\"\"]}]}", second);
+            second = web.Data("ParameterSet/CodeSourceSetGridSource_2.aspx?handle=list&cur_page=2&show_page=1&hid_strSel=" + Esc(" and SOURCEDETAIL='" + b + "' or SOURCEDETAIL='" + a + "'"));
+            Assert.Equal("{rows:[{id:\"" + detailB + "\",data:[\"0\",\"" + a + "\",\"" + b + "\"]}]}", second);
         }
 
         [Fact]
@@ -542,6 +576,25 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("ParameterSet/FeeTemplateGridSource.aspx?handle=deletetemplate&id=" + gid));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_fee_template WHERE GID = @p0", gid)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_fee_templatedetail WHERE TEMPLATEID = @p0", gid)));
+        }
+
+        // CodeFeeTemplateSetGridSource: a search for two templates keeps to the user's data range (a user who sees his company's
+        // templates, not the branch's) and the picker's fee type (the receivable template, not the payable one)
+        [Fact]
+        public void FeeTemplateSearchForTwoKeepsToTheUsersCompanyAndThePickersFeeType()
+        {
+            string branch = WebSession.Unique("收费模板"), own = WebSession.Unique("付费模板"), gidBranch = Guid.NewGuid().ToString(), gidOwn = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO code_fee_template (GID, OPTYPE, FEETYPE, NAME, DESCRIPTION, CREATEUSER, CORPID, CREATETIME) VALUES (@p0, 1, 1, @p1, 'FOB', 'U0000000-0000-0000-0000-000000000001', 'C0000000-0000-0000-0308-000000000001', GETDATE()), (@p2, 1, 2, @p3, 'FOB', 'U0000000-0000-0000-0000-000000000001', 'C0000000-0000-0000-0000-000000000001', GETDATE())", gidBranch, branch, gidOwn, own);
+            string search = Esc(" and NAME='" + branch + "' or NAME='" + own + "'");
+            var web = BillFormsListsAndViewsTests.UserWithoutDepartment(WebSession.Unique("ft", 6), "modCodeFeeTemplateSet", 1, 1);
+            string list = web.Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=list&cur_page=1&show_page=30&hid_sel=" + search);
+            Assert.Contains("{id:\"" + gidOwn + "\"", list);
+            Assert.DoesNotContain(gidBranch, list);
+            Assert.Equal("1", web.Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=page&hid_sel=" + search));
+
+            string picker = WebSession.Admin().Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=poptemplate&type=1&cur_page=1&show_page=30&hid_sel=" + search);
+            Assert.Contains("{id:\"" + gidBranch + "\"", picker);
+            Assert.DoesNotContain(gidOwn, picker);
         }
 
         [Fact]
