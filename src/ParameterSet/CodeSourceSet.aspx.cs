@@ -13,6 +13,7 @@ using System.Xml.Serialization;
 using JsonHelper;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 using Newtonsoft.Json;
 
@@ -219,7 +220,9 @@ namespace CalbeRo.ParameterSet
 
             if (hid_strSel.Value.Trim() != "")
             {
-                strMsg = T_ALL_DA.GetOpBlissueUpdate(hid_strSel.Value.Trim(), strUserID.Trim());
+                //选中的条件：and 之后的条件经 SqlCondition 检查，整体作为一项
+                string strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel.Value.Trim(), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                strMsg = T_ALL_DA.GetOpBlissueUpdate(strSel, strUserID.Trim());
 
                 if (strMsg != "")
                 {
@@ -237,10 +240,12 @@ namespace CalbeRo.ParameterSet
 
             if (hid_strSel.Value.Trim() != "")
             {
-                strMsg = T_ALL_DA.GetOpBlissueUpdate(hid_strSel.Value.Trim() + " and SOURCEID='" + hid_SOURCEID.Value.Replace("'", "''") + "' and BLSTATUS='申请提单'", strUserID.Trim()); //------SOURCEID为后加，其目的是为了解决：例如当前页面显示市场来源大类是AMV，则不允许选中其它市场来源大类数据生成提单。
+                //选中的条件：and 之后的条件经 SqlCondition 检查，整体作为一项
+                string strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel.Value.Trim(), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                strMsg = T_ALL_DA.GetOpBlissueUpdate(strSel + " and SOURCEID='" + hid_SOURCEID.Value.Replace("'", "''") + "' and BLSTATUS='申请提单'", strUserID.Trim()); //------SOURCEID为后加，其目的是为了解决：例如当前页面显示市场来源大类是AMV，则不允许选中其它市场来源大类数据生成提单。
                 if (strMsg == "")
                 {
-                    strMsg = T_ALL_DA.GetOpSeaeUpdate(hid_strSel.Value.Trim(), strUserID.Trim());//没问题时，就进行航次订艙
+                    strMsg = T_ALL_DA.GetOpSeaeUpdate(strSel, strUserID.Trim());//没问题时，就进行航次订艙
 
                     if (strMsg != "")
                     {
@@ -263,7 +268,9 @@ namespace CalbeRo.ParameterSet
 
             if (hid_strSel.Value.Trim() != "")
             {
-                strMsg = T_ALL_DA.GetOpBlissueUpdate(hid_strSel.Value.Trim(), strUserID.Trim());
+                //选中的条件：and 之后的条件经 SqlCondition 检查，整体作为一项
+                string strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel.Value.Trim(), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                strMsg = T_ALL_DA.GetOpBlissueUpdate(strSel, strUserID.Trim());
 
                 if (strMsg != "")
                 {

@@ -12,6 +12,7 @@ using System.Xml;
 using System.Collections;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 using JsonHelper;
 #endregion
 
@@ -207,7 +208,9 @@ namespace CalbeRo.ParameterSet
             string strMessage = "";
             if (hid_strSel.Value.Trim() != "")
             {
-                strMessage = T_ALL_DA.GetOpBlissueUpdate(hid_strSel.Value.Trim(), this.strUserID.Trim());
+                //选中的条件：and 之后的条件经 SqlCondition 检查，整体作为一项
+                string strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel.Value.Trim(), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                strMessage = T_ALL_DA.GetOpBlissueUpdate(strSel, this.strUserID.Trim());
                 if (strMessage != "")
                 {
                     Response.Write("<script>alert('" + strMessage + "');history.back();</script>");
@@ -220,11 +223,13 @@ namespace CalbeRo.ParameterSet
             string strMessage = "";
             if (hid_strSel.Value.Trim() != "")
             {
+                //选中的条件：and 之后的条件经 SqlCondition 检查，整体作为一项
+                string strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel.Value.Trim(), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
                 //注意，生成后，先更改提单，就不可以再次生成
-                strMessage = T_ALL_DA.GetOpBlissueUpdate(hid_strSel.Value.Trim() + " and VSID='" + this.hid_VSID.Value.Replace("'", "''") + "' and BLSTATUS='申请提单'", this.strUserID.Trim());
+                strMessage = T_ALL_DA.GetOpBlissueUpdate(strSel + " and VSID='" + this.hid_VSID.Value.Replace("'", "''") + "' and BLSTATUS='申请提单'", this.strUserID.Trim());
                 if (strMessage == "")
                 {
-                    strMessage = T_ALL_DA.GetOpSeaeUpdate(hid_strSel.Value.Trim(), this.strUserID.Trim());
+                    strMessage = T_ALL_DA.GetOpSeaeUpdate(strSel, this.strUserID.Trim());
                     if (strMessage != "")
                     {
                         Response.Write("<script>alert('" + strMessage + "');history.back();</script>");
@@ -242,7 +247,9 @@ namespace CalbeRo.ParameterSet
             string strMessage = "";
             if (hid_strSel.Value.Trim() != "")
             {
-                strMessage = T_ALL_DA.GetOpBlissueUpdate(hid_strSel.Value.Trim(), this.strUserID.Trim());
+                //选中的条件：and 之后的条件经 SqlCondition 检查，整体作为一项
+                string strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel.Value.Trim(), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                strMessage = T_ALL_DA.GetOpBlissueUpdate(strSel, this.strUserID.Trim());
                 if (strMessage != "")
                 {
                     Response.Write("<script>alert('" + strMessage + "');history.back();</script>");
