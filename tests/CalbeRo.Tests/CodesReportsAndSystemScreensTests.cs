@@ -1034,7 +1034,7 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(code, list);
         }
 
-        // sale1 has no range of clients (modExchangesUnit): none of them is listed to him, nor their contacts
+        // a user with no range of clients (modExchangesUnit): none of them is listed to him, nor their contacts
         [Fact]
         public void AClientSearchOfTwoCodesKeepsToTheUsersRange()
         {
@@ -1043,8 +1043,7 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO info_client_contact (GID, LINKID, SHOWNAME) VALUES (@p0, @p1, N'联系人')", contact, gid);
             try
             {
-                var web = new WebSession();
-                web.LogIn("DEMO", "sale1", "123456");
+                var web = BillFormsListsAndViewsTests.UserWithoutDepartment(WebSession.Unique("sl", 6));
                 var search = new System.Collections.Generic.Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "CODENAME='KH001' or CODENAME='" + code + "'" } };
                 Assert.DoesNotContain(code, web.Post("MvcShipping/MsExchangesUnit/GetDataList", search));
                 search["condition"] = "LINKID='K0000000-0000-0000-0000-000000000001' or LINKID='" + gid + "'";

@@ -120,12 +120,11 @@ namespace CalbeRo.Tests
             Assert.Equal("COSU", WebSession.Scalar("SELECT SCACCODE FROM op_seae_ams WHERE BSNO = @p0", bs));
         }
 
-        /// <summary>The seeded salesman sale1 of company DEMO, who has no right to the sea export bills (modOrderManagement),
+        /// <summary>A user of company DEMO who has no right to the sea export bills (modOrderManagement),
         /// so the lists' data range gives him none of them; an action of the controller posted in his session.</summary>
         static string AsSalesman(string action, params string[] fields)
         {
-            var web = new WebSession();
-            web.LogIn("DEMO", "sale1", "123456");
+            var web = BillFormsListsAndViewsTests.UserWithoutDepartment(WebSession.Unique("sl", 6));
             var form = new System.Collections.Generic.Dictionary<string, string>();
             for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
             return web.Post("MvcShipping/MsOpSeae/" + action, form);

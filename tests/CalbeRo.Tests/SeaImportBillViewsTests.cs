@@ -64,16 +64,15 @@ namespace CalbeRo.Tests
             Assert.Equal(1, Count("SELECT COUNT(*) FROM op_seae_edi_ctn WHERE MFNO = @p0", mfno));
         }
 
-        // MsOpSeaeEdi's Index: a search for two records (an OR) keeps to the user's data range, which gives the seeded salesman
-        // sale1, who has no right to the sea export bills (modOrderManagement), none of them
+        // MsOpSeaeEdi's Index: a search for two records (an OR) keeps to the user's data range, which gives a user
+        // who has no right to the sea export bills (modOrderManagement), none of them
         [Fact]
         public void AnEdiSearchForTwoRecordsKeepsToTheUsersDataRange()
         {
             string a = WebSession.Unique("EDI"), b = WebSession.Unique("EDI");
             foreach (string mbl in new[] { a, b })
                 WebSession.Execute("INSERT INTO op_seae_edi (MFNO, BSNO, MASTERNO, EDITYPE, INPUTBY, MBLNO, CORPID) VALUES (@p0, @p0, @p0, 'AFR', N'管理员', @p0, @p1)", mbl, Corp);
-            var web = new WebSession();
-            web.LogIn("DEMO", "sale1", "123456");
+            var web = BillFormsListsAndViewsTests.UserWithoutDepartment(WebSession.Unique("sl", 6));
             foreach (string condition in new[] { "MBLNO='" + a + "'", "MBLNO='" + a + "' or MBLNO='" + b + "'" })
                 Assert.DoesNotContain(a, web.Post("MvcShipping/MsOpSeaeEdi/GetDataList", new System.Collections.Generic.Dictionary<string, string> {
                     { "start", "0" }, { "limit", "100" }, { "sort", "" }, { "condition", condition } }));
