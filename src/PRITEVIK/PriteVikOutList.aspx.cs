@@ -62,7 +62,7 @@ namespace CalbeRo.PRITEVIK
             strsendmessagelist = "";
             mS.WriteLine(this.hdNAMES.Value.Trim());
             T_ALL_DA eFmsTMenuDA = new T_ALL_DA();
-            DataSet ds = eFmsTMenuDA.GetAllSQL(this.hdSQL.Value.Trim());
+            DataSet ds = eFmsTMenuDA.GetAllSQL(Convert.ToString(Session["WmsOutListExcelSQL"]));
             if (ds != null)
             {
                 foreach (DataTable dt in ds.Tables)

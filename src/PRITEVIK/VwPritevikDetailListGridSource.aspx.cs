@@ -6,6 +6,7 @@ using System.Data;
 using System.Xml;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.PRITEVIK
 {
@@ -54,7 +55,8 @@ namespace CalbeRo.PRITEVIK
             {
                 UnicodeEncoding enc = new UnicodeEncoding();
                 String strNewHeader = enc.GetString(enc.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["sel"].ToString().Trim())));
-                this.ViewState["hid_sel"] = strNewHeader;
+                //查询条件：and 之后的条件经 SqlCondition 检查，整体作为一项
+                this.ViewState["hid_sel"] = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(strNewHeader, @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
             }
 
             string strRet = "";

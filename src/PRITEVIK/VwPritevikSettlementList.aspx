@@ -69,7 +69,8 @@
         function search() {
             var sel = " AND 1=1", from = document.getElementById("tbENTERDATE").value.replace(/'/g, "''"), to = document.getElementById("tbENTERDATE2").value.replace(/'/g, "''");
             if (from !== "") sel += " AND ENTERDATE >= '" + from + "'";
-            if (to !== "") sel += " AND ENTERDATE < DATEADD(day, 1, '" + to + "')";
+            var next = new Date(to.replace(/-/g, "/")); next.setDate(next.getDate() + 1); // the day after the last date, which the condition gives as a plain text
+            if (to !== "") sel += " AND ENTERDATE < '" + (isNaN(next) ? to : next.getFullYear() + "-" + ("0" + (next.getMonth() + 1)).slice(-2) + "-" + ("0" + next.getDate()).slice(-2)) + "'";
             var url = "VwPritevikSettlementListGridSource.aspx?cur_page=1&show_page=100&sel=" + encodeURIComponent(sel);
             Grid.load("grid", url + "&handle=list", null);
             var req = new XMLHttpRequest();

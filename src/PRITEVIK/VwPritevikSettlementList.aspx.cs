@@ -199,7 +199,7 @@ namespace CalbeRo.PRITEVIK
             T_ALL_DA db = new T_ALL_DA();
             
 
-            DataSet ds = db.GetAllSQL(hdSQL.Value.Trim());
+            DataSet ds = db.GetAllSQL(Convert.ToString(Session["PritevikSettlementListExcelSQL"]));
             if (ds != null)
             {
                 foreach (System.Data.DataTable dt in ds.Tables)

@@ -11,6 +11,7 @@ using System.Data;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Collections;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.PRITEVIK
 {
@@ -57,7 +58,8 @@ namespace CalbeRo.PRITEVIK
             if (Request.QueryString["sel"] != null && Request.QueryString["sel"].ToString().Trim() != "")
             {
                 UnicodeEncoding encoding = new UnicodeEncoding();
-                ViewState["hid_sel"] = encoding.GetString(encoding.GetBytes(Regex.Unescape(Request.QueryString["sel"].ToString().Trim())));
+                //查询条件：and 之后的条件经 SqlCondition 检查，整体作为一项
+                ViewState["hid_sel"] = " and " + SqlCondition.Checked(Regex.Replace(encoding.GetString(encoding.GetBytes(Regex.Unescape(Request.QueryString["sel"].ToString().Trim()))), @"^\s*and\s", "", RegexOptions.IgnoreCase));
             }
             string tempMsg = "";
             if (strHandle != null)
@@ -121,6 +123,7 @@ namespace CalbeRo.PRITEVIK
                     string nongeString = "SELECT CUSTOMERNAME,GOODSNAME,isnull(sum(SL),0) as SL,isnull(ARRATE,0) as ARRATE,ROUND(sum(ARFEE),0) as ARFEE," +
                                          "isnull(APRATE,0) as APRATE,ROUND(sum(APFEE),0) as APFEE FROM Vw_Pritevik_Settlement WHERE 1=1 " + ViewState["hid_sel"].ToString().Trim() +
                                          " group by CUSTOMERNAME,GOODSNAME,ARRATE,APRATE ORDER BY CUSTOMERNAME,GOODSNAME,ARRATE,APRATE";
+                    Session["PritevikSettlementListExcelSQL"] = nongeString;//导出Excel时只执行这里为本会话生成的语句
                     Response.Write(nongeString);
                 }
                 #endregion

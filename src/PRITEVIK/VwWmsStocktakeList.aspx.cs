@@ -98,7 +98,7 @@ namespace CalbeRo.PRITEVIK
             strWr.WriteLine(hdNAMES.Value.Trim());
             T_ALL_DA oT_ALL_DA = new T_ALL_DA();
 
-            DataSet dsSql = oT_ALL_DA.GetAllSQL(hdSQL.Value.Trim());
+            DataSet dsSql = oT_ALL_DA.GetAllSQL(Convert.ToString(Session["PritevikStocktakeListExcelSQL"]));
             if (dsSql != null)
             {
                 foreach (DataTable tempDt in dsSql.Tables)

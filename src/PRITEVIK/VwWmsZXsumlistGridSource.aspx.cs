@@ -12,6 +12,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 
 namespace CalbeRo.PRITEVIK
 {
@@ -57,7 +58,8 @@ namespace CalbeRo.PRITEVIK
             if ((Request.QueryString["sel"] != null) && (Request.QueryString["sel"].ToString().Trim() != ""))
             {
                 System.Text.UnicodeEncoding ue = new UnicodeEncoding();
-                this.ViewState["hid_sel"] = ue.GetString(ue.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["sel"].ToString().Trim())));
+                //查询条件：and 之后的条件经 SqlCondition 检查，整体作为一项
+                this.ViewState["hid_sel"] = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(ue.GetString(ue.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["sel"].ToString().Trim()))), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
             }
 
             String result = "";

@@ -5,6 +5,7 @@ using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using SqlCondition = CalbeRo.MvcShipping.Helper.SqlCondition;
 namespace CalbeRo.PRITEVIK
 {
     public class VwWmsStocktakeListGridSource : System.Web.UI.Page
@@ -45,9 +46,9 @@ namespace CalbeRo.PRITEVIK
             ViewState["hid_sel"] = " and (GOODSPACKSTOCK<>0 or GOODSSTOCK<>0) ";       
             if (Request.QueryString["sel"] != null  && Request.QueryString["sel"].ToString().Trim() != "")
             {
-                //还原入参（与页面采用相同编码）
+                //还原入参（与页面采用相同编码）；and 之后的条件经 SqlCondition 检查，整体作为一项
                 System.Text.UnicodeEncoding converter = new System.Text.UnicodeEncoding();
-                ViewState["hid_sel"] += converter.GetString(converter.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["sel"].ToString().Trim())));
+                ViewState["hid_sel"] += " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(converter.GetString(converter.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["sel"].ToString().Trim()))), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
             }
             //错误代码
             string strErrorCode = "";
@@ -100,6 +101,7 @@ namespace CalbeRo.PRITEVIK
                 {
                     string strTitle = "";
                     strTitle = "SELECT CLIENTNAME,GOODSNAME,GOODSMODEL,GOODSRKSL,hj_GOODSPFSL_OUT,GOODSSTOCK,GOODSPACK,hj_GOODSPACKPFSL,GOODSPACKSTOCK FROM VW_WMS_STOCKTAKE_ZX WHERE 1=1  " + ViewState["hid_sel"].ToString().Trim() + " ORDER BY CLIENTNAME,GOODSNAME,GOODSMODEL ";               
+                    Session["PritevikStocktakeListExcelSQL"] = strTitle;//导出Excel时只执行这里为本会话生成的语句
                     Response.Write(strTitle);
                 }
             }

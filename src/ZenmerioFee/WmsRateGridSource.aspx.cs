@@ -394,7 +394,8 @@ namespace CalbeRo.ZenmerioFee
                 }
                 else if (strHandle == "wmsoutlistexcel")
                 {
-                    Response.Write(GetwmsoutlistexcelSql());
+                    Session["WmsOutListExcelSQL"] = GetwmsoutlistexcelSql();//导出Excel时只执行这里为本会话生成的语句
+                    Response.Write(Session["WmsOutListExcelSQL"]);
                 }
                 else if (strHandle == "setexcel")
                 {

@@ -111,7 +111,7 @@ namespace CalbeRo.Tests
             OutLine(lot, client, "铜板", 4, 1, 20, 8, "2026-03-20");
 
             const string Grid = "VwPritevikSettlementListGridSource.aspx?cur_page=1&show_page=30";
-            string march = Sel(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE >= '2026-03-01' AND ENTERDATE < DATEADD(day, 1, '2026-03-31')");
+            string march = Sel(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE >= '2026-03-01' AND ENTERDATE < '2026-04-01'");
             string rows = web.Data("PRITEVIK/" + Grid + "&handle=list" + march);
             Assert.Contains(",data:[\"" + client + "\",\"铜板\",\"14.0000\",\"5.00\",\"70\",\"2.00\",\"28\"]}", rows);
             Assert.Equal("1", web.Data("PRITEVIK/" + Grid + "&handle=page" + march));
@@ -121,6 +121,34 @@ namespace CalbeRo.Tests
             string sql = web.Data("PRITEVIK/" + Grid + "&handle=excel" + march);
             string sheet = web.PostBack("PRITEVIK/VwPritevikSettlementList.aspx", page, "", new Dictionary<string, string> { { "hdSQL", sql }, { "tbENTERDATE", "2026-03-01" }, { "tbENTERDATE2", "2026-03-31" }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
             Assert.Contains("14.0000\t5.00\t70\t2.00\t28", sheet);
+        }
+
+        // the handling stock list's and settlement's Excel buttons sheet the search that their grid source built for this session,
+        // not a statement posted with it (here the one built for another session's search of another client)
+        [Fact]
+        public void HandlingStockAndSettlementExportsSheetTheSessionsOwnSearchNotAPostedStatement()
+        {
+            var web = WebSession.Admin();
+            string mine = WebSession.Unique("导出客户"), other = WebSession.Unique("导出客户");
+            foreach (string client in new[] { mine, other })
+                WebSession.Execute("INSERT INTO wms_in (GID, ASSOCIATEDNO, CLIENTNAME, GOODSNAME, GOODSMODEL, CHARGEUNIT, GOODSPACK, GOODSRKSL, ARFEE, APFEE, ISDELETE, CORPID) VALUES (@p0, @p1, @p2, N'铝锭', 'M1', N'吨', 4, 10, 50, 20, 0, @p3)",
+                    Guid.NewGuid().ToString(), Lot(client, "", "", 0, 0, 0, 0, "2026-03-02"), client, Corp);
+
+            const string Stock = "PRITEVIK/vw_wms_stocktake_gridsource.aspx?cur_page=1&show_page=30&handle=excel";
+            string others = WebSession.Admin().Data(Stock + Sel(" AND CLIENTNAME = '" + other + "'"));
+            string page = web.Get("PRITEVIK/VwWmsStocktakeList.aspx");
+            web.Data(Stock + Sel(" AND CLIENTNAME = '" + mine + "'"));
+            string sheet = web.PostBack("PRITEVIK/VwWmsStocktakeList.aspx", page, "", new Dictionary<string, string> { { "hdSQL", others }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
+            Assert.Contains(mine.Substring(4) + "\t", sheet);
+            Assert.DoesNotContain(other.Substring(4), sheet);
+
+            const string Settlement = "PRITEVIK/VwPritevikSettlementListGridSource.aspx?cur_page=1&show_page=30&handle=excel";
+            others = WebSession.Admin().Data(Settlement + Sel(" AND CUSTOMERNAME = '" + other + "'"));
+            page = web.Get("PRITEVIK/VwPritevikSettlementList.aspx");
+            web.Data(Settlement + Sel(" AND CUSTOMERNAME = '" + mine + "'"));
+            sheet = web.PostBack("PRITEVIK/VwPritevikSettlementList.aspx", page, "", new Dictionary<string, string> { { "hdSQL", others }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
+            Assert.Contains(mine.Substring(4) + "\t", sheet);
+            Assert.DoesNotContain(other.Substring(4), sheet);
         }
 
         [Fact]
@@ -1442,6 +1470,33 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data(Grid + search + "&handle=wmsoutlistpage"));
             Assert.Equal("25.0000,10.0000,40.0000,15.0000,1.0000,4.0000", web.Data(Grid + search + "&handle=getfpk"));
             Assert.Equal("{rows:[]}", web.Data(Grid + Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"et\":\"2026-09-04\"}") + "&handle=wmsoutlist&cur_page=1&show_page=100"));
+        }
+
+        // the handling outbound list's Excel button sheets the search that its grid source built for this session,
+        // not a statement posted with it (here the one built for another session's search of another client)
+        [Fact]
+        public void HandlingOutboundExportSheetsTheSessionsOwnSearchNotAPostedStatement()
+        {
+            var web = WebSession.Admin();
+            string mine = WebSession.Unique("出库导出客户"), other = WebSession.Unique("出库导出客户");
+            foreach (string client in new[] { mine, other })
+            {
+                // a handling lot's line (wms_in, numbered by its GID) and the outbound bill that took from it
+                string line = Guid.NewGuid().ToString(), bsno = WebSession.Unique("CK");
+                WebSession.Execute("INSERT INTO wms_in (GID, BSNO, ASSOCIATEDNO, CLIENTNAME, GOODSNAME, GOODSRKSL, GOODSPACK, ISDELETE, CORPID) VALUES (@p0, @p0, @p1, @p2, N'钢管', 10, 4, 0, @p3)",
+                    line, Lot(client, "", "", 0, 0, 0, 0, "2026-09-01"), client, Corp);
+                WebSession.Execute("INSERT INTO WMS_OUT (GID, BSNO, CUSTOMERNAME, DODATE, STORAGENAME, GOODSNAME, GOODSPFSL, GOODSPACKPFSL, ISLOCK, ISCHANGE, ISDELETE, CORPID, CREATEUSER) "
+                    + "VALUES (@p0, @p1, @p2, '2026-09-05', N'一号仓', N'钢管', 4, 1, 0, 0, 0, @p3, 'U0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), bsno, client, Corp);
+                WebSession.Execute("UPDATE WMS_OUT_Detail SET OUTBSNO = @p0 WHERE GID = @p1", bsno, OutLine(line, client, "钢管", 4, 1, 0, 0, "2026-09-05"));
+            }
+
+            const string Grid = "ZenmerioFee/WmsRateGridSource.aspx?handle=wmsoutlistexcel&search=";
+            string others = WebSession.Admin().Data(Grid + Uri.EscapeDataString("{\"cus\":\"" + other + "\"}"));
+            string page = web.Get("PRITEVIK/PriteVikOutList.aspx");
+            web.Data(Grid + Uri.EscapeDataString("{\"cus\":\"" + mine + "\"}"));
+            string sheet = web.PostBack("PRITEVIK/PriteVikOutList.aspx", page, "btExcel1", new Dictionary<string, string> { { "hdSQL", others } });
+            Assert.Contains(mine.Substring(6) + "\t", sheet);
+            Assert.DoesNotContain(other.Substring(6), sheet);
         }
 
         [Fact]

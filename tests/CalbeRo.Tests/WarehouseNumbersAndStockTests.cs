@@ -73,5 +73,50 @@ namespace CalbeRo.Tests
             Assert.Contains("data:[\"" + customer + "\",\"线材\",", rows);
             Assert.Contains("\"9.0000\",\"9.0000\",\"0\",\"9.0000\",\"吨\"]", rows);
         }
+
+        // a search of two clients is one term of the handling stock list's query: the list keeps to the lines in stock
+        [Fact]
+        public void HandlingStockListOfTwoClientsShowsOnlyTheLinesInStock()
+        {
+            var web = WebSession.Admin();
+            string kept = WebSession.Unique("有货客户"), gone = WebSession.Unique("出清客户");
+            var lines = new Dictionary<string, string>();
+            foreach (string client in new[] { kept, gone })
+            {
+                lines[client] = Guid.NewGuid().ToString();
+                WebSession.Execute("INSERT INTO wms_in (GID, ASSOCIATEDNO, CLIENTNAME, GOODSNAME, GOODSMODEL, CHARGEUNIT, GOODSPACK, GOODSRKSL, ISDELETE, CORPID) VALUES (@p0, @p1, @p2, N'木箱', 'X1', N'吨', 2, 4, 0, @p3)",
+                    lines[client], ImportAndWarehouseScreensTests.Lot(client, "", "", 0, 0, 0, 0, "2026-03-01"), client, Corp);
+            }
+            // all of the second client's line went out
+            ImportAndWarehouseScreensTests.OutLine(lines[gone], gone, "木箱", 4, 2, 0, 0, "2026-03-05");
+
+            string sel = "&sel=" + Uri.EscapeDataString(" AND CLIENTNAME = '" + kept + "' OR CLIENTNAME = '" + gone + "'");
+            string rows = web.Data("PRITEVIK/vw_wms_stocktake_gridsource.aspx?cur_page=1&show_page=30&handle=list" + sel);
+            Assert.Contains("{id:\"" + lines[kept] + "\"", rows);
+            Assert.DoesNotContain(lines[gone], rows);
+            Assert.Equal("1", web.Data("PRITEVIK/vw_wms_stocktake_gridsource.aspx?handle=page" + sel));
+        }
+
+        // a search of two clients is one term of the handling detail list's and income list's queries: page 2 goes on from page 1
+        [Fact]
+        public void HandlingDetailAndIncomeListsOfTwoClientsShowEachRowOnOnePage()
+        {
+            var web = WebSession.Admin();
+            string early = WebSession.Unique("明细A客户"), late = WebSession.Unique("明细B客户");
+            string first = ImportAndWarehouseScreensTests.OutLine(ImportAndWarehouseScreensTests.Lot(early, "", "锌锭", 10, 4, 50, 20, "2026-04-02"), early, "锌锭", 4, 1, 20, 8, "2026-04-10");
+            string second = ImportAndWarehouseScreensTests.OutLine(ImportAndWarehouseScreensTests.Lot(late, "", "锌锭", 10, 4, 50, 20, "2026-04-02"), late, "锌锭", 4, 1, 20, 8, "2026-04-20");
+
+            // the detail list, the latest outbound line first
+            const string Detail = "PRITEVIK/VwPritevikDetailListGridSource.aspx?handle=list&show_page=1";
+            string sel = "&sel=" + Uri.EscapeDataString(" AND CUSTOMERNAME = '" + early + "' OR CUSTOMERNAME = '" + late + "'");
+            Assert.StartsWith("{rows:[{id:\"" + second + "\"", web.Data(Detail + "&cur_page=1" + sel));
+            Assert.StartsWith("{rows:[{id:\"" + first + "\"", web.Data(Detail + "&cur_page=2" + sel));
+
+            // the income list, by client's name
+            const string Income = "PRITEVIK/VwWmsZXsumlistGridSource.aspx?handle=list&show_page=1";
+            sel = "&sel=" + Uri.EscapeDataString(" AND CUSTOMERNAME = '" + late + "' OR CUSTOMERNAME = '" + early + "'");
+            Assert.StartsWith("{rows:[{id:\"" + early + "\"", web.Data(Income + "&cur_page=1" + sel));
+            Assert.StartsWith("{rows:[{id:\"" + late + "\"", web.Data(Income + "&cur_page=2" + sel));
+        }
     }
 }
