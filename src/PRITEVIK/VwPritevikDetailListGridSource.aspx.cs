@@ -128,13 +128,13 @@ namespace CalbeRo.PRITEVIK
             strsql2 = "top " + tempShowPage;           
             if (tempCurPage == 1)
             {
-                strsql = string.Format("SELECT isnull(sum(GOODSPACK),0) as GOODSPACK,isnull(sum(GOODSRKSL),0) as OODSRKSL,isnull(sum(ARFEE),0) as ARFEE, isnull(sum(APFEE),0) as APFEE,isnull(sum(GOODSPACKPFSL_OUT),0) as GOODSPACKPFSL_OUT, isnull(sum(GOODSPFSL_OUT),0) as GOODSPFSL_OUT, isnull(sum(ARFEE_OUT),0) as ARFEE_OUT,isnull(sum(APFEE_OUT),0) as  APFEE_OUT FROM (SELECT " + "top " + tempShowPage + @" * from VW_WMS_DETAIL_ZX WHERE 1=1  "+ this.ViewState["hid_sel"].ToString().Trim()+ " ORDER BY WMSDATE,WMSNO, OUTBSNO, GOODSNAME, GOODSMODEL ) as a");
+                strsql = string.Format("SELECT isnull(sum(GOODSPACK),0) as GOODSPACK,isnull(sum(GOODSRKSL),0) as OODSRKSL,isnull(sum(ARFEE),0) as ARFEE, isnull(sum(APFEE),0) as APFEE,isnull(sum(GOODSPACKPFSL_OUT),0) as GOODSPACKPFSL_OUT, isnull(sum(GOODSPFSL_OUT),0) as GOODSPFSL_OUT, isnull(sum(ARFEE_OUT),0) as ARFEE_OUT,isnull(sum(APFEE_OUT),0) as  APFEE_OUT FROM (SELECT " + "top " + tempShowPage + @" * from VW_WMS_DETAIL_ZX WHERE 1=1  "+ this.ViewState["hid_sel"].ToString().Trim()+ " ORDER BY DODATE_OUT desc,CREATETIME_OUT desc,WMSNO, CLIENTBSNO, OUTBSNO, CLIENTBSNO_OUT, GOODSNAME, GOODSMODEL ) as a");
             }
             else
             {
                 strsql = string.Format("SELECT isnull(sum(GOODSPACK),0) as GOODSPACK,isnull(sum(GOODSRKSL),0) as OODSRKSL,isnull(sum(ARFEE),0) as ARFEE, isnull(sum(APFEE),0) as APFEE,isnull(sum(GOODSPACKPFSL_OUT),0) as GOODSPACKPFSL_OUT, isnull(sum(GOODSPFSL_OUT),0) as GOODSPFSL_OUT, isnull(sum(ARFEE_OUT),0) as ARFEE_OUT,isnull(sum(APFEE_OUT),0) as  APFEE_OUT FROM (select * from (SELECT " + "top " + tempShowPage + @" * FROM VW_WMS_DETAIL_ZX " +
-                    "WHERE NID NOT IN (SELECT " + strsql3 + " NID FROM VW_WMS_DETAIL_ZX where 1=1  " + this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY WMSDATE,WMSNO, OUTBSNO, GOODSNAME, GOODSMODEL)  " +
-                    this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY WMSDATE,WMSNO, OUTBSNO, GOODSNAME, GOODSMODEL) AS A) as v");
+                    "WHERE NID NOT IN (SELECT " + strsql3 + " NID FROM VW_WMS_DETAIL_ZX where 1=1  " + this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY DODATE_OUT desc,CREATETIME_OUT desc,WMSNO, CLIENTBSNO, OUTBSNO, CLIENTBSNO_OUT, GOODSNAME, GOODSMODEL)  " +
+                    this.ViewState["hid_sel"].ToString().Trim() + " ORDER BY DODATE_OUT desc,CREATETIME_OUT desc,WMSNO, CLIENTBSNO, OUTBSNO, CLIENTBSNO_OUT, GOODSNAME, GOODSMODEL) AS A) as v");
             }
             System.Data.DataTable objDT = GetSqlDataIndex(log.GetExcuteSql(strsql).Tables[0]);
             strsql = objDT.Rows[0][0].ToString().Trim() + "," + objDT.Rows[0][1].ToString().Trim() + "," + objDT.Rows[0][2].ToString().Trim() + "," + objDT.Rows[0][3].ToString().Trim() + "," + objDT.Rows[0][4].ToString().Trim() + "," + objDT.Rows[0][5].ToString().Trim() + "," + objDT.Rows[0][6].ToString().Trim() + "," + objDT.Rows[0][7].ToString().Trim();

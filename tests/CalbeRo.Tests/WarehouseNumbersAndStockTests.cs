@@ -118,5 +118,22 @@ namespace CalbeRo.Tests
             Assert.StartsWith("{rows:[{id:\"" + early + "\"", web.Data(Income + "&cur_page=1" + sel));
             Assert.StartsWith("{rows:[{id:\"" + late + "\"", web.Data(Income + "&cur_page=2" + sel));
         }
+
+        // the handling detail list's page sums (getfpk2) add up the rows that the list shows on that page, the latest outbound line first
+        [Fact]
+        public void HandlingDetailPageSumsAddUpTheRowsListedOnThatPage()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("页合计客户");
+            // the earlier lot's goods went out first
+            string earlier = ImportAndWarehouseScreensTests.OutLine(ImportAndWarehouseScreensTests.Lot(client, "", "锌锭", 10, 4, 50, 20, "2026-04-01"), client, "锌锭", 3, 1, 30, 12, "2026-04-10");
+            string later = ImportAndWarehouseScreensTests.OutLine(ImportAndWarehouseScreensTests.Lot(client, "", "锌锭", 6, 2, 60, 24, "2026-04-05"), client, "锌锭", 2, 1, 20, 8, "2026-04-25");
+            const string Grid = "PRITEVIK/VwPritevikDetailListGridSource.aspx?show_page=1";
+            string sel = "&sel=" + Uri.EscapeDataString(" AND CUSTOMERNAME = '" + client + "'");
+            Assert.StartsWith("{rows:[{id:\"" + later + "\"", web.Data(Grid + "&handle=list&cur_page=1" + sel));
+            Assert.Equal("2.0000,6.0000,60.0000,24.0000,1.0000,2.0000,20.0000,8.0000", web.Data(Grid + "&handle=getfpk2&cur_page=1" + sel));
+            Assert.StartsWith("{rows:[{id:\"" + earlier + "\"", web.Data(Grid + "&handle=list&cur_page=2" + sel));
+            Assert.Equal("4.0000,10.0000,50.0000,20.0000,1.0000,3.0000,30.0000,12.0000", web.Data(Grid + "&handle=getfpk2&cur_page=2" + sel));
+        }
     }
 }
