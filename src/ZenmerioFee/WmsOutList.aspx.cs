@@ -122,7 +122,7 @@ namespace CalbeRo.ZenmerioFee
             if (hdSQL.Value.Trim() != "")
             {
                 T_ALL_DA all = new T_ALL_DA();
-                DataSet ds = all.GetAllSQL(hdSQL.Value.Trim());
+                DataSet ds = all.GetAllSQL(Convert.ToString(Session["WmsOutListExcelSQL"]));
                 if (ds != null)
                 {
                     ExcelDA excel = new ExcelDA();
@@ -140,7 +140,7 @@ namespace CalbeRo.ZenmerioFee
             strWrite.WriteLine(hdNAMES.Value.Trim());
           
             T_ALL_DA all = new T_ALL_DA();
-            System.Data.DataSet ds = all.GetAllSQL(hdSQL.Value.Trim());
+            System.Data.DataSet ds = all.GetAllSQL(Convert.ToString(Session["WmsOutListExcelSQL"]));
 
             if (ds != null)
             {
