@@ -63,7 +63,7 @@ namespace CalbeRo.CW
                 //查询条件（all 以外）：and 之后的条件经 SqlCondition 检查，整体作为一项
                 if (strSel.Trim() != "all" && strSel.Trim() != "")
                 {
-                    strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(strSel, @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                    strSel = SqlCondition.CheckedAnd(strSel);
                 }
             }
 

@@ -56,7 +56,7 @@ namespace CalbeRo.PRITEVIK
                 UnicodeEncoding enc = new UnicodeEncoding();
                 String strNewHeader = enc.GetString(enc.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["sel"].ToString().Trim())));
                 //查询条件：and 之后的条件经 SqlCondition 检查，整体作为一项
-                this.ViewState["hid_sel"] = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(strNewHeader, @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                this.ViewState["hid_sel"] = SqlCondition.CheckedAnd(strNewHeader);
             }
 
             string strRet = "";

@@ -59,7 +59,7 @@ namespace CalbeRo.PRITEVIK
             {
                 UnicodeEncoding encoding = new UnicodeEncoding();
                 //查询条件：and 之后的条件经 SqlCondition 检查，整体作为一项
-                ViewState["hid_sel"] = " and " + SqlCondition.Checked(Regex.Replace(encoding.GetString(encoding.GetBytes(Regex.Unescape(Request.QueryString["sel"].ToString().Trim()))), @"^\s*and\s", "", RegexOptions.IgnoreCase));
+                ViewState["hid_sel"] = SqlCondition.CheckedAnd(encoding.GetString(encoding.GetBytes(Regex.Unescape(Request.QueryString["sel"].ToString().Trim()))));
             }
             string tempMsg = "";
             if (strHandle != null)

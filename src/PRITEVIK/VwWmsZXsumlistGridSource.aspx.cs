@@ -59,7 +59,7 @@ namespace CalbeRo.PRITEVIK
             {
                 System.Text.UnicodeEncoding ue = new UnicodeEncoding();
                 //查询条件：and 之后的条件经 SqlCondition 检查，整体作为一项
-                this.ViewState["hid_sel"] = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(ue.GetString(ue.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["sel"].ToString().Trim()))), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                this.ViewState["hid_sel"] = SqlCondition.CheckedAnd(ue.GetString(ue.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["sel"].ToString().Trim()))));
             }
 
             String result = "";

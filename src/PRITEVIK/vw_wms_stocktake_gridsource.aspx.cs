@@ -48,7 +48,7 @@ namespace CalbeRo.PRITEVIK
             {
                 //还原入参（与页面采用相同编码）；and 之后的条件经 SqlCondition 检查，整体作为一项
                 System.Text.UnicodeEncoding converter = new System.Text.UnicodeEncoding();
-                ViewState["hid_sel"] += " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(converter.GetString(converter.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["sel"].ToString().Trim()))), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                ViewState["hid_sel"] += SqlCondition.CheckedAnd(converter.GetString(converter.GetBytes(System.Text.RegularExpressions.Regex.Unescape(Request.QueryString["sel"].ToString().Trim()))));
             }
             //错误代码
             string strErrorCode = "";

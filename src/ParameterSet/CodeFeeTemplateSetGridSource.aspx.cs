@@ -158,7 +158,7 @@ namespace CalbeRo.ParameterSet
             {
                 System.Text.UnicodeEncoding decode = new System.Text.UnicodeEncoding();
                 //查询条件：and 之后的条件经 SqlCondition 检查，整体作为一项
-                this.ViewState["hid_sel"] = " and " + SqlCondition.Checked(Regex.Replace(decode.GetString(decode.GetBytes(Regex.Unescape(Request.QueryString["hid_sel"].ToString().Trim()))), @"^\s*and\s", "", RegexOptions.IgnoreCase));
+                this.ViewState["hid_sel"] = SqlCondition.CheckedAnd(decode.GetString(decode.GetBytes(Regex.Unescape(Request.QueryString["hid_sel"].ToString().Trim()))));
 
 
             }

@@ -221,7 +221,7 @@ namespace CalbeRo.ParameterSet
             if (hid_strSel.Value.Trim() != "")
             {
                 //选中的条件：and 之后的条件经 SqlCondition 检查，整体作为一项
-                string strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel.Value.Trim(), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                string strSel = SqlCondition.CheckedAnd(hid_strSel.Value.Trim());
                 strMsg = T_ALL_DA.GetOpBlissueUpdate(strSel, strUserID.Trim());
 
                 if (strMsg != "")
@@ -241,7 +241,7 @@ namespace CalbeRo.ParameterSet
             if (hid_strSel.Value.Trim() != "")
             {
                 //选中的条件：and 之后的条件经 SqlCondition 检查，整体作为一项
-                string strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel.Value.Trim(), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                string strSel = SqlCondition.CheckedAnd(hid_strSel.Value.Trim());
                 strMsg = T_ALL_DA.GetOpBlissueUpdate(strSel + " and SOURCEID='" + hid_SOURCEID.Value.Replace("'", "''") + "' and BLSTATUS='申请提单'", strUserID.Trim()); //------SOURCEID为后加，其目的是为了解决：例如当前页面显示市场来源大类是AMV，则不允许选中其它市场来源大类数据生成提单。
                 if (strMsg == "")
                 {
@@ -269,7 +269,7 @@ namespace CalbeRo.ParameterSet
             if (hid_strSel.Value.Trim() != "")
             {
                 //选中的条件：and 之后的条件经 SqlCondition 检查，整体作为一项
-                string strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel.Value.Trim(), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                string strSel = SqlCondition.CheckedAnd(hid_strSel.Value.Trim());
                 strMsg = T_ALL_DA.GetOpBlissueUpdate(strSel, strUserID.Trim());
 
                 if (strMsg != "")

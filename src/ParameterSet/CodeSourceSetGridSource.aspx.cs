@@ -329,11 +329,8 @@ namespace CalbeRo.ParameterSet
             {
                 UnicodeEncoding encoding = new UnicodeEncoding();
                 this.ViewState["strSel"] = encoding.GetString(encoding.GetBytes(Regex.Unescape(base.Request.QueryString["strSel"].ToString().Trim())));
-                // a condition (other than none): the terms after its leading and checked by SqlCondition, kept as one term
-                if (this.ViewState["strSel"].ToString() != "")
-                {
-                    this.ViewState["strSel"] = " and " + SqlCondition.Checked(Regex.Replace(this.ViewState["strSel"].ToString(), @"^\s*and\s", "", RegexOptions.IgnoreCase));
-                }
+                // the condition's terms after its leading and checked by SqlCondition, kept as one term
+                this.ViewState["strSel"] = SqlCondition.CheckedAnd(this.ViewState["strSel"].ToString());
             }
             string str = "";
             if (this.strHandle == null)

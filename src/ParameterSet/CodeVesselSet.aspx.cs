@@ -209,7 +209,7 @@ namespace CalbeRo.ParameterSet
             if (hid_strSel.Value.Trim() != "")
             {
                 //选中的条件：and 之后的条件经 SqlCondition 检查，整体作为一项
-                string strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel.Value.Trim(), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                string strSel = SqlCondition.CheckedAnd(hid_strSel.Value.Trim());
                 strMessage = T_ALL_DA.GetOpBlissueUpdate(strSel, this.strUserID.Trim());
                 if (strMessage != "")
                 {
@@ -224,7 +224,7 @@ namespace CalbeRo.ParameterSet
             if (hid_strSel.Value.Trim() != "")
             {
                 //选中的条件：and 之后的条件经 SqlCondition 检查，整体作为一项
-                string strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel.Value.Trim(), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                string strSel = SqlCondition.CheckedAnd(hid_strSel.Value.Trim());
                 //注意，生成后，先更改提单，就不可以再次生成
                 strMessage = T_ALL_DA.GetOpBlissueUpdate(strSel + " and VSID='" + this.hid_VSID.Value.Replace("'", "''") + "' and BLSTATUS='申请提单'", this.strUserID.Trim());
                 if (strMessage == "")
@@ -248,7 +248,7 @@ namespace CalbeRo.ParameterSet
             if (hid_strSel.Value.Trim() != "")
             {
                 //选中的条件：and 之后的条件经 SqlCondition 检查，整体作为一项
-                string strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel.Value.Trim(), @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+                string strSel = SqlCondition.CheckedAnd(hid_strSel.Value.Trim());
                 strMessage = T_ALL_DA.GetOpBlissueUpdate(strSel, this.strUserID.Trim());
                 if (strMessage != "")
                 {

@@ -83,11 +83,8 @@ namespace CalbeRo.ParameterSet
             {
                 UnicodeEncoding encoding = new UnicodeEncoding();
                 ViewState["strSel"] = encoding.GetString(encoding.GetBytes(Regex.Unescape(Request.QueryString["strSel"].ToString().Trim())));
-                //a condition (other than none): the terms after its leading and checked by SqlCondition, kept as one term
-                if (ViewState["strSel"].ToString() != "")
-                {
-                    ViewState["strSel"] = " and " + SqlCondition.Checked(Regex.Replace(ViewState["strSel"].ToString(), @"^\s*and\s", "", RegexOptions.IgnoreCase));
-                }
+                //the condition's terms after its leading and checked by SqlCondition, kept as one term
+                ViewState["strSel"] = SqlCondition.CheckedAnd(ViewState["strSel"].ToString());
             }
 
             if (strHandle != null)

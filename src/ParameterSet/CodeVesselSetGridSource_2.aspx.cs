@@ -65,11 +65,8 @@ namespace CalbeRo.ParameterSet
             if (Request.QueryString["hid_strSel"] != null)
             {
                 hid_strSel = Request.QueryString["hid_strSel"].ToString().Trim();
-                //查询条件（空以外）：and 之后的条件经 SqlCondition 检查，整体作为一项
-                if (hid_strSel != "")
-                {
-                    hid_strSel = " and " + SqlCondition.Checked(System.Text.RegularExpressions.Regex.Replace(hid_strSel, @"^\s*and\s", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
-                }
+                //查询条件：and 之后的条件经 SqlCondition 检查，整体作为一项
+                hid_strSel = SqlCondition.CheckedAnd(hid_strSel);
             }
 
 

@@ -39,6 +39,16 @@ namespace CalbeRo.MvcShipping.Helper
             return "(" + condition + ")";
         }
 
+        /// <summary>
+        /// A WebForms grid source's condition as its page's script sends it, " and " before its terms: the terms Checked,
+        /// the whole kept one term after " and "; a blank one as it is.
+        /// </summary>
+        public static string CheckedAnd(string condition)
+        {
+            if (string.IsNullOrWhiteSpace(condition)) return condition;
+            return " and " + Checked(Regex.Replace(condition, @"^\s*and\s", "", RegexOptions.IgnoreCase));
+        }
+
         private class Parser
         {
             private readonly List<string> tokens, kinds;
